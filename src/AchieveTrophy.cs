@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Because this class derives from MonoBehaviour, Unity will not run this constructor through
+/// AddComponent.
+/// </summary>
+public class AchieveTrophy : MonoBehaviour
+{
+	public List<AchieveTrophySwitch> TrophySwitchList = new List<AchieveTrophySwitch>();
+
+	/// <summary>
+    /// 업적 트로피 생성자
+    /// </summary>
+    /// <param name="trophyId">트로피ID</param>
+    /// <param name="requiredAchieveId">활성화를 위해 필요한 업적포인트</param>
+    public AchieveTrophy(int trophyId, int requiredAchieveId)
+	{
+		TrophyId = trophyId;
+		RequiredAchieveId = requiredAchieveId;
+	}
+
+    public int TrophyId { get; private set; }
+    public int RequiredAchieveId { get; private set; }
+}

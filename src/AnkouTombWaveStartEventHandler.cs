@@ -1,0 +1,39 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Handles each wave start event.
+/// </summary>
+public class AnkouTombWaveStartEventHandler : PhotonEventHandler
+{
+	public AnkouTombWaveStartEventHandler(AnkouTombController controller) : base(controller)
+	{}
+
+	public override byte Code
+	{
+		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+	}
+
+	public override int? SubCode
+	{
+		get { return base.SubCode; }
+	}
+
+	public override void OnHandleEvent(EventData eventData)
+	{
+		Debug.Log("AnkouTombWaveStartEventHandler :: " + eventData.Code);
+
+		AnkouTombController controller = _viewController as AnkouTombController;
+
+		if (controller != null)
+		{
+			SEBAnkouTombWaveStartEventBody body = Body.DeserializeRaw<SEBAnkouTombWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+
+			// The wave number and monster array are passed on, and the monsters are spawned before
+			// the counter updates.
+			controller.ReceiveAnkouTombWaveStartEvent(body.wave, body.monsters);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+
+/// <summary>
+/// Passes the gold praise result to the game UI.
+/// </summary>
+public class ArenaGoldPraiseHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+	
+    public ArenaGoldPraiseHandler(GameUIController controller) : base(null)
+	{
+        _controller = controller;
+	}
+    
+    public override byte Code { get { return RequestCode.ReqCodeArenaGoldPraise; } }
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+        Debug.Log("ArenaGoldPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		// if response code == Success
+        CommandBody.ArenaGoldPraiseResponseBody body = Body.DeserializeRaw<CommandBody.ArenaGoldPraiseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+
+        // The body is deserialized before this check, so every reply, even an error, must carry a
+        // body.
+        if (response.ReturnCode == 0)
+        {
+            _controller.ResponseArenaGoldPraise(body);
+        }
+	}
+}

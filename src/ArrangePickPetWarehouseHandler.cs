@@ -1,0 +1,34 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+
+/// <summary>
+/// Forwards the pick pet warehouse sort result; a failure passes a null body so the UI can restore
+/// its state.
+/// </summary>
+public class ArrangePickPetWarehouseHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+
+	
+    public ArrangePickPetWarehouseHandler(GameUIController controller) : base(null)
+	{
+        _controller = controller;
+	}
+    
+    public override byte Code { get { return RequestCode.ReqCodePickPetArrangeWarehouse; } }
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		// if response code == Success
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.ArrangePickPetWarehouseResponseBody body =Body.DeserializeRaw<CommandBody.ArrangePickPetWarehouseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]); 
+            _controller.ResponseArrangePickPetWarehouse(body, response.ReturnCode);
+        }
+        else
+        {
+            _controller.ResponseArrangePickPetWarehouse(null, response.ReturnCode);
+        }
+	}
+}

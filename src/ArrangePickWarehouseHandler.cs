@@ -1,0 +1,28 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+
+/// <summary>
+/// Passes the pick warehouse sort result to the UI on success only; errors get no UI call.
+/// </summary>
+public class ArrangePickWarehouseHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+	
+    public ArrangePickWarehouseHandler(GameUIController controller) : base(null)
+	{
+        _controller = controller;
+	}
+    
+    public override byte Code { get { return RequestCode.ReqCodePickArrangeWarehouse; } }
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+        Debug.Log("arrangePickWarehouse::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.ArrangePickWarehouseResponseBody body = Body.DeserializeRaw<CommandBody.ArrangePickWarehouseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            _controller.ResponseArrangePickWarehouse(body);
+        }
+	}
+}

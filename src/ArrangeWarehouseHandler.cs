@@ -1,0 +1,30 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+
+/// <summary>
+/// Passes the warehouse sort result to the UI on success.
+/// </summary>
+public class ArrangeWarehouseHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+	
+    public ArrangeWarehouseHandler(GameUIController controller) : base(null)
+	{
+        _controller = controller;
+	}
+    
+    public override byte Code { get { return RequestCode.ReqCodeArrangeWarehouse; } }
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+        Debug.Log("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        // Deserialized before the code check, so error replies must carry a body.
+        CommandBody.ArrangeWarehouseResponseBody body = Body.DeserializeRaw<CommandBody.ArrangeWarehouseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+
+        if (response.ReturnCode == 0)
+        {
+            _controller.ResponseArrangeWarehouse(body);
+        }
+	}
+}

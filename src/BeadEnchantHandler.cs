@@ -1,0 +1,33 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+
+/// <summary>
+/// Passes the bead enchant result to the UI on success; errors are ignored.
+/// </summary>
+public class BeadEnchantHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+	
+    public BeadEnchantHandler(GameUIController controller) : base(null)
+	{
+        _controller = controller;
+	}
+    
+    public override byte Code { get { return RequestCode.ReqCodeBeadEnchant; } }
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+        Debug.Log("BeadEnchantHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		// if response code == Success
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.BeadEnchantResponseBody body = Body.DeserializeRaw<CommandBody.BeadEnchantResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            _controller.ResponseBeadEnchant(body);
+        }
+        else
+        {
+
+        }
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+
+/// <summary>
+/// Passes the bead equip result to the UI on success; errors are ignored.
+/// </summary>
+public class BeadEquipHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+	
+    public BeadEquipHandler(GameUIController controller) : base(null)
+	{
+        _controller = controller;
+	}
+    
+    public override byte Code { get { return RequestCode.ReqCodeBeadEquip; } }
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+        Debug.Log("BeadEquipHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		// if response code == Success
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.BeadEquipResponseBody body = Body.DeserializeRaw<CommandBody.BeadEquipResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            _controller.ResponseBeadEquip(body);
+        }
+        else
+        {
+
+        }
+	}
+}

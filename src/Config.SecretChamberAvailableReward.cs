@@ -1,0 +1,14 @@
+/// <summary>
+/// Item that a secret chamber can award under a given reward number.
+/// </summary>
+public class SecretChamberAvailableReward
+{
+    public SecretChamberAvailableReward(int nRewardNo, int nItemId)
+    {
+        RewardNo = nRewardNo;
+        ItemId = nItemId;
+    }
+
+    public int RewardNo { get; private set; }
+    public int ItemId { get; private set; }
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Item that a sky dungeon can award under a given reward number.
+/// </summary>
+public class SkyDungeonAvailableReward
+{
+	public SkyDungeonAvailableReward(int nDungeonId, int nRewardNo, int nItemId)
+	{
+		DungeonId = nDungeonId;
+		RewardNo = nRewardNo;
+		ItemId = nItemId;
+	}
+
+	public int DungeonId { get; private set; }
+	public int RewardNo { get; private set; }
+	public int ItemId { get; private set; }
+}

@@ -1,0 +1,42 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Forwards costume change events to the in-game controller once the body has been decoded.
+/// </summary>
+public class CostumeChangedEventHandler : PhotonEventHandler
+{
+	public CostumeChangedEventHandler(InGameController controller) : base(controller)
+	{
+
+	}
+
+	public override byte Code
+	{
+		get
+		{
+			return (byte)ClientCommon.PhotonEventCode.CostumeChanged;
+		}
+	}
+
+	public override int? SubCode
+	{
+		get
+		{
+			return base.SubCode;
+		}
+	}
+
+	public override void OnHandleEvent(EventData eventData)
+	{
+		InGameController controller = base.Controller as InGameController;
+		if (controller != null)
+		{
+			var body = Body.DeserializeRaw<SEBCostumeChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+
+			controller.ReceiveCostumeChangedEvent(body);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using LocalCommon;
+using ClientCommon;
+
+/// <summary>
+/// Routes the cursed dock battle start event to the controller; the event body is in parameter 1.
+/// </summary>
+public class CursedDockBattleStartEventHandler : PhotonEventHandler
+{
+    public CursedDockBattleStartEventHandler(CursedDockController controller)
+        : base(controller)
+    {
+
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommonDataName.CursedDockBattleStartEvent; }
+    }
+    
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        CursedDockController controller = this.controller as CursedDockController;
+
+        // If the handler is bound to a different controller type, the event is dropped.
+        if (controller != null)
+        {
+            ServerEventBody.SEBCursedDockBattleStartEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockBattleStartEventBody>((byte[])eventData.Parameters[1]);
+
+            controller.ReceiveCursedDockBattleStart(body);
+        }
+
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+using LocalCommon;
+
+public class CursedDockClearEventHandler : PhotonEventHandler
+{
+    public CursedDockClearEventHandler(CursedDockController controller)
+        : base(controller)
+    {
+
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommonDataName.CursedDockClearEvent; }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        // Estimated current server time, equal to the last synced server time plus the real time
+        // passed since that sync. For example, a sync 90 seconds ago gives ServerTime + 90 s.
+        DateTime serverTime = Config.instance.GameConfig.ServerTime + TimeSpan.FromSeconds((double)(Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup));
+
+        CursedDockController controller = this.controller as CursedDockController;
+
+        if (controller != null)
+        {
+            ServerEventBody.SEBCursedDockClearEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockClearEventBody>((byte[])eventData.Parameters[1]);
+            // A clear that is stamped with a day other than today's server date resets the daily
+            // dungeon counts before this clear is counted.
+            if (body.date != serverTime.Date)
+            {
+                Config.instance.ResetDungeonCounts();
+            }
+            Config.instance.CursedDock.AddCursedDockPlayCount();
+
+            controller.ReceiveCursedDockClearEvent(body);
+        }
+    }
+}

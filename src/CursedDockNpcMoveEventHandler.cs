@@ -1,0 +1,45 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+using LocalCommon;
+
+/// <summary>
+/// This handler is registered under the NPC clicked event code, but it reads its body as an NPC
+/// move body.
+/// </summary>
+public class CursedDockNpcMoveEventHandler : PhotonEventHandler
+{
+    public CursedDockNpcMoveEventHandler(CursedDockController controller)
+        : base(controller)
+    {
+
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommonDataName.CursedDockNpcClickedEvent; }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    /// <summary>
+    /// Events are ignored when the bound controller is not a cursed dock controller.
+    /// </summary>
+    public override void OnHandleEvent(EventData eventData)
+    {
+        CursedDockController controller = this.controller as CursedDockController;
+
+        if (controller != null)
+        {
+            ServerEventBody.SEBCursedDockNpcMoveEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockNpcMoveEventBody>((byte[])eventData.Parameters[1]);
+
+            controller.ReceiveCursedDockNpcMove(body);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+using LocalCommon;
+
+public class CursedDockPlayStartEventHandler : PhotonEventHandler
+{
+    public CursedDockPlayStartEventHandler(CursedDockController controller)
+        : base(controller)
+    {
+
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommonDataName.CursedDockPlayStartEvent; }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        Debug.Log("CursedDockPlayStartEventHandler");
+
+        CursedDockController controller = this.controller as CursedDockController;
+
+        if (controller != null)
+        {
+            // The start body is optional; start-up goes ahead whether or not it is present.
+            if ((byte[])eventData.Parameters[1] != null)
+            {
+                ServerEventBody.SEBCursedDockPlayStartEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockPlayStartEventBody>((byte[])eventData.Parameters[1]);
+            }
+            ((InGame)controller.ControlledView).gameUI.DungeonStart();
+
+            controller.ReceiveCursedDockPlayStartEvent();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// 일일 컨텐츠 추가 핸들러
+/// </summary>
+public class DailyContentAddEventHandler :  PhotonEventHandler
+{
+	GameUIController _controller;
+
+	public DailyContentAddEventHandler(GameUIController controller) : base(null) {
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)RappelzOperationCode.None;
+		}
+	}
+	public override int? SubCode { get { return base.SubCode; } }
+	
+	/// <summary>
+	/// The body's three fields are passed through as they are; the payload is read from OutData.
+	/// </summary>
+	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData) {
+
+		UnityEngine.Debug.Log("DailyContentAddEventHandler::OnHandleEvent : " + eventData.Code);
+		
+		SEBDailyContentAddEventBody dailyContentAddEvent =  Body.DeserializeRaw<SEBDailyContentAddEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.OutData]);
+		
+		_controller.EventDailyContentAdd(dailyContentAddEvent.date, dailyContentAddEvent.dailyQuest, dailyContentAddEvent.suppressionQuest);
+	}
+}

@@ -1,0 +1,54 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using ClientCommon.Info;
+using ClientCommon.Handler;
+using ClientCommon.CommandBody;
+using ClientCommon.IDTranslate;
+using ExitGames.Client.Photon.StructWrapping;
+using Recipes;
+
+/// <summary>
+/// Handles the reply to a pet disassembly paid with diamonds; failures are dropped without any
+/// message.
+/// </summary>
+public class DisassemblePetDiaHandler : PhotonOperationHandler
+{
+    #region Private Variables
+    private GameUIController _controller;
+    #endregion
+
+    #region Constructor
+    public DisassemblePetDiaHandler(GameUIController controller) : base()
+    {
+        this._controller = controller;
+    }
+    #endregion
+
+    #region Public Properties
+    public override byte Code
+    {
+        get
+        {
+            return (byte)OperationCode.DisassemblePetDia;
+        }
+    }
+    #endregion
+
+    #region Public Functions
+    public override void OnHandleResponse(OperationResponse response)
+    {
+        UnityEngine.Debug.Log("DisassemblePetDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+
+        if (response.ReturnCode == (short)Result.Success)
+        {
+            // Decoded only on success, so a failure reply needs no body.
+            DisassemblePetDiaResponseBody body = Body.DeserializeRaw<DisassemblePetDiaResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            this._controller.ResponseDiaDisassemblePet(body);
+        }
+        else
+        {
+            // 잘못된 패킷을 보냄
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,42 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Forwards looted drop object events to the in-game controller with the whole decoded body.
+/// </summary>
+public class DropObjectLootedEventHandler : PhotonEventHandler
+{
+	public DropObjectLootedEventHandler(InGameController controller) : base(controller)
+	{
+
+	}
+
+	public override byte Code
+	{
+		get
+		{
+			return (byte)PhotonEventCode.DropObjectLooted;
+		}
+	}
+
+	public override int? SubCode
+	{
+		get
+		{
+			return base.SubCode;
+		}
+	}
+
+	public override void OnHandleEvent(EventData eventData)
+	{
+		InGameController controller = base.Controller as InGameController;
+		if (controller != null)
+		{
+			var body = Body.DeserializeRaw<SEBDropObjectLootedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+
+			controller.ReceiveDropObjectLootedEvent(body);
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using ClientCommon.Info;
+using ClientCommon.Handler;
+using ClientCommon.CommandBody;
+using ClientCommon.IDTranslate;
+using ExitGames.Client.Photon.StructWrapping;
+
+/// <summary>
+/// Handles the fame trophy enchant reply; the controller receives the body whatever the return code
+/// is.
+/// </summary>
+public class EnchantFameTrophyHandler : PhotonOperationHandler
+{
+    #region Private Variables
+    private GameUIController _controller;
+    #endregion
+
+    #region Constructor
+    public EnchantFameTrophyHandler(GameUIController controller) : base()
+    {
+        this._controller = controller;
+    }
+    #endregion
+
+    #region Public Properties
+    public override byte Code
+    {
+        get
+        {
+            return (byte)OperationCode.EnchantFameTrophy;
+        }
+    }
+    #endregion
+
+    #region Public Functions
+    public override void OnHandleResponse(OperationResponse response)
+    {
+        UnityEngine.Debug.Log("EnchantFameTrophy::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+
+        // There is no return code check, so every reply must carry a decodable body and the
+        // controller handles failures itself.
+        EnchantFameTrophyResponseBody body = Body.DeserializeRaw<EnchantFameTrophyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        this._controller.ResponseEnchantFameTrophy(body);
+     }
+    #endregion
+}

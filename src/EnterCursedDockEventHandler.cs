@@ -1,0 +1,41 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+using LocalCommon;
+
+/// <summary>
+/// Passes another hero's dungeon entry to the controller so that the hero is added to the scene.
+/// </summary>
+public class EnterCursedDockEventHandler : PhotonEventHandler
+{
+    public EnterCursedDockEventHandler(CursedDockController controller)
+        : base(controller)
+    {
+
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommonDataName.EnterPartyDungeonEvent; }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
+        CursedDockController controller = this.controller as CursedDockController;
+        if (controller != null)
+        {
+            ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
+            // Only the hero data is passed on; the rest of the body is not used here.
+            controller.ReceiveEnterUser(body.accountHero);
+        }
+    }
+}

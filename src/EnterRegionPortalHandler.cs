@@ -1,0 +1,45 @@
+using Photon.LoadBalancing.ClientCommon;
+using Photon.LoadBalancing.Common;
+using ClientCommon;
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon.CommandBody;
+using Photon.LoadBalancing.ClientCommon.Handlers;
+
+public class EnterRegionPortalHandler : PhotonOperationHandler
+    {
+        public EnterRegionPortalHandler(RegionController controller)
+            : base(controller)
+        {
+        }
+
+        public override byte Code
+        {
+            get
+            {
+                return (byte)RegionOperationCode.EnterPortal;
+            }
+        }
+
+        public override void OnHandleResponse(OperationResponse response)
+        {
+#if !ALL_PRODUCTION_BUILD
+            Debug.Log("EnterPortalHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+#endif
+            RegionController regionController = this.ReceivingObject as RegionController;
+            
+			byte[] bodyRaw = (byte[])response.Parameters[(byte)Photon.LoadBalancing.ClientCommon.RegionParameterCode.Body];
+            if (bodyRaw != null)
+            {
+                if (regionController != null)
+                {
+                    EnterPortalResponseBody enterPortalResponse = Body.DeserializeRaw<EnterPortalResponseBody>(bodyRaw) as EnterPortalResponseBody;
+                    regionController.ReceiveEnterPlayer(enterPortalResponse.myAccountHero, enterPortalResponse.accountHeroes, enterPortalResponse.monsters, enterPortalResponse.dropObjects);
+                }
+            }
+            else
+            {
+                regionController.ReceiveEnterPlayer(Config.instance.SelectedPlayCharacter.MyAccountHero.ToPDAccountHero(), null, null, null);
+            }
+        }
+    }

@@ -1,0 +1,61 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using ClientCommon.Info;
+using ClientCommon.Handler;
+using ClientCommon.CommandBody;
+using ClientCommon.IDTranslate;
+using ExitGames.Client.Photon.StructWrapping;
+
+/// <summary>
+/// Handles the essence exchange round reward claim, using the same three failure toasts as the
+/// other exchange replies.
+/// </summary>
+public class EssenceExchangeRoundRewardReceiveHandler : PhotonOperationHandler
+{
+    #region Private Variables
+    private GameUIController _controller;
+    #endregion
+
+    #region Constructor
+    public EssenceExchangeRoundRewardReceiveHandler(GameUIController controller) : base()
+    {
+        this._controller = controller;
+    }
+    #endregion
+
+    #region Public Properties
+    public override byte Code
+    {
+        get
+        {
+            return (byte)OperationCode.EssenceExchangeRoundRewardReceive;
+        }
+    }
+    #endregion
+
+    #region Public Functions
+    public override void OnHandleResponse(OperationResponse response)
+    {
+        UnityEngine.Debug.Log("EssenceExchangeRoundRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+
+        // Decoded before the return code is checked, so failure replies must also carry a body.
+        EssenceExchangeRoundRewardReceiveResponseBody body = Body.DeserializeRaw<EssenceExchangeRoundRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        if (response.ReturnCode == (short)Result.Success)
+        {
+            this._controller.ResponseEssenceExchangeRoundRewardReceive(body);
+        }
+        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        {
+            this._controller._view.DisplayToastMessage(Config.instance.Dic["A19_TXT_060"], ToastType.Normal, ToastPosition.Center);
+        }
+        else if (response.ReturnCode == (short)EssenceExchangeResult.EventPeriodEndedOperate)
+        {
+            this._controller._view.DisplayToastMessage(Config.instance.Dic["A19_TXT_059"], ToastType.Normal, ToastPosition.Center);
+        }
+        else
+        {
+            this._controller._view.DisplayToastMessage(Config.instance.Dic["A19_TXT_061"], ToastType.Normal, ToastPosition.Center);
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+using LocalCommon;
+
+/// <summary>
+/// The exit reply is accepted but not handled.
+/// </summary>
+public class ExitCursedDockHandler : PhotonOperationHandler
+{
+    public ExitCursedDockHandler(CursedDockController controller)
+        : base(controller)
+    {
+    }
+
+    public override byte Code
+    {
+        get { return (byte)ClientCommandName.ExitDungeon; }
+    }
+
+    public override void OnHandleResponse(OperationResponse response)
+    { 
+    }
+}

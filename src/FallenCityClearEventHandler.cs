@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon;
+using LocalCommon;
+
+public class FallenCityClearEventHandler : PhotonEventHandler
+{
+    public FallenCityClearEventHandler(FallenCityController controller)
+        : base(controller)
+    {
+
+    }
+
+    public override byte Code
+    {
+        get { return (byte)CommonDataName.FallenCityClearEvent; }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        // Estimated server time: the last synced time plus the real seconds that have passed since
+        // that sync.
+        DateTime serverTime = Config.instance.GameConfig.ServerTime + TimeSpan.FromSeconds((double)(Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup));
+
+        FallenCityController controller = this.controller as FallenCityController;
+
+        if (controller != null)
+        {
+            ServerEventBody.SEBFallenCityClearEventBody body = Body.DeserializeRaw<ServerEventBody.SEBFallenCityClearEventBody>((byte[])eventData.Parameters[1]);
+            // If the clear's date is not today's server date, the daily counts are reset before
+            // this play is counted.
+            if (body.date != serverTime.Date)
+            {
+                Config.instance.ResetDungeonCounts();
+            }
+            Config.instance.FallenCity.AddPlayCount();
+
+            controller.ReceiveFallenCityClearEvent(body);
+        }
+    }
+}

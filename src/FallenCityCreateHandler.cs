@@ -1,0 +1,40 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon.PacketData;
+using LocalCommon;
+using ClientCommon;
+
+/// <summary>
+/// Built with a null base controller; the reply goes to the game UI controller stored in this
+/// handler.
+/// </summary>
+public class FallenCityCreateHandler : PhotonOperationHandler
+{
+    GameUIController _controller;
+
+    public FallenCityCreateHandler(GameUIController controller)
+        : base(null)
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get { return (byte)ClientCommandName.FallenCityCreate; }
+    }
+
+    public override void OnHandleResponse(OperationResponse response)
+    {
+        if (response.ReturnCode == (short)ReturnCode.Success)
+        {
+            CommandBody.FallenCityCreateResponseBody body = Body.DeserializeRaw<CommandBody.FallenCityCreateResponseBody>((byte[])response.Parameters[2]);
+
+            _controller.ResponseFallenCityCreate(body, response.ReturnCode);
+        }
+        else
+        {
+            // On failure, null is passed with the return code, so the UI can show the reason.
+            _controller.ResponseFallenCityCreate(null, response.ReturnCode);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using ClientCommon;
+
+/// <summary>
+/// Server-pushed game notice. The event carries no return code, so every notice is decoded and
+/// forwarded.
+/// </summary>
+public class GameNoticeEventHandler : PhotonEventHandler
+{
+    private GameUIController _controller;
+
+    public GameNoticeEventHandler(GameUIController controller) : base()
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return (byte)EventCode.GameNotice;
+        }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+    {
+        Debug.Log("GameNoticeEventHandler::OnHandleEvent : " + eventData.Code);
+
+        // Event bodies are read from parameter key 1, not from ParameterCode.Body as operation
+        // replies are.
+        ServerEventBody.SEBGameNoticeEventBody body = Body.DeserializeRaw<ServerEventBody.SEBGameNoticeEventBody>((byte[])eventData.Parameters[(byte)1]);
+        _controller.EventGameNotice(body);
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using ClientCommon;
+
+/// <summary>
+/// Passes the details of a market gear product to the UI controller.
+/// </summary>
+public class GearDetailMarketProductHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+
+    public GearDetailMarketProductHandler(GameUIController controller) : base()
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return (byte)OperationCode.GearDetailMarketProduct;
+        }
+    }
+
+    /// <summary>
+    /// Decoding happens only on success; failed replies are logged and not forwarded.
+    /// </summary>
+    public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+    {
+        Debug.Log("GearDetailMarketProductHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+
+        if (response.ReturnCode == (short)ReturnCode.Success)
+        {
+            CommandBody.GearDetailMarketProductResponseBody body = Body.DeserializeRaw<CommandBody.GearDetailMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            _controller.ResponseGearDetailMarketProduct(body);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Magic powder gained from disassembling gear of one grade.
+/// </summary>
+public class GearGradeDisassembleResult
+{
+    public GearGradeDisassembleResult(int nGearId, int nGrade, int nMagicPowder)
+    {
+        GearId = nGearId;
+        Grade = nGrade;
+        MagicPowder = nMagicPowder;
+    }
+
+    public int GearId { get; private set; }
+    public int Grade { get; private set; }
+    public int MagicPowder { get; private set; }
+}

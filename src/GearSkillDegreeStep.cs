@@ -1,0 +1,23 @@
+/// <summary>
+/// One skill degree step: the degree needed and the offense factor it grants.
+/// </summary>
+public class GearSkillDegreeStep
+{
+    public GearSkillDegreeStep(int nGearId, int nGrade, int nStep, int nRequiredSkillDegree, float fOffenseFactor)
+    {
+        GearId = nGearId;
+        Grade = nGrade;
+        Step = nStep;
+        RequiredSkillDegree = nRequiredSkillDegree;
+        OffenseFactor = fOffenseFactor;
+    }
+
+    public int GearId { get; private set; }
+    public int Grade { get; private set; }
+    public int Step { get; private set; }
+    /// <summary>
+    /// GearGrade expects steps ordered by this value.
+    /// </summary>
+    public int RequiredSkillDegree { get; private set; }
+    public float OffenseFactor { get; private set; }
+}

@@ -1,0 +1,38 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// 광물 채취 시작 이벤트 핸들러
+/// </summary>
+public class GouthanMineMiningStartEventHandler : PhotonEventHandler
+{
+	// 생성자
+	public GouthanMineMiningStartEventHandler (GouthanMineController controller) : base (controller)
+	{
+	}
+
+	// 코드
+	public override byte Code {
+		get { return (byte)EventCode.ServerEvent; }
+	}
+
+	public override int? SubCode {
+		get { return base.SubCode; }
+	}
+
+    /// <summary>
+    /// 이벤트 처리
+    /// </summary>
+    /// <param name="eventData"></param>
+    public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
+	{
+		// The handler does nothing if the base controller is not a GouthanMineController.
+		GouthanMineController controller = _controller as GouthanMineController;
+		if (controller != null) {
+			// The event gives the hero and mineral instance ids that the controller records.
+			SEBGouthanMineMiningStartEventBody body = Body.DeserializeRaw<SEBGouthanMineMiningStartEventBody> (
+				                                             (byte[])eventData.Parameters [(byte)Event.ParameterKey.EventMessageBody]);
+			controller.ReceiveGouthanMineMiningStartEvent (body);
+		}
+	}
+}

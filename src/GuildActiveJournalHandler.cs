@@ -1,0 +1,38 @@
+using UnityEngine;
+using ClientCommon;
+
+/// <summary>
+/// Passes the guild activity journal to the UI controller.
+/// </summary>
+public class GuildActiveJournalHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+
+    public GuildActiveJournalHandler(GameUIController controller) : base()
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return (byte)OperationCode.GuildActiveJournal;
+        }
+    }
+
+    public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+    {
+        Debug.Log("GuildActiveJournalHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+
+        if (response.ReturnCode == (short)ReturnCode.Success)
+        {
+            CommandBody.GuildActiveJournalResponseBody body = Body.DeserializeRaw<CommandBody.GuildActiveJournalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            _controller.ResponseGuildActiveJournal(body);
+        }
+		else if(response.ReturnCode == 101)
+		{
+			_controller.GuildException();
+		}
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using ClientCommon;
+
+/// <summary>
+/// Server-pushed notice that a guild application was accepted.
+/// </summary>
+public class GuildApplicationAcceptedEventHandler : PhotonEventHandler
+{
+    private GameUIController _controller;
+
+    public GuildApplicationAcceptedEventHandler(GameUIController controller) : base()
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return (byte)EventCode.GuildApplicationAccepted;
+        }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+    {
+        Debug.Log("SEBGuildApplicationAcceptedEventBody::OnHandleEvent : " + eventData.Code);
+
+        // The controller may be null here, so the event is skipped without even decoding the body.
+        if(_controller != null)
+        {
+            ServerEventBody.SEBGuildApplicationAcceptedEventBody body = Body.DeserializeRaw<ServerEventBody.SEBGuildApplicationAcceptedEventBody>((byte[])eventData.Parameters[(byte)1]);
+            _controller.ResponseGuildApplicationAcceptEvent(body);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using ClientCommon;
+
+/// <summary>
+/// Server-pushed notice that a guild application was received.
+/// </summary>
+public class GuildApplicationReceivedEventHandler : PhotonEventHandler
+{
+    private GameUIController _controller;
+
+    public GuildApplicationReceivedEventHandler(GameUIController controller) : base()
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return (byte)EventCode.GuildApplicationReceived;
+        }
+    }
+
+    public override int? SubCode
+    {
+        get
+        {
+            return base.SubCode;
+        }
+    }
+
+    public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+    {
+        Debug.Log("SEBGuildApplicationReceivedEventBody::OnHandleEvent : " + eventData.Code);
+
+        // If the controller is null, the event is ignored and its body is left undecoded.
+        if(_controller != null)
+        {
+            ServerEventBody.SEBGuildApplicationReceivedEventBody body = Body.DeserializeRaw<ServerEventBody.SEBGuildApplicationReceivedEventBody>((byte[])eventData.Parameters[(byte)1]);
+            _controller.ResponseGuildApplicationReceivedEvent(body);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+/// <summary>
+/// Handles the reply to a GUILD_BATTLEFIELD_ABANDON request. Only a successful reply is decoded and
+/// reaches the controller.
+/// </summary>
+public class GuildBattlefieldAbandonHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildBattlefieldAbandonHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_ABANDON;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildBattlefieldAbandonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldAbandonResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildBattlefieldAbandon(body);
+		}
+		else
+		{
+			// Each listed failure case only breaks, so every failure, listed or not, ends with the
+			// log line and no interface change.
+			switch(response.ReturnCode)
+			{
+				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_EXIST_MAP :
+				{
+					break;
+				}
+				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				{
+					break;
+				}
+				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_OWN_DIA :
+				{
+					break;
+				}
+
+			}			
+		}
+		
+	}
+	
+}

@@ -1,0 +1,47 @@
+/// <summary>
+/// Handles the reply to a GUILD_BATTLEFIELD_EXIT request. On success the decoded body goes to the
+/// controller.
+/// </summary>
+public class GuildBattlefieldExitHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildBattlefieldExitHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_EXIT;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildBattlefieldExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldExitResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildBattlefieldExit(body);
+		}
+		else
+		{
+			// NOT_EXIST_MAP is matched but only breaks, so any failure ends with the log line
+			// alone.
+			switch(response.ReturnCode)
+			{
+				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_EXIST_MAP :
+				{
+					break;
+				}
+
+			}			
+		}
+		
+	}
+	
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// Decodes the battlefield start event, which carries members and camps. It is ignored unless the
+/// controller is a GuildBattlefieldController.
+/// </summary>
+public class GuildBattlefieldStartEventHandler : PhotonEventHandler
+{
+    public GuildBattlefieldStartEventHandler(GuildBattlefieldController controller)
+        : base(controller)
+    {
+    }
+
+    public override byte Code
+    {
+        get { return (byte)ServerEventCode.Normal; }
+    }
+
+    public override int? SubCode
+    {
+        get { return base.SubCode; }
+    }
+
+    public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+    {
+        GuildBattlefieldController controller = base.controller as GuildBattlefieldController;
+        if (controller != null)
+        {
+            SEBGuildBattlefieldStartEventBody body =
+                Body.DeserializeRaw<SEBGuildBattlefieldStartEventBody>(
+                (byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+
+            controller.ReceiveGuildBattlefieldStart(body);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+/// <summary>
+/// Handles the reply to a GUILD_BATTLEFIELD_UN_OWN_DIA_PRAISE request.
+/// </summary>
+public class GuildBattlefieldUnOwnDiaPraiseHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildBattlefieldUnOwnDiaPraiseHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_UN_OWN_DIA_PRAISE;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildBattlefieldUnOwnDiaPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		
+        // The body is decoded for every reply, failed ones included, so each reply must carry a
+        // BODY byte array. Only success reaches the controller.
+        var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldUnOwnDiaPraiseResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+            _controller.ResponseGuildBattlefieldUnOwnDiaPraise(body);
+		}
+		
+	}
+	
+}

@@ -1,0 +1,47 @@
+/// <summary>
+/// Handles the reply to a GUILD_CHANGE_AUTO_JOIN request.
+/// </summary>
+public class GuildChangeAutoJoinHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildChangeAutoJoinHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_CHANGE_AUTO_JOIN;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildChangeAutoJoinHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildChangeAutoJoinResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildChangeAutoJoin(body);
+		}
+		else
+		{
+			// Only GUILD_NOT_JOIN sends the controller down its guild exception path. Every other
+			// failure code is logged and otherwise ignored.
+			switch(response.ReturnCode)
+			{
+				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				{
+					_controller.GuildException();
+					break;
+				}
+
+			}			
+		}
+		
+	}
+	
+}

@@ -1,0 +1,39 @@
+/// <summary>
+/// Handles the reply to a GUILD_CHANGE_MEMBER_GRADE request.
+/// </summary>
+public class GuildChangeMemberGradeHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildChangeMemberGradeHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_CHANGE_MEMBER_GRADE;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildChangeMemberGradeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildChangeMemberGradeResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildChangeMemberGrade(body);
+		}
+		else
+		{
+			// Any nonzero code goes to the controller unchanged, so the choice of message for each
+			// failure code is made there, not here.
+			_controller.GuildChangeMemberGradeFail(response.ReturnCode);		
+		}
+		
+	}
+	
+}

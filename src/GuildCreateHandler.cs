@@ -1,0 +1,39 @@
+/// <summary>
+/// Handles the reply to a GUILD_CREATE request.
+/// </summary>
+public class GuildCreateHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildCreateHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_CREATE;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildCreateHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildCreateResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildCreate(body);
+		}
+		else
+		{
+			// Every failure code goes to the controller as is. This handler does not filter or map
+			// the codes.
+			_controller.GuildCreateFail(response.ReturnCode);		
+		}
+		
+	}
+	
+}

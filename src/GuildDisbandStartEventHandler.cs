@@ -1,0 +1,45 @@
+/// <summary>
+/// Receives the GUILD_DISBAND_START push notice and forwards the decoded body to the controller.
+/// </summary>
+public class GuildDisbandStartEventHandler : PhotonEventHandler
+{
+
+	GameUIController _controller;
+
+	public GuildDisbandStartEventHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.ServerEventCode.GUILD_DISBAND_START;
+		}
+	}
+	
+	public override int? SubCode {
+        get {
+            return base.SubCode;
+        }
+    }
+
+	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+	{
+		UnityEngine.Debug.Log("SEBGuildDisbandStartEventBody::OnHandleEvent : " + eventData.Code);
+
+		// Without a controller the event is only logged and its body is never decoded.
+		if(_controller != null)
+		{
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildDisbandStartEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.EventParameterCode.EVENT_BODY]);
+			_controller.ResponseGuildDisbandStartEvent(body);
+
+		}
+		
+		
+	
+		
+	}
+
+	
+
+}

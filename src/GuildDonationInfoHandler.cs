@@ -1,0 +1,47 @@
+/// <summary>
+/// Handles the reply to a GUILD_DONATION_INFO request.
+/// </summary>
+public class GuildDonationInfoHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildDonationInfoHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_DONATION_INFO;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildDonationInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDonationInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildDonationInfo(body);
+		}
+		else
+		{
+			// Only GUILD_NOT_JOIN triggers the controller's guild exception path. All other
+			// failure codes end with the log line.
+			switch(response.ReturnCode)
+			{
+				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				{
+					_controller.GuildException();
+					break;
+				}
+
+			}			
+		}
+		
+	}
+	
+}

@@ -1,0 +1,39 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Decodes the fail event and hands it to the dungeon controller, which revives the dead and shows
+/// the failure panel.
+/// </summary>
+public class GuildDungeonFailEventHandler : PhotonEventHandler
+{
+	public GuildDungeonFailEventHandler(GuildDungeonController controller)
+		: base(controller)
+	{ }
+	
+	public override byte Code
+	{
+		get { return (byte)ServerEventCode.Normal; }
+	}
+	
+	public override int? SubCode
+	{
+		get { return base.SubCode; }
+	}
+	
+	public override void OnHandleEvent(EventData eventData)
+	{
+        UnityEngine.Debug.Log("GuildDungeonFailEventHandler :: " + eventData.Code);
+        GuildDungeonController controller = base.controller as GuildDungeonController;
+		if (controller != null)
+		{
+            SEBGuildDungeonFailEventBody body = 
+				Body.DeserializeRaw<SEBGuildDungeonFailEventBody>(
+					(byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+			
+			controller.ReceiveGuildDungeonFailEvent(body);
+		}
+	}
+}

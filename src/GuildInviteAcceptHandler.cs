@@ -1,0 +1,39 @@
+/// <summary>
+/// Handles the reply to a GUILD_INVITE_ACCEPT request.
+/// </summary>
+public class GuildInviteAcceptHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildInviteAcceptHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_INVITE_ACCEPT;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildInviteAcceptHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildInviteAcceptResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildInviteAccept(body);
+		}
+		else
+		{
+			// Every failure code goes to the controller unchanged, and the controller decides what
+			// to show for it.
+			_controller.GuildInviteAcceptFail(response.ReturnCode);		
+		}
+		
+	}
+	
+}

@@ -1,0 +1,45 @@
+/// <summary>
+/// Receives the GUILD_INVITED push notice and forwards the decoded body to the controller.
+/// </summary>
+public class GuildInvitedEventHandler : PhotonEventHandler
+{
+
+	GameUIController _controller;
+
+	public GuildInvitedEventHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.ServerEventCode.GUILD_INVITED;
+		}
+	}
+	
+	public override int? SubCode {
+        get {
+            return base.SubCode;
+        }
+    }
+
+	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
+	{
+		UnityEngine.Debug.Log("SEBGuildInvitedEventBody::OnHandleEvent : " + eventData.Code);
+
+		// Without a controller the event is only logged and its body is never decoded.
+		if(_controller != null)
+		{
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildInvitedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.EventParameterCode.EVENT_BODY]);
+			_controller.ResponseGuildInvitedEvent(body);
+
+		}
+		
+		
+	
+		
+	}
+
+	
+
+}

@@ -1,0 +1,47 @@
+/// <summary>
+/// Handles the reply to a GUILD_MANDATE request.
+/// </summary>
+public class GuildMandateHandler : PhotonOperationHandler
+{
+
+	GameUIController _controller;
+
+	public GuildMandateHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+
+	public override byte Code {
+		get {
+			return (byte)ClientCommon.CommandCode.GUILD_MANDATE;
+		}
+	}
+
+	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+	{
+		UnityEngine.Debug.Log("GuildMandateHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		{
+            
+
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildMandateResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+            _controller.ResponseGuildMandate(body);
+		}
+		else
+		{
+			// Only NOT_EXIST_CHARACTER_NAME triggers the controller's target character exception
+			// path. Every other failure code is only logged.
+			switch(response.ReturnCode)
+			{
+				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_EXIST_CHARACTER_NAME :
+				{
+					_controller.GuildTargetCharacterException();
+					break;
+				}
+
+			}			
+		}
+		
+	}
+	
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using ExitGames.Client.Photon;
+using ClientCommon.CommandBody;
+using ClientCommon;
+
+/// <summary>
+/// Decodes the guild member list reply. It also reacts to the player not being in a guild.
+/// </summary>
+public class GuildRequestGuildMemberListHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+
+    public GuildRequestGuildMemberListHandler (GameUIController controller) : base (null)
+    {
+        this._controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+
+    public override void OnHandleResponse (OperationResponse response)
+    {
+        Debug.Log ("GuildRequestGuildMemberListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        
+        // operation result ok
+        if (response.ReturnCode == (int)Res.OK) {
+            GuildRequestGuildMemberListResponseBody response_body
+                = Body.DeserializeRaw<GuildRequestGuildMemberListResponseBody>
+                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+            
+            this._controller.ResponseGuildRequestGuildMemberList (response_body);
+
+        } else if(response.ReturnCode == (int)Res.NotGuildMember){
+            this._controller.GuildException ();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using ClientCommon;
+using ClientCommon.ServerEventBody;
+using ExitGames.Client.Photon;
+
+using UnityEngine;
+
+/// <summary>
+/// Forwards abnormal state hits on a hero to the in-game controller once the body has been decoded.
+/// </summary>
+public class HeroAbnormalStateHitEventHandler : PhotonEventHandler{
+	public HeroAbnormalStateHitEventHandler(InGameController controller):base(controller){
+
+	}
+
+	public override byte Code{
+		get{
+			return (byte)PhotonEventCode.AbnormalStateHit;
+		}
+	}
+
+	public override int? SubCode
+	{
+		get
+		{
+			return base.SubCode;
+		}
+	}
+
+	public override void OnHandleEvent(EventData eventData)
+	{
+		InGameController controller = base.Controller as InGameController;
+		if (controller != null)
+		{
+			var body = Body.DeserializeRaw<SEBHeroAbnormalStateHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+
+			controller.ReceiveHeroAbnormalStateHit(body);
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using ExitGames.Client.Photon;
+using ClientCommon.CommandBody;
+using ClientCommon;
+using UnityEngine;
+
+/// <summary>
+/// Handles the reply to inheriting attribute enchant levels paid with dia. It shares its success
+/// path with the non-dia version.
+/// </summary>
+public class InheritGearAttrEnchantLevelbyDiaHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+
+    public InheritGearAttrEnchantLevelbyDiaHandler (GameUIController controller) : base (null)
+    {
+        this._controller = controller;
+    }
+
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+
+    public override void OnHandleResponse (OperationResponse response)
+    {
+        Debug.Log ("InheritGearAttrEnchantLevelbyDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        
+        if (response.ReturnCode == (int)Res.OK) {
+            InheritGearAttrEnchantLevelbyDiaResponseBody response_body
+                = Body.DeserializeRaw<InheritGearAttrEnchantLevelbyDiaResponseBody> (
+                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+            
+            // This uses the same controller method as the non-dia handler, so that method must
+            // accept both body types.
+            this._controller.ResponseInheritGearAttrEnchantLevel (response_body);
+        }  else if(response.ReturnCode == 101){
+            this._controller.TradeExceptionMessage(99);
+        }else {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// Empty MonoBehaviour with no behaviour yet.
+/// </summary>
+public class JobBattlefieldCompletedEventHandler : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}

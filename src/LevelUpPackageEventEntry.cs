@@ -1,0 +1,19 @@
+/// <summary>
+/// A money-only tier claimable from RequiredHeroLevel; IsRewarded starts false.
+/// </summary>
+public class LevelUpPackageEventEntry
+{
+    public LevelUpPackageEventEntry(int nEntryId, int nRequiredHeroLevel, int nMoneyType, int nAmount)
+    {
+        EntryId = nEntryId;
+        RequiredHeroLevel = nRequiredHeroLevel;
+        MoneyType = nMoneyType;
+        Amount = nAmount;
+        IsRewarded = false;
+    }
+    public int EntryId { get; private set; }
+    public int RequiredHeroLevel { get; private set; }
+    public int MoneyType { get; private set; }
+    public int Amount { get; private set; }
+    public bool IsRewarded { get; set; }
+}

@@ -1,0 +1,42 @@
+using ClientCommon;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Handles the reply to a skill level-up. Code 101 shows a toast, and any other failure is only
+/// logged.
+/// </summary>
+public class LevelUpSkillHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+
+	public override byte Code
+	{
+		get
+		{
+			return 0;
+		}
+	}
+
+	public LevelUpSkillHandler(GameUIController controller)
+		: base(null)
+	{
+		_controller = controller;
+	}
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("LevelUpSkillHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		// The body is decoded before the return code is checked, so parameter key 2 is read on
+		// every reply, failures included.
+		CommandBody.LevelUpSkillResponseBody levelUpSkillResponseBody = Body.DeserializeRaw<CommandBody.LevelUpSkillResponseBody>((byte[])response.Parameters[2]);
+		if (response.ReturnCode == 0)
+		{
+			_controller.ResponseLevelUpSkill(levelUpSkillResponseBody);
+		}
+		else if (response.ReturnCode == 101)
+		{
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using ClientCommon;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Handles the reply to a mail receive. Code 101 shows a toast, and other failures are only logged.
+/// </summary>
+public class MailReceiveHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+
+	public override byte Code
+	{
+		get
+		{
+			return 0;
+		}
+	}
+
+	public MailReceiveHandler(GameUIController controller)
+		: base(null)
+	{
+		_controller = controller;
+	}
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("MailReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		// The body is decoded before the code check, so parameter key 2 is read on failures too.
+		CommandBody.MailReceiveResponseBody mailReceiveResponseBody = Body.DeserializeRaw<CommandBody.MailReceiveResponseBody>((byte[])response.Parameters[2]);
+		if (response.ReturnCode == 0)
+		{
+			_controller.ResponseReceiveMail(mailReceiveResponseBody);
+		}
+		else if (response.ReturnCode == 101)
+		{
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
+		}
+	}
+}

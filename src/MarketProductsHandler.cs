@@ -1,0 +1,35 @@
+using ClientCommon;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Handles the reply to a market products list request. Only code 0 forwards the decoded list.
+/// </summary>
+public class MarketProductsHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+
+	public override byte Code
+	{
+		get
+		{
+			return 0;
+		}
+	}
+
+	public MarketProductsHandler(GameUIController controller)
+		: base(null)
+	{
+		_controller = controller;
+	}
+
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("MarketProductsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if (response.ReturnCode == 0)
+		{
+			CommandBody.MarketProductsResponseBody marketProductsResponseBody = Body.DeserializeRaw<CommandBody.MarketProductsResponseBody>((byte[])response.Parameters[2]);
+			_controller.ResponseMarketProducts(marketProductsResponseBody);
+		}
+	}
+}

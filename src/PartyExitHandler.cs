@@ -1,0 +1,32 @@
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// Handles the reply to leaving the party.
+/// </summary>
+public class PartyExitHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+	public PartyExitHandler(GameUIController controller) : base(null)
+	{
+		_controller = controller;
+	}
+	public override byte Code { get { return (byte)OperationCode.PartyExit; } }
+	
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		Debug.Log("PartyExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		{
+			// Success carries no body, so the controller is called with no arguments.
+			_controller.ResponsePartyExit();
+		}
+		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_MemberOnly)
+		{
+			_controller.PartyException((int)PhotonErrorCodes.Party_MemberOnly);
+		}
+	}
+}

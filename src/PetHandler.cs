@@ -1,0 +1,87 @@
+using ClientCommon;
+
+/// <summary>
+/// Handles pet collection activation; only a successful reply reaches the controller.
+/// </summary>
+public class PetCollectionActivateHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+    public PetCollectionActivateHandler(GameUIController controller) : base(null)
+    {
+        this._controller = controller;
+    }
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+    public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+    {
+        UnityEngine.Debug.Log("PetCollectionActivateHandler : " + response.ReturnCode + ":" + response.DebugMessage);
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.PetCollectionActivateResponseBody body = Body.DeserializeRaw<CommandBody.PetCollectionActivateResponseBody>((byte[])response.Parameters[2]);
+            _controller.ResponsePetCollectionActivate(body);
+        }
+    }
+}
+
+/// <summary>
+/// Handles pet detail data for a market product; errors are dropped without any message.
+/// </summary>
+public class PetDetailMarketProductHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+    public PetDetailMarketProductHandler(GameUIController controller) : base(null)
+    {
+        this._controller = controller;
+    }
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+    public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+    {
+        UnityEngine.Debug.Log("PetDetailMarketProductHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.PetDetailMarketProductResponseBody body = Body.DeserializeRaw<CommandBody.PetDetailMarketProductResponseBody>((byte[])response.Parameters[2]);
+            _controller.ResponsePetDetailMarketProduct(body);
+        }
+    }
+}
+
+/// <summary>
+/// Handles pet slot extension and passes on only the dia field, not the whole body.
+/// </summary>
+public class PetSlotExtendHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+    public PetSlotExtendHandler(GameUIController controller) : base(null)
+    {
+        this._controller = controller;
+    }
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+    public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+    {
+        UnityEngine.Debug.Log("PetSlotExtendHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        // A failed extension sends nothing back, so the controller gets no signal that the slot
+        // was not granted.
+        if (response.ReturnCode == 0)
+        {
+            CommandBody.PetSlotExtendResponseBody body = Body.DeserializeRaw<CommandBody.PetSlotExtendResponseBody>((byte[])response.Parameters[2]);
+            _controller.ResponsePetSlotExtend(body.dia);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to adding a ping log entry.
+/// </summary>
+public class PingLogAddHandler : PhotonOperationHandler
+{
+    private GameUIController _controller;
+    public PingLogAddHandler(GameUIController controller) : base(null)
+    {
+        this._controller = controller;
+    }
+    public override byte Code
+    {
+        get
+        {
+            return 0;
+        }
+    }
+    public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
+    {
+        UnityEngine.Debug.Log("PingLogAddHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
+        // The body is decoded before the return code is checked, so a failed reply that lacks key
+        // 2 throws here.
+        CommandBody.PingLogAddResponseBody body = Body.DeserializeRaw<CommandBody.PingLogAddResponseBody>((byte[])response.Parameters[2]);
+        if (response.ReturnCode == 0)
+        {
+            _controller.UpdatePingLogAdd(body);
+        }
+    }
+}

@@ -1,0 +1,688 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RTL;
+using UnityEngine;
+using UnityEngine.UI;
+using WebCommon;
+
+public partial class PopupExchangeShopControl : MonoBehaviour
+	{
+		/// <summary>
+		/// Fills and shows the equipment detail popup for one gear item, writing every section from
+		/// scratch on each open so nothing from a previously shown item survives. Sections are
+		/// filled top to bottom and the popup is made visible only at the end.
+		/// </summary>
+		private void OpenGearPopup(HeroGear heroGear)
+		{
+            // The popup and its localized strings are built once, on the first open. Later calls
+            // reuse the same hierarchy, which is why each section below resets the visibility of
+            // its own rows instead of relying on prefab defaults.
+            if(!m_bCreateInfoPopup)
+            {
+                CreateInfoPopup();
+                InitGearPopupString();
+                InitItemPopupString();
+            }
+
+			// This local is never read again; the popup is looked up a second time by path when it
+			// is finally shown.
+			Transform transform = base.transform.Find("PopupInfo");
+			// Content of the scrolling options panel, which holds the comparison, rare, element,
+			// rune, bless, awakening and gem blocks.
+			Transform transform2 = base.transform.Find("PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
+			Transform transform3 = base.transform.Find("PopupInfo/ImageEquipmentInfo");
+			int num = 1;
+			Dictionary<Attribute, float> dic = new Dictionary<Attribute, float>();
+			transform3.Find("ItemName").GetComponent<Text>().text = heroGear.ItemName;
+
+			Transform transform4 = transform3.Find("Sections/ItemSection");
+			// Frame and option sprites are keyed by grade as two zero-padded digits, so grade 3
+			// loads "grd_03".
+			transform4.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroGear.Grade.ToString("D2"));
+			transform4.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + heroGear.GearId.ToString());
+            SetTierTextColor(transform4.Find("Item/TextCount"), heroGear);
+			if(GetIsBlessed(heroGear))
+			{
+				transform4.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
+				transform4.Find("Item/ImageOption").gameObject.SetActive(true);
+			}
+			else
+			{
+				transform4.Find("Item/ImageOption").gameObject.SetActive(false);
+			}
+			transform4.Find("Item/ImageEquipment").gameObject.SetActive(true);
+			transform4.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
+			transform4.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
+			// The static gear definition is looked up by id only to choose the tier text format.
+			// If no definition is found, TextTier keeps whatever text it already had.
+			Gear gear = Config.instance.GearList.Find((Gear id) => id.GearId == heroGear.GearId);
+			if (gear != null)
+			{
+				if (gear.IsUltimateGear)
+				{
+					transform4.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_448"], heroGear.ItemColor, heroGear.GradeName);
+				}
+				else
+				{
+					transform4.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_051"], heroGear.ItemColor, heroGear.Tier, heroGear.GradeName);
+				}
+			}
+			// Gear type codes are grouped by hundreds, and the 100 to 199 group gets the one- or
+			// two-handed label and weapon type rows. For example, 105 / 100 == 1 shows them, while
+			// 205 hides them.
+			if (heroGear.GearType / 100 == 1)
+			{
+				transform4.Find("TextHand").GetComponent<Text>().text = ((!heroGear.TwoHand) ? Config.instance.Dic["A03_TXT_205"] : Config.instance.Dic["A03_TXT_206"]);
+				transform4.Find("TextWeapon").GetComponent<Text>().text = heroGear.GearTypeName;
+				transform4.Find("TextHand").gameObject.SetActive(true);
+				transform4.Find("TextWeapon").gameObject.SetActive(true);
+				transform4.Find("Image").gameObject.SetActive(true);
+			}
+			else
+			{
+				transform4.Find("TextHand").gameObject.SetActive(false);
+				transform4.Find("TextWeapon").gameObject.SetActive(false);
+				transform4.Find("Image").gameObject.SetActive(false);
+			}
+			// The lock frame is shown when the selected hero cannot equip this item.
+			transform4.Find("Item/ImageLockFrame").gameObject.SetActive(!heroGear.GetGearEquipable());
+
+			Transform transform5 = transform3.Find("Sections/QualificationSection");
+			if (heroGear.CheckCharacterType)
+			{
+				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
+				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
+			}
+			else
+			{
+				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
+				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
+			}
+			transform5.Find("TextJob/Text").GetComponent<Text>().text = heroGear.CharacterName;
+			if (heroGear.RequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
+			{
+				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
+				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
+			}
+			else
+			{
+				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
+				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
+			}
+			transform5.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
+
+			// From here on, num counts the stat requirements already placed. Only two slots exist,
+			// TextStat1 and TextStat2, so the first nonzero requirement takes slot 1 and the next
+			// takes slot 2. Both slots are hidden first so an item with fewer requirements does
+			// not keep rows from the last one.
+			num = 0;
+			transform5.Find("TextStat1").gameObject.SetActive(false);
+			transform5.Find("TextStat2").gameObject.SetActive(false);
+			if (heroGear.RequiredStrength > 0)
+			{
+				// The colour argument is a hex string passed into the format text. White means the
+				// hero meets the requirement, and red means the hero's stat is lower than
+				// required.
+				string arg = "FFFFFF";
+				if (heroGear.RequiredStrength > Config.instance.SelectedPlayCharacter.CharacterStrength)
+				{
+					arg = "FF0000";
+				}
+				if (num == 0)
+				{
+					// The arguments to GetAttrName, 1 to 4, are the attribute ids for strength,
+					// agility, intelligence and stamina in the order they are checked here.
+					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(1));
+					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStrength);
+					transform5.Find("TextStat1").gameObject.SetActive(true);
+				}
+				else
+				{
+					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(1));
+					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStrength);
+					transform5.Find("TextStat2").gameObject.SetActive(true);
+				}
+				num++;
+			}
+			if (heroGear.RequiredAgility > 0)
+			{
+				string arg2 = "FFFFFF";
+				if (heroGear.RequiredAgility > Config.instance.SelectedPlayCharacter.CharacterAgility)
+				{
+					arg2 = "FF0000";
+				}
+				if (num == 0)
+				{
+					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(2));
+					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredAgility);
+					transform5.Find("TextStat1").gameObject.SetActive(true);
+				}
+				else
+				{
+					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(2));
+					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredAgility);
+					transform5.Find("TextStat2").gameObject.SetActive(true);
+				}
+				num++;
+			}
+			if (heroGear.RequiredIntelligence > 0)
+			{
+				string arg3 = "FFFFFF";
+				if (heroGear.RequiredIntelligence > Config.instance.SelectedPlayCharacter.CharacterIntelligence)
+				{
+					arg3 = "FF0000";
+				}
+				if (num == 0)
+				{
+					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg3, Config.instance.GetAttrName(3));
+					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg3, heroGear.RequiredIntelligence);
+					transform5.Find("TextStat1").gameObject.SetActive(true);
+				}
+				else
+				{
+					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg3, Config.instance.GetAttrName(3));
+					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg3, heroGear.RequiredIntelligence);
+					transform5.Find("TextStat2").gameObject.SetActive(true);
+				}
+				num++;
+			}
+			// If three or more requirements are nonzero, each one after the second overwrites
+			// TextStat2, so only the last of them is shown in that slot. Stamina does not
+			// increment num because no check follows it.
+			if (heroGear.RequiredStamina > 0)
+			{
+				string arg4 = "FFFFFF";
+				if (heroGear.RequiredStamina > Config.instance.SelectedPlayCharacter.CharacterStamina)
+				{
+					arg4 = "FF0000";
+				}
+				if (num == 0)
+				{
+					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg4, Config.instance.GetAttrName(4));
+					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg4, heroGear.RequiredStamina);
+					transform5.Find("TextStat1").gameObject.SetActive(true);
+				}
+				else
+				{
+					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg4, Config.instance.GetAttrName(4));
+					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg4, heroGear.RequiredStamina);
+					transform5.Find("TextStat2").gameObject.SetActive(true);
+				}
+			}
+
+			Transform transform6 = transform3.Find("Sections/OptionSection");
+			// Base stat rows are numbered from TextOpt1, because TextOpt0 is kept for the skill
+			// degree row.
+			num = 1;
+			dic.Clear();
+			dic.Add(Attribute.Strength, (float)heroGear.Strength);
+			dic.Add(Attribute.Agility, (float)heroGear.Agility);
+			dic.Add(Attribute.Intelligence, (float)heroGear.Intelligence);
+			dic.Add(Attribute.Stamina, (float)heroGear.Stamina);
+			dic.Add(Attribute.MaxHp, (float)heroGear.MaxHp);
+			dic.Add(Attribute.MaxMp, (float)heroGear.MaxMp);
+			dic.Add(Attribute.PhysicalOffense, (float)heroGear.PhysicalOffense);
+			dic.Add(Attribute.MagicalOffense, (float)heroGear.MagicalOffense);
+			dic.Add(Attribute.PhysicalDefense, (float)heroGear.PhysicalDefense);
+			dic.Add(Attribute.MagicalDefense, (float)heroGear.MagicalDefense);
+			dic.Add(Attribute.Accuracy, (float)heroGear.Accuracy);
+			dic.Add(Attribute.Dodge, (float)heroGear.Dodge);
+			dic.Add(Attribute.Critical, (float)heroGear.Critical);
+			dic.Add(Attribute.Block, (float)heroGear.Block);
+			dic.Add(Attribute.AttackSpeed, heroGear.AttackSpeed);
+			dic.Add(Attribute.MoveSpeed, heroGear.MoveSpeed);
+			dic.Add(Attribute.PhysicalOffenseAmp, (float)heroGear.PhysicalOffenseAmp);
+			dic.Add(Attribute.MagicalOffenseAmp, (float)heroGear.MagicalOffenseAmp);
+			dic.Add(Attribute.PhysicalDefenseAmp, (float)heroGear.PhysicalDefenseAmp);
+			dic.Add(Attribute.MagicalDefenseAmp, (float)heroGear.MagicalDefenseAmp);
+			dic.Add(Attribute.HpAmp, (float)heroGear.HpAmp);
+			// Slot 6 gets a skill degree progress row in place of a plain stat. The slider value
+			// is SkillDegree / MaxSkillDegree, so 30 of 120 shows 0.25 and "25%". This assumes
+			// MaxSkillDegree is nonzero for this grade.
+			if (heroGear.EquippedSlotId == 6)
+			{
+				Transform transform7 = transform6.Find("TextOpt0");
+				transform7.gameObject.SetActive(true);
+				int skillDegreeStep = heroGear.GetSkillDegreeStep();
+				transform7.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_389"], skillDegreeStep);
+				float num2 = (float)heroGear.SkillDegree * 1f / (float)heroGear.GetGearGrade().MaxSkillDegree;
+				Slider component = transform7.Find("Slider").GetComponent<Slider>();
+				component.value = num2;
+				component.transform.Find("Text").GetComponent<Text>().text = (num2 * 100f).ToString("0") + "%";
+			}
+			else
+			{
+				transform6.Find("TextOpt0").gameObject.SetActive(false);
+			}
+			// All three stat rows are hidden first. The loop below then shows only the positive
+			// values, and at most three of them (TextOpt1 to TextOpt3), stopping at the first
+			// three in dictionary order.
+			for (int i = 1; i < 4; i++)
+			{
+				transform6.Find("TextOpt" + i).gameObject.SetActive(false);
+			}
+			using (Dictionary<Attribute, float>.Enumerator enumerator = dic.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					KeyValuePair<Attribute, float> keyValuePair = enumerator.Current;
+					if (keyValuePair.Value > 0f)
+					{
+						AssembleInfoOpt(transform6.Find("TextOpt" + num), (int)keyValuePair.Key, keyValuePair.Value);
+						transform6.Find("TextOpt" + num).gameObject.SetActive(true);
+						num++;
+						if (num >= 4)
+						{
+							break;
+						}
+					}
+				}
+			}
+			// The enchant rate suffix is added only for ultimate gear. Here heroGear.Gear is used
+			// directly, with no null check, unlike the lookup above.
+			if (heroGear.Gear.IsUltimateGear)
+			{
+				transform6.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"] + " " + string.Format(Config.instance.Dic["A03_TXT_496"], heroGear.GetUltimateNormalEnchantRate());
+			}
+			else
+			{
+				transform6.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"];
+			}
+
+			Transform transform8 = transform3.Find("Sections/DisassembleSection");
+			// The custom format groups thousands and still prints "0" when the count is zero, for
+			// example 1234567 becomes "1,234,567".
+			transform8.Find("TextDisassemble/Text").GetComponent<Text>().text = heroGear.MagicPowderCount.ToString("#,###,##0");
+			// The comparison is against whatever the selected hero wears in the same slot. If that
+			// slot is empty, the whole change block and its divider are hidden.
+			HeroGear heroGear2 = null;
+			if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId) != null)
+			{
+				heroGear2 = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId).HeroGear;
+			}
+			if (heroGear2 != null)
+			{
+				// Deltas use the Total values, which is this item against the worn one, with the
+				// positive side favouring this item. The amp values are fractions and are
+				// multiplied by 10000 before display, so a difference of 0.015 becomes 150. Zero
+				// differences are skipped. Positive and negative differences are passed with the
+				// style arguments 6 and 8 so gains and losses look different.
+				dic.Clear();
+				dic.Add(Attribute.Strength, (float)(heroGear.TotalStrength - heroGear2.TotalStrength));
+				dic.Add(Attribute.Agility, (float)(heroGear.TotalAgility - heroGear2.TotalAgility));
+				dic.Add(Attribute.Intelligence, (float)(heroGear.TotalIntelligence - heroGear2.TotalIntelligence));
+				dic.Add(Attribute.Stamina, (float)(heroGear.TotalStamina - heroGear2.TotalStamina));
+				dic.Add(Attribute.MaxHp, heroGear.TotalMaxHp - heroGear2.TotalMaxHp);
+				dic.Add(Attribute.MaxMp, heroGear.TotalMaxMp - heroGear2.TotalMaxMp);
+				dic.Add(Attribute.PhysicalOffense, heroGear.TotalPhysicalOffense - heroGear2.TotalPhysicalOffense);
+				dic.Add(Attribute.MagicalOffense, heroGear.TotalMagicalOffense - heroGear2.TotalMagicalOffense);
+				dic.Add(Attribute.PhysicalDefense, heroGear.TotalPhysicalDefense - heroGear2.TotalPhysicalDefense);
+				dic.Add(Attribute.MagicalDefense, heroGear.TotalMagicalDefense - heroGear2.TotalMagicalDefense);
+				dic.Add(Attribute.Accuracy, heroGear.TotalAccuracy - heroGear2.TotalAccuracy);
+				dic.Add(Attribute.Dodge, heroGear.TotalDodge - heroGear2.TotalDodge);
+				dic.Add(Attribute.Critical, heroGear.TotalCritical - heroGear2.TotalCritical);
+				dic.Add(Attribute.Block, heroGear.TotalBlock - heroGear2.TotalBlock);
+				dic.Add(Attribute.AttackSpeed, heroGear.TotalAttackSpeed - heroGear2.TotalAttackSpeed);
+				dic.Add(Attribute.MoveSpeed, heroGear.TotalMoveSpeed - heroGear2.TotalMoveSpeed);
+				dic.Add(Attribute.PhysicalOffenseAmp, (heroGear.TotalPhysicalOffenseAmp - heroGear2.TotalPhysicalOffenseAmp) * 10000f);
+				dic.Add(Attribute.MagicalOffenseAmp, (heroGear.TotalMagicalOffenseAmp - heroGear2.TotalMagicalOffenseAmp) * 10000f);
+				dic.Add(Attribute.HpAmp, (heroGear.TotalHpAmp - heroGear2.TotalHpAmp) * 10000f);
+				dic.Add(Attribute.MpAmp, (heroGear.TotalMpAmp - heroGear2.TotalMpAmp) * 10000f);
+				dic.Add(Attribute.HpPerSecond, (float)(heroGear.TotalHpPerSecond - heroGear2.TotalHpPerSecond));
+				dic.Add(Attribute.MpPerSecond, (float)(heroGear.TotalMpPerSecond - heroGear2.TotalMpPerSecond));
+				dic.Add(Attribute.HpPerHit, (float)(heroGear.TotalHpPerHit - heroGear2.TotalHpPerHit));
+				dic.Add(Attribute.MpPerHit, (float)(heroGear.TotalMpPerHit - heroGear2.TotalMpPerHit));
+				dic.Add(Attribute.AddDamage, (float)(heroGear.TotalAddDamage - heroGear2.TotalAddDamage));
+				dic.Add(Attribute.DamageReduction, (float)(heroGear.TotalDamageReduction - heroGear2.TotalDamageReduction));
+				dic.Add(Attribute.DamageReflex, (float)(heroGear.TotalOptDamageReflex - heroGear2.TotalOptDamageReflex));
+				dic.Add(Attribute.AllStat, (float)(heroGear.TotalAllStat - heroGear2.TotalAllStat));
+				using (Dictionary<Attribute, float>.Enumerator enumerator2 = dic.GetEnumerator())
+				{
+					while (enumerator2.MoveNext())
+					{
+						KeyValuePair<Attribute, float> keyValuePair2 = enumerator2.Current;
+						if (keyValuePair2.Value > 0f)
+						{
+							// CreateInfoOpt adds rows under the given parent, so these blocks grow
+							// with each call. Whether old rows are cleared is left to that method.
+							CreateInfoOpt(transform2.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 6);
+						}
+						else if (keyValuePair2.Value < 0f)
+						{
+							CreateInfoOpt(transform2.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 8);
+						}
+					}
+				}
+				transform2.Find("TextOptionChange").gameObject.SetActive(true);
+				transform2.Find("ImageSplit1").gameObject.SetActive(true);
+			}
+			else
+			{
+				transform2.Find("TextOptionChange").gameObject.SetActive(false);
+				transform2.Find("ImageSplit1").gameObject.SetActive(false);
+			}
+			// Only items above grade 1 get rare options. At grade 1 or with no positive rare
+			// option, the "none" label is shown instead.
+			if ((int)heroGear.Grade > 1)
+			{
+				int num3 = 0;
+				dic.Clear();
+				dic.Add(Attribute.Strength, (float)heroGear.OptStrength);
+				dic.Add(Attribute.Agility, (float)heroGear.OptAgility);
+				dic.Add(Attribute.Intelligence, (float)heroGear.OptIntelligence);
+				dic.Add(Attribute.Stamina, (float)heroGear.OptStamina);
+				dic.Add(Attribute.MaxHp, (float)heroGear.OptMaxHp);
+				dic.Add(Attribute.MaxMp, (float)heroGear.OptMaxMp);
+				dic.Add(Attribute.PhysicalOffense, (float)heroGear.OptPhysicalOffense);
+				dic.Add(Attribute.MagicalOffense, (float)heroGear.OptMagicalOffense);
+				dic.Add(Attribute.PhysicalDefense, (float)heroGear.OptPhysicalDefense);
+				dic.Add(Attribute.MagicalDefense, (float)heroGear.OptMagicalDefense);
+				dic.Add(Attribute.Accuracy, (float)heroGear.OptAccuracy);
+				dic.Add(Attribute.Dodge, (float)heroGear.OptDodge);
+				dic.Add(Attribute.Critical, (float)heroGear.OptCritical);
+				dic.Add(Attribute.Block, (float)heroGear.OptBlock);
+				dic.Add(Attribute.AttackSpeed, heroGear.OptAttackSpeed);
+				dic.Add(Attribute.MoveSpeed, heroGear.OptMoveSpeed);
+				dic.Add(Attribute.PhysicalOffenseAmp, (float)heroGear.OptPhysicalOffenseAmp);
+				dic.Add(Attribute.MagicalOffenseAmp, (float)heroGear.OptMagicalOffenseAmp);
+				dic.Add(Attribute.HpAmp, (float)heroGear.OptHpAmp);
+				dic.Add(Attribute.MpAmp, (float)heroGear.OptMpAmp);
+				dic.Add(Attribute.HpPerSecond, (float)heroGear.OptHpPerSecond);
+				dic.Add(Attribute.MpPerSecond, (float)heroGear.OptMpPerSecond);
+				dic.Add(Attribute.HpPerHit, (float)heroGear.OptHpPerHit);
+				dic.Add(Attribute.MpPerHit, (float)heroGear.OptMpPerHit);
+				dic.Add(Attribute.AddDamage, (float)heroGear.OptAddDamage);
+				dic.Add(Attribute.DamageReduction, (float)heroGear.OptDamageReduction);
+				dic.Add(Attribute.DamageReflex, (float)heroGear.OptDamageReflex);
+				dic.Add(Attribute.AllStat, (float)heroGear.OptAllStat);
+				using (Dictionary<Attribute, float>.Enumerator enumerator3 = dic.GetEnumerator())
+				{
+					while (enumerator3.MoveNext())
+					{
+						KeyValuePair<Attribute, float> keyValuePair3 = enumerator3.Current;
+						if (keyValuePair3.Value > 0f)
+						{
+							CreateInfoOpt(transform2.Find("TextOptionRare"), (int)keyValuePair3.Key, keyValuePair3.Value);
+							num3++;
+						}
+					}
+				}
+				if (num3 > 0)
+				{
+					transform2.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
+				}
+				else
+				{
+					transform2.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
+				}
+			}
+			else
+			{
+				transform2.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
+			}
+
+			Transform transform9 = transform2.Find("TextOptionElement");
+			// The element enchant header shows the current level against the maximum for this
+			// grade, for example "3/10". The grade row is assumed to exist. At most two attribute
+			// rows are available, and extra entries in the list are not shown.
+			if (heroGear.attrEnchantEnabled)
+			{
+				int num4 = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
+				transform9.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, num4);
+				transform9.gameObject.SetActive(true);
+				transform2.Find("ImageSplit2").gameObject.SetActive(true);
+				if (heroGear.AttrEnchantLevel == 0)
+				{
+					transform9.Find("TextNo").gameObject.SetActive(true);
+					for (int j = 0; j < 2; j++)
+					{
+						transform9.Find("TextAttr" + j).gameObject.SetActive(false);
+					}
+				}
+				else
+				{
+					transform9.Find("TextNo").gameObject.SetActive(false);
+					List<GearAttrEnchantLevelAttr> gearAttrEnchantLevelAttrList = heroGear.GetGearAttrEnchantLevelAttrList();
+					for (int k = 0; k < 2; k++)
+					{
+						if (k < gearAttrEnchantLevelAttrList.Count)
+						{
+							Transform transform10 = transform9.Find("TextAttr" + k);
+							transform10.gameObject.SetActive(true);
+							transform10.GetComponent<Text>().text = Config.instance.GetAttrName(gearAttrEnchantLevelAttrList[k].AttrId);
+							// The element icon is chosen by the last two digits of the gear type's
+							// enchant material item id, so an id ending in 07 loads "elem_7".
+							transform10.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + Config.instance.GearTypeList.Find((GearType a) => a.GearTypeId == heroGear.GearType).AttrEnchantMaterialItemId % 100);
+							transform10.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(gearAttrEnchantLevelAttrList[k].AttrId, gearAttrEnchantLevelAttrList[k].Value));
+						}
+						else
+						{
+							transform9.Find("TextAttr" + k).gameObject.SetActive(false);
+						}
+					}
+				}
+			}
+			else
+			{
+				transform9.gameObject.SetActive(false);
+				transform2.Find("ImageSplit2").gameObject.SetActive(false);
+			}
+
+			Transform transform11 = transform2.Find("TextOptionPiercing");
+			Grade gearGrade = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade);
+			// The rune block appears only when both the item and its grade allow rune enchanting.
+			// The socket rows TextP0 and onward are indexed by the rune list for this gear type,
+			// so the prefab needs at least that many rows.
+			if (heroGear.RuneEnchantEnabled && gearGrade.RuneEnchantEnabled)
+			{
+				transform11.gameObject.SetActive(true);
+				transform2.Find("ImageSplit3").gameObject.SetActive(true);
+                transform11.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
+                List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
+				transform2.Find("ImageSplit3").gameObject.SetActive(true);
+				transform11.gameObject.SetActive(true);
+				for (int l = 0; l < listRune.Count; l++)
+				{
+					Transform transform12 = transform11.Find("TextP" + l);
+					transform12.gameObject.SetActive(true);
+					HeroGearRune heroGearRune = heroGear.HeroGearRuneList.Find((HeroGearRune a) => a.RuneId == listRune[l].RuneId);
+					// A socketed rune shows its rolled value. An empty socket shows the rune
+					// definition's attribute with the value "0". In both cases, a missing setting
+					// or a max of zero or less replaces the cap text with the fixed string
+					// A05_TXT_236.
+					if (heroGearRune != null)
+					{
+						transform12.GetComponent<Text>().text = Config.instance.GetAttrName(heroGearRune.AttrId);
+						GearRune gearRune = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == heroGearRune.RuneId);
+						transform12.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune.MaterialItemId % 100);
+						transform12.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(heroGearRune.AttrId, heroGearRune.Value);
+						GearRuneEnchantSetting gearRuneEnchantSetting = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && a.Grade == heroGear.Grade && a.RuneId == heroGearRune.RuneId);
+						if (gearRuneEnchantSetting != null)
+						{
+							transform12.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(heroGearRune.AttrId, gearRuneEnchantSetting.MaxValue));
+							if (gearRuneEnchantSetting.MaxValue <= 0f)
+							{
+								transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+							}
+						}
+						else
+						{
+							transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+						}
+					}
+					else
+					{
+						GearRune gearRune2 = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == listRune[l].RuneId);
+						transform12.GetComponent<Text>().text = Config.instance.GetAttrName(gearRune2.AttrId);
+						transform12.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune2.MaterialItemId % 100);
+						transform12.Find("Text").GetComponent<Text>().text = "0";
+						GearRuneEnchantSetting gearRuneEnchantSetting2 = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && (int)a.Grade == (int)heroGear.Grade && a.RuneId == listRune[l].RuneId);
+						if (gearRuneEnchantSetting2 != null)
+						{
+							transform12.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(gearRune2.AttrId, gearRuneEnchantSetting2.MaxValue));
+							if (gearRuneEnchantSetting2.MaxValue <= 0f)
+							{
+								transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+							}
+						}
+						else
+						{
+							transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+						}
+					}
+				}
+			}
+			else
+			{
+				transform11.gameObject.SetActive(false);
+				transform2.Find("ImageSplit3").gameObject.SetActive(false);
+			}
+
+			// Bless values are collected every time but listed only when the item counts as
+			// blessed. Only strength, agility, intelligence, stamina and critical take part.
+			dic.Clear();
+			dic.Add(Attribute.Strength, (float)heroGear.BlessStrength);
+			dic.Add(Attribute.Agility, (float)heroGear.BlessAgility);
+			dic.Add(Attribute.Intelligence, (float)heroGear.BlessIntelligence);
+			dic.Add(Attribute.Stamina, (float)heroGear.BlessStamina);
+			dic.Add(Attribute.Critical, (float)heroGear.BlessCritical);
+			if (GetIsBlessed(heroGear))
+			{
+				using (Dictionary<Attribute, float>.Enumerator enumerator4 = dic.GetEnumerator())
+				{
+					while (enumerator4.MoveNext())
+					{
+						KeyValuePair<Attribute, float> keyValuePair4 = enumerator4.Current;
+						if (keyValuePair4.Value > 0f)
+						{
+							AssembleInfoOpt(transform2.Find("TextOptionBless/TextBless"), (int)keyValuePair4.Key, keyValuePair4.Value);
+						}
+					}
+				}
+				transform2.Find("TextOptionBless").gameObject.SetActive(true);
+				transform2.Find("ImageSplit4").gameObject.SetActive(true);
+			}
+			else
+			{
+				transform2.Find("TextOptionBless").gameObject.SetActive(false);
+				transform2.Find("ImageSplit4").gameObject.SetActive(false);
+			}
+			Transform transform13 = transform2.Find("TextOptionUltimate");
+			// Awakening rows come from entries of type 4 that match this gear and its current
+			// awakening level. Gem rows further down use type 5. Both lists are sorted by
+			// attribute id so the rows keep a stable order.
+			List<UltimateAwakeLevelAttr> list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
+			if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0)
+			{
+				transform13.gameObject.SetActive(false);
+				transform2.Find("ImageSplit5").gameObject.SetActive(false);
+			}
+			else
+			{
+				transform13.gameObject.SetActive(true);
+				transform2.Find("ImageSplit5").gameObject.SetActive(true);
+				transform13.Find("Button").gameObject.SetActive(false);
+				if (heroGear.AwakeningLevel > 0)
+				{
+					// At awakening level 0 the level prefix is left off and only the section title
+					// is shown.
+					transform13.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_449"], heroGear.AwakeningLevel) + Config.instance.Dic["A03_TXT_450"];
+				}
+				else
+				{
+					transform13.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_450"];
+				}
+				list2.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
+				{
+					if (a.AttrId > b.AttrId)
+					{
+						return 1;
+					}
+					if (a.AttrId < b.AttrId)
+					{
+						return -1;
+					}
+					return 0;
+				});
+				// Every child is hidden first, including the Button child that was just hidden.
+				// The children are then reused by index, so the first children must be the
+				// attribute rows, and there must be at least as many children as list entries,
+				// because GetChild throws when the index is out of range.
+				for (int m = 0; m < transform13.childCount; m++)
+				{
+					transform13.GetChild(m).gameObject.SetActive(false);
+				}
+				for (int n = 0; n < list2.Count; n++)
+				{
+					Transform child = transform13.GetChild(n);
+					if (!(child == null))
+					{
+						child.gameObject.SetActive(true);
+						child.GetComponent<Text>().text = Config.instance.GetAttrName(list2[n].AttrId);
+						// This text is set and then overwritten on the next line with the
+						// formatted value.
+						child.Find("Text").GetComponent<Text>().text = Config.instance.GetAttrName(list2[n].AttrId);
+						child.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[n].AttrId, heroGear.GetUltimateOption(list2[n].AttrId));
+						child.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[n].AttrId, list2[n].AttrMaxValue));
+					}
+				}
+			}
+
+			Transform transform14 = transform2.Find("TextOptionGem");
+			list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
+			if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0)
+			{
+				transform14.gameObject.SetActive(false);
+				transform2.Find("ImageSplit6").gameObject.SetActive(false);
+			}
+			else
+			{
+				transform14.gameObject.SetActive(true);
+				transform2.Find("ImageSplit6").gameObject.SetActive(true);
+				transform14.Find("Button").gameObject.SetActive(false);
+				if (heroGear.AwakeningLevel > 0)
+				{
+					transform14.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_449"], heroGear.AwakeningLevel) + Config.instance.Dic["A03_TXT_451"];
+				}
+				else
+				{
+					transform14.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_451"];
+				}
+				list2.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
+				{
+					if (a.AttrId > b.AttrId)
+					{
+						return 1;
+					}
+					if (a.AttrId < b.AttrId)
+					{
+						return -1;
+					}
+					return 0;
+				});
+				// Gem rows are found by name and never deactivated here, so rows past the list
+				// keep their prefab state.
+				for (int num5 = 0; num5 < list2.Count; num5++)
+				{
+					Transform transform15 = transform14.Find("TextP" + num5);
+					transform15.GetComponent<Text>().text = Config.instance.GetAttrName(list2[num5].AttrId);
+					transform15.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[num5].AttrId, heroGear.GetGemOption(list2[num5].AttrId));
+					transform15.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[num5].AttrId, list2[num5].AttrMaxValue));
+				}
+			}
+			
+			// The popup is made visible only after every section is filled.
+			base.transform.Find("PopupInfo").gameObject.SetActive(true);
+			base.transform.Find("PopupInfo/ImageEquipmentOptions").gameObject.SetActive(true);
+			base.transform.Find("PopupInfo/ImageEquipmentInfo").gameObject.SetActive(true);
+			// Listeners are removed before adding, because the popup is reused and each open would
+			// otherwise stack one more close callback.
+			transform3.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+			transform3.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
+			{
+				CloseGearPopup();
+			});
+			InsertSoundEvent(transform3.Find("ButtonClose"), 1);
+		}
+	}

@@ -1,0 +1,39 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using ClientCommon.CommandBody;
+
+
+public class SellInventoryItemHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+	public SellInventoryItemHandler(GameUIController controller)
+		:base(null)
+	{
+		_controller = controller;
+	}
+	
+	public override byte Code
+	{
+		get { return (byte)RappelzOpCode.SellInventoryItem; }
+	}
+		
+	
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		UnityEngine.Debug.Log("SellInventoryItemHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
+		
+		// The body is decoded before the return code is checked, so a failure reply without
+		// parameter 0x02 throws here.
+		SellInventoryItemResponseBody body = Body.DeserializeRaw<SellInventoryItemResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		
+		if(response.ReturnCode == 0)
+		{
+			_controller.ResponseSellInventoryItem(body);
+		}
+		else if(response.ReturnCode == 101)
+		{
+			// Return code 101 shows a centred toast; other nonzero codes are only logged.
+			_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using ClientCommon;
+using ClientCommon.PacketData;
+using ClientCommon.ServerEventBody;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Runs for the sky dungeon event with the CreateBoss sub code. The monsters in its body go to the
+/// controller, which switches the dungeon into boss state.
+/// </summary>
+public class SkyDungeonBossBattleStartEventHandler : PhotonEventHandler
+{
+    public SkyDungeonBossBattleStartEventHandler(SkyDungeonController controller) : base(controller)
+    {
+    }
+
+    public override byte Code
+    {
+        get { return (byte)ServerEvent.SkyDungeon; }
+    }
+
+    public override int? SubCode
+    {
+        get { return (int)SkyDungeonServerEventSubCode.CreateBoss; }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        SkyDungeonController _controller = byy as SkyDungeonController;
+        // The event is dropped when the handler's controller is not a SkyDungeonController.
+        if (_controller != null)
+        {
+            SEBSkyDungeonBossBattleStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            _controller.ReceiveMonstersAddEvent(body.monsters);
+
+        }
+    }
+}

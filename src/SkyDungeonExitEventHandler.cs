@@ -1,0 +1,43 @@
+using ClientCommon;
+using ClientCommon.PacketData;
+using ClientCommon.ServerEventBody;
+using ClientCommon.CommandBody;
+using ExitGames.Client.Photon;
+using UnityEngine;
+
+/// <summary>
+/// Runs for the sky dungeon event with the Exit sub code and loads the scene of the destination
+/// continent.
+/// </summary>
+public class SkyDungeonExitEventHandler : PhotonEventHandler
+{
+    public SkyDungeonExitEventHandler(SkyDungeonController controller) : base(controller)
+    {
+    }
+
+    public override byte Code
+    {
+        get { return (byte)ServerEvent.SkyDungeon; }
+    }
+
+    public override int? SubCode
+    {
+        get { return (int)SkyDungeonServerEventSubCode.Exit; }
+    }
+
+    public override void OnHandleEvent(EventData eventData)
+    {
+        SkyDungeonController _controller = byy as SkyDungeonController;
+        if (_controller != null)
+        {
+            SEBSkyDungeonExitEventBody body = Body.DeserializeRaw<SEBSkyDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            // Continent 0 maps to the Town scene. Any other id is zero-padded to two digits, e.g.
+            // 3 gives "Region_03" and 12 gives "Region_12".
+            string townName = body.continentId == 0 ? "Town" : "Region_" + body.continentId.ToString("0#");
+            string sceneType = body.continentId == 0 ? "Town" : "Region";
+            InGame view = _controller.ControlledView as InGame;
+            // The scene is loaded by a coroutine on the game UI, started by method name.
+            view.gameUI.StartCoroutine("LoadScene", townName);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using LitJson;
+
+
+public class StatusLoggingNAResponse : NativeApiResponse
+{
+    /// <summary>
+    /// Reads nothing beyond what the base response handles.
+    /// </summary>
+    protected override void HandleBody()
+    {
+		base.HandleBody();
+    }
+}

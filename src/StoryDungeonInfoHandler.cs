@@ -1,0 +1,34 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using ClientCommon.CommandBody;
+
+
+public class StoryDungeonInfoHandler : PhotonOperationHandler
+{
+	private GameUIController _controller;
+	public StoryDungeonInfoHandler(GameUIController controller)
+		:base(null)
+	{
+		_controller = controller;
+	}
+	
+	public override byte Code
+	{
+		get { return (byte)RappelzOpCode.StoryDungeonInfo; }
+	}
+		
+	
+	public override void OnHandleResponse(OperationResponse response)
+	{
+		UnityEngine.Debug.Log("StoryDungeonInfoResponseBody::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
+		
+		// Decoded for every return code, so a reply without parameter 0x02 fails here.
+		StoryDungeonInfoResponseBody body = Body.DeserializeRaw<StoryDungeonInfoResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		
+		if(response.ReturnCode == 0)
+		{
+			// Dungeon info is passed on only on success.
+			_controller.ResponseStoryDungeonInfo(body);
+		}
+	}
+}

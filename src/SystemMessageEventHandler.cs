@@ -1,0 +1,40 @@
+using ExitGames.Client.Photon;
+using ClientCommon;
+using ClientCommon.CommandBody;
+using ClientCommon.BroadCastEventBody;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// Pushed system message; the whole decoded body goes to the controller.
+/// </summary>
+public class SystemMessageEventHandler : PhotonEventHandler
+{
+	private GameUIController _controller;
+	
+	// constructor
+	public SystemMessageEventHandler(GameUIController controller)
+		:base(null)
+	{
+		_controller = controller;
+	}
+	
+	
+	public override byte Code
+	{
+		get { return (byte)RappelzOpCode.SystemMessage; }
+	}	
+	
+	public override int? SubCode
+	{
+		get { return base.SubCode; }
+	}
+	
+	public override void OnHandleEvent(EventData eventData)
+	{
+		UnityEngine.Debug.Log("SystemMessageEventHandler::OnHandleEvent : "+eventData.Code);
+		// The event payload is read from key 0x01.
+		SEBSystemMessageEventBody body = Body.DeserializeRaw<SEBSystemMessageEventBody>((byte[])eventData.Parameters[(byte)0x01]);
+        
+		_controller.EventSystemMessage(body);
+	}
+}

@@ -1,0 +1,13 @@
+namespace TapjoyUnity
+{
+    public class TapjoyCallbacksSample : TapjoyRuntimeCallbacks
+    {
+        /// <summary>
+        /// Always returns an empty string; callers get no user id from this callback.
+        /// </summary>
+        public override string GetFyberUserId ()
+        {
+            return string.Empty;
+        }   
+    }
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// Tracking ids for a location. All ids are kept as strings.
+/// </summary>
+public class TrackingLocation
+{
+	public TrackingLocation(string sLocationId, string sTrackingId, string sCommonTrackingId, bool bMultipleCalling)
+    {
+        LocationId = sLocationId;
+        TrackingId = sTrackingId;
+        CommonTrackingId = sCommonTrackingId;
+        MultipleCalling = bMultipleCalling;
+    }
+    public string LocationId { get; set; }
+    public string TrackingId { get; set; }
+    public string CommonTrackingId { get; set; }
+    public bool MultipleCalling { get; set; }
+}

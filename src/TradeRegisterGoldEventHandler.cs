@@ -1,0 +1,40 @@
+using ExitGames.Client.Photon;
+using UnityEngine;
+using ClientCommon.ServerEventBody;
+
+/// <summary>
+/// Passes the gold amount registered in the trade to the UI.
+/// </summary>
+public class TradeRegisterGoldEventHandler : PhotonEventHandler
+{
+    private GameUIController _controller;
+
+    public TradeRegisterGoldEventHandler( GameUIController controller )
+        : base( null )
+    {
+        _controller = controller;
+    }
+
+    public override byte Code
+    {
+        get { return 0; }
+    }
+
+    public override int? SubCode
+    {
+        get { return base.SubCode; }
+    }
+
+    //-----------------------------
+    // TradeRegisterGoldEvent 이벤트
+    //-----------------------------
+    public override void OnHandleEvent( EventData eventData )
+    {
+        Debug.Log( "TradeRegisterGoldEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+
+        // The body is assumed present; a null parameter here is not checked.
+        var body = ClientCommon.Body.DeserializeRaw<SEBTradeRegisterGoldEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+
+        _controller.EventTradeRegisterGold( body );
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to leaving the trade ship normally. On success the player is sent to the
+/// continent given in the body.
+/// </summary>
+public class TradeShipExitHandler : PhotonOperationHandler
+{
+	TradeShipController _controller;
+	
+	public TradeShipExitHandler( TradeShipController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ActionCode.TradeShipExit; }
+	}
+	
+	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
+	{
+		Debug.Log( "TradeShipExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
+		
+		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		{
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			
+			// A success reply with no body is ignored, and the player stays in place.
+			if( null != ResponseBodyRaw )
+			{
+				var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipExitResponseBody>( ResponseBodyRaw );
+				
+				this._controller.ResponseTradeShipExit( ResponseBody.continentId );
+			}
+		}
+	}
+}

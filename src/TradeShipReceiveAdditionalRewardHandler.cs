@@ -1,0 +1,41 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to claiming the extra trade ship reward. The decoded body goes to the UI
+/// controller.
+/// </summary>
+public class TradeShipReceiveAdditionalRewardHandler : PhotonOperationHandler
+{
+	GameUIController _controller;
+	
+	public TradeShipReceiveAdditionalRewardHandler( GameUIController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ActionCode.TradeShipReceiveAdditionalReward; }
+	}
+	
+	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
+	{
+		Debug.Log( "TradeShipReceiveAdditionalRewardHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
+		
+		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		{
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			
+			// A missing body or a failure code changes nothing, and no error is shown.
+			if( null != ResponseBodyRaw )
+			{
+				var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipReceiveAdditionalRewardResponseBody>( ResponseBodyRaw );
+				
+				this._controller.ResponseTradeShipReceiveAdditionalReward( ResponseBody );
+			}
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using ClientCommon;
+using UnityEngine;
+using ExitGames.Client.Photon;
+
+/// <summary>
+/// Forwards the wave start, carried as a step-start body, so the controller can activate that
+/// step's monsters.
+/// </summary>
+public class TradeShipWaveStartEventHandler : PhotonEventHandler
+{
+	public TradeShipWaveStartEventHandler(TradeShipController controller) : base ( controller )
+	{
+	}
+
+	public override byte Code
+	{
+		get
+		{
+			return 0;
+		}
+	}
+
+	public override int? SubCode
+	{
+		get
+		{
+			return base.SubCode;
+		}
+	}
+
+	public override void OnHandleEvent(EventData eventData)
+	{
+		Debug.Log("TradeShipWaveStartEventHandler :: " + eventData.Code);
+		TradeShipController controller = this.controller as TradeShipController;
+		if(controller != null)
+		{
+			// The body type is the step-start body even though the event is named wave start; the
+			// controller reads stepId from it.
+			ServerEventBody.SEBTradeShipStepStartEventBody body = (ServerEventBody.SEBTradeShipStepStartEventBody)ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeShipStepStartEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.Body]);
+			controller.ReceiveTradeShipStepStartEvent(body);
+		}
+	}
+}

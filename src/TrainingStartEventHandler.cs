@@ -1,0 +1,39 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the server event that starts training. Event payloads use parameter key 1, while
+/// operation replies use key 2.
+/// </summary>
+public class TrainingStartEventHandler : PhotonEventHandler
+{
+	GameUIController _controller;
+	
+	public TrainingStartEventHandler( GameUIController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ServerEventCode.TrainingStart; }
+	}
+
+	public override int? SubCode
+	{
+		get { return base.SubCode; }
+	}
+	
+	public override void OnHandleEvent( ExitGames.Client.Photon.EventData eventData )
+	{
+		Debug.Log( "TrainingStartEventHandler::OnHandleEvent : " + eventData.Code );
+		
+		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
+		// The body is decoded but not used. The controller call takes no arguments.
+		var EventBody = Body.DeserializeRaw<ServerEventBody.SEBTrainingStartEventBody>( EventBodyRaw );
+
+		this._controller.EventTrainingStart();
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to enchanting top-tier gear with diamonds. On success it calls the same
+/// controller method as the plain enchant handler.
+/// </summary>
+public class UltimateEnchantGearByDiaHandler : PhotonOperationHandler
+{
+	GameUIController _controller;
+	
+	public UltimateEnchantGearByDiaHandler( GameUIController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ActionCode.UltimateGearEnchantByDia; }
+	}
+	
+	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
+	{
+		Debug.Log( "UltimateEnchantGearByDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
+		
+		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		{
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			
+			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGearEnchantByDiaResponseBody>( ResponseBodyRaw );
+
+			this._controller.ResponseUltimateGearEnchant( ResponseBody );
+		}
+		else if(response.ReturnCode == (int)ActionCommandResultCode.SmithError_NotEnoughGold)
+		{
+			// Code 99 is the same argument every smith handler passes for the not-enough-gold
+			// case.
+			this._controller.TradeExceptionMessage(99);
+		}
+		else if( response.ReturnCode == (int)ActionCommandResultCode.UltimateGear_NoMoreEnchantMoreThanFreeEnchant )
+		{
+			this._controller.UltimateEnchantFailMessage();
+		}
+	}
+}

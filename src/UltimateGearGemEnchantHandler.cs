@@ -1,0 +1,38 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to a gem enchant on top-tier gear. Only a success reply leads to any action.
+/// </summary>
+public class UltimateGearGemEnchantHandler : PhotonOperationHandler
+{
+	GameUIController _controller;
+	
+	public UltimateGearGemEnchantHandler( GameUIController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ActionCode.UltimateGearGemEnchant; }
+	}
+	
+	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
+	{
+		Debug.Log( "UltimateGearGemEnchantHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
+		
+		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		{
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			
+			// The body is decoded without a null check, so a success reply is expected to carry a
+			// body.
+			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGearGemEnchantResponseBody>( ResponseBodyRaw );
+
+			this._controller.UpdateUltimateGearGemEnchant( ResponseBody );
+		}
+	}
+}

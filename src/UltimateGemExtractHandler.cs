@@ -1,0 +1,37 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to extracting a gem. The decoded body goes to the controller, and failure
+/// codes are dropped without a notice.
+/// </summary>
+public class UltimateGemExtractHandler : PhotonOperationHandler
+{
+	GameUIController _controller;
+	
+	public UltimateGemExtractHandler( GameUIController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ActionCode.UltimateGemExtract; }
+	}
+	
+	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
+	{
+		Debug.Log( "UltimateGemExtractHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
+		
+		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		{
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			
+			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGemExtractResponseBody>( ResponseBodyRaw );
+
+			this._controller.ResponseGemExtract( ResponseBody );
+		}
+	}
+}

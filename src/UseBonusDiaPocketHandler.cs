@@ -1,0 +1,44 @@
+using UnityEngine;
+
+using ClientCommon;
+
+/// <summary>
+/// Handles the reply to using a bonus diamond pocket. The body is decoded before the return code is
+/// checked, so failure replies are decoded too.
+/// </summary>
+public class UseBonusDiaPocketHandler : PhotonOperationHandler
+{
+	GameUIController _controller;
+	
+	public UseBonusDiaPocketHandler( GameUIController controller )
+		: base( null )
+	{
+		this._controller = controller;
+	}
+
+	public override byte Code
+	{
+		get { return (byte)ClientCommon.ActionCode.UseBonusDiaPocket; }
+	}
+	
+	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
+	{
+		Debug.Log( "UseBonusDiaPocketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
+
+		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
+		var ResponseBody = Body.DeserializeRaw<CommandBody.UseBonusDiaPocketResponseBody>( ResponseBodyRaw );
+
+		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		{
+			// On success the whole decoded body goes to the controller.
+			this._controller.ResponseUseBonusDiaPocket( ResponseBody );
+		}
+		else if( response.ReturnCode == (int)ActionCommandResultCode.ExpiredByManagedServer )
+		{
+			this._controller._view.DisplayToastMessage(Config.instance.Dic[MessageCollectionKeyString.A22_TXT_039], 0, ToastPosition.Center);	
+		}
+		else
+		{
+		}
+	}
+}
