@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
 
 public partial class PopupMakingControl : MonoBehaviour
 {
@@ -14,16 +13,16 @@ public partial class PopupMakingControl : MonoBehaviour
 		m_nOwnWealth = Config.instance.SelectedPlayCharacter.OwnGold;
 		m_nUnownWealth = Config.instance.SelectedPlayCharacter.Gold;
 
-		Transform trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("SlotTopCenter");
+		Transform trnfSlot = m_trnfDisplay[3].Find("SlotTopCenter");
 		trnfSlot.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + m_selectedItem.ItemId);
 		trnfSlot.Find("ImageItem").gameObject.SetActive(true);
 		trnfSlot.Find("ImageArrow").gameObject.SetActive(false);
 
-		trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("ImageMidBg");
+		trnfSlot = m_trnfDisplay[3].Find("ImageMidBg");
 		trnfSlot.Find("TextDescription").gameObject.SetActive(false);
 		trnfSlot.Find("Resource").gameObject.SetActive(true);
 
-		trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("ImageMidBg/Resource");
+		trnfSlot = m_trnfDisplay[3].Find("ImageMidBg/Resource");
 
 		MarbleRecipe recipe = Config.instance.MarbleRecipe;
 		m_nResourceId1 = recipe.MarblePieceId;
@@ -36,7 +35,7 @@ public partial class PopupMakingControl : MonoBehaviour
 		m_nUnownResourceCount1 = CatchUnownedResourceCount(m_nResourceId1);
 		nResource1 = m_nOwnResourceCount1 + m_nUnownResourceCount1;
 
-		AssembleResourceSlot(trnfSlot.Find("SlotLeft"), nResource1, m_nRequireResourceCount1, (Config.instance.ItemList.Find(item => item.ItemId == (int)EItem.SOUL_MALBLE_FRAGMENT)).Name, m_nResourceId1);
+		AssembleResourceSlot(trnfSlot.Find("SlotLeft"), nResource1, m_nRequireResourceCount1, (Config.instance.ItemList.Find(item => item.ItemId == m_nResourceId1)).Name, m_nResourceId1);
 
 		m_nRequireResourceCount2 = recipe.QuestionPieceCount;
 
@@ -44,33 +43,33 @@ public partial class PopupMakingControl : MonoBehaviour
 		m_nUnownResourceCount2 = CatchUnownedResourceCount(m_nResourceId2);
 		nResource2 = m_nOwnResourceCount2 + m_nUnownResourceCount2;
 
-		AssembleResourceSlot(trnfSlot.Find("SlotRight"), nResource2, m_nRequireResourceCount2, (Config.instance.ItemList.Find(item => item.ItemId == (int)EItem.SOUL_MARBLE_RUBBLE)).Name, m_nResourceId2);
+		AssembleResourceSlot(trnfSlot.Find("SlotRight"), nResource2, m_nRequireResourceCount2, (Config.instance.ItemList.Find(item => item.ItemId == m_nResourceId2)).Name, m_nResourceId2);
 
 		// The top slot effect turns on only when both materials are covered by owned plus unowned
 		// counts together.
 		if (nResource1 >= m_nRequireResourceCount1 && nResource2 >= m_nRequireResourceCount2)
 		{
-			trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("SlotTopCenter");
+			trnfSlot = m_trnfDisplay[3].Find("SlotTopCenter");
 
 			trnfSlot.Find("ImageFrame/fx_sloteffect01_1").gameObject.SetActive(true);
 		}
 		else
 		{
-			trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("SlotTopCenter");
+			trnfSlot = m_trnfDisplay[3].Find("SlotTopCenter");
 
 			trnfSlot.Find ("ImageFrame/fx_sloteffect01_1").gameObject.SetActive(false);
 		}
 		
 		nSoulMarbleProb = recipe.SuccessRate;
 		
-		trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("ImageBotLeftBg");
+		trnfSlot = m_trnfDisplay[3].Find("ImageBotLeftBg");
 		// The format keeps at least one digit, so a zero cost shows "0" rather than an empty
 		// string.
 		trnfSlot.Find ("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
 		// Cost is compared against owned plus unowned gold, not owned gold alone.
 		ChangeTextColorTroughCompare (m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, trnfSlot.Find("TextValue").GetComponent<Text> ());
 		
-		trnfSlot = m_trnfDisplay[(int)SubMenuDisplay.SoulMarbleRecipe].Find("ImageBotRightBg");
+		trnfSlot = m_trnfDisplay[3].Find("ImageBotRightBg");
 		// SuccessRate is divided with integer division, so the fraction is dropped: 2550 shows as
 		// 25.
 		trnfSlot.Find ("TextValue").GetComponent<Text>().text = string.Format (Config.instance.Dic["A05_TXT_133"], (nSoulMarbleProb/100).ToString());
@@ -101,7 +100,7 @@ public partial class PopupMakingControl : MonoBehaviour
 			// Example: need 5, own 3, unowned 4 gives 7 > 5 and 5 > 3, so an alert is raised.
 			if(nOwn > m_nRequireResourceCount1 && m_nRequireResourceCount1 > m_nOwnResourceCount1)
 			{
-				nAlert = (int)Shortages.ShortageOwnResource1;
+				nAlert = 1;
 				Debug.Log ("Shortage Own Resource1");
 			}
 
@@ -111,7 +110,7 @@ public partial class PopupMakingControl : MonoBehaviour
 			{
 				// Each check overwrites the same nAlert, so at most one code is queued from this
 				// block however many inputs fall short.
-				nAlert = (int)Shortages.ShortageOwnResource1;
+				nAlert = 1;
 				Debug.Log ("Shortage Own Resource2");
 			}
 
@@ -119,7 +118,7 @@ public partial class PopupMakingControl : MonoBehaviour
 			nOwn = (m_nOwnWealth + m_nUnownWealth);
 			if(nOwn > m_nRequireWealth && m_nRequireWealth > m_nOwnWealth)
 			{
-				nAlert = (int)Shortages.ShortageOwnResource1;
+				nAlert = 1;
 				Debug.Log ("Shortage Own Wealth");
 			}
 
@@ -131,7 +130,7 @@ public partial class PopupMakingControl : MonoBehaviour
 	
 		// Skipped on the marble screens and when the selected gear is owned; this check runs after
 		// the owned-only block, so its code is queued second.
-		if((m_nDisplayIndex != (int)SubMenuDisplay.MarbleCreating) && (m_nDisplayIndex != (int)SubMenuDisplay.SoulMarbleRecipe) && !m_selectedGear.Owned)
+		if((m_nDisplayIndex != 0) && (m_nDisplayIndex != 3) && !m_selectedGear.Owned)
 		{
 			nAlert = 0;
 			if(m_bUseOwned == true)
@@ -140,7 +139,7 @@ public partial class PopupMakingControl : MonoBehaviour
 				// required counts are.
 				if((m_nOwnResourceCount1 + m_nOwnResourceCount2) > 0)
 				{
-					nAlert = (int)Shortages.NotEnoughResource;
+					nAlert = 2;
 				}
 			}
 			else
@@ -151,21 +150,21 @@ public partial class PopupMakingControl : MonoBehaviour
 				// alone is not.
 				if(nOwn > m_nRequireResourceCount1 && m_nRequireResourceCount1 > m_nUnownResourceCount1)
 				{
-					nAlert = (int)Shortages.NotEnoughResource;
+					nAlert = 2;
 				}
 				
 				nOwn = 0;
 				nOwn = (m_nOwnResourceCount2 + m_nUnownResourceCount2);
 				if(nOwn > m_nRequireResourceCount2 && m_nRequireResourceCount2 > m_nUnownResourceCount2)
 				{
-					nAlert = (int)Shortages.NotEnoughResource;
+					nAlert = 2;
 				}
 				
 				nOwn = 0;
 				nOwn = (m_nOwnWealth + m_nUnownWealth);
 				if(nOwn > m_nRequireWealth && m_nRequireWealth > m_nUnownWealth)
 				{
-					nAlert = (int)Shortages.NotEnoughResource;
+					nAlert = 2;
 				}
 				
 			}
@@ -285,9 +284,9 @@ public partial class PopupMakingControl : MonoBehaviour
 		trnfAlert.Find ("ButtonCancel").GetComponent<Button> ().onClick.AddListener (
 			() => OnCancelAlert());
 
-		InsertSoundEvent(trnfAlert.Find ("ButtonApply"), 	EGUIButtonSound.Default);
-		InsertSoundEvent(trnfAlert.Find ("ButtonClose"), 	EGUIButtonSound.Default);
-		InsertSoundEvent(trnfAlert.Find ("ButtonCancel"), 	EGUIButtonSound.Default);
+		InsertSoundEvent(trnfAlert.Find ("ButtonApply"), 	1);
+		InsertSoundEvent(trnfAlert.Find ("ButtonClose"), 	1);
+		InsertSoundEvent(trnfAlert.Find ("ButtonCancel"), 	1);
 
 		// The parent is shown last, after text and buttons are set, so the popup never appears
 		// half-filled.

@@ -19,12 +19,12 @@ public class AbyssTowerController : InGameController
         _instance = this;
         // The handlers are added before the challenge request at the end of the constructor is
         // sent, so the reply already has a handler when it arrives.
-        OperationHandlers.Add((short)ClientCommandName.ABYSS_TOWER_CHALLENGE, new AbyssTowerChallengeHandler(this));
-        OperationHandlers.Add((short)ClientCommandName.ABYSS_TOWER_EXIT, new AbyssTowerExitHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.AbyssTowerChallenge, new AbyssTowerChallengeHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.AbyssTowerExit, new AbyssTowerExitHandler(this));
 
-        EventSubCodeHandlers.Add((short)EventSubCode.ABYSS_TOWER_CLEAR, new AbyssTowerClearEventHandler(this));
-        EventSubCodeHandlers.Add((short)EventSubCode.ABYSS_TOWER_FAIL, new AbyssTowerFailEventHandler(this));
-        EventSubCodeHandlers.Add((short)EventSubCode.ABYSS_TOWER_START, new AbyssTowerStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.AbyssTowerClear, new AbyssTowerClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.AbyssTowerFail, new AbyssTowerFailEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.AbyssTowerStart, new AbyssTowerStartEventHandler(this));
 
         // Config 싱글톤 객체에서 자신의 위치를 어비스 타워로 설정시킨다
         Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.AbyssTower;
@@ -58,22 +58,22 @@ public class AbyssTowerController : InGameController
 
     public void SendAbyssTowerChallenge()
     {
-        var requestBodyChallenge = new CommandBody.AbyssTowerChallengeCommandBody();
+        var requestBodyChallenge = new ClientCommon.CommandBody.AbyssTowerChallengeCommandBody();
         // This targets the floor after the last cleared one. With AbyssTowerFloor 4, the request
         // asks for floor 5.
         requestBodyChallenge.targetFloor = Config.instance.SelectedPlayCharacter.AbyssTowerFloor + 1;
 
-        SendGenericCommand(requestBodyChallenge, ClientCommandName.ABYSS_TOWER_CHALLENGE);
+        SendGenericCommand(requestBodyChallenge, ClientCommandName.AbyssTowerChallenge);
     }
 
     public void SendAbyssTowerExit()
     {
-        var requestBodyExit = new CommandBody.AbyssTowerExitCommandBody();
+        var requestBodyExit = new ClientCommon.CommandBody.AbyssTowerExitCommandBody();
 
-        SendGenericCommand(requestBodyExit, ClientCommandName.ABYSS_TOWER_EXIT);
+        SendGenericCommand(requestBodyExit, ClientCommandName.AbyssTowerExit);
     }
 
-    public void ReceiveAbyssTowerChallenge(CommandBody.AbyssTowerChallengeResponseBody body)
+    public void ReceiveAbyssTowerChallenge(ClientCommon.CommandBody.AbyssTowerChallengeResponseBody body)
     {
         ReceiveEnterPlayer(body.myAccountHero);
 
@@ -83,7 +83,7 @@ public class AbyssTowerController : InGameController
         }
     }
 
-    public void ReceiveAbyssTowerStartEvent(ServerEventBody.SEBAbyssTowerStartEventBody body)
+    public void ReceiveAbyssTowerStartEvent(ClientCommon.ServerEventBody.SEBAbyssTowerStartEventBody body)
     {
         Debug.Log("body.monsters.Length :: " + body.monsters.Length);
 
@@ -96,7 +96,7 @@ public class AbyssTowerController : InGameController
         _view.gameUI.UpdateDungeonMonsterCount(body.monsters.Length);
     }
 
-    public void ReceiveAbyssTowerClearEvent(ServerEventBody.SEBAbyssTowerClearEventBody body)
+    public void ReceiveAbyssTowerClearEvent(ClientCommon.ServerEventBody.SEBAbyssTowerClearEventBody body)
     {
         var count = HeroManager.GetEnumerator();
         while (count.MoveNext())
@@ -121,7 +121,7 @@ public class AbyssTowerController : InGameController
         _view.gameUI.CloseDeadPopup();
     }
 
-    public void ReceiveAbyssTowerFailEvent(ServerEventBody.SEBAbyssTowerFailEventBody body)
+    public void ReceiveAbyssTowerFailEvent(ClientCommon.ServerEventBody.SEBAbyssTowerFailEventBody body)
     {
         var count = HeroManager.GetEnumerator();
         while (count.MoveNext())
@@ -141,7 +141,7 @@ public class AbyssTowerController : InGameController
         _view.gameUI.StartCoroutine("LoadScene", sceneName);
     }
 
-    public void ReceiveAbyssTowerExit(CommandBody.AbyssTowerExitResponseBody body)
+    public void ReceiveAbyssTowerExit(ClientCommon.CommandBody.AbyssTowerExitResponseBody body)
     {
         // Hp and HpBar both take the server's value, so the bar matches the real HP in the next
         // scene.
@@ -153,7 +153,7 @@ public class AbyssTowerController : InGameController
         _view.gameUI.StartCoroutine("LoadScene", sceneName);
     }
 
-    public override bool CreateMonster(PacketData.PDMonsterInstance monster)
+    public override bool CreateMonster(ClientCommon.PacketData.PDMonsterInstance monster)
     {
         // A Mob is registered only once per instanceId. A repeated id keeps the existing Mob, the
         // base creation still runs either way, and the result is always true.

@@ -31,7 +31,7 @@ public class AbyssTowerChallengeHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            var controller = (this.controller as AbyssTowerController);
+            var controller = (this.Controller as AbyssTowerController);
             // The reply body arrives as a raw byte array under parameter key 2. The event handlers
             // read key 1 instead.
             var body = Body.DeserializeRaw<AbyssTowerChallengeResponseBody>((byte[])response.Parameters[(byte)2]);
@@ -71,7 +71,7 @@ public class AbyssTowerClearEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        var controller = this.controller as AbyssTowerController;
+        var controller = this.Controller as AbyssTowerController;
         if (controller != null)
         {
             var body = Body.DeserializeRaw<SEBAbyssTowerClearEventBody>((byte[])eventData.Parameters[(byte)1]);
@@ -110,7 +110,7 @@ public class AbyssTowerExitHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            var controller = (this.controller as AbyssTowerController);
+            var controller = (this.Controller as AbyssTowerController);
             var body = Body.DeserializeRaw<AbyssTowerExitResponseBody>((byte[])response.Parameters[(byte)2]);
             controller.ReceiveAbyssTowerExit(body);
         }
@@ -148,7 +148,7 @@ public class AbyssTowerFailEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        var controller = this.controller as AbyssTowerController;
+        var controller = this.Controller as AbyssTowerController;
         if (controller != null)
         {
             var body = Body.DeserializeRaw<SEBAbyssTowerFailEventBody>((byte[])eventData.Parameters[(byte)1]);
@@ -188,7 +188,7 @@ public class AbyssTowerStartEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        var controller = this.controller as AbyssTowerController;
+        var controller = this.Controller as AbyssTowerController;
         if (controller != null)
         {
             var body = Body.DeserializeRaw<SEBAbyssTowerStartEventBody>((byte[])eventData.Parameters[(byte)1]);

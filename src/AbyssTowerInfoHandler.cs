@@ -17,7 +17,7 @@ public class AbyssTowerInfoHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AbyssTowerInfo; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -26,7 +26,7 @@ public class AbyssTowerInfoHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AbyssTowerInfoResponseBody body = Body.DeserializeRaw<CommandBody.AbyssTowerInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AbyssTowerInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AbyssTowerInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAbyssTowerInfo(body);
         }
     }

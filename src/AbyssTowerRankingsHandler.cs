@@ -17,7 +17,7 @@ public class AbyssTowerRankingsHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AbyssTowerRankings; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -27,7 +27,7 @@ public class AbyssTowerRankingsHandler : PhotonOperationHandler
         // The body is decoded only on success, because a failed reply is not read for a body.
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AbyssTowerRankingsResponseBody body = Body.DeserializeRaw<CommandBody.AbyssTowerRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AbyssTowerRankingsResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AbyssTowerRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAbyssTowerRankings(body);
         }
     }

@@ -18,7 +18,7 @@ public class AbyssTowerSweepHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AbyssTowerSweep; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -27,7 +27,7 @@ public class AbyssTowerSweepHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AbyssTowerSweepResponseBody body = Body.DeserializeRaw<CommandBody.AbyssTowerSweepResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AbyssTowerSweepResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AbyssTowerSweepResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAbyssTowerSweep(body);
         }
     }

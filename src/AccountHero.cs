@@ -1,9 +1,7 @@
 using System;
 using ClientCommon;
 using ClientCommon.PacketData;
-using Rappelz;
 using UnityEngine;
-using UI;
 using RTLService;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Rappelz;
 
 /// <summary>
 /// Title and Description are looked up in Config.instance.Dic by key at construction. The sTitle

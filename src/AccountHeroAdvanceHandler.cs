@@ -17,7 +17,7 @@ public class AccountHeroAdvanceHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccountHeroAdvance; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -26,7 +26,7 @@ public class AccountHeroAdvanceHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccountHeroAdvanceResponseBody body = Body.DeserializeRaw<CommandBody.AccountHeroAdvanceResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccountHeroAdvanceResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccountHeroAdvanceResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAccountHeroAdvance(body);
         }
     }

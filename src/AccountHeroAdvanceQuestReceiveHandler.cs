@@ -18,7 +18,7 @@ public class AccountHeroAdvanceQuestReceiveHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccountHeroAdvanceQuestReceive; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -27,7 +27,7 @@ public class AccountHeroAdvanceQuestReceiveHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccountHeroAdvanceQuestReceiveResponseBody body = Body.DeserializeRaw<CommandBody.AccountHeroAdvanceQuestReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccountHeroAdvanceQuestReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccountHeroAdvanceQuestReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAccountHeroAdvanceQuestReceive(body);
         }
     }

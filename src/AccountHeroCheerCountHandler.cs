@@ -17,7 +17,7 @@ public class AccountHeroCheerCountHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccountHeroCheerCount; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -26,7 +26,7 @@ public class AccountHeroCheerCountHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccountHeroCheerCountResponseBody body = Body.DeserializeRaw<CommandBody.AccountHeroCheerCountResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccountHeroCheerCountResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccountHeroCheerCountResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAccountHeroCheerCount(body);
         }
     }

@@ -14,7 +14,7 @@ public class AccountHeroGearInfoHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccountHeroGearInfo; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -22,19 +22,19 @@ public class AccountHeroGearInfoHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The two not-found codes get their own callbacks and return before any body is read.
-        if ( response.ReturnCode == (short) ReturnCode.ErrorCharacterNotFound )
+        if ( response.ReturnCode == (short)ReturnCode.ErrorCharacterNotFound )
         {
             this._controller.NotFoundCharacter();
             return;
         }
-        else if ( response.ReturnCode == (short) ReturnCode.ErrorGearNotFound )
+        else if ( response.ReturnCode == (short)ReturnCode.ErrorGearNotFound )
         {
             this._controller.NotFoundGear();
             return;
         }
 
         {
-            CommandBody.AccountHeroGearInfoResponseBody body = Body.DeserializeRaw<CommandBody.AccountHeroGearInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccountHeroGearInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccountHeroGearInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAccountHeroGearInfo(body);
         }
 

@@ -14,7 +14,7 @@ public class AccountHeroInfoHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccountHeroInfo; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -25,7 +25,7 @@ public class AccountHeroInfoHandler : PhotonOperationHandler
         // A missing character is reported separately; other failures are only logged.
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccountHeroInfoResponseBody body = Body.DeserializeRaw<CommandBody.AccountHeroInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccountHeroInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccountHeroInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAccountHeroInfo(body);
         }
         else if (response.ReturnCode == (short)ReturnCode.ErrorCharacterNotFound)

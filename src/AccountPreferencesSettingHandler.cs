@@ -17,7 +17,7 @@ public class AccountPreferencesSettingHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccountPreferencesSetting; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)

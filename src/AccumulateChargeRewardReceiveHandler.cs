@@ -14,7 +14,7 @@ public class AccumulateChargeRewardReceiveHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccumulateChargeRewardReceive; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -22,7 +22,7 @@ public class AccumulateChargeRewardReceiveHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("AccumulateChargeRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccumulateChargeRewardReceiveResponseBody body = Body.DeserializeRaw<CommandBody.AccumulateChargeRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccumulateChargeRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccumulateChargeRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ReceiveAccumulateChargeRewardReceive(body);
         }
         else

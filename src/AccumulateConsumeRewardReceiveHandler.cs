@@ -14,7 +14,7 @@ public class AccumulateConsumeRewardReceiveHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccumulateConsumeRewardReceive; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -22,7 +22,7 @@ public class AccumulateConsumeRewardReceiveHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("AccumulateConsumeRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccumulateConsumeRewardReceiveResponseBody body = Body.DeserializeRaw<CommandBody.AccumulateConsumeRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccumulateConsumeRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccumulateConsumeRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ReceiveAccumulateConsumeRewardReceive(body);
         }
         else

@@ -14,7 +14,7 @@ public class AccumulateLoginGetRewardHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AccumulateLoginGetReward; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -23,7 +23,7 @@ public class AccumulateLoginGetRewardHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AccumulateLoginGetRewardResponseBody body = Body.DeserializeRaw<CommandBody.AccumulateLoginGetRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AccumulateLoginGetRewardResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AccumulateLoginGetRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // The return code is passed in both branches, and the body is null on failure.
             this._controller.ResponseAccumulateLoginGetReward(body, response.ReturnCode);
         }

@@ -18,7 +18,7 @@ public class AchieveAccomplishedEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)PhotonEventCode.AchieveAccomplishedEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode

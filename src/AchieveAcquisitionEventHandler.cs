@@ -19,7 +19,7 @@ public class AchieveAcquisitionEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.AchieveAcquisition;
+			return 0;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class AchieveAcquisitionEventHandler : PhotonEventHandler
 		{
 			// Decoding happens only after the controller check, so events arriving without an
 			// in-game controller are dropped undecoded.
-			var body = Body.DeserializeRaw<SEBAchieveAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBAchieveAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveAchieveAcquisition(body);
 		}
 	}

@@ -14,7 +14,7 @@ public class AcquireAchieveHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AcquireAchieve; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -23,7 +23,7 @@ public class AcquireAchieveHandler : PhotonOperationHandler
 
         // The body is decoded before the return code is checked, so even failed replies must carry
         // one.
-        CommandBody.AcquireAchieveResponseBody body = Body.DeserializeRaw<CommandBody.AcquireAchieveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.AcquireAchieveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AcquireAchieveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseAcquireAchieve(body);

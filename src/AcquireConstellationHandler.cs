@@ -14,7 +14,7 @@ public class AcquireConstellationHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AcquireConstellation; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -22,7 +22,7 @@ public class AcquireConstellationHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("AcquireConstellationHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // Decoded before the status check, so a reply without a body fails even on error.
-        CommandBody.AcquireConstellationResponseBody body = Body.DeserializeRaw<CommandBody.AcquireConstellationResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.AcquireConstellationResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AcquireConstellationResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseAcquireConstellation(body);

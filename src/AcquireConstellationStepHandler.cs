@@ -14,7 +14,7 @@ public class AcquireConstellationStepHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AcquireConstellationStep; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -24,7 +24,7 @@ public class AcquireConstellationStepHandler : PhotonOperationHandler
         // Only successful step acquisitions reach the controller.
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AcquireConstellationStepResponseBody body = Body.DeserializeRaw<CommandBody.AcquireConstellationStepResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AcquireConstellationStepResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AcquireConstellationStepResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAcquireConstellationStep(body);
         }
 

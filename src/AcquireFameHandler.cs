@@ -14,7 +14,7 @@ public class AcquireFameHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AcquireFame; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -23,7 +23,7 @@ public class AcquireFameHandler : PhotonOperationHandler
         // Fame is forwarded only on success, and failures are logged.
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AcquireFameResponseBody body = Body.DeserializeRaw<CommandBody.AcquireFameResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AcquireFameResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AcquireFameResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAcquireFame(body);
         }
     }

@@ -14,7 +14,7 @@ public class AcquireTraditionHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AcquireTradition; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -22,7 +22,7 @@ public class AcquireTraditionHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("AcquireTraditionHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The body is decoded for every reply, so failed replies also need one.
-        CommandBody.AcquireTraditionResponseBody body = Body.DeserializeRaw<CommandBody.AcquireTraditionResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.AcquireTraditionResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AcquireTraditionResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseAcquireTradition(body);

@@ -14,7 +14,7 @@ public class AcquireVipLevelRewardHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AcquireVipLevelReward; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -23,7 +23,7 @@ public class AcquireVipLevelRewardHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AcquireVipLevelRewardResponseBody body = Body.DeserializeRaw<CommandBody.AcquireVipLevelRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AcquireVipLevelRewardResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AcquireVipLevelRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAcquireVipLevelReward(body);
         }
         else if (response.ReturnCode == 101)

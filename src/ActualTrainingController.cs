@@ -19,11 +19,11 @@ public class ActualTrainingController : InGameController
         // The reset runs before _instance is replaced by this controller.
         ResetInstanceController();
         _instance = this;
-        OperationHandlers.Add((short)ClientCommandName.ACTUAL_TRAINING_ENTER, new ActualTrainingEnterHandler(this));
-        OperationHandlers.Add((short)ClientCommandName.ACTUAL_TRAINING_EXIT, new ActualTrainingExitHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ActualTrainingEnter, new ActualTrainingEnterHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ActualTrainingExit, new ActualTrainingExitHandler(this));
 
-        EventSubCodeHandlers.Add((short)EventSubCode.ACTUAL_TRAINING_DATE_CHANGE, new ActualTrainingDateChange(this));
-        EventSubCodeHandlers.Add((short)EventSubCode.ACTUAL_TRAINING_EXIT, new ActualTrainingExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ActualTrainingDateChange, new ActualTrainingDateChange(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ActualTrainingExit, new ActualTrainingExitEventHandler(this));
 
         // Config 싱글톤 객체에서 자신의 위치를 실제훈련장으로 설정시킨다
         Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.ActualTraining;
@@ -55,7 +55,7 @@ public class ActualTrainingController : InGameController
 
     private void SendActualTrainingEnter()
     {
-        var requestBodyChallenge = new CommandBody.ActualTrainingEnterCommandBody();
+        var requestBodyChallenge = new ClientCommon.CommandBody.ActualTrainingEnterCommandBody();
         // With no time left the last turn is used up, so the next one is asked for. Turn 2 with
         // RemainTime 0 requests turn 3, otherwise turn 2 is entered again.
         if (Config.instance.ActualTraining.RemainTime == 0f)
@@ -63,17 +63,17 @@ public class ActualTrainingController : InGameController
         else
             requestBodyChallenge.turn = Config.instance.ActualTraining.ActualTrainingTurn;
 
-        SendGenericCommand(requestBodyChallenge, ClientCommandName.ACTUAL_TRAINING_ENTER);
+        SendGenericCommand(requestBodyChallenge, ClientCommandName.ActualTrainingEnter);
     }
 
     public void SendActualTrainingExit()
     {
-        var requestBodyExit = new CommandBody.ActualTrainingExitCommandBody();
+        var requestBodyExit = new ClientCommon.CommandBody.ActualTrainingExitCommandBody();
 
-        SendGenericCommand(requestBodyExit, ClientCommandName.ACTUAL_TRAINING_EXIT);
+        SendGenericCommand(requestBodyExit, ClientCommandName.ActualTrainingExit);
     }
 
-    public void ReceiveAcutalTrainingEnter( CommandBody.ActualTrainingEnterResponseBody body )
+    public void ReceiveAcutalTrainingEnter( ClientCommon.CommandBody.ActualTrainingEnterResponseBody body )
     {
         // The server's turn, dia, date and remaining time replace local values before players,
         // monsters and drops are spawned.
@@ -86,7 +86,7 @@ public class ActualTrainingController : InGameController
         _view.gameUI.UpdateRemainDungeonTime(body.remainingTime, body.turn, body.date.Date);
     }
 
-    public void ReceiveActualTrainingExit( CommandBody.ActualTrainingExitResponseBody body )
+    public void ReceiveActualTrainingExit( ClientCommon.CommandBody.ActualTrainingExitResponseBody body )
     {
         // HP, remaining time, turn and date are stored from the reply before the scene load
         // starts.
@@ -100,13 +100,13 @@ public class ActualTrainingController : InGameController
         _view.gameUI.StartCoroutine("LoadScene", sceneName);
     }
 
-    public void ReceiveActualTrainingDateChangeEvent( ServerEventBody.SEBActualTrainingDateChangeEventBody body )
+    public void ReceiveActualTrainingDateChangeEvent( ClientCommon.ServerEventBody.SEBActualTrainingDateChangeEventBody body )
     {
         // This only updates the display. The turn and date in Config are not changed here.
         _view.gameUI.UpdateRemainDungeonTime(body.remainingTime, body.turn, body.date.Date);
     }
 
-    public void ReceiveActualTrainingExitEvent( ServerEventBody.SEBActualTrainingExitEventBody body )
+    public void ReceiveActualTrainingExitEvent( ClientCommon.ServerEventBody.SEBActualTrainingExitEventBody body )
     {
         // 혹시 모를 서버 동기화 문제로 0으로 한번 더 셋팅해줌
         Config.instance.ActualTraining.SetRemainTime(0f);

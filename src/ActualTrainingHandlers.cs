@@ -33,7 +33,7 @@ public class ActualTrainingDateChange : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        var controller = this.controller as ActualTrainingController;
+        var controller = this.Controller as ActualTrainingController;
         if (controller != null)
         {
             var body = Body.DeserializeRaw<SEBActualTrainingDateChangeEventBody>((byte[])eventData.Parameters[(byte)1]);
@@ -71,7 +71,7 @@ public class ActualTrainingEnterHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            var controller = (this.controller as ActualTrainingController);
+            var controller = (this.Controller as ActualTrainingController);
             var body = Body.DeserializeRaw<ActualTrainingEnterResponseBody>((byte[])response.Parameters[(byte)2]);
             controller.ReceiveAcutalTrainingEnter(body);
         }
@@ -109,7 +109,7 @@ public class ActualTrainingExitEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        var controller = this.controller as ActualTrainingController;
+        var controller = this.Controller as ActualTrainingController;
         if (controller != null)
         {
             var body = Body.DeserializeRaw<SEBActualTrainingExitEventBody>((byte[])eventData.Parameters[(byte)1]);
@@ -147,7 +147,7 @@ public class ActualTrainingExitHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            var controller = (this.controller as ActualTrainingController);
+            var controller = (this.Controller as ActualTrainingController);
             var body = Body.DeserializeRaw<ActualTrainingExitResponseBody>((byte[])response.Parameters[(byte)2]);
             controller.ReceiveActualTrainingExit(body);
         }

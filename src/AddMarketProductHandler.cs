@@ -14,7 +14,7 @@ public class AddMarketProductHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OpCode.AddMarketProduct; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -23,7 +23,7 @@ public class AddMarketProductHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.AddMarketProductResponseBody body = Body.DeserializeRaw<CommandBody.AddMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.AddMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AddMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseAddMarketProduct(body);
         }
         else if (response.ReturnCode == 101)

@@ -16,20 +16,20 @@ public class AnkouTombAbandonHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeAnkouTombAbandon; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("AnkouTombAbandonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
 
-        if (response.Parameters[ParameterKey.ResponseBody] != null)
+        if (response.Parameters[(byte)ParameterCode.Body] != null)
         {
             // The body is null-checked before the return code, so any reply without a body is
             // ignored whatever its code.
             if (response.ReturnCode == 0)
             {
-                CommandBody.AnkouTombAbandonResponseBody body = Body.DeserializeRaw<CommandBody.AnkouTombAbandonResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.AnkouTombAbandonResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AnkouTombAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 ((InGame)_controller.ControlledView).gameUI.UpdateAccountHero(body.myAccountHero);
                 // Exit is handled before the popup opens, so the result popup is shown over the
                 // post-exit view.

@@ -13,7 +13,7 @@ public class AnkouTombClearEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -25,11 +25,11 @@ public class AnkouTombClearEventHandler : PhotonEventHandler
 	{
 		Debug.Log("AnkouTombClearEventHandler :: " + eventData.Code);
 
-		AnkouTombController controller = _viewController as AnkouTombController;
+		AnkouTombController controller = this.Controller as AnkouTombController;
 
 		if (controller != null)
 		{
-			SEBAnkouTombClearEventBody body = Body.DeserializeRaw<SEBAnkouTombClearEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+			SEBAnkouTombClearEventBody body = Body.DeserializeRaw<SEBAnkouTombClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             #region Acquest Complite
 			// A main quest that targets MONSTER_ARENA is marked complete before the controller

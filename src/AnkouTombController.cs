@@ -28,17 +28,17 @@ public class AnkouTombController : InGameController
 		// The latest constructed controller becomes the static instance reached through Inst.
 		_instance = this;
 
-		OperationHandlers.Add((short)ClientCommandName.ANKOU_TOMB_EXIT, new AnkouTombExitHandler(this));
-		OperationHandlers.Add((short)ClientCommandName.ANKOU_TOMB_ABANDON, new AnkouTombAbandonHandler(this));
-		OperationHandlers.Add((short)ClientCommandName.ANKOU_TOMB_ENTER, new AnkouTombEnterHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.AnkouTombExit, new AnkouTombExitHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.AnkouTombAbandon, new AnkouTombAbandonHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.AnkouTombEnter, new AnkouTombEnterHandler(this));
 
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_START, new AnkouTombStartEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_WAVE_START, new AnkouTombWaveStartEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_CLEAR, new AnkouTombClearEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_FAIL, new AnkouTombFailEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_EXIT, new AnkouTombExitEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_POINT_ACQUISITION, new AnkouTombPointAcquisitionEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ANKOU_TOMB_DROP_OBJECT, new AnkouTombDropObjectAcquiredEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombStart, new AnkouTombStartEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombWaveStart, new AnkouTombWaveStartEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombClear, new AnkouTombClearEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombFail, new AnkouTombFailEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombExit, new AnkouTombExitEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombPointAcquisition, new AnkouTombPointAcquisitionEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.AnkouTombDropObjectAcquired, new AnkouTombDropObjectAcquiredEventHandler(this));
 
 		// 캐릭터에 던전 정보 할당
 		Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.AnkouTomb;
@@ -75,7 +75,7 @@ public class AnkouTombController : InGameController
 	public void SendAnkouTombEnter()
 	{
 		AnkouTombEnterCommandBody commandBody = new AnkouTombEnterCommandBody();
-		SendGenericCommand(commandBody, ClientCommandName.ANKOU_TOMB_ENTER);
+		SendGenericCommand(commandBody, ClientCommandName.AnkouTombEnter);
 	}
 
 	public void SendAnkouTombAbandon()
@@ -89,7 +89,7 @@ public class AnkouTombController : InGameController
 			FindPlayer().GetComponent<PlayerControl>().StopAuto(false);
 		}
 
-		SendGenericCommand(commandBody, ClientCommandName.ANKOU_TOMB_ABANDON);
+		SendGenericCommand(commandBody, ClientCommandName.AnkouTombAbandon);
 	}
 
 	public void SendAnkouTombExit()
@@ -101,7 +101,7 @@ public class AnkouTombController : InGameController
 			FindPlayer().GetComponent<PlayerControl>().StopAuto(false);
 		}
 
-		SendGenericCommand(commandBody, ClientCommandName.ANKOU_TOMB_EXIT);
+		SendGenericCommand(commandBody, ClientCommandName.AnkouTombExit);
 	}
 
 	/// <summary>

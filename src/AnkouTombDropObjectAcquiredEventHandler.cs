@@ -14,7 +14,7 @@ public class AnkouTombDropObjectAcquiredEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -24,14 +24,14 @@ public class AnkouTombDropObjectAcquiredEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		AnkouTombController controller = _viewController as AnkouTombController;
+		AnkouTombController controller = this.Controller as AnkouTombController;
 
 		if (controller != null)
 		{
 			// The payload is read from the DATA parameter as raw bytes and deserialized into the
 			// drop body.
 			SEBAnkouTombDropObjectAcquiredEventBody body =
-				Body.DeserializeRaw<SEBAnkouTombDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+				Body.DeserializeRaw<SEBAnkouTombDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			
 			controller.ReceiveAnkouTombDropObjectAcquiredEvent(body);
 		}

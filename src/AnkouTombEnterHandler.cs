@@ -16,17 +16,17 @@ public class AnkouTombEnterHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeAnkouTombEnter; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("AnkouTombEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
-        if (response.ReturnCode == ReturnValue.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            if (response.Parameters[ParameterKey.ResponseBody] != null)
+            if (response.Parameters[(byte)ParameterCode.Body] != null)
             {
-                CommandBody.AnkouTombEnterResponseBody body = Body.DeserializeRaw<CommandBody.AnkouTombEnterResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.AnkouTombEnterResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AnkouTombEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 // Estimates current server time as the last synced server time plus the real
                 // seconds elapsed since that sync. For example, sync at 100s, now 160s, gives
                 // server time plus 60 seconds.

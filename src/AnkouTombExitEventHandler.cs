@@ -13,7 +13,7 @@ public class AnkouTombExitEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -25,11 +25,11 @@ public class AnkouTombExitEventHandler : PhotonEventHandler
 	{
 		Debug.Log("AnkouTombExitEventHandler :: " + eventData.Code);
 
-		AnkouTombController controller = _viewController as AnkouTombController;
+		AnkouTombController controller = this.Controller as AnkouTombController;
 
 		if (controller != null)
 		{
-			SEBAnkouTombExitEventBody body = Body.DeserializeRaw<SEBAnkouTombExitEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+			SEBAnkouTombExitEventBody body = Body.DeserializeRaw<SEBAnkouTombExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// Always true here, because the outer block already checked controller for null.
 			if(controller != null)

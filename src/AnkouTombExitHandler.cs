@@ -16,19 +16,19 @@ public class AnkouTombExitHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeAnkouTombExit; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("AnkouTombExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
 
-        if (response.Parameters[ParameterKey.ResponseBody] != null)
+        if (response.Parameters[(byte)ParameterCode.Body] != null)
         {
             // Only a zero return code with a body moves the player; other replies are ignored.
             if (response.ReturnCode == 0)
             {
-                CommandBody.AnkouTombExitResponseBody body = Body.DeserializeRaw<CommandBody.AnkouTombExitResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.AnkouTombExitResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AnkouTombExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 _controller.HandleAnkouTombExit(body.continentId);
             }
         }

@@ -13,7 +13,7 @@ public class AnkouTombFailEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -25,13 +25,13 @@ public class AnkouTombFailEventHandler : PhotonEventHandler
 	{
 		Debug.Log("AnkouTombFailEventHandler :: " + eventData.Code);
 
-		AnkouTombController controller = _viewController as AnkouTombController;
+		AnkouTombController controller = this.Controller as AnkouTombController;
 
 		if (controller != null)
 		{
 			// The deserialized body is passed whole, since the fail popup and the hero update both
 			// read from it.
-			SEBAnkouTombFailEventBody body = Body.DeserializeRaw<SEBAnkouTombFailEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+			SEBAnkouTombFailEventBody body = Body.DeserializeRaw<SEBAnkouTombFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveAnkouTombFailEvent(body);
 		}

@@ -14,18 +14,18 @@ public class AnkouTombInfoHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeAnkouTombInfo; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("AnkouTombInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
 
-        if (response.ReturnCode == ReturnValue.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            if (response.Parameters[ParameterKey.ResponseBody] != null)
+            if (response.Parameters[(byte)ParameterCode.Body] != null)
             {
-                CommandBody.AnkouTombInfoResponseBody body = Body.DeserializeRaw<CommandBody.AnkouTombInfoResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.AnkouTombInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AnkouTombInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
                 _controller.ResponseAnkouTombInfo(body);
             }

@@ -12,7 +12,7 @@ public class AnkouTombPointAcquisitionEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 	public override int? SubCode
 	{
@@ -21,11 +21,11 @@ public class AnkouTombPointAcquisitionEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		AnkouTombController controller = _viewController as AnkouTombController;
+		AnkouTombController controller = this.Controller as AnkouTombController;
 
 		if (controller != null)
 		{
-			SEBAnkouTombPointAcquisitionEventBody body = Body.DeserializeRaw<SEBAnkouTombPointAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+			SEBAnkouTombPointAcquisitionEventBody body = Body.DeserializeRaw<SEBAnkouTombPointAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// The acquired point value goes to the score display unchanged.
 			controller.ReceiveAnkouTombPointAcquisitionEvent(body);

@@ -15,19 +15,19 @@ public class AnkouTombReceiveAdditionalRewardHandler : PhotonOperationHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return RequestCode.ReqCodeAnkouTombReceiveAdditionalReward; } }
+    public override byte Code { get { return 0; } }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("AnkouTombReceiveAdditionalRewardHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // if response code == Success
 
-        if (response.Parameters[ParameterKey.ResponseBody] != null)
+        if (response.Parameters[(byte)ParameterCode.Body] != null)
         {
             // The body is checked before the return code; error replies are ignored.
-            if (response.ReturnCode == ReturnValue.Success)
+            if (response.ReturnCode == (short)ReturnCode.Success)
             {
-                CommandBody.AnkouTombReceiveAdditionalRewardResponseBody body = Body.DeserializeRaw<CommandBody.AnkouTombReceiveAdditionalRewardResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.AnkouTombReceiveAdditionalRewardResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.AnkouTombReceiveAdditionalRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 _controller.ResponseAnkouTombReceiveAdditionalReward(body);
             }
         }

@@ -19,7 +19,7 @@ public class AnkouTombStartEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 	
 	public override int? SubCode
@@ -33,13 +33,13 @@ public class AnkouTombStartEventHandler : PhotonEventHandler
 		if (controller != null)
 		{
 			// The body is deserialized but none of its fields are read.
-			SEBAnkouTombStartEventBody body = Body.DeserializeRaw<SEBAnkouTombStartEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+			SEBAnkouTombStartEventBody body = Body.DeserializeRaw<SEBAnkouTombStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			_controller.ReceiveAnkouTombStartEvent();
 
             #region Daily
 			// Adds one to the daily entry count for this dungeon; Find returning null would throw.
-			Config.instance.DailyActiveEntryList.Find(delegate(DailyActiveEntry a) { return a.ObjectType == (int)DailyActiveEntryObjectType.ANKOUTOMB; }).CurrentObjectCount++;
+			Config.instance.DailyActiveEntryList.Find(delegate(DailyActiveEntry a) { return a.ObjectType == (int)DailyActiveObjectType.ANKOUTOMB; }).CurrentObjectCount++;
             #endregion
 		}
 	}

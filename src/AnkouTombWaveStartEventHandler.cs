@@ -13,7 +13,7 @@ public class AnkouTombWaveStartEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.ANKOU_TOMB; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -25,11 +25,11 @@ public class AnkouTombWaveStartEventHandler : PhotonEventHandler
 	{
 		Debug.Log("AnkouTombWaveStartEventHandler :: " + eventData.Code);
 
-		AnkouTombController controller = _viewController as AnkouTombController;
+		AnkouTombController controller = this.Controller as AnkouTombController;
 
 		if (controller != null)
 		{
-			SEBAnkouTombWaveStartEventBody body = Body.DeserializeRaw<SEBAnkouTombWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterSubCode.DATA]);
+			SEBAnkouTombWaveStartEventBody body = Body.DeserializeRaw<SEBAnkouTombWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// The wave number and monster array are passed on, and the monsters are spawned before
 			// the counter updates.

@@ -57,12 +57,12 @@ public class ArabicSwitcher : MonoBehaviour
             for (int i = 0; i < pStringList.Count; ++i)
             {
                 // Inserting at index 0 reverses the run order to suit right-to-left display.
-                newString.Insert(0, RTL.Convert(pStringList[i], RTL.NumberFormat.US, false));
+                newString.Insert(0, RTL.Convert(pStringList[i], RTL.NumberFormat.English, false));
             }
             return newString.ToString();
         }
         else
-            return RTL.Convert(strSource, RTL.NumberFormat.US, false);
+            return RTL.Convert(strSource, RTL.NumberFormat.English, false);
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ public class ArabicSwitcher : MonoBehaviour
 
         inputField.onValueChanged.AddListener(delegate (string value)
         {
-            text.text = RTL.Convert(value, RTL.NumberFormat.US, false);
+            text.text = RTL.Convert(value, RTL.NumberFormat.English, false);
         }
         );
     }

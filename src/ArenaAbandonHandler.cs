@@ -14,12 +14,12 @@ public class ArenaAbandonHandler : PhotonOperationHandler
 	{
         Debug.Log("ArenaAbandonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		if (response.ReturnCode == (short)ClientCommon.ReturnCodes.Success)
+		if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
-			var controller = _controller as ArenaController;
+			var controller = this.Controller as ArenaController;
             var body =
 				ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ArenaAbandonResponseBody>(
-					(byte[])response.Parameters[(byte)ClientCommon.ParameterKey.ResponseBodyRaw]);
+					(byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 
 			controller.ReceiveArenaAbandon(body);
 		}

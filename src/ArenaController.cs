@@ -37,14 +37,14 @@ public class ArenaController : InGameController
         ResetInstanceController();
         _instance = this;
 
-        OperationHandlers.Add((short)ClientCommandName.ARENA_ENTER, new ArenaEnterHandler(this));
-        OperationHandlers.Add((short)ClientCommandName.ARENA_EXIT, new ArenaExitHandler(this));
-        OperationHandlers.Add((short)ClientCommandName.ARENA_ABANDON, new ArenaAbandonHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ArenaEnter, new ArenaEnterHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ArenaExit, new ArenaExitHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ArenaAbandon, new ArenaAbandonHandler(this));
 
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.ARENA_START, new ArenaStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.ARENA_VICTORY, new ArenaVictoryEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.ARENA_DEFEAT, new ArenaDefeatEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.ARENA_MEMBER_POINT_CHANGED, new ArenaMemberPointChangedEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ArenaStart, new ArenaStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ArenaVictory, new ArenaVictoryEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ArenaDefeat, new ArenaDefeatEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.ArenaMemberPointChanged, new ArenaMemberPointChangedEventHandler(this));
 
         Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.Arena;
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = 1;
@@ -68,19 +68,19 @@ public class ArenaController : InGameController
     public void SendArenaEnter()
     {
         ArenaEnterCommandBody commandBody = new ArenaEnterCommandBody();
-        SendGenericCommand(commandBody, ClientCommandName.ARENA_ENTER);
+        SendGenericCommand(commandBody, ClientCommandName.ArenaEnter);
     }
 
     public void SendArenaExit()
     {
         ArenaExitCommandBody commandBody = new ArenaExitCommandBody();
-        SendGenericCommand(commandBody, ClientCommandName.ARENA_EXIT);
+        SendGenericCommand(commandBody, ClientCommandName.ArenaExit);
     }
 
     public void SendArenaAbandon()
     {
         ArenaAbandonCommandBody commandBody = new ArenaAbandonCommandBody();
-        SendGenericCommand(commandBody, ClientCommandName.ARENA_ABANDON);
+        SendGenericCommand(commandBody, ClientCommandName.ArenaAbandon);
     }
 
     public void ReceiveArenaEnter(ArenaEnterResponseBody body)

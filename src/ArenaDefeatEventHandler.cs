@@ -11,14 +11,14 @@ public class ArenaDefeatEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
 	{
-        var controller = _controller as ArenaController;
+        var controller = this.Controller as ArenaController;
         // The cast gives null when this handler holds another controller type, and the event is
         // then ignored.
         if (controller != null)
 		{
 			var body =
 				ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBArenaDefeatEventBody>(
-					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             controller.ReceiveArenaDefeat(body);
 		}

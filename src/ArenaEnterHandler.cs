@@ -10,10 +10,10 @@ public class ArenaEnterHandler : PhotonOperationHandler
 	{
         Debug.Log("ArenaEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        var controller = _controller as ArenaController;
-        if (response.ReturnCode == (short)ClientCommon.ReturnCodes.Success)
+        var controller = this.Controller as ArenaController;
+        if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
         {
-            var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ArenaEnterResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterKey.ResponseBodyRaw]);
+            var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ArenaEnterResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             
             controller.ReceiveArenaEnter(body);
 

@@ -16,11 +16,11 @@ public class ArenaExitHandler : PhotonOperationHandler
 	{
         Debug.Log("ArenaExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only a successful exit is passed on. Other return codes are only logged.
-		if (response.ReturnCode == (short)ClientCommon.ReturnCodes.Success)
+		if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
 			var body =
 				ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ArenaExitResponseBody>(
-					(byte[])response.Parameters[(byte)ClientCommon.ParameterKey.ResponseBodyRaw]);
+					(byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 
 			_controller.ResponseArenaExit(body);
 		}

@@ -14,13 +14,13 @@ public class ArenaGoldPraiseHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeArenaGoldPraise; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("ArenaGoldPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
-        CommandBody.ArenaGoldPraiseResponseBody body = Body.DeserializeRaw<CommandBody.ArenaGoldPraiseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+        ClientCommon.CommandBody.ArenaGoldPraiseResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArenaGoldPraiseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         // The body is deserialized before this check, so every reply, even an error, must carry a
         // body.

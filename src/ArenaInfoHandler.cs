@@ -15,7 +15,7 @@ public class ArenaInfoHandler : PhotonOperationHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return RequestCode.ReqCodeArenaInfo; } }
+    public override byte Code { get { return 0; } }
 
     public override void OnHandleResponse(OperationResponse response)
     {
@@ -23,7 +23,7 @@ public class ArenaInfoHandler : PhotonOperationHandler
         // if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.ArenaInfoResponseBody body = Body.DeserializeRaw<CommandBody.ArenaInfoResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.ArenaInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArenaInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseArenaInfo(body);
         }
         else

@@ -11,12 +11,12 @@ public class ArenaMemberPointChangedEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
 	{
-		var controller = _controller as ArenaController;
+		var controller = this.Controller as ArenaController;
 		if (controller != null)
 		{
 			var body =
 				ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBArenaMemberPointChangedEventBody>(
-					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			// Each point change goes to the arena controller. Nothing happens if the cast gives
 			// null.

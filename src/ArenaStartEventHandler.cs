@@ -11,12 +11,12 @@ public class ArenaStartEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
 	{
-        ArenaController controller = _controller as ArenaController;
+        ArenaController controller = this.Controller as ArenaController;
 		if (controller != null)
 		{
 			var body =
 				ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBArenaStartEventBody>(
-					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			// Every start counts as one arena play, before the controller is told.
 			Config.instance.Arena.PlayCount++;
@@ -25,7 +25,7 @@ public class ArenaStartEventHandler : PhotonEventHandler
 
             // The start is also counted toward the daily entry whose object type is the matched
             // arena.
-            var dailyActiveEntry = Config.instance.DailyActiveEntryList.Find(fa => fa.ObjectType == (byte)ClientCommon.PveObjectType.MatchedArena);
+            var dailyActiveEntry = Config.instance.DailyActiveEntryList.Find(fa => fa.ObjectType == (byte)DailyActiveObjectType.PVP_RECORD);
             dailyActiveEntry.CurrentObjectCount++;
 		}
 	}

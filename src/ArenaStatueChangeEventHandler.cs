@@ -27,7 +27,7 @@ public class ArenaStatueChangeEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent( EventData eventData )
     {
-        var controller = _controller as TownController;
+        var controller = this.Controller as TownController;
         if( controller != null )
         {
             // The statue body is parameter 1 and is used only when the owner is a TownController.

@@ -98,7 +98,7 @@ public class ArenaUIControl : MonoBehaviour, IDungeonUI, IDungeonStart, IDungeon
             Transform trnfTextInfo = m_dungeonUI.CreateTextInfo(m_dungeonUI.GetInDungeonObject("TextInfo0"), m_trnfInfo.Find("ImageBg"));
             Text txtTextInfo = trnfTextInfo.Find("Value").GetComponent<Text>();
             txtTextInfo.text = string.Empty;
-            txtTextInfo.color = ColorUtility.GetColor32((uint)ColorType.White);
+            txtTextInfo.color = ColorUtility.GetColor32(1);
             this.m_textInfoList.Add(txtTextInfo);
 
         }

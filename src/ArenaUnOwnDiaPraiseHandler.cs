@@ -15,13 +15,13 @@ public class ArenaUnOwnDiaPraiseHandler : PhotonOperationHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return RequestCode.ReqCodeArenaUnOwnDiaPraise; } }
+    public override byte Code { get { return 0; } }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("ArenaUnOwnDiaPraiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // if response code == Success
-        CommandBody.ArenaUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<CommandBody.ArenaUnOwnDiaPraiseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+        ClientCommon.CommandBody.ArenaUnOwnDiaPraiseResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArenaUnOwnDiaPraiseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         // The body is read before this check, so error replies must still carry one.
         if (response.ReturnCode == 0)

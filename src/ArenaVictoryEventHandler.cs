@@ -11,12 +11,12 @@ public class ArenaVictoryEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
 	{
-		var controller = _controller as ArenaController;
+		var controller = this.Controller as ArenaController;
 		if (controller != null)
 		{
 			var body =
 				ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBArenaVictoryEventBody>(
-					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+					(byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			// Victory is forwarded only when this handler was built with an arena controller.
 			controller.ReceiveArenaVictory(body);

@@ -20,7 +20,7 @@ public class ArenaWinnerChangeEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.ArenaWinnerChange;
+			return 0;
 		}
 	}
 
@@ -37,7 +37,7 @@ public class ArenaWinnerChangeEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBArenaWinnerChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBArenaWinnerChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// The controller is updated before the banner, so a zero winner id still reaches it
 			// and clears or keeps state there.

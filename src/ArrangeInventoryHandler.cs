@@ -14,13 +14,13 @@ public class ArrangeInventoryHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeArrangeInventory; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("ArrangeInventoryHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
-        CommandBody.ArrangeInventoryResponseBody body = Body.DeserializeRaw<CommandBody.ArrangeInventoryResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+        ClientCommon.CommandBody.ArrangeInventoryResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArrangeInventoryResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         // The body is read before the code is checked, so error replies must also carry one.
         if (response.ReturnCode == 0)

@@ -15,7 +15,7 @@ public class ArrangePetInventoryHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeArrangePetInventory; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -23,7 +23,7 @@ public class ArrangePetInventoryHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            CommandBody.ArrangePetInventoryResponseBody body = Body.DeserializeRaw<CommandBody.ArrangePetInventoryResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.ArrangePetInventoryResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArrangePetInventoryResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseArrangePetInventory(body, response.ReturnCode);
         }
         else            // 정렬 실패시 UI서버에서 막혀 있던 상황 풀어줌.

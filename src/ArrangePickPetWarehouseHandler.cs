@@ -16,14 +16,14 @@ public class ArrangePickPetWarehouseHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodePickPetArrangeWarehouse; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.ArrangePickPetWarehouseResponseBody body =Body.DeserializeRaw<CommandBody.ArrangePickPetWarehouseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]); 
+            ClientCommon.CommandBody.ArrangePickPetWarehouseResponseBody body =Body.DeserializeRaw<ClientCommon.CommandBody.ArrangePickPetWarehouseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]); 
             _controller.ResponseArrangePickPetWarehouse(body, response.ReturnCode);
         }
         else

@@ -14,14 +14,14 @@ public class ArrangePickWarehouseHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodePickArrangeWarehouse; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("arrangePickWarehouse::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            CommandBody.ArrangePickWarehouseResponseBody body = Body.DeserializeRaw<CommandBody.ArrangePickWarehouseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.ArrangePickWarehouseResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArrangePickWarehouseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseArrangePickWarehouse(body);
         }
 	}

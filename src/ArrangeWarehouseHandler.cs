@@ -14,13 +14,13 @@ public class ArrangeWarehouseHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeArrangeWarehouse; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("WarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Deserialized before the code check, so error replies must carry a body.
-        CommandBody.ArrangeWarehouseResponseBody body = Body.DeserializeRaw<CommandBody.ArrangeWarehouseResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+        ClientCommon.CommandBody.ArrangeWarehouseResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ArrangeWarehouseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (response.ReturnCode == 0)
         {

@@ -14,7 +14,7 @@ public class AutoHpPotionChangeEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 	
-	public override byte Code { get { return GameEventCode.SEBAutoHpPotionChangeEvent; } }
+	public override byte Code { get { return 0; } }
 	/// <summary>
 	/// Overridden only to return the base value unchanged.
 	/// </summary>
@@ -26,7 +26,7 @@ public class AutoHpPotionChangeEventHandler : PhotonEventHandler
 
         if (_controller != null)
         {
-            ClientCommon.ServerEventBody.SEBAutoHpPotionChangeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBAutoHpPotionChangeEventBody>((byte[])eventData.Parameters[ParameterKey.EventBody]);
+            ClientCommon.ServerEventBody.SEBAutoHpPotionChangeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBAutoHpPotionChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.UpdateAutoHpPotion(body);
         }
 	}

@@ -61,6 +61,11 @@ public class BaseBuff
     /// <summary>
     /// 값 변경
     /// </summary>
+    public void SetValue(float fValue)
+    {
+        Value = fValue;
+    }
+
     public void SetValue(float fValue, float fEndTime)
     {
         // Value and expiry are updated together.

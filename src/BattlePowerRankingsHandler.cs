@@ -14,13 +14,13 @@ public class BattlePowerRankingsHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBattlePowerRankings; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("BattlePowerRankingsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
-        CommandBody.BattlePowerRankingsResponseBody body = Body.DeserializeRaw<CommandBody.BattlePowerRankingsResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+        ClientCommon.CommandBody.BattlePowerRankingsResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BattlePowerRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         // The body is read before this check, so error replies must carry one.
         if (response.ReturnCode == 0)

@@ -14,7 +14,7 @@ public class BeadArrangeInventoryHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadArrangeInventory; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadArrangeInventoryHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadArrangeInventoryResponseBody body = Body.DeserializeRaw<CommandBody.BeadArrangeInventoryResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadArrangeInventoryResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadArrangeInventoryResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadArrangeInventory(body);
         }
         else

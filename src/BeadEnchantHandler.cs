@@ -14,7 +14,7 @@ public class BeadEnchantHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadEnchant; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadEnchantHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadEnchantResponseBody body = Body.DeserializeRaw<CommandBody.BeadEnchantResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadEnchantResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadEnchant(body);
         }
         else

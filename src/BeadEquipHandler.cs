@@ -14,7 +14,7 @@ public class BeadEquipHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadEquip; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadEquipHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadEquipResponseBody body = Body.DeserializeRaw<CommandBody.BeadEquipResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadEquipResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadEquipResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadEquip(body);
         }
         else

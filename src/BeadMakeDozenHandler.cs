@@ -14,7 +14,7 @@ public class BeadMakeDozenHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadMakeDozen; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadMakeDozenHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadMakeDozenResponseBody body = Body.DeserializeRaw<CommandBody.BeadMakeDozenResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadMakeDozenResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadMakeDozenResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadMakeDozen(body);
         }
         else

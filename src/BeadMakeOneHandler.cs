@@ -14,7 +14,7 @@ public class BeadMakeOneHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadMakeOne; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadMakeOneHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadMakeOneResponseBody body = Body.DeserializeRaw<CommandBody.BeadMakeOneResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadMakeOneResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadMakeOneResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadMakeOne(body);
         }
         else

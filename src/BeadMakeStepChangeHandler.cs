@@ -14,7 +14,7 @@ public class BeadMakeStepChangeHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadMakeStepChange; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadMakeStepChangeHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadMakeStepChangeResponseBody body = Body.DeserializeRaw<CommandBody.BeadMakeStepChangeResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadMakeStepChangeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadMakeStepChangeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadMakeStepChange(body);
         }
         else

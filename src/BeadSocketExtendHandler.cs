@@ -14,7 +14,7 @@ public class BeadSocketExtendHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadSocketExtend; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadSocketExtendHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadSocketExtendResponseBody body = Body.DeserializeRaw<CommandBody.BeadSocketExtendResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadSocketExtendResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadSocketExtendResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadSocketExtend(body.dia);
         }
         else

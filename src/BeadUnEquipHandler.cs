@@ -14,7 +14,7 @@ public class BeadUnEquipHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBeadUnEquip; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BeadUnEquipHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BeadUnEquipResponseBody body = Body.DeserializeRaw<CommandBody.BeadUnEquipResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BeadUnEquipResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BeadUnEquipResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBeadUnEquip(body);
         }
         else

@@ -14,12 +14,12 @@ public class BossAnnihilationClearEventHandler : PhotonEventHandler
     public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
         Debug.Log("BossAnnihilationClearEventHandler :: " + eventData.Code);
-        var controller = _controller as BossAnnihilationController;
+        var controller = this.Controller as BossAnnihilationController;
         if (controller != null)
         {
             var body =
                 ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossAnnihilationClearEventBody>(
-                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // A main quest targeting continent -9 is marked complete before the controller handles
             // the clear.

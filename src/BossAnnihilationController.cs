@@ -43,7 +43,7 @@ public class BossAnnihilationController : InGameController
     /// Construction has side effects. It adds the handlers, sets dungeon info to the raid with
     /// dungeon id 1 and difficulty 0, turns auto quest off and sends the enter command.
     /// </summary>
-    public BossAnnihilationController(View controlledView, byte subOperationCode = (byte)ClientCommon.ClientCommandName.Subcode)
+    public BossAnnihilationController(View controlledView, byte subOperationCode = 1)
         : base(controlledView, subOperationCode)
     {
         _view = (BossAnnihilationView)controlledView;
@@ -54,13 +54,13 @@ public class BossAnnihilationController : InGameController
 
         OperationHandlers.Add((short)ClientCommon.ClientCommandName.BossAnnihilationExit, new BossAnnihilationExitHandler(this));
         OperationHandlers.Add((short)ClientCommon.ClientCommandName.BossAnnihilationEnter, new BossAnnihilationEnterHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationStart, new BossAnnihilationStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationClear, new BossAnnihilationClearEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationFail, new BossAnnihilationFailEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationExit, new BossAnnihilationExitEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationDamageChange, new BossAnnihilationDamageChangeEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationPartyDamageChange, new BossAnnihilationPartyDamageChangeEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.BossAnnihilationSummoned, new BossAnnihilationSummonedEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationStart, new BossAnnihilationStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationClear, new BossAnnihilationClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationFail, new BossAnnihilationFailEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationExit, new BossAnnihilationExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationDamageChange, new BossAnnihilationDamageChangeEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationPartyDamageChange, new BossAnnihilationPartyDamageChangeEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.BossAnnihilationSummoned, new BossAnnihilationSummonedEventHandler(this));
 
         Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.BossAnnihilation;
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = 1;
@@ -326,7 +326,7 @@ public class BossAnnihilationController : InGameController
             for (int i = 0; i < body.changedInventorySlots.Length; i++)
             {
                 var inventorySlot = body.changedInventorySlots[i];
-                if (inventorySlot.inventoryItemType == (byte)ClientCommon.InventoryItemType.Gear)
+                if (inventorySlot.inventoryItemType == (byte)InventoryItemType.Gear)
                 {
                     // Matched by the string form of the id, since AccountHeroGearId is stored as a
                     // string.
@@ -334,7 +334,7 @@ public class BossAnnihilationController : InGameController
                     InventorySlot slot = new InventorySlot()
                     {
                         SlotNo = inventorySlot.slotNo,
-                        SlotItemType = (int)ClientCommon.InventoryItemType.Gear,
+                        SlotItemType = (int)InventoryItemType.Gear,
                         SlotItem = gear,
                         Count = 1,
                     };
@@ -348,7 +348,7 @@ public class BossAnnihilationController : InGameController
                         _view.gameUI.AddInventoryGear(slot);
                     }
                 }
-                else if (inventorySlot.inventoryItemType == (byte)ClientCommon.InventoryItemType.Item)
+                else if (inventorySlot.inventoryItemType == (byte)InventoryItemType.Item)
                 {
                     // Item slots already held by slot number take the new count. Otherwise a new
                     // slot is added.

@@ -14,12 +14,12 @@ public class BossAnnihilationDamageChangeEventHandler : PhotonEventHandler
     public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
         Debug.Log("BossAnnihilationDamageChangeEventHandler :: " + eventData.Code);
-        var controller = _controller as BossAnnihilationController;
+        var controller = this.Controller as BossAnnihilationController;
         if (controller != null)
         {
             var body =
                 ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossAnnihilationDamageChangeEventBody>(
-                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // The body carries the hero's damage and the boss's current HP, and both go straight
             // to the controller.

@@ -16,18 +16,18 @@ public class BossAnnihilationEnterHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBossAnnihilationEnter; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("BossAnnihilationEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
-        if (response.ReturnCode == ReturnValue.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Unlike the tomb entry, success without a body leaves the scene as it is.
-            if (response.Parameters[ParameterKey.ResponseBody] != null)
+            if (response.Parameters[(byte)ParameterCode.Body] != null)
             {
-                CommandBody.BossAnnihilationEnterResponseBody body = Body.DeserializeRaw<CommandBody.BossAnnihilationEnterResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.BossAnnihilationEnterResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BossAnnihilationEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
                 _controller.ReceiveBossAnnihilationEnter(body);
             }

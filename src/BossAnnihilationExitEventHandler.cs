@@ -14,12 +14,12 @@ public class BossAnnihilationExitEventHandler : PhotonEventHandler
     public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
         Debug.Log("BossAnnihilationExitEventHandler :: " + eventData.Code);
-        var controller = _controller as BossAnnihilationController;
+        var controller = this.Controller as BossAnnihilationController;
         if (controller != null)
         {
             var body =
                 ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossAnnihilationExitEventBody>(
-                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // Goes through the static Inst rather than the cast controller. The event's continent
             // id picks the scene, and HP stays unchanged by the default -1.

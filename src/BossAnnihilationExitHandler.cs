@@ -16,16 +16,16 @@ public class BossAnnihilationExitHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBossAnnihilationExit; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("BossAnnihilationExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
 
-        if (response.ReturnCode == 0 && response.Parameters[ParameterKey.ResponseBody] != null)
+        if (response.ReturnCode == 0 && response.Parameters[(byte)ParameterCode.Body] != null)
         {
-            CommandBody.BossAnnihilationExitResponseBody body = Body.DeserializeRaw<CommandBody.BossAnnihilationExitResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BossAnnihilationExitResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BossAnnihilationExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.HandleBossAnnihilationExit(body.continentId, body.hp);
         }
 	}

@@ -14,12 +14,12 @@ public class BossAnnihilationFailEventHandler : PhotonEventHandler
     public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
         Debug.Log("BossAnnihilationFailEventHandler :: " + eventData.Code);
-        var controller = _controller as BossAnnihilationController;
+        var controller = this.Controller as BossAnnihilationController;
         if (controller != null)
         {
             var body =
                 ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossAnnihilationFailEventBody>(
-                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+                    (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // Counted before the fail screen shows, as the clear handler does, so the count is
             // current when the controller runs.

@@ -18,7 +18,7 @@ public class BossAnnihilationFinishedHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.AnnihilationMapBossKillReport;
+			return 0;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class BossAnnihilationFinishedHandler : PhotonEventHandler
 		Debug.Log("BossAnnihilationFinishedHandler :: " + eventData.Code);
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBBossAnnihilationFinishedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBBossAnnihilationFinishedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveBossAnnihilationFinishedEvent(body);
 		}

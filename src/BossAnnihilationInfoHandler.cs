@@ -14,17 +14,17 @@ public class BossAnnihilationInfoHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBossAnnihilationInfo; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("BossAnnihilationInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// if response code == Success
-        if (response.ReturnCode == ReturnValue.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            if (response.Parameters[ParameterKey.ResponseBody] != null)
+            if (response.Parameters[(byte)ParameterCode.Body] != null)
             {
-                CommandBody.BossAnnihilationInfoResponseBody body = Body.DeserializeRaw<CommandBody.BossAnnihilationInfoResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+                ClientCommon.CommandBody.BossAnnihilationInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BossAnnihilationInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
                 _controller.ResponseBossAnnihilationInfo(body);
             }

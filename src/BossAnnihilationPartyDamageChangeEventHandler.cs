@@ -18,12 +18,12 @@ public class BossAnnihilationPartyDamageChangeEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("BossAnnihilationPartyDamageChangeEventHandler :: " + eventData.Code);
-        var controller = _controller as BossAnnihilationController;
+        var controller = this.Controller as BossAnnihilationController;
         if (controller != null)
         {
             var body =
                 ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBBossAnnihilationPartyDamageChangeEventBody
-                    >((byte[])eventData.Parameters[(byte)ClientCommon.ParameterKey.EventBodyRaw]);
+                    >((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // Party totals go to their own table. This does not redraw the boss HP ranking.
             controller.ReceiveBossAnnihilationPartyDamageChangeEvent(body);

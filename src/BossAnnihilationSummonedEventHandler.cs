@@ -31,7 +31,7 @@ public class BossAnnihilationSummonedEventHandler : PhotonEventHandler
 	{
 		// Reads the controller from the base field, so a handler whose base holds another
 		// controller type ignores the event.
-		BossAnnihilationController bossAnnihilationController = this.byy as BossAnnihilationController;
+		BossAnnihilationController bossAnnihilationController = this.Controller as BossAnnihilationController;
         Debug.Log((object)("BossAnnihilationSummonedEventHandler :: " + eventData.Code));
         if (bossAnnihilationController != null)
 		{

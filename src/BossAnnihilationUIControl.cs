@@ -243,7 +243,7 @@ public class BossAnnihilationUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
 					{
 						if (nIndex < HeroRankingLength)
 						{
-							m_textInfoList[nIndex].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], nIndex + 1, HeroDamageRankingList[nIndex].HeroName.Convert(RTL.NumberFormat.EN, false));
+							m_textInfoList[nIndex].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], nIndex + 1, RTL.Convert(HeroDamageRankingList[nIndex].HeroName, RTL.NumberFormat.English, false));
 							m_textInfoList[nIndex].text = string.Format(Config.instance.Dic["A28_TXT_060"], Mathf.Ceil((float)HeroDamageRankingList[nIndex].Damage / (float)InGameController.Inst.FindMonster(BossAnnihilationController.Inst.BossMonsterId).MobData.MaxHP * 100));
 						}
 						else

@@ -14,7 +14,7 @@ public class BossSlayerEventInfoHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBossSlayerEventInfo; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
@@ -22,7 +22,7 @@ public class BossSlayerEventInfoHandler : PhotonOperationHandler
 		// if response code == Success
         if (response.ReturnCode == 0)
         {
-            CommandBody.BossSlayerEventInfoResponseBody body = Body.DeserializeRaw<CommandBody.BossSlayerEventInfoResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BossSlayerEventInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BossSlayerEventInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceiveBossSlayerEventInfo(body);
         }
 	}

@@ -14,7 +14,7 @@ public class BossSlayerEventRankingDeterminedEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 	
-	public override byte Code { get { return GameEventCode.SEBBossSlayerEventRankingDeterminedEvent; } }
+	public override byte Code { get { return 0; } }
 	/// <summary>
 	/// Overridden only to return the base value unchanged.
 	/// </summary>
@@ -23,7 +23,7 @@ public class BossSlayerEventRankingDeterminedEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
 	{
 		Debug.Log("BossSlayerEventRankingDeterminedEvent::OnHandleEvent : " + eventData.Code);
-		SEBBossSlayerEventRankingDeterminedEventBody body = Body.DeserializeRaw<SEBBossSlayerEventRankingDeterminedEventBody>((byte[])eventData.Parameters[ParameterKey.EventBody]);
+		SEBBossSlayerEventRankingDeterminedEventBody body = Body.DeserializeRaw<SEBBossSlayerEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         _controller.EventBossSlayerEventRankingDetermined(body.ranking);
 	}
 }

@@ -15,14 +15,14 @@ public class BossSlayerEventRewardReceiveHandler : PhotonOperationHandler
         _controller = controller;
 	}
     
-    public override byte Code { get { return RequestCode.ReqCodeBossSlayerEventRewardReceive; } }
+    public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
         Debug.Log("BossSlayerEventRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            CommandBody.BossSlayerEventRewardReceiveResponseBody body = Body.DeserializeRaw<CommandBody.BossSlayerEventRewardReceiveResponseBody>((byte[])response.Parameters[ParameterKey.ResponseBody]);
+            ClientCommon.CommandBody.BossSlayerEventRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.BossSlayerEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceiveBossSlayerEventRewardReceive(body);
         }
         else

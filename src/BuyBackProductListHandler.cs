@@ -20,7 +20,7 @@ public class BuyBackProductListHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)CommandCode.BuyBackProductList;
+            return 0;
         }
     }
 

@@ -21,7 +21,7 @@ public class BuyEquipmentProductHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)CommandCode.BuyEquipmentProduct;
+            return 0;
         }
     }
 

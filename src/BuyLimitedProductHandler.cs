@@ -21,14 +21,14 @@ public class BuyLimitedProductHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)CommandCode.BuyLimitedProduct;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("BuyLimitedProduct::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (int)ReturnValue.Success)
+		if (response.ReturnCode == (int)ReturnCode.Success)
 		{
 			BuyLimitedProductResponseBody resBody = Body.DeserializeRaw<BuyLimitedProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);            
 			_controller.ResponseBuyLimitedProduct(resBody, response.ReturnCode);

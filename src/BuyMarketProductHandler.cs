@@ -20,7 +20,7 @@ public class BuyMarketProductHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)CommandCode.BuyMarketProduct;
+            return 0;
         }
     }
 
@@ -28,17 +28,17 @@ public class BuyMarketProductHandler : PhotonOperationHandler
     {
         Debug.Log("BuyMarketProductHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if(response.ReturnCode == (int)ReturnValue.Success)
+        if(response.ReturnCode == (int)ReturnCode.Success)
         {
             BuyMarketProductResponseBody resBody = Body.DeserializeRaw<BuyMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBuyMarketProduct(resBody);
         }
-        else if(response.ReturnCode == (int)ReturnValue.Error_NotSaledProduct ||
-            response.ReturnCode == (int)ReturnValue.Error_NotFoundProduct)
+        else if(response.ReturnCode == (int)ReturnCode.Error_NotSaledProduct ||
+            response.ReturnCode == (int)ReturnCode.Error_NotFoundProduct)
         {
             _controller.NotFoundProduct();
         }
-        else if(response.ReturnCode == (int)ReturnValue.Error_Exception)
+        else if(response.ReturnCode == (int)ReturnCode.Error_Exception)
         {
             // Exception replies go to the shared trade exception message with the argument 99.
             _controller.TradeExceptionMessage(99);

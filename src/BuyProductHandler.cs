@@ -21,19 +21,19 @@ public class BuyProductHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)CommandCode.BuyProduct;
+            return 0;
         }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("BuyProduct::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ReturnCode.Success)
         {
             BuyProductResponseBody resBody = Body.DeserializeRaw<BuyProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseBuyProduct(resBody, response.ReturnCode);
         }
-        else if (response.ReturnCode == (int)ReturnValue.Error_VoucherIsEnded)
+        else if (response.ReturnCode == (int)ReturnCode.Error_VoucherIsEnded)
         {
             _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
         }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ClientCommon.ClientCommandBody;
 using ClientCommon.ClientEventBody;
-using ClientCommon.ServerCommandBody;
 using ClientCommon.ServerEventBody;
 using ClientCommon;
 using System;

@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.AI;
 using System;
 using ClientCommon;
-using ClientCommon.ServerCommandBody;
 using ClientCommon.ClientEventBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.ClientCommandBody;
 
 /// <summary>
 /// Escort NPC. Only the party master drives its path and broadcasts its position; other clients

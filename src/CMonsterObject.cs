@@ -2,7 +2,6 @@ using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using DG.Tweening;
-using States;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -831,14 +830,14 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
     /// gives Controller, as mob gives Target, and another owner gives Subcontroller or
     /// Subordination.
     /// </summary>
-    public void SetMonsterOwnership(ClientCommon.MonsterOwnerType ownerType, int nOwner, Transform trnfOwner)
+    public void SetMonsterOwnership(MonsterOwnerType ownerType, int nOwner, Transform trnfOwner)
     {
         switch (ownerType)
         {
-            case ClientCommon.MonsterOwnerType.MOT_NONE:
+            case MonsterOwnerType.None:
                 m_ownerShip = Ownership.None;
                 break;
-            case ClientCommon.MonsterOwnerType.MOT_PLAYER:
+            case MonsterOwnerType.Controller:
                 if (nOwner != m_nOwner)
                 {
                     m_ownerShip = Ownership.Subcontroller;
@@ -848,7 +847,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
                     m_ownerShip = Ownership.Controller;
                 }
                 break;
-            case ClientCommon.MonsterOwnerType.MOT_MOB:
+            case MonsterOwnerType.Hero:
                 if (nOwner != m_nOwner)
                 {
                     m_ownerShip = Ownership.Subordination;

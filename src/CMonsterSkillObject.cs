@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rappelz.Connection;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -341,7 +341,7 @@ public class CPlayerObject : CObject, IAnimationEffectEventControl, IAnimationEv
         // Guild names are converted for right-to-left display in Arabic.
         if (Config.instance.Language == "ar")
         {
-            control.SetHUD(sName, nFameId, sFameTitle, nTradition, RTLService.RTL.Convert(sGuildNm, RTLService.RTL.NumberFormat.ArabicUnicode), nAchieveId, sAchieveTitle, m_accountHero.IsGM, IsArenaWinner, IsTournamentArenaWinner, nBuffId);
+            control.SetHUD(sName, nFameId, sFameTitle, nTradition, RTLService.RTL.Convert(sGuildNm, RTLService.RTL.NumberFormat.Arabic), nAchieveId, sAchieveTitle, m_accountHero.IsGM, IsArenaWinner, IsTournamentArenaWinner, nBuffId);
         }
         else
         {
@@ -373,7 +373,7 @@ public class CPlayerObject : CObject, IAnimationEffectEventControl, IAnimationEv
         HUDControl control = m_trnfHUD.GetComponent<HUDControl>();
         if (Config.instance.Language == "ar")
         {
-            control.SetHUD(m_accountHero.ColoredName, m_accountHero.FameId, m_accountHero.FameTitle, m_accountHero.Tradition, RTLService.RTL.Convert(m_accountHero.GuildName, RTLService.RTL.NumberFormat.ArabicUnicode), m_accountHero.AchieveId, m_accountHero.AchieveTitle, m_accountHero.IsGM, IsArenaWinner, IsTournamentArenaWinner);
+            control.SetHUD(m_accountHero.ColoredName, m_accountHero.FameId, m_accountHero.FameTitle, m_accountHero.Tradition, RTLService.RTL.Convert(m_accountHero.GuildName, RTLService.RTL.NumberFormat.Arabic), m_accountHero.AchieveId, m_accountHero.AchieveTitle, m_accountHero.IsGM, IsArenaWinner, IsTournamentArenaWinner);
         }
         else
         {
@@ -386,7 +386,7 @@ public class CPlayerObject : CObject, IAnimationEffectEventControl, IAnimationEv
         HUDControl control = m_trnfHUD.GetComponent<HUDControl>();
         if (Config.instance.Language == "ar")
         {
-            control.SetHUD(sName, m_accountHero.FameId, m_accountHero.FameTitle, m_accountHero.Tradition, RTLService.RTL.Convert(m_accountHero.GuildName, RTLService.RTL.NumberFormat.ArabicUnicode), m_accountHero.AchieveId, m_accountHero.AchieveTitle, m_accountHero.IsGM, IsArenaWinner, IsTournamentArenaWinner);
+            control.SetHUD(sName, m_accountHero.FameId, m_accountHero.FameTitle, m_accountHero.Tradition, RTLService.RTL.Convert(m_accountHero.GuildName, RTLService.RTL.NumberFormat.Arabic), m_accountHero.AchieveId, m_accountHero.AchieveTitle, m_accountHero.IsGM, IsArenaWinner, IsTournamentArenaWinner);
         }
         else
         {

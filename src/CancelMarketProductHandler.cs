@@ -21,23 +21,23 @@ public class CancelMarketProductHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)CommandCode.CancelMarketProduct;
+            return 0;
         }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("CancelMarketProductHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ReturnCode.Success)
         {
             CancelMarketProductResponseBody resBody = Body.DeserializeRaw<CancelMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseCancelMarketProduct(resBody);
         }
-        else if (response.ReturnCode == (int)ReturnValue.Error_NotFoundProduct)
+        else if (response.ReturnCode == (int)ReturnCode.Error_NotFoundProduct)
         {
             _controller.NotFoundProduct();
         }
-        else if (response.ReturnCode == (int)ReturnValue.Error_Exception)
+        else if (response.ReturnCode == (int)ReturnCode.Error_Exception)
         {
             _controller.TradeExceptionMessage(99);
         }

@@ -23,7 +23,7 @@ public class ChangeHeroUIHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)CommandCode.ChangeHero;
+            return 0;
         }
     }
 
@@ -36,7 +36,7 @@ public class ChangeHeroUIHandler : PhotonOperationHandler
         {
             ChangeHeroResponseBody resBody = Body.DeserializeRaw<ChangeHeroResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         }
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ReturnCode.Success)
         {
             // Tapjoy tagging runs only when Tapjoy is enabled in config and the SDK is already
             // connected. Otherwise the hero info request still goes out.

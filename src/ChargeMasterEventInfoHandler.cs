@@ -19,16 +19,16 @@ public class ChargeMasterEventInfoHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)ClientCommon.CommandCode.ChargeMasterEventInfo;
+            return 0;
         }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("ChargeMasterEventInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ClientCommon.ReturnCode.Success)
         {
-            ChargeMasterEventInfoResponseBody resBody = ClientCommon.Body.DeserializeRaw<ChargeMasterEventInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ChargeMasterEventInfoResponseBody resBody = ClientCommon.Body.DeserializeRaw<ChargeMasterEventInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ReceiveChargeMasterEventInfo(resBody);
         }
     }

@@ -20,7 +20,7 @@ public class ChargeMasterEventRankingDeterminedEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.EventCode.ChargeMasterEventRankingDetermined;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class ChargeMasterEventRankingDeterminedEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("ChargeMasterEventRankingDeterminedEvent::OnHandleEvent : " + eventData.Code);
-		SEBChargeMasterEventRankingDeterminedEventBody body = ClientCommon.Body.DeserializeRaw<SEBChargeMasterEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+		SEBChargeMasterEventRankingDeterminedEventBody body = ClientCommon.Body.DeserializeRaw<SEBChargeMasterEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 		_controller.EventChargeMasterEventRankingDetermined(body.ranking);
 	}
 }

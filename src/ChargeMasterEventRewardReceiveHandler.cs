@@ -20,39 +20,39 @@ public class ChargeMasterEventRewardReceiveHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.CommandCode.ChargeMasterEventRewardReceive;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("ChargeMasterEventRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (int)ReturnValue.Success)
+		if (response.ReturnCode == (int)ClientCommon.ReturnCode.Success)
 		{
-			ChargeMasterEventRewardReceiveResponseBody resBody = ClientCommon.Body.DeserializeRaw<ChargeMasterEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+			ChargeMasterEventRewardReceiveResponseBody resBody = ClientCommon.Body.DeserializeRaw<ChargeMasterEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveChargeMasterEventRewardReceive(resBody);
 		}
 		else
 		{
-			if (response.ReturnCode == (int)ReturnValue.Error_NotMeetEventCondition)
+			if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_NotMeetEventCondition)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A34_TXT_025"], 0, ToastPosition.Center);
                 // An unmet condition or an already received reward also closes the popup as well
                 // as showing the toast.
                 _controller._view.CloseNewServerPopup();
             }
-            else if (response.ReturnCode == (int)ReturnValue.Error_RewardWasAleadyReceived)
+            else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_RewardWasAleadyReceived)
             {
                 _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
                 _controller._view.CloseNewServerPopup();
             }
-            else if (response.ReturnCode == (int)ReturnValue.Error_EventIsEnded)
+            else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_EventIsEnded)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A34_TXT_024"], 0, ToastPosition.Center);
 				// An ended event or a full inventory asks for level-up master event info again.
 				_controller.SendLevelUpMasterEventInfo();
 			}
-			else if (response.ReturnCode == (int)ReturnValue.Error_InventoryIsFull)
+			else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_InventoryIsFull)
 			{
 				// Records the full inventory result in config so that other code can read it after
 				// this reply.

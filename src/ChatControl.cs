@@ -242,7 +242,7 @@ public class ChatControl : MonoBehaviour
             stbDesc.Append(" : ");
             // RTL conversion reshapes the Arabic part before the colon and converts its digits to
             // the modified Arabic forms.
-            stbDesc.Append(RTLService.RTL.Convert(strTok[0].Trim(), RTLService.RTL.NumberFormat.ModifiedArabic, false));
+            stbDesc.Append(RTLService.RTL.Convert(strTok[0].Trim(), RTLService.RTL.NumberFormat.Arabic, false));
             stbDesc.Append(" ");
             stbDesc.Append(strTok[1].Trim());
             sPrefix = stbDesc.ToString();
@@ -1969,7 +1969,7 @@ public class ChatControl : MonoBehaviour
                     else
                     {
                         // A toast is shown when the gear is in none of the three lists.
-                        ToastingEvent(Config.instance.Dic["A04_TXT_021"], Constants.eToastingType.MIDDLE, ToastPosition.Center);
+                        ToastingEvent(Config.instance.Dic["A04_TXT_021"], (int)ToastType.Normal, ToastPosition.Center);
                     }
                 }
             }

@@ -19,7 +19,7 @@ public class ChatEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.EventCode.Chat;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class ChatEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("ChatEventHandler::OnHandleEvent : " + eventData.Code);
-		ClientCommon.ServerEventBody.SEBChatEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBChatEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+		ClientCommon.ServerEventBody.SEBChatEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBChatEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 		_controller.EventChat(new Chat()
 		{
 			ChatType = body.chatType,

@@ -43,7 +43,7 @@ public class ClientTextsASResponse : AuthServerResponse
                 {
                     for (int i = 0; i < m_clientText.clientTexts.Length; i++)
                     {
-                        Config.instance.Dic.Add(m_clientText.clientTexts[i].name.Trim(), RTL.Convert(m_clientText.clientTexts[i].value.Trim(), RTL.NumberFormat.HinduArabicNumber, false));
+                        Config.instance.Dic.Add(m_clientText.clientTexts[i].name.Trim(), RTL.Convert(m_clientText.clientTexts[i].value.Trim(), RTL.NumberFormat.Arabic, false));
                     }
                 }
                 else

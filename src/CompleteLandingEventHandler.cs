@@ -18,7 +18,7 @@ public class CompleteLandingEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.PhotonEventCode.CompleteLanding;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class CompleteLandingEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBCompleteLandingEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBCompleteLandingEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// This is the pushed event; the matching request reply is handled by
 			// CompleteLandingHandler.

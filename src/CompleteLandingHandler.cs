@@ -19,7 +19,7 @@ public class CompleteLandingHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)PhotonRequestCode.CompleteLanding;
+			return 0;
 		}
 	}
 
@@ -29,7 +29,7 @@ public class CompleteLandingHandler : PhotonOperationHandler
 		Debug.Log("CompleteLandingHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Any return code other than Ok is only logged, so the controller never hears of a failed
 		// landing.
-		if (response.ReturnCode == (short)ReturnCode.Ok)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			CompleteLandingResponseBody body = Body.DeserializeRaw<CompleteLandingResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 

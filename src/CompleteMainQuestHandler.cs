@@ -21,7 +21,7 @@ public class CompleteMainQuestHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)CommandCode.CompleteMainQuest;
+			return 0;
 		}
 	}
 
@@ -31,15 +31,15 @@ public class CompleteMainQuestHandler : PhotonOperationHandler
         // The body is deserialized before the return code is checked, so error replies must also
         // carry a body.
         CompleteMainQuestResponseBody resBody = Body.DeserializeRaw<CompleteMainQuestResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ReturnCode.Success)
 		{
             _controller.ResponseCompleteMainQuest(resBody);
         }
-        else if (response.ReturnCode == (int)ReturnValue.Error_NotEnoughTotalLevel)
+        else if (response.ReturnCode == (int)ReturnCode.Error_NotEnoughTotalLevel)
         {
            _controller._view.DisplayToastMessage(Config.instance.Dic["A21_TXT_066"], 0, ToastPosition.Center);
         }
-        else if (response.ReturnCode == (int)ReturnValue.Error_ItCanNotBeCompletedWithItems)
+        else if (response.ReturnCode == (int)ReturnCode.Error_ItCanNotBeCompletedWithItems)
         {
             _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
         }

@@ -18,7 +18,7 @@ public class CompleteTakeOffEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.PhotonEventCode.CompleteTakeOff;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class CompleteTakeOffEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBCompleteTakeOffEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBCompleteTakeOffEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// This is the pushed event; the matching request reply is handled by
 			// CompleteTakeOffHandler.

@@ -19,7 +19,7 @@ public class CompleteTakeOffHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)PhotonRequestCode.CompleteTakeOff;
+			return 0;
 		}
 	}
 
@@ -29,7 +29,7 @@ public class CompleteTakeOffHandler : PhotonOperationHandler
 		Debug.Log("CompleteTakeOffHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Failed replies are only logged; the body is decoded and passed on solely when the return
 		// code is Ok.
-		if (response.ReturnCode == (short)ReturnCode.Ok)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			CompleteTakeOffResponseBody body = Body.DeserializeRaw<CompleteTakeOffResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 

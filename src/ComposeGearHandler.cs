@@ -19,7 +19,7 @@ public class ComposeGearHandler : PhotonOperationHandler {
     {
         get
         {
-            return (byte)CommandCode.ComposeGear;
+            return 0;
         }
     }
 
@@ -27,12 +27,12 @@ public class ComposeGearHandler : PhotonOperationHandler {
     {
         // The log prefix names GameUIController rather than this handler.
         Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ReturnCode.Success)
         {
             ComposeGearResponseBody resBody = Body.DeserializeRaw<ComposeGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseComposeGear(resBody);
         }
-        else if (response.ReturnCode == (int)ReturnValue.Error_Exception)
+        else if (response.ReturnCode == (int)ReturnCode.Error_Exception)
         {
             _controller.TradeExceptionMessage(99);
         }

@@ -19,16 +19,16 @@ public class ConsumeMasterEventInfoHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)ClientCommon.CommandCode.ConsumeMasterEventInfo;
+            return 0;
         }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("ConsumeMasterEventInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ClientCommon.ReturnCode.Success)
         {
-            ConsumeMasterEventInfoResponseBody resBody = ClientCommon.Body.DeserializeRaw<ConsumeMasterEventInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ConsumeMasterEventInfoResponseBody resBody = ClientCommon.Body.DeserializeRaw<ConsumeMasterEventInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ReceiveConsumeMasterEventInfo(resBody);
         }
     }

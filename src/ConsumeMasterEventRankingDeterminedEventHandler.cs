@@ -20,7 +20,7 @@ public class ConsumeMasterEventRankingDeterminedEventHandler : PhotonEventHandle
 	{
 		get
 		{
-			return (byte)ClientCommon.EventCode.ConsumeMasterEventRankingDetermined;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class ConsumeMasterEventRankingDeterminedEventHandler : PhotonEventHandle
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("ConsumeMasterEventRankingDeterminedEvent::OnHandleEvent : " + eventData.Code);
-		SEBConsumeMasterEventRankingDeterminedEventBody body = ClientCommon.Body.DeserializeRaw<SEBConsumeMasterEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+		SEBConsumeMasterEventRankingDeterminedEventBody body = ClientCommon.Body.DeserializeRaw<SEBConsumeMasterEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 		_controller.EventConsumeMasterEventRankingDetermined(body.ranking);
 	}
 }

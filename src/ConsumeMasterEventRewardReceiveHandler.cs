@@ -20,36 +20,36 @@ public class ConsumeMasterEventRewardReceiveHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.CommandCode.ConsumeMasterEventRewardReceive;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("ConsumeMasterEventRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (int)ReturnValue.Success)
+		if (response.ReturnCode == (int)ClientCommon.ReturnCode.Success)
 		{
-			ConsumeMasterEventRewardReceiveResponseBody resBody = ClientCommon.Body.DeserializeRaw<ConsumeMasterEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+			ConsumeMasterEventRewardReceiveResponseBody resBody = ClientCommon.Body.DeserializeRaw<ConsumeMasterEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveConsumeMasterEventRewardReceive(resBody);
 		}
 		else
 		{
-			if (response.ReturnCode == (int)ReturnValue.Error_NotMeetEventCondition)
+			if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_NotMeetEventCondition)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A34_TXT_025"], 0, ToastPosition.Center);
 				_controller._view.CloseNewServerPopup();
             }
-            else if (response.ReturnCode == (int)ReturnValue.Error_RewardWasAleadyReceived)
+            else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_RewardWasAleadyReceived)
             {
                 _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
                 _controller._view.CloseNewServerPopup();
             }
-            else if (response.ReturnCode == (int)ReturnValue.Error_EventIsEnded)
+            else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_EventIsEnded)
 			{
 				_controller._view.DisplayToastMessage(Config.instance.Dic["A34_TXT_024"], 0, ToastPosition.Center);
 				_controller.SendLevelUpMasterEventInfo();
 			}
-            else if (response.ReturnCode == (int)ReturnValue.Error_InventoryIsFull)
+            else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_InventoryIsFull)
             {
                 // Records the full inventory result in config before showing the toast and
                 // requesting the event info again.

@@ -16,7 +16,7 @@ public class ConsumeMountFPEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.PhotonEventCode.ConsumeMountFP;
+			return 0;
 		}
 	}
 
@@ -33,7 +33,7 @@ public class ConsumeMountFPEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBConsumeMountFPEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBConsumeMountFPEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveConsumeMountFPEvent(body);
 		}

@@ -20,15 +20,15 @@ public class ContinentBossInfoHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)ClientCommon.CommandCode.ContinentBossInfo;
+            return 0;
         }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
-        if (response.ReturnCode == (int)ReturnValue.Success)
+        if (response.ReturnCode == (int)ClientCommon.ReturnCode.Success)
         {
-            ContinentBossInfoResponseBody resBody = ClientCommon.Body.DeserializeRaw<ContinentBossInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ContinentBossInfoResponseBody resBody = ClientCommon.Body.DeserializeRaw<ContinentBossInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseContinentBossInfo(resBody);
         }
     }

@@ -22,7 +22,7 @@ public class ContinentBossMonsterDeadEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.EventCode.ContinentBossMonsterDead;
+			return 0;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class ContinentBossMonsterDeadEventHandler : PhotonEventHandler
 	{
 		if (eventData.Code == 0)
 		{
-			SEBContinentBossMonsterDeadEventBody body = ClientCommon.Body.DeserializeRaw<SEBContinentBossMonsterDeadEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+			SEBContinentBossMonsterDeadEventBody body = ClientCommon.Body.DeserializeRaw<SEBContinentBossMonsterDeadEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			// Both lookups assume the continent and its boss monster are in config. If either one
 			// is missing, the following member access throws.
@@ -53,7 +53,7 @@ public class ContinentBossMonsterDeadEventHandler : PhotonEventHandler
 			if (systemMessage != null)
 			{
                 // The killer name is passed through the RTL conversion before formatting.
-                string message = string.Format(systemMessage.Description, RTL.Convert(body.killerName, RTL.NumberFormat.RightToLeft, false), bossName);
+                string message = string.Format(systemMessage.Description, RTL.Convert(body.killerName, RTL.NumberFormat.Keep, false), bossName);
                 _controller._view.EventSystemMessage(message);
 
 				Chat chat = new Chat();

@@ -21,7 +21,7 @@ public class ContinentBossMonsterSpawnedEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)ClientCommon.EventCode.ContinentBossMonsterSpawned;
+            return 0;
         }
     }
 
@@ -37,7 +37,7 @@ public class ContinentBossMonsterSpawnedEventHandler : PhotonEventHandler
     {
         if (eventData.Code == 0)
         {
-            SEBContinentBossMonsterSpawnedEventBody body = ClientCommon.Body.DeserializeRaw<SEBContinentBossMonsterSpawnedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+            SEBContinentBossMonsterSpawnedEventBody body = ClientCommon.Body.DeserializeRaw<SEBContinentBossMonsterSpawnedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // If the continent or its boss monster is not in config, the following member access
             // throws.

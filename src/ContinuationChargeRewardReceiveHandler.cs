@@ -20,25 +20,25 @@ public class ContinuationChargeRewardReceiveHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.CommandCode.ContinuationChargeRewardReceive;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("ContinuationChargeRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (int)ReturnValue.Success)
+		if (response.ReturnCode == (int)ClientCommon.ReturnCode.Success)
 		{
-			ContinuationChargeRewardReceiveResponseBody resBody = ClientCommon.Body.DeserializeRaw<ContinuationChargeRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+			ContinuationChargeRewardReceiveResponseBody resBody = ClientCommon.Body.DeserializeRaw<ContinuationChargeRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveContinuationChargeRewardReceive(resBody);
 		}
 		else
 		{
-            if (response.ReturnCode == (int)ReturnValue.Error_RewardWasAleadyReceived)
+            if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_RewardWasAleadyReceived)
             {
                 _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
             }
-            else if (response.ReturnCode == (int)ReturnValue.Error_InventoryIsFull)
+            else if (response.ReturnCode == (int)ClientCommon.ReturnCode.Error_InventoryIsFull)
             {
                 // This shows the same inventory-full toast as the master events, but it does not
                 // record LastestReturnValue or ask for the info again.

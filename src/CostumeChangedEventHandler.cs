@@ -17,7 +17,7 @@ public class CostumeChangedEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.PhotonEventCode.CostumeChanged;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class CostumeChangedEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBCostumeChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBCostumeChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveCostumeChangedEvent(body);
 		}

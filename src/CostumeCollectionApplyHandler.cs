@@ -20,14 +20,14 @@ public class CostumeCollectionApplyHandler : PhotonOperationHandler {
 	{
 		get
 		{
-			return (byte)CommandCode.CostumeCollectionApply;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("CostumeCollectionApply::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (int)ReturnValue.Success)
+		if (response.ReturnCode == (int)ReturnCode.Success)
 		{
 			CostumeCollectionApplyResponseBody resBody = Body.DeserializeRaw<CostumeCollectionApplyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeCollectionApply(resBody);

@@ -16,7 +16,7 @@ public class CostumeCollectionShuffleHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeCollectionShuffle;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -30,7 +30,7 @@ public class CostumeCollectionShuffleHandler : PhotonOperationHandler {
 		if (response.ReturnCode == 0) {
 			// The body is read only on success, so a failed reply that carries no payload is never
 			// parsed.
-			ClientCommon.CommandBody.CostumeCollectionShuffleResponseBody costumeShuffle = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeCollectionShuffleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CostumeCollectionShuffleResponseBody costumeShuffle = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeCollectionShuffleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeCollectionShuffle(costumeShuffle);
 		}
 	}

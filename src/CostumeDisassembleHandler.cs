@@ -13,7 +13,7 @@ public class CostumeDisassembleHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeDisassemble;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,8 +24,8 @@ public class CostumeDisassembleHandler : PhotonOperationHandler {
 		
 		UnityEngine.Debug.Log ("CostumeDisassembleHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is parsed before the return code is checked, so a failed reply must still carry
-		// a payload under InData.
-		ClientCommon.CommandBody.CostumeDisassembleResponseBody costumeDisassemble = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeDisassembleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		// a payload under Body.
+		ClientCommon.CommandBody.CostumeDisassembleResponseBody costumeDisassemble = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeDisassembleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if(response.ReturnCode == 0){
 			_controller.ResponseCostumeDisassemble(costumeDisassemble);

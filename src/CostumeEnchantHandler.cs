@@ -13,7 +13,7 @@ public class CostumeEnchantHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeEnchant;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class CostumeEnchantHandler : PhotonOperationHandler {
 		
 		if (response.ReturnCode == 0) {
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CostumeEnchantResponseBody CostumeEnchant = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeEnchantResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CostumeEnchantResponseBody CostumeEnchant = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeEnchantResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeEnchant(CostumeEnchant);
 		}
 	}

@@ -13,7 +13,7 @@ public class CostumeEquipHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeEquip;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class CostumeEquipHandler : PhotonOperationHandler {
 		
 		if (response.ReturnCode == 0) {
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CostumeEquipResponseBody CostumeEquip = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeEquipResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CostumeEquipResponseBody CostumeEquip = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeEquipResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeEquip(CostumeEquip);	
 		}
 	}

@@ -13,7 +13,7 @@ public class CostumeProductBuyHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeProductBuy;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -26,7 +26,7 @@ public class CostumeProductBuyHandler : PhotonOperationHandler {
 		
 		if(response.ReturnCode == 0){
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CostumeProductBuyResponseBody CostumeProductBuy = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeProductBuyResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CostumeProductBuyResponseBody CostumeProductBuy = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeProductBuyResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeProductBuy(CostumeProductBuy);
 		}else if(response.ReturnCode == 101){//잼포인트 부족
 			_controller._view.DisplayToastMessage(Config.instance.Dic["A19_TXT_060"], 0, ToastPosition.Center);

@@ -13,7 +13,7 @@ public class CostumeTicketDisassembleHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeTicketDisassemble;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,8 +24,8 @@ public class CostumeTicketDisassembleHandler : PhotonOperationHandler {
 		
 		UnityEngine.Debug.Log ("CostumeTicketDisassembleHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is parsed before the return code is checked, so even failed replies must carry
-		// a payload under InData.
-		ClientCommon.CommandBody.CostumeTicketDisassembleResponseBody CostumeTicketDisassemble = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeTicketDisassembleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		// a payload under Body.
+		ClientCommon.CommandBody.CostumeTicketDisassembleResponseBody CostumeTicketDisassemble = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeTicketDisassembleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if(response.ReturnCode == 0){
 			_controller.ResponseCostumeTicketDisassemble(CostumeTicketDisassemble);

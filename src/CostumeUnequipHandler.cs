@@ -13,7 +13,7 @@ public class CostumeUnequipHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeUnequip;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class CostumeUnequipHandler : PhotonOperationHandler {
 		
 		if (response.ReturnCode == 0) {
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CostumeUnequipResponseBody CostumeUnequip = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeUnequipResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CostumeUnequipResponseBody CostumeUnequip = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeUnequipResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeUnequip(CostumeUnequip);			
 		}
 	}

@@ -13,7 +13,7 @@ public class CostumeVisibilityChangeHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CostumeVisibilityChange;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class CostumeVisibilityChangeHandler : PhotonOperationHandler {
 		
 		if (response.ReturnCode == 0) {
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CostumeVisibilityChangeResponseBody CostumeVisibilityChange = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeVisibilityChangeResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CostumeVisibilityChangeResponseBody CostumeVisibilityChange = Body.DeserializeRaw<ClientCommon.CommandBody.CostumeVisibilityChangeResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCostumeVisibilityChange(CostumeVisibilityChange);
 		}
 	}

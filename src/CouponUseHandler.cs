@@ -13,7 +13,7 @@ public class CouponUseHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CouponUse;
+			return 0;
 		}
 	}
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ClientCommon.ParameterBody;
 using ClientCommon.ServerEventBody;
 
 public class CreatableView : InGame 

@@ -13,7 +13,7 @@ public class CreateJewelHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CreateJewel;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -26,7 +26,7 @@ public class CreateJewelHandler : PhotonOperationHandler {
 		
 		if (response.ReturnCode == 0) {
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CreateJewelResponseBody jewel = Body.DeserializeRaw<ClientCommon.CommandBody.CreateJewelResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CreateJewelResponseBody jewel = Body.DeserializeRaw<ClientCommon.CommandBody.CreateJewelResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCreateJewel(jewel);
 		}else if(response.ReturnCode == 101){
 			_controller.TradeExceptionMessage(99);

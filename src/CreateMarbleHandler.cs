@@ -13,7 +13,7 @@ public class CreateMarbleHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CreateMarble;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class CreateMarbleHandler : PhotonOperationHandler {
 		
 		if (response.ReturnCode == 0) {
 			// Parsed only on success, so failed replies may omit the payload.
-			ClientCommon.CommandBody.CreateMarbleResponseBody marble = Body.DeserializeRaw<ClientCommon.CommandBody.CreateMarbleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CreateMarbleResponseBody marble = Body.DeserializeRaw<ClientCommon.CommandBody.CreateMarbleResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCreateMarble(marble);
 		}else if(response.ReturnCode == 101){
 			_controller.TradeExceptionMessage(99);

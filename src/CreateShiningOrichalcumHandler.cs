@@ -13,7 +13,7 @@ public class CreateShiningOrichalcumHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CreateShiningOrichalcum;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -23,7 +23,7 @@ public class CreateShiningOrichalcumHandler : PhotonOperationHandler {
 
 		UnityEngine.Debug.Log ("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Parsed before the return code is checked, so failed replies must still carry a payload.
-		ClientCommon.CommandBody.CreateShiningOrichalcumResponseBody icemithril = Body.DeserializeRaw<ClientCommon.CommandBody.CreateShiningOrichalcumResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		ClientCommon.CommandBody.CreateShiningOrichalcumResponseBody icemithril = Body.DeserializeRaw<ClientCommon.CommandBody.CreateShiningOrichalcumResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if (response.ReturnCode == 0) {
 			_controller.ResponseCreateShiningOrichalcum(icemithril);

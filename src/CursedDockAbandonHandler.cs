@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Handles the server reply to the dungeon abandon command for the cursed dock.
@@ -16,7 +15,7 @@ public class CursedDockAbandonHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.DungeonAbandon; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -25,10 +24,10 @@ public class CursedDockAbandonHandler : PhotonOperationHandler
         byte[] bodyBin = (byte[])response.Parameters[2];
         if (bodyBin != null)
         {
-            CursedDockController controller = this.controller as CursedDockController;
+            CursedDockController controller = this.Controller as CursedDockController;
             if (controller != null)
             {
-                CommandBody.CursedDockAbandonResponseBody body = Body.DeserializeRaw<CommandBody.CursedDockAbandonResponseBody>(bodyBin);
+                ClientCommon.CommandBody.CursedDockAbandonResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockAbandonResponseBody>(bodyBin);
                 controller.ReceiveCursedDockAbandonCommand(body);
             }
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
-using LocalCommon;
 using ClientCommon;
 
 /// <summary>
@@ -16,7 +15,7 @@ public class CursedDockBattleStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockBattleStartEvent; }
+        get { return 0; }
     }
     
     public override int? SubCode
@@ -29,12 +28,12 @@ public class CursedDockBattleStartEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
 
         // If the handler is bound to a different controller type, the event is dropped.
         if (controller != null)
         {
-            ServerEventBody.SEBCursedDockBattleStartEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockBattleStartEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockBattleStartEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockBattleStartEventBody>((byte[])eventData.Parameters[1]);
 
             controller.ReceiveCursedDockBattleStart(body);
         }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 public class CursedDockClearEventHandler : PhotonEventHandler
 {
@@ -14,7 +13,7 @@ public class CursedDockClearEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockClearEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,11 +30,11 @@ public class CursedDockClearEventHandler : PhotonEventHandler
         // passed since that sync. For example, a sync 90 seconds ago gives ServerTime + 90 s.
         DateTime serverTime = Config.instance.GameConfig.ServerTime + TimeSpan.FromSeconds((double)(Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup));
 
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
 
         if (controller != null)
         {
-            ServerEventBody.SEBCursedDockClearEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockClearEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockClearEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockClearEventBody>((byte[])eventData.Parameters[1]);
             // A clear that is stamped with a day other than today's server date resets the daily
             // dungeon counts before this clear is counted.
             if (body.date != serverTime.Date)

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ClientCommon.ClientCommandBody;
 using ClientCommon.ClientEventBody;
-using ClientCommon.ServerCommandBody;
 using ClientCommon.ServerEventBody;
 using ClientCommon.CommandBody;
 using ClientCommon;
@@ -46,15 +44,17 @@ public class CursedDockController : PartyDungeonController
         // through Inst.
         _instance = this;
 
-        OperationHandlers.Add((short)CCOperationCode.CursedDockAbandon, new CursedDockAbandonHandler(this));
-        OperationHandlers.Add((short)CCOperationCode.CursedDockStart, new CursedDockStartHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDockNpcMove, new CursedDockNpcMoveEventHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDockBattleStart, new CursedDockBattleStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDockNpcHit, new CursedDockNpcHitEventHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDockClearEvent, new CursedDockClearEventHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDockExitEvent, new CursedDockExitEventHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDockFailEvent, new CursedDockFailEventHandler(this));
-        EventSubCodeHandlers.Add((short)SEVEventCode.CursedDocksPlayStart, new CursedDockPlayStartEventHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CursedDockAbandon, new CursedDockAbandonHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CursedDockStart, new CursedDockStartHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockNpcMove, new CursedDockNpcMoveEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockBattleStart, new CursedDockBattleStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockNpcHit, new CursedDockNpcHitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockClear, new CursedDockClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockExit, new CursedDockExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockFail, new CursedDockFailEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.CursedDockPlayStart, new CursedDockPlayStartEventHandler(this));
+        EventSubCodeHandlers[(short)EventSubCode.OtherHeroEnter] = new EnterCursedDockEventHandler(this);
+        EventSubCodeHandlers[(short)EventSubCode.OtherHeroExit] = new ExitCursedDockEventHandler(this);
 
         _view.gameUI.SendLog("CursedDock", 20);
 

@@ -13,7 +13,7 @@ public class CursedDockCreateHandler : PhotonOperationHandler
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CursedDockCreate;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,9 +24,9 @@ public class CursedDockCreateHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("CursedDockCreateHandler::OnHandleResponse : " + response.ReturnCode +  ":" + response.DebugMessage);
 		
 		// A missing payload skips handling entirely, whatever the return code.
-		if((byte[])response.Parameters[(byte)ParameterCode.InData] != null){
+		if((byte[])response.Parameters[(byte)ParameterCode.Body] != null){
 			if(response.ReturnCode == 0){
-				ClientCommon.CommandBody.CursedDockCreateResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockCreateResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+				ClientCommon.CommandBody.CursedDockCreateResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockCreateResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 				_controller.ResponseCursedDockCreate(response_body);
 			}
 		}

@@ -13,7 +13,7 @@ public class CursedDockEnterHandler : PhotonOperationHandler
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CursedDockEnter;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class CursedDockEnterHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("CursedDockEnterHandler::OnHandleResponse : " + response.ReturnCode +  ":" + response.DebugMessage);
 		
 		if(response.ReturnCode == 0){
-			ClientCommon.CommandBody.CursedDockEnterResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockEnterResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.CursedDockEnterResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockEnterResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCursedDockEnter(response_body);
 		}else {
 			// Without this, a failed entry would leave the client with no place to return to.

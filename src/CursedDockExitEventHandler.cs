@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Takes any party dungeon controller, not only the cursed dock one, and sends the player to the
@@ -17,7 +16,7 @@ public class CursedDockExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockExitEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -32,11 +31,11 @@ public class CursedDockExitEventHandler : PhotonEventHandler
     {
         Debug.Log("SEBPartyDungeonExitEventBody");
 
-        PartyDungeonController controller = this.controller as PartyDungeonController;
+        PartyDungeonController controller = this.Controller as PartyDungeonController;
 
         if (controller != null)
         {
-            ServerEventBody.SEBCursedDockExitEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockExitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockExitEventBody>((byte[])eventData.Parameters[1]);
 
             // Continent 0 means the town. Other ids are padded to two digits, so 3 becomes
             // "Region_03" and 12 becomes "Region_12".

@@ -13,7 +13,7 @@ public class CursedDockExitHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CursedDockExit;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,8 +24,8 @@ public class CursedDockExitHandler : PhotonOperationHandler {
 		
 		UnityEngine.Debug.Log ("PartyDungeonLeaveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
-		if((byte[])response.Parameters[(byte)ParameterCode.InData] != null){
-			ClientCommon.CommandBody.CursedDockExitResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockExitResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		if((byte[])response.Parameters[(byte)ParameterCode.Body] != null){
+			ClientCommon.CommandBody.CursedDockExitResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockExitResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			
 			//던전 인스턴스 초기화
 			Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId = 0;

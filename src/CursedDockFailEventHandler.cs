@@ -1,6 +1,5 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
-using LocalCommon;
 using ClientCommon;
 
 /// <summary>
@@ -16,7 +15,7 @@ public class CursedDockFailEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockFailEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,11 +30,11 @@ public class CursedDockFailEventHandler : PhotonEventHandler
     {
         Debug.Log("SEBPartyDungeonFailEventBody");
 
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
 
         if (controller != null)
         {
-            ServerEventBody.SEBCursedDockFailEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockFailEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockFailEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockFailEventBody>((byte[])eventData.Parameters[1]);
 
             controller.ReceiveCursedDockFailEvent(body);
         }

@@ -13,7 +13,7 @@ public class CursedDockListHandler : PhotonOperationHandler
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CursedDockList;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,9 +24,9 @@ public class CursedDockListHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("CursedDockListResponseBody::OnHandleResponse : " + response.ReturnCode +  ":" + response.DebugMessage);
 		
 		// A missing payload skips handling even on success.
-		if((byte[])response.Parameters[(byte)ParameterCode.InData] != null){
+		if((byte[])response.Parameters[(byte)ParameterCode.Body] != null){
 			if(response.ReturnCode == 0){
-				ClientCommon.CommandBody.CursedDockListResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockListResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+				ClientCommon.CommandBody.CursedDockListResponseBody response_body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockListResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 				_controller.ResponseCursedDockList(response_body);
 			}
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Passes monster hit events to the controller's damage handling; the body is in parameter 1.
@@ -16,7 +15,7 @@ public class CursedDockNpcHitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockNpcHitEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -29,11 +28,11 @@ public class CursedDockNpcHitEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
 
         if (controller != null)
         {
-            ServerEventBody.SEBCursedDockNpcHitEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockNpcHitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockNpcHitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockNpcHitEventBody>((byte[])eventData.Parameters[1]);
 
             controller.ReceiveNpcDamageEvent(body);
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// This handler is registered under the NPC clicked event code, but it reads its body as an NPC
@@ -17,7 +16,7 @@ public class CursedDockNpcMoveEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockNpcClickedEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -33,11 +32,11 @@ public class CursedDockNpcMoveEventHandler : PhotonEventHandler
     /// </summary>
     public override void OnHandleEvent(EventData eventData)
     {
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
 
         if (controller != null)
         {
-            ServerEventBody.SEBCursedDockNpcMoveEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockNpcMoveEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockNpcMoveEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockNpcMoveEventBody>((byte[])eventData.Parameters[1]);
 
             controller.ReceiveCursedDockNpcMove(body);
         }

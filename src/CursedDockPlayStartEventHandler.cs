@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 public class CursedDockPlayStartEventHandler : PhotonEventHandler
 {
@@ -13,7 +12,7 @@ public class CursedDockPlayStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.CursedDockPlayStartEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -28,14 +27,14 @@ public class CursedDockPlayStartEventHandler : PhotonEventHandler
     {
         Debug.Log("CursedDockPlayStartEventHandler");
 
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
 
         if (controller != null)
         {
             // The start body is optional; start-up goes ahead whether or not it is present.
             if ((byte[])eventData.Parameters[1] != null)
             {
-                ServerEventBody.SEBCursedDockPlayStartEventBody body = Body.DeserializeRaw<ServerEventBody.SEBCursedDockPlayStartEventBody>((byte[])eventData.Parameters[1]);
+                ClientCommon.ServerEventBody.SEBCursedDockPlayStartEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockPlayStartEventBody>((byte[])eventData.Parameters[1]);
             }
             ((InGame)controller.ControlledView).gameUI.DungeonStart();
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Handles the reply to picking all rewards; the result is applied to the in-game UI only when the
@@ -19,7 +18,7 @@ public class CursedDockRewardPickAllHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.CursedDockRewardPickAll; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -29,7 +28,7 @@ public class CursedDockRewardPickAllHandler : PhotonOperationHandler
         {
             // The body is in parameter 2 and holds the changed inventory slots, the dia amount and
             // the reward gears.
-            CommandBody.CursedDockRewardPickAllResponseBody body = Body.DeserializeRaw<CommandBody.CursedDockRewardPickAllResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.CursedDockRewardPickAllResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockRewardPickAllResponseBody>((byte[])response.Parameters[2]);
 
             (_controller.ControlledView as InGame).gameUI.ResponseRewardPickAll(body.changedInventorySlots, body.dia, body.rewardGears);
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Handles the reply to picking one reward; the picked entry id lets the UI mark which entry was
@@ -19,7 +18,7 @@ public class CursedDockRewardPickHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.CursedDockRewardPick; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -28,7 +27,7 @@ public class CursedDockRewardPickHandler : PhotonOperationHandler
         if (response.ReturnCode == (short)ReturnCode.Success) //정상인 경우만 처리 한다.
         {
             // This is only read on success, because failed responses may not carry a body.
-            CommandBody.CursedDockRewardPickResponseBody body = Body.DeserializeRaw<CommandBody.CursedDockRewardPickResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.CursedDockRewardPickResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockRewardPickResponseBody>((byte[])response.Parameters[2]);
 
             (_controller.ControlledView as InGame).gameUI.ResponseRewardPick(body.changedInventorySlots, body.dia, body.pickedPickEntryId, body.rewardGear);
         }

@@ -19,7 +19,7 @@ public class CursedDockStartEventHandler :  PhotonEventHandler
 
 	public override byte Code {
 		get {
-			return (byte)RappelzEvent.CursedDockStartEvent;
+			return 0;
 		}
 	}
 	public override int? SubCode { get { return base.SubCode; } }
@@ -40,7 +40,7 @@ public class CursedDockStartEventHandler :  PhotonEventHandler
 		if( _controller != null ) {
 
 			// Event payloads use the OutData key, while operation replies use InData.
-			byte[] inData = ((byte[])eventData.Parameters[(byte)ParameterCode.OutData]);
+			byte[] inData = ((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			SEBCursedDockStartEventBody startEvent =  Body.DeserializeRaw<SEBCursedDockStartEventBody>(inData);
 
 			if(Config.instance.SelectedPlayCharacter.InDungeonInfo.Location != PlayerLocation.CursedDock){	//같은 저주받은 부두 일 때만 씬 전환 하지 않는다

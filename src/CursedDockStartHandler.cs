@@ -15,7 +15,7 @@ public class CursedDockStartHandler : PhotonOperationHandler
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.CursedDockStart;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -35,7 +35,7 @@ public class CursedDockStartHandler : PhotonOperationHandler
 			
 			if( _controller != null ) {
 				
-				CursedDockStartResponseBody response_body =  Body.DeserializeRaw<CursedDockStartResponseBody>((byte[])response.Parameters[(byte)ParameterCode.InData]);
+				CursedDockStartResponseBody response_body =  Body.DeserializeRaw<CursedDockStartResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 				
 				// A main quest whose target continent is -10 counts as complete once the dungeon
 				// starts; a null quest is skipped.

@@ -1,6 +1,5 @@
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.DataStorage;
 using ClientCommon.ServerEventBody;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,7 @@ public class DailyAccessGetRewardHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.GetDailyAccessReward;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class DailyAccessGetRewardHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("dailyAccessGetReward::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.DailyAccessGetRewardResponseBody getDailyaccessReward = Body.DeserializeRaw<ClientCommon.CommandBody.DailyAccessGetRewardResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.DailyAccessGetRewardResponseBody getDailyaccessReward = Body.DeserializeRaw<ClientCommon.CommandBody.DailyAccessGetRewardResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseDailyAccessGetReward(getDailyaccessReward, response.ReturnCode);
 		}else{
 			_controller.ResponseDailyAccessGetReward(null, response.ReturnCode);

@@ -15,7 +15,7 @@ public class DailyActiveEntryEventHandler :  PhotonEventHandler
 
 	public override byte Code {
 		get {
-			return (byte)RappelzOperationCode.None;
+			return 0;
 		}
 	}
 	public override int? SubCode { get { return base.SubCode; } }
@@ -28,7 +28,7 @@ public class DailyActiveEntryEventHandler :  PhotonEventHandler
 		
 		UnityEngine.Debug.Log("DailyActiveEntryEventHandler::OnHandleEvent : " + eventData.Code);
 
-		SEBDailyActiveEntryEventBody dailyactiveentryevent =  Body.DeserializeRaw<SEBDailyActiveEntryEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.OutData]);
+		SEBDailyActiveEntryEventBody dailyactiveentryevent =  Body.DeserializeRaw<SEBDailyActiveEntryEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventDailyActiveEntry(dailyactiveentryevent);
 	}
 }

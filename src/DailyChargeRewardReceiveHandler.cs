@@ -13,7 +13,7 @@ public class DailyChargeRewardReceiveHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyChargeRewardReceive;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class DailyChargeRewardReceiveHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("DailyChargeRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.DailyChargeRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.DailyChargeRewardReceiveResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.DailyChargeRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.DailyChargeRewardReceiveResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveDailyChargeRewardReceive(body);
 		}else{
 			if(response.ReturnCode == 101) {

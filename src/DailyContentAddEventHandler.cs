@@ -14,19 +14,19 @@ public class DailyContentAddEventHandler :  PhotonEventHandler
 
 	public override byte Code {
 		get {
-			return (byte)RappelzOperationCode.None;
+			return 0;
 		}
 	}
 	public override int? SubCode { get { return base.SubCode; } }
 	
 	/// <summary>
-	/// The body's three fields are passed through as they are; the payload is read from OutData.
+	/// The body's three fields are passed through as they are; the payload is read from EventBody.
 	/// </summary>
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData) {
 
 		UnityEngine.Debug.Log("DailyContentAddEventHandler::OnHandleEvent : " + eventData.Code);
 		
-		SEBDailyContentAddEventBody dailyContentAddEvent =  Body.DeserializeRaw<SEBDailyContentAddEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.OutData]);
+		SEBDailyContentAddEventBody dailyContentAddEvent =  Body.DeserializeRaw<SEBDailyContentAddEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		
 		_controller.EventDailyContentAdd(dailyContentAddEvent.date, dailyContentAddEvent.dailyQuest, dailyContentAddEvent.suppressionQuest);
 	}

@@ -13,7 +13,7 @@ public class DailyExchangeProductBuyCountListHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyExchangeProductBuyCountList;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,7 +24,7 @@ public class DailyExchangeProductBuyCountListHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("DailyExchangeProductBuyCountList::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.DailyExchangeProductBuyCountListResponseBody getDailyExchangeProductBuyCountList = Body.DeserializeRaw<ClientCommon.CommandBody.DailyExchangeProductBuyCountListResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.DailyExchangeProductBuyCountListResponseBody getDailyExchangeProductBuyCountList = Body.DeserializeRaw<ClientCommon.CommandBody.DailyExchangeProductBuyCountListResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseDailyExchangeProductBuyCountList(getDailyExchangeProductBuyCountList);
 		}
 	}

@@ -13,7 +13,7 @@ public class DailyExchangeProductBuyHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyExchangeProductBuy;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class DailyExchangeProductBuyHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("DailyExchangeProductBuy::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		if (response.ReturnCode == 0) {
-			ClientCommon.CommandBody.DailyExchangeProductBuyResponseBody getDailyExchangeProduct = Body.DeserializeRaw<ClientCommon.CommandBody.DailyExchangeProductBuyResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+			ClientCommon.CommandBody.DailyExchangeProductBuyResponseBody getDailyExchangeProduct = Body.DeserializeRaw<ClientCommon.CommandBody.DailyExchangeProductBuyResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseDailyExchangeProductBuy(getDailyExchangeProduct, response.ReturnCode);
 		}else{
 			_controller.ResponseDailyExchangeProductBuy(null, response.ReturnCode);

@@ -13,7 +13,7 @@ public class DailyQuestRoundCompleteHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyQuestRoundComplete;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -25,7 +25,7 @@ public class DailyQuestRoundCompleteHandler : PhotonOperationHandler {
 		
 		// The body is parsed before the return code is checked, so failed replies must still carry
 		// a payload.
-		ClientCommon.CommandBody.DailyQuestRoundCompleteResponseBody dailyQuestRoundComplete = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestRoundCompleteResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		ClientCommon.CommandBody.DailyQuestRoundCompleteResponseBody dailyQuestRoundComplete = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestRoundCompleteResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if (response.ReturnCode == 0) {
 			//데일리 컨텐츠 목록을 갱신

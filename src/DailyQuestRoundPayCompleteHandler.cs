@@ -13,7 +13,7 @@ public class DailyQuestRoundPayCompleteHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyQuestRoundPayComplete;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,7 +24,7 @@ public class DailyQuestRoundPayCompleteHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("DailyQuestRoundPayCompleteHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Parsed before the return code is checked, so failed replies must still carry a payload.
-		ClientCommon.CommandBody.DailyQuestRoundPayCompleteResponseBody dailyQuestRoundPayComplete = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestRoundPayCompleteResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		ClientCommon.CommandBody.DailyQuestRoundPayCompleteResponseBody dailyQuestRoundPayComplete = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestRoundPayCompleteResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if (response.ReturnCode == 0) {
 			_controller.ResponseDailyQuestRoundPayComplete(dailyQuestRoundPayComplete);

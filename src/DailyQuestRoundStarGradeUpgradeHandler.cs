@@ -13,7 +13,7 @@ public class DailyQuestRoundStarGradeUpgradeHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyQuestRoundStarGradeUpgrade;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,7 +24,7 @@ public class DailyQuestRoundStarGradeUpgradeHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("DailyQuestRoundStarGradeUpgradeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Parsed before the return code is checked, so failed replies must still carry a payload.
-		ClientCommon.CommandBody.DailyQuestRoundStarGradeUpgradeResponseBody dailyQuestRoundStarGradeUpgrade = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestRoundStarGradeUpgradeResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		ClientCommon.CommandBody.DailyQuestRoundStarGradeUpgradeResponseBody dailyQuestRoundStarGradeUpgrade = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestRoundStarGradeUpgradeResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if (response.ReturnCode == 0) {
 			_controller.ResponseDailyQuestRoundStarGradeUpgrade(dailyQuestRoundStarGradeUpgrade);

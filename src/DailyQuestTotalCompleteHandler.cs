@@ -13,7 +13,7 @@ public class DailyQuestTotalCompleteHandler : PhotonOperationHandler {
 	
 	public override byte Code {
 		get {
-			return (byte) RappelzOperationCode.DailyQuestTotalComplete;
+			return 0;
 		}
 	}
 	/// <summary>
@@ -24,7 +24,7 @@ public class DailyQuestTotalCompleteHandler : PhotonOperationHandler {
 		UnityEngine.Debug.Log ("DailyQuestTotalCompleteHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		
 		// Parsed before the return code is checked, so failed replies must still carry a payload.
-		ClientCommon.CommandBody.DailyQuestTotalCompleteResponseBody dailyQuestTotalComplete = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestTotalCompleteResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.InData]);
+		ClientCommon.CommandBody.DailyQuestTotalCompleteResponseBody dailyQuestTotalComplete = Body.DeserializeRaw<ClientCommon.CommandBody.DailyQuestTotalCompleteResponseBody> ((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if (response.ReturnCode == 0) {
 			_controller.ResponseDailyQuestTotalComplete(dailyQuestTotalComplete);

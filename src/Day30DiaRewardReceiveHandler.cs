@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the reply to the 30-day diamond reward claim and hands the decoded body to the
@@ -28,7 +24,7 @@ public class Day30DiaRewardReceiveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.Day30DiaRewardReceive;
+            return 0;
         }
     }
     #endregion
@@ -39,7 +35,7 @@ public class Day30DiaRewardReceiveHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("Day30DiaRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The body is decoded only on success, so a failed reply never reaches the body parameter.
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             Day30DiaRewardReceiveResponseBody body = Body.DeserializeRaw<Day30DiaRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ReceiveDay30DiaRewardReceive(body);
@@ -49,9 +45,9 @@ public class Day30DiaRewardReceiveHandler : PhotonOperationHandler
             // 잘못된 패킷을 보냄
             switch (response.ReturnCode)
             {
-                case (short)Result.InvalidArguments:
+                case (short)ReturnCode.InvalidArguments:
                     break;
-                case (short)Result.InvalidOperation:
+                case (short)ReturnCode.InvalidOperation:
                     break;
                 default:
                     break;

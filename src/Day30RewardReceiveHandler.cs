@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the reply to the 30-day reward claim; unlike the diamond variant, it reports failures to
@@ -28,7 +24,7 @@ public class Day30RewardReceiveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.Day30RewardReceive;
+            return 0;
         }
     }
     #endregion
@@ -38,7 +34,7 @@ public class Day30RewardReceiveHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("Day30RewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             Day30RewardReceiveResponseBody body = Body.DeserializeRaw<Day30RewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ReceiveDay30RewardReceive(body);
@@ -48,13 +44,13 @@ public class Day30RewardReceiveHandler : PhotonOperationHandler
             // 잘못된 패킷을 보냄
             switch (response.ReturnCode)
             {
-                case (short)Result.InvalidArguments:
+                case (short)ReturnCode.InvalidArguments:
                     break;
-                case (short)Result.InvalidOperation:
+                case (short)ReturnCode.InvalidOperation:
                     // Only an invalid operation gets a toast; the other failure codes stay silent.
                     this._controller.DisplayToastMessage(Config.instance.Dic["A24_TXT_028"]);
                     break;
-                case (short)Result.DatabaseError:
+                case (short)ReturnCode.DatabaseError:
                     break;
                 default:
                     break;

@@ -10,6 +10,43 @@ using UnityEngine;
 /// </summary>
 public class HeroItem : CItem
 {
+    /// <summary>
+    /// 아이템 종류 ID (Item.ItemType)
+    /// </summary>
+    public static class Type
+    {
+        public const int Potion = 1;
+        public const int MarbleBig = 2;
+        public const int GoldPocket = 3;
+        public const int AchieveSeal = 4;
+        public const int FameSeal = 5;
+        public const int MagicPowderBundle = 6;
+        public const int ExpTicket = 7;
+        public const int OwnDia = 8;
+        public const int Elixir = 9;
+        public const int Illustbook = 10;
+        public const int GachaItem = 11;
+        public const int FpPotion = 12;
+        public const int StarEssensePocket = 13;
+        public const int HighAchieveSeal = 14;
+        public const int HighFameSeal = 15;
+        public const int GachaSelection = 16;
+        public const int GuildPoint = 17;
+        public const int Heart = 18;
+        public const int UniqueGearSelectiveTicket = 19;
+        public const int GoldBar = 20;
+        public const int ExchangeTicket = 21;
+        public const int BonusDia = 22;
+        public const int PatternScroll = 23;
+        public const int CostumeTicket = 24;
+        public const int NormalFpPotion = 25;
+        public const int NormalStarEssensePocket = 26;
+        public const int HeroSurnameGraphText = 27;
+        public const int CostumeCollectionDesignationTicket = 28;
+        public const int BeadPocket = 38;
+        public const int AtonePotion = 39;
+        public const int BeadPowder = 40;
+    }
     public HeroItem()
     {
     }
@@ -81,6 +118,14 @@ public class ItemType
         // sets it.
         UseCount = 0;
     }
+
+    // 아이템 종류 ID
+    public const int REMAIN_POTION = 1;
+    public const int SkillBook = 9;
+
+    // 우편 첨부물 종류
+    public const int Eq = 1;
+    public const int Item = 2;
 
     public int ItemTypeId { get; set; }
 

@@ -19,7 +19,7 @@ public class DiaInstantRevivalHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)PhotonRequestCode.DiaInstantRevival;
+			return 0;
 		}
 	}
 
@@ -28,7 +28,7 @@ public class DiaInstantRevivalHandler : PhotonOperationHandler
 	{
 		Debug.Log("DiaInstantRevivalHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only an Ok reply carries a body that is decoded; any other return code is just logged.
-		if (response.ReturnCode == (short)ReturnCode.Ok)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			DiaInstantRevivalResponseBody body = Body.DeserializeRaw<DiaInstantRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 

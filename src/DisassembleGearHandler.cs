@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the gear disassembly reply, which is read only when the body parameter is present.
@@ -27,7 +23,7 @@ public class DisassembleGearHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.DisassembleGear;
+            return 0;
         }
     }
     #endregion
@@ -44,11 +40,11 @@ public class DisassembleGearHandler : PhotonOperationHandler
             DisassembleGearResponseBody body = Body.DeserializeRaw<DisassembleGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // Only success and invalid arguments are acted on; other codes and a missing body
             // leave the screen unchanged.
-            if (response.ReturnCode == (short)Result.Success)
+            if (response.ReturnCode == (short)ReturnCode.Success)
             {
                 this._controller.ResponseDisassembleGear(body.resultMagicPowder, body.resultItems, body.changedInventorySlots);
             }
-            else if (response.ReturnCode == (short)Result.InvalidArguments)
+            else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
             {
                 this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
             }

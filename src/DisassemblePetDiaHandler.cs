@@ -1,11 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
-using Recipes;
 
 /// <summary>
 /// Handles the reply to a pet disassembly paid with diamonds; failures are dropped without any
@@ -29,7 +24,7 @@ public class DisassemblePetDiaHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.DisassemblePetDia;
+            return 0;
         }
     }
     #endregion
@@ -39,7 +34,7 @@ public class DisassemblePetDiaHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("DisassemblePetDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Decoded only on success, so a failure reply needs no body.
             DisassemblePetDiaResponseBody body = Body.DeserializeRaw<DisassemblePetDiaResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

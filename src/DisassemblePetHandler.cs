@@ -1,11 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
-using Recipes;
 
 /// <summary>
 /// Handles the reply to a regular pet disassembly; failures are dropped without any message.
@@ -28,7 +23,7 @@ public class DisassemblePetHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.DisassemblePet;
+            return 0;
         }
     }
     #endregion
@@ -38,7 +33,7 @@ public class DisassemblePetHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("DisassemblePetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Decoded only on success, so a failure reply needs no body.
             DisassemblePetResponseBody body = Body.DeserializeRaw<DisassemblePetResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the reply to splitting an inventory stack into another slot.
@@ -27,7 +23,7 @@ public class DivideInventoryItemHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.DivideInventoryItem;
+            return 0;
         }
     }
     #endregion
@@ -41,11 +37,11 @@ public class DivideInventoryItemHandler : PhotonOperationHandler
         // carry a byte-array body.
         DivideInventoryItemResponseBody body = Body.DeserializeRaw<DivideInventoryItemResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseDivideInventoryItem(body);
         }
-        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
         }

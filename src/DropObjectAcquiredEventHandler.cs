@@ -17,7 +17,7 @@ public class DropObjectAcquiredEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.DropObjectAcquired;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class DropObjectAcquiredEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveDropObjectAcquiredEvent(body);
 		}

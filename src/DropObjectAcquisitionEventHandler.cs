@@ -21,7 +21,7 @@ public class DropObjectAcquisitionEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.DropObjectLooted;
+			return 0;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class DropObjectAcquisitionEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBDropObjectLootedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBDropObjectLootedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		}
 	}
 }

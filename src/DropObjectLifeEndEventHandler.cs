@@ -17,7 +17,7 @@ public class DropObjectLifeEndEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.DropObjectLifeEnd;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class DropObjectLifeEndEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBDropObjectLifeEndEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBDropObjectLifeEndEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// Only the id is used; the rest of the body is not read.
 			controller.ReceiveItemRemoveEvent(body.id);

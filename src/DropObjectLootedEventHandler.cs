@@ -17,7 +17,7 @@ public class DropObjectLootedEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.DropObjectLooted;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class DropObjectLootedEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBDropObjectLootedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBDropObjectLootedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveDropObjectLootedEvent(body);
 		}

@@ -76,7 +76,7 @@ public class Dungeon : InGame
 	{
 		this.gameUI.ClearPopup();
 		this.gameUI.CloseBuffPopup();
-		this.gameUI.UpdateDungeonState(InGameUIController.DungeonState.DUNGEON_CLEAR);
+		this.gameUI.UpdateDungeonState((byte)DungeonState.Clear);
 		yield return new WaitForSeconds(1f);
 		// Looks up the player object by the name "Player". A missing object throws here and the
 		// clear panel is never shown.

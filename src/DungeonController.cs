@@ -80,6 +80,8 @@ public class DungeonController : InGameController
         this.EventSubCodeHandlers.Add(52, new StoryDungeonClearEventHandler(this));
         this.EventSubCodeHandlers.Add(53, new StoryDungeonFailEventHandler(this));
         this.EventSubCodeHandlers.Add(54, new StoryDungeonExitEventHandler(this));
+        this.EventSubCodeHandlers[(short)ClientCommon.EventSubCode.OtherHeroEnter] = new EnterDungeonEventHandler(this);
+        this.EventSubCodeHandlers[(short)ClientCommon.EventSubCode.OtherHeroExit] = new ExitDungeonEventHandler(this);
         // Init is skipped when the id is 0, which leaves m_storyDungeon null. DungeonName and
         // ReceiveEnterPlayer then throw.
         if (Config.instance.SelectedPlayCharacter.StoryDungeonId != 0)
@@ -172,7 +174,7 @@ public class DungeonController : InGameController
 		EnterPortalCommandBody body = new EnterPortalCommandBody();
         int portal = 1;
 		body.portalId = portal;
-		this.SendGenericCommand(body, ClientCommon.ClientCommandName.C_COMMAND_ENTER_PORTAL, true, false);
+		this.SendGenericCommand(body, ClientCommon.ClientCommandName.EnterPortal, true, false);
 	}
 
     public void retryDungeon(string sSceneName)
@@ -186,19 +188,19 @@ public class DungeonController : InGameController
     public void SendStoryDungeonExitEvent()
     {
         ClientCommon.ClientEventBody.CEBStoryDungeonExitEventBody body = new ClientCommon.ClientEventBody.CEBStoryDungeonExitEventBody();
-        this.SendGenericEvent(body, ClientCommon.ClientEventName.C_EVENT_STORY_DUNGEON_EXIT, true, false);
+        this.SendGenericEvent(body, ClientCommon.ClientEventName.StoryDungeonExit, true, false);
     }
 
     public void SendStoryDungeonAbandonEvent()
     {
         ClientCommon.ClientEventBody.CEBStoryDungeonAbandonEventBody body = new ClientCommon.ClientEventBody.CEBStoryDungeonAbandonEventBody();
-        this.SendGenericEvent(body, ClientCommon.ClientEventName.C_EVENT_STORY_DUNGEON_ABANDON, true, false);
+        this.SendGenericEvent(body, ClientCommon.ClientEventName.StoryDungeonAbandon, true, false);
     }
 
     public void SendExpDungeonExitEvent()
     {
         ClientCommon.ClientEventBody.CEBExpDungeonExitEventBody body = new ClientCommon.ClientEventBody.CEBExpDungeonExitEventBody();
-        this.SendGenericEvent(body, ClientCommon.ClientEventName.C_EVENT_EXP_DUNGEON_EXIT, true, false);
+        this.SendGenericEvent(body, ClientCommon.ClientEventName.ExpDungeonExit, true, false);
     }
 
     public void SendExpDungeonAbandonEvent()
@@ -206,7 +208,7 @@ public class DungeonController : InGameController
         ClientCommon.ClientEventBody.CEBExpDungeonAbandonEventBody body = new ClientCommon.ClientEventBody.CEBExpDungeonAbandonEventBody();
         // Auto play is stopped before the abandon event is sent.
         this.FindPlayer().GetComponent<PlayerControl>().StopAuto(false);
-        this.SendGenericEvent(body, ClientCommon.ClientEventName.C_EVENT_EXP_DUNGEON_ABANDON, true, false);
+        this.SendGenericEvent(body, ClientCommon.ClientEventName.ExpDungeonAbandon, true, false);
     }
 
     public override void ReceiveEnterPlayer(ClientCommon.PacketData.PDAccountHero myAccountHero, ClientCommon.PacketData.PDAccountHero[] accountHeroes, ClientCommon.PacketData.PDMonsterInstance[] monsters = null, ClientCommon.PacketData.PDDropObject[] dropObjects = null)
@@ -349,7 +351,7 @@ public class DungeonController : InGameController
     /// </summary>
     public void ReceiveMonstersAddEvent(ClientCommon.PacketData.PDStoryDungeonMonsterInstance[] monsters)
     {
-        this._view.gameUI.UpdateDungeonState(InGameUIController.DungeonState.BOSS_MONSTER_ADDED);
+        this._view.gameUI.UpdateDungeonState((byte)DungeonState.Boss);
         bool auto = this.FindPlayer().playerControl.IsAutoAttack;
         this.FindPlayer().playerControl.StopAuto(false);
         this.FindPlayer().playerControl.m_bAutoBattle = false;

@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
 
@@ -25,7 +24,7 @@ public class DungeonKingEventClearCountChangedEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)EventCode.DungeonKingEventClearCountChanged;
+            return 0;
         }
     }
     public override int? SubCode
@@ -44,7 +43,7 @@ public class DungeonKingEventClearCountChangedEventHandler : PhotonEventHandler
         // Without a controller the event is dropped and its body is never decoded.
         if (controller != null)
         {
-            SEBDungeonKingEventClearCountChangedEventBody responseBody = Body.DeserializeRaw<SEBDungeonKingEventClearCountChangedEventBody>((byte[])eventData.Parameters[(byte)ServerEventParameterCode.Body]);
+            SEBDungeonKingEventClearCountChangedEventBody responseBody = Body.DeserializeRaw<SEBDungeonKingEventClearCountChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Uses the field rather than the local copy; both point to the same controller here.
             this._controller.ReceiveDungeonKingEventClearCountChanged(responseBody);
         }

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the dungeon event reward claim reply, mapping each failure code to its own alert or
@@ -28,7 +24,7 @@ public class DungeonKingEventRewardReceiveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.DungeonKingEventRewardReceive;
+            return 0;
         }
     }
     #endregion
@@ -39,7 +35,7 @@ public class DungeonKingEventRewardReceiveHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("DungeonKingEventRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The body is decoded only on success.
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             DungeonKingEventRewardReceiveResponseBody body = Body.DeserializeRaw<DungeonKingEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ReceiveDungeonKingEventRewardReceive(body);
@@ -49,10 +45,10 @@ public class DungeonKingEventRewardReceiveHandler : PhotonOperationHandler
             // 잘못된 패킷을 보냄
             switch (response.ReturnCode)
             {
-                case (short)Result.InvalidArguments:
+                case (short)ReturnCode.InvalidArguments:
                     this._controller._view.CloseSpecialEventPopup();
                     break;
-                case (short)Result.InvalidOperation:
+                case (short)ReturnCode.InvalidOperation:
                     this._controller._view.CloseSpecialEventPopup();
                     this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
                     break;

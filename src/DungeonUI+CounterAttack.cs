@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
-using CommonUtils;
 
 public partial class DungeonUI : MonoBehaviour
 {

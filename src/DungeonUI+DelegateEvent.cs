@@ -1,7 +1,5 @@
 using DG.Tweening;
 using ClientCommon.PacketData;
-using DG.Tweening.Plugins.Options;
-using CommonUtils;
 
 public partial class DungeonUI : UnityEngine.MonoBehaviour
 {

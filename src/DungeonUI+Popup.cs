@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CommonUtils;
-using Tutorial;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -516,7 +514,7 @@ public partial class DungeonUI : UnityEngine.MonoBehaviour
         Transform trnfItemList = m_trnfBattleFieldResultPopup.Find("RewardList/Content");
 
         // The team name is converted for right-to-left display with Persian number shaping.
-        trnfItemList.Find("Item0/Value").GetComponent<Text>().text = RTLService.RTL.Convert(sTeamName, RTLService.RTL.NumberFormat.FA);
+        trnfItemList.Find("Item0/Value").GetComponent<Text>().text = RTLService.RTL.Convert(sTeamName, RTLService.RTL.NumberFormat.Farsi);
         trnfItemList.Find("Item1/Value").GetComponent<Text>().text = nExp.ToString("#,###,##0");
         trnfItemList.Find("Item2/Value").GetComponent<Text>().text = nScore.ToString("#,###,##0");
         trnfItemList.Find("Item3/Value").GetComponent<Text>().text = nFame.ToString("#,###,##0");

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
-using CommonUtils;
 
 public partial class DungeonUI : MonoBehaviour
 {

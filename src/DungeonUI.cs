@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
-using CommonUtils;
 using DG.Tweening;
 
 public partial class DungeonUI : MonoBehaviour

@@ -185,7 +185,7 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
 		// to abandon.
 		m_bIsFinish = true;
 
-		var trnfDungeonWin = m_dungeonUI.CreateObject(m_trnfResult, "NewDisplayDungeonWin");
+		m_dungeonUI.CreateObject(m_trnfResult, "NewDisplayDungeonWin");
 		var trnfDungeonWinBackGround = m_trnfResult.Find("NewDisplayDungeonWin/PopupBackground");
 
 
@@ -380,7 +380,7 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
 		StopAllCoroutines();
 		m_bIsFinish = true;
 
-		var trnfDungeonLose = m_dungeonUI.CreateObject(m_trnfResult, "DisplayDungeonLose");
+		m_dungeonUI.CreateObject(m_trnfResult, "DisplayDungeonLose");
 
 		var trnfDungeonLoseBackGround = m_trnfResult.Find("DisplayDungeonLose/PopupBackground");
 

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the trophy enchant reply; the controller receives the body whatever the return code is.
@@ -27,7 +23,7 @@ public class EnchantAchieveTrophyHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EnchantAchieveTrophy;
+            return 0;
         }
     }
     #endregion

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the fame trophy enchant reply; the controller receives the body whatever the return code
@@ -28,7 +24,7 @@ public class EnchantFameTrophyHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EnchantFameTrophy;
+            return 0;
         }
     }
     #endregion

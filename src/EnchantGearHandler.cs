@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the gear enchant reply and counts successful attempts toward the daily activity entry.
@@ -27,7 +23,7 @@ public class EnchantGearHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EnchantGear;
+            return 0;
         }
     }
     #endregion
@@ -37,7 +33,7 @@ public class EnchantGearHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("EnchantGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             EnchantGearResponseBody body = Body.DeserializeRaw<EnchantGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // The controller gets the body before the daily count changes, so the screen it
@@ -52,7 +48,7 @@ public class EnchantGearHandler : PhotonOperationHandler
                 entry.CurrentObjectCount++;
             }
         }
-        else if (response.ReturnCode == (int)Result.InvalidArguments)
+        else if (response.ReturnCode == (int)ReturnCode.InvalidArguments)
         {
             // Invalid arguments show a trade exception message under the gear enchant title
             // instead of a plain toast.

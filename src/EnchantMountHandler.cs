@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the mount enchant reply; only an invalid operation produces a toast.
@@ -27,7 +23,7 @@ public class EnchantMountHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EnchantMount;
+            return 0;
         }
     }
     #endregion
@@ -39,11 +35,11 @@ public class EnchantMountHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         EnchantMountResponseBody body = Body.DeserializeRaw<EnchantMountResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEnchantMount(body);
         }
-        else if (response.ReturnCode == (short)Result.InvalidOperation)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidOperation)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
         }

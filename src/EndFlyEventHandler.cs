@@ -17,7 +17,7 @@ public class EndFlyEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.EndFly;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class EndFlyEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBEndFlyEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBEndFlyEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveEndFlyEvent(body);
 		}

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the end-of-training reply; the body is decoded but nothing from it is passed on.
@@ -27,7 +23,7 @@ public class EndTrainingHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EndTraining;
+            return 0;
         }
     }
     #endregion
@@ -39,7 +35,7 @@ public class EndTrainingHandler : PhotonOperationHandler
 
         // Decoding still requires a body to be present in every reply.
         EndTrainingResponseBody body = Body.DeserializeRaw<EndTrainingResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEndTraining();
         }

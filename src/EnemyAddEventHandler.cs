@@ -17,7 +17,7 @@ public class EnemyAddEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.EnemyAdd;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class EnemyAddEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBEnemyAddEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBEnemyAddEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveEnemyAdd(body);
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Passes another hero's dungeon entry to the controller so that the hero is added to the scene.
@@ -16,7 +15,7 @@ public class EnterCursedDockEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.EnterPartyDungeonEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,10 +29,10 @@ public class EnterCursedDockEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
         if (controller != null)
         {
-            ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
             // Only the hero data is passed on; the rest of the body is not used here.
             controller.ReceiveEnterUser(body.accountHero);
         }

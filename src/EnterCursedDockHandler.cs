@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// The enter reply is only logged; the entry itself goes ahead through events.
@@ -16,7 +15,7 @@ public class EnterCursedDockHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.EnterDungeon; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)

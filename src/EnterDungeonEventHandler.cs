@@ -30,7 +30,7 @@ public class EnterDungeonEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
         UnityEngine.Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
-        DungeonController dungeonController = this.byy as DungeonController;
+        DungeonController dungeonController = this.Controller as DungeonController;
 		if (dungeonController != null)
 		{
 			// The hero data comes from parameter 1 as raw bytes.

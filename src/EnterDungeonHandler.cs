@@ -26,7 +26,7 @@ public class EnterDungeonHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
     {
         UnityEngine.Debug.Log("EnterDungeonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        DungeonController dungeonController = this.byz as DungeonController;
+        DungeonController dungeonController = this.Controller as DungeonController;
 		// A missing body means entry failed, and the player goes back to the previous scene.
 		if ((byte[])response.Parameters[2] != null)
 		{

@@ -24,7 +24,7 @@ public class EnterPortalHandler : PhotonOperationHandler
     public override void OnHandleResponse( OperationResponse response )
     {
         Debug.Log("EnterPortalHandler::OnHandleResponse : " + response.ReturnCode +":"+ response.DebugMessage);
-        var controller = _controller as TownController;
+        var controller = this.Controller as TownController;
 
         // A null parameter 2 means no body was sent, and the hero is entered from local data with
         // no statues.

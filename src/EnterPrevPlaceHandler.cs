@@ -18,7 +18,7 @@ public class EnterPrevPlaceHandler : PhotonOperationHandler
 	{
 		get
 		{
-			return (byte)PhotonRequestCode.EnterPrevPlace;
+			return 0;
 		}
 	}
 

@@ -1,10 +1,7 @@
-using Photon.LoadBalancing.ClientCommon;
-using Photon.LoadBalancing.Common;
 using ClientCommon;
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon.CommandBody;
-using Photon.LoadBalancing.ClientCommon.Handlers;
 
 public class EnterRegionPortalHandler : PhotonOperationHandler
     {
@@ -17,7 +14,7 @@ public class EnterRegionPortalHandler : PhotonOperationHandler
         {
             get
             {
-                return (byte)RegionOperationCode.EnterPortal;
+                return 0;
             }
         }
 
@@ -26,9 +23,9 @@ public class EnterRegionPortalHandler : PhotonOperationHandler
 #if !ALL_PRODUCTION_BUILD
             Debug.Log("EnterPortalHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 #endif
-            RegionController regionController = this.ReceivingObject as RegionController;
+            RegionController regionController = this.Controller as RegionController;
             
-			byte[] bodyRaw = (byte[])response.Parameters[(byte)Photon.LoadBalancing.ClientCommon.RegionParameterCode.Body];
+			byte[] bodyRaw = (byte[])response.Parameters[(byte)ParameterCode.Body];
             if (bodyRaw != null)
             {
                 if (regionController != null)

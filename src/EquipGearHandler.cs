@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the equip gear reply and passes only the slots whose contents changed.
@@ -27,7 +23,7 @@ public class EquipGearHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EquipGear;
+            return 0;
         }
     }
     #endregion
@@ -39,11 +35,11 @@ public class EquipGearHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         EquipGearResponseBody body = Body.DeserializeRaw<EquipGearResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEquipGear(body.placedInventorySlots);
         }
-        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
         }

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Registered for the mount equip code, but every reply is ignored.
@@ -27,7 +23,7 @@ public class EquipMountHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EquipMount;
+            return 0;
         }
     }
     #endregion

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the equip pet reply; failures are dropped without any message.
@@ -27,7 +23,7 @@ public class EquipPetHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EquipPet;
+            return 0;
         }
     }
     #endregion
@@ -37,7 +33,7 @@ public class EquipPetHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("EquipPetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Decoded only on success, so a failure reply needs no body.
             EquipPetResponseBody body = Body.DeserializeRaw<EquipPetResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

@@ -18,7 +18,7 @@ public class EquipRegionGearEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.EquipGear;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class EquipRegionGearEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBEquipGearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBEquipGearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// Fields are passed one by one, so any field added to the body stays unused until this
 			// call changes.

@@ -1,11 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
-using ClientCommon.Tables;
 
 /// <summary>
 /// Handles the equip skill reply; only success reaches the controller.
@@ -28,7 +23,7 @@ public class EquipSkillHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EquipSkill;
+            return 0;
         }
     }
     #endregion
@@ -40,7 +35,7 @@ public class EquipSkillHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         EquipSkillResponseBody body = Body.DeserializeRaw<EquipSkillResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEquipSkill(body);
         }

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the essence exchange continent reset reply, with a separate toast for invalid arguments,
@@ -28,7 +24,7 @@ public class EssenceExchangeContinentInitHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EssenceExchangeContinentInit;
+            return 0;
         }
     }
     #endregion
@@ -40,11 +36,11 @@ public class EssenceExchangeContinentInitHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         EssenceExchangeContinentInitResponseBody body = Body.DeserializeRaw<EssenceExchangeContinentInitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEssenceExchangeContinentInit(body);
         }
-        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A19_TXT_060"], ToastType.Normal, ToastPosition.Center);
         }

@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
 
@@ -25,7 +24,7 @@ public class EssenceExchangeInitEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)EventCode.EssenceExchangeInit;
+            return 0;
         }
     }
     public override int? SubCode
@@ -44,7 +43,7 @@ public class EssenceExchangeInitEventHandler : PhotonEventHandler
         // Without a controller the event is dropped and its body is never decoded.
         if (controller != null)
         {
-            SEBEssenceExchangeInitEventBody responseBody = Body.DeserializeRaw<SEBEssenceExchangeInitEventBody>((byte[])eventData.Parameters[(byte)ServerEventParameterCode.Body]);
+            SEBEssenceExchangeInitEventBody responseBody = Body.DeserializeRaw<SEBEssenceExchangeInitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             this._controller.UpdateEssenceExchangeInit(responseBody);
         }
     }

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the reply to moving the essence exchange to its next round; failures are dropped without
@@ -28,7 +24,7 @@ public class EssenceExchangeNextRoundHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EssenceExchangeNextRound;
+            return 0;
         }
     }
     #endregion
@@ -40,7 +36,7 @@ public class EssenceExchangeNextRoundHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         EssenceExchangeNextRoundResponseBody body = Body.DeserializeRaw<EssenceExchangeNextRoundResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEssenceExchangeNextRound(body);
         }

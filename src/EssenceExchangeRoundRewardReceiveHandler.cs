@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the essence exchange round reward claim, using the same three failure toasts as the
@@ -28,7 +24,7 @@ public class EssenceExchangeRoundRewardReceiveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EssenceExchangeRoundRewardReceive;
+            return 0;
         }
     }
     #endregion
@@ -40,11 +36,11 @@ public class EssenceExchangeRoundRewardReceiveHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         EssenceExchangeRoundRewardReceiveResponseBody body = Body.DeserializeRaw<EssenceExchangeRoundRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseEssenceExchangeRoundRewardReceive(body);
         }
-        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A19_TXT_060"], ToastType.Normal, ToastPosition.Center);
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.ServerEventBody;
-using RappelzTradition;
 
 public class EventHandlerScript : PhotonEventHandler
 {
@@ -17,7 +16,7 @@ public class EventHandlerScript : PhotonEventHandler
         get
         {
             // Listens on the general server-event operation code.
-            return ((byte)OperationCode.ServerEvent);
+            return 0;
         }
     }
     public override int? SubCode
@@ -30,8 +29,8 @@ public class EventHandlerScript : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        // Nothing is done unless byy is an InGameController.
-        InGameController controller = byy as InGameController;
+        // Nothing is done unless the controller is an InGameController.
+        InGameController controller = this.Controller as InGameController;
 
         if (controller != null)
         {
@@ -39,7 +38,7 @@ public class EventHandlerScript : PhotonEventHandler
 
             // The event body arrives as raw bytes under the Event parameter and is read as a
             // hero-revival body.
-            ev = Body.DeserializeRaw<SEBHeroRevivalEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Event]);
+            ev = Body.DeserializeRaw<SEBHeroRevivalEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         }
     }
 }

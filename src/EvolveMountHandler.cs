@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the mount evolve reply; only invalid arguments produce a toast.
@@ -27,7 +23,7 @@ public class EvolveMountHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.EvolveMount;
+            return 0;
         }
     }
     #endregion
@@ -37,13 +33,13 @@ public class EvolveMountHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("EvolveMountHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Decoded only on success, unlike the mount enchant reply.
             EvolveMountResponseBody body = Body.DeserializeRaw<EvolveMountResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             this._controller.ResponseEvolveMount(body);
         }
-        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
         }

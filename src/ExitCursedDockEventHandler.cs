@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Removes a hero who has left the dungeon, using the account hero id from the event.
@@ -15,7 +14,7 @@ public class ExitCursedDockEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.ExitDungeonEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,10 +29,10 @@ public class ExitCursedDockEventHandler : PhotonEventHandler
     {
         Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
 
-        CursedDockController controller = this.controller as CursedDockController;
+        CursedDockController controller = this.Controller as CursedDockController;
         if (controller != null)
         {
-            ServerEventBody.SEBHeroExitEventBody body = Body.DeserializeRaw<ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBHeroExitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[1]);
             controller.ReceiveExitUser(body.accountHeroId);
         }
     }

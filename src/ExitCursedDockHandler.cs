@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// The exit reply is accepted but not handled.
@@ -15,7 +14,7 @@ public class ExitCursedDockHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.ExitDungeon; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)

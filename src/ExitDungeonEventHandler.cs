@@ -30,7 +30,7 @@ public class ExitDungeonEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		UnityEngine.Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
-        DungeonController dungeonController = this.byy as DungeonController;
+        DungeonController dungeonController = this.Controller as DungeonController;
 		if (dungeonController != null)
 		{
 			// Only the account hero id is passed on.

@@ -7,7 +7,7 @@ public class ExitRegionHeroHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)EventCode.Others; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -24,8 +24,8 @@ public class ExitRegionHeroHandler : PhotonEventHandler
 		var controller = Controller as RegionController;
 		if (controller != null)
 		{
-			ServerEventBody.SEBHeroExitEventBody eventBody =
-				Body.DeserializeRaw<ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Data]);
+			ClientCommon.ServerEventBody.SEBHeroExitEventBody eventBody =
+				Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveExitUser(eventBody.accountHeroId);
 		}
 	}

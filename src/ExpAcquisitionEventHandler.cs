@@ -17,7 +17,7 @@ public class ExpAcquisitionEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.ExpAcquisition;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class ExpAcquisitionEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBExpAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBExpAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceivePlayerExpAcquisitionEvent(body);
 		}

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using RTS.Drop;
-using UniLinq;
 using UnityEngine;
 
 /// <summary>
@@ -24,12 +22,14 @@ public class ExpDungeonController : InGameController
         // newest controller.
         ResetInstanceController();
         _instance = this;
-        OperationHandlers.Add((short)ClientCommandName.EnterExpDungeon, new EnterExpDungeonHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ExpDungeonPlay, new EnterExpDungeonHandler(this));
 
-        EventSubCodeHandlers.Add((short)ServerEventName.ExpDungeonBossBattleStart, new ExpDungeonBossBattleStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.ExpDungeonClear, new ExpDungeonClearEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.ExpDungeonFail, new ExpDungeonFailEventHandler(this));        
-        EventSubCodeHandlers.Add((short)ServerEventName.ExpDungeonExit, new ExpDungeonExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ExpDungeonBossBattleStart, new ExpDungeonBossBattleStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ExpDungeonClear, new ExpDungeonClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.ExpDungeonFail, new ExpDungeonFailEventHandler(this));        
+        EventSubCodeHandlers.Add((short)EventSubCode.ExpDungeonExit, new ExpDungeonExitEventHandler(this));
+        EventSubCodeHandlers[(short)EventSubCode.OtherHeroEnter] = new EnterExpDungeonEventHandler(this);
+        EventSubCodeHandlers[(short)EventSubCode.OtherHeroExit] = new ExitExpDungeonEventHandler(this);
 
         // The enter command is sent before the character's dungeon info below is filled in, so a
         // response that arrives right away still sees the old values.
@@ -85,7 +85,7 @@ public class ExpDungeonController : InGameController
 
         serverTime = serverTime.Date;
 
-        SendGenericCommand(commandBody, ClientCommon.ClientCommandName.EnterExpDungeon, true, false);
+        SendGenericCommand(commandBody, ClientCommon.ClientCommandName.ExpDungeonPlay, true, false);
     }
 
     public void SendExitDungeon()
@@ -95,13 +95,13 @@ public class ExpDungeonController : InGameController
 
     public void SendExpDungeonExitEvent()
     {
-        ClientEventBody.CEBExpDungeonExitEventBody eventBody = new ClientEventBody.CEBExpDungeonExitEventBody();
+        ClientCommon.ClientEventBody.CEBExpDungeonExitEventBody eventBody = new ClientCommon.ClientEventBody.CEBExpDungeonExitEventBody();
         SendGenericEvent(eventBody, ClientEventName.ExpDungeonExit, true, false);
     }
 
     public void SendExpDungeonAbandonEvent()
     {
-        ClientEventBody.CEBExpDungeonAbandonEventBody eventBody = new ClientEventBody.CEBExpDungeonAbandonEventBody();
+        ClientCommon.ClientEventBody.CEBExpDungeonAbandonEventBody eventBody = new ClientCommon.ClientEventBody.CEBExpDungeonAbandonEventBody();
 
         //stop autoplaying if player abandon the dungeon
         FindPlayer().GetComponent<PlayerControl>().StopAuto();
@@ -118,7 +118,7 @@ public class ExpDungeonController : InGameController
 
     #endregion
 
-    public override void ReceiveEnterPlayer(PacketData.PDAccountHero myAccountHero, PacketData.PDAccountHero[] accountHeroes, PacketData.PDMonsterInstance[] monsters = null, PacketData.PDDropObject[] dropObjects = null) {
+    public override void ReceiveEnterPlayer(ClientCommon.PacketData.PDAccountHero myAccountHero, ClientCommon.PacketData.PDAccountHero[] accountHeroes, ClientCommon.PacketData.PDMonsterInstance[] monsters = null, ClientCommon.PacketData.PDDropObject[] dropObjects = null) {
         base.ReceiveEnterPlayer(myAccountHero, accountHeroes, monsters, dropObjects);
         _view.gameUI.UpdateAssignmentButton();
         _view.gameUI.UpdateAssignSet(false);
@@ -129,7 +129,7 @@ public class ExpDungeonController : InGameController
     /// Dead heroes are brought back to full HP before the clear sequence starts, so the win pose
     /// and results are shown with every hero alive.
     /// </summary>
-    public void ReceiveClearDungeonEvent(ServerEventBody.SEBExpDungeonClearEventBody expDungeonClearEventBody) {
+    public void ReceiveClearDungeonEvent(ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody expDungeonClearEventBody) {
 
         
         foreach (KeyValuePair<int, CPlayerObject> hero in HeroManager) {
@@ -155,7 +155,7 @@ public class ExpDungeonController : InGameController
     /// Fail follows the same order as clear: revive, show the result, update the character, stop
     /// auto play.
     /// </summary>
-    public void ReceiveFailDungeonEvent(ServerEventBody.SEBExpDungeonFailEventBody expDungeonFailEventBody) {
+    public void ReceiveFailDungeonEvent(ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody expDungeonFailEventBody) {
 
         foreach (KeyValuePair<int, CPlayerObject> hero in HeroManager) {
             CPlayerObject hero2 = hero.Value;
@@ -171,7 +171,7 @@ public class ExpDungeonController : InGameController
         HeroManager[PlayerId].playerControl.StopAuto();
     }
 
-    public void ReceiveExitDungeonEvent(ServerEventBody.SEBExpDungeonExitEventBody body)
+    public void ReceiveExitDungeonEvent(ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody body)
     {
         // Continent 0 is the town; any other id is padded to at least two digits, so 3 gives
         // "Region_03" and 12 gives "Region_12".
@@ -185,7 +185,7 @@ public class ExpDungeonController : InGameController
     /// Sets the wave and monster counters from this batch alone; the count is the batch length, not
     /// a running total.
     /// </summary>
-    public void ReceiveMonstersAddEvent(int nWave, PacketData.PDExpDungeonMonsterInstance[] monsters)
+    public void ReceiveMonstersAddEvent(int nWave, ClientCommon.PacketData.PDExpDungeonMonsterInstance[] monsters)
     {
         _view.gameUI.UpdateDungeonWaveCount(nWave);
         _view.gameUI.UpdateDungeonMonsterCount(monsters.Length);
@@ -196,7 +196,7 @@ public class ExpDungeonController : InGameController
             // earlier data, while CreateMonster is still called for it.
             if (!MonsterDataManager.ContainsKey(monsters[i].instanceId))
             {
-                MonsterDataManager.Add(monsters[i].instanceId, new Mob((PacketData.PDMonsterInstance)monsters[i]));
+                MonsterDataManager.Add(monsters[i].instanceId, new Mob((ClientCommon.PacketData.PDMonsterInstance)monsters[i]));
             }
             
             CreateMonster(monsters[i]);

@@ -27,7 +27,7 @@ public class EnterExpDungeonEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData) {
 
         Debug.Log("EnterExpDungeonEventHandler :: " + eventData.Code);
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
             ClientCommon.ServerEventBody.SEBHeroEnterEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
             dc.ReceiveEnterUser(body.accountHero);
@@ -54,10 +54,10 @@ public class EnterExpDungeonHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("EnterExpDungeonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         // Only the presence of a body is checked, not the return code; with no body the player
         // goes back to the previous scene.
-        byte[] serialBody = ((byte[])response.Parameters[(byte)ResponseParameterKey.Body]);
+        byte[] serialBody = ((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (serialBody != null) {
 
             // The current server time is the last synced server time plus the real time since that
@@ -112,7 +112,7 @@ public class ExitExpDungeonEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("EnterDungeonEventHandler :: " + eventData.Code);
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null)
         {
             ClientCommon.ServerEventBody.SEBHeroExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[1]);
@@ -161,7 +161,7 @@ public class ExpDungeonBossBattleStartEventHandler : PhotonEventHandler
     }
     public override void OnHandleEvent(EventData eventData)
     {
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null)
         {                        
             ClientCommon.ServerEventBody.SEBExpDungeonWaveStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonWaveStartEventBody>((byte[])eventData.Parameters[1]);
@@ -191,7 +191,7 @@ public class ExpDungeonClearEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData) {
 
         Debug.Log("StoryDungeonClearEventHandler :: " + eventData.Code);
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
             ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody>((byte[])eventData.Parameters[1]);
 
@@ -230,7 +230,7 @@ public class ExpDungeonExitEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData) {
 
         Debug.Log("StoryDungeonExitEventHandler :: " + eventData.Code);
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
             ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody>((byte[])eventData.Parameters[1]);
             dc.ReceiveExitDungeonEvent(body);
@@ -259,7 +259,7 @@ public class ExpDungeonFailEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData) {
 
         Debug.Log("StoryDungeonFailEventHandler :: " + eventData.Code);
-        ExpDungeonController dc = _controller as ExpDungeonController;
+        ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
             ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody>((byte[])eventData.Parameters[1]);
             dc.ReceiveFailDungeonEvent( body );
@@ -286,10 +286,10 @@ public class SetMonsterExpDungeonOwnershipHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         // Reads the body as a UTF-8 string; the result is not used.
-        string messageFromServer = Encoding.UTF8.GetString((byte[])response.Parameters[(byte)ResponseParameterKey.Body]);
+        string messageFromServer = Encoding.UTF8.GetString((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (messageFromServer != null)
         {
-            ExpDungeonController dc = _controller as ExpDungeonController;
+            ExpDungeonController dc = this.Controller as ExpDungeonController;
             if (dc != null)
             {
 
@@ -328,7 +328,7 @@ public class ExpDungeonClearRewardPickHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            ClientCommon.CommandBody.ExpDungeonClearRewardPickResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ExpDungeonClearRewardPickResponseBody>((byte[])response.Parameters[(byte)ResponseParameterKey.Body]);
+            ClientCommon.CommandBody.ExpDungeonClearRewardPickResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ExpDungeonClearRewardPickResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             ClientCommon.PacketData.PDInventorySlot[] inventorySlots = null;
             if (body.changedInventorySlot != null)
@@ -370,7 +370,7 @@ public class ExpDungeonClearRewardPickAllHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            ClientCommon.CommandBody.ExpDungeonClearRewardPickAllResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ExpDungeonClearRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ResponseParameterKey.Body]);
+            ClientCommon.CommandBody.ExpDungeonClearRewardPickAllResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.ExpDungeonClearRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             ((_controller.ControlledView as InGame)).gameUI.ResponseRewardPickAll(body.changedInventorySlots, body.dia, body.rewardGears);
         }

@@ -47,7 +47,7 @@ public class ExpDungeonView : InGame
     /// Timed clear sequence: close popups, play the win animation after 1 second, then show the
     /// results 2 seconds later, 3 seconds in all.
     /// </summary>
-    public IEnumerator DungeonClear(ServerEventBody.SEBExpDungeonClearEventBody expDungeonClearEventBody)
+    public IEnumerator DungeonClear(ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody expDungeonClearEventBody)
     {        
         gameUI.ClearPopup();
 

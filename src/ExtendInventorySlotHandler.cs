@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the inventory slot extension reply; only invalid arguments produce a toast.
@@ -27,7 +23,7 @@ public class ExtendInventorySlotHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.ExtendInventorySlot;
+            return 0;
         }
     }
     #endregion
@@ -39,11 +35,11 @@ public class ExtendInventorySlotHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         ExtendInventorySlotResponseBody body = Body.DeserializeRaw<ExtendInventorySlotResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseExtendInventorySlot(body);
         }
-        else if (response.ReturnCode == (short)Result.InvalidArguments)
+        else if (response.ReturnCode == (short)ReturnCode.InvalidArguments)
         {
             this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], ToastType.Normal, ToastPosition.Center);
         }

@@ -1,10 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
-using ClientCommon.Handler;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ExitGames.Client.Photon.StructWrapping;
 
 /// <summary>
 /// Handles the warehouse slot extension reply; failures are dropped without any message.
@@ -27,7 +23,7 @@ public class ExtendWarehouseSlotHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.ExtendWarehouseSlot;
+            return 0;
         }
     }
     #endregion
@@ -39,7 +35,7 @@ public class ExtendWarehouseSlotHandler : PhotonOperationHandler
 
         // Decoded before the return code is checked, so failure replies must also carry a body.
         ExtendWarehouseSlotResponseBody body = Body.DeserializeRaw<ExtendWarehouseSlotResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             this._controller.ResponseExtendWarehouseSlot(body);
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Handles the reply to the fallen city abandon command; on success it hands the body to the
@@ -19,7 +18,7 @@ public class FallenCityAbandonHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.FallenCityAbandon; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -28,7 +27,7 @@ public class FallenCityAbandonHandler : PhotonOperationHandler
         // Failed replies are only logged, so the player stays in the dungeon.
         if (response.ReturnCode == (short)ReturnCode.Success) //정상인 경우만 처리 한다.
         {
-            CommandBody.FallenCityAbandonResponseBody body = Body.DeserializeRaw<CommandBody.FallenCityAbandonResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.FallenCityAbandonResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityAbandonResponseBody>((byte[])response.Parameters[2]);
 
             _controller.ReceiveFallenCityAbandonCommand(body);
         }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon;
-using LocalCommon;
 
 public class FallenCityClearEventHandler : PhotonEventHandler
 {
@@ -14,7 +13,7 @@ public class FallenCityClearEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)CommonDataName.FallenCityClearEvent; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,11 +30,11 @@ public class FallenCityClearEventHandler : PhotonEventHandler
         // that sync.
         DateTime serverTime = Config.instance.GameConfig.ServerTime + TimeSpan.FromSeconds((double)(Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup));
 
-        FallenCityController controller = this.controller as FallenCityController;
+        FallenCityController controller = this.Controller as FallenCityController;
 
         if (controller != null)
         {
-            ServerEventBody.SEBFallenCityClearEventBody body = Body.DeserializeRaw<ServerEventBody.SEBFallenCityClearEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBFallenCityClearEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityClearEventBody>((byte[])eventData.Parameters[1]);
             // If the clear's date is not today's server date, the daily counts are reset before
             // this play is counted.
             if (body.date != serverTime.Date)

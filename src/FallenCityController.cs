@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.PacketData;
-using LocalCommon;
 
 /// <summary>
 /// Controller for the fallen city party dungeon. It registers its handlers, loads the party into
@@ -34,13 +33,13 @@ public class FallenCityController : PartyDungeonController
 
         // The handlers must be in place before SendFallenCityStart below, so that its reply and
         // the events that follow have a handler.
-        OperationHandlers.Add((byte)ClientCommandName.FallenCityStart, new FallenCityStartHandler(this));
-        OperationHandlers.Add((byte)ClientCommandName.FallenCityAbandon, new FallenCityAbandonHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.FallenCityStart, new FallenCityStartHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.FallenCityAbandon, new FallenCityAbandonHandler(this));
 
-        EventSubCodeHandlers.Add((byte)CommonDataName.FallenCityPlayStartEvent, new FallenCityPlayStartEventHandler(this));
-        EventSubCodeHandlers.Add((byte)CommonDataName.FallenCityClearEvent, new FallenCityClearEventHandler(this));
-        EventSubCodeHandlers.Add((byte)CommonDataName.FallenCityFailEvent, new FallenCityFailEventHandler(this));
-        EventSubCodeHandlers.Add((byte)CommonDataName.FallenCityExitEvent, new FallenCityExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.FallenCityPlayStart, new FallenCityPlayStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.FallenCityClear, new FallenCityClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.FallenCityFail, new FallenCityFailEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.FallenCityExit, new FallenCityExitEventHandler(this));
 
         _view.gameUI.SendLog("FallenCity", 20);
 
@@ -126,14 +125,14 @@ public class FallenCityController : PartyDungeonController
         serverTime.AddSeconds((double)(Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup));
         serverTime = serverTime.Date;
 
-        CommandBody.FallenCityStartCommandBody body = new CommandBody.FallenCityStartCommandBody();
+        ClientCommon.CommandBody.FallenCityStartCommandBody body = new ClientCommon.CommandBody.FallenCityStartCommandBody();
 
         SendGenericCommand(body, ClientCommandName.FallenCityStart, true, false);
     }
 
     public void SendFallenCityAbandon()
     {
-        CommandBody.FallenCityAbandonCommandBody body = new CommandBody.FallenCityAbandonCommandBody();
+        ClientCommon.CommandBody.FallenCityAbandonCommandBody body = new ClientCommon.CommandBody.FallenCityAbandonCommandBody();
 
         // Auto play is stopped before the abandon request is sent, so the player stops acting
         // while leaving.
@@ -144,12 +143,12 @@ public class FallenCityController : PartyDungeonController
 
     public void SendFallenCityExit()
     {
-        CommandBody.FallenCityExitCommandBody body = new CommandBody.FallenCityExitCommandBody();
+        ClientCommon.CommandBody.FallenCityExitCommandBody body = new ClientCommon.CommandBody.FallenCityExitCommandBody();
 
         SendGenericCommand(body, ClientCommandName.FallenCityExit, true, false);
     }
 
-    public void ReceiveFallenCityAbandonCommand(CommandBody.FallenCityAbandonResponseBody body)
+    public void ReceiveFallenCityAbandonCommand(ClientCommon.CommandBody.FallenCityAbandonResponseBody body)
     {
         // The hero data is updated and the abandon result shown before the scene change starts.
         _view.gameUI.UpdateAccountHero(body.myAccountHero);
@@ -162,7 +161,7 @@ public class FallenCityController : PartyDungeonController
         _view.gameUI.StartCoroutine("LoadScene", scene);
     }
 
-    public void ReceiveFallenCityExitCommand(CommandBody.FallenCityExitResponseBody body)
+    public void ReceiveFallenCityExitCommand(ClientCommon.CommandBody.FallenCityExitResponseBody body)
     {
         string scene = body.continentId == 0 ? "Town" : "Region_" + body.continentId.ToString("0#");
 
@@ -206,7 +205,7 @@ public class FallenCityController : PartyDungeonController
         _view.gameUI.DungeonStart();
     }
 
-    public void ReceiveFallenCityClearEvent(ServerEventBody.SEBFallenCityClearEventBody body)
+    public void ReceiveFallenCityClearEvent(ClientCommon.ServerEventBody.SEBFallenCityClearEventBody body)
     {
         //hero revive
         Dictionary<int, CPlayerObject>.Enumerator enumerator = HeroManager.GetEnumerator();
@@ -231,7 +230,7 @@ public class FallenCityController : PartyDungeonController
         HeroManager[PlayerId].playerControl.StopAuto(false);
     }
 
-    public void ReceiveFallenCityFailEvent(ServerEventBody.SEBFallenCityFailEventBody body)
+    public void ReceiveFallenCityFailEvent(ClientCommon.ServerEventBody.SEBFallenCityFailEventBody body)
     {
         //hero revive
         Dictionary<int, CPlayerObject>.Enumerator enumerator = HeroManager.GetEnumerator();
@@ -251,7 +250,7 @@ public class FallenCityController : PartyDungeonController
         HeroManager[PlayerId].playerControl.StopAuto(false);
     }
 
-    public void ReceiveFallenCityExitEvent(ServerEventBody.SEBFallenCityExitEventBody body)
+    public void ReceiveFallenCityExitEvent(ClientCommon.ServerEventBody.SEBFallenCityExitEventBody body)
     {
         string scene = body.continentId == 0 ? "Town" : "Region_" + body.continentId.ToString("0#");
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon.PacketData;
-using LocalCommon;
 using ClientCommon;
 
 /// <summary>
@@ -20,14 +19,14 @@ public class FallenCityCreateHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.FallenCityCreate; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FallenCityCreateResponseBody body = Body.DeserializeRaw<CommandBody.FallenCityCreateResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.FallenCityCreateResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityCreateResponseBody>((byte[])response.Parameters[2]);
 
             _controller.ResponseFallenCityCreate(body, response.ReturnCode);
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ExitGames.Client.Photon;
 using ClientCommon.PacketData;
-using LocalCommon;
 using ClientCommon;
 
 /// <summary>
@@ -19,7 +18,7 @@ public class FallenCityEnterHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.FallenCityEnter; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -27,7 +26,7 @@ public class FallenCityEnterHandler : PhotonOperationHandler
         Debug.Log("FallenCityEnterHandler : " + response.ReturnCode + " : " + response.DebugMessage);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FallenCityEnterResponseBody body = Body.DeserializeRaw<CommandBody.FallenCityEnterResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.FallenCityEnterResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityEnterResponseBody>((byte[])response.Parameters[2]);
 
             _controller.ResponseFallenCityEnter(body, response.ReturnCode);
         }

@@ -14,7 +14,7 @@ public class FallenCityExitEventHandler : PhotonEventHandler
 
     override public void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
-        FallenCityController controller = controlledObject as FallenCityController;
+        FallenCityController controller = this.Controller as FallenCityController;
         if (controller != null)
         {
             byte[] rawBody = (byte[])eventData.Parameters[(byte)1];

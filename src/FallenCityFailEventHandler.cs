@@ -15,7 +15,7 @@ public class FallenCityFailEventHandler : PhotonEventHandler
     {
         // The handler does nothing unless its controlled object is a fallen city controller, so an
         // event after leaving the mode is dropped.
-        FallenCityController controller = controlledObject as FallenCityController;
+        FallenCityController controller = this.Controller as FallenCityController;
         if (controller != null)
         {
             byte[] rawBody = (byte[])eventData.Parameters[(byte)1];

@@ -16,7 +16,7 @@ public class FallenCityPlayStartEventHandler : PhotonEventHandler
 
     override public void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
-        FallenCityController controller = controlledObject as FallenCityController;
+        FallenCityController controller = this.Controller as FallenCityController;
         if (controller != null)
         {
             byte[] rawBody = (byte[])eventData.Parameters[(byte)1];

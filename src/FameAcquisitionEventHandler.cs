@@ -17,7 +17,7 @@ public class FameAcquisitionEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.FameAcquisition;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class FameAcquisitionEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBFameAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBFameAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveFameAcquisition(body);
 		}

@@ -1,13 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ClientCommon.Structures;
-using ExitGames.Client.Photon.StructWrapping;
-using ClientCommon.Tables;
-using ClientCommon.Handler;
-using ClientCommon.Res;
 
 /// <summary>
 /// Handles the reply to abandoning an arena match; it is bound to the arena controller, not the
@@ -31,7 +24,7 @@ public class FieldOfHonorAbandonHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorAbandon;
+            return 0;
         }
     }
     #endregion
@@ -41,7 +34,7 @@ public class FieldOfHonorAbandonHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("FieldOfHonorAbandonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Decoded only on success, so a failure reply needs no body.
             FieldOfHonorAbandonResponseBody body = Body.DeserializeRaw<FieldOfHonorAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

@@ -1,13 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ClientCommon.Structures;
-using ExitGames.Client.Photon.StructWrapping;
-using ClientCommon.Tables;
-using ClientCommon.Handler;
-using ClientCommon.Res;
 
 /// <summary>
 /// Handles the reply that lists arena battle records; failures are dropped without any message.
@@ -30,7 +23,7 @@ public class FieldOfHonorBattleRecordListHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorBattleRecordList;
+            return 0;
         }
     }
     #endregion
@@ -40,7 +33,7 @@ public class FieldOfHonorBattleRecordListHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("FieldOfHonorBattleRecordListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // Decoded only on success, so a failure reply needs no body.
             FieldOfHonorBattleRecordListResponseBody body = Body.DeserializeRaw<FieldOfHonorBattleRecordListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

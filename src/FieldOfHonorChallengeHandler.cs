@@ -1,13 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
-using ClientCommon.Info;
 using ClientCommon.CommandBody;
-using ClientCommon.IDTranslate;
-using ClientCommon.Structures;
-using ExitGames.Client.Photon.StructWrapping;
-using ClientCommon.Tables;
-using ClientCommon.Handler;
-using ClientCommon.Res;
 
 /// <summary>
 /// Handles the arena challenge reply and stores the opponent before the controller starts the
@@ -31,7 +24,7 @@ public class FieldOfHonorChallengeHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorChallenge;
+            return 0;
         }
     }
     #endregion
@@ -41,7 +34,7 @@ public class FieldOfHonorChallengeHandler : PhotonOperationHandler
     {
         UnityEngine.Debug.Log("FieldOfHonor::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (short)Result.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             FieldOfHonorChallengeResponseBody body = Body.DeserializeRaw<FieldOfHonorChallengeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // The opponent is stored in the shared config before the controller call, so code run

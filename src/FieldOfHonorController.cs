@@ -206,7 +206,7 @@ using UnityEngine;
         public void SendFieldOfHonorExit()
         {
             FieldOfHonorExitCommandBody commandBody = new FieldOfHonorExitCommandBody();
-            SendGenericCommand( commandBody, ClientCommandName.FIELD_OF_HONOR_EXIT, true, false );
+            SendGenericCommand( commandBody, ClientCommandName.FieldOfHonorExit, true, false );
         }
 
         public void ResponseFieldOfHonorExit( FieldOfHonorExitResponseBody responseBody )
@@ -224,7 +224,7 @@ using UnityEngine;
         public void SendFieldOfHonorAbandon()
         {
             FieldOfHonorAbandonCommandBody commandBody = new FieldOfHonorAbandonCommandBody();
-            SendGenericCommand( commandBody, ClientCommandName.FIELD_OF_HONOR_ABANDON, true, false );
+            SendGenericCommand( commandBody, ClientCommandName.FieldOfHonorAbandon, true, false );
         }
 
         public void ResponseFieldOfHonorAbandon( FieldOfHonorAbandonResponseBody responseBody )

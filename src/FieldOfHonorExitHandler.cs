@@ -18,7 +18,7 @@ public class FieldOfHonorExitHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorExit;
+            return 0;
         }
     }
 
@@ -32,7 +32,7 @@ public class FieldOfHonorExitHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FieldOfHonorExitResponseBody body = Body.DeserializeRaw<CommandBody.FieldOfHonorExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FieldOfHonorExitResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FieldOfHonorExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFieldOfHonorExit(body);
         }
         else

@@ -17,7 +17,7 @@ public class FieldOfHonorMatchingRankerListHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorMatchingRankerList;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FieldOfHonorMatchingRankerListHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FieldOfHonorMatchingRankerListResponseBody body = Body.DeserializeRaw<CommandBody.FieldOfHonorMatchingRankerListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FieldOfHonorMatchingRankerListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FieldOfHonorMatchingRankerListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFieldOfHonorMatchingRankerList(body);
         }
     }

@@ -17,7 +17,7 @@ public class FieldOfHonorRankingRewardReceiveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorRankingRewardReceive;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FieldOfHonorRankingRewardReceiveHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FieldOfHonorRankingRewardReceiveResponseBody body = Body.DeserializeRaw<CommandBody.FieldOfHonorRankingRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FieldOfHonorRankingRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FieldOfHonorRankingRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFieldOfHonorRankingRewardReceive(body);
         }
         else

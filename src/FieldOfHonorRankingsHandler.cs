@@ -17,7 +17,7 @@ public class FieldOfHonorRankingsHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorRankings;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FieldOfHonorRankingsHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FieldOfHonorRankingsResponseBody body = Body.DeserializeRaw<CommandBody.FieldOfHonorRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FieldOfHonorRankingsResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FieldOfHonorRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFieldOfHonorRankings(body);
         }
         else

@@ -17,7 +17,7 @@ public class FieldOfHonorTopRankerListHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorTopRankerList;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FieldOfHonorTopRankerListHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FieldOfHonorTopRankerListResponseBody body = Body.DeserializeRaw<CommandBody.FieldOfHonorTopRankerListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FieldOfHonorTopRankerListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FieldOfHonorTopRankerListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFieldOfHonorTopRankerList(body);
         }
     }

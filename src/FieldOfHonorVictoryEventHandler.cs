@@ -27,7 +27,7 @@ using ExitGames.Client.Photon;
 
         public override void OnHandleEvent( EventData eventData )
         {
-            var controller = _controller as FieldOfHonorController;
+            var controller = this.Controller as FieldOfHonorController;
             if( controller != null )
             {
                 // The result body is parameter 1, and it is handed on only when the owner is a

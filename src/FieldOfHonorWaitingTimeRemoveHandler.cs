@@ -17,7 +17,7 @@ public class FieldOfHonorWaitingTimeRemoveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FieldOfHonorWaitingTimeRemove;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FieldOfHonorWaitingTimeRemoveHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FieldOfHonorWaitingTimeRemoveResponseBody body = Body.DeserializeRaw<CommandBody.FieldOfHonorWaitingTimeRemoveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FieldOfHonorWaitingTimeRemoveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FieldOfHonorWaitingTimeRemoveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFieldOfHonorWaitingTimeRemove(body);
         }
         else

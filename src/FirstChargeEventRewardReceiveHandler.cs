@@ -17,7 +17,7 @@ public class FirstChargeEventRewardReceiveHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FirstChargeEventRewardReceive;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class FirstChargeEventRewardReceiveHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FirstChargeEventRewardReceiveResponseBody body = Body.DeserializeRaw<CommandBody.FirstChargeEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FirstChargeEventRewardReceiveResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FirstChargeEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceiveFirstChargeEventRewardReceive(body);
 		}
 		else

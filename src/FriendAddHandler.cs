@@ -17,7 +17,7 @@ public class FriendAddHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FriendAdd;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class FriendAddHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FriendAddResponseBody body = Body.DeserializeRaw<CommandBody.FriendAddResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FriendAddResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FriendAddResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFriendAdd(body);
         }
         else

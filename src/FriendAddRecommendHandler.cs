@@ -17,7 +17,7 @@ public class FriendAddRecommendHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FriendAddRecommend;
+            return 0;
         }
     }
 
@@ -30,7 +30,7 @@ public class FriendAddRecommendHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FriendAddRecommendResponseBody body = Body.DeserializeRaw<CommandBody.FriendAddRecommendResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FriendAddRecommendResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FriendAddRecommendResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFriendAddRecommend(body);
         }
     }

@@ -17,7 +17,7 @@ public class FriendAddToNameHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FriendAddToName;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class FriendAddToNameHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FriendAddToNameResponseBody body = Body.DeserializeRaw<CommandBody.FriendAddToNameResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FriendAddToNameResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FriendAddToNameResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFriendAddToName(body);
         }
         else if (response.ReturnCode == 101)

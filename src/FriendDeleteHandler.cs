@@ -17,7 +17,7 @@ public class FriendDeleteHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FriendDelete;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FriendDeleteHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FriendDeleteResponseBody body = Body.DeserializeRaw<CommandBody.FriendDeleteResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FriendDeleteResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FriendDeleteResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFriendDelete(body);
         }
     }

@@ -17,7 +17,7 @@ public class FriendListHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FriendList;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FriendListHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FriendListResponseBody body = Body.DeserializeRaw<CommandBody.FriendListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FriendListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FriendListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFriendList(body);
         }
     }

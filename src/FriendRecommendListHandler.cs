@@ -17,7 +17,7 @@ public class FriendRecommendListHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.FriendRecommendList;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class FriendRecommendListHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.FriendRecommendListResponseBody body = Body.DeserializeRaw<CommandBody.FriendRecommendListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.FriendRecommendListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FriendRecommendListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseFriendRecommendList(body);
         }
     }

@@ -17,7 +17,7 @@ public class GamePreferencesSettingHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GamePreferencesSetting;
+            return 0;
         }
     }
 

@@ -1,6 +1,4 @@
 using LitJson;
-using MainSystem;
-using RTS.CameraUtil;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,7 +77,7 @@ public partial class GameUI : MonoBehaviour
     /// </summary>
     public void OpenIllustedPopup()
     {
-        if (m_nPopup == (int)EnPopup.Menu_ExchangeEssence)
+        if (m_nPopup == (int)Popup.ExchangeEssence)
             OnCloseExchangeEssencePopup();
 
         // A live controller means the window is already open. A second call does nothing, so no
@@ -118,7 +116,7 @@ public partial class GameUI : MonoBehaviour
         // PopupClear lets a bulk close remove this window. That path calls Close rather than
         // OnClose, so m_nPopup is left for the caller to reset.
         PopupClear += CloseIllustratedPopup;
-        m_nPopup = (int)EnPopup.Menu_Illustrated;
+        m_nPopup = (int)Popup.Illustration;
     }
 
     /// <summary>
@@ -126,7 +124,7 @@ public partial class GameUI : MonoBehaviour
     /// </summary>
     public void OnCloseIllustratedPopup()
     {
-        m_nPopup = (int)EnPopup.Popup_None;
+        m_nPopup = 0;
 
         CloseIllustratedPopup();
     }
@@ -176,10 +174,10 @@ public partial class GameUI : MonoBehaviour
     {
         // The exchange window opens only once its menu is unlocked. A locked menu returns before
         // any state changes.
-        if (IsMenuActivated((int)EnMenu.ExchangeEssence) == false)
+        if (IsMenuActivated(51) == false)
             return;
 
-        if (m_nPopup == (int)EnPopup.Menu_Illustrated)
+        if (m_nPopup == (int)Popup.Illustration)
             OnCloseIllustratedPopup();
 
         if (m_popExchangeEssenceCtrl != null)
@@ -207,12 +205,12 @@ public partial class GameUI : MonoBehaviour
         btnPopupClose.onClick.AddListener(OnCloseExchangeEssencePopup);
 
         PopupClear += CloseExchangeEssencePopup;
-        m_nPopup = (int)EnPopup.Menu_ExchangeEssence;
+        m_nPopup = (int)Popup.ExchangeEssence;
     }
 
     public void OnCloseExchangeEssencePopup()
     {
-        m_nPopup = (int)EnPopup.Popup_None;
+        m_nPopup = 0;
 
         CloseExchangeEssencePopup();
     }
@@ -309,12 +307,12 @@ public partial class GameUI : MonoBehaviour
         PopupClear += ClosePetPopup;
         m_popPetCtrl.EntryAction();
 
-        m_nPopup = (int)EnPopup.Menu_Pet;
+        m_nPopup = (int)Popup.PetGuard;
     }
 
     public void OnClosePetPopup()
     {
-        m_nPopup = (int)EnPopup.Popup_None;
+        m_nPopup = 0;
 
         ClosePetPopup();
     }
@@ -687,7 +685,7 @@ public partial class GameUI : MonoBehaviour
 
         // A queued quest popup is dropped only while some popup is open and the queue is not
         // empty. Remove skips a type that is not queued.
-        if (m_nPopup != (int)EnPopup.Popup_None && m_listSubQuestQueue.Count > 0)
+        if (m_nPopup != 0 && m_listSubQuestQueue.Count > 0)
         {
             m_listSubQuestQueue.Remove((EnSubQuestType)type);
         }
@@ -715,7 +713,7 @@ public partial class GameUI : MonoBehaviour
 
     public void OnCloseQuestPopup()
     {
-        m_nPopup = (int)EnPopup.Popup_None;
+        m_nPopup = 0;
 
         CloseQuestPopup();
     }
@@ -733,6 +731,22 @@ public partial class GameUI : MonoBehaviour
         ToggleMainCamera(true);
 
         UnloadUnusedAssets(false);
+    }
+
+    /// <summary>
+    /// sNpcName 은 "npc_0007" 또는 "npcHUD_0007": 그 NPC 가 메인 퀘스트 완료 NPC 이고 목표를 끝냈으면 대화를 연다.
+    /// </summary>
+    public void OnNpcDialogue(string sNpcName)
+    {
+        int nNpcId;
+        if (!int.TryParse(sNpcName.Substring(sNpcName.LastIndexOf('_') + 1), out nNpcId))
+            return;
+
+        MainQuest mainQuest = Config.instance.SelectedPlayCharacter.MainQuest;
+        if (mainQuest == null || !mainQuest.ObjectiveCompleted || mainQuest.CompleteNpcId != nNpcId)
+            return;
+
+        OpenNpcTalkPopup();
     }
 
     public void OpenNpcTalkPopup()

@@ -38,7 +38,7 @@ public partial class GameUI : MonoBehaviour
 		buttonNext.onClick.RemoveAllListeners();
 		buttonNext.onClick.AddListener(new UnityAction(this.PlayButtonSound));
 		// PopupClear tears the popup down through the same path as a normal close.
-		GameUI.PopupClear += this.CloseDungeonTalkPopup;
+		this.PopupClear += this.CloseDungeonTalkPopup;
 		// The hero cannot move while the dialogue is shown. CloseDungeonTalkPopup allows it again.
 		this.IsMovable = false;
 	}
@@ -48,7 +48,7 @@ public partial class GameUI : MonoBehaviour
 		this.IsMovable = true;
 		// Unsubscribing first keeps a later PopupClear from closing an instance that is already
 		// gone.
-		GameUI.PopupClear -= this.CloseDungeonTalkPopup;
+		this.PopupClear -= this.CloseDungeonTalkPopup;
 		// Detaching before Destroy takes the popup out of the canvas at once, since Destroy only
 		// acts at the end of the frame.
 		this.m_popDungeonTalkCtrl.transform.SetParent(null);
@@ -87,7 +87,7 @@ public partial class GameUI : MonoBehaviour
 		button.onClick.RemoveAllListeners();
 		button.onClick.AddListener(new UnityAction(this.PlayButtonSound));
 		this.m_popQuestRewardCtrl.SetNpcName(npcName);
-		GameUI.PopupClear += this.CloseQuestRewardPopup;
+		this.PopupClear += this.CloseQuestRewardPopup;
 		// A daily-quest get-way popup is closed so it does not stay behind the reward popup.
 		if (this.m_popGetWayCtrl != null && this.CheckPopupControl(GetWay.DailyQuest))
 		{
@@ -98,7 +98,7 @@ public partial class GameUI : MonoBehaviour
 	public void CloseQuestRewardPopup()
 	{
 		this.IsMovable = true;
-		GameUI.PopupClear -= this.CloseQuestRewardPopup;
+		this.PopupClear -= this.CloseQuestRewardPopup;
 		// The sound handler is removed before Destroy, so the destroyed control keeps no reference
 		// back to this UI.
 		this.m_popQuestRewardCtrl.PlaySound -= this.PlaySound;
@@ -305,12 +305,12 @@ public partial class GameUI : MonoBehaviour
 		btnPet.onClick.RemoveAllListeners();
 		btnPet.onClick.AddListener(new UnityAction(this.PlayButtonSound));
 		btnPet.onClick.AddListener(new UnityAction(this.CloseQuestEqmtInfoPopup));
-		GameUI.PopupClear += this.CloseQuestEqmtInfoPopup;
+		this.PopupClear += this.CloseQuestEqmtInfoPopup;
 	}
 
 	public void CloseQuestEqmtInfoPopup()
 	{
-		GameUI.PopupClear -= this.CloseQuestEqmtInfoPopup;
+		this.PopupClear -= this.CloseQuestEqmtInfoPopup;
 		// A null check makes a second close, such as a button click after PopupClear, do nothing.
 		if(this.m_popQuestEqmtInfoCtrl != null)
 		{

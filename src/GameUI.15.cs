@@ -113,6 +113,12 @@ public partial class GameUI : MonoBehaviour
         trnfTournamentArenaFinalResultPopup.Find("Timer").gameObject.SetActive(false);
     }
 
+    private void CloseBattleFieldResultPopup(GameObject goResultPopup)
+    {
+        goResultPopup.transform.SetParent(null);
+        Destroy(goResultPopup);
+    }
+
     public void OpenDungeonPopup()
     {
         // Only one dungeon popup may exist at a time. A second call while it is open does nothing.

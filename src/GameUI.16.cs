@@ -451,7 +451,7 @@ public partial class GameUI : MonoBehaviour
 		// Names containing a banned word are rejected on the client with a toast, and no request
 		// goes to the server.
 		if (ContainsBanWord(Config.instance.NameBanWordList, sGuildName)) {
-            DisplayToastMessage(Config.instance.Dic["A27_TXT_222"], ToastCategory.Normal, ToastPosition.Center);
+            DisplayToastMessage(Config.instance.Dic["A27_TXT_222"], ToastType.Normal, ToastPosition.Center);
             return;
         }
 

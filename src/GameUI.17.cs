@@ -2,17 +2,12 @@ using System;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
-using RappelzServerCommon;
-using AssetBundles;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Rappelz.Common.Info;
-using Rappelz.Server.Common;
-using Rappelz.Common.PickingResult;
 
 public partial class GameUI : MonoBehaviour
 {
@@ -654,7 +649,7 @@ public partial class GameUI : MonoBehaviour
         m_minimapCtrl.RemoveMonsterIcon(nMonsterId);
     }
 
-    public void CreateNpcOnMap(int nNpcId, Vector3 position, bool bVisibleQuestMark)
+    public void CreateNpcOnMap(int nNpcId, Vector3 position, bool bVisibleQuestMark = false)
     {
         if (m_minimapCtrl == null)
             return;
@@ -842,7 +837,7 @@ public partial class GameUI : MonoBehaviour
         {
             // Cash slots are excluded before the cast to HeroItem, so only non-cash slots with at
             // least one item are checked for a health recovery consumable.
-            InventorySlot hpPotion = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => a.SlotItemType != (int)ProductType.Cash && a.Count > 0 && ((HeroItem)a.SlotItem).Item.ItemType == (byte)PDItemType.HpRecoveryConsumable);
+            InventorySlot hpPotion = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => a.SlotItemType != (int)ProductType.Cash && a.Count > 0 && ((HeroItem)a.SlotItem).Item.ItemType == (byte)HeroItem.Type.Potion);
             if (hpPotion == null)
             {
                 m_trnfPanelWarning.Find("Warnings/ButtonWarning2").gameObject.SetActive(true);

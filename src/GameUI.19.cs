@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using ClientCommon.PacketData;
 using DG.Tweening;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// 마을 UI 클래스
@@ -305,7 +304,7 @@ public partial class GameUI : MonoBehaviour
 			m_popExchangeShopCtrl.EntryAction();
 			// m_nPopup records which popup is open. It is reset to 0 only on the close-button
 			// path.
-			m_nPopup = (int)EventEndCheckType.EXCHANGE_SHOP_POPUP;
+			m_nPopup = (int)Popup.ExchangeShop;
 		}
 	}
 
@@ -566,7 +565,7 @@ public partial class GameUI : MonoBehaviour
 		// A scene change closes this popup through PopupClear, without resetting m_nPopup.
 		PopupClear += new SceneChangeDelegate(CloseMarketPopup);
 		
-		m_nPopup = (int)EventEndCheckType.MARKET_POPUP;
+		m_nPopup = (int)Popup.Shop;
     }
 
 	public void OnCloseMarketPopup() {
@@ -638,7 +637,7 @@ public partial class GameUI : MonoBehaviour
 		m_popVarietyShopCtrl.PlaySound += new PopupVarietyShopControl.PlaySoundDelegate(PlaySound);
 		PopupClear += new SceneChangeDelegate(CloseVarietyMarketPopup);
 		
-		m_nPopup = (int)EventEndCheckType.VARIETY_MARKET_POPUP;
+		m_nPopup = (int)Popup.ShopVariety;
 	}
 
 	public void OnCloseVarietyMarketPopup() {

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using RTLTMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Tapjoy;
 using DG.Tweening;
 
 public partial class GameUI
@@ -296,7 +294,7 @@ public partial class GameUI
         player.playerControl.StopAuto(false);
         // Requests the opposite of the current flying state, so the same button both takes off and
         // lands.
-        EnPlayerFlyResultType result = player.playerControl.Fly(!Config.instance.SelectedPlayCharacter.IsFlying, false);
+        EnPlayerFlyResultType result = (EnPlayerFlyResultType)player.playerControl.Fly(!Config.instance.SelectedPlayCharacter.IsFlying, false);
         switch(result)
         {
             case EnPlayerFlyResultType.Success:

@@ -6,7 +6,6 @@ using ClientCommon.CommandBody;
 using LitJson;
 using DG.Tweening;
 using UnityEngine.Events;
-using DG.Tweening.Plugins.Options;
 using UnityEngine.SceneManagement;
 using System.Xml.XPath;
 

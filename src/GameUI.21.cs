@@ -1,4 +1,3 @@
-using SimpleFSM;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -773,7 +772,7 @@ public partial class GameUI : MonoBehaviour {
 		// given.
 		if( nAccountId > 0 )
 		{
-			sName = RTLService.RTL.Convert( sName, RTLService.RTL.NumberFormat.ARABIC );
+			sName = RTLService.RTL.Convert( sName, RTLService.RTL.NumberFormat.Arabic );
 		}
 
 		m_trnfPanelGame.Find("Target/TextName").GetComponent<Text>().text	= sName;
@@ -800,7 +799,7 @@ public partial class GameUI : MonoBehaviour {
 		Transform trnfTargetPlayerMenu = trnfTargetPlayer.Find("ImageMenu");
 		trnfTargetPlayerMenu.gameObject.SetActive( false );
 
-		trnfTargetPlayer.Find("TextName").GetComponent<Text>().text							= RTLService.RTL.Convert( accountHero.Name, RTLService.RTL.NumberFormat.ARABIC );
+		trnfTargetPlayer.Find("TextName").GetComponent<Text>().text							= RTLService.RTL.Convert( accountHero.Name, RTLService.RTL.NumberFormat.Arabic );
 		trnfTargetPlayer.Find("ImageFaceBg/ImageFace").GetComponent<Image>().sprite			= Config.instance.LoadBundleAsset<Sprite>("gui_game", 
 																			"img_job_" + Config.instance.GetParentHeroId( accountHero.HeroId ).ToString("00") + "_" + accountHero.FaceId.ToString("00") );
 		trnfTargetPlayer.Find("TextLevel").GetComponent<Text>().text						= accountHero.TotalLevel.ToString();

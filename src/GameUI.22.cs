@@ -78,7 +78,7 @@ public partial class GameUI : MonoBehaviour {
 
         // Other popups are closed through PopupClear before ClosePlayerTrading subscribes, so this
         // close call cannot tear down the deal popup that was just created.
-        m_nPopup = (int)ePopupType.None;
+        m_nPopup = 0;
         if( PopupClear != null ) PopupClear();
         PopupClear += ClosePlayerTrading;
 

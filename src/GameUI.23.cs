@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using JsonData;
 using UnityEngine.Events;
 using RTLService;
 using UnityEngine.SceneManagement;
@@ -568,6 +567,21 @@ public partial class GameUI : MonoBehaviour
         // Waits 2 seconds, so a message started just before a scene change may appear after it.
         yield return new WaitForSeconds(2);
         DisplayToastMessage(sMsg);
+    }
+
+    public void Alert(string message, string buttonText, UnityAction unityAction = null)
+    {
+        ModalPanelDetails details = new ModalPanelDetails() { question = message, };
+        details.button1Details = new EventButtonDetails() { buttonTitle = buttonText, action = unityAction };
+        ModalPanel.Instance().NewChoice(details);
+    }
+
+    public void Confirm(string message, string buttonText1, string buttonText2, UnityAction unityAction1, UnityAction unityAction2 = null)
+    {
+        ModalPanelDetails details = new ModalPanelDetails() { question = message, };
+        details.button1Details = new EventButtonDetails() { buttonTitle = buttonText1, action = unityAction1 };
+        details.button2Details = new EventButtonDetails() { buttonTitle = buttonText2, action = unityAction2 };
+        ModalPanel.Instance().NewChoice(details);
     }
 
     public void DisplayToastMessage(string sMsg , int type = 0, ToastPosition position = ToastPosition.Center)

@@ -28,7 +28,173 @@ public partial class GameUI : MonoBehaviour
 	private bool						m_bDown;
 
 	private int							m_nLuxuryMarketPopupToggleIndex;
-	private bool						m_bIsFinishedExchangeShopTutorial;
+
+	private const int					AUTO_RECON_SEC = 10;		// 자동 재접속 대기 초
+
+	// 화면 패널
+	private Transform					m_trnfCanvas;
+	private Transform					m_trnfCanvas2;
+	private Transform					m_trnfPanelHUD;
+	private Transform					m_trnfPanelBottomMenuNotice;
+	private Transform					m_trnfPanelMenuBottom;
+	private Transform					m_trnfPanelMenuRight;
+	private Transform					m_trnfPanelMenuRightTop;
+	private Transform					m_trnfPanelMenuRightBottom1;
+	private Transform					m_trnfPanelMenuRightBottom2;
+	private Transform					m_trnfPanelRight;
+	private Transform					m_trnfPanelCharacterInfo;
+	private Transform					m_trnfPanelChat;
+	private Transform					m_trnfPanelDead;
+	private Transform					m_trnfPanelDeadInBattlefield;
+	private Transform					m_trnfPanelGame;
+	private Transform					m_trnfPanelGame2;
+	private Transform					m_trnfPanelQuest;
+	private Transform					m_trnfPanelMinimap;
+	private Transform					m_trnfPanelPopup;
+	private Transform					m_trnfPanelPvpMode;
+	private Transform					m_trnfPanelSkill;
+	private Transform					m_trnfPanelWarning;
+	private Transform					m_trnfPanelBuff;
+	private Transform					m_trPanelPotion;
+	private Transform					m_trnfPopTrainingRes;
+	private Transform					m_trnfFlyingGauge;
+	private Transform					m_trnfJoystickImg;
+	private Transform					m_trnfHelpText;
+	private Transform					m_trnfStartAdventure;
+	private Transform					m_trTimePopup;
+	private Transform					m_trnfChatPref;
+	private Transform					m_trnfHUDPref;
+	private Transform					m_trnfNPCHUDPref;
+	private Transform					m_trnfBuffItemPref;
+	private Transform					m_trnfBuffTxtPref;
+	private Slider						m_sliderGauge;
+	private GameObject					m_goAutoPotionCoolTime;
+	private GameObject					m_goManualPotionCoolTime;
+	private Image						m_imageAutoPotionCoolTime;
+	private Image						m_imageManualPotionCoolTime;
+	private Text						m_textAutoPotionCoolTime;
+	private Text						m_textManualPotionCoolTime;
+	private Text						m_textCouponCode;
+
+	// 미리 불러 둔 팝업 프리팹
+	private GameObject					m_objPopCharc;
+	private GameObject					m_objPopDgn;
+	private GameObject					m_objPopTrn;
+	private GameObject					m_objPopRwd;
+
+	// 화면 컨트롤
+	private LoadingControl				m_loadingCtrl;
+	private ToastControl				m_toastCtrl;
+	private ChatControl					m_chatCtrl;
+	private ChapterOpenControl			m_chapterOpenCtrl;
+	private MenuActivationControl		m_menuActivationCtrl;
+	private MapViewHUD					m_minimapCtrl;
+	private FlightMissionControl		m_missionTimeNoticeCtrl;
+	private SlowSwipeCircularScroll		m_subQuestSwipeCtrl;
+	private PanelTouch					m_panelTouch;
+	private GameObjectPoolManager		m_gameUIObjectPool;
+	private DungeonUI					m_DungeonUI;
+
+	// 팝업
+	private PopupAchieveControl			m_popAchieveCtrl;
+	private PopupAdvanceQuest			m_popAdvanceQuest;
+	private PopupAppraisalControl		m_popAppraisalCtrl;
+	private PopupAssignmentControl		m_popAssignmentCtrl;
+	private PopupChargeDiaControl		m_popChargeDiaCtrl;
+	private PopupChatControl			m_popChatCtrl;
+	private PopupCollectionControl		m_popCollectionCtrl;
+	private PopupConfigControl			m_popConfigCtrl;
+	private PopupCustomerService		m_popCustomerServiceCtrl;
+	private PopupDealControl			m_popDealCtrl;
+	private PopupDetailControl			m_popDetailCtrl;
+	private PopupDungeonTalkControl		m_popDungeonTalkCtrl;
+	private PopupExchangeEssenceControl	m_popExchangeEssenceCtrl;
+	private PopupExchangeShopControl	m_popExchangeShopCtrl;
+	private PopupFriendControl			m_popFriendCtrl;
+	private PopupGameSettingControl		m_popGameSettingCtrl;
+	private PopupGrowthControl			m_popGrowthCtrl;
+	private PopupGuildControl			m_popGuildCtrl;
+	private PopupHelpControl			m_popHelpCtrl;
+	private PopupHonorControl			m_popHonorCtrl;
+	private PopupIllustratedControl		m_popIllustratedCtrl;
+	private PopupLuxuryShopControl		m_popLuxuryShopCtrl;
+	private PopupNewServerControl		m_popNewServer;
+	private PopupNewServerEventControl	m_popNewServerEventCtrl;
+	private PopupNoticeControl			m_popNoticeCtrl;
+	private PopupNpcTalkControl			m_popNpcTalkCtrl;
+	private PopupPackageControl			m_popPackageCtrl;
+	private PopupPartyControl			m_popPartyCtrl;
+	private PopupPetControl				m_popPetCtrl;
+	private PopupPostControl			m_popPostCtrl;
+	private PopupQuestEqmtControl		m_popQuestEqmtInfoCtrl;
+	private PopupQuestRewardControl		m_popQuestRewardCtrl;
+	private PopupRankingControl			m_popRankingCtrl;
+	private PopupRefineryControl		m_popRefineryCtrl;
+	private PopupRewardControl			m_popRewardCtrl;
+	private PopupServiceRelocation		m_popServiceRelocationCtrl;
+	private PopupServiceTransfer		m_popServiceTransferCtrl;
+	private PopupShopControl			m_popShopCtrl;
+	private PopupSpecialEventControl	m_popSpecialEvent;
+	private PopupStatueControl			m_popStatueCtrl;
+	private PopupVarietyShopControl		m_popVarietyShopCtrl;
+	private PopupVipControl				m_popVipCtrl;
+	private PopupWarehouseControl		m_popWarehouseCtrl;
+
+	// 코루틴
+	private Coroutine					_buttonTimer;
+	private Coroutine					_loading;
+	private Coroutine					_progressFlyingCoroutine;
+	private Coroutine					easterEgg1;
+	private Coroutine					enchantGearCoroutine;
+	private Coroutine					m_enumDur;
+	private Coroutine					m_enumIntv;
+	private System.Collections.IEnumerator	m_coroutine;
+	private System.Collections.IEnumerator	m_coroutineMarble;
+	private System.Collections.IEnumerator	m_coroutine1;
+	private System.Collections.IEnumerator	m_AutoReconnectCoroutine;
+
+	// 상태
+	public bool							m_bOpenGuildPointPopup;
+	private bool						m_bBottomMenuOpen;
+	private bool						m_bClicked;
+	private bool						m_bDirect;
+	private bool						m_bEnchantable;
+	private bool						m_bEqmtQst;
+	private bool						m_bForcedJoin;
+	private bool						m_bGoToVarietyMarket;
+	private bool						m_bOpenBuff;
+	private bool						m_bPotionDown;
+	private bool						m_bQuest;
+	private bool						m_bRecoveryChatPopup;
+	private bool						m_bTrainingPopupFirstOpen;
+	private bool						m_opendStartAdventure;
+	private bool						isTrue;
+	private int							m_nCostumeId;
+	private int							m_nCurMask;
+	private int							m_nDailyRequireQuestId;
+	private int							m_nSupressRequireQuestId;
+	private int							m_nOldBattlePower;
+	private int							m_nRideCount;
+	private int							m_nSlotNo;
+	private int							m_nTempSlotNo;
+	private int							m_nStoreKitGetProductCount;
+	private long						m_lGold;
+	private long						m_lnTargetMonsterInstanceId;
+	private float						fTime;
+	private float						fps2;
+	private float						timeleft;
+	private float						m_fRideButtonTime;
+	private string						m_sFps = string.Empty;
+	private string						_prevBGM;
+	private string						m_sAccountHeroGearIdForDeadTip;
+	private AccountHero					m_selectedAccountHero;
+	private DeadTipLowLevelEntry		m_DeadTipLowLevelEntry;
+	private DeadTipHighLevelEntry		m_DeadTipHighLevelEntry;
+	private List<EnSubQuestType>		m_listSubQuestQueue;
+	private Dictionary<int, HeroDamageRanking>		m_BossAnnihilationUserDic;
+	private List<HeroDamageRanking>					m_BossAnnihilationRankingList;
+	private Dictionary<long, PartyDamageRanking>	m_BossAnnihilationPartyDic;
+	private List<PartyDamageRanking>				m_BossAnnihilationPartyRankingList;
 
     private void GetWayPopup(ShortageItem shortage)
     {

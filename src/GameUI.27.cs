@@ -5,9 +5,7 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using LitJson;
-using RappelzServerCommon.MarketAbuse;
 using RTLService;
-using Tapjoy;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -766,7 +764,7 @@ public partial class GameUI : MonoBehaviour {
         // 팝업 열때 서버에 패키지 상품 목록 요청
         SendPackageProductList(2);
 
-        m_nPopup = (int)EnPopup.Package;
+        m_nPopup = (int)Popup.Package;
 
     }
 
@@ -779,7 +777,7 @@ public partial class GameUI : MonoBehaviour {
         Destroy(m_popPackageCtrl.transform.gameObject);
         m_popPackageCtrl = null;
 
-        m_nPopup = (int)EnPopup.None;
+        m_nPopup = 0;
 
         UnloadUnusedAssets();
     }

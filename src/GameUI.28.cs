@@ -5,12 +5,9 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Text;
 using LitJson;
-using Tapjoy;
 using DG.Tweening;
-using Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using RappelzServerCommon;
 
 public partial class GameUI : MonoBehaviour
 {
@@ -135,7 +132,7 @@ public partial class GameUI : MonoBehaviour
                     btnClose.onClick.AddListener(() => OnCloseBannerPopup(trnfBanner, strBannerId));
 
 				    // m_nPopup records only that some banner is open, not how many are open.
-				    m_nPopup = (int)PopupCode.BannerPopup;
+				    m_nPopup = (int)Popup.Banner;
 			    }
 		    }
         }
@@ -158,7 +155,7 @@ public partial class GameUI : MonoBehaviour
         Destroy(trnf.gameObject);
 
         // Resets the popup state even when other banner popups from the same pass are still open.
-        m_nPopup = (int)PopupCode.None;
+        m_nPopup = 0;
 	    UnloadUnusedAssets(false);
     }
 
@@ -232,7 +229,7 @@ public partial class GameUI : MonoBehaviour
         m_popSpecialEvent.SendPackageProductList += SendPackageProductList;
         m_popSpecialEvent.AlertEvent += Alert;
 
-        m_nPopup = (int)PopupCode.SpecialEventPopup;
+        m_nPopup = (int)Popup.SpecialEvent;
 
         Button btnClose = trnfSpecialEvent.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         btnClose.onClick.RemoveAllListeners();
@@ -276,7 +273,7 @@ public partial class GameUI : MonoBehaviour
             m_popSpecialEvent = null;
 
             UnloadUnusedAssets(false);
-            m_nPopup = (int)PopupCode.None;
+            m_nPopup = 0;
         }
     }
 
@@ -316,7 +313,7 @@ public partial class GameUI : MonoBehaviour
         m_popNewServer.SendSuperCashbackEventInfoEvent += SendSuperCashbackEventInfo;
 
         // Set popup
-        m_nPopup = (int)PopupCode.NewServerPopup;
+        m_nPopup = (int)Popup.NewServer;
 
         // Opens on the first tab each time.
         m_popNewServer.SetToggle(0);
@@ -353,7 +350,7 @@ public partial class GameUI : MonoBehaviour
             m_popNewServer = null;
 
             UnloadUnusedAssets(false);
-            m_nPopup = (int)PopupCode.None;
+            m_nPopup = 0;
         }
     }
 
@@ -418,7 +415,7 @@ public partial class GameUI : MonoBehaviour
 
         PopupClear += CloseNewServerEventPopup;
 
-        m_nPopup = (int)PopupCode.NewServerEventPopup;
+        m_nPopup = (int)Popup.NewServerEvent;
     }
 
     /// <summary>
@@ -436,7 +433,7 @@ public partial class GameUI : MonoBehaviour
             m_popNewServerEventCtrl = null;
 
             UnloadUnusedAssets(false);
-            m_nPopup = (int)PopupCode.None;
+            m_nPopup = 0;
 
             ToggleMainCamera(true);
         }

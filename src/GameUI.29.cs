@@ -5,8 +5,6 @@ using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
 using WebCommon;
-using WebCommon.PacketData;
-using WebCommon.CommandBody;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using NamespaceRappelzArcade;
 using DG.Tweening;
-using NamespaceMenuRappel;
 
 public partial class GameUI : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using ClientCommon;
 using ClientCommon.PacketData;
-using RappelzHelper;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -212,7 +211,7 @@ public partial class GameUI : MonoBehaviour
             // the send.
             if (Config.instance.SelectedPlayCharacter.AutomaticHpPotionId == 0 || Config.instance.SelectedPlayCharacter.GetInventoryItemCount(Config.instance.SelectedPlayCharacter.AutomaticHpPotionId) <= 0)
             {
-                DisplayToastMessage(Config.instance.Dic["A02_TXT_178"], (int)EnToastMessageType.SYSTEM);
+                DisplayToastMessage(Config.instance.Dic["A02_TXT_178"], (int)ToastType.Normal);
                 SetHpPotionUseAutomatic(false);
                 return;
             }
@@ -226,12 +225,12 @@ public partial class GameUI : MonoBehaviour
         // for ManualHpPotionId before .SlotNo is read.
         if (Config.instance.SelectedPlayCharacter.ManualHpPotionId <= 0 || Config.instance.SelectedPlayCharacter.GetInventoryItemCount(Config.instance.SelectedPlayCharacter.ManualHpPotionId) <= 0)
         {
-            DisplayToastMessage(Config.instance.Dic["A02_TXT_179"], (int)EnToastMessageType.SYSTEM);
+            DisplayToastMessage(Config.instance.Dic["A02_TXT_179"], (int)ToastType.Normal);
             return;
         }
         if (InGameController.Inst.FindPlayer().GetComponent<PlayerControl>().Dead)
         {
-            DisplayToastMessage(Config.instance.Dic["A02_TXT_183"], (int)EnToastMessageType.SYSTEM);
+            DisplayToastMessage(Config.instance.Dic["A02_TXT_183"], (int)ToastType.Normal);
             return;
         }
         // Only one potion is used per click, taken from the first inventory slot that holds this

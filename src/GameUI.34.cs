@@ -10,14 +10,8 @@ using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 using WebCommon;
-using WebCommon.CommandBody;
-using WebCommon.CommandInfo;
-using WebCommon.PacketData;
 using Random = UnityEngine.Random;
-using UnityEngine.SocialPlatforms;
 using Debug = UnityEngine.Debug;
-using ItemContainer = WebCommon.PacketData.ItemContainer;
-using ItemTribeType = WebCommon.PacketData.ItemTribeType;
 
 public partial class GameUI : MonoBehaviour
 {
@@ -176,7 +170,7 @@ public partial class GameUI : MonoBehaviour
 
     public void SendUltimateGearEnchantResultSave(string sAccountHeroGearID, PDAccountHeroGearAttribute[] changedAttributes)
     {
-        if (Config.instance.ListSendedCommands.Contains(43))
+        if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.UltimateGearEnchantResultSave))
         {
             return;
         }
@@ -411,7 +405,7 @@ public partial class GameUI : MonoBehaviour
             Confirm(Config.instance.Dic["A25_TXT_027"], Config.instance.Dic["A03_BTN_011"], Config.instance.Dic["A03_BTN_012"],
                 () =>
                 {
-                    if (Config.instance.ListSendedCommands.Contains(416))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.MountAdditionalEnchant))
                     {
                         return;
                     }
@@ -420,7 +414,7 @@ public partial class GameUI : MonoBehaviour
         }
         else
         {
-            if (Config.instance.ListSendedCommands.Contains(416))
+            if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.MountAdditionalEnchant))
             {
                 return;
             }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Net;
 using System;
 
 public partial class GameUI : MonoBehaviour

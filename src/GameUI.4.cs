@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
-using RTLExt;
 
 public partial class GameUI : MonoBehaviour
 {

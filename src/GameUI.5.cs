@@ -4,7 +4,6 @@ using System;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using RappelzServerCommon.Enums;
 using DG.Tweening;
 
 public partial class GameUI : MonoBehaviour
@@ -758,4 +757,223 @@ public partial class GameUI : MonoBehaviour
 	{
 		m_trnfPanelQuest.gameObject.SetActive(bVisible);
 	}
+
+	#region Dungeon panel
+	/// <summary>
+	/// 던전 HUD(DungeonUI)를 캔버스에 만들고 이벤트를 연결한 뒤 장소에 맞는 화면을 연다.
+	/// 보상/랭킹 이벤트는 화면을 열 때 바로 묶이므로 먼저 연결한다.
+	/// </summary>
+	public void OpenDungeonPanel(PlayerLocation location)
+	{
+		if (m_DungeonUI != null)
+			CloseDungeonPanel();
+
+		GameObject objPanel = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_indungeon", "PanelDungeon"));
+		RectTransform rtrnfPanel = objPanel.GetComponent<RectTransform>();
+		rtrnfPanel.name = "PanelDungeon";
+		rtrnfPanel.SetParent(m_trnfCanvas);
+		rtrnfPanel.anchoredPosition3D = Vector3.zero;
+		rtrnfPanel.offsetMax = Vector2.zero;
+		rtrnfPanel.offsetMin = Vector2.zero;
+		rtrnfPanel.localScale = Vector3.one;
+		rtrnfPanel.localEulerAngles = Vector3.zero;
+		rtrnfPanel.SetAsFirstSibling();
+
+		m_DungeonUI = objPanel.GetComponent<DungeonUI>();
+		if (m_DungeonUI == null)
+			m_DungeonUI = objPanel.AddComponent<DungeonUI>();
+
+		m_DungeonUI.ClosePopupEvent += ClearPopup;
+		m_DungeonUI.SwitchUICameraEvent += SwitchUICamera1;
+		m_DungeonUI.SetAutoToggleEvent += SetAutoToggle;
+		m_DungeonUI.SetAutoToggleArrowEvent += ShowAutoPlayerArrow;
+		m_DungeonUI.GetIsMovableEvent += () => IsMovable;
+		m_DungeonUI.GetChangingSceneEvent += () => IsSceneChanging;
+		m_DungeonUI.UpdateBossAnnihilationRankingEvent += UpdateBossAnnihilationRanking;
+		m_DungeonUI.AnkouTombReceiveAdditionalRewardEvent += SendAnkouTombReceiveAdditionalReward;
+		m_DungeonUI.TradeShipReceiveAdditionalRewardEvent += SendTradeShipReceiveAdditionalReward;
+		m_DungeonUI.AbyssTowerChallengeEvent += () => AbyssTowerController.Inst.SendAbyssTowerChallenge();
+		m_DungeonUI.SendMoneyBuffUseEvent += SendMoneyBuffUse;
+		m_DungeonUI.PlaySound += PlaySound;
+		m_DungeonUI.ToastingEvent += DisplayToastMessage;
+		m_DungeonUI.CloseSelfEvent += CloseDungeonPanel;
+		m_DungeonUI.OpenTournamentArenaTrialResultPopupEvent += OpenTournamentArenaTrialResultPopup;
+		m_DungeonUI.OpenTournamentArenaFinalResultPopupEvent += OpenTournamentArenaFinalResultPopup;
+		m_DungeonUI.OpenTeamBattleFieldResultEvent += result => m_DungeonUI.OpenTeamBattleFieldResult(false, result.WonTeamName, result.RewardExp, result.Point, result.RewardAchievePoint, result.MyRanking, result.MagicPowder);
+		m_DungeonUI.OpenBattleFieldResultEvent += result => m_DungeonUI.OpenBattleFieldResult(false, result.WonTeamName, result.RewardExp, result.Point, result.RewardHonorPoint, result.MyRanking, result.MagicPowder, true);
+
+		m_DungeonUI.OpenDungeonPanel(location);
+	}
+
+	public void CloseDungeonPanel()
+	{
+		if (m_DungeonUI == null)
+			return;
+
+		m_DungeonUI.transform.SetParent(null);
+		Destroy(m_DungeonUI.gameObject);
+		m_DungeonUI = null;
+	}
+
+	public void DisplayDungeonClear(object eventBody, bool isWait = false, float fWaitTime = 0.0f)
+	{
+		m_DungeonUI.DisplayDungeonClear(eventBody, isWait, fWaitTime);
+	}
+
+	public void DisplayDungeonFail(object eventBody, bool isWait = false, float fWaitTime = 0.0f)
+	{
+		m_DungeonUI.DisplayDungeonFail(eventBody, isWait, fWaitTime);
+	}
+
+	public void UpdateDungeonAbandon(object responseBody)
+	{
+		m_DungeonUI.UpdateDungeonAbandon(responseBody);
+	}
+
+	public void DungeonStart()
+	{
+		m_DungeonUI.DungeonStart();
+	}
+
+	public void BattlefieldBattleStart()
+	{
+		m_DungeonUI.BattlefieldBattleStart();
+	}
+
+	public void UpdateDungeonState(int nState)
+	{
+		m_DungeonUI.UpdateDungeonState(nState);
+	}
+
+	public void UpdateDungeonMonsterCount(int nMonsterCount)
+	{
+		m_DungeonUI.UpdateDungeonMonsterCount(nMonsterCount);
+	}
+
+	public void UpdateDungeonWaveCount(int nWaveCount)
+	{
+		m_DungeonUI.UpdateDungeonWaveCount(nWaveCount);
+	}
+
+	public void UpdateDungeonScore(int nScore)
+	{
+		m_DungeonUI.UpdateDungeonScore(nScore);
+	}
+
+	public void UpdateDungeonStep(int nStepId, string sObjectName = "")
+	{
+		m_DungeonUI.UpdateDungeonStep(nStepId, sObjectName);
+	}
+
+	public void UpdateDungeonNPCHP(int nHP)
+	{
+		m_DungeonUI.UpdateDungeonNPCHP(nHP);
+	}
+
+	public void UpdateKilledMonster(int nMonsterType)
+	{
+		m_DungeonUI.UpdateKilledMonster(nMonsterType);
+	}
+
+	public void UpdateDungeonDamage(int nDamage)
+	{
+		m_DungeonUI.UpdateDungeonDamage(nDamage);
+	}
+
+	public void DisplayDungeonBossAppears(Transform boss, CameraControl cameraControl, string sDungeonName, string sBossName, bool bAuto)
+	{
+		StartCoroutine(m_DungeonUI.DisplayDungeonBossAppears(boss, cameraControl, sDungeonName, sBossName, bAuto));
+	}
+
+	public void DisplayGouthanMineMiningProgress(float fProgress)
+	{
+		m_DungeonUI.DisplayGouthanMineMiningProgress(fProgress);
+	}
+
+	public void ClearGouthanMineMiningProgress()
+	{
+		m_DungeonUI.ClearGouthanMineMiningProgress();
+	}
+
+	public void UpdateGouthanMineMiningCount()
+	{
+		m_DungeonUI.UpdateGouthanMineMiningCount();
+	}
+	#endregion
+
+	#region Character info
+	public void InitializeCharacterInfo()
+	{
+		_controller.InitializeCharacterInfo();
+	}
+
+	public void SetHP()
+	{
+		Character character = Config.instance.SelectedPlayCharacter;
+		Slider slider = m_trnfPanelCharacterInfo.Find("SliderHp").GetComponent<Slider>();
+		slider.value = (character.TotalMaxHp > 0) ? (float)character.HpBar / character.TotalMaxHp : 0f;
+		m_trnfPanelCharacterInfo.Find("SliderHp/TextValue").GetComponent<Text>().text = character.HpBar + "/" + character.TotalMaxHp;
+	}
+
+	public void SetFP()
+	{
+		Character character = Config.instance.SelectedPlayCharacter;
+		Slider slider = m_trnfPanelCharacterInfo.Find("SliderMp").GetComponent<Slider>();
+		slider.value = (character.MaxFp > 0) ? (float)character.Fp / character.MaxFp : 0f;
+		m_trnfPanelCharacterInfo.Find("SliderMp/TextValue").GetComponent<Text>().text = character.Fp + "/" + character.MaxFp;
+	}
+
+	public void SetExperience()
+	{
+		Character character = Config.instance.SelectedPlayCharacter;
+		CharacterLevel characterLevel = Config.instance.CharacterLevelList.Find(a => a.Level == character.Level && a.Trandition == character.Tradition);
+		int nRequiredExp = (characterLevel != null) ? characterLevel.RequiredLevelUpExp : 0;
+		m_trnfPanelCharacterInfo.Find("SliderExp").GetComponent<Slider>().value = (nRequiredExp > 0) ? (float)character.Experience / nRequiredExp : 0f;
+	}
+
+	public void SetLevel()
+	{
+		m_trnfPanelCharacterInfo.Find("TextLevel").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.TotalLevel.ToString();
+	}
+
+	public void SetVIPLevel()
+	{
+		m_trnfPanelCharacterInfo.Find("ImageVip/Text").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.VIPLevel.ToString();
+	}
+
+	public void SetCharacterName()
+	{
+		m_trnfPanelCharacterInfo.Find("TextName").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.Name;
+	}
+
+	public void SetCharacterImage()
+	{
+		m_trnfPanelCharacterInfo.Find("ImageCharacter").GetComponent<Image>().sprite
+			= Config.instance.LoadBundleAsset<Sprite>("gui_game", "img_face_" + Config.instance.SelectedPlayCharacter.ParentHeroId.ToString("D2"));
+	}
+
+	public void SetBattlePower()
+	{
+		m_trnfPanelCharacterInfo.Find("TextBattlePower").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.BattlePower.ToString("#,##0");
+	}
+
+	public void SetPartyMemberCount()
+	{
+		Party party = Config.instance.SelectedPlayCharacter.MyParty;
+		m_trnfPanelCharacterInfo.Find("ButtonParty/TextCount").GetComponent<Text>().text = (party != null) ? party.PartyMemberList.Count.ToString() : string.Empty;
+	}
+
+	public void SetBuff(int nBuffCount)
+	{
+		Transform trnfButtonBuff = m_trnfPanelCharacterInfo.Find("ButtonBuff");
+		trnfButtonBuff.gameObject.SetActive(nBuffCount > 0);
+		trnfButtonBuff.Find("Text").GetComponent<Text>().text = nBuffCount.ToString();
+	}
+
+	public void CloseBuffPopup()
+	{
+		m_trnfPanelBuff.gameObject.SetActive(false);
+		m_bOpenBuff = false;
+	}
+	#endregion
 }

@@ -4,11 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using TUTORIAL.UI;
-using TUTORIAL;
-using GARRIMEX.Network;
 using RTLService;
-using STRINGS;
 
 public partial class GameUI : MonoBehaviour
 {

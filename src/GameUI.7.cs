@@ -446,12 +446,12 @@ public partial class GameUI : MonoBehaviour
 		// type falls through to the log below.
 		if (statueType == GameUI.StatueType.ARENA && Config.instance.SelectedPlayCharacter.PossiblePraise == false)
 		{
-			DisplayToastMessage(Config.instance.Dic["A32_TXT_011"], EnToastMessageType.Normal, ToastPosition.Center);
+			DisplayToastMessage(Config.instance.Dic["A32_TXT_011"], ToastType.Normal, ToastPosition.Center);
 			return;
 		}
 		else if (statueType == GameUI.StatueType.GUILD && Config.instance.SelectedPlayCharacter.PossibleGuildBattlefieldStatuePraise == false)
 		{
-			DisplayToastMessage(Config.instance.Dic["A32_TXT_011"], EnToastMessageType.Normal, ToastPosition.Center);
+			DisplayToastMessage(Config.instance.Dic["A32_TXT_011"], ToastType.Normal, ToastPosition.Center);
 			return;
 		}
 
@@ -513,8 +513,8 @@ public partial class GameUI : MonoBehaviour
 		if (m_popStatueCtrl != null)
 			m_popStatueCtrl.DisplayInfo();
 		
-		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_009"], lnExp), EnToastMessageType.Normal, ToastPosition.Center);
-		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_010"], nFamePoint), EnToastMessageType.Normal, ToastPosition.Center);
+		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_009"], lnExp), ToastType.Normal, ToastPosition.Center);
+		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_010"], nFamePoint), ToastType.Normal, ToastPosition.Center);
     }
 
 	public void UpdateUnOwnDiaPraise(long lnExp, int nFamePoint)
@@ -522,8 +522,8 @@ public partial class GameUI : MonoBehaviour
 		if (m_popStatueCtrl != null)
 			m_popStatueCtrl.DisplayInfo();
 		
-		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_009"], lnExp), EnToastMessageType.Normal, ToastPosition.Center);
-		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_010"], nFamePoint), EnToastMessageType.Normal, ToastPosition.Center);
+		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_009"], lnExp), ToastType.Normal, ToastPosition.Center);
+		DisplayToastMessage(string.Format(Config.instance.Dic["A32_TXT_010"], nFamePoint), ToastType.Normal, ToastPosition.Center);
     }
 
 	public void ShowLeftTopMenu(bool bShow)

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using EpLibrary;
-using EpLibrary.Extension;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Wizcorp;
 using LitJson;
 
 public partial class GameUI : MonoBehaviour

@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using RTLTMPro;
 using UnityEngine.UI;
 using LitJson;
 using ClientCommon.CommandBody;
-using Photon;
 
 
 public partial class GameUI : MonoBehaviour

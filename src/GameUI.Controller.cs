@@ -2,9 +2,7 @@ using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using ExitGames.Client.Photon;
-using LoaderApp;
 using Microsoft.Win32;
-using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,13 +18,13 @@ public partial class GameUIController
     /// </summary>
     public void SendGuildDungeonList()
     {
-        CommandBody.GuildDungeonListCommandBody body = new CommandBody.GuildDungeonListCommandBody();
-        SendGenericCommand(body, ClientCommandName.GuildDungeonListCommand, true, false);
+        ClientCommon.CommandBody.GuildDungeonListCommandBody body = new ClientCommon.CommandBody.GuildDungeonListCommandBody();
+        SendGenericCommand(body, ClientCommandName.GuildDungeonList, true, false);
     }
     /// <summary>
     /// 길드 획득 던전 리스트 응답
     /// </summary>
-    public void ResponseGuildDungeonList(CommandBody.GuildDungeonListResponseBody body, int returnCode)
+    public void ResponseGuildDungeonList(ClientCommon.CommandBody.GuildDungeonListResponseBody body, int returnCode)
     {
         _view.UpdateGuildDungeonList(body, returnCode);
     }
@@ -36,14 +34,14 @@ public partial class GameUIController
     /// </summary>
     public void SendGuildDungeonInfo(int dungeonId)
     {
-        CommandBody.GuildDungeonInfoCommandBody body = new CommandBody.GuildDungeonInfoCommandBody();
+        ClientCommon.CommandBody.GuildDungeonInfoCommandBody body = new ClientCommon.CommandBody.GuildDungeonInfoCommandBody();
         body.dungeonId = dungeonId;
-        SendGenericCommand(body, ClientCommandName.GuildDungeonInfoCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.GuildDungeonInfo, true, false);
     }
     /// <summary>
     /// 길드 획득 던전 정보 응답
     /// </summary>
-    public void ResponseGuildDungeonInfo(CommandBody.GuildDungeonInfoResponseBody body, int returnCode)
+    public void ResponseGuildDungeonInfo(ClientCommon.CommandBody.GuildDungeonInfoResponseBody body, int returnCode)
     {
         _view.UpdateGuildDungeonInfo(body, returnCode);
     }
@@ -72,7 +70,7 @@ public partial class GameUIController
     /// </summary>
     public void SendFallenCityCreate(bool autoStart, int requiredBattlePower)
     {
-        CommandBody.FallenCityCreateCommandBody body = new CommandBody.FallenCityCreateCommandBody();
+        ClientCommon.CommandBody.FallenCityCreateCommandBody body = new ClientCommon.CommandBody.FallenCityCreateCommandBody();
         // The requirement is kept in a field so the create reply can build the local party entry;
         // a second create sent before the first reply overwrites it.
         _requiredBattlePower = requiredBattlePower;
@@ -80,20 +78,20 @@ public partial class GameUIController
         body.autoStart = autoStart;
         body.requiredBattlePower = requiredBattlePower;
 
-        SendGenericCommand(body, ClientCommandName.FallenCityCreateCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.FallenCityCreate, true, false);
     }
 
 	/// <summary>
 	/// OnEvent와 호환성을 위한 메소드
 	/// </summary>
-    public void SendGenericEvent(Body body, ClientEventName Name, bool bReliable, bool bEncrypt)
+    public void SendGenericEvent(Body body, ClientEventName Name, bool bReliable = true, bool bEncrypt = false)
     {
 		// The event code is sent as a short and the body as raw serialized bytes, both keyed by
 		// parameter code, inside a single ClientEvent operation.
 		Dictionary<byte, object> param = new Dictionary<byte, object>()
 		{
-			{ (byte)ParameterCode.ClientEventCode, (short)Name},
-			{ (byte)ParameterCode.EventDataRaw, Body.SerializeRaw(body)}
+			{ (byte)ParameterCode.EventSubCode, (short)Name},
+			{ (byte)ParameterCode.EventBody, Body.SerializeRaw(body)}
 		};
 
 		OperationRequest request = new OperationRequest()
@@ -109,9 +107,9 @@ public partial class GameUIController
     /// <summary>
     /// 추락한 도시 생성 응답
     /// </summary>
-    public void ResponseFallenCityCreate(CommandBody.FallenCityCreateResponseBody body, int returnCode)
+    public void ResponseFallenCityCreate(ClientCommon.CommandBody.FallenCityCreateResponseBody body, int returnCode)
     {
-        if (returnCode != (int)ReturnCodeGS.Success)
+        if (returnCode != (int)ReturnCode.Success)
             return;
 
         // 캐릭터 정보 갱신
@@ -136,15 +134,15 @@ public partial class GameUIController
     /// </summary>
     public void SendFallenCityEnter(long instanceId)
     {
-        CommandBody.FallenCityEnterCommandBody body = new CommandBody.FallenCityEnterCommandBody();
+        ClientCommon.CommandBody.FallenCityEnterCommandBody body = new ClientCommon.CommandBody.FallenCityEnterCommandBody();
         body.instanceId = instanceId;
-        SendGenericCommand(body, ClientCommandName.FallenCityEnterCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.FallenCityEnter, true, false);
     }
 
     /// <summary>
     /// 추락한 도시 입장 응답
     /// </summary>
-    public void ResponseFallenCityEnter(CommandBody.FallenCityEnterResponseBody body, int returnCode)
+    public void ResponseFallenCityEnter(ClientCommon.CommandBody.FallenCityEnterResponseBody body, int returnCode)
     {
         switch (returnCode)
         {
@@ -152,11 +150,11 @@ public partial class GameUIController
             // included, falls through and is handled as an entry once a body is present.
             case (int)ReminderType.PartyhDungeonLeavedBtnNo:
                 return;
-            case (int)ReturnCodeGS.NotFoundPartyMaster:
+            case (int)ReturnCode.NotFoundPartyMaster:
                 return;
-            case (int)ReturnCodeGS.PartyDungeonAlreadyStarted:
+            case (int)ReturnCode.PartyDungeonAlreadyStarted:
                 return;
-            case (int)ReturnCodeGS.PartyDungeonIsFull:
+            case (int)ReturnCode.PartyDungeonIsFull:
                 return;
             default:
                 // On a code not listed above, a null body means there is nothing to apply, so the
@@ -195,14 +193,14 @@ public partial class GameUIController
     /// </summary>
     public void SendFallenCityExit()
     {
-        CommandBody.FallenCityExitCommandBody body = new CommandBody.FallenCityExitCommandBody();
-        SendGenericCommand(body, ClientCommandName.FallenCityExitCommand, true, false);
+        ClientCommon.CommandBody.FallenCityExitCommandBody body = new ClientCommon.CommandBody.FallenCityExitCommandBody();
+        SendGenericCommand(body, ClientCommandName.FallenCityExit, true, false);
     }
 
     /// <summary>
     /// 추락한 도시 나가기 응답
     /// </summary>
-    public void ResponseFallenCityExit(CommandBody.FallenCityExitResponseBody body, int returnCode)
+    public void ResponseFallenCityExit(ClientCommon.CommandBody.FallenCityExitResponseBody body, int returnCode)
     {
         switch (returnCode)
         {
@@ -210,7 +208,7 @@ public partial class GameUIController
             // included, clears it.
             case (int)ReminderType.PartyhDungeonLeavedBtnNo:
                 return;
-            case (int)ReturnCodeGS.NotFoundParty:
+            case (int)ReturnCode.NotFoundParty:
                 return;
             default:
                 break;
@@ -233,16 +231,16 @@ public partial class GameUIController
         if (CheckPartyDungeonEnterCommandSended())
             return;
 
-        CommandBody.FallenCityListCommandBody body = new CommandBody.FallenCityListCommandBody();
-        SendGenericCommand(body, ClientCommandName.FallenCityListCommand, true, false);
+        ClientCommon.CommandBody.FallenCityListCommandBody body = new ClientCommon.CommandBody.FallenCityListCommandBody();
+        SendGenericCommand(body, ClientCommandName.FallenCityList, true, false);
     }
 
     /// <summary>
     /// 추락한 도시 파티 리스트 응답
     /// </summary>
-    public void ResponseFallenCityList(CommandBody.FallenCityListResponseBody body, int returnCode)
+    public void ResponseFallenCityList(ClientCommon.CommandBody.FallenCityListResponseBody body, int returnCode)
     {
-        if (returnCode != (int)ReturnCodeGS.Success)
+        if (returnCode != (int)ReturnCode.Success)
             return;
 
         // 입장 명령이 발생했다면 리스트 정보를 처리하지 않습니다.
@@ -275,22 +273,22 @@ public partial class GameUIController
     /// </summary>
     public void SendSecretChamberCreate(bool autoStart, int requiredBattlePower)
     {
-        CommandBody.SecretChamberCreateCommandBody body = new CommandBody.SecretChamberCreateCommandBody();
+        ClientCommon.CommandBody.SecretChamberCreateCommandBody body = new ClientCommon.CommandBody.SecretChamberCreateCommandBody();
         _requiredBattlePower = requiredBattlePower;
 
         body.autoStart = autoStart;
         body.requiredBattlePower = requiredBattlePower;
 
 
-        SendGenericCommand(body, ClientCommandName.SecretChamberCreateCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.SecretChamberCreate, true, false);
     }
 
     /// <summary>
     /// 비밀의 방 생성 응답
     /// </summary>
-    public void ResponseSecretChamberCreate(CommandBody.SecretChamberCreateResponseBody body, int returnCode)
+    public void ResponseSecretChamberCreate(ClientCommon.CommandBody.SecretChamberCreateResponseBody body, int returnCode)
     {
-        if (returnCode != (int)ReturnCodeGS.Success)
+        if (returnCode != (int)ReturnCode.Success)
             return;
 
         // 캐릭터 정보 갱신
@@ -311,25 +309,25 @@ public partial class GameUIController
     /// </summary>
     public void SendSecretChamberEnter(long instanceId)
     {
-        CommandBody.SecretChamberEnterCommandBody body = new CommandBody.SecretChamberEnterCommandBody();
+        ClientCommon.CommandBody.SecretChamberEnterCommandBody body = new ClientCommon.CommandBody.SecretChamberEnterCommandBody();
         body.instanceId = instanceId;
-        SendGenericCommand(body, ClientCommandName.SecretChamberEnterCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.SecretChamberEnter, true, false);
     }
 
     /// <summary>
     /// 비밀의 방 입장 응답
     /// </summary>
-    public void ResponseSecretChamberEnter(CommandBody.SecretChamberEnterResponseBody body, int returnCode)
+    public void ResponseSecretChamberEnter(ClientCommon.CommandBody.SecretChamberEnterResponseBody body, int returnCode)
     {
         switch (returnCode)
         {
             case (int)ReminderType.PartyhDungeonLeavedBtnNo:
                 return;
-            case (int)ReturnCodeGS.NotFoundPartyMaster:
+            case (int)ReturnCode.NotFoundPartyMaster:
                 return;
-            case (int)ReturnCodeGS.PartyDungeonAlreadyStarted:
+            case (int)ReturnCode.PartyDungeonAlreadyStarted:
                 return;
-            case (int)ReturnCodeGS.PartyDungeonIsFull:
+            case (int)ReturnCode.PartyDungeonIsFull:
                 return;
             default:
                 if (body == null)
@@ -364,20 +362,20 @@ public partial class GameUIController
     /// </summary>
     public void SendSecretChamberExit()
     {
-        CommandBody.SecretChamberExitCommandBody body = new CommandBody.SecretChamberExitCommandBody();
-        SendGenericCommand(body, ClientCommandName.SecretChamberExitCommand, true, false);
+        ClientCommon.CommandBody.SecretChamberExitCommandBody body = new ClientCommon.CommandBody.SecretChamberExitCommandBody();
+        SendGenericCommand(body, ClientCommandName.SecretChamberExit, true, false);
     }
 
     /// <summary>
     /// 비밀의 방 나가기 응답
     /// </summary>
-    public void ResponseSecretChamberExit(CommandBody.SecretChamberExitResponseBody body, int returnCode)
+    public void ResponseSecretChamberExit(ClientCommon.CommandBody.SecretChamberExitResponseBody body, int returnCode)
     {
         switch (returnCode)
         {
             case (int)ReminderType.PartyhDungeonLeavedBtnNo:
                 return;
-            case (int)ReturnCodeGS.NotFoundParty:
+            case (int)ReturnCode.NotFoundParty:
                 return;
             default:
                 break;
@@ -399,16 +397,16 @@ public partial class GameUIController
         if (CheckPartyDungeonEnterCommandSended())
             return;
 
-        CommandBody.SecretChamberListCommandBody body = new CommandBody.SecretChamberListCommandBody();
-        SendGenericCommand(body, ClientCommandName.SecretChamberListCommand, true, false);
+        ClientCommon.CommandBody.SecretChamberListCommandBody body = new ClientCommon.CommandBody.SecretChamberListCommandBody();
+        SendGenericCommand(body, ClientCommandName.SecretChamberList, true, false);
     }
 
     /// <summary>
     /// 비밀의 방 파티 리스트 응답
     /// </summary>
-    public void ResponseSecretChamberList(CommandBody.SecretChamberListResponseBody body, int returnCode)
+    public void ResponseSecretChamberList(ClientCommon.CommandBody.SecretChamberListResponseBody body, int returnCode)
     {
-        if (returnCode != (int)ReturnCodeGS.Success)
+        if (returnCode != (int)ReturnCode.Success)
             return;
 
         // 입장 명령이 발생했다면 리스트 정보를 처리하지 않습니다.
@@ -443,9 +441,9 @@ public partial class GameUIController
         // list, enter and create replies; a newer request overwrites it before an older reply
         // arrives.
         m_nSkyDungeonId = nDungeonId;
-        var body = new CommandBody.SkyDungeonListCommandBody();
+        var body = new ClientCommon.CommandBody.SkyDungeonListCommandBody();
         body.dungeonId = nDungeonId;
-        SendGenericCommand(body, ClientCommandName.SkyDungeonListCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.SkyDungeonList, true, false);
     }
 
     /// <summary>
@@ -454,9 +452,9 @@ public partial class GameUIController
     public void SendSkyDungeonEnter(long instanceId, int nDungeonId)
     {
         m_nSkyDungeonId = nDungeonId;
-        var body = new CommandBody.SkyDungeonEnterCommandBody();
+        var body = new ClientCommon.CommandBody.SkyDungeonEnterCommandBody();
         body.instanceId = instanceId;
-        SendGenericCommand(body, ClientCommandName.SkyDungeonEnterCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.SkyDungeonEnter, true, false);
     }
 
     /// <summary>
@@ -465,14 +463,14 @@ public partial class GameUIController
     public void SendSkyDungeonCreate(bool autoStart, int requiredBattlePower, int nDungeonId)
     {
         m_nSkyDungeonId = nDungeonId;
-        var body = new CommandBody.SkyDungeonCreateCommandBody();
+        var body = new ClientCommon.CommandBody.SkyDungeonCreateCommandBody();
         _requiredBattlePower = requiredBattlePower;
 
         body.autoStart = autoStart;
         body.requiredBattlePower = requiredBattlePower;
         body.dungeonId = nDungeonId;
 
-        SendGenericCommand(body, ClientCommandName.SkyDungeonCreateCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.SkyDungeonCreate, true, false);
     }
 
     /// <summary>
@@ -480,14 +478,14 @@ public partial class GameUIController
     /// </summary>
     public void SendSkyDungeonExit()
     {
-        var body = new CommandBody.SkyDungeonExitCommandBody();
-        SendGenericCommand(body, ClientCommandName.SkyDungeonExitCommand, true, false);
+        var body = new ClientCommon.CommandBody.SkyDungeonExitCommandBody();
+        SendGenericCommand(body, ClientCommandName.SkyDungeonExit, true, false);
     }
 
     /// <summary>
     /// 성역 던전 추천 리스트 응답
     /// </summary>
-    public void ResponseSkyDungeonList(CommandBody.SkyDungeonListResponseBody body)
+    public void ResponseSkyDungeonList(ClientCommon.CommandBody.SkyDungeonListResponseBody body)
     {
         // A list reply is dropped while an enter is pending, and the stored dungeon id is then
         // kept rather than reset.
@@ -515,7 +513,7 @@ public partial class GameUIController
     /// <summary>
     /// 성역 던전 입장 응답
     /// </summary>
-    public void ResponseSkyDungeonEnter(CommandBody.SkyDungeonEnterResponseBody body)
+    public void ResponseSkyDungeonEnter(ClientCommon.CommandBody.SkyDungeonEnterResponseBody body)
     {
         // The dungeon comes from the id stored by the enter request and the party from the
         // instance id on the character; both must be set before this reply is handled.
@@ -545,7 +543,7 @@ public partial class GameUIController
     /// <summary>
     /// 성역 던전 생성 응답
     /// </summary>
-    public void ResponseSkyDungeonCreate(CommandBody.SkyDungeonCreateResponseBody body)
+    public void ResponseSkyDungeonCreate(ClientCommon.CommandBody.SkyDungeonCreateResponseBody body)
     {
         // The dungeon is resolved from the id stored by the create request, and the new party is
         // added to that dungeon's list.
@@ -567,7 +565,7 @@ public partial class GameUIController
     /// <summary>
     /// 성역 던전 나가기 응답
     /// </summary>
-    public void ResponseSkyDungeonExit(CommandBody.SkyDungeonExitResponseBody body)
+    public void ResponseSkyDungeonExit(ClientCommon.CommandBody.SkyDungeonExitResponseBody body)
     {
         Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId = 0;
         Config.instance.SelectedPlayCharacter.SetPartyDungeonReady(false);
@@ -590,10 +588,10 @@ public partial class GameUIController
 	/// </summary>
 	public void SendUserWithdrawalCheck()
 	{
-		CommandBody.UserWithdrawalCheckCommandBody body =
-			new CommandBody.UserWithdrawalCheckCommandBody();
+		ClientCommon.CommandBody.UserWithdrawalCheckCommandBody body =
+			new ClientCommon.CommandBody.UserWithdrawalCheckCommandBody();
 
-		SendGenericCommand(body, ClientCommandName.UserWithdrawalCheckCommand, true, false);
+		SendGenericCommand(body, ClientCommandName.UserWithdrawalCheck, true, false);
 	}
 
 	/// <summary>
@@ -603,13 +601,13 @@ public partial class GameUIController
 	{
 		// Only a successful check goes on to the actual withdrawal; a blocked account gets a
 		// toast, and any other code does nothing.
-		if (nRet == (int)ReturnCodeGS.Success)
+		if (nRet == (int)ReturnCode.Success)
 		{
 			SendUserWithdraw();
 		}
-		else if (nRet == (int)ReturnCodeGS.UserWithdrawalCheck)
+		else if (nRet == (int)ReturnCode.UserWithdrawalCheck)
 		{   // 계정 삭제 불가 상태
-			_view.DisplayToastMessage(Config.instance.Dic["A18_TXT_055"], (int)ToastTime.Normal, ToastPosition.Center);
+			_view.DisplayToastMessage(Config.instance.Dic["A18_TXT_055"], (int)ToastType.Normal, ToastPosition.Center);
 		}
 	}
 
@@ -618,10 +616,10 @@ public partial class GameUIController
 	/// </summary>
 	public void SendUserWithdraw()
 	{
-		CommandBody.UserWithdrawCommandBody body =
-			new CommandBody.UserWithdrawCommandBody();
+		ClientCommon.CommandBody.UserWithdrawCommandBody body =
+			new ClientCommon.CommandBody.UserWithdrawCommandBody();
 
-		SendGenericCommand(body, ClientCommandName.UserWithdrawCommand, true, false);
+		SendGenericCommand(body, ClientCommandName.UserWithdraw, true, false);
 	}
 
 	/// <summary>
@@ -647,7 +645,7 @@ public partial class GameUIController
 	/// <summary>
 	/// 펫 수집함이 활성화 요청 응답
 	/// </summary>
-	public void ResponsePetCollectionActivate(CommandBody.PetCollectionActivateResponseBody petCollectionActivateResponseBody)
+	public void ResponsePetCollectionActivate(ClientCommon.CommandBody.PetCollectionActivateResponseBody petCollectionActivateResponseBody)
 	{
 		UpdateInventorySlots(petCollectionActivateResponseBody.changedInventorySlots);
 		_view.ResponsePetCollectionActivate();
@@ -656,7 +654,7 @@ public partial class GameUIController
 	/// <summary>
 	/// 코스튬 수집힘이 적용 요청 응답
 	/// </summary>
-	public void ResponseCostumeCollectionApply(CommandBody.CostumeCollectionApplyResponseBody costumeCollectionApplyResponseBody)
+	public void ResponseCostumeCollectionApply(ClientCommon.CommandBody.CostumeCollectionApplyResponseBody costumeCollectionApplyResponseBody)
 	{
 		UpdateInventorySlots(costumeCollectionApplyResponseBody.changedInventorySlots);
 		_view.ResponseCostumeCollectionApply();
@@ -665,7 +663,7 @@ public partial class GameUIController
 	/// <summary>
 	/// 코스튬 수집힘이 교체 요청 응답
 	/// </summary>
-	public void ResponseCostumeCollectionShuffle(CommandBody.CostumeCollectionShuffleResponseBody costumeCollectionShuffleResponseBody)
+	public void ResponseCostumeCollectionShuffle(ClientCommon.CommandBody.CostumeCollectionShuffleResponseBody costumeCollectionShuffleResponseBody)
 	{
 		UpdateInventorySlots(costumeCollectionShuffleResponseBody.changedInventorySlots);
 		_view.ResponseCostumeCollectionShuffle(costumeCollectionShuffleResponseBody.costumeCollectionId);
@@ -751,7 +749,7 @@ public partial class GameUIController
 		AccountHeroInfoGSCommand command = (AccountHeroInfoGSCommand)sender;
 
 		// A network-level failure is only logged and does not change the screen.
-		if (command.result != (int)NetworkResult.OK)
+		if (command.result != (int)ServerErrorCode.SUCCESS)
 		{
 			Util.LogError(command.Trace());
 			return;
@@ -759,14 +757,14 @@ public partial class GameUIController
 
 		AccountHeroInfoGSResponse response = (AccountHeroInfoGSResponse)command.response;
 
-        if (response.result == (int)ReturnCodeGS.Success)
+        if (response.result == (int)ReturnCode.Success)
         {
             // The selected character is replaced by the server copy before login, so the login and
             // later commands use the refreshed data.
             Config.instance.SelectedPlayCharacter = response.Character;
             SendLogin();
         }
-        else if (response.result == (int)ReturnCodeGS.CalraroUserMismatch)
+        else if (response.result == (int)ReturnCode.CalraroUserMismatch)
         {   // 퍼블리셔 사용자 정보 불일치
             _view.Alert(Config.instance.Dic["A01_TXT_072"], Config.instance.Dic["A04_BTN_016"], _view.GotoLogin);
         }
@@ -783,9 +781,9 @@ public partial class GameUIController
     /// </summary>
     public void SendLogin()
     {
-        CommandBody.LoginCommandBody body = new CommandBody.LoginCommandBody();
+        ClientCommon.CommandBody.LoginCommandBody body = new ClientCommon.CommandBody.LoginCommandBody();
         body.accessToken = Config.instance.AccessToken;
-        SendGenericCommand(body, ClientCommandName.LoginCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.Login, true, false);
     }
 
     /// <summary>
@@ -794,7 +792,7 @@ public partial class GameUIController
     public void ResponseLoginUIHandler()
     {
         // 현재 캐릭터에 대한 정보 요청
-        CommandBody.ChangeHeroCommandBody changeHeroCommand = new CommandBody.ChangeHeroCommandBody();
+        ClientCommon.CommandBody.ChangeHeroCommandBody changeHeroCommand = new ClientCommon.CommandBody.ChangeHeroCommandBody();
         changeHeroCommand.targetAccountHeroId = Config.instance.SelectedPlayCharacter.CharacterAccountId;
 
         // Both timestamps are taken at the same moment after login and serve as the base points
@@ -803,7 +801,7 @@ public partial class GameUIController
         Config.instance.SelectedPlayCharacter.WarehouseRealtimeSinceStartup = Time.realtimeSinceStartup;
         // The change-hero command targets the current character again to fetch its latest state
         // from the server.
-        SendGenericCommand(changeHeroCommand, ClientCommandName.ChangeHeroCommand, true, false);
+        SendGenericCommand(changeHeroCommand, ClientCommandName.ChangeHero, true, false);
     }
     #endregion
 
@@ -814,9 +812,9 @@ public partial class GameUIController
     /// </summary>
     public void SendMyAccountHeroInfo()
     {
-        CommandBody.MyAccountHeroInfoCommandBody body = new CommandBody.MyAccountHeroInfoCommandBody();
+        ClientCommon.CommandBody.MyAccountHeroInfoCommandBody body = new ClientCommon.CommandBody.MyAccountHeroInfoCommandBody();
         body.accountHeroId = Config.instance.SelectedPlayCharacter.CharacterAccountId;
-        SendGenericCommand(body, ClientCommandName.MyAccountHeroInfoCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.MyAccountHeroInfo, true, false);
     }
     #endregion
 
@@ -1116,9 +1114,9 @@ public partial class GameUIController
         else
         {
             //// 자체 서비스 버전
-            CommandBody.CouponUseCommandBody body = new CommandBody.CouponUseCommandBody();
+            ClientCommon.CommandBody.CouponUseCommandBody body = new ClientCommon.CommandBody.CouponUseCommandBody();
             body.couponId = sCouponNumber;
-            SendGenericCommand(body, ClientCommandName.CouponUseCommand, true, false);
+            SendGenericCommand(body, ClientCommandName.CouponUse, true, false);
         }
     }
 
@@ -1185,15 +1183,15 @@ public partial class GameUIController
     /// </summary>
     public void SendContinentBossInfo(int continentId)
     {
-        CommandBody.ContinentBossInfoCommandBody body = new CommandBody.ContinentBossInfoCommandBody();
+        ClientCommon.CommandBody.ContinentBossInfoCommandBody body = new ClientCommon.CommandBody.ContinentBossInfoCommandBody();
         body.continentId = continentId;
-        SendGenericCommand(body, ClientCommandName.ContinentBossInfoCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.ContinentBossInfo, true, false);
     }
 
     /// <summary>
     /// 필드 보스 쿨타임 정보 응답
     /// </summary>
-    public void ResponseContinentBossInfo(CommandBody.ContinentBossInfoResponseBody body)
+    public void ResponseContinentBossInfo(ClientCommon.CommandBody.ContinentBossInfoResponseBody body)
     {
         _view.UpdateContinentBossInfo(body);
     }
@@ -1210,9 +1208,9 @@ public partial class GameUIController
     /// </summary>
     public void SendLevelUpMasterEventEntryRewardReceive(int entryId)
     {
-        CommandBody.LevelUpMasterEventEntryRewardReceiveCommandBody body = new CommandBody.LevelUpMasterEventEntryRewardReceiveCommandBody();
+        ClientCommon.CommandBody.LevelUpMasterEventEntryRewardReceiveCommandBody body = new ClientCommon.CommandBody.LevelUpMasterEventEntryRewardReceiveCommandBody();
         body.entryId = entryId;
-        SendGenericCommand(body, ClientCommandName.LevelUpMasterEventEntryRewardReceiveCommand, true, false);
+        SendGenericCommand(body, ClientCommandName.LevelUpMasterEventEntryRewardReceive, true, false);
     }
 
     #endregion
@@ -1224,10 +1222,10 @@ public partial class GameUIController
 	/// </summary>
 	public void SendBossSlayerEventRewardReceive(int entryId)
 	{
-		CommandBody.BossSlayerEventRewardReceiveCommandBody body = new CommandBody.BossSlayerEventRewardReceiveCommandBody();
+		ClientCommon.CommandBody.BossSlayerEventRewardReceiveCommandBody body = new ClientCommon.CommandBody.BossSlayerEventRewardReceiveCommandBody();
 		// The entry argument is sent as the ranking field of the request.
 		body.ranking = entryId;
-		SendGenericCommand(body, ClientCommandName.BossSlayerEventRewardReceiveCommand, true, false);
+		SendGenericCommand(body, ClientCommandName.BossSlayerEventRewardReceive, true, false);
 	}
 	#endregion
 

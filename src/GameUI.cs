@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using RTL;
 using DG.Tweening;
-using Photon;
 using ClientCommon;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Tooltip = RTLTextMeshPro.Tooltip;
 using System.Text;
 
 public partial class GameUI : MonoBehaviour

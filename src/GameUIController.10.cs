@@ -4,14 +4,7 @@ using System.Collections.Generic;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
-using ClientCommon.MapData;
-using RS = RappelzServerCommon;
-using BodyReader = ClientCommon.CommandBody.Reader;
-using BodyWriter = ClientCommon.CommandBody.Writer;
-using BodyExtension = ClientCommon.CommandBody.Extension;
-using DataHelper;
 using DG.Tweening;
-using pos = FastBuffer.pos;
 
 public partial class GameUIController
 {

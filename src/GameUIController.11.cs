@@ -17,7 +17,7 @@ public partial class GameUIController {
 		UseFPPotionCommandBody body = new UseFPPotionCommandBody();
 		body.slotNo = nSlotNo;
 		body.count = nCnt;
-		SendGenericCommand(body, ClientCommandName.USE_FP_POTION, true);
+		SendGenericCommand(body, ClientCommandName.UseFPPotion, true);
 	}
 	
 	/// <summary>
@@ -54,7 +54,7 @@ public partial class GameUIController {
 		UseStarEssensePocketCommandBody body = new UseStarEssensePocketCommandBody();
 		body.slotNo = nSlotNo;
 		body.count = nCnt;
-		SendGenericCommand(body, ClientCommandName.USE_STAR_ESSENCE_POCKET, true);
+		SendGenericCommand(body, ClientCommandName.UseStarEssensePocket, true);
 	}
 	
 	public void ResponseUseStarEssensePocket(UseStarEssensePocketResponseBody response)
@@ -77,7 +77,7 @@ public partial class GameUIController {
 		UseHighRankAchieveSealCommandBody body = new UseHighRankAchieveSealCommandBody();
 		body.slotNo = nSlotNo;
 		body.count = nCnt;
-		SendGenericCommand(body, ClientCommandName.USE_HIGHRANK_ACHIEVE_SEAL, true);
+		SendGenericCommand(body, ClientCommandName.UseHighRankAchieveSeal, true);
 	}
 	
 	public void ResponseUseHighRankAchieveSeal(UseHighRankAchieveSealResponseBody response)
@@ -102,7 +102,7 @@ public partial class GameUIController {
 		UseHighRankFameSealCommandBody body = new UseHighRankFameSealCommandBody();
 		body.slotNo = nSlotNo;
 		body.count = nCnt;
-		SendGenericCommand(body, ClientCommandName.USE_HIGHRANK_FAME_SEAL, true);
+		SendGenericCommand(body, ClientCommandName.UseHighRankFameSeal, true);
 	}
 	
 	public void ResponseUseHighRankFameSeal(UseHighRankFameSealResponseBody response)
@@ -127,7 +127,7 @@ public partial class GameUIController {
 		UseBeadPocketCommandBody body = new UseBeadPocketCommandBody();
 		body.slotNo = nSlotNo;
 		body.count = nCnt;
-		SendGenericCommand(body, ClientCommandName.USE_BEAD_POCKET, true);
+		SendGenericCommand(body, ClientCommandName.UseBeadPocket, true);
 	}
 	
 	public void ResponseUseBeadPocket(UseBeadPocketResponseBody response)
@@ -153,7 +153,7 @@ public partial class GameUIController {
 		UseAtonePotionCommandBody body = new UseAtonePotionCommandBody();
 		body.slotNo = nSlotNo;
 		body.count = nCnt;
-		SendGenericCommand(body, ClientCommandName.USE_ATONE_POTION, true);
+		SendGenericCommand(body, ClientCommandName.UseAtonePotion, true);
 	}
 	
 	public void ResponseUseAtonePotion(UseAtonePotionResponseBody response)
@@ -176,13 +176,13 @@ public partial class GameUIController {
 	public void SendEnchantMount()
 	{
 		EnchantMountCommandBody body = new EnchantMountCommandBody();
-		SendGenericCommand(body, ClientCommandName.ENCHANT_MOUNT, true);
+		SendGenericCommand(body, ClientCommandName.EnchantMount, true);
 	}
 	
 	public void SendEvolveMount()
 	{
 		EvolveMountCommandBody body = new EvolveMountCommandBody();
-		SendGenericCommand(body, ClientCommandName.EVOLVE_MOUNT, true);
+		SendGenericCommand(body, ClientCommandName.EvolveMount, true);
 	}
 	
 	public void ResponseEnchantMount(EnchantMountResponseBody response)
@@ -237,7 +237,7 @@ public partial class GameUIController {
 			{
 				// Type 1 values are raw text that goes through the RTL converter with bidi number
 				// formatting, so digits lay out correctly in right-to-left text.
-				formatArgs[i] = RTLService.RTL.Convert(eventBody.systemMessageValues[i].value, RTLService.RTL.NumberFormat.Bidi, false);
+				formatArgs[i] = RTLService.RTL.Convert(eventBody.systemMessageValues[i].value, RTLService.RTL.NumberFormat.Keep, false);
 			}
 			else if(eventBody.systemMessageValues[i].type == 2)
 			{
@@ -315,7 +315,7 @@ public partial class GameUIController {
 	public void SendPartyCreate()
 	{
 		PartyCreateCommandBody body = new PartyCreateCommandBody();
-		SendGenericCommand(body, ClientCommandName.PARTY_CREATE, true);
+		SendGenericCommand(body, ClientCommandName.PartyCreate, true);
 	}
 	
 	/// <summary>
@@ -352,7 +352,7 @@ public partial class GameUIController {
 	public void SendPartyExit()
 	{
 		PartyExitCommandBody body = new PartyExitCommandBody();
-		SendGenericCommand(body, ClientCommandName.PARTY_EXIT, true);
+		SendGenericCommand(body, ClientCommandName.PartyExit, true);
 	}
 	
 	/// <summary>
@@ -397,7 +397,7 @@ public partial class GameUIController {
 	public void SendMyParty()
 	{
 		PartyMyPartyCommandBody body = new PartyMyPartyCommandBody();
-		SendGenericCommand(body, ClientCommandName.PARTY_MY_PARTY, true);
+		SendGenericCommand(body, ClientCommandName.PartyMyParty, true);
 	}
 	
 	/// <summary>
@@ -433,7 +433,7 @@ public partial class GameUIController {
 		partyDistributeType = nDistributeType;
 		Debug.Log((bAutoAccept + " :: " + nDistributeType));
 		
-		SendGenericCommand(body, ClientCommandName.PARTY_SETTINGS_CHANGE, true);
+		SendGenericCommand(body, ClientCommandName.PartySettingsChange, true);
 	}
 	public void ResponsePartySettingsChange(PartySettingsChangeResponseBody partySettingsChangeResponseBody)
 	{
@@ -448,7 +448,7 @@ public partial class GameUIController {
 	{
 		PartyBanishCommandBody body = new PartyBanishCommandBody();
 		body.targetMemberId = nMemberId;
-		SendGenericCommand(body, ClientCommandName.PARTY_BANISH, true);
+		SendGenericCommand(body, ClientCommandName.PartyBanish, true);
 	}
 	public void ResponsePartyBanish()
 	{
@@ -459,7 +459,7 @@ public partial class GameUIController {
 	{
 		PartyChangeMasterCommandBody body = new PartyChangeMasterCommandBody();
 		body.targetMemberId = nMemberId;
-		SendGenericCommand(body, ClientCommandName.PARTY_CHANGE_MASTER, true);
+		SendGenericCommand(body, ClientCommandName.PartyChangeMaster, true);
 	}
 	public void ResponsePartyChangeMaster()
 	{
@@ -470,7 +470,7 @@ public partial class GameUIController {
 	{
 		PartyApplyCommandBody body = new PartyApplyCommandBody();
 		body.instanceId = lInstanceId;
-		SendGenericCommand(body, ClientCommandName.PARTY_APPLY, true);
+		SendGenericCommand(body, ClientCommandName.PartyApply, true);
 	}
 	
 	public void ResponsePartyApply(PartyApplyResponseBody partyApplyResponseBody)
@@ -516,7 +516,7 @@ public partial class GameUIController {
 	{
 		PartyAcceptCommandBody body = new PartyAcceptCommandBody();
 		body.appId = lAppId;
-		SendGenericCommand(body, ClientCommandName.PARTY_ACCEPT, true);
+		SendGenericCommand(body, ClientCommandName.PartyAccept, true);
 	}
 	
 	public void ResponsePartyAccept()
@@ -528,7 +528,7 @@ public partial class GameUIController {
 	{
 		PartyRejectCommandBody body = new PartyRejectCommandBody();
 		body.appId = lAppId;
-		SendGenericCommand(body, ClientCommandName.PARTY_REJECT, true);
+		SendGenericCommand(body, ClientCommandName.PartyReject, true);
 	}
 	
 	public void ResponsePartyReject()
@@ -540,7 +540,7 @@ public partial class GameUIController {
 	{
 		PartyInviteCommandBody body = new PartyInviteCommandBody();
 		body.accountHeroId = nAccountHeroId;
-		SendGenericCommand(body, ClientCommandName.PARTY_INVITE, true);
+		SendGenericCommand(body, ClientCommandName.PartyInvite, true);
 	}
 	/// <summary>
 	/// If the inviter has no party yet, the reply implicitly creates one with the inviter as leader
@@ -580,7 +580,7 @@ public partial class GameUIController {
 		// The accept reply carries no instance id, so the id sent here is what
 		// ResponsePartyInvitationAccept uses.
 		m_lPartyInstanceId = lPartyInstanceId;
-		SendGenericCommand(body, ClientCommandName.PARTY_INVITATION_ACCEPT, true);
+		SendGenericCommand(body, ClientCommandName.PartyInvitationAccept, true);
 	}
 	public void ResponsePartyInvitationAccept(PartyInvitationAcceptResponseBody partyInvitationAcceptResponseBody)
 	{
@@ -605,7 +605,7 @@ public partial class GameUIController {
 	{
 		PartyInvitationRejectCommandBody body = new PartyInvitationRejectCommandBody();
 		body.partyInstanceId = lPartyInstanceId;
-		SendGenericCommand(body, ClientCommandName.PARTY_INVITATION_REJECT, true);
+		SendGenericCommand(body, ClientCommandName.PartyInvitationReject, true);
 	}
 	public void ResponsePartyInvitationReject()
 	{
@@ -630,7 +630,7 @@ public partial class GameUIController {
 	public void SendPartyApplicationList()
 	{
 		PartyApplicationListCommandBody body = new PartyApplicationListCommandBody();
-		SendGenericCommand(body, ClientCommandName.PARTY_APPLICATION_LIST, true);
+		SendGenericCommand(body, ClientCommandName.PartyApplicationList, true);
 	}
 	public void ResponsePartyApplicationList(PartyApplicationListResponseBody partyApplicationListResponseBody)
 	{
@@ -640,7 +640,7 @@ public partial class GameUIController {
 	public void SendPartySurroundingPartyList()
 	{
 		PartySurroundingPartyListCommandBody body = new PartySurroundingPartyListCommandBody();
-		SendGenericCommand(body, ClientCommandName.PARTY_SURROUNDING_PARTY_LIST, true);
+		SendGenericCommand(body, ClientCommandName.PartySurroundingPartyList, true);
 	}
 	public void ResponsePartySurroundingPartyList(PartySurroundingPartyListResponseBody partySurroundingPartyListResponseBody)
 	{
@@ -650,7 +650,7 @@ public partial class GameUIController {
 	public void SendPartySurroundingUserList()
 	{
 		PartySurroundingUserListCommandBody body = new PartySurroundingUserListCommandBody();
-		SendGenericCommand(body, ClientCommandName.PARTY_SURROUNDING_USER_LIST, true);
+		SendGenericCommand(body, ClientCommandName.PartySurroundingUserList, true);
 	}
 	public void ResponsePartySurroundingUserList(PartySurroundingUserListResponseBody partySurroundingUserListResponseBody)
 	{

@@ -2,7 +2,6 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
-using Province.CommonUtil;
 
 public partial class GameUIController
 {

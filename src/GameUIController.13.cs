@@ -102,7 +102,7 @@ public partial class GameUIController
     public void SendAbyssTowerInfo()
     {
         AbyssTowerInfoCommandBody abyssTowerInfoCommandBody = new AbyssTowerInfoCommandBody();
-        SendGenericCommand(abyssTowerInfoCommandBody, ClientCommon.ClientCommandName.CMSTOP_ABYSSTOWER_INFO
+        SendGenericCommand(abyssTowerInfoCommandBody, ClientCommon.ClientCommandName.AbyssTowerInfo
             , true, false);
     }
 
@@ -116,7 +116,7 @@ public partial class GameUIController
     public void SendAbyssTowerSweep()
     {
         AbyssTowerSweepCommandBody abyssTowerSweepCommandCommandBody = new AbyssTowerSweepCommandBody();
-        SendGenericCommand(abyssTowerSweepCommandCommandBody, ClientCommon.ClientCommandName.CMSTOP_ABYSSTOWER_SWEEP
+        SendGenericCommand(abyssTowerSweepCommandCommandBody, ClientCommon.ClientCommandName.AbyssTowerSweep
             , true, false);
     }
 
@@ -195,7 +195,7 @@ public partial class GameUIController
         // new Guid throws FormatException if the string is not a valid GUID, and in that case the
         // command is not sent.
         equipPetCommandBody.accountHeroPetId = new System.Guid(sAccountHeroPetId);
-        SendGenericCommand(equipPetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_EQUIP
+        SendGenericCommand(equipPetCommandBody, ClientCommon.ClientCommandName.EquipPet
             , true, false);
     }
     public void ResponseEquipPet(EquipPetResponseBody equipPetResponseBody)
@@ -238,7 +238,7 @@ public partial class GameUIController
     {
         UnequipPetCommandBody unequipPetCommandBody = new UnequipPetCommandBody();
         unequipPetCommandBody.placedPetSlotId = nEquippedPetSlotId;
-        SendGenericCommand(unequipPetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_UNEQUIP
+        SendGenericCommand(unequipPetCommandBody, ClientCommon.ClientCommandName.UnequipPet
             , true, false);
     }
     public void ResponseUnEquipPet(UnequipPetResponseBody unequipPetResponseBody)
@@ -255,7 +255,7 @@ public partial class GameUIController
     {
         ParticipatePetCommandBody participatePetCommandBody = new ParticipatePetCommandBody();
         participatePetCommandBody.placedPetSlotId = nEquippedPetSlotId;
-        SendGenericCommand(participatePetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_PARTICIPATE
+        SendGenericCommand(participatePetCommandBody, ClientCommon.ClientCommandName.ParticipatePet
             , true, false);
     }
 
@@ -277,7 +277,7 @@ public partial class GameUIController
     public void SendUnParticipatePet()
     {
         UnparticipatePetCommandBody unparticipatePetCommandBody = new UnparticipatePetCommandBody();
-        SendGenericCommand(unparticipatePetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_UNPARTICIPATE
+        SendGenericCommand(unparticipatePetCommandBody, ClientCommon.ClientCommandName.UnparticipatePet
             , true, false);
     }
     /// <summary>
@@ -301,7 +301,7 @@ public partial class GameUIController
             requestAccountHeroPetIds[nCount] = new System.Guid(Config.instance.SelectedPlayCharacter.PetInventorySlotList.Find(pi => pi.SlotNo == disassemblePetList[nCount]).HeroPet.AccountHeroPetId);
         }
         disassemblePetCommandBody.accountHeroPets = requestAccountHeroPetIds;
-        SendGenericCommand(disassemblePetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_DISASSEMBLE
+        SendGenericCommand(disassemblePetCommandBody, ClientCommon.ClientCommandName.DisassemblePet
             , true, false);
     }
 
@@ -330,7 +330,7 @@ public partial class GameUIController
             requestAccountHeroPetIds[nCount] = new System.Guid(Config.instance.SelectedPlayCharacter.PetInventorySlotList.Find(pi => pi.SlotNo == disassemblePetList[nCount]).HeroPet.AccountHeroPetId);
         }
         disassemblePetCommandBody.accountHeroPets = requestAccountHeroPetIds;
-        SendGenericCommand(disassemblePetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_DISASSEMBLE_DIA
+        SendGenericCommand(disassemblePetCommandBody, ClientCommon.ClientCommandName.DisassemblePetDia
             , true, false);
     }
 
@@ -341,7 +341,7 @@ public partial class GameUIController
         m_accountHeroPetId = accountHeroPetId;
         LevelUpPetCommandBody levelUpPetCommandBody = new LevelUpPetCommandBody();
         levelUpPetCommandBody.targetAccountHeroPetId = new System.Guid(accountHeroPetId);
-        SendGenericCommand(levelUpPetCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_LEVEL_UP
+        SendGenericCommand(levelUpPetCommandBody, ClientCommon.ClientCommandName.LevelUpPet
             , true, false);
     }
 
@@ -375,7 +375,7 @@ public partial class GameUIController
     public void SendBeadMakeOne()
     {
         BeadMakeOneCommandBody beadMakeOneCommandBody = new BeadMakeOneCommandBody();
-        SendGenericCommand(beadMakeOneCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_MAKE_ONE
+        SendGenericCommand(beadMakeOneCommandBody, ClientCommon.ClientCommandName.BeadMakeOne
             , true, false);
     }
     public void ResponseBeadMakeOne(BeadMakeOneResponseBody beadMakeOneResponseBody)
@@ -396,7 +396,7 @@ public partial class GameUIController
     public void SendBeadMakeDozen()
     {
         BeadMakeDozenCommandBody beadMakeDozenCommandBody = new BeadMakeDozenCommandBody();
-        SendGenericCommand(beadMakeDozenCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_MAKE_DOZEN
+        SendGenericCommand(beadMakeDozenCommandBody, ClientCommon.ClientCommandName.BeadMakeDozen
             , true, false);
     }
 
@@ -425,7 +425,7 @@ public partial class GameUIController
     {
         BeadEquipCommandBody beadEquipCommandBody = new BeadEquipCommandBody();
         beadEquipCommandBody.slotNo = nSlotNo;
-        SendGenericCommand(beadEquipCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_EQUIP
+        SendGenericCommand(beadEquipCommandBody, ClientCommon.ClientCommandName.BeadEquip
             , true, false);
     }
 
@@ -438,7 +438,7 @@ public partial class GameUIController
     {
         BeadUnEquipCommandBody beadUnEquipCommandBody = new BeadUnEquipCommandBody();
         beadUnEquipCommandBody.socketId = nSocketId;
-        SendGenericCommand(beadUnEquipCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_UNEQUIP
+        SendGenericCommand(beadUnEquipCommandBody, ClientCommon.ClientCommandName.BeadUnEquip
             , true, false);
     }
 
@@ -450,7 +450,7 @@ public partial class GameUIController
     public void SendBeadArrangeInventory()
     {
         BeadArrangeInventoryCommandBody beadArrangeInventoryCommandBody = new BeadArrangeInventoryCommandBody();
-        SendGenericCommand(beadArrangeInventoryCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_ARRANGE_INVENTORY
+        SendGenericCommand(beadArrangeInventoryCommandBody, ClientCommon.ClientCommandName.BeadArrangeInventory
             , true, false);
     }
 
@@ -485,7 +485,7 @@ public partial class GameUIController
     public void SendBeadMakeStepChange()
     {
         BeadMakeStepChangeCommandBody beadMakeStepChangeCommandBody = new BeadMakeStepChangeCommandBody();
-        SendGenericCommand(beadMakeStepChangeCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_STEP_CHANGE
+        SendGenericCommand(beadMakeStepChangeCommandBody, ClientCommon.ClientCommandName.BeadMakeStepChange
             , true, false);
     }
 
@@ -510,7 +510,7 @@ public partial class GameUIController
         beadEnchantCommandBody.beadId = new System.Guid(accountHeroBeadId);
         beadEnchantCommandBody.materialBeadIds = materialBeadIds;
 
-        SendGenericCommand(beadEnchantCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_ENCHANT
+        SendGenericCommand(beadEnchantCommandBody, ClientCommon.ClientCommandName.BeadEnchant
             , true, false);
     }
 
@@ -525,7 +525,7 @@ public partial class GameUIController
     {
         PetSlotExtendCommandBody petSlotExtendCommandBody = new PetSlotExtendCommandBody();
         petSlotExtendCommandBody.slotId = nSlotId;
-        SendGenericCommand(petSlotExtendCommandBody, ClientCommon.ClientCommandName.CMSTOP_PET_SLOT_EXTEND
+        SendGenericCommand(petSlotExtendCommandBody, ClientCommon.ClientCommandName.PetSlotExtend
             , true, false);
     }
 
@@ -542,7 +542,7 @@ public partial class GameUIController
     {
         BeadSocketExtendCommandBody beadSocketExtendCommandBody = new BeadSocketExtendCommandBody();
         beadSocketExtendCommandBody.socketId = nSocketId;
-        SendGenericCommand(beadSocketExtendCommandBody, ClientCommon.ClientCommandName.CMSTOP_BEAD_SOCKET_EXTEND
+        SendGenericCommand(beadSocketExtendCommandBody, ClientCommon.ClientCommandName.BeadSocketExtend
             , true, false);
     }
 
@@ -562,7 +562,7 @@ public partial class GameUIController
     {
         ArenaGoldPraiseCommandBody arenaGoldPraiseCommandBody = new ArenaGoldPraiseCommandBody();
 
-        SendGenericCommand(arenaGoldPraiseCommandBody, ClientCommon.ClientCommandName.CMSTOP_ARENA_GOLD_PRAISE
+        SendGenericCommand(arenaGoldPraiseCommandBody, ClientCommon.ClientCommandName.ArenaGoldPraise
             , true, false);
     }
 
@@ -602,7 +602,7 @@ public partial class GameUIController
     {
         GuildBattlefieldGoldPraiseCommandBody guildBattlefieldGoldPraiseCommandBody = new GuildBattlefieldGoldPraiseCommandBody();
 
-        SendGenericCommand(guildBattlefieldGoldPraiseCommandBody, ClientCommon.ClientCommandName.CMSTOP_GUILDBATTLEFIELD_GOLD_PRAISE
+        SendGenericCommand(guildBattlefieldGoldPraiseCommandBody, ClientCommon.ClientCommandName.GuildBattlefieldGoldPraise
             , true, false);
     }
 
@@ -639,7 +639,7 @@ public partial class GameUIController
     {
         ArenaUnOwnDiaPraiseCommandBody arenaUnOwnDiaPraiseCommandBody = new ArenaUnOwnDiaPraiseCommandBody();
 
-        SendGenericCommand(arenaUnOwnDiaPraiseCommandBody, ClientCommon.ClientCommandName.CMSTOP_ARENA_UNOWN_DIA_PRAISE
+        SendGenericCommand(arenaUnOwnDiaPraiseCommandBody, ClientCommon.ClientCommandName.ArenaUnOwnDiaPraise
             , true, false);
     }
 
@@ -675,7 +675,7 @@ public partial class GameUIController
     {
         GuildBattlefieldUnOwnDiaPraiseCommandBody guildBattlefieldUnOwnDiaPraiseCommandBody = new GuildBattlefieldUnOwnDiaPraiseCommandBody();
 
-        SendGenericCommand(guildBattlefieldUnOwnDiaPraiseCommandBody, ClientCommon.ClientCommandName.CMSTOP_GUILDBATTLEFIELD_UNOWN_DIA_PRAISE
+        SendGenericCommand(guildBattlefieldUnOwnDiaPraiseCommandBody, ClientCommon.ClientCommandName.GuildBattlefieldUnOwnDiaPraise
             , true, false);
     }
 
@@ -714,7 +714,7 @@ public partial class GameUIController
         pingLogAddCommandBody.pingMax = nMax;
         pingLogAddCommandBody.pingMin = nMin;
         pingLogAddCommandBody.pingAvg = fAvg;
-        SendGenericCommand(pingLogAddCommandBody, ClientCommon.ClientCommandName.CMSTOP_PINGLOG_ADD, true, false);
+        SendGenericCommand(pingLogAddCommandBody, ClientCommon.ClientCommandName.PingLogAdd, true, false);
     }
     public void UpdatePingLogAdd(PingLogAddResponseBody response)
     {
@@ -728,7 +728,7 @@ public partial class GameUIController
         m_nPvpModeId = nPvpModeId;
         SetPvpModeCommandBody setPvpModeCommandBody = new SetPvpModeCommandBody();
         setPvpModeCommandBody.pvpModeId = nPvpModeId;
-        SendGenericCommand(setPvpModeCommandBody, ClientCommon.ClientCommandName.CMSTOP_SET_PVPMODE,
+        SendGenericCommand(setPvpModeCommandBody, ClientCommon.ClientCommandName.SetPvpMode,
             true, false);
     }
     #endregion Command

@@ -64,7 +64,7 @@ public partial class GameUIController
         GuildCreateCommandBody body = new GuildCreateCommandBody();
         body.guildName = sGuildName;
         body.isAutoJoin = bAutoAcceptApplication;
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildCreateCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildCreate, true, false);
     }
 
     public void ResponseGuildCreate(GuildCreateResponseBody guildCreateResponseBody)
@@ -79,7 +79,7 @@ public partial class GameUIController
     {
         GuildMessageRegisterCommandBody body = new GuildMessageRegisterCommandBody();
         body.message = sMessage;
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildMessageRegisterCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildMessageRegister, true, false);
     }
 
     public void ResponseGuildMessageRegister(GuildMessageRegisterResponseBody guildMessageRegisterResponseBody)
@@ -90,7 +90,7 @@ public partial class GameUIController
     public void SendGuildDisbandCancellation()
     {
         GuildDisbandCancelCommandBody body = new GuildDisbandCancelCommandBody();
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildDisbandCancelCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildDisbandCancel, true, false);
     }
 
     public void ResponseGuildDisbandCancellation(GuildDisbandCancelResponseBody body)
@@ -105,7 +105,7 @@ public partial class GameUIController
     public void SendGuildDisband()
     {
         GuildDisbandCommandBody body = new GuildDisbandCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildDisbandCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildDisband, true, false);
     }
 
     public void ResponseGuildDisband(GuildDisbandResponseBody guildDisbandResponseBody)
@@ -121,7 +121,7 @@ public partial class GameUIController
     public void SendGuildExit()
     {
         GuildExitCommandBody body = new GuildExitCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildExitCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildExit, true, false);
     }
 
     public void ResponseGuildExit(GuildExitResponseBody guildExitResponseBody)
@@ -153,7 +153,7 @@ public partial class GameUIController
     {
         GuildBanishCommandBody body = new GuildBanishCommandBody();
         body.accountHeroId = nAccountHeroId;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildBanishCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildBanish, true, false);
     }
 
     public void ResponseGuildBanish(GuildBanishResponseBody guildBanishResponseBody)
@@ -164,7 +164,7 @@ public partial class GameUIController
     public void SendGuildInfo()
     {
         GuildInfoCommandBody body = new GuildInfoCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInfoCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInfo, true, false);
     }
 
     public void ResponseGuildInfo(GuildInfoResponseBody guildInfoResponseBody)
@@ -196,7 +196,7 @@ public partial class GameUIController
         // The Guid constructor throws FormatException on a string that is not a GUID, and
         // ArgumentNullException on null, before anything is sent.
         body.guildId = new Guid(sGuildId);
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInfoOtherCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInfoOther, true, false);
     }
 
     public void ResponseGuildInfoOther(GuildInfoOtherResponseBody guildInfoOtherResponseBody)
@@ -222,7 +222,7 @@ public partial class GameUIController
     {
         GuildSearchByNameCommandBody body = new GuildSearchByNameCommandBody();
         body.guildName = sGuildName;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildSearchByNameCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildSearchByName, true, false);
     }
 
     public void ResponseGuildSearchByName(GuildSearchByNameResponseBody guildSearchByNameResponseBody)
@@ -256,7 +256,7 @@ public partial class GameUIController
     {
         GuildRequestGuildListCommandBody body = new GuildRequestGuildListCommandBody();
         body.isOnlyAutoJoinGuild = bOnlyAutoJoinGuild;
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestGuildListCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestGuildList, true, false);
     }
 
     public void ResponseGuildRequestGuildList(GuildRequestGuildListResponseBody guildRequestGuildListResponseBody)
@@ -267,7 +267,7 @@ public partial class GameUIController
     public void SendGuildRequestGuildMemberList()
     {
         GuildRequestGuildMemberListCommandBody body = new GuildRequestGuildMemberListCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestGuildMemberListCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestGuildMemberList, true, false);
     }
 
     public void ResponseGuildRequestGuildMemberList(GuildRequestGuildMemberListResponseBody guildRequestGuildMemberListResponseBody)
@@ -309,7 +309,7 @@ public partial class GameUIController
     public void SendGuildRequestApplyUserList()
     {
         GuildRequestApplyUserListCommandBody body = new GuildRequestApplyUserListCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestApplyUserListCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestApplyUserList, true, false);
     }
 
     public void ResponseGuildRequestApplyUserList(GuildRequestApplyUserListResponseBody guildRequestApplyUserListResponseBody)
@@ -323,7 +323,7 @@ public partial class GameUIController
     public void SendGuildRequestGuildInviteList()
     {
         GuildRequestGuildInviteListCommandBody body = new GuildRequestGuildInviteListCommandBody();
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestGuildInviteListCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildRequestGuildInviteList, true, false);
     }
 
     public void ResponseGuildRequestGuildinviteList(GuildRequestGuildInviteListResponseBody guildRequestGuildinviteListResponseBody)
@@ -335,7 +335,7 @@ public partial class GameUIController
     {
         GuildApplyCommandBody body = new GuildApplyCommandBody();
         body.guildId = new Guid(sGuildId);
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApply, true, false);
     }
 
     public void ResponseGuildApply(GuildApplyResponseBody guildApplyResponseBody)
@@ -365,7 +365,7 @@ public partial class GameUIController
     {
         GuildApplyAcceptCommandBody body = new GuildApplyAcceptCommandBody();
         body.accountHeroId = nAccountHeroId;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyAcceptCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyAccept, true, false);
     }
 
     public void ResponseGuildApplyAccept(GuildApplyAcceptResponseBody guildApplyAcceptResponseBody)
@@ -377,7 +377,7 @@ public partial class GameUIController
     {
         GuildApplyRefuseCommandBody body = new GuildApplyRefuseCommandBody();
         body.accountHeroId = nAccountHeroId;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyRefuseCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyRefuse, true, false);
     }
 
     public void ResponseGuildApplyRefuse(GuildApplyRefuseResponseBody guildApplyRefuseResponseBody)
@@ -388,7 +388,7 @@ public partial class GameUIController
     public void SendGuildApplyRefuseAll()
     {
         GuildApplyRefuseAllCommandBody body = new GuildApplyRefuseAllCommandBody();
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyRefuseAllCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildApplyRefuseAll, true, false);
     }
 
     public void ResponseGuildApplyRefuseAll(GuildApplyRefuseAllResponseBody guildApplyRefuseAllResponseBody)
@@ -400,7 +400,7 @@ public partial class GameUIController
     {
         GuildInviteCommandBody body = new GuildInviteCommandBody();
         body.accountHeroId = nAccountHeroId;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInvite, true, false);
     }
 
     public void ResponseGuildInvite(GuildInviteResponseBody guildInviteResponseBody)
@@ -412,7 +412,7 @@ public partial class GameUIController
     {
         GuildInviteByNameCommandBody body = new GuildInviteByNameCommandBody();
         body.accountHeroName = sHeroName;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteByNameCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteByName, true, false);
     }
 
     public void ResponseGuildInviteByName(GuildInviteByNameResponseBody guildInviteByNameResponseBody)
@@ -424,7 +424,7 @@ public partial class GameUIController
     {
         GuildInviteAcceptCommandBody body = new GuildInviteAcceptCommandBody();
         body.guildId = new Guid(sGuildId);
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteAcceptCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteAccept, true, false);
     }
 
     public void ResponseGuildInviteAccept(GuildInviteAcceptResponseBody guildInviteAcceptResponseBody)
@@ -443,7 +443,7 @@ public partial class GameUIController
     {
         GuildInviteRefuseCommandBody body = new GuildInviteRefuseCommandBody();
         body.guildId = new Guid(sGuildId);
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteRefuseCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteRefuse, true, false);
     }
 
     public void ResponseGuildInviteRefuse(GuildInviteRefuseResponseBody guildInviteRefuseResponseBody)
@@ -454,7 +454,7 @@ public partial class GameUIController
     public void SendGuildInviteRefuseAll()
     {
         GuildInviteRefuseAllCommandBody body = new GuildInviteRefuseAllCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteRefuseAllCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildInviteRefuseAll, true, false);
     }
 
     public void ResponseGuildInviteRefuseAll(GuildInviteRefuseAllResponseBody guildInviteRefuseAllResponseBody)
@@ -465,7 +465,7 @@ public partial class GameUIController
     public void SendGuildActiveJournal()
     {
         GuildActiveJournalCommandBody body = new GuildActiveJournalCommandBody();
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildActiveJournalCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildActiveJournal, true, false);
     }
 
     public void ResponseGuildActiveJournal(GuildActiveJournalResponseBody guildActiveJournalResponseBody)
@@ -476,7 +476,7 @@ public partial class GameUIController
     public void SendGuildChangeAutoJoin()
     {
         GuildChangeAutoJoinCommandBody body = new GuildChangeAutoJoinCommandBody();
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildChangeAutoJoinCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildChangeAutoJoin, true, false);
     }
 
     public void ResponseGuildChangeAutoJoin(GuildChangeAutoJoinResponseBody guildChangeAutoJoinResponseBody)
@@ -487,7 +487,7 @@ public partial class GameUIController
     public void SendGuildChangeAutoJoinRefused()
     {
         GuildChangeAutoJoinRefusedCommandBody body = new GuildChangeAutoJoinRefusedCommandBody();
-		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildChangeAutoJoinRefusedCommand, true, false);
+		SendGenericCommand(body, ClientCommon.ClientCommandName.GuildChangeAutoJoinRefused, true, false);
     }
 
     public void ResponseGuildChangeAutoJoinRefused(GuildChangeAutoJoinRefusedResponseBody guildChangeAutoJoinRefusedResponseBody)
@@ -500,7 +500,7 @@ public partial class GameUIController
         GuildChangeMemberGradeCommandBody body = new GuildChangeMemberGradeCommandBody();
         body.accountHeroId = nAccountHoerId;
         body.guildMemberGrade = nGrade;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildChangeMemberGradeCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildChangeMemberGrade, true, false);
     }
 
     public void ResponseGuildChangeMemberGrade(GuildChangeMemberGradeResponseBody guildChangeMemberGradeResponseBody)
@@ -512,7 +512,7 @@ public partial class GameUIController
     {
         GuildMandateCommandBody body = new GuildMandateCommandBody();
         body.accountHeroId = nAccountHeroId;
-        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildMandateCommand, true, false);
+        SendGenericCommand(body, ClientCommon.ClientCommandName.GuildMandate, true, false);
     }
 
     public void ResponseGuildMandate(GuildMandateResponseBody guildMandateResponseBody)

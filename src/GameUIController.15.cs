@@ -286,13 +286,13 @@ public partial class GameUIController
 
 			Chat newChat= new Chat
 			{
-				ChatType	= ChatType.System,
-				Message		= RTLService.RTL.Convert(message, RTLService.RTL.NumberFormat.Western),
+				ChatType	= Constants.eChattingType.SYSTEM,
+				Message		= RTLService.RTL.Convert(message, RTLService.RTL.NumberFormat.English),
 				ChatItemList= new ClientCommon.PacketData.PDChatItem[0]
 			};
 			
 			EventChat(newChat);
-			_view.EventSystemMessage(RTLService.RTL.Convert(gameNotice, RTLService.RTL.NumberFormat.Western));
+			_view.EventSystemMessage(RTLService.RTL.Convert(gameNotice, RTLService.RTL.NumberFormat.English));
 		}
 	}
 
@@ -734,15 +734,15 @@ public partial class GameUIController
 		_view.DisplayToastMessage (sMessage, 0, ToastPosition.Center);
 	}
 
-	public void SendGenericCommand(ClientCommon.Body body, ClientCommon.ClientCommandName Name, bool bReliable, bool bEncrypt)
+	public void SendGenericCommand(ClientCommon.Body body, ClientCommon.ClientCommandName Name, bool bReliable = true, bool bEncrypt = false)
 	{
 		// The command name is recorded before sending.
 		Config.instance.ListSendedCommands.Add((short)Name);
 		OperationRequest request = new OperationRequest(); 
-		request.OperationCode = PhotonCode.OP_REQUEST;
+		request.OperationCode = (byte)ClientCommon.OperationCode.GenericCommand;
 		// The protocol id is always sent as 0. The scheme carries the command name, and the body
 		// is the raw serialized command.
-		request.Parameters = new Dictionary<byte, object>() { {PhotonField.SOCK_PROTOCOL_ID, 0L}, {PhotonField.FIELD_SCHEME, (short)Name}, {PhotonField.FIELD_BODY, ClientCommon.Body.SerializeRaw(body) } };
-		PhotonEngine.Instance.SendOp (request, bReliable, PhotonCode.RELIABLE_CHANNEL, bEncrypt);
+		request.Parameters = new Dictionary<byte, object>() { {(byte)ClientCommon.ParameterCode.AccountId, 0L}, {(byte)ClientCommon.ParameterCode.OperationSubCode, (short)Name}, {(byte)ClientCommon.ParameterCode.Body, ClientCommon.Body.SerializeRaw(body) } };
+		PhotonEngine.Instance.SendOp (request, bReliable, 0, bEncrypt);
 	}
 }

@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using HS.Network;
 using ClientCommon;
-using PacketData;
 using ClientCommon.CommandBody;
 using ClientCommon.ClientEventBody;
 using ClientCommon.ServerEventBody;
 using UnityEngine.Events;
-using HS.Framework;
 using ClientCommon.PacketData;
 
 public partial class GameUIController

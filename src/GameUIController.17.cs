@@ -160,7 +160,7 @@ public partial class GameUIController
 		chat.PartyAdvertisement = false;
 		
 		// The name is passed through RTL conversion before it is placed in the text.
-		string masterName = RTLService.RTL.Convert(body.masterName, RTLService.RTL.NumberFormat.ENGLISH, false);
+		string masterName = RTLService.RTL.Convert(body.masterName, RTLService.RTL.NumberFormat.English, false);
 		switch (body.dungeonType) {
 		case 1:
 			chat.Message = string.Format(Config.instance.Dic["INVITATION_DESC_0001"], masterName, Config.instance.Dic["INVITATION_NAME_0001"]);

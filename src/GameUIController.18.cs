@@ -18,7 +18,7 @@ public partial class GameUIController {
     {
         MountBreathEnchantCommandBody commandBody = new MountBreathEnchantCommandBody();
         commandBody.breathId = nBreathId;
-        SendGenericCommand(commandBody, ClientCommandName.C_MOUNT_BREATH_ENCHANT, true);
+        SendGenericCommand(commandBody, ClientCommandName.MountBreathEnchant, true);
     }
 
     public void ResponseMountBreathEnchant(MountBreathEnchantResponseBody response)
@@ -43,7 +43,7 @@ public partial class GameUIController {
     {
         MountBreathEvolveCommandBody commandBody = new MountBreathEvolveCommandBody();
         commandBody.breathId = nBreathId;
-        SendGenericCommand(commandBody, ClientCommandName.C_MOUNT_BREATH_EVOLVE, true);
+        SendGenericCommand(commandBody, ClientCommandName.MountBreathEvolve, true);
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public partial class GameUIController {
     {
         MountAdditionalEnchantCommandBody commandBody = new MountAdditionalEnchantCommandBody();
         commandBody.enchantId = nEnchantId;
-        SendGenericCommand(commandBody, ClientCommandName.C_MOUNT_ADDITIONAL_ENCHANT, true);
+        SendGenericCommand(commandBody, ClientCommandName.MountAdditionalEnchant, true);
     }
 
     public void ResponseMountAdditionalEnchant(MountAdditionalEnchantResponseBody response)
@@ -101,7 +101,7 @@ public partial class GameUIController {
     public void SendActivateNewServerEvent()
     {
         NewServerEventActivateCommandBody commandBody = new NewServerEventActivateCommandBody();
-        SendGenericCommand(commandBody, ClientCommandName.C_NEWSERVER_EVENT_ACTIVATE, true);
+        SendGenericCommand(commandBody, ClientCommandName.NewServerEventActivate, true);
     }
 
     public void ResponseActivateNewServerEvent(NewServerEventActivateResponseBody response)
@@ -129,7 +129,7 @@ public partial class GameUIController {
     {
         NewServerEventRewardReceiveCommandBody commandBody = new NewServerEventRewardReceiveCommandBody();
         commandBody.day = nDay;
-        SendGenericCommand(commandBody, ClientCommandName.C_NEWSERVER_REWARD_RECEIVE, true);
+        SendGenericCommand(commandBody, ClientCommandName.NewServerEventRewardReceive, true);
     }
 
     public void ResponseNewServerEventRewardReceive(NewServerEventRewardReceiveResponseBody response)
@@ -170,7 +170,7 @@ public partial class GameUIController {
     {
         ReviewRegisterCommandBody commandBody = new ReviewRegisterCommandBody();
         commandBody.satisfaction = nSatisfaction;
-        SendGenericCommand(commandBody, ClientCommandName.C_REVIEW_REGISTER, true);
+        SendGenericCommand(commandBody, ClientCommandName.ReviewRegister, true);
     }
 
 
@@ -179,7 +179,7 @@ public partial class GameUIController {
         CostumeProductBuyCommandBody commandBody = new CostumeProductBuyCommandBody();
         commandBody.masterId = nMasterId;
         commandBody.productId = nProductId;
-        SendGenericCommand(commandBody, ClientCommandName.C_COSTUME_PRODUCT_BUY, true);
+        SendGenericCommand(commandBody, ClientCommandName.CostumeProductBuy, true);
     }
 
     public void ResponseCostumeProductBuy(ClientCommon.CommandBody.CostumeProductBuyResponseBody response)
@@ -268,7 +268,7 @@ public partial class GameUIController {
         m_nTempSlotNo = nSlotNo;
         UseCostumeCollectionDesignationTicketCommandBody commandBody = new UseCostumeCollectionDesignationTicketCommandBody();
         commandBody.slotNo = nSlotNo;
-        SendGenericCommand(commandBody, ClientCommandName.C_COSTUME_COLLECTION_USE_DESIGNATION_TICKET, true);
+        SendGenericCommand(commandBody, ClientCommandName.UseCostumeCollectionDesignationTicket, true);
     }
 
     public void ResponseUseCostumeCollectionDesignationTicket(ClientCommon.CommandBody.UseCostumeCollectionDesignationTicketResponseBody response)

@@ -3,13 +3,6 @@ using System.Collections.Generic;
 
 public partial class GameUIController
 {
-	public GameUI _view;
-	bool m_bAuto;
-
-	string m_sTempAccountHeroGearId;
-
-	int m_nRequiredBattlePower;
-
 	public void SendInitStat()
 	{
 		UnityEngine.Debug.Log("SendInit");
@@ -84,7 +77,6 @@ public partial class GameUIController
 		SendGenericCommand(commandBody, ClientCommon.ClientCommandName.EquipGear, !ONLY_TEST);
 	}
 
-	int m_nTempSlotId;
 	/// <summary>
 	/// Applies the server's EquipGear reply using the slot and gear id stored by SendEquipGear.
 	/// nArrInvenSlot holds the inventory slot numbers the server gave to the pieces pushed out, in
@@ -240,7 +232,6 @@ public partial class GameUIController
 	}
 
 
-	List<Chat> m_chatList;
 	public void SendChat(byte chatType, string sMsg, ClientCommon.PacketData.PDChatItem[] chatItemList)
 	{
 		ClientCommon.ClientEventBody.CEBChatEventBody eventBody = new ClientCommon.ClientEventBody.CEBChatEventBody();
@@ -745,14 +736,14 @@ public partial class GameUIController
 	bool CheckPartyDungeonEnterCommandSended()
 	{
 		// 해당 기능을 수행하는 명령어 전송중 판단 Code
-		if (Config.instance.ListSendedCommands.Contains((short)103) ||
-			Config.instance.ListSendedCommands.Contains((short)104) ||
+		if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.FallenCityCreate) ||
+			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.FallenCityEnter) ||
 			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.CursedDockCreate) ||
 			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.CursedDockEnter) ||
-			Config.instance.ListSendedCommands.Contains((short)111) ||
-			Config.instance.ListSendedCommands.Contains((short)112) ||
-			Config.instance.ListSendedCommands.Contains((short)119) ||
-			Config.instance.ListSendedCommands.Contains((short)120))
+			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.SecretChamberCreate) ||
+			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.SecretChamberEnter) ||
+			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.SkyDungeonCreate) ||
+			Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.SkyDungeonEnter))
 		{
 			return true;
 		}

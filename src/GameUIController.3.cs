@@ -5,7 +5,6 @@ using ClientCommon;
 using System;
 using LitJson;
 using DG.Tweening;
-using RTL;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
 

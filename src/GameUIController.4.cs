@@ -660,7 +660,7 @@ public partial class GameUIController {
 		body.subMaterialItemId = nSubMaterialItemId;
 		body.bOwnFirstUse = bUseOwn;
 
-		SendGenericCommand(body, ClientCommandName.UltimateGearEnchant);
+		SendGenericCommand(body, ClientCommandName.UltimateGearNormalEnchant);
 	}
 
 	public void ResponseEnchantGear(EnchantGearResponseBody enchantGearResponseBody)

@@ -1,7 +1,6 @@
 using System;using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using RTL;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
@@ -14,7 +13,7 @@ public partial class GameUIController
         EquipSkillCommandBody body = new EquipSkillCommandBody();
         body.skillSlotId = nSlotId;
         body.skillId = nSkillId;
-        SendGenericCommand(body, ClientCommandName.EQUIP_SKILL, true, false);
+        SendGenericCommand(body, ClientCommandName.EquipSkill, true, false);
     }
 
     public void ResponseEquipSkill(EquipSkillResponseBody equipSkillResponseBody)
@@ -37,7 +36,7 @@ public partial class GameUIController
         body.inventorySlotNo = nInvenSlotNo;
         body.divideCount = nCnt;
 
-        SendGenericCommand(body, ClientCommandName.DIVIDE_INVENTORY_ITEM, true, false);
+        SendGenericCommand(body, ClientCommandName.DivideInventoryItem, true, false);
     }
 
     public void ResponseDivideInventoryItem(DivideInventoryItemResponseBody response)
@@ -66,7 +65,7 @@ public partial class GameUIController
         Config.instance.SelectedPlayCharacter.InventoryList.Add(newSlot);
         // Only PROP slots whose item type opens a use popup join MarbleInventorySlotList, so the
         // popup list stays a subset of the inventory.
-        if (tmpSlot.SlotItemType == (int)ClientCommon.Enums.InventoryItemType.PROP && IsItemUsePopup(item.Item.ItemType))
+        if (tmpSlot.SlotItemType == (int)InventoryItemType.Item && IsItemUsePopup(item.Item.ItemType))
         {
             MarbleInventorySlotList.Add(newSlot);
         }
@@ -83,7 +82,7 @@ public partial class GameUIController
         SellInventoryItemCommandBody body = new SellInventoryItemCommandBody();
         body.targetItemSlotNo = nInvenSlotNo;
         body.sellCount = nCnt;
-        SendGenericCommand(body, ClientCommandName.SELL_INVENTORY_ITEM, true, false);
+        SendGenericCommand(body, ClientCommandName.SellInventoryItem, true, false);
     }
 
     public void ResponseSellInventoryItem(SellInventoryItemResponseBody response)
@@ -93,7 +92,7 @@ public partial class GameUIController
         // -1 marks a non-PROP slot; the illustration check below runs only when a real item id was
         // read.
         int nItemId = -1;
-        if (curSlot.SlotItemType == (int)ClientCommon.Enums.InventoryItemType.PROP)
+        if (curSlot.SlotItemType == (int)InventoryItemType.Item)
             nItemId = ((HeroItem)curSlot.SlotItem).ItemId;
 
         // When the sold count is the whole stack or more, the slot is removed rather than left at
@@ -138,7 +137,7 @@ public partial class GameUIController
         _view.SaveCurrentBattlePower();
 
         AcquireTraditionCommandBody body = new AcquireTraditionCommandBody();
-        SendGenericCommand(body, ClientCommandName.ACQUIRE_TRADITION, true, false);
+        SendGenericCommand(body, ClientCommandName.AcquireTradition, true, false);
     }
 
     public void ResponseAcquireTradition(AcquireTraditionResponseBody response)
@@ -169,7 +168,7 @@ public partial class GameUIController
 
         ExtendInventorySlotCommandBody body = new ExtendInventorySlotCommandBody();
         body.extendInventorySlotNo = nSlotNo;
-        SendGenericCommand(body, ClientCommandName.EXTEND_INVENTORY_SLOT, true, false);
+        SendGenericCommand(body, ClientCommandName.ExtendInventorySlot, true, false);
     }
 
     public void ResponseExtendInventorySlot(ExtendInventorySlotResponseBody response)
@@ -193,7 +192,7 @@ public partial class GameUIController
 
         ExtendWarehouseSlotCommandBody body = new ExtendWarehouseSlotCommandBody();
         body.extendWarehouseSlotNo = nSlotNo;
-        SendGenericCommand(body, ClientCommandName.EXTEND_WAREHOUSE_SLOT, true, false);
+        SendGenericCommand(body, ClientCommandName.ExtendWarehouseSlot, true, false);
     }
 
     public void ResponseExtendWarehouseSlot(ExtendWarehouseSlotResponseBody response)
@@ -212,7 +211,7 @@ public partial class GameUIController
     {
         AccountHeroInfoCommandBody body = new AccountHeroInfoCommandBody();
         body.accountHeroId = nAccountHeroId;
-        SendGenericCommand(body, ClientCommandName.ACCOUNT_HERO_INFO, true, false);
+        SendGenericCommand(body, ClientCommandName.AccountHeroInfo, true, false);
     }
 
     public void ResponseAccountHeroInfo(AccountHeroInfoResponseBody accountHeroInfoResponseBody)
@@ -251,7 +250,7 @@ public partial class GameUIController
 
         UseHPPotionCommandBody body = new UseHPPotionCommandBody();
         body.useItemInventorySlotNo = nSlotNo;
-        SendGenericCommand(body, ClientCommandName.USE_HP_POTION, true, false);
+        SendGenericCommand(body, ClientCommandName.UseHPPotion, true, false);
     }
 
     public void ResponseUseHPPotion(int nRetCd, UseHPPotionResponseBody response)
@@ -364,7 +363,7 @@ public partial class GameUIController
         body.productId = productId;
         body.count = count;
 
-        SendGenericCommand(body, ClientCommandName.BUY_PRODUCT, true);
+        SendGenericCommand(body, ClientCommandName.BuyProduct, true);
     }
 
     public void ResponseBuyProduct(BuyProductResponseBody buyProduct, int returnCode = -1)
@@ -386,13 +385,13 @@ public partial class GameUIController
 
             for (int i = 0; i < buyProduct.changedInventorySlots.Length; i++)
             {
-                if (buyProduct.changedInventorySlots[i].inventoryItemType == (int)ClientCommon.Enums.InventoryItemType.PROPERTY_ACCOUNT_HERO_GEAR)
+                if (buyProduct.changedInventorySlots[i].inventoryItemType == (int)InventoryItemType.Gear)
                 {
                     // Gear is not created from the reply. It must already exist in the snapshot
                     // with a matching gear id, compared as a string, and is added again under the
                     // new slot number.
-                    HeroGear gear = inventoryList.Find(a => a.SlotItemType == (int)ClientCommon.Enums.InventoryItemType.PROPERTY_ACCOUNT_HERO_GEAR && ((HeroGear)a.SlotItem).AccountHeroGearId == buyProduct.changedInventorySlots[i].eq_accountHeroGearId.ToString()).SlotItem as HeroGear;
-                    Config.instance.SelectedPlayCharacter.InventoryList.Add(new InventorySlot() { SlotNo = buyProduct.changedInventorySlots[i].slotNo, SlotItemType = (int)ClientCommon.Enums.InventoryItemType.PROPERTY_ACCOUNT_HERO_GEAR, SlotItem = gear, Count = 1 });
+                    HeroGear gear = inventoryList.Find(a => a.SlotItemType == (int)InventoryItemType.Gear && ((HeroGear)a.SlotItem).AccountHeroGearId == buyProduct.changedInventorySlots[i].eq_accountHeroGearId.ToString()).SlotItem as HeroGear;
+                    Config.instance.SelectedPlayCharacter.InventoryList.Add(new InventorySlot() { SlotNo = buyProduct.changedInventorySlots[i].slotNo, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
                     continue;
                 }
 
@@ -432,7 +431,7 @@ public partial class GameUIController
     {
         LimitedProductMasterInfoCommandBody body = new LimitedProductMasterInfoCommandBody();
 
-        SendGenericCommand(body, ClientCommandName.LIMITED_PRODUCT_MASTER_INFO, true);
+        SendGenericCommand(body, ClientCommandName.LimitedProductMasterInfo, true);
     }
 
     public void ResponseLimitedProductMasterInfo(LimitedProductMasterInfoResponseBody response)
@@ -505,7 +504,7 @@ public partial class GameUIController
         BuyLimitedProductCommandBody body = new BuyLimitedProductCommandBody();
         body.productId = m_nProductId = productId;
 
-        SendGenericCommand(body, ClientCommandName.BUY_LIMITED_PRODUCT, true);
+        SendGenericCommand(body, ClientCommandName.BuyLimitedProduct, true);
     }
 
     public void ResponseBuyLimitedProduct(BuyLimitedProductResponseBody _limitedProduct, int returnCode = -1)
@@ -530,7 +529,7 @@ public partial class GameUIController
             {
                 // Only PROP slots from this reply are applied here; other item types in the reply
                 // are ignored.
-                if (_limitedProduct.changedInventorySlots[i].inventoryItemType == (int)ClientCommon.Enums.InventoryItemType.PROP)
+                if (_limitedProduct.changedInventorySlots[i].inventoryItemType == (int)InventoryItemType.Item)
                 {
                     InventorySlot curSlot = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => a.SlotNo == _limitedProduct.changedInventorySlots[i].slotNo);
                     if (curSlot == null)
@@ -567,7 +566,7 @@ public partial class GameUIController
     {
         DailyExchangeProductBuyCountListCommandBody body = new DailyExchangeProductBuyCountListCommandBody();
 
-        SendGenericCommand(body, ClientCommandName.DAILY_EXCHANGE_PRODUCT_BUY_COUNT_LIST, true);
+        SendGenericCommand(body, ClientCommandName.DailyExchangeProductBuyCountList, true);
     }
 
     public void ResponseDailyExchangeProductBuyCountList(DailyExchangeProductBuyCountListResponseBody productList)
@@ -595,7 +594,7 @@ public partial class GameUIController
         DailyExchangeProductBuyCommandBody body = new DailyExchangeProductBuyCommandBody();
         body.productId = productId;
 
-        SendGenericCommand(body, ClientCommandName.DAILY_EXCHANGE_PRODUCT_BUY, true);
+        SendGenericCommand(body, ClientCommandName.DailyExchangeProductBuy, true);
     }
 
     public void ResponseDailyExchangeProductBuy(DailyExchangeProductBuyResponseBody _product, int responseCode = -1)
@@ -642,7 +641,7 @@ public partial class GameUIController
     {
         MagicPowderExchangeProductBuyCountListCommandBody body = new MagicPowderExchangeProductBuyCountListCommandBody();
 
-        SendGenericCommand(body, ClientCommandName.MAGIC_POWDER_EXCHANGE_PRODUCT_BUY_COUNT_LIST, true);
+        SendGenericCommand(body, ClientCommandName.MagicPowderExchangeProductBuyCountList, true);
     }
 
     public void ResponseMagicPowderMagicPowderExchangeProductBuyCountList(MagicPowderExchangeProductBuyCountListResponseBody productList)
@@ -670,7 +669,7 @@ public partial class GameUIController
         MagicPowderExchangeProductBuyCommandBody body = new MagicPowderExchangeProductBuyCommandBody();
         body.productId = productId;
 
-        SendGenericCommand(body, ClientCommandName.MAGIC_POWDER_EXCHANGE_PRODUCT_BUY, true);
+        SendGenericCommand(body, ClientCommandName.MagicPowderExchangeProductBuy, true);
     }
     #endregion
 }

@@ -6,10 +6,7 @@ using LitJson;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 
-using RTL;
 using ClientCommon;
-using ClientCommon.NPC;
-using ThirdPartyAPIs;
 using Object = UnityEngine.Object;
 using ClientCommon.CommandBody;
 
@@ -28,16 +25,16 @@ public partial class GameUIController
 			for (int i = 0; i < product.changedInventorySlots.Length; i++)
 			{
 				InventorySlot slot = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => a.SlotNo == product.changedInventorySlots[i].slotNo);
-				if (product.changedInventorySlots[i].inventoryItemType == (int)Enums.InventoryItemType.InventoryGear)
+				if (product.changedInventorySlots[i].inventoryItemType == (int)InventoryItemType.Gear)
 				{
 					// Every gear-type changed slot in this reply is built from the single
 					// accountHeroGear in the body.
 					HeroGear hg = MakeHeroGear(product.accountHeroGear);
 					// A gear entry goes into a new slot with a count of 1.
-					InventorySlot newslot = new InventorySlot{ SlotNo = product.changedInventorySlots[i].slotNo, SlotItemType = (int)Enums.InventoryItemType.InventoryGear, SlotItem = hg, Count = 1 };
+					InventorySlot newslot = new InventorySlot{ SlotNo = product.changedInventorySlots[i].slotNo, SlotItemType = (int)InventoryItemType.Gear, SlotItem = hg, Count = 1 };
 					Config.instance.SelectedPlayCharacter.InventoryList.Add(newslot);
 				}
-				else if (product.changedInventorySlots[i].inventoryItemType == (int)Enums.InventoryItemType.InventoryItem)
+				else if (product.changedInventorySlots[i].inventoryItemType == (int)InventoryItemType.Item)
 				{
 					if (slot == null)
 					{
@@ -153,15 +150,15 @@ public partial class GameUIController
 			for (int i = 0; i < product.changedInventorySlots.Length; i++)
 			{
 				InventorySlot slot = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => a.SlotNo == product.changedInventorySlots[i].slotNo);
-				if (product.changedInventorySlots[i].inventoryItemType == (int)Enums.InventoryItemType.InventoryGear)
+				if (product.changedInventorySlots[i].inventoryItemType == (int)InventoryItemType.Gear)
 				{
 					// Gear slots are built from the single accountHeroGear in the reply, in the
 					// same way as the magic powder purchase.
 					HeroGear hg = MakeHeroGear(product.accountHeroGear);
-					InventorySlot newslot = new InventorySlot{ SlotNo = product.changedInventorySlots[i].slotNo, SlotItemType = (int)Enums.InventoryItemType.InventoryGear, SlotItem = hg, Count = 1 };
+					InventorySlot newslot = new InventorySlot{ SlotNo = product.changedInventorySlots[i].slotNo, SlotItemType = (int)InventoryItemType.Gear, SlotItem = hg, Count = 1 };
 					Config.instance.SelectedPlayCharacter.InventoryList.Add(newslot);
 				}
-				else if (product.changedInventorySlots[i].inventoryItemType == (int)Enums.InventoryItemType.InventoryItem)
+				else if (product.changedInventorySlots[i].inventoryItemType == (int)InventoryItemType.Item)
 				{
 					if (slot == null)
 					{

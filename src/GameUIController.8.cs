@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using RappelzR2;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 using ClientCommon.CommandBody;
@@ -16,7 +15,7 @@ public partial class GameUIController {
         FriendAddRecommendCommandBody fs = new FriendAddRecommendCommandBody ();
         fs.friendAccountHeroIds = nAccountHeroIdArr;
 
-        SendGenericCommand(fs, ClientCommon.ClientCommandName.FRIEND_ADD_RECOMMENDED, true, false);
+        SendGenericCommand(fs, ClientCommon.ClientCommandName.FriendAddRecommend, true, false);
     }
 
     public void ResponseFriendAddRecommend(FriendAddRecommendResponseBody friendAddRecommendResponseBody) {
@@ -35,7 +34,7 @@ public partial class GameUIController {
         fs.name = sName;
         fs.type = nType;
 
-        SendGenericCommand(fs, ClientCommon.ClientCommandName.FRIEND_ADD_TO_NAME, true, false);
+        SendGenericCommand(fs, ClientCommon.ClientCommandName.FriendAddToName, true, false);
     }
 
     public void ResponseFriendAddToName(FriendAddToNameResponseBody friendAddToNameResponseBody) {
@@ -52,7 +51,7 @@ public partial class GameUIController {
         FriendDeleteCommandBody fs = new FriendDeleteCommandBody ();
         fs.accountHeroId = nAccountHeroId;
 
-        SendGenericCommand(fs, ClientCommon.ClientCommandName.FRIEND_DELETE, true, false);
+        SendGenericCommand(fs, ClientCommon.ClientCommandName.FriendDelete, true, false);
     }
 
     public void ResponseFriendDelete(FriendDeleteResponseBody friendDeleteResponseBody) {
@@ -74,14 +73,14 @@ public partial class GameUIController {
     public void SendCostumeCollectionApply() {
         CostumeCollectionApplyCommandBody cs = new CostumeCollectionApplyCommandBody();
 
-        SendGenericCommand (cs, ClientCommon.ClientCommandName.COSTUME_COLLECTION_APPLY, true, false);
+        SendGenericCommand (cs, ClientCommon.ClientCommandName.CostumeCollectionApply, true, false);
     }
 
     public void SendCostumeCollectionShuffle()
     {
         CostumeCollectionShuffleCommandBody cs = new CostumeCollectionShuffleCommandBody ();
 
-        SendGenericCommand (cs, ClientCommon.ClientCommandName.COSTUME_COLLECTION_SHUFFLE, true, false);
+        SendGenericCommand (cs, ClientCommon.ClientCommandName.CostumeCollectionShuffle, true, false);
     }
     #endregion
 
@@ -90,7 +89,7 @@ public partial class GameUIController {
         PetCollectionActivateCommandBody ps = new PetCollectionActivateCommandBody ();
         ps.petCollectionId = nPetCollectionId;
 
-        SendGenericCommand(ps, ClientCommon.ClientCommandName.PET_COLLECTION_ACTIVATE, true, false);
+        SendGenericCommand(ps, ClientCommon.ClientCommandName.PetCollectionActivate, true, false);
     }
     #endregion
 
@@ -98,7 +97,7 @@ public partial class GameUIController {
     public void SendTradeBegin(int nHeroId) {
         TradeBeginCommandBody ts = new TradeBeginCommandBody ();
         ts.accountHeroId = nHeroId;
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_BEGIN, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeBegin, true, false);
     }
 
     public void ResponseTradeBegin() {
@@ -107,7 +106,7 @@ public partial class GameUIController {
 
     public void SendTradeAccept() {
         TradeAcceptCommandBody ts = new TradeAcceptCommandBody ();
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_ACCEPT, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeAccept, true, false);
     }
 
     public void ResponseTradeAccept() {
@@ -116,7 +115,7 @@ public partial class GameUIController {
 
     public void SendTradeReject() {
         TradeRejectCommandBody ts = new TradeRejectCommandBody ();
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_REJECT, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeReject, true, false);
     }
 
     public void ResponseTradeReject() {
@@ -131,7 +130,7 @@ public partial class GameUIController {
         m_nTmpCnt = Config.instance.SelectedPlayCharacter.InventoryList.Find (match => match.SlotNo == nSlotNo).Count;
         TradeRegisterInventoryCommandBody ts = new TradeRegisterInventoryCommandBody ();
         ts.slotNo = nSlotNo;
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_REGISTER_INVENTORY, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeRegisterInventory, true, false);
     }
 
     public void ResponseTradeRegisterInventory(TradeRegisterInventoryResponseBody response) {
@@ -181,7 +180,7 @@ public partial class GameUIController {
     public void SendTradeRegisterGold(long lGold) {
         TradeRegisterGoldCommandBody ts = new TradeRegisterGoldCommandBody ();
         ts.gold = lGold;
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_REGISTER_GOLD, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeRegisterGold, true, false);
     }
 
     public void ResponseTradeRegisterGold() {
@@ -192,7 +191,7 @@ public partial class GameUIController {
         TradeDeleteInventoryCommandBody ts = new TradeDeleteInventoryCommandBody ();
         ts.tradeSlotNo = nSlotNo;
         m_nDealSlotNo = nSlotNo;
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_DELETE_INVENTORY, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeDeleteInventory, true, false);
     }
 
     public void ResponseTradeDeleteInventory(TradeDeleteInventoryResponseBody response) {
@@ -222,7 +221,7 @@ public partial class GameUIController {
 
     public void SendTradeCancel() {
         TradeCancelCommandBody ts = new TradeCancelCommandBody ();
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_CANCEL, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeCancel, true, false);
     }
 
     public void ResponseTradeCancel(TradeCancelResponseBody response) {
@@ -247,7 +246,7 @@ public partial class GameUIController {
 
     public void SendTradeLock() {
         TradeLockCommandBody ts = new TradeLockCommandBody ();
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_LOCK, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeLock, true, false);
     }
 
     public void ResponseTradeLock() {
@@ -256,7 +255,7 @@ public partial class GameUIController {
 
     public void SendTradeConfirm() {
         TradeConfirmCommandBody ts = new TradeConfirmCommandBody ();
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_CONFIRM, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeConfirm, true, false);
     }
 
     public void ResponseTradeConfirm() {
@@ -265,7 +264,7 @@ public partial class GameUIController {
 
     public void SendTradeConfirmCancel() {
         TradeConfirmCancelCommandBody ts = new TradeConfirmCancelCommandBody ();
-        SendGenericCommand(ts, ClientCommon.ClientCommandName.TRADE_CONFIRM_CANCEL, true, false);
+        SendGenericCommand(ts, ClientCommon.ClientCommandName.TradeConfirmCancel, true, false);
     }
 
     public void ResponseTradeConfirmCancel() {
@@ -482,7 +481,7 @@ public partial class GameUIController {
         AcquireVipLevelRewardCommandBody vls = new AcquireVipLevelRewardCommandBody ();
         m_nSelectedVip = nSelectedVip;
         vls.vipLevel = nSelectedVip;
-        SendGenericCommand(vls, ClientCommon.ClientCommandName.VIP_AQUIRED, true, false);
+        SendGenericCommand(vls, ClientCommon.ClientCommandName.AcquireVipLevelReward, true, false);
     }
 
     public void ResponseAcquireVipLevelReward(AcquireVipLevelRewardResponseBody response) {
@@ -580,7 +579,7 @@ public partial class GameUIController {
         smp.nSearchGrade = nSearchGrade;
         smp.sSearch = sSearchWord;
 
-        SendGenericCommand(smp, ClientCommon.ClientCommandName.SEARCH_MARKET_PRODUCTS, true, false);
+        SendGenericCommand(smp, ClientCommon.ClientCommandName.SearchMarketProducts, true, false);
     }
 
     public void ResponseSearchMarketProducts(SearchMarketProductsResponseBody searchMarketProductsResponseBody) {
@@ -592,7 +591,7 @@ public partial class GameUIController {
         // The Guid constructor throws FormatException or ArgumentNullException if productId is not
         // a valid GUID string. The same holds for the other market product calls.
         gd.productId = new Guid (productId);
-        SendGenericCommand(gd, ClientCommon.ClientCommandName.GEAR_DETAIL_MARKET_PRODUCT, true, false);
+        SendGenericCommand(gd, ClientCommon.ClientCommandName.GearDetailMarketProduct, true, false);
     }
 
     public void ResponseGearDetailMarketProduct(GearDetailMarketProductResponseBody gearDetailMarketProductResponseBody) {
@@ -605,7 +604,7 @@ public partial class GameUIController {
     public void SendPetDetailMarketProduct(string productId) {
         PetDetailMarketProductCommandBody pd = new PetDetailMarketProductCommandBody ();
         pd.productId = new System.Guid (productId);
-        SendGenericCommand(pd, ClientCommon.ClientCommandName.PET_DETAIL_MARKET_PRODUCT, true, false);
+        SendGenericCommand(pd, ClientCommon.ClientCommandName.PetDetailMarketProduct, true, false);
     }
 
     public void ResponsePetDetailMarketProduct(PetDetailMarketProductResponseBody petDetailMarketProductResponseBody) {
@@ -616,7 +615,7 @@ public partial class GameUIController {
     public void SendBuyMarketProduct(string productId) {
         BuyMarketProductCommandBody bm = new BuyMarketProductCommandBody ();
         bm.productId = new System.Guid (productId);
-        SendGenericCommand(bm, ClientCommon.ClientCommandName.BUY_MARKET_PRODUCT, true, false);
+        SendGenericCommand(bm, ClientCommon.ClientCommandName.BuyMarketProduct, true, false);
     }
 
     public void ResponseBuyMarketProduct(BuyMarketProductResponseBody buyMarketProductResponseBody) {
@@ -724,7 +723,7 @@ public partial class GameUIController {
             ap.accountHeroPetId = new System.Guid (Config.instance.SelectedPlayCharacter.PetInventorySlotList.Find(match=>match.SlotNo==nInvenSlotNo).HeroPet.AccountHeroPetId);
         }
 
-        SendGenericCommand (ap, ClientCommon.ClientCommandName.ADD_MARKET_PRODUCT, true, false);
+        SendGenericCommand (ap, ClientCommon.ClientCommandName.AddMarketProduct, true, false);
     }
     #endregion
 }

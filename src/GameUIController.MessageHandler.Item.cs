@@ -195,7 +195,7 @@ public class UseGuildPointHandler : PhotonOperationHandler
         else if (response.ReturnCode == 101)
         {
             // Toast is drawn through the controller's view with the default duration, centered.
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -232,7 +232,7 @@ public class UseGoldBarHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -269,7 +269,7 @@ public class UseGoldPocketHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -343,7 +343,7 @@ public class UseNormalFPPotionHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -375,7 +375,7 @@ public class UseFPPotionHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 102)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -411,7 +411,7 @@ public class UseMarbleHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -447,7 +447,7 @@ public class UseNormalStarEssensePocketHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -481,7 +481,7 @@ public class UseStarEssensePocketHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -517,7 +517,7 @@ public class UseMagicPowderBundleHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -556,7 +556,7 @@ public class UseFameSealHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -595,7 +595,7 @@ public class UseHighRankAchieveSealHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -667,7 +667,7 @@ public class UseHeartHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -703,7 +703,7 @@ public class UseUniqueGearTicketHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -740,13 +740,13 @@ public class UsePatternScrollHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
             // Every other failure shows the raw code, e.g. "ERROR:105", so no code passes silently
             // here.
-            _controller._view.DisplayToastMessage("ERROR:" + response.ReturnCode, (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage("ERROR:" + response.ReturnCode, (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -779,7 +779,7 @@ public class UseOwnDiaPocketHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -819,7 +819,7 @@ public class WarehouseDepositGoldHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -857,7 +857,7 @@ public class WarehouseWithdrawGoldHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -896,7 +896,7 @@ public class WarehouseDepositItemHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 102)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }
@@ -938,7 +938,7 @@ public class WarehouseWithdrawItemHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 102)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
     }
 }

@@ -1,12 +1,8 @@
 using System;
 using ClientCommon;
-using ClientCommon.ServerEvent;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using ClientCommon.WebService;
 using ExitGames.Client.Photon;
-using GlobalDefine;
-using RTLocalization;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -39,7 +35,7 @@ public class UseExpTicketHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
         }
         else
         {
@@ -81,7 +77,7 @@ public class UseElixrHandler : PhotonOperationHandler
         }
         else if (response.ReturnCode == 101)
         {
-            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)GlobalDefine.ConstDefine.ToastTime.DEFAULT, ToastPosition.Center);
+            _controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], (int)ToastType.Normal, ToastPosition.Center);
 
         }
         else

@@ -50,6 +50,7 @@ public partial class GameUIController
 	private string m_sTempAccountHeroGearId;
 	private int m_nRequiredBattlePower;
 	private bool m_bChapterComplete;
+	private const bool ONLY_TEST = false;	// 시험용 전송 여부 (false: 보통 전송)
 	
 	private string m_sFriendName = string.Empty;
 	

@@ -17,7 +17,7 @@ public class GearAttributeEnchantHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GearAttributeEnchant;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class GearAttributeEnchantHandler : PhotonOperationHandler
 
         // The body is decoded before the return code is checked, so every reply, failures
         // included, must carry a Body parameter.
-        CommandBody.GearAttributeEnchantResponseBody body = Body.DeserializeRaw<CommandBody.GearAttributeEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.GearAttributeEnchantResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GearAttributeEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {

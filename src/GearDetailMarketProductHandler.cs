@@ -17,7 +17,7 @@ public class GearDetailMarketProductHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GearDetailMarketProduct;
+            return 0;
         }
     }
 
@@ -30,7 +30,7 @@ public class GearDetailMarketProductHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GearDetailMarketProductResponseBody body = Body.DeserializeRaw<CommandBody.GearDetailMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GearDetailMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GearDetailMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGearDetailMarketProduct(body);
         }
     }

@@ -18,7 +18,7 @@ public class GearRuneEnchantHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GearRuneEnchant;
+            return 0;
         }
     }
 
@@ -28,7 +28,7 @@ public class GearRuneEnchantHandler : PhotonOperationHandler
 
         // Decoding comes before the return code check, so a failed reply also needs a Body
         // parameter.
-        CommandBody.GearRuneEnchantResponseBody body = Body.DeserializeRaw<CommandBody.GearRuneEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.GearRuneEnchantResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GearRuneEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {

@@ -18,6 +18,23 @@ public class GearType
         Name = Config.instance.Dic[sNameKey];
     }
 
+    // 장비 종류 ID (GearTypeId)
+    public const int WeaponRightSword = 1;
+    public const int WeaponBothSword = 2;
+    public const int WeaponRightBow = 3;
+    public const int WeaponRightStaff = 4;
+    public const int WeaponRightDistortion = 5;
+    public const int WeaponLeft = 6;
+    public const int Shield = 7;
+    public const int Armor = 8;
+    public const int Helm = 9;
+    public const int Glove = 10;
+    public const int Boots = 11;
+    public const int Necklace = 12;
+    public const int Ring = 13;
+    public const int Watch = 14;
+    public const int RELIC = 15;
+
     public int GearTypeId { get; private set; }
     public int Category { get; private set; }
     public string Name { get; private set; }

@@ -17,7 +17,7 @@ public class GetTimeHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GetTime;
+            return 0;
         }
     }
 
@@ -26,7 +26,7 @@ public class GetTimeHandler : PhotonOperationHandler
         Debug.Log("GetTimeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // Decoded before the success check, so a failed reply must still include a Body parameter.
-        CommandBody.GetTimeResponseBody body = Body.DeserializeRaw<CommandBody.GetTimeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.GetTimeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GetTimeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {

@@ -2,9 +2,7 @@ using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ClientEventBody;
 using ClientCommon.CommandBody;
-using ClientCommon.Data;
 using ClientCommon.ServerEventBody;
-using Photon;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,14 +37,14 @@ public class GoldDungeonController : InGameController
         // Inst returns whichever controller was built most recently.
         _instance = this;
 
-        OperationHandlers.Add((short)ClientCommandName.EnterGoldDungeon, new EnterGoldDungeonHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.GoldDungeonPlay, new EnterGoldDungeonHandler(this));
         OperationHandlers.Add((short)ClientCommandName.GoldDungeonMonsterRunAway, new GoldDungeonMonsterRunAwayHandler(this));
 
-        EventSubCodeHandlers.Add((short)ServerEventName.GoldDungeonClear, new GoldDungeonClearEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.GoldDungeonFail, new GoldDungeonFailEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.GoldDungeonExit, new GoldDungeonExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GoldDungeonClear, new GoldDungeonClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GoldDungeonFail, new GoldDungeonFailEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GoldDungeonExit, new GoldDungeonExitEventHandler(this));
 
-        EventSubCodeHandlers.Add((short)ServerEventName.GoldDungeonActivateWave, new GoldDungeonWaveStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GoldDungeonActivateWave, new GoldDungeonWaveStartEventHandler(this));
 
         // The enter command is sent from the constructor, before Init and before the character's
         // dungeon info is set below.
@@ -96,7 +94,7 @@ public class GoldDungeonController : InGameController
         nowServerTime.AddSeconds(Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup);
         nowServerTime = nowServerTime.Date;
 
-        SendGenericCommand(enterGoldDungeonCommandBody, ClientCommandName.EnterGoldDungeon, true);
+        SendGenericCommand(enterGoldDungeonCommandBody, ClientCommandName.GoldDungeonPlay, true);
     }
 
     public void SendExitDungeon()
@@ -111,7 +109,7 @@ public class GoldDungeonController : InGameController
         int nPortalId = 1;
 
         commandBody.portalId = nPortalId;
-        SendGenericCommand(commandBody, ClientCommandName.HeroPortalEnter);
+        SendGenericCommand(commandBody, ClientCommandName.EnterPortal);
     }
 
     public void SendGoldDungeonExitEvent()

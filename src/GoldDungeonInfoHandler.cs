@@ -17,7 +17,7 @@ public class GoldDungeonInfoHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GoldDungeonInfo;
+            return 0;
         }
     }
 
@@ -26,7 +26,7 @@ public class GoldDungeonInfoHandler : PhotonOperationHandler
         Debug.Log("GoldDungeonInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The body is decoded for every return code, even though only a success reply uses it.
-        CommandBody.GoldDungeonInfoResponseBody body = Body.DeserializeRaw<CommandBody.GoldDungeonInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.GoldDungeonInfoResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GoldDungeonInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ClientCommon.Data;
 
 /// <summary>
 /// Scene view for the gold dungeon: owns the controller, sets up the dungeon UI and spawns queued

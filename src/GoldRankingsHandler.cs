@@ -17,7 +17,7 @@ public class GoldRankingsHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GoldRankings;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class GoldRankingsHandler : PhotonOperationHandler
 
         // Decoding runs before the return code is checked, so failed replies must also carry a
         // Body parameter.
-        CommandBody.GoldRankingsResponseBody body = Body.DeserializeRaw<CommandBody.GoldRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.GoldRankingsResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GoldRankingsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {

@@ -60,9 +60,9 @@ public class GouthanMineController : InGameController
         OperationHandlers.Add((short)ClientCommandName.GouthanMineMiningStart, new GouthanMineMiningStartHandler(this));
         OperationHandlers.Add((short)ClientCommandName.GouthanMineMiningComplete, new GouthanMineMiningCompleteHandler(this));
         OperationHandlers.Add((short)ClientCommandName.GouthanMineExit, new GouthanMineExitHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.GouthanMineMineralAdd, new GouthanMineMineralAddEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.GouthanMineMiningComplete, new GouthanMineMiningCompleteEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventName.GouthanMineMiningStart, new GouthanMineMiningStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GouthanMineMineralAdd, new GouthanMineMineralAddEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GouthanMineMiningComplete, new GouthanMineMiningCompleteEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GouthanMineMiningStart, new GouthanMineMiningStartEventHandler(this));
 
         // The dungeon id and difficulty are fixed at 1 for the mine, and auto quest and auto move
         // are turned off on entry.

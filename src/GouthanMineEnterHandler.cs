@@ -22,7 +22,7 @@ public class GouthanMineEnterHandler : PhotonOperationHandler
     /// 코드
     /// </summary>
     public override byte Code {
-		get { return (byte)OperationCode.Command; }
+		get { return 0; }
 	}
 
     /// <summary>
@@ -33,8 +33,8 @@ public class GouthanMineEnterHandler : PhotonOperationHandler
 	{
 		UnityEngine.Debug.Log ("GouthanMineEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Any return code other than Normal leaves the mine and goes back to the previous scene.
-        if (response.ReturnCode == (short)Command.CommandReturnCode.Normal) {
-			byte[] responseBody = (byte[])response.Parameters [(byte)Command.ParameterKey.CommandResponseBody];
+        if (response.ReturnCode == (short)ReturnCode.Success) {
+			byte[] responseBody = (byte[])response.Parameters [(byte)ParameterCode.Body];
 			// An empty body with a Normal code is skipped, leaving the mine without craters.
 			if (responseBody != null) {
 				GouthanMineEnterResponseBody body = Body.DeserializeRaw<GouthanMineEnterResponseBody> (responseBody);

@@ -18,7 +18,7 @@ public class GouthanMineExitHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GouthanMineExit;
+            return 0;
         }
     }
 
@@ -32,7 +32,7 @@ public class GouthanMineExitHandler : PhotonOperationHandler
             // the controller.
             if(((byte[])response.Parameters[(byte)ParameterCode.Body]) != null)
             {
-				CommandBody.GouthanMineExitResponseBody body = Body.DeserializeRaw<CommandBody.GouthanMineExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+				ClientCommon.CommandBody.GouthanMineExitResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GouthanMineExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             	_controller.HandleGouthanMineExit(body.continentId, body.hp);
 			}
         }

@@ -13,7 +13,7 @@ public class GouthanMineMineralAddEventHandler : PhotonEventHandler
 
 	// 코드
 	public override byte Code {
-		get { return (byte)EventCode.ServerEvent; }
+		get { return 0; }
 	}
 
 	public override int? SubCode {
@@ -27,12 +27,12 @@ public class GouthanMineMineralAddEventHandler : PhotonEventHandler
     public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{
 		// The handler does nothing if the base controller is not a GouthanMineController.
-		GouthanMineController controller = _controller as GouthanMineController;
+		GouthanMineController controller = this.Controller as GouthanMineController;
 		if (controller != null) {
 			// The event body is read from the EventMessageBody parameter and then applied to the
 			// craters.
 			SEBGouthanMineMineralAddEventBody body = Body.DeserializeRaw<SEBGouthanMineMineralAddEventBody> (
-				                                        (byte[])eventData.Parameters [(byte)Event.ParameterKey.EventMessageBody]);
+				                                        (byte[])eventData.Parameters [(byte)ParameterCode.EventBody]);
 			controller.ReceiveGouthanMineMineralAddEvent (body);
 		}
 	}

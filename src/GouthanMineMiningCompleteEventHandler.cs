@@ -13,7 +13,7 @@ public class GouthanMineMiningCompleteEventHandler : PhotonEventHandler
 
 	// 코드
 	public override byte Code {
-		get { return (byte)EventCode.ServerEvent; }
+		get { return 0; }
 	}
 
 	public override int? SubCode {
@@ -27,12 +27,12 @@ public class GouthanMineMiningCompleteEventHandler : PhotonEventHandler
     public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{
 		// The handler does nothing if the base controller is not a GouthanMineController.
-		GouthanMineController controller = _controller as GouthanMineController;
+		GouthanMineController controller = this.Controller as GouthanMineController;
 		if (controller != null) {
 			// Another hero's mining completion updates the crater and collectors through the
 			// controller.
 			SEBGouthanMineMiningCompleteEventBody body = Body.DeserializeRaw<SEBGouthanMineMiningCompleteEventBody> (
-				                                             (byte[])eventData.Parameters [(byte)Event.ParameterKey.EventMessageBody]);
+				                                             (byte[])eventData.Parameters [(byte)ParameterCode.EventBody]);
 			controller.ReceiveGouthanMineMiningCompleteEvent (body);
 		}
 	}

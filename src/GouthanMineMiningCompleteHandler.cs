@@ -23,7 +23,7 @@ public class GouthanMineMiningCompleteHandler : PhotonOperationHandler
     /// </summary>
     public override byte Code
 	{
-		get { return (byte)OperationCode.Command; }
+		get { return 0; }
 	}
 
     /// <summary>
@@ -35,8 +35,8 @@ public class GouthanMineMiningCompleteHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log ("GouthanMineMiningCompleteHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only a Normal return code grants rewards; every other code is ignored, so the progress
 		// bar keeps running until its coroutine ends.
-		if (response.ReturnCode == (short)Command.CommandReturnCode.Normal) {
-			byte[] responseBody = (byte[])response.Parameters [(byte)Command.ParameterKey.CommandResponseBody];
+		if (response.ReturnCode == (short)ReturnCode.Success) {
+			byte[] responseBody = (byte[])response.Parameters [(byte)ParameterCode.Body];
 			// The body is deserialized without a null check, unlike the enter handler.
 			GouthanMineMiningCompleteResponseBody body = Body.DeserializeRaw<GouthanMineMiningCompleteResponseBody> (responseBody);
 			_controller.ReceiveGouthanMineMiningComplete (body);

@@ -13,7 +13,7 @@ public class GouthanMineMiningStartEventHandler : PhotonEventHandler
 
 	// 코드
 	public override byte Code {
-		get { return (byte)EventCode.ServerEvent; }
+		get { return 0; }
 	}
 
 	public override int? SubCode {
@@ -27,11 +27,11 @@ public class GouthanMineMiningStartEventHandler : PhotonEventHandler
     public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{
 		// The handler does nothing if the base controller is not a GouthanMineController.
-		GouthanMineController controller = _controller as GouthanMineController;
+		GouthanMineController controller = this.Controller as GouthanMineController;
 		if (controller != null) {
 			// The event gives the hero and mineral instance ids that the controller records.
 			SEBGouthanMineMiningStartEventBody body = Body.DeserializeRaw<SEBGouthanMineMiningStartEventBody> (
-				                                             (byte[])eventData.Parameters [(byte)Event.ParameterKey.EventMessageBody]);
+				                                             (byte[])eventData.Parameters [(byte)ParameterCode.EventBody]);
 			controller.ReceiveGouthanMineMiningStartEvent (body);
 		}
 	}

@@ -24,7 +24,7 @@ public class GouthanMineMiningStartHandler : PhotonOperationHandler
     /// </summary>
     public override byte Code
 	{
-		get { return (byte)OperationCode.Command; }
+		get { return 0; }
 	}
 
     /// <summary>
@@ -36,7 +36,7 @@ public class GouthanMineMiningStartHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log ("GouthanMineMiningStartHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The response carries no body; the controller uses the arrange id saved when the request
 		// was sent.
-		if (response.ReturnCode == (short)Command.CommandReturnCode.Normal) {
+		if (response.ReturnCode == (short)ReturnCode.Success) {
             // Smoke and the progress bar start only when the server accepts, and nothing happens
             // on failure.
             _controller.ReceiveGouthanMineMiningStart();

@@ -17,7 +17,7 @@ public class GuildActiveJournalHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GuildActiveJournal;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class GuildActiveJournalHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GuildActiveJournalResponseBody body = Body.DeserializeRaw<CommandBody.GuildActiveJournalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GuildActiveJournalResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GuildActiveJournalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGuildActiveJournal(body);
         }
 		else if(response.ReturnCode == 101)

@@ -17,7 +17,7 @@ public class GuildApplyAcceptHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GuildApplyAccept;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class GuildApplyAcceptHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GuildApplyAcceptResponseBody body = Body.DeserializeRaw<CommandBody.GuildApplyAcceptResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GuildApplyAcceptResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GuildApplyAcceptResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGuildApplyAccept(body);
         }
 		else

@@ -17,7 +17,7 @@ public class GuildApplyHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GuildApply;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class GuildApplyHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GuildApplyResponseBody body = Body.DeserializeRaw<CommandBody.GuildApplyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GuildApplyResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GuildApplyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGuildApply(body);
         }
 		else

@@ -17,7 +17,7 @@ public class GuildApplyRefuseAllHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GuildApplyRefuseAll;
+            return 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class GuildApplyRefuseAllHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GuildApplyRefuseAllResponseBody body = Body.DeserializeRaw<CommandBody.GuildApplyRefuseAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GuildApplyRefuseAllResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GuildApplyRefuseAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGuildApplyRefuseAll(body);
         }
         else

@@ -17,7 +17,7 @@ public class GuildApplyRefuseHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GuildApplyRefuse;
+            return 0;
         }
     }
 
@@ -30,7 +30,7 @@ public class GuildApplyRefuseHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GuildApplyRefuseResponseBody body = Body.DeserializeRaw<CommandBody.GuildApplyRefuseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GuildApplyRefuseResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GuildApplyRefuseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGuildApplyRefuse(body);
         }
         else

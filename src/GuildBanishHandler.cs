@@ -17,7 +17,7 @@ public class GuildBanishHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.GuildBanish;
+            return 0;
         }
     }
 
@@ -27,7 +27,7 @@ public class GuildBanishHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            CommandBody.GuildBanishResponseBody body = Body.DeserializeRaw<CommandBody.GuildBanishResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+            ClientCommon.CommandBody.GuildBanishResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GuildBanishResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseGuildBanish(body);
         }
 		else if (response.ReturnCode == 101)

@@ -14,7 +14,7 @@ public class GuildBanishedEventHandler : PhotonEventHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.ServerEventCode.GUILD_BANISHED;
+			return 0;
 		}
 	}
 	
@@ -31,7 +31,7 @@ public class GuildBanishedEventHandler : PhotonEventHandler
 		// Without a controller the event is only logged and its body is never decoded.
 		if(_controller != null)
 		{
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildBanishedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.EventParameterCode.EVENT_BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildBanishedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			_controller.ResponseGuildBanishedEvent(body);
 
 		}

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using ClientCommon;
-using Assets.Scripts.Framework;
-using Assets.Scripts.Framework.Flight;
 
 /// <summary>
 /// Settings for the guild battlefield mission plus the hero's play counts, admission flags and

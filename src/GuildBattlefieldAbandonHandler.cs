@@ -14,18 +14,18 @@ public class GuildBattlefieldAbandonHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_ABANDON;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildBattlefieldAbandonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldAbandonResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldAbandonResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildBattlefieldAbandon(body);
 		}
 		else
@@ -34,15 +34,15 @@ public class GuildBattlefieldAbandonHandler : PhotonOperationHandler
 			// log line and no interface change.
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_EXIST_MAP :
+				case (short)ClientCommon.ReturnCode.NotExistMap :
 				{
 					break;
 				}
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				case (short)ClientCommon.ReturnCode.GuildNotJoin :
 				{
 					break;
 				}
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_OWN_DIA :
+				case (short)ClientCommon.ReturnCode.GuildNotOwnDia :
 				{
 					break;
 				}

@@ -15,7 +15,7 @@ public class GuildBattlefieldCompletedEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEventCode.Normal; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -25,12 +25,12 @@ public class GuildBattlefieldCompletedEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
-        GuildBattlefieldController controller = base.controller as GuildBattlefieldController;
+        GuildBattlefieldController controller = base.Controller as GuildBattlefieldController;
         if (controller != null)
         {
             SEBGuildBattlefieldCompletedEventBody body =
                 Body.DeserializeRaw<SEBGuildBattlefieldCompletedEventBody>(
-                    (byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+                    (byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveGuildBattlefieldCompleted(body);
         }

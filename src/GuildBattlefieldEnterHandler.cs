@@ -13,18 +13,18 @@ public class GuildBattlefieldEnterHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_ENTER;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildBattlefieldEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldEnterResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldEnterResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildBattlefieldEnter(body);
             // This runs after the controller has taken the body. With the auto-battle base setting
             // on, the selected character is flagged as teleporting.
@@ -40,16 +40,16 @@ public class GuildBattlefieldEnterHandler : PhotonOperationHandler
 			_controller.MovePrevScene();
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_EXIST_MAP :
-				case (short)UnityEngine.RappelzRemastered.PacketError.OBTAIN_LIMIT_OVER :
+				case (short)ClientCommon.ReturnCode.NotExistMap :
+				case (short)ClientCommon.ReturnCode.ObtainLimitOver :
 				{
 					break;
 				}
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_CANT_THIS_MAP_SERVICE_PERIOD :
+				case (short)ClientCommon.ReturnCode.GuildCantThisMapServicePeriod :
 				{
 					break;
 				}
-				case (short)UnityEngine.RappelzRemastered.PacketError.GAME_IN_COMMERCE :
+				case (short)ClientCommon.ReturnCode.GameInCommerce :
 				{
 					break;
 				}

@@ -14,18 +14,18 @@ public class GuildBattlefieldExitHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_EXIT;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildBattlefieldExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldExitResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldExitResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildBattlefieldExit(body);
 		}
 		else
@@ -34,7 +34,7 @@ public class GuildBattlefieldExitHandler : PhotonOperationHandler
 			// alone.
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_EXIST_MAP :
+				case (short)ClientCommon.ReturnCode.NotExistMap :
 				{
 					break;
 				}

@@ -13,7 +13,7 @@ public class GuildBattlefieldGoldPraiseHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_GOLD_PRAISE;
+			return 0;
 		}
 	}
 
@@ -23,8 +23,8 @@ public class GuildBattlefieldGoldPraiseHandler : PhotonOperationHandler
 		
         // The body is decoded for every reply, failed ones included, so each reply must carry a
         // BODY byte array. Only success forwards it.
-        var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldGoldPraiseResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+        var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldGoldPraiseResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 

@@ -13,7 +13,7 @@ public class GuildBattlefieldInfoHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_BATTLEFIELD_INFO;
+			return 0;
 		}
 	}
 
@@ -22,11 +22,11 @@ public class GuildBattlefieldInfoHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("GuildBattlefieldInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only success is decoded and forwarded. Any failure code is logged and the interface
 		// receives nothing.
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildBattlefieldInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildBattlefieldInfo(body);
 		}
 		else

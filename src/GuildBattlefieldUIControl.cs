@@ -83,12 +83,12 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
         {
             var value = dungeonUI.CreateTextInfo(dungeonUI.GetInDungeonObject("TextInfo0"), trnfInfo.Find("ImageBg")).Find("Value").GetComponent<Text>();
             value.text = string.Empty;
-            value.color = ColorUtility.GetColor32(BattleFieldRankImageColor.None);
+            value.color = ColorUtility.GetColor32(1);
             textInfoList.Add(value);
         }
 
-        textInfoList[5].transform.parent.Find("Text").GetComponent<Text>().color = ColorUtility.GetColor32(BattleFieldRankImageColor.None); // me color
-        textInfoList[5].color = ColorUtility.GetColor32(BattleFieldRankImageColor.Guild);
+        textInfoList[5].transform.parent.Find("Text").GetComponent<Text>().color = ColorUtility.GetColor32(1); // me color
+        textInfoList[5].color = ColorUtility.GetColor32(9);
     }
 
     public void AdaptDisplay()
@@ -294,7 +294,7 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
                     teamWinner = item;
 	                // The title labels change only when a new leader appears, not on every update.
 	                trnfInfo.Find("TitleTextList/BossTitle").GetComponent<Text>().text = Config.instance.Dic["A28_TXT_146"];
-	                trnfInfo.Find("TitleTextList/TextTitle").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_164"], RTLService.RTL.Convert(teamWinner.Key, RTLService.RTL.NumberFormat.Isolated, false)); // 1등 길드
+	                trnfInfo.Find("TitleTextList/TextTitle").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_164"], RTLService.RTL.Convert(teamWinner.Key, RTLService.RTL.NumberFormat.Keep, false)); // 1등 길드
 	                trnfInfo.Find("TitleTextList/TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_165"], teamWinner.Value); // 1등 길드 타점
                 }
             }
@@ -310,7 +310,7 @@ public class GuildBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStar
             {
                 if (battleFieldMemberList[i].Point <= 0)
                     continue;
-                textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], i + 1, RTLService.RTL.Convert(battleFieldMemberList[i].Name, RTLService.RTL.NumberFormat.Isolated, false));
+                textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], i + 1, RTLService.RTL.Convert(battleFieldMemberList[i].Name, RTLService.RTL.NumberFormat.Keep, false));
                 textInfoList[i].text = string.Format(Config.instance.Dic["A28_TXT_149"], battleFieldMemberList[i].Point);
             }
         }

@@ -1,4 +1,3 @@
-using Assets.Scripts.Framework.Entity;
 
 /// <summary>
 /// Starts with an end time of 0 and the Normal buff type.

@@ -20,7 +20,7 @@ public class GuildBattlefieldWinnerChangeEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.GuildBattlefieldWinnerChange;
+			return 0;
 		}
 	}
 
@@ -37,7 +37,7 @@ public class GuildBattlefieldWinnerChangeEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBGuildBattlefieldWinnerChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBGuildBattlefieldWinnerChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// The controller is updated before the banner check, so an empty guild id still
 			// reaches it.

@@ -13,7 +13,7 @@ public class GuildChangeAutoJoinRefusedHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_CHANGE_AUTO_JOIN_REFUSED;
+			return 0;
 		}
 	}
 
@@ -22,11 +22,11 @@ public class GuildChangeAutoJoinRefusedHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("GuildChangeAutoJoinRefusedHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only success is decoded and forwarded. A failure is logged and nothing more, so the
 		// interface gets no notice of it.
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildChangeAutoJoinRefusedResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildChangeAutoJoinRefusedResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildChangeAutoJoinRefused(body);
 		}
 		else

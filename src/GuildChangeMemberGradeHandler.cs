@@ -13,18 +13,18 @@ public class GuildChangeMemberGradeHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_CHANGE_MEMBER_GRADE;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildChangeMemberGradeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildChangeMemberGradeResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildChangeMemberGradeResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildChangeMemberGrade(body);
 		}
 		else

@@ -14,18 +14,18 @@ public class GuildDisbandCancelHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_DISBAND_CANCEL;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildDisbandCancelHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDisbandCancelResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDisbandCancelResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildDisbandCancellation(body);
 		}
 		else
@@ -34,7 +34,7 @@ public class GuildDisbandCancelHandler : PhotonOperationHandler
 			// are only logged.
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				case (short)ClientCommon.ReturnCode.GuildNotJoin :
 				{
 					_controller.GuildException();
 					break;

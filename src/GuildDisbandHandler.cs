@@ -14,18 +14,18 @@ public class GuildDisbandHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_DISBAND;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildDisbandHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDisbandResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDisbandResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildDisband(body);
 		}
 		else
@@ -34,7 +34,7 @@ public class GuildDisbandHandler : PhotonOperationHandler
 			// logged and dropped.
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				case (short)ClientCommon.ReturnCode.GuildNotJoin :
 				{
 					_controller.GuildException();
 					break;

@@ -13,7 +13,7 @@ public class GuildDisbandStartEventHandler : PhotonEventHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.ServerEventCode.GUILD_DISBAND_START;
+			return 0;
 		}
 	}
 	
@@ -30,7 +30,7 @@ public class GuildDisbandStartEventHandler : PhotonEventHandler
 		// Without a controller the event is only logged and its body is never decoded.
 		if(_controller != null)
 		{
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildDisbandStartEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.EventParameterCode.EVENT_BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildDisbandStartEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			_controller.ResponseGuildDisbandStartEvent(body);
 
 		}

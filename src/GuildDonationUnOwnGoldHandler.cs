@@ -13,32 +13,32 @@ public class GuildDonationUnOwnGoldHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_DONATION_UN_OWN_GOLD;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildDonationUnOwnGoldHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDonationUnOwnGoldResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDonationUnOwnGoldResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildDonationUnOwnGold(body);
 		}
 		else
 		{
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				case (short)ClientCommon.ReturnCode.GuildNotJoin :
 				{
 					_controller.GuildException();
 					break;
 				}
 				// NOT_FILLED_DONATION shows a centred toast with the dictionary text
 				// "A22_TXT_039". That key must exist in Config.instance.Dic.
-				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_FILLED_DONATION :
+				case (short)ClientCommon.ReturnCode.NotFilledDonation :
 				{
 					_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"]
 											, 0, ToastPosition.Center);

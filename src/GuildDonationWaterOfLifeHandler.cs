@@ -14,32 +14,32 @@ public class GuildDonationWaterOfLifeHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_DONATION_WATER_OF_LIFE;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		UnityEngine.Debug.Log("GuildDonationWaterOfLifeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDonationWaterOfLifeResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDonationWaterOfLifeResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildDonationWaterOfLife(body);
 		}
 		else
 		{
 			switch(response.ReturnCode)
 			{
-				case (short)UnityEngine.RappelzRemastered.PacketError.GUILD_NOT_JOIN :
+				case (short)ClientCommon.ReturnCode.GuildNotJoin :
 				{
 					_controller.GuildException();
 					break;
 				}
 				// NOT_FILLED_DONATION shows the same centred "A22_TXT_039" toast as the gold
 				// donation, so changing that text affects both handlers.
-				case (short)UnityEngine.RappelzRemastered.PacketError.NOT_FILLED_DONATION :
+				case (short)ClientCommon.ReturnCode.NotFilledDonation :
 				{
 					_controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"]
 											, 0, ToastPosition.Center);

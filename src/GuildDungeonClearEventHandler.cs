@@ -15,7 +15,7 @@ public class GuildDungeonClearEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.Normal; }
+		get { return 0; }
 	}
 	
 	public override int? SubCode
@@ -25,12 +25,12 @@ public class GuildDungeonClearEventHandler : PhotonEventHandler
 	
 	public override void OnHandleEvent(EventData eventData)
 	{
-		GuildDungeonController controller = base.controller as GuildDungeonController;
+		GuildDungeonController controller = base.Controller as GuildDungeonController;
 		if (controller != null)
 		{
             SEBGuildDungeonClearEventBody body = 
 				Body.DeserializeRaw<SEBGuildDungeonClearEventBody>(
-					(byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+					(byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			// Only the target continent id is compared with the guild dungeon location; no other
 			// quest data is checked.

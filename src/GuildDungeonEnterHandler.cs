@@ -18,7 +18,7 @@ public class GuildDungeonEnterHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)CommandSubCode.Enter; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse(OperationResponse response)
@@ -27,7 +27,7 @@ public class GuildDungeonEnterHandler : PhotonOperationHandler
 
 		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
-            byte[] responseBody = (byte[])response.Parameters[(byte)OperationResponseParameterKey.ResponseBody];
+            byte[] responseBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             // A success without a body does nothing and leaves the player in the loading state.
             if (responseBody != null)
             {

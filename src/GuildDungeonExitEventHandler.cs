@@ -15,7 +15,7 @@ public class GuildDungeonExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEventCode.Normal; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -26,12 +26,12 @@ public class GuildDungeonExitEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
 	{
         UnityEngine.Debug.Log("GuildDungeonExitEventHandler :: " + eventData.Code);
-        GuildDungeonController controller = base.controller as GuildDungeonController;
+        GuildDungeonController controller = base.Controller as GuildDungeonController;
         if (controller != null)
         {
             SEBGuildDungeonExitEventBody body =
                 Body.DeserializeRaw<SEBGuildDungeonExitEventBody>(
-                    (byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+                    (byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             if(GuildDungeonController.Inst != null)
             {

@@ -19,7 +19,7 @@ public class GuildDungeonExitHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)CommandSubCode.Enter; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -28,7 +28,7 @@ public class GuildDungeonExitHandler : PhotonOperationHandler
         // A failed exit response is ignored, so the player stays in the dungeon.
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            byte[] responseBody = (byte[])response.Parameters[(byte)OperationResponseParameterKey.ResponseBody];
+            byte[] responseBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             if (responseBody != null)
             {
                 GuildDungeonExitResponseBody body =

@@ -15,7 +15,7 @@ public class GuildDungeonFailEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.Normal; }
+		get { return 0; }
 	}
 	
 	public override int? SubCode
@@ -26,12 +26,12 @@ public class GuildDungeonFailEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
         UnityEngine.Debug.Log("GuildDungeonFailEventHandler :: " + eventData.Code);
-        GuildDungeonController controller = base.controller as GuildDungeonController;
+        GuildDungeonController controller = base.Controller as GuildDungeonController;
 		if (controller != null)
 		{
             SEBGuildDungeonFailEventBody body = 
 				Body.DeserializeRaw<SEBGuildDungeonFailEventBody>(
-					(byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+					(byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			
 			controller.ReceiveGuildDungeonFailEvent(body);
 		}

@@ -13,25 +13,25 @@ public class GuildDungeonInfoHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_DUNGEON_INFO;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		
-			if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+			if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 			{
             
 
-				var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDungeonInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
-	            _controller.ResponseGuildDungeonInfo(body, (UnityEngine.RappelzRemastered.PacketError)response.ReturnCode);
+				var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDungeonInfoResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+	            _controller.ResponseGuildDungeonInfo(body, response.ReturnCode);
 			}
 			else
 			{
 				// A failure still calls the controller, with a null body and the failure code, so
 				// the controller must accept a null body.
-				_controller.ResponseGuildDungeonInfo(null, (UnityEngine.RappelzRemastered.PacketError)response.ReturnCode);
+				_controller.ResponseGuildDungeonInfo(null, response.ReturnCode);
 			}
 		
 	}

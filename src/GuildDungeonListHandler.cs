@@ -13,25 +13,25 @@ public class GuildDungeonListHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_DUNGEON_LIST;
+			return 0;
 		}
 	}
 
 	public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
 		
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
         
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDungeonListResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
-            _controller.ResponseGuildDungeonList(body, (UnityEngine.RappelzRemastered.PacketError)response.ReturnCode);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildDungeonListResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
+            _controller.ResponseGuildDungeonList(body, response.ReturnCode);
 		}
 		else
 		{
 			// A failure passes a null body together with its code. The controller must check the
 			// code before it uses the body.
-			_controller.ResponseGuildDungeonList(null, (UnityEngine.RappelzRemastered.PacketError)response.ReturnCode);
+			_controller.ResponseGuildDungeonList(null, response.ReturnCode);
 		}
 		
 	}

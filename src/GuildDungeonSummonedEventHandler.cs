@@ -15,7 +15,7 @@ public class GuildDungeonSummonedEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)ServerEventCode.Normal; }
+		get { return 0; }
 	}
 	
 	public override int? SubCode
@@ -26,11 +26,11 @@ public class GuildDungeonSummonedEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
         UnityEngine.Debug.Log("GuildDungeonSummonedEventHandler :: " + eventData.Code);
-        GuildDungeonController controller = base.controller as GuildDungeonController;
+        GuildDungeonController controller = base.Controller as GuildDungeonController;
 
         SEBGuildDungeonSummonedEventBody body =
             Body.DeserializeRaw<SEBGuildDungeonSummonedEventBody>(
-                (byte[])eventData.Parameters[(byte)ServerEventParameterKey.EventBody]);
+                (byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 
 		controller.ReceiveGuildDungeonSummonedEvent(body);

@@ -93,7 +93,7 @@ public class GuildDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
         // must not.
         if (assetName.Contains("Win"))
         {
-            var responseBody = obj as ServerEventBody.SEBGuildDungeonClearEventBody;
+            var responseBody = obj as ClientCommon.ServerEventBody.SEBGuildDungeonClearEventBody;
             // Index 1 is always 0, so that item row is always hidden; any other reward equal to 0
             // is hidden as well.
             var nums = new int[] { responseBody.ranking, 0, responseBody.rewardOwnGold, responseBody.rewardExp, responseBody.rewardGuildPoint };
@@ -115,7 +115,7 @@ public class GuildDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
         }
         else
         {
-            var responseBody = obj as ServerEventBody.SEBGuildDungeonFailEventBody;
+            var responseBody = obj as ClientCommon.ServerEventBody.SEBGuildDungeonFailEventBody;
 
             tf.Find("Wim/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_TXT_188"];
 
@@ -155,10 +155,10 @@ public class GuildDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
 
     public void DisplayDungeonClear(object obj)
     {
-        if (!(obj is ServerEventBody.SEBGuildDungeonClearEventBody))
+        if (!(obj is ClientCommon.ServerEventBody.SEBGuildDungeonClearEventBody))
             return;
 
-        var responseBody = obj as ServerEventBody.SEBGuildDungeonClearEventBody;
+        var responseBody = obj as ClientCommon.ServerEventBody.SEBGuildDungeonClearEventBody;
 
         // Writes the server's values for the character before the result popup, so the refreshed
         // main quest sees the updated level and experience.
@@ -180,10 +180,10 @@ public class GuildDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
 
     public void DisplayDungeonFail(object obj)
     {
-        if (!(obj is ServerEventBody.SEBGuildDungeonFailEventBody))
+        if (!(obj is ClientCommon.ServerEventBody.SEBGuildDungeonFailEventBody))
             return;
 
-        var responseBody = obj as ServerEventBody.SEBGuildDungeonFailEventBody;
+        var responseBody = obj as ClientCommon.ServerEventBody.SEBGuildDungeonFailEventBody;
         Config.instance.SelectedPlayCharacter.Hp = responseBody.hp;
         Config.instance.SelectedPlayCharacter.HpBar = responseBody.hp;
         

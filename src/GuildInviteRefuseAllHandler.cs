@@ -13,7 +13,7 @@ public class GuildInviteRefuseAllHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_INVITE_REFUSE_ALL;
+			return 0;
 		}
 	}
 
@@ -21,11 +21,11 @@ public class GuildInviteRefuseAllHandler : PhotonOperationHandler
 	{
 		UnityEngine.Debug.Log("GuildInviteRefuseAllHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only success is decoded and forwarded. A failure is logged and nothing more.
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildInviteRefuseAllResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildInviteRefuseAllResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildInviteRefuseAll(body);
 		}
 		else

@@ -13,7 +13,7 @@ public class GuildInviteRefuseHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.GUILD_INVITE_REFUSE;
+			return 0;
 		}
 	}
 
@@ -22,11 +22,11 @@ public class GuildInviteRefuseHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("GuildInviteRefuseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only success is decoded and forwarded. A failure is logged and the interface is not
 		// told.
-		if(response.ReturnCode == (short)UnityEngine.RappelzRemastered.PacketError.NONE)
+		if(response.ReturnCode == (short)ClientCommon.ReturnCode.Success)
 		{
             
 
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildInviteRefuseResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.GuildInviteRefuseResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
             _controller.ResponseGuildInviteRefuse(body);
 		}
 		else

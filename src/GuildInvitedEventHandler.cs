@@ -13,7 +13,7 @@ public class GuildInvitedEventHandler : PhotonEventHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.ServerEventCode.GUILD_INVITED;
+			return 0;
 		}
 	}
 	
@@ -30,7 +30,7 @@ public class GuildInvitedEventHandler : PhotonEventHandler
 		// Without a controller the event is only logged and its body is never decoded.
 		if(_controller != null)
 		{
-			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildInvitedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.EventParameterCode.EVENT_BODY]);
+			var body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildInvitedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			_controller.ResponseGuildInvitedEvent(body);
 
 		}

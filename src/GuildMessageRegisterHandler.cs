@@ -28,10 +28,10 @@ public class GuildMessageRegisterHandler : PhotonOperationHandler
         Debug.Log ("GuildMessageRegisterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildMessageRegisterResponseBody response_body
                 = Body.DeserializeRaw<GuildMessageRegisterResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildMessageRegister (response_body);
 

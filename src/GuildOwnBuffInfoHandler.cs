@@ -29,10 +29,10 @@ public class GuildOwnBuffInfoHandler : PhotonOperationHandler
         Debug.Log ("GuildOwnBuffInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildOwnBuffInfoResponseBody response_body
                 = Body.DeserializeRaw<GuildOwnBuffInfoResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildOwnBuffInfo (response_body);
 

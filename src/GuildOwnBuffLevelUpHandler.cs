@@ -28,10 +28,10 @@ public class GuildOwnBuffLevelUpHandler : PhotonOperationHandler
         Debug.Log ("GuildOwnBuffLevelUpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildOwnBuffLevelUpResponseBody response_body
                 = Body.DeserializeRaw<GuildOwnBuffLevelUpResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildOwnBuffLevelUp (response_body);
 

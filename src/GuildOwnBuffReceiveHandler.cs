@@ -28,10 +28,10 @@ public class GuildOwnBuffReceiveHandler : PhotonOperationHandler
         Debug.Log ("GuildOwnBuffReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildOwnBuffReceiveResponseBody response_body
                 = Body.DeserializeRaw<GuildOwnBuffReceiveResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildOwnBuffReceive (response_body);
 

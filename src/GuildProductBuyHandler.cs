@@ -29,14 +29,14 @@ public class GuildProductBuyHandler : PhotonOperationHandler
         Debug.Log ("GuildProductBuyHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildProductBuyResponseBody response_body
                 = Body.DeserializeRaw<GuildProductBuyResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildProductBuy (response_body);
 
-        } else if(response.ReturnCode == 101){//Res.NotGuildMember 
+        } else if(response.ReturnCode == 101){//(short)ReturnCode.NotGuildMember 
              this._controller._view.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
         }else {
             // Every remaining failure code goes to the controller unchanged, so that handler must

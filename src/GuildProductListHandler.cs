@@ -28,14 +28,14 @@ public class GuildProductListHandler : PhotonOperationHandler
         Debug.Log ("GuildProductListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildProductListResponseBody response_body
                 = Body.DeserializeRaw<GuildProductListResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildProductList (response_body);
 
-        } else if(response.ReturnCode == (int)Res.NotGuildMember){
+        } else if(response.ReturnCode == (int)ReturnCode.NotGuildMember){
             this._controller.GuildException ();
         }
     }   

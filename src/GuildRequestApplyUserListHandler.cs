@@ -29,10 +29,10 @@ public class GuildRequestApplyUserListHandler : PhotonOperationHandler
         Debug.Log ("GuildRequestApplyUserListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildRequestApplyUserListResponseBody response_body
                 = Body.DeserializeRaw<GuildRequestApplyUserListResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildRequestApplyUserList (response_body);
 

@@ -28,10 +28,10 @@ public class GuildRequestGuildInviteListHandler : PhotonOperationHandler
         Debug.Log ("GuildRequestGuildInviteListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildRequestGuildInviteListResponseBody response_body
                 = Body.DeserializeRaw<GuildRequestGuildInviteListResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildRequestGuildinviteList (response_body);
 

@@ -28,10 +28,10 @@ public class GuildRequestGuildListHandler : PhotonOperationHandler
         Debug.Log ("GuildRequestGuildListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildRequestGuildListResponseBody response_body
                 = Body.DeserializeRaw<GuildRequestGuildListResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildRequestGuildList (response_body);
 

@@ -28,14 +28,14 @@ public class GuildRequestGuildMemberListHandler : PhotonOperationHandler
         Debug.Log ("GuildRequestGuildMemberListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildRequestGuildMemberListResponseBody response_body
                 = Body.DeserializeRaw<GuildRequestGuildMemberListResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildRequestGuildMemberList (response_body);
 
-        } else if(response.ReturnCode == (int)Res.NotGuildMember){
+        } else if(response.ReturnCode == (int)ReturnCode.NotGuildMember){
             this._controller.GuildException ();
         }
     }

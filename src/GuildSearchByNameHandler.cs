@@ -28,10 +28,10 @@ public class GuildSearchByNameHandler : PhotonOperationHandler
         Debug.Log ("GuildSearchByNameHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             GuildSearchByNameResponseBody response_body
                 = Body.DeserializeRaw<GuildSearchByNameResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseGuildSearchByName (response_body);
 

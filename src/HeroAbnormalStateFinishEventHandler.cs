@@ -17,7 +17,7 @@ public class HeroAbnormalStateFinishEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.AbnormalStateFinished;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class HeroAbnormalStateFinishEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroAbnormalStateFinishedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroAbnormalStateFinishedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroAbnormalStateFinishEvent(body);
 		}

@@ -14,7 +14,7 @@ public class HeroAbnormalStateHitEventHandler : PhotonEventHandler{
 
 	public override byte Code{
 		get{
-			return (byte)PhotonEventCode.AbnormalStateHit;
+			return 0;
 		}
 	}
 
@@ -31,7 +31,7 @@ public class HeroAbnormalStateHitEventHandler : PhotonEventHandler{
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroAbnormalStateHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroAbnormalStateHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroAbnormalStateHit(body);
 		}

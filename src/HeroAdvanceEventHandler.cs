@@ -17,7 +17,7 @@ public class HeroAdvanceEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)ClientCommon.PhotonEventCode.HeroAdvance;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class HeroAdvanceEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroAdvanceEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroAdvanceEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroAdvanceEvent(body);
 		}

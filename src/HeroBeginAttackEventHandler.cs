@@ -14,7 +14,7 @@ public class HeroBeginAttackEventHandler : PhotonEventHandler{
 
 	public override byte Code{
 		get{
-			return (byte)ClientCommon.PhotonEventCode.HeroBeginAttack;
+			return 0;
 		}
 	}
 
@@ -31,7 +31,7 @@ public class HeroBeginAttackEventHandler : PhotonEventHandler{
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroBeginAttackEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroBeginAttackEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroBeginAttackEvent(body.accountHeroId, body.attackMotionNo, body.rotationY);
 		}

@@ -17,7 +17,7 @@ public class HeroBeginSkillEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.HeroBeginCast;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class HeroBeginSkillEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroBeginCastEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroBeginCastEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroBeginCastEvent(body);
 		}

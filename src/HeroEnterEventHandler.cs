@@ -15,7 +15,7 @@ public class HeroEnterEventHandler : PhotonEventHandler{
 
 	public override byte Code{
 		get{
-			return (byte)PhotonEventCode.HeroEnter;
+			return 0;
 		}
 	}
 
@@ -33,7 +33,7 @@ public class HeroEnterEventHandler : PhotonEventHandler{
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			Debug.Log(Config.instance.SelectedPlayCharacter.InDungeonInfo.Location);
 			// The location comes from the selected character's dungeon info, which must be set

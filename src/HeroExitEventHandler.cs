@@ -18,7 +18,7 @@ public class HeroExitEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.HeroExit;
+			return 0;
 		}
 	}
 
@@ -36,7 +36,7 @@ public class HeroExitEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.PartyDungeon)
 				((InGame)controller.ControlledView).gameUI.UpdatePartyDungeonCheckExistingMember(body.accountHeroId);

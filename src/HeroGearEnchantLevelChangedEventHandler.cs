@@ -18,7 +18,7 @@ public class HeroGearEnchantLevelChangedEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.HeroGearEnchantLevelChanged;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class HeroGearEnchantLevelChangedEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroGearEnchantLevelChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroGearEnchantLevelChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroGearEnchantLevelChangedEvent(body);
 		}

@@ -17,7 +17,7 @@ public class HeroHPRestorationEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.HeroHPRestoration;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class HeroHPRestorationEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroHPRestorationEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroHPRestorationEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroHPChangedEvent(body);
 		}

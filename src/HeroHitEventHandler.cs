@@ -17,7 +17,7 @@ public class HeroHitEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.HeroHit;
+			return 0;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class HeroHitEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = ClientCommon.Body.DeserializeRaw<SEBHeroHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = ClientCommon.Body.DeserializeRaw<SEBHeroHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveHeroHitEvent(body);
 		}

@@ -16,7 +16,7 @@ public class HeroInstantRevivalHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get{
-			return (byte)PhotonRequestCode.InstantRevival;
+			return 0;
 		}
 	}
 
@@ -25,7 +25,7 @@ public class HeroInstantRevivalHandler : PhotonOperationHandler
 		InGameController controller = base.Controller as InGameController;
 		// The body is decoded only for an Ok reply with an in-game controller; anything else is
 		// just logged.
-		if (response.ReturnCode == (short)ReturnCode.Ok && controller != null)
+		if (response.ReturnCode == (short)ReturnCode.Success && controller != null)
 		{
 			InstantRevivalResponseBody body = Body.DeserializeRaw<InstantRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			

@@ -18,7 +18,7 @@ public class HeroInterestAreaEnterEventHandler : PhotonEventHandler
 	{
 		get
 		{
-			return (byte)PhotonEventCode.HeroInterestAreaEnter;
+			return 0;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class HeroInterestAreaEnterEventHandler : PhotonEventHandler
 		InGameController controller = base.Controller as InGameController;
 		if (controller != null)
 		{
-			var body = Body.DeserializeRaw<SEBHeroInterestAreaEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.Body]);
+			var body = Body.DeserializeRaw<SEBHeroInterestAreaEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 			controller.ReceiveEnterUser(body.accountHero);
 		}

@@ -15,7 +15,7 @@ public class HeroInterestAreaExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroInterestAreaExit; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,7 +31,7 @@ public class HeroInterestAreaExitEventHandler : PhotonEventHandler
 
         if (innerController != null)
         {
-            SEBHeroInterestAreaExitEventBody parameters = Body.DeserializeRaw<SEBHeroInterestAreaExitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroInterestAreaExitEventBody parameters = Body.DeserializeRaw<SEBHeroInterestAreaExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Only the account hero id is passed on; the controller identifies the departing hero
             // by it.

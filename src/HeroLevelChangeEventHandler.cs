@@ -16,7 +16,7 @@ public class HeroLevelChangeEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroLevelChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,7 +31,7 @@ public class HeroLevelChangeEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBHeroLevelChangeEventBody parameter = Body.DeserializeRaw<SEBHeroLevelChangeEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroLevelChangeEventBody parameter = Body.DeserializeRaw<SEBHeroLevelChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Level and maximum HP arrive in one event and are passed on together, so the
             // controller can update both values in a single step.
             innerController.ReceiveHeroLevelChange(parameter.accountHeroId, parameter.level, parameter.maxHP);

@@ -16,7 +16,7 @@ public class HeroMountTierChangeEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroMountTierChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -33,7 +33,7 @@ public class HeroMountTierChangeEventHandler : PhotonEventHandler
         {
             // The body arrives as raw bytes under the EventBody parameter and has to be decoded
             // into the matching body type before use.
-            SEBHeroMountTierChangeEventBody parameter = Body.DeserializeRaw<SEBHeroMountTierChangeEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroMountTierChangeEventBody parameter = Body.DeserializeRaw<SEBHeroMountTierChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             innerController.ReceiveHeroMountTierChangeEvent(parameter);
         }
     }

@@ -16,7 +16,7 @@ public class HeroReflectionDamageHitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroReflectionDamageHit; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -33,7 +33,7 @@ public class HeroReflectionDamageHitEventHandler : PhotonEventHandler
         {
             // The body type must match the event code; a mismatched type would fail or misread the
             // bytes.
-            SEBHeroReflectionDamageHitEventBody parameter = Body.DeserializeRaw<SEBHeroReflectionDamageHitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroReflectionDamageHitEventBody parameter = Body.DeserializeRaw<SEBHeroReflectionDamageHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             innerController.ReceiveHeroReflectionHitEvent(parameter);
         }
     }

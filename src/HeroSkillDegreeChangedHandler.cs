@@ -16,7 +16,7 @@ class HeroSkillDegreeChangedHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroSkillDegreeChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,7 +31,7 @@ class HeroSkillDegreeChangedHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBHeroSkillDegreeChangedEventBody parameter = Body.DeserializeRaw<SEBHeroSkillDegreeChangedEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroSkillDegreeChangedEventBody parameter = Body.DeserializeRaw<SEBHeroSkillDegreeChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body is passed on, so the controller reads whatever fields it needs.
             innerController.ReceiveHeroSkillDegreeChanged(parameter);

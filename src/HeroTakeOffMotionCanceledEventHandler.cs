@@ -16,7 +16,7 @@ public class HeroTakeOffMotionCanceledEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroTakeOffMotionCanceled; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -33,7 +33,7 @@ public class HeroTakeOffMotionCanceledEventHandler : PhotonEventHandler
         {
             // The body is read from the EventBody parameter as a byte array; the cast fails if
             // that entry is missing or of another type.
-            SEBHeroTakeOffMotionCanceledEventBody parameters = Body.DeserializeRaw<SEBHeroTakeOffMotionCanceledEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroTakeOffMotionCanceledEventBody parameters = Body.DeserializeRaw<SEBHeroTakeOffMotionCanceledEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             innerController.ReceiveHeroTakeOffMotionCanceledEvent(parameters);
         }

@@ -29,11 +29,11 @@ public class HpPotionSettingHandler : PhotonOperationHandler
         Debug.Log ("HpPotionSettingHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             // The decoded body is not passed on. The controller call takes no arguments.
             HpPotionSettingResponseBody response_body
                 = Body.DeserializeRaw<HpPotionSettingResponseBody>
-                ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                ((byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponsePotionSetting ();
 

@@ -32,9 +32,9 @@ public class IdentifyGearHandler : PhotonOperationHandler
         // ResponseBody parameter.
         IdentifyGearResponseBody response_body
             = Body.DeserializeRaw<IdentifyGearResponseBody> (
-                (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             this._controller.ResponseIdentifyGear (response_body);
         }
         else if(response.ReturnCode == 101){

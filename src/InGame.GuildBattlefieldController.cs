@@ -31,7 +31,7 @@ public class GuildBattlefieldController : InGameController
 	/// guild battlefield, and sends the enter request, so the view's UI must already exist when
 	/// this runs.
 	/// </summary>
-	public GuildBattlefieldController(View controlledView, byte subOperationCode = (byte)OperationSubCode.Enter)
+	public GuildBattlefieldController(View controlledView, byte subOperationCode = 1)
 		: base(controlledView, subOperationCode)
 	{
 		_view = (GuildBattlefieldView)controlledView;
@@ -43,10 +43,10 @@ public class GuildBattlefieldController : InGameController
 		ResetInstanceController();
 		_instance = this;
 
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildBattlefieldStart, new GuildBattlefieldStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildBattlefieldCompleted, new GuildBattlefieldCompletedEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildBattlefieldMemberPointChanged, new GuildBattlefieldMemberPointChangedEventHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildBattlefieldWinnerBuffStart, new GuildBattlefieldWinnerBuffStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GuildBattlefieldStart, new GuildBattlefieldStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GuildBattlefieldCompleted, new GuildBattlefieldCompletedEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.GuildBattlefieldMemberPointChanged, new GuildBattlefieldMemberPointChangedEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GuildBattlefieldWinnerBuffStart, new GuildBattlefieldWinnerBuffStartEventHandler(this));
 
 		Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.GuildBattleField;
 		// The battlefield always reports dungeon id 1, with the character's Tradition as its
@@ -260,10 +260,10 @@ public class GuildBattlefieldController : InGameController
             // message list.
             if (systemMessage != null)
             {
-                string toastMessage = string.Format(Config.instance.Dic["A38_TXT_202"], RTL.Convert(member.TeamName, RTL.NumberFormat.PasteBefore));
+                string toastMessage = string.Format(Config.instance.Dic["A38_TXT_202"], RTL.Convert(member.TeamName, RTL.NumberFormat.Keep));
 
                 _view.gameUI.DisplayToastMessage(toastMessage, 0, ToastPosition.Center);
-                _view.gameUI.EventSystemMessage(string.Format(systemMessage.Description, RTL.Convert(member.TeamName, RTL.NumberFormat.PasteBefore)));
+                _view.gameUI.EventSystemMessage(string.Format(systemMessage.Description, RTL.Convert(member.TeamName, RTL.NumberFormat.Keep)));
             }
         }
         else if(WinGuid == member.Guid)

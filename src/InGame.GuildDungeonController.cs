@@ -34,7 +34,7 @@ public class GuildDungeonController : InGameController
 	/// </summary>
 	private int m_nTotalDamage;
 
-	public GuildDungeonController(View controlledView, byte subOperationCode = (byte)OperationSubCode.Enter)
+	public GuildDungeonController(View controlledView, byte subOperationCode = 1)
 		: base(controlledView, subOperationCode)
 	{
 		_view = (GuildDungeonView)controlledView;
@@ -48,10 +48,10 @@ public class GuildDungeonController : InGameController
         // handlers.
         OperationHandlers.Add((short)ClientCommandName.GuildDungeonEnter, new GuildDungeonEnterHandler(this));
         OperationHandlers.Add((short)ClientCommandName.GuildDungeonExit, new GuildDungeonExitHandler(this));
-        EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildDungeonClear, new GuildDungeonClearEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildDungeonFail, new GuildDungeonFailEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildDungeonExit, new GuildDungeonExitEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventSubCode.GuildDungeonSummoned, new GuildDungeonSummonedEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.GuildDungeonClear, new GuildDungeonClearEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.GuildDungeonFail, new GuildDungeonFailEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.GuildDungeonExit, new GuildDungeonExitEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.GuildDungeonSummoned, new GuildDungeonSummonedEventHandler(this));
 
 		Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.GuildDungeon;
 		Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = 1;

@@ -52,7 +52,7 @@ public partial class InGameController : ViewController
 				    if (body.killer.type == 1)
 				    {
                         var killer = body.killer as ClientCommon.PacketData.PDHeroKiller;
-                        killerName = RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.CASE_3, false);
+                        killerName = RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.Keep, false);
 
                         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Arena || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.TeamBattleField || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.GuildBattleField)
                         {
@@ -69,7 +69,7 @@ public partial class InGameController : ViewController
                                 var systemMessageData = Config.instance.SystemMessageList.Find(id => id.MessageId == 39);
                                 if (systemMessageData != null)
                                 {
-                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.CASE_3, false), killPlayerObject.ContinuousKillCount));
+                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.Keep, false), killPlayerObject.ContinuousKillCount));
                                 }
                             }
 
@@ -86,7 +86,7 @@ public partial class InGameController : ViewController
                                 var systemMessageData = Config.instance.SystemMessageList.Find(id => id.MessageId == 39);
                                 if (systemMessageData != null)
                                 {
-                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.CASE_3, false), killPlayerObject.ContinuousKillCount));
+                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.Keep, false), killPlayerObject.ContinuousKillCount));
                                 }
                             }
 
@@ -186,7 +186,7 @@ public partial class InGameController : ViewController
                                 var systemMessageData = Config.instance.SystemMessageList.Find(id => id.MessageId == 39);
                                 if (systemMessageData != null)
                                 {
-                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.CASE_3, false), killPlayerObject.ContinuousKillCount));
+                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.Keep, false), killPlayerObject.ContinuousKillCount));
                                 }
                             }
 
@@ -203,7 +203,7 @@ public partial class InGameController : ViewController
                                 var systemMessageData = Config.instance.SystemMessageList.Find(id => id.MessageId == 39);
                                 if (systemMessageData != null)
                                 {
-                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.CASE_3, false), killPlayerObject.ContinuousKillCount));
+                                    _view.gameUI.EventSystemMessage(string.Format(systemMessageData.Description, RTLService.RTL.Convert(killer.name, RTLService.RTL.NumberFormat.Keep, false), killPlayerObject.ContinuousKillCount));
                                 }
                             }
 
@@ -721,7 +721,7 @@ public partial class InGameController : ViewController
 		// its data and the pending creation list, so it can be spawned fresh if it comes back.
 		if (MonsterManager.ContainsKey (lnMonsterInstanceId))
 		{
-			Destroy (MonsterManager [lnMonsterInstanceId].gameObject);
+			GameObject.Destroy (MonsterManager [lnMonsterInstanceId].gameObject);
 			MonsterManager.Remove (lnMonsterInstanceId);
             _view.gameUI.RemoveMonsterOnMap(lnMonsterInstanceId);
         }

@@ -136,7 +136,7 @@ public partial class InGameController : ViewController
     }
 
     //캐릭터 히트 이벤트 처리
-    public virtual void ReceiveHeroHitEvent(ServerEventBody.SEBHeroHitEventBody body)
+    public virtual void ReceiveHeroHitEvent(ClientCommon.ServerEventBody.SEBHeroHitEventBody body)
     {
         if (HeroManager.ContainsKey(body.accountHeroId))
         {
@@ -334,7 +334,7 @@ public partial class InGameController : ViewController
     }
 
     //몬스터가 캐릭터에게 공격 했을때 몬스터 히트 이벤트 처리
-    public virtual void ReceiveMonsterHitEvent(ServerEventBody.SEBMonsterHitEventBody body)
+    public virtual void ReceiveMonsterHitEvent(ClientCommon.ServerEventBody.SEBMonsterHitEventBody body)
     {
         // These checks only log; execution goes on, so a null body or hitResult still throws on
         // the lines that follow.
@@ -452,7 +452,7 @@ public partial class InGameController : ViewController
         }
     }
 
-    public void ReceivePlayerExpAcquisitionEvent(ServerEventBody.SEBExpAcquisitionEventBody body)
+    public void ReceivePlayerExpAcquisitionEvent(ClientCommon.ServerEventBody.SEBExpAcquisitionEventBody body)
     {
         // The server's total experience replaces the local value, then the level is compared. A
         // level change triggers the level-up with the stat values the server sent.
@@ -465,7 +465,7 @@ public partial class InGameController : ViewController
         }
     }
 
-    public virtual void ReceivePlayerMonsterKillEvent(ServerEventBody.SEBMonsterKillEventBody body)
+    public virtual void ReceivePlayerMonsterKillEvent(ClientCommon.ServerEventBody.SEBMonsterKillEventBody body)
     {
         if (Config.instance.SelectedPlayCharacter.MainQuest != null)
         {
@@ -495,7 +495,7 @@ public partial class InGameController : ViewController
     /// A party member's kill moves the same quests forward but leaves this player's kill counters
     /// alone.
     /// </summary>
-    public virtual void ReceivePartyMemberMonsterKillEvent(ServerEventBody.SEBPartyMemberMonsterKillEventBody body)
+    public virtual void ReceivePartyMemberMonsterKillEvent(ClientCommon.ServerEventBody.SEBPartyMemberMonsterKillEventBody body)
     {
         if (Config.instance.SelectedPlayCharacter.MainQuest != null)
         {
@@ -508,7 +508,7 @@ public partial class InGameController : ViewController
     }
 
     //버프 리액션 데미지 이벤트
-    public void ReceiveHeroReflectionHitEvent(ServerEventBody.SEBHeroReflectionDamageHitEventBody body)
+    public void ReceiveHeroReflectionHitEvent(ClientCommon.ServerEventBody.SEBHeroReflectionDamageHitEventBody body)
     {
         if (HeroManager.ContainsKey(body.accountHeroId))
         {
@@ -543,7 +543,7 @@ public partial class InGameController : ViewController
 
                 string attackerName = string.Empty;
 
-                if (body.killer.type == (int)PDAttackerType.Hero)
+                if (body.killer.type == (int)EKiller.Player)
                 {
                     PD.PDHeroKiller stPDAttacker = (body.killer as PD.PDHeroKiller);
                     attackerName = RTL.Convert(stPDAttacker.name, RTL.NumberFormat.Arabic, false);
@@ -615,7 +615,7 @@ public partial class InGameController : ViewController
                 CPlayerObject monsterObject = HeroManager[body.accountHeroId];
                 ((InGame)Inst.ControlledView).PlayCommonEffect("mflyff_PlayerHitDefault", monsterObject.transform.position + Vector3.up);
 
-                if (body.attacker.type == (int)PDAttackerType.Hero)
+                if (body.attacker.type == (int)EKiller.Player)
                 {
                     if ((body.attacker as PD.PDHeroAttacker).accountHeroId == PlayerId)
                     {                        
@@ -641,7 +641,7 @@ public partial class InGameController : ViewController
                         monsterObject.SleepCollect();
                     }
 
-                    if (body.killer.type == (int)PDAttackerType.Hero)
+                    if (body.killer.type == (int)EKiller.Player)
                     {
                         PD.PDHeroKiller stPDAttacker = (body.killer as PD.PDHeroKiller);
                         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Arena || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.TeamBattleField || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.GuildBattleField)
@@ -724,7 +724,7 @@ public partial class InGameController : ViewController
     }
 
     //몬스터 버프 리액션 데미지 이벤트
-    public virtual void ReceiveMonsterReflectionHitEvent(ServerEventBody.SEBMonsterReflectionDamageHitEventBody body)
+    public virtual void ReceiveMonsterReflectionHitEvent(ClientCommon.ServerEventBody.SEBMonsterReflectionDamageHitEventBody body)
     {
         if (MonsterManager.ContainsKey(body.monsterInstanceId))
         {
@@ -794,7 +794,7 @@ public partial class InGameController : ViewController
     }
 
     //텔레포트 처리
-    public void ReceiveTeleportSame(CommandBody.TeleportSameResponseBody body)
+    public void ReceiveTeleportSame(ClientCommon.CommandBody.TeleportSameResponseBody body)
     {       
         CPlayerObject player = FindPlayer();
         UnityEngine.AI.NavMeshAgent navMeshAgent = player.GetComponent<UnityEngine.AI.NavMeshAgent>();
@@ -818,12 +818,12 @@ public partial class InGameController : ViewController
         _view.gameUI.EndLoadingDisplay();
     }
 
-    public void ReceiveMonsterDrop(ServerEventBody.SEBMonsterDropEventBody body)
+    public void ReceiveMonsterDrop(ClientCommon.ServerEventBody.SEBMonsterDropEventBody body)
     {
         _view.CreateDelayedDrop(body.dropObject, body.monsterInstanceId);
     }    
 
-    public void ReceiveRidePet(CommandBody.RidePetResponseBody body)
+    public void ReceiveRidePet(ClientCommon.CommandBody.RidePetResponseBody body)
     {
         _view.gameUI.UpdateRidePetButton(true);
         Config.instance.SelectedPlayCharacter.MyAccountHero.UpdateRiding(true);
@@ -846,7 +846,7 @@ public partial class InGameController : ViewController
         }
     }
 
-    public void ReceiveCounterAttackTraceSetting(CommandBody.CounterAttackTraceTargetSettingResponseBody body)
+    public void ReceiveCounterAttackTraceSetting(ClientCommon.CommandBody.CounterAttackTraceTargetSettingResponseBody body)
     {
         Debug.Log("ReceiveCounterAttackTraceSetting");
         CPlayerObject player = FindPlayer();
@@ -873,7 +873,7 @@ public partial class InGameController : ViewController
         FindPlayer().playerControl.IsRidingSequence = false;
     }
 
-    public void ReceiveUnRidePet(CommandBody.UnRidePetResponseBody body)
+    public void ReceiveUnRidePet(ClientCommon.CommandBody.UnRidePetResponseBody body)
     {
         {
             _view.gameUI.UpdateRidePetButton(false);

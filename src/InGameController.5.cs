@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvsaRiaUnity;
-using PDGameData;
 using UnityEngine;
 using UnityEngine.UI;
 using ClientCommon;
-using Photon;
 using Random = UnityEngine.Random;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
@@ -667,7 +664,7 @@ public partial class InGameController : ViewController
 
         if (battleMessage != null)
         {
-            _view.gameUI.EventSystemMessage(string.Format(battleMessage.Description, RTL.Convert(sGuildName, RTL.NumberFormat.ENGLISH, false)));
+            _view.gameUI.EventSystemMessage(string.Format(battleMessage.Description, RTL.Convert(sGuildName, RTL.NumberFormat.English, false)));
         }
     }
 
@@ -757,7 +754,7 @@ public partial class InGameController : ViewController
 
         Debug.Log("Create Position :: " + new Vector3(myAccountHero.position.x, myAccountHero.position.y, myAccountHero.position.z));
 
-        player = Instantiate(player, AdjustDestinationPoint(new Vector3(myAccountHero.position.x, myAccountHero.position.y, myAccountHero.position.z), Config.instance.SelectedPlayCharacter.IsFlying), Quaternion.Euler(0, myAccountHero.rotationY, 0));
+        player = GameObject.Instantiate(player, AdjustDestinationPoint(new Vector3(myAccountHero.position.x, myAccountHero.position.y, myAccountHero.position.z), Config.instance.SelectedPlayCharacter.IsFlying), Quaternion.Euler(0, myAccountHero.rotationY, 0));
         player.name = "Player";
         // The tag stays "Untagged" while the player is being set up. It is switched to "Player"
         // only after registration and portal adjustment, so tag lookups do not find a half-built

@@ -5,21 +5,13 @@ using System.Collections;
 using System.Linq;
 using UnityStandardAssets.ImageEffects;
 
-using RappelzMessageProcess;
-using RappelzHttpMessage;
 
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
 
-using LootBoxOpenBody = ClientCommon.RequestBody.LootBoxOpenBody;
-using RappelzMessageProcess.RequestBody;
 
-using Url = MessageUrl;
-using PostBody = RappelzHttpMessage.PostBody;
 
-using RappelzHttpMessage.Response;
-using RappelzHttpMessage.Request;
 
 
 
@@ -258,30 +250,30 @@ public partial class InGameController : ViewController
     {
         switch (dropObject.type)
         {
-            case (int)RappelzConstant.ItemType.Equipment:
+            case 1:
                 {
 					HeroGear gear = new HeroGear();
 					gear.GearId = dropObject.eq_gearId;
 					gear.Grade = dropObject.eq_grade;
-					_view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_012"], " " + gear.ItemName), (int)RappelzConstant.ItemType.Equipment, ToastPosition.Top);
+					_view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_012"], " " + gear.ItemName), 1, ToastPosition.Top);
                     break;
                 }
 
-            case (int)RappelzConstant.ItemType.Item:
+            case 2:
                 {
 					// The toast type passed is Equipment for every drop kind, not the drop's own
 					// type.
-					_view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_012"], Config.instance.ItemList.Find(a => a.ItemId == dropObject.itemId).Name), (int)RappelzConstant.ItemType.Equipment, ToastPosition.Top);
+					_view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_012"], Config.instance.ItemList.Find(a => a.ItemId == dropObject.itemId).Name), 1, ToastPosition.Top);
                     break;
                 }
 
-            case (int)RappelzConstant.ItemType.Gold:
+            case 3:
                 {
 					// A gold drop of zero shows no toast and plays no sound.
 					if (dropObject.gold != 0)
 					{
 						FindPlayer().PlayGetItemSound();
-						_view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_051"], dropObject.gold.ToString()), (int)RappelzConstant.ItemType.Equipment, ToastPosition.Top);
+						_view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_051"], dropObject.gold.ToString()), 1, ToastPosition.Top);
 					}
 					break;
                 }
@@ -302,14 +294,14 @@ public partial class InGameController : ViewController
 
 		switch (dropObject.type)
 		{
-			case (int)RappelzConstant.ItemType.Equipment:
+			case 1:
 				{
 					// Gear ids encode the gear type in their thousands. For example, 5012 / 1000 =
 					// 5 gives the prefab "Item_1_05".
 					Transform lpItemobject1 = _view.PopObjectInPoolResources("DropItem/Item_1_" + (dropObject.eq_gearId / 1000).ToString("0#"), new Vector3(dropObject.position.x, dropObject.position.y, dropObject.position.z), Quaternion.identity, 0);
 
 					// Shields are flipped 180° about Z so the model lies correctly on the ground.
-					if (dropObject.eq_gearId / 1000 == (int)RappelzConstant.GearType.Shield)
+					if (dropObject.eq_gearId / 1000 == (int)GearType.Shield)
 					{
 						lpItemobject1.rotation = Quaternion.Euler(new Vector3(0f, 0f, 180f));
 					}
@@ -352,7 +344,7 @@ public partial class InGameController : ViewController
 					break;
 				}
 
-			case (int)RappelzConstant.ItemType.Item:
+			case 2:
 				{
 					int itemTypePivot = 1000;
 					// Item ids split into a type (thousands) and a detail part. Ore details cycle
@@ -362,7 +354,7 @@ public partial class InGameController : ViewController
 
 					switch (itemType)
 					{
-						case (int)RappelzConstant.ItemType.Ore:
+						case 2:
 							if (detailType % 6 != 0)
 								detailType = detailType % 6;
 							else
@@ -407,7 +399,7 @@ public partial class InGameController : ViewController
 					}
 					break;
 				}
-			case (int)RappelzConstant.ItemType.Gold:
+			case 3:
 				{
 					Transform lpItemobject1 = _view.PopObjectInPoolResources("DropItem/Item_3_00", new Vector3(dropObject.position.x, dropObject.position.y, dropObject.position.z), Quaternion.identity, 0);
 
@@ -700,7 +692,7 @@ public partial class InGameController : ViewController
                 // movement.
                 AbnormalState abEffect = Config.instance.HeroSkillList.Find(a => a.HeroSkillId == body.hitResult.skillId).AbnormalState;		//몬스터, 몬스터 스킬 넉백 체크
 
-                if (abEffect != null && abEffect.Type == (int)RappelzConstant.AbnormalStatus.KnockBack)		//넉백이 걸리는 스킬인가?
+                if (abEffect != null && abEffect.Type == 3)		//넉백이 걸리는 스킬인가?
                 {
                     Vector3 currentPos = new Vector3(body.hitResult.position.x, body.hitResult.position.y, body.hitResult.position.z);
                     Monster targetMon = Config.instance.MonsterList.Find(a => a.MonsterId == obj.MobData.MonsterId);

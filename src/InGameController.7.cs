@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using ClientCommon;
-using ClientCommon.NetworkMessageBody;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;
-using WebCommon.Api;
-using WebCommon.WebResponse;
-using Multiplay.Mmo.Unity3D;
 using UnityEngine.AI;
 
 //--------------------------------------------------------------------------------------------------
@@ -435,7 +431,7 @@ public partial class InGameController : ViewController
     {
         // Collect-quest progress counts only when the main quest is a collect quest for this same
         // item.
-        if (Config.instance.SelectedPlayCharacter.MainQuest != null && Config.instance.SelectedPlayCharacter.MainQuest.Type == QuestType.COLLECT && Config.instance.SelectedPlayCharacter.MainQuest.ItemId == nItemId)
+        if (Config.instance.SelectedPlayCharacter.MainQuest != null && Config.instance.SelectedPlayCharacter.MainQuest.Type == QuestType.Collect && Config.instance.SelectedPlayCharacter.MainQuest.ItemId == nItemId)
         {
             Config.instance.SelectedPlayCharacter.MainQuest.UpdateQuestItem(nItemId, nCnt);
         }
@@ -449,18 +445,18 @@ public partial class InGameController : ViewController
     {
         MonsterManager.Clear();
         MonsterDataManager.Clear();
-        CMonsterObject[] monsterObjects = FindObjectsOfType<CMonsterObject>();
+        CMonsterObject[] monsterObjects = GameObject.FindObjectsOfType<CMonsterObject>();
         for (int i = 0; i < monsterObjects.Length; i++ )
             GameObject.Destroy(monsterObjects[i].gameObject);
 
         HeroManager.Clear();
         HeroDataManager.Clear();
-        CPlayerObject[] heroObjects = FindObjectsOfType<CPlayerObject>();
+        CPlayerObject[] heroObjects = GameObject.FindObjectsOfType<CPlayerObject>();
         for (int i = 0; i < heroObjects.Length; i++ )
             heroObjects[i].RemoveObject();
 
         ItemManager.Clear();
-        ItemObject[] itemObjects = FindObjectsOfType<ItemObject>();
+        ItemObject[] itemObjects = GameObject.FindObjectsOfType<ItemObject>();
         for (int i = 0; i < itemObjects.Length; i++)
             itemObjects[i].Kill();
 

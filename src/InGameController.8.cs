@@ -32,7 +32,7 @@ public partial class InGameController : ViewController
 
         // The spawn point is first snapped to the nav mesh; the raw server position is written
         // back after registration further down.
-        var user = Instantiate(req.asset as GameObject,
+        var user = GameObject.Instantiate(req.asset as GameObject,
             AdjustDestinationPoint(new Vector3(accountHero.Position.x, accountHero.Position.y, accountHero.Position.z),
                 accountHero.IsFlying),
             Quaternion.Euler(0, accountHero.RotationY, 0));
@@ -253,7 +253,7 @@ public partial class InGameController : ViewController
         var asset = Resources.Load("Avatar/Player1" + Config.instance.GetParentHeroId(accountHero.HeroId))
             as GameObject;
 
-        var user = Instantiate(asset,
+        var user = GameObject.Instantiate(asset,
                             AdjustDestinationPoint(new Vector3(accountHero.Position.x, accountHero.Position.y, accountHero.Position.z), accountHero.IsFlying),
                             Quaternion.Euler(0, accountHero.RotationY, 0));
 

@@ -5,7 +5,6 @@ using ClientCommon.ServerEventBody;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using RappelzServerCommon.Data;
 using RTLService;
 
 public partial class InGameController : ViewController {
@@ -20,7 +19,7 @@ public partial class InGameController : ViewController {
 	/// kill-streak bookkeeping; any other hero gets animation, dismount and the same streak
 	/// counting.
 	/// </summary>
-	public void PlayerDeadProcess( ServerEventBody.SEBHeroHitEventBody body ){
+	public void PlayerDeadProcess( ClientCommon.ServerEventBody.SEBHeroHitEventBody body ){
 
 		// A hero missing from HeroManager gets no cleanup, but if it is the local player the popup
 		// still opens, with no killer name.
@@ -48,7 +47,7 @@ public partial class InGameController : ViewController {
 					strKillerName = MonsterManager[killerMonster.instanceId].MobData.Name;
 				}
 			}
-			_view.gameUI.OpenDeadPopup( RTL.Convert(strKillerName, RTL.NumberFormat.ThailandAirportCode, false) );
+			_view.gameUI.OpenDeadPopup( RTL.Convert(strKillerName, RTL.NumberFormat.Keep, false) );
 
 			CPlayerObject act = HeroManager[body.accountHeroId];
 			// Health and riding are cleared on both the config copy and the scene object so the
@@ -66,7 +65,7 @@ public partial class InGameController : ViewController {
 				ClientCommon.PacketData.PDHeroKiller killerHero = body.killer as ClientCommon.PacketData.PDHeroKiller;
 
 
-				strKillerName = RTL.Convert( killerHero.name, RTL.NumberFormat.ThailandAirportCode, false );
+				strKillerName = RTL.Convert( killerHero.name, RTL.NumberFormat.Keep, false );
 
 				// Kill streaks count only in Arena, TeamBattleField and GuildBattleField, or in
 				// the tournament arenas; elsewhere player kills leave counts unchanged.
@@ -83,7 +82,7 @@ public partial class InGameController : ViewController {
 						if( killHero.ContinuousKillCount % 10 == 0 ){
 							SystemMessage system = Config.instance.SystemMessageList.Find( id => id.MessageId == 39 );
 							if( system != null )
-								_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.ThailandAirportCode, false ), killHero.ContinuousKillCount) );
+								_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.Keep, false ), killHero.ContinuousKillCount) );
 						}
 					}
 					// The victim's own streak resets to zero on death.
@@ -97,7 +96,7 @@ public partial class InGameController : ViewController {
 						if( killHero.ContinuousKillCount % 10 == 0 ){
 							SystemMessage system = Config.instance.SystemMessageList.Find( id => id.MessageId == 39 );
 							if( system != null )
-								_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.ThailandAirportCode, false ), killHero.ContinuousKillCount) );
+								_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.Keep, false ), killHero.ContinuousKillCount) );
 						}
 					}
 					act.ContinuousKillCount = 0;
@@ -137,7 +136,7 @@ public partial class InGameController : ViewController {
 					if( killHero.ContinuousKillCount % 10 == 0 ){
 						SystemMessage system = Config.instance.SystemMessageList.Find( id => id.MessageId == 39 );
 						if( system != null )
-							_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.ThailandAirportCode, false ), killHero.ContinuousKillCount) );
+							_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.Keep, false ), killHero.ContinuousKillCount) );
 					}
 					act.ContinuousKillCount = 0;
 				}
@@ -148,7 +147,7 @@ public partial class InGameController : ViewController {
 					if( killHero.ContinuousKillCount % 10 == 0 ){
 						SystemMessage system = Config.instance.SystemMessageList.Find( id => id.MessageId == 39 );
 						if( system != null )
-							_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.ThailandAirportCode, false ), killHero.ContinuousKillCount) );
+							_view.gameUI.EventSystemMessage( string.Format(system.Description, RTL.Convert( killerHero.name, RTL.NumberFormat.Keep, false ), killHero.ContinuousKillCount) );
 					}
 					act.ContinuousKillCount = 0;
 				}

@@ -3,11 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
-using ClientCommon.Db;
 using ClientCommon;
-using DBNode;
 using System;
-using ClientCommon.Db.Json;
 
 /// <summary>
 /// 인게임씬의 통신을 컨트롤하는 컨트롤러
@@ -109,7 +106,7 @@ public partial class InGameController : ViewController
     public event UpdateMonsterCountEvent OnUpdateMonsterCount;
     public event PlayerKillUser OnPlayerKillUser;
 
-    public InGameController(View controlledView, byte subOperationCode = (byte)OperationCode.InGame) 
+    public InGameController(View controlledView, byte subOperationCode = 1) 
 		: base(controlledView, subOperationCode)
 	{
 		// Each new controller overwrites the static Inst, so Inst always refers to the controller
@@ -123,33 +120,33 @@ public partial class InGameController : ViewController
         InitializeHeightInfo();
 
 		// Dictionary.Add throws on a duplicate key, so each sub code can have only one handler.
-		OperationHandlers.Add((short)OperationSubCommandCode.CounterAttackTraceTargetSetting, new CounterAttackTraceTargetSettingHandler(this));     
-		OperationHandlers.Add((short)OperationSubCommandCode.EnterTown, new EnterTownHandler(this));
-		OperationHandlers.Add((short)OperationSubCommandCode.InstantRevivalByHero, new HeroInstantRevivalHandler(this));
-		OperationHandlers.Add((short)OperationSubCommandCode.InstantRevivalByDia, new DiaInstantRevivalHandler(this));
-		OperationHandlers.Add((short)OperationSubCommandCode.InstantRevivalByRevivalStone, new RevivalStoneInstantRevivalHandler(this));
-		OperationHandlers.Add((short)OperationSubCommandCode.LogOut, new LogOutHandler(this));
-		OperationHandlers.Add((short)OperationSubCommandCode.EnterPrevPlace, new EnterPrevPlaceHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.TeleportOther, new TeleportOtherHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.TeleportSame, new TeleportSameHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RidePet, new RidePetHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.UnRidePet, new UnRidePetHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.StartTakeOffAction, new StartTakeOffMotionHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.StartTakeOff, new StartTakeOffHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.CompleteTakeOff, new CompleteTakeOffHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.StartLanding, new StartLandingHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.CompleteLanding, new CompleteLandingHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickInCursedDock, new CursedDockRewardPickHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickInExpDungeonClear, new ExpDungeonClearRewardPickHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickInFallenCity, new FallenCityRewardPickHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickInStoryDungeonClear, new StoryDungeonClearRewardPickHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickInSkyDungeonClear, new SkyDungeonClearRewardPickHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickAllInCursedDock, new CursedDockRewardPickAllHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickAllInExpDungeonClear, new ExpDungeonClearRewardPickAllHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickAllInFallenCity, new FallenCityRewardPickAllHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickAllInStoryDungeonClear, new StoryDungeonClearRewardPickAllHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.RewardPickAllInSkyDungeonClear, new SkyDungeonClearRewardPickAllHandler(this));
-        OperationHandlers.Add((short)OperationSubCommandCode.MonsterTeleport, new MonsterTeleportHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.CounterAttackTraceTargetSetting, new CounterAttackTraceTargetSettingHandler(this));     
+		OperationHandlers.Add((short)ClientCommandName.HeroLogin, new EnterTownHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.InstantRevival, new HeroInstantRevivalHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.DiaInstantRevival, new DiaInstantRevivalHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.RevivalStoneInstantRevival, new RevivalStoneInstantRevivalHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.HeroLogout, new LogOutHandler(this));
+		OperationHandlers.Add((short)ClientCommandName.EnterPrevPlace, new EnterPrevPlaceHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.TeleportOther, new TeleportOtherHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.TeleportSame, new TeleportSameHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.RidePet, new RidePetHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.UnRidePet, new UnRidePetHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.StartTakeOffMotion, new StartTakeOffMotionHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.StartTakeOff, new StartTakeOffHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CompleteTakeOff, new CompleteTakeOffHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.StartLanding, new StartLandingHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CompleteLanding, new CompleteLandingHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CursedDockRewardPick, new CursedDockRewardPickHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ExpDungeonClearRewardPick, new ExpDungeonClearRewardPickHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.FallenCityRewardPick, new FallenCityRewardPickHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.StoryDungeonClearRewardPick, new StoryDungeonClearRewardPickHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.SkyDungeonClearRewardPick, new SkyDungeonClearRewardPickHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.CursedDockRewardPickAll, new CursedDockRewardPickAllHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.ExpDungeonClearRewardPickAll, new ExpDungeonClearRewardPickAllHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.FallenCityRewardPickAll, new FallenCityRewardPickAllHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.StoryDungeonClearRewardPickAll, new StoryDungeonClearRewardPickAllHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.SkyDungeonClearRewardPickAll, new SkyDungeonClearRewardPickAllHandler(this));
+        OperationHandlers.Add((short)ClientCommandName.MonsterTeleport, new MonsterTeleportHandler(this));
         
 
         // Event handlers are keyed by EventSubCode, separately from operation replies.
@@ -230,7 +227,7 @@ public partial class InGameController : ViewController
     private int m_lastWarnedFPPercent;
 
 
-    public void SendGenericCommand(ClientCommon.Body body, ClientCommon.ClientCommandName Name, bool bReliable, bool bEncrypt)
+    public void SendGenericCommand(ClientCommon.Body body, ClientCommon.ClientCommandName Name, bool bReliable = true, bool bEncrypt = false)
     {
         Dictionary<byte, object> parameter = new Dictionary<byte, object>()
 		{
@@ -241,7 +238,7 @@ public partial class InGameController : ViewController
 
         OperationRequest request = new OperationRequest()
         {
-            OperationCode = (int)Operation.InGame,
+            OperationCode = (byte)OperationCode.GenericCommand,
             Parameters = parameter,
         };
 
@@ -249,7 +246,7 @@ public partial class InGameController : ViewController
         SendOperation(request, bReliable, 0, bEncrypt);
     }
 
-    public void SendGenericEvent(ClientCommon.Body body, ClientCommon.ClientEventName Name, bool bReliable, bool bEncrypt)
+    public void SendGenericEvent(ClientCommon.Body body, ClientCommon.ClientEventName Name, bool bReliable = true, bool bEncrypt = false)
     {
         Dictionary<byte, object> parameter = new Dictionary<byte, object>()
 		{
@@ -259,7 +256,7 @@ public partial class InGameController : ViewController
 
         OperationRequest request = new OperationRequest()
         {
-            OperationCode = (int)Operation.ClientEvent,
+            OperationCode = (byte)OperationCode.ClientEvent,
             Parameters = parameter,
         };
 

@@ -1,7 +1,6 @@
 using ClientCommon;
 using ClientCommon.ServerEventBody;
 using ClientCommon.PacketData;
-using Photon;
 using UnityEngine;
 
 using ExitGames.Client.Photon;
@@ -16,7 +15,7 @@ public class GoldDungeonClearEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEventCode.Event; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -33,12 +32,12 @@ public class GoldDungeonClearEventHandler : PhotonEventHandler
     /// </summary>
     public override void OnHandleEvent(EventData eventData)
     {
-        GoldDungeonController controller = base.controller as GoldDungeonController;
+        GoldDungeonController controller = base.Controller as GoldDungeonController;
 
         if (controller != null)
         {
             SEBGoldDungeonClearEventBody goldDungeonClearEventBody =
-                Body.DeserializeRaw<SEBGoldDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.EventBody]);
+                Body.DeserializeRaw<SEBGoldDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // MainQuest may be null; only a quest whose target continent is this dungeon is
             // completed.
@@ -61,7 +60,7 @@ public class GoldDungeonExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEventCode.Event; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -74,12 +73,12 @@ public class GoldDungeonExitEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        GoldDungeonController controller = base.controller as GoldDungeonController;
+        GoldDungeonController controller = base.Controller as GoldDungeonController;
 
         if (controller != null)
         {
             SEBGoldDungeonExitEventBody goldDungeonExitEventBody =
-                Body.DeserializeRaw<SEBGoldDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.EventBody]);
+                Body.DeserializeRaw<SEBGoldDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveExitDungeonEvent(goldDungeonExitEventBody);
         }
@@ -95,7 +94,7 @@ public class GoldDungeonFailEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEventCode.Event; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -108,12 +107,12 @@ public class GoldDungeonFailEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        GoldDungeonController controller = base.controller as GoldDungeonController;
+        GoldDungeonController controller = base.Controller as GoldDungeonController;
 
         if (controller != null)
         {
             SEBGoldDungeonFailEventBody goldDungeonFailEventBody =
-                Body.DeserializeRaw<SEBGoldDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.EventBody]);
+                Body.DeserializeRaw<SEBGoldDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveFailDungeonEvent(goldDungeonFailEventBody);
         }
@@ -134,7 +133,7 @@ public class GoldDungeonMonsterRunAwayHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientOperationCode.Command; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -144,7 +143,7 @@ public class GoldDungeonMonsterRunAwayHandler : PhotonOperationHandler
         if (response.ReturnCode == 0)
         {
             ClientCommon.CommandBody.GoldDungeonMonsterRunAwayResponseBody monsterRunAwayResponseBody =
-                Body.DeserializeRaw<ClientCommon.CommandBody.GoldDungeonMonsterRunAwayResponseBody>((byte[])response.Parameters[(byte)ParameterKey.SubOperationCode]);
+                Body.DeserializeRaw<ClientCommon.CommandBody.GoldDungeonMonsterRunAwayResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             _controller.ReceiveGoldDungeonMonsterRunAway(monsterRunAwayResponseBody.monsterInstanceId);
         }
@@ -164,7 +163,7 @@ public class GoldDungeonWaveStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEventCode.Event; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -177,12 +176,12 @@ public class GoldDungeonWaveStartEventHandler : PhotonEventHandler
 
     public override void OnHandleEvent(EventData eventData)
     {
-        GoldDungeonController controller = base.controller as GoldDungeonController;
+        GoldDungeonController controller = base.Controller as GoldDungeonController;
 
         if (controller != null)
         {
             SEBGoldDungeonWaveStartEventBody goldDungeonWaveStartEventBody =
-                Body.DeserializeRaw<SEBGoldDungeonWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.EventBody]);
+                Body.DeserializeRaw<SEBGoldDungeonWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             ((InGame)controller.ControlledView).gameUI.DungeonStart();
 
@@ -197,17 +196,17 @@ public class SetMonsterGoldDungeonOwnershipHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientOperationCode.Command; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         string message = System.Text.Encoding.UTF8.GetString(
-                        (byte[])response.Parameters[(byte)ParameterKey.SubOperationCode]);
+                        (byte[])response.Parameters[(byte)ParameterCode.Body]);
 
         if (message != null)
         {
-            GoldDungeonController controller = base.controller as GoldDungeonController;
+            GoldDungeonController controller = base.Controller as GoldDungeonController;
 
             if (controller != null)
             {

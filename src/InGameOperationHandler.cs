@@ -1,7 +1,6 @@
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.CommandBody;
-using Photon;
 using System;
 using UnityEngine;
 
@@ -13,17 +12,17 @@ public class EnterGoldDungeonHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientOperationCode.Command; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("EnterGoldDungeonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        GoldDungeonController controller = base.controller as GoldDungeonController;
+        GoldDungeonController controller = base.Controller as GoldDungeonController;
 
         // A response with no body sends the player back to the previous scene.
-        if ((byte[])response.Parameters[(byte)ParameterKey.SubOperationCode] == null)
+        if ((byte[])response.Parameters[(byte)ParameterCode.Body] == null)
         {
             controller.MovePrevScene();
             return;
@@ -37,7 +36,7 @@ public class EnterGoldDungeonHandler : PhotonOperationHandler
 
         if (controller != null)
         {
-            GoldDungeonPlayResponseBody success = Body.DeserializeRaw<GoldDungeonPlayResponseBody>((byte[])response.Parameters[(byte)ParameterKey.SubOperationCode]);
+            GoldDungeonPlayResponseBody success = Body.DeserializeRaw<GoldDungeonPlayResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // If the server reports today's date, the local play count is updated; any other date
             // resets all dungeon counts.
             if (success.date == nowServerTime.Date)
@@ -66,7 +65,7 @@ public class ExitGoldDungeonHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientOperationCode.Command; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)

@@ -27,10 +27,10 @@ public class InheritGearAttrEnchantLevelHandler : PhotonOperationHandler
     {
         Debug.Log ("InheritGearAttrEnchantLevelHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             InheritGearAttrEnchantLevelResponseBody response_body
                 = Body.DeserializeRaw<InheritGearAttrEnchantLevelResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseInheritGearAttrEnchantLevel (response_body);
         }  else if(response.ReturnCode == 101){

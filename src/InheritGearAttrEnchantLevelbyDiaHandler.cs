@@ -28,10 +28,10 @@ public class InheritGearAttrEnchantLevelbyDiaHandler : PhotonOperationHandler
     {
         Debug.Log ("InheritGearAttrEnchantLevelbyDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             InheritGearAttrEnchantLevelbyDiaResponseBody response_body
                 = Body.DeserializeRaw<InheritGearAttrEnchantLevelbyDiaResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             // This uses the same controller method as the non-dia handler, so that method must
             // accept both body types.

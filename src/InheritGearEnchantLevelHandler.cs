@@ -27,10 +27,10 @@ public class InheritGearEnchantLevelHandler : PhotonOperationHandler
     {
         Debug.Log ("InheritGearEnchantLevelHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             InheritGearEnchantLevelResponseBody response_body
                 = Body.DeserializeRaw<InheritGearEnchantLevelResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseInheritGearEnchantLevel (response_body);
         }else if(response.ReturnCode == 101){

@@ -28,10 +28,10 @@ public class InheritGearEnchantLevelbyDiaHandler : PhotonOperationHandler
     {
         Debug.Log ("InheritGearEnchantLevelbyDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             InheritGearEnchantLevelbyDiaResponseBody response_body
                 = Body.DeserializeRaw<InheritGearEnchantLevelbyDiaResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             // This uses the same controller method as the non-dia enchant handler, so that method
             // must accept both body types.

@@ -27,10 +27,10 @@ public class InheritGearRuneHandler : PhotonOperationHandler
     {
         Debug.Log ("InheritGearRuneHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             InheritGearRuneResponseBody response_body
                 = Body.DeserializeRaw<InheritGearRuneResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseInheritGearRune (response_body);
         }else if(response.ReturnCode == 101){

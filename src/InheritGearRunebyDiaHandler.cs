@@ -28,10 +28,10 @@ public class InheritGearRunebyDiaHandler : PhotonOperationHandler
     {
         Debug.Log ("InheritGearRunebyDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             InheritGearRunebyDiaResponseBody response_body
                 = Body.DeserializeRaw<InheritGearRunebyDiaResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseInheritGearRune (response_body);
         }else if(response.ReturnCode == 101){

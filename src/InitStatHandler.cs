@@ -32,8 +32,8 @@ public class InitStatHandler : PhotonOperationHandler
         // ResponseBody parameter.
         InitStatResponseBody response_body
             = Body.DeserializeRaw<InitStatResponseBody> (
-                (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
-        if (response.ReturnCode == (int)Res.OK) {
+                (byte[])response.Parameters [(byte)ParameterCode.Body]);
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             // The argument order is strength, agility, stamina, intelligence, point, dia. It must
             // match the controller's parameter order.
             this._controller.UpdateCharacterStats (response_body.statStrength, response_body.statAgility, response_body.statStamina, response_body.statIntelligence, response_body.statPoint, response_body.dia);

@@ -16,7 +16,7 @@ public class InstanteRevivalEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroInstantRevival; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,7 +31,7 @@ public class InstanteRevivalEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBHeroRevivalEventBody parameter = Body.DeserializeRaw<SEBHeroRevivalEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroRevivalEventBody parameter = Body.DeserializeRaw<SEBHeroRevivalEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // The whole revival body goes to the controller's instant revival path.
             innerController.ReceiveHeroInstantRevivalEvent(parameter);
         }

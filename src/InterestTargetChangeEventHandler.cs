@@ -15,7 +15,7 @@ public class InterestTargetChangeEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.InterestTargetChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -29,7 +29,7 @@ public class InterestTargetChangeEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBInterestTargetChangeEventBody parameter = Body.DeserializeRaw<SEBInterestTargetChangeEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBInterestTargetChangeEventBody parameter = Body.DeserializeRaw<SEBInterestTargetChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Added and removed lists for all three kinds go in a single call, so the controller
             // sees the whole change at once.

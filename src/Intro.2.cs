@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using UnityEngine.EventSystems;
 using LitJson;
-using DG.Tweening.Plugins;
 
 public partial class Intro : View
 {

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using DG.Tweening;
 using LitJson;
-using Osiris.Job;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
 using UnityStandardAssets.ImageEffects;
-using WebCommon.RequestParam;
 using Object = UnityEngine.Object;
 
 public partial class Intro : View

@@ -7,9 +7,7 @@ using System;
 using UnityEngine.Networking;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using RappelzClientLib;
 using System.Linq;
-using PSpec;
 using DG.Tweening;
 using RTLService;
 using UnityEngine.SceneManagement;
@@ -250,7 +248,7 @@ public partial class Intro : View
         ui_CharacterSelect_Image_CharactersSelect[slotIndex].sprite = GetSafeComponent<Image>(introResoucesBox.Find(string.Format("Image/img_face_{0:00}_{1:00}", Config.instance.CharacterList[characterIndex].ParentHeroId, Config.instance.CharacterList[characterIndex].FaceId))).sprite;
         var characterData = Config.instance.DefaultCharacterList.Find(id => id.CharacterId == Config.instance.CharacterList[characterIndex].CharacterId);
         GetSafeComponent<Text>(ui_CharacterSelect_Button_Characters[slotIndex].transform, "Job").text = characterData.Name;
-        GetSafeComponent<Text>(ui_CharacterSelect_Button_Characters[slotIndex].transform, "NickName").text = RTL.Convert(Config.instance.CharacterList[characterIndex].Name, RTL.NumberFormat.ArabicIndic, false);
+        GetSafeComponent<Text>(ui_CharacterSelect_Button_Characters[slotIndex].transform, "NickName").text = RTL.Convert(Config.instance.CharacterList[characterIndex].Name, RTL.NumberFormat.Arabic, false);
         GetSafeComponent<Text>(ui_CharacterSelect_Button_Characters[slotIndex].transform, "Level").text = "Lv." + Config.instance.CharacterList[characterIndex].TotalLevel;
         
         ui_CharacterSelect_Image_CharactersSelect[slotIndex].gameObject.SetActive(true);
@@ -430,7 +428,7 @@ public partial class Intro : View
     {
         // The typed text goes through the same RTL conversion as the displayed strings, so it can
         // be compared with the dictionary phrase.
-        string inputMessage = RTL.Convert(ui_CharacterSelect_InputField_Delete.text, RTL.NumberFormat.ArabicIndic, false);
+        string inputMessage = RTL.Convert(ui_CharacterSelect_InputField_Delete.text, RTL.NumberFormat.Arabic, false);
         if (inputMessage.Equals(Config.instance.Dic["A01_TXT_024"]))
         {
             // The popup closes right after the delete request is sent. Refreshing the screen
@@ -536,23 +534,23 @@ public partial class Intro : View
     void InitAcecssAuthorityPopup()
     {
         Transform backGroundTransform = ui_AccessAuthority_Panel.Find("PopupBackground");
-        backGroundTransform.Find("TitleText").GetComponent<Text>().text = RTL.Convert("الرجاء منح الإذن لاستخدام اللعبة", RTL.NumberFormat.ArabicIndic, false);
+        backGroundTransform.Find("TitleText").GetComponent<Text>().text = RTL.Convert("الرجاء منح الإذن لاستخدام اللعبة", RTL.NumberFormat.Arabic, false);
 
-        backGroundTransform.Find("Image/Panel1/Text0").GetComponent<Text>().text = RTL.Convert("قائمة الاتصال", RTL.NumberFormat.ArabicIndic, false);
-        backGroundTransform.Find("Image/Panel1/Text1").GetComponent<Text>().text = RTL.Convert("السماح بالحصول على قائمة الحسابات المسجلة عبر التطبيق", RTL.NumberFormat.ArabicIndic, false);
-        backGroundTransform.Find("Image/Panel1/Text2").GetComponent<Text>().text = RTL.Convert("السماح بزيادة السهولة لتسجيل الأعضاء", RTL.NumberFormat.ArabicIndic, false);
+        backGroundTransform.Find("Image/Panel1/Text0").GetComponent<Text>().text = RTL.Convert("قائمة الاتصال", RTL.NumberFormat.Arabic, false);
+        backGroundTransform.Find("Image/Panel1/Text1").GetComponent<Text>().text = RTL.Convert("السماح بالحصول على قائمة الحسابات المسجلة عبر التطبيق", RTL.NumberFormat.Arabic, false);
+        backGroundTransform.Find("Image/Panel1/Text2").GetComponent<Text>().text = RTL.Convert("السماح بزيادة السهولة لتسجيل الأعضاء", RTL.NumberFormat.Arabic, false);
 
-        backGroundTransform.Find("Image/Panel2/Text0").GetComponent<Text>().text = RTL.Convert("قراءة الملفات", RTL.NumberFormat.ArabicIndic, false);
-        backGroundTransform.Find("Image/Panel2/Text1").GetComponent<Text>().text = RTL.Convert("السماح بقراءة ملفات الذاكرة الخارجية", RTL.NumberFormat.ArabicIndic, false);
+        backGroundTransform.Find("Image/Panel2/Text0").GetComponent<Text>().text = RTL.Convert("قراءة الملفات", RTL.NumberFormat.Arabic, false);
+        backGroundTransform.Find("Image/Panel2/Text1").GetComponent<Text>().text = RTL.Convert("السماح بقراءة ملفات الذاكرة الخارجية", RTL.NumberFormat.Arabic, false);
 
-        backGroundTransform.Find("Image/Panel3/Text0").GetComponent<Text>().text = RTL.Convert("كتابة الملفات", RTL.NumberFormat.ArabicIndic, false);
-        backGroundTransform.Find("Image/Panel3/Text1").GetComponent<Text>().text = RTL.Convert("السماح باستخدام الذاكرة الخارجية", RTL.NumberFormat.ArabicIndic, false);
+        backGroundTransform.Find("Image/Panel3/Text0").GetComponent<Text>().text = RTL.Convert("كتابة الملفات", RTL.NumberFormat.Arabic, false);
+        backGroundTransform.Find("Image/Panel3/Text1").GetComponent<Text>().text = RTL.Convert("السماح باستخدام الذاكرة الخارجية", RTL.NumberFormat.Arabic, false);
 
-        backGroundTransform.Find("Image/Panel4/Text0").GetComponent<Text>().text = RTL.Convert("حالة الجهاز", RTL.NumberFormat.ArabicIndic, false);
-        backGroundTransform.Find("Image/Panel4/Text1").GetComponent<Text>().text = RTL.Convert("السماح بالحصول على معلومات حول حالة الجهاز", RTL.NumberFormat.ArabicIndic, false);
-        backGroundTransform.Find("Image/Panel4/Text2").GetComponent<Text>().text = RTL.Convert("السماح بالوصول إلى سجل الاتصال ومعرف الجهاز وغير ذلك", RTL.NumberFormat.ArabicIndic, false);
+        backGroundTransform.Find("Image/Panel4/Text0").GetComponent<Text>().text = RTL.Convert("حالة الجهاز", RTL.NumberFormat.Arabic, false);
+        backGroundTransform.Find("Image/Panel4/Text1").GetComponent<Text>().text = RTL.Convert("السماح بالحصول على معلومات حول حالة الجهاز", RTL.NumberFormat.Arabic, false);
+        backGroundTransform.Find("Image/Panel4/Text2").GetComponent<Text>().text = RTL.Convert("السماح بالوصول إلى سجل الاتصال ومعرف الجهاز وغير ذلك", RTL.NumberFormat.Arabic, false);
 
-        backGroundTransform.Find("Button/Text").GetComponent<Text>().text = RTL.Convert("موافق", RTL.NumberFormat.ArabicIndic, false);
+        backGroundTransform.Find("Button/Text").GetComponent<Text>().text = RTL.Convert("موافق", RTL.NumberFormat.Arabic, false);
 
         // Listeners are cleared first, because each time the popup opens it adds a new one.
         // Otherwise a single click would call AccessAuthority several times.
@@ -847,7 +845,7 @@ public partial class Intro : View
     #endregion
 
     #region Alert
-    public void Alert(string message, string buttonText, UnityAction unityAction)
+    public void Alert(string message, string buttonText, UnityAction unityAction = null)
     {
         // The event system is re-enabled so the alert's button can be clicked during the
         // two-second click block.

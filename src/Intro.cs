@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WebCommon;
@@ -15,6 +14,7 @@ using Random = UnityEngine.Random;
 using LitJson;
 using TapjoyUnity;
 using DG.Tweening;
+using UnityStandardAssets.ImageEffects;
 
 public partial class Intro : View
 {

@@ -242,7 +242,7 @@ public partial class IntroController : ViewController
                         {
                             // Dictionary.Add throws on a duplicate key, so two entries whose names
                             // match after Trim stop the load.
-                            Config.instance.Dic.Add(data.clientTexts[i].name.Trim(), RTLService.RTL.Convert(data.clientTexts[i].value.Trim(), RTLService.RTL.NumberFormat.Eastern, false));
+                            Config.instance.Dic.Add(data.clientTexts[i].name.Trim(), RTLService.RTL.Convert(data.clientTexts[i].value.Trim(), RTLService.RTL.NumberFormat.Arabic, false));
                         }
                     }
                     else

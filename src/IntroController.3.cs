@@ -374,15 +374,15 @@ public partial class IntroController : ViewController
     /// <summary>
     /// 송신
     /// </summary>
-    public void SendGenericCommand(Body body, ClientCommandName Name, bool bReliable, bool bEncrypt)
+    public void SendGenericCommand(Body body, ClientCommandName Name, bool bReliable = true, bool bEncrypt = false)
 	{
 		// Id is always sent as 0 here. The body is serialized into raw form before it is placed in
 		// the Photon parameters.
 		Dictionary<byte, object> parameters = new Dictionary<byte, object>()
 		{
-			{ (byte)ParameterKey.Id, (long)0 },
-			{ (byte)ParameterKey.CommandName, (short)Name },
-			{ (byte)ParameterKey.CommandBody, Body.SerializeRaw(body) }
+			{ (byte)ParameterCode.AccountId, (long)0 },
+			{ (byte)ParameterCode.OperationSubCode, (short)Name },
+			{ (byte)ParameterCode.Body, Body.SerializeRaw(body) }
 		};
 
 

@@ -2,17 +2,12 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using LitJson;
-using RTLNS;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
-using Photon;
 using ClientCommon;
 using WebCommon;
-using com.igaworks;
-using com.igaworks.common;
 
 public partial class IntroController : ViewController {
 

@@ -6,12 +6,6 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 
-using CommonEnum;
-using RappelzCommon;
-using RappelzError;
-using RappelzWebCommand;
-using RappelzWebResponse;
-using RappelzServerCommon;
 
 public partial class IntroController : ViewController
 {
@@ -38,7 +32,7 @@ public partial class IntroController : ViewController
         OperationHandlers.Add(3, new LoginHandler(this));// Login
         OperationHandlers.Add(4, new ChangeHeroHandler(this));// ChangeHero
         OperationHandlers.Add(5, new MyAccountHeroInfoHandler(this));// Get MyAccountHeroInfo
-        AddEventSubCodeHandler(1, new LoginDuplicatedEventHandler(this));// "LoginDuplicated" event
+        AddEventSubCodeHandler((short)ClientCommon.EventSubCode.UserLoginDuplicated, new LoginDuplicatedEventHandler(this));
 
         _view = (Intro)controlledView;
         NoticeList = new List<string>();
@@ -930,12 +924,12 @@ public partial class IntroController : ViewController
                 case EnServerLanguage.Arabic:
                     // Arabic text is passed through RTL.Convert one line at a time and then joined
                     // with newlines, so each line keeps its own right-to-left shaping.
-                    sMessage = RTL.Convert("اتصال هاتفك بشبكة الإنترنت غير مستقر.", RTL.NumberFormat.EnglishSymbol, false)
+                    sMessage = RTL.Convert("اتصال هاتفك بشبكة الإنترنت غير مستقر.", RTL.NumberFormat.English, false)
                         + "\n"
-                        + RTL.Convert("لرجاء التأكد من استقرار الاتصال و", RTL.NumberFormat.EnglishSymbol, false)
+                        + RTL.Convert("لرجاء التأكد من استقرار الاتصال و", RTL.NumberFormat.English, false)
                         + "\n"
-                        + RTL.Convert("المحاولة من جديد.", RTL.NumberFormat.EnglishSymbol, false);
-                    sOkText = RTL.Convert("إغلاق", RTL.NumberFormat.EnglishSymbol, false);
+                        + RTL.Convert("المحاولة من جديد.", RTL.NumberFormat.English, false);
+                    sOkText = RTL.Convert("إغلاق", RTL.NumberFormat.English, false);
                     break;
                 case EnServerLanguage.English:
                 // Thai and any unlisted language fall back to the English text.
@@ -980,10 +974,10 @@ public partial class IntroController : ViewController
                     sOkText = "OK";
                     break;
                 case EnServerLanguage.Arabic:
-                    sMessage = RTL.Convert("الرجاء تحديث نسخة اللعبة لديك ثم المحاولة من جديد", RTL.NumberFormat.EnglishSymbol, false)
+                    sMessage = RTL.Convert("الرجاء تحديث نسخة اللعبة لديك ثم المحاولة من جديد", RTL.NumberFormat.English, false)
                         + "\n"
-                        + RTL.Convert("أضغط 'موافق' للانتقال إلى صفحة التحديث", RTL.NumberFormat.EnglishSymbol, false);
-                    sOkText = RTL.Convert("موافق", RTL.NumberFormat.EnglishSymbol, false);
+                        + RTL.Convert("أضغط 'موافق' للانتقال إلى صفحة التحديث", RTL.NumberFormat.English, false);
+                    sOkText = RTL.Convert("موافق", RTL.NumberFormat.English, false);
                     break;
                 case EnServerLanguage.English:
                 case EnServerLanguage.Thai:

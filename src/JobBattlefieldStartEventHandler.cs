@@ -1,6 +1,4 @@
 using UnityEngine;
-using ClientCommon.ClientCommandBody;
-using ClientCommon.ServerCommandBody;
 using ClientCommon.ClientEventBody;
 using ClientCommon.ServerEventBody;
 using ClientCommon.PacketData;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
 
-using Util;
 using ClientCommon;
 using ClientCommon.PacketData;
 using ClientCommon.ServerEventBody;

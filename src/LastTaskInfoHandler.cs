@@ -28,10 +28,10 @@ public class LastTaskInfoHandler : PhotonOperationHandler
         Debug.Log ("LastTaskInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The body is decoded only on success. Other return codes produce only the log line above.
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             LastTaskInfoResponseBody response_body
                 = Body.DeserializeRaw<LastTaskInfoResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
             
             this._controller.ResponseLastTaskInfo (response_body);
         } else {

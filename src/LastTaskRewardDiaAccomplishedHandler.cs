@@ -28,10 +28,10 @@ public class LastTaskRewardDiaAccomplishedHandler : PhotonOperationHandler
         Debug.Log ("LastTaskRewardDiaAccomplishedComplete::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
         // The body is decoded only on success. Every failure code is logged and then ignored.
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             LastTaskRewardDiaAccomplishedResponseBody response_body
                 = Body.DeserializeRaw<LastTaskRewardDiaAccomplishedResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
 
             this._controller.ResponseLastTaskRewardDiaAccomplished (response_body);
         } 

@@ -27,10 +27,10 @@ public class LastTaskRewardGoldAccomplishedHandler : PhotonOperationHandler
     {
         Debug.Log ("LastTaskRewardGoldAccomplishedComplete::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             LastTaskRewardGoldAccomplishedResponseBody response_body
                 = Body.DeserializeRaw<LastTaskRewardGoldAccomplishedResponseBody> (
-                    (byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+                    (byte[])response.Parameters [(byte)ParameterCode.Body]);
 
             this._controller.ResponseLastTaskRewardGoldAccomplished (response_body);
         } else if(response.ReturnCode == 102){

@@ -30,10 +30,10 @@ public class LevelRankingsHandler : PhotonOperationHandler
         // The body is decoded before the return code is checked, so every reply must carry a
         // ResponseBody parameter.
         LevelRankingsResponseBody levelRankingResponseBody 
-            = Body.DeserializeRaw<LevelRankingsResponseBody> ((byte[])response.Parameters [(byte)ParameterCode.ResponseBody]);
+            = Body.DeserializeRaw<LevelRankingsResponseBody> ((byte[])response.Parameters [(byte)ParameterCode.Body]);
         
         // operation result ok
-        if (response.ReturnCode == (int)Res.OK) {
+        if (response.ReturnCode == (int)ReturnCode.Success) {
             this._controller.ResponseLevelRankings(levelRankingResponseBody);
 
         } else {

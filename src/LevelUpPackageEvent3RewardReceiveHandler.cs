@@ -33,7 +33,7 @@ public class LevelUpPackageEvent3RewardReceiveHandler : PhotonOperationHandler
 		Debug.Log("LevelUpPackageEvent3RewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody levelUpPackageEvent3RewardReceiveResponseBody = Body.DeserializeRaw<CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody levelUpPackageEvent3RewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody>((byte[])response.Parameters[2]);
 			_controller.ReceiveLevelUpPackageEvent3RewardReceive(levelUpPackageEvent3RewardReceiveResponseBody);
 		}
 		else

@@ -2,7 +2,6 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using UI;
 
 /// <summary>
 /// Handles the server response to the hero logout operation.
@@ -21,14 +20,14 @@ public class LogOutHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.OperationCode.HeroLogout; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("LoginHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Only an OK return code logs the hero out on the client; any other code is only logged.
-        if (response.ReturnCode == (byte)Protocol.ReturnCode.OK)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             _controller.ReceiveHeroLogout();
         }

@@ -29,7 +29,7 @@ public class LuckybagEventInfoHandler : PhotonOperationHandler
 		Debug.Log("LuckybagEventInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			CommandBody.LuckyBagEventInfoResponseBody luckybagEventInfoResponse = Body.DeserializeRaw<CommandBody.LuckyBagEventInfoResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LuckyBagEventInfoResponseBody luckybagEventInfoResponse = Body.DeserializeRaw<ClientCommon.CommandBody.LuckyBagEventInfoResponseBody>((byte[])response.Parameters[2]);
 			_controller.ResponseLuckybagEventInfo(luckybagEventInfoResponse);
 		}
 		else

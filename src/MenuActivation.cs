@@ -9,6 +9,15 @@ public class MenuActivation
     public const int kFlyingActivationNo = 32;
     public const int kPetRidingActivationNo = 35;
 
+    /// <summary>
+    /// 메뉴 활성화 번호 (ActivationNo)
+    /// </summary>
+    public static class MenuActivationEnum
+    {
+        public const int Costume = 36;
+        public const int Title = 37;
+    }
+
     public MenuActivation(int nActivationNo, int nRequiredMainQuestId, int nIconId, int nMenuType, string sDescription, string sDescriptionKey, int nDisplayType, string sTitle, string sTitleKey)
     {
         ActivationNo = nActivationNo;

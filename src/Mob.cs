@@ -1,5 +1,4 @@
 using ClientCommon;
-using RTL.EnumTypes;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +29,7 @@ public class Mob
         Scale = scale;
         VisibilityDistance = visibilityDistance;
     }
-    public Mob(PacketData.PDMonsterInstance monsterInstance)
+    public Mob(ClientCommon.PacketData.PDMonsterInstance monsterInstance)
     {
         AttackRange = monsterInstance.attackRange;
         AttackSpeed = monsterInstance.attackSpeed;
@@ -92,7 +91,7 @@ public class Mob
     /// Refreshes from a packet and resets m_nHp directly, so health can rise here. RotationY and
     /// InstanceType are not refreshed.
     /// </summary>
-    public void UpdateMob(PacketData.PDMonsterInstance monsterInstance)
+    public void UpdateMob(ClientCommon.PacketData.PDMonsterInstance monsterInstance)
     {
         AttackRange = monsterInstance.attackRange;
         AttackSpeed = monsterInstance.attackSpeed;

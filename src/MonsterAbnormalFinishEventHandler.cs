@@ -15,7 +15,7 @@ public class MonsterAbnormalFinishEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterAbnormalStateFinished; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterAbnormalFinishEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterAbnormalStateFinishedEventBody parameter = Body.DeserializeRaw<SEBMonsterAbnormalStateFinishedEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterAbnormalStateFinishedEventBody parameter = Body.DeserializeRaw<SEBMonsterAbnormalStateFinishedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes to the controller, which is expected to clear the state from the
             // monster.

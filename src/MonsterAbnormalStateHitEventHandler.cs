@@ -17,7 +17,7 @@ public class MonsterAbnormalStateHitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterAbnormalStateHit; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -31,7 +31,7 @@ public class MonsterAbnormalStateHitEventHandler : PhotonEventHandler
 
         if (innerController != null)
         {
-            SEBMonsterAbnormalStateHitEventBody parameter = Body.DeserializeRaw<SEBMonsterAbnormalStateHitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterAbnormalStateHitEventBody parameter = Body.DeserializeRaw<SEBMonsterAbnormalStateHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // An HP of zero or less marks the monster as dead; the log line is the only extra work
             // done for that case.

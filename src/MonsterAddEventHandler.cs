@@ -15,7 +15,7 @@ public class MonsterAddEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterAdd; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterAddEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterAddEventBody parameter = Body.DeserializeRaw<SEBMonsterAddEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterAddEventBody parameter = Body.DeserializeRaw<SEBMonsterAddEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The interest area enter handler uses this same controller method, so both paths
             // create the monster the same way.

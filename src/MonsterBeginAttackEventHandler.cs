@@ -15,7 +15,7 @@ public class MonsterBeginAttackEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterBeginAttack; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterBeginAttackEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterBeginAttackEventBody parameter = Body.DeserializeRaw<SEBMonsterBeginAttackEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterBeginAttackEventBody parameter = Body.DeserializeRaw<SEBMonsterBeginAttackEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The argument order is rotation, motion number, then instance id; this differs from
             // the body's field order, so it has to match the controller's signature.

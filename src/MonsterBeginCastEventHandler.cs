@@ -15,7 +15,7 @@ public class MonsterBeginCastEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterBeginCast; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterBeginCastEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterBeginCastEventBody parameter = Body.DeserializeRaw<SEBMonsterBeginCastEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterBeginCastEventBody parameter = Body.DeserializeRaw<SEBMonsterBeginCastEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Casting data goes on whole so the controller can drive the cast presentation.
             innerController.ReceiveMonsterBeginCastEvent(parameter);

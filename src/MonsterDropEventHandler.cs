@@ -15,7 +15,7 @@ public class MonsterDropEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterDrop; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterDropEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterDropEventBody parameter = Body.DeserializeRaw<SEBMonsterDropEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterDropEventBody parameter = Body.DeserializeRaw<SEBMonsterDropEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes on, so the controller can place the drops.
             innerController.ReceiveMonsterDrop(parameter);

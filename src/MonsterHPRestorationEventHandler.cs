@@ -15,7 +15,7 @@ public class MonsterHPRestorationEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterHPRestoration; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterHPRestorationEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterHPRestorationEventBody parameter = Body.DeserializeRaw<SEBMonsterHPRestorationEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterHPRestorationEventBody parameter = Body.DeserializeRaw<SEBMonsterHPRestorationEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // hp is the value after restoring and restoredHP is the gain; for example, hp 80 with
             // restoredHP 30 means the monster was at 50.

@@ -15,7 +15,7 @@ public class MonsterHitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterHit; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterHitEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterHitEventBody parameter = Body.DeserializeRaw<SEBMonsterHitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterHitEventBody parameter = Body.DeserializeRaw<SEBMonsterHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Unlike the abnormal-state and reflection hit handlers, this one does not log
             // anything when the monster dies.

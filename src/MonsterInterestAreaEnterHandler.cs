@@ -15,7 +15,7 @@ public class MonsterInterestAreaEnterHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterInterestAreaEnter; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterInterestAreaEnterHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterInterestAreaEnterEventBody parameter = Body.DeserializeRaw<SEBMonsterInterestAreaEnterEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterInterestAreaEnterEventBody parameter = Body.DeserializeRaw<SEBMonsterInterestAreaEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Entering reuses the monster add method, so an entering monster is created like a
             // newly spawned one.

@@ -15,7 +15,7 @@ public class MonsterInterestAreaExitHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterInterestAreaExit; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterInterestAreaExitHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterInterestAreaExitEventBody parameter = Body.DeserializeRaw<SEBMonsterInterestAreaExitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterInterestAreaExitEventBody parameter = Body.DeserializeRaw<SEBMonsterInterestAreaExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Only the instance id is sent; the controller looks the monster up by it to remove
             // it.

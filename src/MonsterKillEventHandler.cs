@@ -15,7 +15,7 @@ public class MonsterKillEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterKillMy; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterKillEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterKillEventBody parameter = Body.DeserializeRaw<SEBMonsterKillEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterKillEventBody parameter = Body.DeserializeRaw<SEBMonsterKillEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes to the controller's player-kill path, which is kept apart from
             // party-member kills.

@@ -15,7 +15,7 @@ public class MonsterMovementHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterMove; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterMovementHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterMoveEventBody parameter = Body.DeserializeRaw<SEBMonsterMoveEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterMoveEventBody parameter = Body.DeserializeRaw<SEBMonsterMoveEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // The position is copied component by component into a new Vector3, so the controller
             // receives no reference to the packet object.
             innerController.ReceiveMoveMonsterEvent(parameter.monsterInstanceId, new Vector3(parameter.position.x, parameter.position.y, parameter.position.z), parameter.rotationY);

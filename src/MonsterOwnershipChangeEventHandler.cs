@@ -15,7 +15,7 @@ public class MonsterOwnershipChangeEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterOwnershipChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterOwnershipChangeEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterOwnershipChangeEventBody parameter = Body.DeserializeRaw<SEBMonsterOwnershipChangeEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterOwnershipChangeEventBody parameter = Body.DeserializeRaw<SEBMonsterOwnershipChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes on, so the controller can update the monster's owner.
             innerController.ReceiveMonsterOwnershipChangeEvent(parameter);

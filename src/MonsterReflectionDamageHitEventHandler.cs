@@ -16,7 +16,7 @@ public class MonsterReflectionDamageHitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterReflectionDamageHit; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterReflectionDamageHitEventHandler : PhotonEventHandler
 
         if (innerController != null)
         {
-            SEBMonsterReflectionDamageHitEventBody parameter = Body.DeserializeRaw<SEBMonsterReflectionDamageHitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterReflectionDamageHitEventBody parameter = Body.DeserializeRaw<SEBMonsterReflectionDamageHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // An HP of zero or less marks the monster as dead; only the log depends on this check.
             if (parameter.hp <= 0)

@@ -15,7 +15,7 @@ public class MonsterTeleportEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MonsterTeleport; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MonsterTeleportEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMonsterTeleportEventBody parameter = Body.DeserializeRaw<SEBMonsterTeleportEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMonsterTeleportEventBody parameter = Body.DeserializeRaw<SEBMonsterTeleportEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // The whole teleport body goes to the controller; this is the event path, separate
             // from the operation response.
             innerController.ReceiveMonsterTeleportEvent(parameter);

@@ -20,17 +20,16 @@ public class MonsterTeleportHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.OperationCode.MonsterTeleport; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("MonsterTeleportHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // The result body is read only on OK, from the OperationResult parameter rather than
-        // EventBody.
-        if (response.ReturnCode == (byte)Protocol.ReturnCode.OK)
+        // The result body is read only on OK, from the Body parameter.
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            MonsterTeleportResponseBody parameters = Body.DeserializeRaw<MonsterTeleportResponseBody>((byte[])response.Parameters[(byte)OperationParameter.OperationResult]);
+            MonsterTeleportResponseBody parameters = Body.DeserializeRaw<MonsterTeleportResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             _controller.ReceiveMonsterTeleport(parameters);
         }

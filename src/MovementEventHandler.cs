@@ -14,7 +14,7 @@ public class MovementEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.HeroMove; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -29,7 +29,7 @@ public class MovementEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBHeroMoveEventBody parameter = Body.DeserializeRaw<SEBHeroMoveEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBHeroMoveEventBody parameter = Body.DeserializeRaw<SEBHeroMoveEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Only id and position are passed on; unlike monster movement, no rotation is sent.
             innerController.ReceiveMoveHeroEvent(parameter.accountHeroId, new Vector3(parameter.position.x, parameter.position.y, parameter.position.z));
         }

@@ -27,7 +27,7 @@ public class MyAccountHeroInfoUIHandler : PhotonOperationHandler
     {
         Debug.Log("MyAccountHeroInfoUIHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Any code other than Success is only logged, and the scene stays as it is.
-        if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             var res = Body.DeserializeRaw<MyAccountHeroInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // Continent 0 maps to "Town". Any other id becomes "Region_" plus the id in at least
@@ -42,6 +42,6 @@ public class MyAccountHeroInfoUIHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)OperationCode.MyAccountHeroInfo; }
+        get { return 0; }
     }
 }

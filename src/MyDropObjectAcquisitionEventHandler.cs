@@ -14,7 +14,7 @@ public class MyDropObjectAcquisitionEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MyDropObjectAcquired; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -32,7 +32,7 @@ public class MyDropObjectAcquisitionEventHandler : PhotonEventHandler
         if (innerController != null)
         {
             // The body is decoded, but nothing here uses it.
-            SEBDropObjectAcquiredEventBody parameter = Body.DeserializeRaw<SEBDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBDropObjectAcquiredEventBody parameter = Body.DeserializeRaw<SEBDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
          
         }
     }

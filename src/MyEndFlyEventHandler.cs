@@ -15,7 +15,7 @@ public class MyEndFlyEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.SkillEnded; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class MyEndFlyEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBMyEndFlyEventBody parameter = Body.DeserializeRaw<SEBMyEndFlyEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBMyEndFlyEventBody parameter = Body.DeserializeRaw<SEBMyEndFlyEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes to the controller's fly-end path.
             innerController.ReceiveMyEndFlyEvent(parameter);

@@ -18,7 +18,7 @@ public class NewMailEventHandler : PhotonEventHandler
 	/// <summary>
 	/// PEId를 반환함
 	/// </summary>
-	public override byte Code { get { return (byte)PhotonEventCodes.NewMail; } }
+	public override byte Code { get { return 0; } }
     /// <summary>
     /// Keeps the base sub code, so this handler matches on Code alone.
     /// </summary>

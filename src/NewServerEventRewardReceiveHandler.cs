@@ -20,7 +20,7 @@ public class NewServerEventRewardReceiveHandler : PhotonOperationHandler
 
 	public override byte Code {
 		get {
-			return (byte)ClientCommon.CommandCode.NewServerEventRewardReceive;
+			return 0;
 		}
 	}
 

@@ -15,7 +15,7 @@ public class PKPointChangeEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.MyPKPointChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -29,7 +29,7 @@ public class PKPointChangeEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBPKPointChangeEventBody parameter = Body.DeserializeRaw<SEBPKPointChangeEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBPKPointChangeEventBody parameter = Body.DeserializeRaw<SEBPKPointChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes on, so the controller can refresh the PK state.
             innerController.ReceivePKPointChange(parameter);

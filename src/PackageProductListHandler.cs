@@ -20,15 +20,15 @@ public class PackageProductListHandler : PhotonOperationHandler
 	{
 		Debug.Log("PackageProductListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Failure codes are only logged, and the controller is not called.
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			// On Success the Body parameter must be present and hold a byte array, because it is
 			// cast directly.
 			var res = Body.DeserializeRaw<PackageProductListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponsePackageProductList(res);
-		}//PhotonErrorCodes.Success
+		}//(short)ReturnCode.Success
 	}//OnHandleResponse
 
-	public override byte Code { get { return (byte)OperationCode.PackageProductList; } }
+	public override byte Code { get { return 0; } }
 
 }

@@ -16,7 +16,7 @@ public class ParticipatePetEventHandler : PhotonEventHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return (byte)PhotonEventCodes.ParticipatePet; } }
+    public override byte Code { get { return 0; } }
 
     public override int? SubCode
     {
@@ -29,7 +29,7 @@ public class ParticipatePetEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         // The Body parameter must be a byte array, because it is cast directly before decoding.
-        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
         var eventBody = Body.DeserializeRaw<SEBParticipatePetEventBody>(subCodeBody);
         // Passes the decoded body to the controller as is, with no logging and no checks.
         _controller.EventParticipatePet(eventBody);

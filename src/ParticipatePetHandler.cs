@@ -15,13 +15,13 @@ public class ParticipatePetHandler : PhotonOperationHandler
     {
         _controller = controller;
     }
-    public override byte Code { get { return (byte)OperationCode.ParticipatePet; } }
+    public override byte Code { get { return 0; } }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("ParticipatePetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Only Success reaches the controller. Every other code is logged and then dropped.
-        if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // On Success the body must be present as a byte array, because the cast is direct.
             var res = Body.DeserializeRaw<ParticipatePetResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

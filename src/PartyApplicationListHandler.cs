@@ -15,24 +15,24 @@ public class PartyApplicationListHandler : PhotonOperationHandler
 	{
 		_controller = controller;
 	}
-	public override byte Code { get { return (byte)OperationCode.PartyApplicationList; } }
+	public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			// Only Success carries a body. Error replies are never decoded.
 			var res = Body.DeserializeRaw<PartyApplicationListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponsePartyApplicationList(res);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_MemberOnly)
+		else if (response.ReturnCode == (short)ReturnCode.Party_MemberOnly)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_MemberOnly);
+			_controller.PartyException((int)ReturnCode.Party_MemberOnly);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_IncorrectDungeonInfo)
+		else if (response.ReturnCode == (short)ReturnCode.Party_IncorrectDungeonInfo)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_IncorrectDungeonInfo);
+			_controller.PartyException((int)ReturnCode.Party_IncorrectDungeonInfo);
 		}
 	}
 }

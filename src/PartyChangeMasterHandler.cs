@@ -14,27 +14,27 @@ public class PartyChangeMasterHandler : PhotonOperationHandler
 	{
 		_controller = controller;
 	}
-	public override byte Code { get { return (byte)OperationCode.PartyChangeMaster; } }
+	public override byte Code { get { return 0; } }
 	
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			// Success carries no body. The controller is called with no arguments.
 			_controller.ResponsePartyChangeMaster();
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_MemberOnly)
+		else if (response.ReturnCode == (short)ReturnCode.Party_MemberOnly)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_MemberOnly);
+			_controller.PartyException((int)ReturnCode.Party_MemberOnly);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_IncorrectDungeonInfo)
+		else if (response.ReturnCode == (short)ReturnCode.Party_IncorrectDungeonInfo)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_IncorrectDungeonInfo);
+			_controller.PartyException((int)ReturnCode.Party_IncorrectDungeonInfo);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_MasterOnly)
+		else if (response.ReturnCode == (short)ReturnCode.Party_MasterOnly)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_MasterOnly);
+			_controller.PartyException((int)ReturnCode.Party_MasterOnly);
 		}
 	}
 }

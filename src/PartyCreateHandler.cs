@@ -14,20 +14,20 @@ public class PartyCreateHandler : PhotonOperationHandler
 	{
 		_controller = controller;
 	}
-	public override byte Code { get { return (byte)OperationCode.PartyCreate; } }
+	public override byte Code { get { return 0; } }
 	
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			// On Success the body must be present as a byte array, because it is cast directly.
 			var res = Body.DeserializeRaw<PartyCreateResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponsePartyCreate(res);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_MemberOnly)
+		else if (response.ReturnCode == (short)ReturnCode.Party_MemberOnly)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_MemberOnly);
+			_controller.PartyException((int)ReturnCode.Party_MemberOnly);
 		}
 	}
 }

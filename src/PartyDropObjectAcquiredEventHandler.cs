@@ -22,7 +22,7 @@ public class PartyDropObjectAcquiredEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.PartyDropObjectAcquired; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -35,7 +35,7 @@ public class PartyDropObjectAcquiredEventHandler : PhotonEventHandler
         // The event is ignored if no UI controller was given.
         if (_controller != null)
         {
-            SEBPartyDropObjectAcquiredEventBody parameter = Body.DeserializeRaw<SEBPartyDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBPartyDropObjectAcquiredEventBody parameter = Body.DeserializeRaw<SEBPartyDropObjectAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ReceivePartyDropObjectAcquiredEvent(parameter);
         }
     }

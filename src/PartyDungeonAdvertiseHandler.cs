@@ -20,27 +20,27 @@ public class PartyDungeonAdvertiseHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.PartyDungeonAdvertise;
+            return 0;
         }
     }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("PartyDungeonAdvertiseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             var res = Body.DeserializeRaw<PartyDungeonAdvertiseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePartyDungeonAdvertise(res);
             // Returning here keeps the null call at the end from running after a successful reply.
             return;
         }
-        else if(response.ReturnCode == (byte)PhotonErrorCodes.Party_MemberOnly)
+        else if(response.ReturnCode == (short)ReturnCode.Party_MemberOnly)
         {
         }
-        else if(response.ReturnCode == (byte)PhotonErrorCodes.Party_DungeonReady)
+        else if(response.ReturnCode == (short)ReturnCode.Party_DungeonReady)
         {
         }
-        else if(response.ReturnCode == (byte)PhotonErrorCodes.Party_DungeonCannotBeAdvertised)
+        else if(response.ReturnCode == (short)ReturnCode.Party_DungeonCannotBeAdvertised)
         {
         }
         // Every code that is not Success ends here. The controller gets null, and that is how it

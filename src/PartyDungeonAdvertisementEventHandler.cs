@@ -15,7 +15,7 @@ public class PartyDungeonAdvertisementEventHandler : PhotonEventHandler
     /// <param name="controller">컨트롤러</param>
     public PartyDungeonAdvertisementEventHandler(GameUIController controller)
         : base(null) { _controller = controller; }
-    public override byte Code { get { return (byte)PhotonEventCodes.PartyDungeonAdvertisement; } }
+    public override byte Code { get { return 0; } }
     public override int? SubCode { get { return base.SubCode; } }
 
     public override void OnHandleEvent(EventData eventData)
@@ -24,7 +24,7 @@ public class PartyDungeonAdvertisementEventHandler : PhotonEventHandler
         if (_controller != null)
         {
             // The Body parameter must be a byte array, because it is cast directly.
-            var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+            var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             var eventBody = Body.DeserializeRaw<SEBPartyDungeonAdvertisementEventBody>(subCodeBody);
             _controller.ResponsePartyDungeonAdvertisementEvent(eventBody);
         }

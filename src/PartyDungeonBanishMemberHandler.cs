@@ -20,7 +20,7 @@ public class PartyDungeonBanishMemberHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)OperationCode.PartyDungeonBanishMember;
+            return 0;
         }
     }
 
@@ -32,7 +32,7 @@ public class PartyDungeonBanishMemberHandler : PhotonOperationHandler
         if (response.Parameters[(byte)ParameterCode.Body] != null)
         {
             Debug.Log("Here");
-            if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+            if (response.ReturnCode == (short)ReturnCode.Success)
             {
                 var res = Body.DeserializeRaw<PartyDungeonBanishMemberResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 // The controller is called with no arguments, so the decoded body does not reach

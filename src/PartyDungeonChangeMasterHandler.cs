@@ -15,13 +15,13 @@ public class PartyDungeonChangeMasterHandler : PhotonOperationHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return (byte)OperationCode.PartyDungeonChangeMaster; } }
+    public override byte Code { get { return 0; } }
 
     public override void OnHandleResponse(OperationResponse response)
     {
         Debug.Log("PartyDungeonChangeMaster::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Only Success reaches the controller. Other codes are logged and then dropped.
-        if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
             // On Success the body must be present as a byte array, because it is cast directly.
             var res = Body.DeserializeRaw<PartyDungeonChangeMasterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);

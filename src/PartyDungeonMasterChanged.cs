@@ -10,7 +10,7 @@ public class PartyDungeonMasterChanged : PhotonEventHandler
 {
     private GameUIController _controller;
     public PartyDungeonMasterChanged(GameUIController controller) : base(null) { _controller = controller; }
-    public override byte Code { get { return (byte)PhotonEventCodes.PartyDungeonMasterChanged; } }
+    public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get
@@ -21,7 +21,7 @@ public class PartyDungeonMasterChanged : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("PartyDungeonMasterChanged : " + eventData.Code);
-        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
         var eventBody = Body.DeserializeRaw<SEBPartyDungeonMasterChangedEventBody>(subCodeBody);
 
         // The new master goes to the Cursed Dock controller only when it exists and the selected

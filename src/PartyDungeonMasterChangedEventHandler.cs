@@ -13,7 +13,7 @@ public class PartyDungeonMasterChangedEventHandler : PhotonEventHandler
 
     override public void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
-        PartyDungeonController controller = controlledObject as PartyDungeonController;
+        PartyDungeonController controller = this.Controller as PartyDungeonController;
         if (controller != null)
         {
             byte[] rawBody = (byte[])eventData.Parameters[(byte)1];

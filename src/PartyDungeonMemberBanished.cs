@@ -16,7 +16,7 @@ public class PartyDungeonMemberBanished : PhotonEventHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return (byte)PhotonEventCodes.PartyDungeonMemberBanished; } }
+    public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get
@@ -27,7 +27,7 @@ public class PartyDungeonMemberBanished : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("PartyDungeonMemberBanished::OnHandleEvent : " + eventData.Code);
-        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
 
         var eventBody = Body.DeserializeRaw<SEBPartyDungeonMemberBanishedEventBody>(subCodeBody);
         // Uses the same scene naming as the hero info reply. Continent 0 gives "Town", and 7 gives

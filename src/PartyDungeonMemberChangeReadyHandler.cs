@@ -15,7 +15,7 @@ public class PartyDungeonMemberChangeReadyHandler : PhotonOperationHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return (byte)OperationCode.PartyDungeonMemberChangeReady; } }
+    public override byte Code { get { return 0; } }
 
     public override void OnHandleResponse(OperationResponse response)
     {
@@ -24,7 +24,7 @@ public class PartyDungeonMemberChangeReadyHandler : PhotonOperationHandler
         // The if below has no braces, so the Success check runs only when a body is present. Both
         // conditions are needed.
         if (response.Parameters[(byte)ParameterCode.Body] != null)
-            if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+            if (response.ReturnCode == (short)ReturnCode.Success)
             {
                 var res = Body.DeserializeRaw<PartyDungeonMemberChangeReadyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 // The decoded body goes to the controller. Failures are only logged.

@@ -16,7 +16,7 @@ public class PartyDungeonMemberReadyChanged : PhotonEventHandler
         _controller = controller;
     }
 
-    public override byte Code { get { return (byte)PhotonEventCodes.PartyDungeonMemberReadyChanged; } }
+    public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get
@@ -27,7 +27,7 @@ public class PartyDungeonMemberReadyChanged : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("PartyDungeonMemberReadyChanged::OnHandleEvent : " + eventData.Code);
-        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+        var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
 
         // The Body parameter must be a byte array, because it is cast directly before decoding.
         var eventBody = Body.DeserializeRaw<SEBPartyDungeonMemberReadyChangedEventBody>(subCodeBody);

@@ -14,19 +14,19 @@ public class PartyExitHandler : PhotonOperationHandler
 	{
 		_controller = controller;
 	}
-	public override byte Code { get { return (byte)OperationCode.PartyExit; } }
+	public override byte Code { get { return 0; } }
 	
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("PartyExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			// Success carries no body, so the controller is called with no arguments.
 			_controller.ResponsePartyExit();
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_MemberOnly)
+		else if (response.ReturnCode == (short)ReturnCode.Party_MemberOnly)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_MemberOnly);
+			_controller.PartyException((int)ReturnCode.Party_MemberOnly);
 		}
 	}
 }

@@ -33,7 +33,7 @@ public class PartyMyPartyHandler : PhotonOperationHandler
         {
             // The serialized body sits under parameter key 2 in every reply here; the cast throws
             // if that key is absent or not a byte array.
-            CommandBody.PartyMyPartyResponseBody body = Body.DeserializeRaw<CommandBody.PartyMyPartyResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartyMyPartyResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartyMyPartyResponseBody>((byte[])response.Parameters[2]);
             _controller.ResponseMyParty(body);
         }
     }
@@ -112,7 +112,7 @@ public class PartySettingChangeHandler : PhotonOperationHandler
         }
         else
         {
-            CommandBody.PartySettingsChangeResponseBody body = Body.DeserializeRaw<CommandBody.PartySettingsChangeResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartySettingsChangeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySettingsChangeResponseBody>((byte[])response.Parameters[2]);
             _controller.ResponsePartySettingsChange(body);
         }
     }
@@ -149,7 +149,7 @@ public class PartySettingsChangeEventHandler : PhotonEventHandler
     {
         UnityEngine.Debug.Log("AchieveAccomplishedEventHandler::OnHandleEvent : " + eventData.Code);
         // Events carry their body under key 1, unlike operation replies, which use key 2.
-        ServerEventBody.SEBPartySettingsChangeEventBody body = Body.DeserializeRaw<ServerEventBody.SEBPartySettingsChangeEventBody>((byte[])eventData.Parameters[1]);
+        ClientCommon.ServerEventBody.SEBPartySettingsChangeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBPartySettingsChangeEventBody>((byte[])eventData.Parameters[1]);
         _controller.EventPartySettingsChange(body);
     }
 }
@@ -176,7 +176,7 @@ public class PartySurroundingPartyListHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PartySurroundingPartyListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            CommandBody.PartySurroundingPartyListResponseBody body = Body.DeserializeRaw<CommandBody.PartySurroundingPartyListResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartySurroundingPartyListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySurroundingPartyListResponseBody>((byte[])response.Parameters[2]);
             _controller.ResponsePartySurroundingPartyList(body);
         }
     }
@@ -204,7 +204,7 @@ public class PartySurroundingUserListHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PartySurroundingUserListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            CommandBody.PartySurroundingUserListResponseBody body = Body.DeserializeRaw<CommandBody.PartySurroundingUserListResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartySurroundingUserListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySurroundingUserListResponseBody>((byte[])response.Parameters[2]);
             _controller.ResponsePartySurroundingUserList(body);
         }
     }

@@ -14,32 +14,32 @@ public class PartyInvitationAcceptHandler : PhotonOperationHandler
 	{
 		_controller = controller;
 	}
-	public override byte Code { get { return (byte)OperationCode.PartyInvitationAccept; } }
+	public override byte Code { get { return 0; } }
 	
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			// On Success the body must be present as a byte array, because it is cast directly.
 			var res = Body.DeserializeRaw<PartyInvitationAcceptResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponsePartyInvitationAccept(res);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_Full)
+		else if (response.ReturnCode == (short)ReturnCode.Party_Full)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_Full);
+			_controller.PartyException((int)ReturnCode.Party_Full);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_IncorrectState)
+		else if (response.ReturnCode == (short)ReturnCode.Party_IncorrectState)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_IncorrectState);
+			_controller.PartyException((int)ReturnCode.Party_IncorrectState);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_IncorrectDungeonInfo)
+		else if (response.ReturnCode == (short)ReturnCode.Party_IncorrectDungeonInfo)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_IncorrectDungeonInfo);
+			_controller.PartyException((int)ReturnCode.Party_IncorrectDungeonInfo);
 		}
-		else if (response.ReturnCode == (byte)PhotonErrorCodes.Party_DungeonLevelMisMatch)
+		else if (response.ReturnCode == (short)ReturnCode.Party_DungeonLevelMisMatch)
 		{
-			_controller.PartyException((int)PhotonErrorCodes.Party_DungeonLevelMisMatch);
+			_controller.PartyException((int)ReturnCode.Party_DungeonLevelMisMatch);
 		}
 	}
 }

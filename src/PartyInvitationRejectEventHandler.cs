@@ -15,7 +15,7 @@ public class PartyInvitationRejectEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 
-	public override byte Code { get { return (byte)PhotonEventCodes.PartyInvitationReject; } }
+	public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get { return base.SubCode; }
@@ -23,7 +23,7 @@ public class PartyInvitationRejectEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("PartyInvitationRejectEventHandler::OnHandleEvent : " + eventData.Code);
-		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
 		// The body is decoded whether or not it will be shown, so a malformed body fails here
 		// either way.
 		var eventBody = Body.DeserializeRaw<SEBPartyInvitationRejectEventBody>(subCodeBody);

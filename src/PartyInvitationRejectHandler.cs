@@ -13,13 +13,13 @@ public class PartyInvitationRejectHandler : PhotonOperationHandler
 	{
 		_controller = controller;
 	}
-	public override byte Code { get { return (byte)OperationCode.PartyInvitationReject; } }
+	public override byte Code { get { return 0; } }
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("PartyInvitationRejectHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only Success reaches the controller. Failures are only logged.
-		if (response.ReturnCode == (byte)PhotonErrorCodes.Success)
+		if (response.ReturnCode == (short)ReturnCode.Success)
 		{
 			var res = Body.DeserializeRaw<PartyInvitationRejectResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			// The controller is called with no arguments, so the decoded body does not reach it.

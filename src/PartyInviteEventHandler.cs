@@ -15,7 +15,7 @@ public class PartyInviteEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 
-	public override byte Code { get { return (byte)PhotonEventCodes.PartyInvite; } }
+	public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get { return base.SubCode; }
@@ -23,7 +23,7 @@ public class PartyInviteEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("PartyInviteEventHandler::OnHandleEvent : " + eventData.Code);
-		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
 		// The Body parameter must be a byte array, because it is cast directly before decoding.
 		var eventBody = Body.DeserializeRaw<SEBPartyInviteEventBody>(subCodeBody);
 

@@ -15,7 +15,7 @@ public class PartyMasterChangedEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 
-	public override byte Code { get { return (byte)PhotonEventCodes.PartyMasterChanged; } }
+	public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get { return base.SubCode; }
@@ -23,7 +23,7 @@ public class PartyMasterChangedEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("PartyMasterChangedEventHandler : " + eventData.Code);
-		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
 		// The Body parameter must be a byte array, because it is cast directly before decoding.
 		var eventBody = Body.DeserializeRaw<SEBPartyMasterChangedEventBody>(subCodeBody);
 		// The whole decoded body goes to the controller.

@@ -15,7 +15,7 @@ public class PartyMemberBanishedEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 
-	public override byte Code { get { return (byte)PhotonEventCodes.PartyMemberBanished; } }
+	public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get { return base.SubCode; }

@@ -15,7 +15,7 @@ public class PartyMemberExitEventHandler : PhotonEventHandler
 		_controller = controller;
 	}
 
-	public override byte Code { get { return (byte)PhotonEventCodes.PartyMemberExit; } }
+	public override byte Code { get { return 0; } }
     public override int? SubCode
     {
         get { return base.SubCode; }
@@ -24,7 +24,7 @@ public class PartyMemberExitEventHandler : PhotonEventHandler
 	{
 		Debug.Log("SEBPartyMemberExitEventBody::OnHandleEvent : " + eventData.Code);
 		// The Body parameter must be a byte array, because it is cast directly before decoding.
-		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.Body];
+		var subCodeBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
 		var eventBody = Body.DeserializeRaw<SEBPartyMemberExitEventBody>(subCodeBody);
 		// The whole decoded body goes to the controller.
 		_controller.EventPartyMemberExit(eventBody);

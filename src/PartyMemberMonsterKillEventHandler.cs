@@ -15,7 +15,7 @@ public class PartyMemberMonsterKillEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.PartyMemberKillMonster; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class PartyMemberMonsterKillEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBPartyMemberMonsterKillEventBody parameter = Body.DeserializeRaw<SEBPartyMemberMonsterKillEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBPartyMemberMonsterKillEventBody parameter = Body.DeserializeRaw<SEBPartyMemberMonsterKillEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Party kills go through their own controller method, separate from the local player's
             // kills.
             innerController.ReceivePartyMemberMonsterKillEvent(parameter);

@@ -15,7 +15,7 @@ public class PartyMemberPlaceEnterEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.PartyMemberEnterPlace; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class PartyMemberPlaceEnterEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBPartyMemberPlaceEnterEventBody parameter = Body.DeserializeRaw<SEBPartyMemberPlaceEnterEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBPartyMemberPlaceEnterEventBody parameter = Body.DeserializeRaw<SEBPartyMemberPlaceEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes on, so the controller can add the member's presence.
             innerController.ReceivePartyMemberPlaceEnterEvent(parameter);

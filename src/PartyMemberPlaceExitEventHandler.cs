@@ -15,7 +15,7 @@ public class PartyMemberPlaceExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.PartyMemberExitPlace; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class PartyMemberPlaceExitEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBPartyMemberPlaceExitEventBody parameter = Body.DeserializeRaw<SEBPartyMemberPlaceExitEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBPartyMemberPlaceExitEventBody parameter = Body.DeserializeRaw<SEBPartyMemberPlaceExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes on, so the controller can remove the member's presence.
             innerController.ReceivePartyMemberPlaceExitEvent(parameter);

@@ -15,7 +15,7 @@ public class PartyMemberPositionChangedEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.PartyMemberPositionChanged; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -30,7 +30,7 @@ public class PartyMemberPositionChangedEventHandler : PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBPartyMemberPositionChangedEventBody parameter = Body.DeserializeRaw<SEBPartyMemberPositionChangedEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBPartyMemberPositionChangedEventBody parameter = Body.DeserializeRaw<SEBPartyMemberPositionChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Unlike hero movement, the body is not converted to a Vector3 here; the controller
             // does that itself.

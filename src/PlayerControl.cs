@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using RTL;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
@@ -1400,7 +1399,7 @@ public class PlayerControl : MonoBehaviour, IAnimationEventControl
                         // 90 degrees. For example, a yaw of 0 gives an offset of (0, 0, 2), and a
                         // yaw of 90 gives (-2, 0, 0) within float precision.
                         destination += new Vector3(Mathf.Cos((npc.YRotation + 90) * Mathf.Deg2Rad) * 2, 0, Mathf.Sin((npc.YRotation + 90) * Mathf.Deg2Rad) * 2);
-                        m_inGame.Controller.Teleport(continent.ContinentId, destination, transform.rotation.y);
+                        ((InGameController)m_inGame.Controller).Teleport(continent.ContinentId, destination, transform.rotation.y);
                         break;
                     case 2:
                     case 3:
@@ -1408,12 +1407,12 @@ public class PlayerControl : MonoBehaviour, IAnimationEventControl
                         Monster monster = Config.instance.MonsterList.Find(a => a.MonsterId == m_character.MainQuest.MonsterId);
                         ContinentMonster continentMonster = Config.instance.ContinentList.Find(a => a.ContinentId == m_character.MainQuest.TargetContinentId)
                             .ContinentMonsterList.Find(b => b.MonsterCharacterId == monster.MonsterCharacterId && b.Type == 1);
-                        m_inGame.Controller.Teleport(m_character.MainQuest.TargetContinentId, new Vector3(continentMonster.XPosition, continentMonster.YPosition, continentMonster.ZPosition), transform.rotation.y);
+                        ((InGameController)m_inGame.Controller).Teleport(m_character.MainQuest.TargetContinentId, new Vector3(continentMonster.XPosition, continentMonster.YPosition, continentMonster.ZPosition), transform.rotation.y);
                         m_vecAutoQuestPos = new Vector3(continentMonster.XPosition, continentMonster.YPosition, continentMonster.ZPosition);
                         break;
                     case 4:
                         yield return new WaitUntil(() => !m_bAttack);
-                        m_inGame.Controller.Teleport(m_character.MainQuest.TargetContinentId,
+                        ((InGameController)m_inGame.Controller).Teleport(m_character.MainQuest.TargetContinentId,
                             new Vector3(m_character.MainQuest.TargetXPosition, m_character.MainQuest.TargetYPosition, m_character.MainQuest.TargetZPosition), transform.rotation.y);
                         break;
                 }

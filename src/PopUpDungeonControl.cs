@@ -1,5 +1,4 @@
 using ClientCommon.PacketData;
-using ClientCommon.PacketType;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,16 +6,6 @@ using UnityEngine.UI.Extensions;
 
 public partial class PopupDungeonControl : MonoBehaviour
 {
-    // 던전 종류 : Story, Daily, Party, Sky
-    enum DungeonType
-    {
-        Story,
-        Daily,
-        Party,
-        Sky,
-    };
-
-    // 메뉴 화면 : Continent, Daily, Spire, SkyDungeon
     enum Menu
     {
         Continent,

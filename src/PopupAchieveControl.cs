@@ -768,8 +768,8 @@ public class PopupAchieveControl : MonoBehaviour
 	/// </summary>
 	public void SendAchieveTrophyEnchant(){
 		
-		// Command 412 is still pending, so nothing is sent again until it clears.
-		if( Config.instance.ListSendedCommands.Contains( 412 ) ) {
+		// The EnchantAchieveTrophy command is still pending, so nothing is sent again until it clears.
+		if( Config.instance.ListSendedCommands.Contains( (short)ClientCommon.ClientCommandName.EnchantAchieveTrophy ) ) {
 			//	주문이 이미 보낸 상태 => 명령을 보내지 않는다.
 			return;
 		}

@@ -332,10 +332,10 @@ public class PopupAssignmentControl : MonoBehaviour
 
 					// The illustration and essence-exchange rows are not task entries. They are
 					// added only when their menus are active, and they have no count or rewards.
-					if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.ILLU_BOOK))
+					if (m_GameUI.IsMenuActivated (36))
 						this.InstantiateIllustAndEssenceExchange (MoveType.Illustrate);
 
-					if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.DECOMPOSITION))
+					if (m_GameUI.IsMenuActivated (51))
 						this.InstantiateIllustAndEssenceExchange (MoveType.EssenceExchange);
 				}
 			}
@@ -484,7 +484,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		// Actual training shows its count with its own labels, because the count is in minutes
 		// rather than entries.
-		if (assignment.EntryId == (int)(GameUI.ContentsTodayId.ACTUAL_TRAINING))
+		if (assignment.EntryId == 14)
 		{
 			trnfObj.Find ("Image/Text0").GetComponent<Text> ().text = Config.instance.Dic ["A25_TXT_038"];
 			trnfObj.Find ("Image/Text1").GetComponent<Text> ().text = string.Format (Config.instance.Dic ["A25_TXT_039"], entryCount);
@@ -565,7 +565,7 @@ public class PopupAssignmentControl : MonoBehaviour
 		{
 		case 1:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.DAILY_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (24))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.ExpDungeonList [0].EnterCount - Config.instance.ExpDungeonList [0].PlayCount;
@@ -576,7 +576,7 @@ public class PopupAssignmentControl : MonoBehaviour
 			{
 				if (Config.instance.SelectedPlayCharacter.DailyQuest == null)
 					nCnt = 0;
-				else if (Config.instance.SelectedPlayCharacter.DailyQuest.CurrentRound == null || !m_GameUI.IsMenuActivated ((int)GameUI.Menu.DAILY_QUEST))
+				else if (Config.instance.SelectedPlayCharacter.DailyQuest.CurrentRound == null || !m_GameUI.IsMenuActivated (15))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.GameConfig.DailyQuestRoundCount - (Config.instance.SelectedPlayCharacter.DailyQuest.CurrentRound.No - 1);
@@ -585,7 +585,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 3:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ANKOUTOMB))
+				if (!m_GameUI.IsMenuActivated (13))
 					nCnt = 0;
 				else
 				{
@@ -603,7 +603,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 4:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.TRADESHIP))
+				if (!m_GameUI.IsMenuActivated (14))
 					nCnt = 0;
 				else
 				{
@@ -621,7 +621,7 @@ public class PopupAssignmentControl : MonoBehaviour
 			{
 				if (Config.instance.SelectedPlayCharacter.SuppressionQuest == null)
 					nCnt = 0;
-				else if (Config.instance.SelectedPlayCharacter.SuppressionQuest.CurrentRound == null || !m_GameUI.IsMenuActivated ((int)GameUI.Menu.SUPPRESSION))
+				else if (Config.instance.SelectedPlayCharacter.SuppressionQuest.CurrentRound == null || !m_GameUI.IsMenuActivated (16))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.GameConfig.SuppressionQuestRoundCount - (Config.instance.SelectedPlayCharacter.SuppressionQuest.CurrentRound.No - 1);
@@ -630,7 +630,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 6:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.GOLD_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (25))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.GoldDungeonList [0].EnterCount - Config.instance.GoldDungeonList [0].PlayCount;
@@ -639,7 +639,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 7:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.BATTLEFIELD))
+				if (!m_GameUI.IsMenuActivated (26))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.CursedDock.EnterCount - Config.instance.CursedDock.PlayCount;
@@ -648,7 +648,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 8:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.BUBBLE_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (27))
 					nCnt = 0;
 				else
 					nCnt = 0;
@@ -657,7 +657,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 9:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.SAINTTREE_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (28))
 					nCnt = 0;
 				else
 					nCnt = 0;
@@ -668,7 +668,7 @@ public class PopupAssignmentControl : MonoBehaviour
 		case 11:
 		case 12:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.STORY_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (1))
 					nCnt = 0;
 				else
 				{
@@ -701,7 +701,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 13:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.BOSS_ANNIHILATION))
+				if (!m_GameUI.IsMenuActivated (20))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.BossAnnihilation.MaxPlayCount - Config.instance.BossAnnihilation.PlayCount;
@@ -710,7 +710,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 14:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ACTUAL_TRAINING))
+				if (!m_GameUI.IsMenuActivated (23))
 					nCnt = 0;
 				else
 					nCnt = (int)(Config.instance.ActualTraining.RemainTime / 60f);
@@ -719,7 +719,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 15:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (!m_GameUI.IsMenuActivated (21))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.Arena.MaxPlayCount - Config.instance.Arena.PlayCount;
@@ -728,7 +728,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 16:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.SECRET_CHAMBER))
+				if (!m_GameUI.IsMenuActivated (45))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.SecretChamber.EnterCount - Config.instance.SecretChamber.PlayCount;
@@ -737,7 +737,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 17:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.FALLENCITY))
+				if (!m_GameUI.IsMenuActivated (44))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.FallenCity.EnterCount - Config.instance.FallenCity.PlayCount;
@@ -746,7 +746,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 18:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.FIELD_OF_HONOR))
+				if (!m_GameUI.IsMenuActivated (8))
 					nCnt = 0;
 				else
 				{
@@ -764,7 +764,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 19:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.GOUTHANMINE))
+				if (!m_GameUI.IsMenuActivated (22))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.GameConfig.GouthanMineMiningCount;
@@ -773,7 +773,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 20:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (!m_GameUI.IsMenuActivated (21))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.TeamBattlefield.MaxPlayCount - Config.instance.TeamBattlefield.PlayCount;
@@ -782,7 +782,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 21:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (!m_GameUI.IsMenuActivated (21))
 					nCnt = 0;
 				else
 				{
@@ -796,7 +796,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 22:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.TOURNAMENTARENA_TRIAL))
+				if (!m_GameUI.IsMenuActivated (53))
 					nCnt = 0;
 				else
 					nCnt = Config.instance.TournamentArenaTrial.MaxPlayCount - Config.instance.TournamentArenaTrial.PlayCount;
@@ -826,7 +826,7 @@ public class PopupAssignmentControl : MonoBehaviour
 		{
 		case 1:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.DAILY_DUNGEON))
+				if (m_GameUI.IsMenuActivated (24))
 					moveType = MoveType.ExpDungeon;
 			}
 			break;
@@ -837,7 +837,7 @@ public class PopupAssignmentControl : MonoBehaviour
 				{
 					// The move is chosen when either a current round exists or the menu is active.
 					// The count method requires both.
-					if (Config.instance.SelectedPlayCharacter.DailyQuest.CurrentRound != null || m_GameUI.IsMenuActivated ((int)GameUI.Menu.DAILY_QUEST))
+					if (Config.instance.SelectedPlayCharacter.DailyQuest.CurrentRound != null || m_GameUI.IsMenuActivated (15))
 						moveType = MoveType.DailyQuest;
 				}
 			}
@@ -845,14 +845,14 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 3:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.ANKOUTOMB))
+				if (m_GameUI.IsMenuActivated (13))
 					moveType = MoveType.AnkouTomb;
 			}
 			break;
 
 		case 4:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.TRADESHIP))
+				if (m_GameUI.IsMenuActivated (14))
 					moveType = MoveType.TradeShip;
 			}
 			break;
@@ -861,7 +861,7 @@ public class PopupAssignmentControl : MonoBehaviour
 			{
 				if (Config.instance.SelectedPlayCharacter.SuppressionQuest != null)
 				{
-					if (Config.instance.SelectedPlayCharacter.SuppressionQuest.CurrentRound != null || m_GameUI.IsMenuActivated ((int)GameUI.Menu.SUPPRESSION))
+					if (Config.instance.SelectedPlayCharacter.SuppressionQuest.CurrentRound != null || m_GameUI.IsMenuActivated (16))
 						moveType = MoveType.SuppresionQuest;
 				}
 			}
@@ -869,28 +869,28 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 6:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.GOLD_DUNGEON))
+				if (m_GameUI.IsMenuActivated (25))
 					moveType = MoveType.GoldDungeon;
 			}
 			break;
 
 		case 7:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.BATTLEFIELD))
+				if (m_GameUI.IsMenuActivated (26))
 					moveType = MoveType.CursedDock;
 			}
 			break;
 
 		case 8:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.BUBBLE_DUNGEON))
+				if (m_GameUI.IsMenuActivated (27))
 					moveType = MoveType.BubbleDungeon;
 			}
 			break;
 
 		case 9:
 			{
-				if(!m_GameUI.IsMenuActivated((int)GameUI.Menu.SAINTTREE_DUNGEON))
+				if(!m_GameUI.IsMenuActivated(28))
 					moveType = MoveType.SaintTreeDungeon;
 			}
 			break;
@@ -899,56 +899,56 @@ public class PopupAssignmentControl : MonoBehaviour
 		case 11:
 		case 12:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.STORY_DUNGEON))
+				if (m_GameUI.IsMenuActivated (1))
 					moveType = MoveType.StoryDungeon;
 			}
 			break;
 
 		case 13:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.BOSS_ANNIHILATION))
+				if (m_GameUI.IsMenuActivated (20))
 					moveType = MoveType.BossDungeon;
 			}
 			break;
 
 		case 14:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.ACTUAL_TRAINING))
+				if (m_GameUI.IsMenuActivated (23))
 					moveType = MoveType.ActualTraining;
 			}
 			break;
 
 		case 15:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (m_GameUI.IsMenuActivated (21))
 					moveType = MoveType.Arena;
 			}
 			break;
 
 		case 16:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.SECRET_CHAMBER))
+				if (m_GameUI.IsMenuActivated (45))
 					moveType = MoveType.SecretChamber;
 			}
 			break;
 
 		case 17:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.FALLENCITY))
+				if (m_GameUI.IsMenuActivated (44))
 					moveType = MoveType.FallenCity;
 			}
 			break;
 
 		case 18:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.FIELD_OF_HONOR))
+				if (m_GameUI.IsMenuActivated (8))
 					moveType = MoveType.FieldOfHonor;
 			}
 			break;
 
 		case 19:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.GOUTHANMINE))
+				if (m_GameUI.IsMenuActivated (22))
 					moveType = MoveType.GouthanMine;
 			}
 			break;
@@ -957,14 +957,14 @@ public class PopupAssignmentControl : MonoBehaviour
 		// Both battlefield ids share one destination.
 		case 21:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (m_GameUI.IsMenuActivated (21))
 					moveType = MoveType.BattleField;
 			}
 			break;
 
 		case 22:
 			{
-				if (m_GameUI.IsMenuActivated ((int)GameUI.Menu.TOURNAMENTARENA_TRIAL))
+				if (m_GameUI.IsMenuActivated (53))
 					moveType = MoveType.TournamentArena;
 			}
 			break;
@@ -1887,7 +1887,7 @@ public class PopupAssignmentControl : MonoBehaviour
 		{
 		case 1:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.DAILY_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (24))
 					nCnt = 0;
 				else
 				{
@@ -1903,7 +1903,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 2:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.DAILY_QUEST))
+				if (!m_GameUI.IsMenuActivated (15))
 					nCnt = 0;
 				else
 				{
@@ -1924,7 +1924,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 3:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ANKOUTOMB))
+				if (!m_GameUI.IsMenuActivated (13))
 					nCnt = 0;
 				else
 				{
@@ -1938,7 +1938,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 4:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.TRADESHIP))
+				if (!m_GameUI.IsMenuActivated (14))
 					nCnt = 0;
 				else
 				{
@@ -1952,7 +1952,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 5:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.SUPPRESSION))
+				if (!m_GameUI.IsMenuActivated (16))
 					nCnt = 0;
 				else
 				{
@@ -1973,7 +1973,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 6:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.GOLD_DUNGEON))
+				if (!m_GameUI.IsMenuActivated (25))
 					nCnt = 0;
 				else
 				{
@@ -1987,7 +1987,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 7:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.BATTLEFIELD))
+				if (!m_GameUI.IsMenuActivated (26))
 					nCnt = 0;
 				else
 				{
@@ -2001,7 +2001,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 13:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.BOSS_ANNIHILATION))
+				if (!m_GameUI.IsMenuActivated (20))
 					nCnt = 0;
 				else
 				{
@@ -2015,7 +2015,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 14:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ACTUAL_TRAINING))
+				if (!m_GameUI.IsMenuActivated (23))
 					nCnt = 0;
 				else
 				{
@@ -2035,7 +2035,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 15:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (!m_GameUI.IsMenuActivated (21))
 					nCnt = 0;
 				else
 				{
@@ -2049,7 +2049,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 16:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.SECRET_CHAMBER))
+				if (!m_GameUI.IsMenuActivated (45))
 					nCnt = 0;
 				else
 				{
@@ -2063,7 +2063,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 17:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.FALLENCITY))
+				if (!m_GameUI.IsMenuActivated (44))
 					nCnt = 0;
 				else
 				{
@@ -2077,7 +2077,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 18:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.FIELD_OF_HONOR))
+				if (!m_GameUI.IsMenuActivated (8))
 					nCnt = 0;
 				else
 				{
@@ -2091,7 +2091,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 19:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.GOUTHANMINE))
+				if (!m_GameUI.IsMenuActivated (22))
 					nCnt = 0;
 				else
 				{
@@ -2105,7 +2105,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 20:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (!m_GameUI.IsMenuActivated (21))
 					nCnt = 0;
 				else
 				{
@@ -2119,7 +2119,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 21:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.ARENA))
+				if (!m_GameUI.IsMenuActivated (21))
 					nCnt = 0;
 				else
 				{
@@ -2137,7 +2137,7 @@ public class PopupAssignmentControl : MonoBehaviour
 
 		case 22:
 			{
-				if (!m_GameUI.IsMenuActivated ((int)GameUI.Menu.TOURNAMENTARENA_TRIAL))
+				if (!m_GameUI.IsMenuActivated (53))
 					nCnt = 0;
 				else
 				{

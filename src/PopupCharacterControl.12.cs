@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using LitJson;
-using RTL;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

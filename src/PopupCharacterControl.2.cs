@@ -330,11 +330,11 @@ public partial class PopupCharacterControl : MonoBehaviour
                 btn.onClick.RemoveAllListeners();
                 // The uint argument picks which extra enchant popup opens: 1 for this button and 2
                 // for the one below.
-                btn.onClick.AddListener(() => OpenPopupAdditionalEnchant((uint)1));
+                btn.onClick.AddListener(() => OpenPopupAdditionalEnchant(1));
 
                 btn = trnfEnch.Find("ButtonBlessingOfTheWind").GetComponent<Button>();
                 btn.onClick.RemoveAllListeners();
-                btn.onClick.AddListener(() => OpenPopupAdditionalEnchant((uint)2));
+                btn.onClick.AddListener(() => OpenPopupAdditionalEnchant(2));
 
                 AddSoundEvent(trnfEnch.Find("ButtonReinforcementBreath"));
                 AddSoundEvent(trnfEnch.Find("ButtonSpellOfTheWitch"));

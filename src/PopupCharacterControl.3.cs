@@ -221,7 +221,7 @@ public partial class PopupCharacterControl : MonoBehaviour
 
 		// While a level-up request is still listed as sent, this call does nothing. The auto loop
 		// then just waits another second instead of sending duplicates.
-		if (Config.instance.ListSendedCommands.Contains((short)RPZ_C2SCommand.MOUNT_LEVEL_UP_REQ))
+		if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.MountBreathEnchant))
 			return;
 
 		MountBreath breath = Config.instance.MountBreathList.Find(id => id.BreathId == m_nSelectedBreathId);
@@ -264,7 +264,7 @@ public partial class PopupCharacterControl : MonoBehaviour
 	{
 		SwitchPopupJMountBreathBuff(false);
 
-		if (Config.instance.ListSendedCommands.Contains((short)RPZ_C2SCommand.MOUNT_TIER_UP_REQ))
+		if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.MountBreathEvolve))
 			return;
 
 		MountBreath breath = Config.instance.MountBreathList.Find(id => id.BreathId == m_nSelectedBreathId);

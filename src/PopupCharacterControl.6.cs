@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using LitJson;
 using DG.Tweening;
-using Common_Logic;
 
 public partial class PopupCharacterControl : MonoBehaviour
 {

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Constant;
-using Packet;
-using RnCommon;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -72,7 +69,7 @@ public partial class PopupCharacterControl : MonoBehaviour
     {
         // While a step-acquire request is still pending, this returns early so a second tap cannot
         // send a duplicate request.
-        if (Config.instance.ListSendedCommands.Contains((short)PacketDef.protocol.CB2W_ACQUIRE_CONSTELLATION_STEP_REQ))
+        if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.AcquireConstellationStep))
         {
             return;
         }

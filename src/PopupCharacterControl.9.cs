@@ -4,10 +4,7 @@ using System;
 using System.Collections.Generic;
 using RTLService;
 using UnityEngine.UI.Extensions;
-using RappelzLibrary.Client.Data.Resource;
-using RappelzLibrary.Common.Client.Data;
 using LitJson;
-using RappelzLibrary.Common.Data;
 using DG.Tweening;
 
 public partial class PopupCharacterControl : MonoBehaviour {
@@ -371,7 +368,7 @@ public partial class PopupCharacterControl : MonoBehaviour {
 
         StartCoroutine(StartDisplayCharacterModel(0.11f, 22f, -0.26f));
         m_trnfBg.Find("Display1/ImageCenterBackground/Inventory/ImageCharacterName/Text").GetComponent<Text>().text
-            = string.Format(Config.instance.Dic["A03_TXT_029"], character.TotalLevel, RTL.Convert(character.Name, RTL.NumberFormat.VisualPriority, false));
+            = string.Format(Config.instance.Dic["A03_TXT_029"], character.TotalLevel, RTL.Convert(character.Name, RTL.NumberFormat.Keep, false));
         m_trnfBg.Find("Display1/ImageCenterBackground/Inventory/ImageBattlePoint/Text").GetComponent<Text>().text
             = string.Format(Config.instance.Dic["A03_TXT_030"], character.BattlePower);
 

@@ -1,75 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using RTLTMPro;
-using DarkTonic.MasterAudio;
-using Spine.Unity;
 using LitJson;
 using UnityEngine.UI.Extensions;
 
 public partial class PopupCharacterControl : MonoBehaviour
 {
-    /// <summary>
-    /// Each delegate below types an event that this popup raises so the game side can carry out the
-    /// action. The popup itself does not act on the request.
-    /// </summary>
-    public delegate void ChangeAutoDistributeDelegate();
-
-    public delegate void InitiateStatsDelegate();
-    public delegate void ChangeStatsDelegate(RappelzServerCommon.StatType stat, int n);
-
-    public delegate void PutOnGearDelegate(int nInvenNo, int nSlot);
-    public delegate void TakeOffGearDelegate(int nInvenNo, int nSlot);
-    public delegate void DisassembleGearDelegate(int nInvenNo);
-
-    public delegate void GoRefineryDelegate();
-    public delegate void GoUltimateRefineryDelegate();
-
-    public delegate void UseHeroItemDelegate(int nInvenNo);
-    public delegate void SellHeroItemDelegate(int nInvenNoList);
-    public delegate void SplitHeroItemDelegate(int nInvenNo);
-    public delegate void ExtendSlotsDelegate(int nCnt);
-    public delegate void ArrangeInventoryDelegate();
-
-    public delegate void LevelUpSkillDelegate(int nSkillId);
-
-    public delegate void AcquireTraditionDelegate(int nSlot);
-
-    public delegate void IdentifyGearDelegate(int nInvenNo);
-
-    public delegate void AcquireOrbDelegate(int nSlot, int nOrbIndex);
-
-    public delegate void GoResourceDelegate(int nCurrency);
-
-    public delegate void EnchantMountDelegate(int nTier, int nLevel, bool bLock);
-    public delegate void EvolveMountDelegate(int nTier);
-
-    public delegate void AcquireConstellationDelegate(int nStep, int nPoint);
-
-    public delegate void AcquireConstellationStepDelegate(int nStep);
-
-    public delegate void PlaySoundDelegate(int nIndex);
-
-    public delegate void DisplayMessageDelegate(string strMsg);
-
-    public delegate void DisplaytoastDelegate(string str);
-
-    public delegate void ConfirmDelegate(string strMessage);
-
-    public delegate void CostumeEnchantDelegate(bool isUseTicket);
-    public delegate void CostumeEquipDelegate(int menuId, int costumeId, bool nhideAccessory);
-    public delegate void CostumeUnequipDelegate(int menuNo);
-    public delegate void CostumeVisibilityChangeDelegate(int menuId, bool delete, bool hideAccessory);
-    public delegate void DisassembleCostumeTicketDelegate(int costumeId);
-    public delegate void DisassembleCostumeDelegate(int costumeId);
-    public delegate void UpdateMenuActivationByLevelDelegate(int menuActivationNo);
-    public delegate void OpenCostumeCollectionDelegate(bool flag);
-
-    public delegate void SendMountBreathEnchantDelegate(int tier, int slotIdx, int statSetId, int[] inven);
-    public delegate void SendMountBreathEvolveDelegate(int breathId, int[] inven);
-    public delegate void SendMountAdditionalEnchantDelegate(int tier, long[] extensions);
-
-
     private Transform m_trnfBg;
     private Transform m_trnfMdl;
     private Transform m_trnfMnt;

@@ -213,7 +213,7 @@ public class PopupChatControl : MonoBehaviour {
                 // The field's own text is invisible in this mode (see InitComponent). m_text2
                 // shows the converted text with each "<#i>" placeholder replaced by the link name
                 // of m_chatItemList[i].
-                string tempConvert = RTL.Convert(value, RTL.NumberFormat.DIGIT, false);
+                string tempConvert = RTL.Convert(value, RTL.NumberFormat.Keep, false);
 
                 string toCompare = "<#{0}>";
 
@@ -707,7 +707,7 @@ public class PopupChatControl : MonoBehaviour {
             var senderSplit = msg.Split(':');
             StringBuilder sb = new StringBuilder();
             sb.Append(" : ");
-            sb.Append( RTL.Convert( senderSplit[0].Trim(), RTL.NumberFormat.DIGIT, false ) );
+            sb.Append( RTL.Convert( senderSplit[0].Trim(), RTL.NumberFormat.Keep, false ) );
             sb.Append(" ");
             sb.Append( senderSplit[1].Trim() );
             msg = sb.ToString();
@@ -2150,7 +2150,7 @@ public class PopupChatControl : MonoBehaviour {
 		s_sWhisperTarget = sTarget;
 		if ( Config.instance.Language == "ar" )
 		{
-			m_txtChatTarget.text = RTL.Convert( s_sWhisperTarget, RTL.NumberFormat.DIGIT, false );
+			m_txtChatTarget.text = RTL.Convert( s_sWhisperTarget, RTL.NumberFormat.Keep, false );
 		}
 		else
 		{

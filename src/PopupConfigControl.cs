@@ -208,13 +208,13 @@ public class PopupConfigControl : MonoBehaviour
         // Listeners are added only after the saved values are applied. This method runs every time
         // the tab is shown, so removing them first keeps each toggle from gaining an extra handler
         // on each visit.
-        trnf.Find("Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig((int)EnGamePreferences.PartyInviteRefused, value); });
-        trnf.Find("Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig((int)EnGamePreferences.WhisperRefused, value); });
-        trnf.Find("Toggle2").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig((int)EnGamePreferences.TradeRequestRefused, value); });
+        trnf.Find("Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig(0, value); });
+        trnf.Find("Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig(1, value); });
+        trnf.Find("Toggle2").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig(2, value); });
         // This writes 1 or 0 directly, while the other toggles write the ON and OFF values. The
         // load above compares against ON, so this only round-trips if ON is 1.
         trnf.Find("Toggle3").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { PlayerPrefs.SetInt("NotLoadingEffectId", value == true ? 1 : 0); });
-        trnf.Find("Toggle4").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig((int)EnGamePreferences.DualRequestRefused, value); });
+        trnf.Find("Toggle4").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { SetGameConfig(3, value); });
         trnf.Find("Toggle5").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { OnValueChangedNotLoadingUsers(value); });
         trnf.Find("Toggle6").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { OnValueChangedNotLoadingMyPet(value); });
         trnf.Find("Toggle7").GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool value) { PlayerPrefs.SetInt("ShowHelp", value == true ? 1 : 0); });
@@ -355,7 +355,7 @@ public class PopupConfigControl : MonoBehaviour
         {
             // An account type that is neither FACEBOOK nor GOOGLE reaches the else branch and
             // keeps whatever icon the prefab has.
-            if(Config.instance.CurrentUser.userType == (int)EnUserType.UID)
+            if(Config.instance.CurrentUser.userType == UserType.kType_Guest)
             {
                 trnf.Find("Button0").gameObject.SetActive(true);
                 m_trnfLogOut.Find("RightPanel/ImageIdBackground").gameObject.SetActive(false);
@@ -367,10 +367,10 @@ public class PopupConfigControl : MonoBehaviour
                 m_trnfLogOut.Find("RightPanel").GetComponent<VerticalLayoutGroup>().childAlignment = TextAnchor.MiddleLeft;
                 m_trnfLogOut.Find("RightPanel/ImageIdBackground/ImageName/TextName").GetComponent<Text>().text = Config.instance.Dic["A02_TXT_181"];
                 m_trnfLogOut.Find("RightPanel/ImageIdBackground/GameObjectId/TextId").GetComponent<Text>().text = Config.instance.CurrentUser.userId.ToString();
-                if (Config.instance.CurrentUser.userType == (int)EnUserType.FACEBOOK)
+                if (Config.instance.CurrentUser.userType == UserType.kType_Facebook)
                 {
                     m_trnfLogOut.Find("RightPanel/ImageIdBackground/GameObjectId/ImageIcon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_system", "ico_setfacebook_01");   
-                } else if(Config.instance.CurrentUser.userType == (int)EnUserType.GOOGLE)
+                } else if(Config.instance.CurrentUser.userType == UserType.kType_Google)
                 {
                     m_trnfLogOut.Find("RightPanel/ImageIdBackground/GameObjectId/ImageIcon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_system", "ico_setgoogle_01");
                 }
@@ -827,7 +827,7 @@ public class PopupConfigControl : MonoBehaviour
 
         // The account type is set locally only after the server confirms, so a later InitLogOut
         // shows the linked ID rather than the link button.
-        Config.instance.CurrentUser.userType = (int)EnUserType.GOOGLE;
+        Config.instance.CurrentUser.userType = UserType.kType_Google;
         // The popup is destroyed before the success alert, so the alert is not left under it.
         DestroyLoginPopup();
         m_GameUI.Alert(Config.instance.Dic["A01_TXT_088"], Config.instance.Dic["A03_BTN_011"], null);
@@ -913,7 +913,7 @@ public class PopupConfigControl : MonoBehaviour
             return;
         }
 
-        Config.instance.CurrentUser.userType = (int)EnUserType.FACEBOOK;
+        Config.instance.CurrentUser.userType = UserType.kType_Facebook;
         DestroyLoginPopup();
         m_GameUI.Alert(Config.instance.Dic["A01_TXT_088"], Config.instance.Dic["A03_BTN_011"], null);
     }

@@ -471,7 +471,7 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
     /// The productList argument is not read; the counts already held on the Config products are
     /// shown.
     /// </summary>
-    public void UpdateDailyExchangeProductBuyList(CommandBody.DailyExchangeProductBuyCountListResponseBody productList)
+    public void UpdateDailyExchangeProductBuyList(ClientCommon.CommandBody.DailyExchangeProductBuyCountListResponseBody productList)
     {
         Transform trnfItems = m_trnfBg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
         for (int i = 0; i < Config.instance.DailyExchangeProductList.Count; i++)

@@ -569,9 +569,9 @@ public class PopupDetailControl : MonoBehaviour
         HeroGear equippedGear = null;                                                                                                               //착용 전 장비와 비교
         // The comparison is against the viewer's own gear in the same slot id, so the change lines
         // show what equipping this item would do to the viewer, not to the player being inspected.
-        if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(gear => gear.SlotId == heroGear.EquippedSlotId) != null)
+        if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(eg => eg.SlotId == heroGear.EquippedSlotId) != null)
         {
-            equippedGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(gear => gear.SlotId == heroGear.EquippedSlotId).HeroGear;
+            equippedGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(eg => eg.SlotId == heroGear.EquippedSlotId).HeroGear;
         }
 
         if (equippedGear != null)

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using DG.Tweening;
 using RTLService;
-using GameDB;
 
 public partial class PopupDungeonControl: MonoBehaviour
 {
@@ -308,7 +307,7 @@ public partial class PopupDungeonControl: MonoBehaviour
 		// digits.
 		trnfUserCard.Find("PopupBackground/Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_popupdungeon", 
 			"img_face_" + Config.instance.GetParentHeroId(member.heroId).ToString("00") + "_" + member.faceId.ToString("00"));
-		trnfUserCard.Find("PopupBackground/FaceFrame/Text").GetComponent<Text>().text = RTL.Convert(member.name, RTL.NumberFormat.VISUAL);
+		trnfUserCard.Find("PopupBackground/FaceFrame/Text").GetComponent<Text>().text = RTL.Convert(member.name, RTL.NumberFormat.Keep);
 		trnfUserCard.Find("PopupBackground/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A07_TXT_088"], member.battlePower);
 
 		// Only sky cards fill the second text line with the member's fp value.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine.UI;
 
-using RappelzServerCommon;
 
 public partial class PopupDungeonControl : MonoBehaviour {
 	void OpenNumberPadPopup() {

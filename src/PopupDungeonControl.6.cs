@@ -105,7 +105,7 @@ public partial class PopupDungeonControl : MonoBehaviour {
                     // in. Non-matching records write the placeholder, and a later match overwrites
                     // it. The break keeps only the first matching record.
                     this.m_trnfPopupStory.Find("Display1/ImageLine0/Text/Text2").GetComponent<Text>().text = null;
-                    this.m_trnfPopupStory.Find("Display1/ImageLine0/Text/Text0").GetComponent<Text>().text = RTL.Convert(storyDungeonInfoResponseBody.bestRecords[i].name, RTL.NumberFormat.NUMBER_MISC);
+                    this.m_trnfPopupStory.Find("Display1/ImageLine0/Text/Text0").GetComponent<Text>().text = RTL.Convert(storyDungeonInfoResponseBody.bestRecords[i].name, RTL.NumberFormat.Keep);
                     TimeSpan ts1 = TimeSpan.FromSeconds(storyDungeonInfoResponseBody.bestRecords[i].bestPlayTime);
                     // Minutes, seconds and milliseconds come from the record in seconds. For
                     // example, 83.456 s gives 01, 23, 456. The "00" format pads milliseconds to at
@@ -134,7 +134,7 @@ public partial class PopupDungeonControl : MonoBehaviour {
                 if (storyDungeonInfoResponseBody.myBestRecords[i].difficulty == this.m_nDifficulty) {
                     this.m_trnfPopupStory.Find("Display1/ImageLine1/Text/Text2").GetComponent<Text>().text = null;
                     // The name comes from the selected character, not from the record.
-                    this.m_trnfPopupStory.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.NUMBER_MISC);
+                    this.m_trnfPopupStory.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.Keep);
                     TimeSpan ts1 = TimeSpan.FromSeconds(storyDungeonInfoResponseBody.myBestRecords[i].bestPlayTime);
                     this.m_trnfPopupStory.Find("Display1/ImageLine1/Text/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A07_TXT_048"], ts1.Minutes.ToString("00"), ts1.Seconds.ToString("00"), ts1.Milliseconds.ToString("00"));
                     break;
@@ -316,7 +316,7 @@ public partial class PopupDungeonControl : MonoBehaviour {
 			for (int i = 0; i < expDungeonInfoResponseBody.bestRecords.Length; i ++) {
                 if (expDungeonInfoResponseBody.bestRecords[i].tradition == Config.instance.SelectedPlayCharacter.Tradition) {
                     this.m_trnfPopupDaily.Find("Display1/ImageLine0/Text/Text2").GetComponent<Text>().text = null;
-                    this.m_trnfPopupDaily.Find("Display1/ImageLine0/Text/Text0").GetComponent<Text>().text = RTL.Convert(expDungeonInfoResponseBody.bestRecords[i].name, RTL.NumberFormat.NUMBER_MISC);
+                    this.m_trnfPopupDaily.Find("Display1/ImageLine0/Text/Text0").GetComponent<Text>().text = RTL.Convert(expDungeonInfoResponseBody.bestRecords[i].name, RTL.NumberFormat.Keep);
                     TimeSpan ts0 = TimeSpan.FromSeconds(expDungeonInfoResponseBody.bestRecords[i].bestPlayTime);
                     this.m_trnfPopupDaily.Find("Display1/ImageLine0/Text/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A07_TXT_047"], ts0.Minutes.ToString("00"), ts0.Seconds.ToString("00"), ts0.Milliseconds.ToString("00"));
                     break;
@@ -338,7 +338,7 @@ public partial class PopupDungeonControl : MonoBehaviour {
 			for (int i = 0; i < expDungeonInfoResponseBody.myBestRecords.Length; i ++) {
                 if (expDungeonInfoResponseBody.myBestRecords[i].tradition == Config.instance.SelectedPlayCharacter.Tradition) {
                     this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text2").GetComponent<Text>().text = null;
-                    this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.NUMBER_MISC);
+                    this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.Keep);
                     TimeSpan ts0 = TimeSpan.FromSeconds(expDungeonInfoResponseBody.myBestRecords[i].bestPlayTime);
                     this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A07_TXT_048"], ts0.Minutes.ToString("00"), ts0.Seconds.ToString("00"), ts0.Milliseconds.ToString("00"));
                     break;

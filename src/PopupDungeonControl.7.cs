@@ -4,13 +4,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using ClientCommon.CommandBody;
-using RappelzHelper;
 using RTLService;
 using ClientCommon.PacketData;
 using System.Linq;
 using DG.Tweening;
-using RappelzNetCommonLibrary;
-using DarkTonic.MasterAudio;
 
 public partial class PopupDungeonControl : MonoBehaviour
 {

@@ -98,19 +98,19 @@ public partial class PopupDungeonControl : MonoBehaviour
                     switch (_selectDungeon)
                     {
                         case DungeonType.CursedDock:
-                            if (Config.instance.ListSendedCommands.Contains(Command.MOBA_CURSED_DOCK_PARTY_ENTER))
+                            if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.CursedDockEnter))
                             {
                                 return;
                             }
                             break;
                         case DungeonType.FallenCity:
-                            if (Config.instance.ListSendedCommands.Contains(Command.MOBA_FALLEN_CITY_PARTY_ENTER))
+                            if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.FallenCityEnter))
                             {
                                 return;
                             }
                             break;
                         case DungeonType.SecretChamber:
-                            if (Config.instance.ListSendedCommands.Contains(Command.MOBA_SECRET_CHAMBER_PARTY_ENTER))
+                            if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.SecretChamberEnter))
                             {
                                 return;
                             }
@@ -163,7 +163,7 @@ public partial class PopupDungeonControl : MonoBehaviour
 
                     // This is the same duplicate-send guard as above, using the sky party enter
                     // command.
-                    if (Config.instance.ListSendedCommands.Contains(Command.SKY_PARTY_ENTER))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.SkyDungeonEnter))
                     {
                         return;
                     }
@@ -206,7 +206,7 @@ public partial class PopupDungeonControl : MonoBehaviour
             switch (_selectDungeon)
             {
                 case DungeonType.CursedDock:
-                    if (Config.instance.ListSendedCommands.Contains(Command.MOBA_CURSED_DOCK_PARTY_CREATE))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.CursedDockCreate))
                     {
                         return;
                     }
@@ -219,7 +219,7 @@ public partial class PopupDungeonControl : MonoBehaviour
                         m_bGetBattlePower ? int.Parse(m_sInputBattlePower) : 0);
                     break;
                 case DungeonType.FallenCity:
-                    if (Config.instance.ListSendedCommands.Contains(Command.MOBA_FALLEN_CITY_PARTY_CREATE))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.FallenCityCreate))
                     {
                         return;
                     }
@@ -228,7 +228,7 @@ public partial class PopupDungeonControl : MonoBehaviour
                         m_bGetBattlePower ? int.Parse(m_sInputBattlePower) : 0);
                     break;
                 case DungeonType.SecretChamber:
-                    if (Config.instance.ListSendedCommands.Contains(Command.MOBA_SECRET_CHAMBER_PARTY_CREATE))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.SecretChamberCreate))
                     {
                         return;
                     }
@@ -242,7 +242,7 @@ public partial class PopupDungeonControl : MonoBehaviour
         }
         else
         {
-            if (Config.instance.ListSendedCommands.Contains(Command.SKY_PARTY_CREATE))
+            if (Config.instance.ListSendedCommands.Contains((short)ClientCommandName.SkyDungeonCreate))
             {
                 return;
             }

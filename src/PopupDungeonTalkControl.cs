@@ -92,7 +92,7 @@ public class PopupDungeonTalkControl : MonoBehaviour
         // looked up in the dictionary.
         if (nameKey == "Player")
         {
-            m_textNameTitle.text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.VISUAL, false);
+            m_textNameTitle.text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.Keep, false);
         }
         else
         {

@@ -546,7 +546,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 		transfBasicOption.Find("Sections/QualificationSection/TextLevel/TextValue").GetComponent<Text>().text = heroPet.Pet.RequiredHeroLevel.ToString();
 		// The required level is shown in red when it exceeds the character's total level, and in
 		// normal color otherwise.
-		transfBasicOption.Find("Sections/QualificationSection/TextLevel/TextValue").GetComponent<Text>().color = (heroPet.Pet.RequiredHeroLevel <= Config.instance.SelectedPlayCharacter.TotalLevel) ? ColorUtility.GetColor32(AATextColor.NORMAL) : ColorUtility.GetColor32(AATextColor.RED);
+		transfBasicOption.Find("Sections/QualificationSection/TextLevel/TextValue").GetComponent<Text>().color = (heroPet.Pet.RequiredHeroLevel <= Config.instance.SelectedPlayCharacter.TotalLevel) ? ColorUtility.GetColor32(1) : ColorUtility.GetColor32(8);
 
 		// Basic stat
 		nIndex = 0;

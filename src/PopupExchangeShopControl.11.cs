@@ -1,7 +1,6 @@
 using ClientCommon;
 using ClientCommon.PacketData;
 using DG.Tweening;
-using RTL;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RTL;
 using UnityEngine;
 using UnityEngine.UI;
 using WebCommon;
@@ -91,24 +90,24 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			Transform transform5 = transform3.Find("Sections/QualificationSection");
 			if (heroGear.CheckCharacterType)
 			{
-				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
-				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
+				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(6);
+				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(6);
 			}
 			else
 			{
-				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
-				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
+				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(8);
+				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(8);
 			}
 			transform5.Find("TextJob/Text").GetComponent<Text>().text = heroGear.CharacterName;
 			if (heroGear.RequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
 			{
-				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
-				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Red);
+				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(8);
+				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
 			}
 			else
 			{
-				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
-				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(Color32Kind.Green);
+				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(6);
+				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(6);
 			}
 			transform5.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
 
@@ -297,9 +296,9 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// The comparison is against whatever the selected hero wears in the same slot. If that
 			// slot is empty, the whole change block and its divider are hidden.
 			HeroGear heroGear2 = null;
-			if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId) != null)
+			if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear eg) => eg.SlotId == heroGear.EquippedSlotId) != null)
 			{
-				heroGear2 = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear gear) => gear.SlotId == heroGear.EquippedSlotId).HeroGear;
+				heroGear2 = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear eg) => eg.SlotId == heroGear.EquippedSlotId).HeroGear;
 			}
 			if (heroGear2 != null)
 			{

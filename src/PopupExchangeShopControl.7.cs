@@ -5,10 +5,6 @@ using UnityEngine.UI;
 
 public partial class PopupExchangeShopControl : MonoBehaviour
 {
-    const int k_nRowsPerPage = 10;
-
-    Transform m_trnfTextOpt;
-
 	void CloseGearPopup()
 	{
 		Transform trnfPopupInfo = transform.Find("PopupInfo");
@@ -238,7 +234,6 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 		}
 	}
 	
-	bool m_bCreateUndefinedPopup = false;
 	void CreateUndefinedPopup()
 	{
 		// The guard makes this safe to call more than once: only one PopupUndefined instance is
@@ -349,20 +344,6 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
 	#region Popup Product
 
-	enum ProductType
-	{
-		Gear,
-		Item,
-		Undefined,
-		Gold,
-		Pet
-	}
-
-	ProductType m_productType;
-
-    bool m_bCreateInfoPopup = false;
-	bool m_bCreateProductPopup = false;
-
 	/// <summary>
 	/// Type code sent on registration: 1 for gold, 3 for pets, 2 for gear, items and unidentified
 	/// gear. The value after the switch is unreachable for declared members and only catches casted
@@ -444,8 +425,6 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 		rc.offsetMax = Vector2.zero;
 		m_bCreateProductPopup = true;
 	}
-
-	int m_nQuantity = 0;
 
 	/// <summary>
 	/// Expects PopupProduct to exist already; transform.Find returns null otherwise and the first

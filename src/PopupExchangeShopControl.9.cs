@@ -86,30 +86,30 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                 if(Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).CharacterId == Config.instance.SelectedPlayCharacter.CharacterId || 
                     Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).CharacterId == Config.instance.SelectedPlayCharacter.ParentHeroId )
                 {
-                    productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
-                    productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
+                    productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(1);
+                    productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(1);
                 }
                 else if(Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).CharacterId == 0)
                 {
-                    productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
-                    productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
+                    productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(1);
+                    productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(1);
                 }
                 else
                 {
-                    productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(TEXT.MAX);
-                    productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(TEXT.MAX);                    
+                    productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(8);
+                    productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(8);                    
                 }                
                 productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().text = Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).CharacterName;
                 // 착용조건
                 if(Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).RequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
                 {
-                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(TEXT.MAX);
-                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(TEXT.MAX);
+                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(8);
+                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
                 }
                 else
                 {
-                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
-                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
+                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(1);
+                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(1);
                 }
                 productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A24_TXT_019"], Config.instance.GearList.Find(gear => gear.GearId == marketProduct.eq_GearId).RequiredHeroLevel);
                 // 수량                
@@ -128,20 +128,20 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                 productPopup.Find ("ItemSection/Item/ImageDim").gameObject.SetActive(false);
                 productPopup.Find ("ItemSection/Item/ImageLockFrame").gameObject.SetActive(false);
                 productPopup.Find ("ItemSection/Item/TextCount").gameObject.SetActive(false);
-                productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
-                productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
+                productPopup.Find ("ItemSection/TextJob").GetComponent<Text>().color = GetColor32(1);
+                productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().color = GetColor32(1);
                 productPopup.Find ("ItemSection/TextName").GetComponent<Text>().color = GetColor32FromGrade(1);
                 productPopup.Find ("ItemSection/TextName").GetComponent<Text>().text = item.Name;
                 productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
                 if(item.CsRequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
                 {
-                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(TEXT.MAX);
-                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(TEXT.MAX);
+                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(8);
+                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
                 }
                 else
                 {
-                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
-                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
+                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(1);
+                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(1);
                 }
                 productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A24_TXT_019"], item.CsRequiredHeroLevel);
                 // Consumables show the listed stack count. Gear and pets always show 1.
@@ -168,13 +168,13 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                 productPopup.Find ("ItemSection/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
                 if(pet.RequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
                 {
-                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(TEXT.MAX);
-                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(TEXT.MAX);
+                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(8);
+                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
                 }
                 else
                 {
-                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
-                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(TEXT.NORMAL);
+                    productPopup.Find ("ItemSection/TextLvl").GetComponent<Text>().color = GetColor32(1);
+                    productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().color = GetColor32(1);
                 }
                 productPopup.Find ("ItemSection/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], pet.RequiredHeroLevel.ToString());
                 productPopup.Find ("QuantitySection/ButtonValue/TextQuantity").GetComponent<Text>().text = "1";
@@ -248,7 +248,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         // would otherwise stack up several close handlers.
         productPopup.Find ("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
         productPopup.Find ("ButtonClose").GetComponent<Button>().onClick.AddListener(CloseProductPopup);
-        InsertSoundEvent(productPopup.Find("ButtonClose"), ENUM_CALL_TYPE.OK);                
+        InsertSoundEvent(productPopup.Find("ButtonClose"), 1);                
         productPopup.parent.gameObject.SetActive(true);        
     }    
     
@@ -409,10 +409,10 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                 m_productType = ProductType.Gold;
                 OpenPricePopup();
             });
-        InsertSoundEvent(goldSellPopup.Find("QuantitySection/TextValue"), ENUM_CALL_TYPE.OK);
-        InsertSoundEvent(goldSellPopup.Find("QuantitySection/ButtonMax"), ENUM_CALL_TYPE.OK);
-        InsertSoundEvent(goldSellPopup.Find("PriceSection/ButtonPriceInput"), ENUM_CALL_TYPE.OK);
-        InsertSoundEvent(goldSellPopup.Find("PriceSection/TextValue"), ENUM_CALL_TYPE.OK);
+        InsertSoundEvent(goldSellPopup.Find("QuantitySection/TextValue"), 1);
+        InsertSoundEvent(goldSellPopup.Find("QuantitySection/ButtonMax"), 1);
+        InsertSoundEvent(goldSellPopup.Find("PriceSection/ButtonPriceInput"), 1);
+        InsertSoundEvent(goldSellPopup.Find("PriceSection/TextValue"), 1);
 
         HideAllButton(goldSellPopup);
         // m_productType has to be Gold before BringUpProductRegisterButton runs. ButtonRegister is
@@ -422,7 +422,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         goldSellPopup.Find ("ButtonSection/ButtonRegister").gameObject.SetActive(true);
         goldSellPopup.Find ("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
         goldSellPopup.Find ("ButtonClose").GetComponent<Button>().onClick.AddListener(CloseGoldSellPopup);
-        InsertSoundEvent(goldSellPopup.Find("ButtonClose"), ENUM_CALL_TYPE.OK);                
+        InsertSoundEvent(goldSellPopup.Find("ButtonClose"), 1);                
         goldSellPopup.parent.gameObject.SetActive(true);
     }
     

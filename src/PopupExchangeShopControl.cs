@@ -6,55 +6,37 @@ using System.Collections.Generic;
 using LitJson;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Extensions.EasingCore;
-using RTLTMPro;
-using BRATATIA.RappelzCommonModule.Network.Managed;
 
 public partial class PopupExchangeShopControl : MonoBehaviour
 {
-    public delegate void SendSearchMarketProductsDelegate(int nCategoryId, int nGrade, int nPrice, string sProductName, int nPage, int nOrder);
     public event SendSearchMarketProductsDelegate SendSearchMarketProductsEvent;
 
-    public delegate void SendAddMarketProductDelegate(MarketProduct marketProduct);
     public event SendAddMarketProductDelegate SendAddMarketProductEvent;
 
-    public delegate void SendGearDetailMarketProductDelegate(long nMarketId);
     public event SendGearDetailMarketProductDelegate SendGearDetailMarketProductEvent;
 
-    public delegate void SendPetDetailMarketProductDelegate(long nMarketId);
     public event SendPetDetailMarketProductDelegate SendPetDetailMarketProductEvent;
 
-    public delegate void SendBuyMarketProductDelegate(long nMarketId, int nLastQuantity);
     public event SendBuyMarketProductDelegate SendBuyMarketProductEvent;
 
-    public delegate void SendMarketProductsDelegate();
     public event SendMarketProductsDelegate SendMarketProductsEvent;
 
-    public delegate void SendMarketProductDelegate(MarketProduct marketProduct);
     public event SendMarketProductDelegate SendMarketProductEvent;
 
-    public delegate void SendCancelMarketProductDelegate(long nMarketId);
     public event SendCancelMarketProductDelegate SendCancelMarketProductEvent;
 
-    public delegate void SendReceivedMarketProductDelegate(long nMarketId);
     public event SendReceivedMarketProductDelegate SendReceivedMarketProductEvent;
 
-    public delegate void SendMarketProductLogsDelegate();
     public event SendMarketProductLogsDelegate SendMarketProductLogsEvent;
 
-    public delegate void SendArrangeInventoryDelegate();
 	public event SendArrangeInventoryDelegate SendArrangeInventoryEvent;
 
-    public delegate void SendArrangePetInventoryDelegate();
     public event SendArrangePetInventoryDelegate SendArrangePetInventoryEvent;
 
-    public delegate void PlaySoundDelegate(GameSoundType gameSoundType, string sFileName);
     public event PlaySoundDelegate PlaySound;
 
-    public delegate void ToastingDelegate(string sScript);
     public event ToastingDelegate ToastingEvent;
 
-    public delegate void OpenGetWayDelegate();
     public event OpenGetWayDelegate OpenGetWayEvent;
 
 	Transform m_trnfBg;

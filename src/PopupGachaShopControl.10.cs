@@ -412,7 +412,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 					_panelBackground.Find("Displays/Display2/DisplayBottom" + i).gameObject.SetActive(true);
 					StartCoroutine(CreateDisplay2Bottom(i));
 					_selectedToggle = toggle;
-					InsertSoundEvent(toggle.GetComponent<Transform>(), EffectSoundType.Click);
+					InsertSoundEvent(toggle.GetComponent<Transform>(), 1);
 				} else {
 					_panelBackground.Find("Displays/Display2/DisplayBottom" + i).gameObject.SetActive(false);
 				}
@@ -447,7 +447,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 					} else {
 						CreateDisplay(i);
 					}
-					InsertSoundEvent(toggle.GetComponent<Transform>(), EffectSoundType.Click);
+					InsertSoundEvent(toggle.GetComponent<Transform>(), 1);
 				} else if (_panelBackground.Find("Displays/Display" + i) != null) {
 					_panelBackground.Find("Displays/Display" + i).gameObject.SetActive(false);
 				}

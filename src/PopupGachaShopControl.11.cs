@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using ClientCommon;
-using RTLTMPro;
 using DG.Tweening;
 
 public partial class PopupGachaShopControl : MonoBehaviour
@@ -57,7 +56,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 		}
 	}
 	
-	public void UpdatePickPet (CommandBody.PickPetResponseBody responseBody)
+	public void UpdatePickPet (ClientCommon.CommandBody.PickPetResponseBody responseBody)
 	{
 		_isReceive = true;
 		
@@ -270,7 +269,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 	/// The ten results are shown one at a time from index 0, so the index and list must be set
 	/// before the repeat step starts.
 	/// </summary>
-	public void UpdatePickTenCostume (CommandBody.PickTenCostumeResponseBody body)
+	public void UpdatePickTenCostume (ClientCommon.CommandBody.PickTenCostumeResponseBody body)
 	{
 		this._index = 0;
 		
@@ -291,7 +290,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 	/// Handles a single costume draw and rebuilds the popup with the drawn item and the
 	/// diamond-priced draw-again buttons.
 	/// </summary>
-	public void UpdatePickCostume (CommandBody.PickCostumeResponseBody body)
+	public void UpdatePickCostume (ClientCommon.CommandBody.PickCostumeResponseBody body)
 	{
 		_isReceive = true;
 		

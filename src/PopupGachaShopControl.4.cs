@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using System;
 using System.Linq;
-using RTL;
 
 public partial class PopupGachaShopControl : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
 using LitJson;
-using RTL;
 using ClientCommon;
 
 public partial class PopupGachaShopControl : MonoBehaviour
@@ -170,7 +169,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
         trnfInfo.Find("ItemName").GetComponent<Text>().text = heroItem.Item.Name;
 
-        if (heroItem.Item.ItemType == WebCommon.GearPartsSpecification.ItemTypeCode.Runestone)
+        if (heroItem.Item.ItemType == 22)
         {
             // Runestone ids carry the grade in the last digit. Rounding down to a multiple of 10
             // picks the shared icon, and the remainder picks the frame. For example, id 1234 uses
@@ -250,7 +249,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
     {
         // The level lock badge is touched only for these two item types. For other types the badge
         // keeps whatever state the reused slot had before.
-        if(heroItem.Item.ItemType == WebCommon.GearPartsSpecification.ItemTypeCode.HardMatterial || heroItem.Item.ItemType == WebCommon.GearPartsSpecification.ItemTypeCode.Scroll)
+        if(heroItem.Item.ItemType == 1 || heroItem.Item.ItemType == 2)
         {
             if ((heroItem.Item.CsRequiredHeroLevel == null) || ((int)heroItem.Item.CsRequiredHeroLevel <= _character.TotalLevel))
             {
@@ -275,7 +274,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
         trnfSlot.Find("TextCount").GetComponent<Text>().text = nCnt.ToString();
 
         trnfSlot.Find("ImageEquipment").gameObject.SetActive(true);
-        if (heroItem.Item.ItemType == WebCommon.GearPartsSpecification.ItemTypeCode.Runestone)
+        if (heroItem.Item.ItemType == 22)
         {
             // Same runestone id split as in DisplayHeroItem: the icon uses the id rounded down to
             // a multiple of 10, and the frame uses the last digit as the grade.

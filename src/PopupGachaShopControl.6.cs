@@ -2,11 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
-using RappelzData;
-using UnitySpine;
-using Game.Event;
-using Spine;
-using RTLTMPro;
 public partial class PopupGachaShopControl : MonoBehaviour
 {
 	private void DisplayShopItemInfo(PickPointExchangeProduct product)

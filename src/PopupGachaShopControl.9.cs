@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using ClientCommon;
-using RappelzHelper;
-using RappelzLib;
 
 public partial class PopupGachaShopControl : MonoBehaviour {
 		/// <summary>
@@ -76,9 +74,9 @@ public partial class PopupGachaShopControl : MonoBehaviour {
                     if (slot == null)
 						continue;
 
-					if (slot.SlotItemType == (int)RappelzLib.SlotItemType.Equipment) {
+					if (slot.SlotItemType == (int)SlotItemType.Equipment) {
 						DisplayInventoryHeroGear(item, slot);
-					} else if (slot.SlotItemType == (int)RappelzLib.SlotItemType.Item) {
+					} else if (slot.SlotItemType == (int)SlotItemType.Item) {
 						DisplayInventoryHeroItem(item, slot);
 					}
     			}

@@ -1,4 +1,3 @@
-using RFS;
 using ClientCommon;
 using System;
 using System.Collections;
@@ -169,49 +168,49 @@ public class PopupGuildDungeonControl : MonoBehaviour {
     toggles.Find("Button0").GetComponent<Button>().onClick.AddListener(() => {
       // Destroy takes effect at the end of the frame, so OpenGuild on the next line still runs.
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILD, 0);
+      m_guildControl.OpenGuild(10, 0);
     });
 
     toggles.Find("Button1/Label").GetComponent<Text>().text = Config.instance.Dic["A27_BTN_012"];
     toggles.Find("Button1").GetComponent<Button>().onClick.RemoveAllListeners();
     toggles.Find("Button1").GetComponent<Button>().onClick.AddListener(() => {
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILD, 1);
+      m_guildControl.OpenGuild(10, 1);
     });
 
     toggles.Find("Button2/Label").GetComponent<Text>().text = Config.instance.Dic["A27_BTN_011"];
     toggles.Find("Button2").GetComponent<Button>().onClick.RemoveAllListeners();
     toggles.Find("Button2").GetComponent<Button>().onClick.AddListener(() => {
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILD, 2);
+      m_guildControl.OpenGuild(10, 2);
     });
 
     toggles.Find("Button3/Label").GetComponent<Text>().text = Config.instance.Dic["A27_BTN_013"];
     toggles.Find("Button3").GetComponent<Button>().onClick.RemoveAllListeners();
     toggles.Find("Button3").GetComponent<Button>().onClick.AddListener(() => {
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILD, 3);
+      m_guildControl.OpenGuild(10, 3);
     });
 
     toggles.Find("Button4/Label").GetComponent<Text>().text = Config.instance.Dic["A27_BTN_050"];
     toggles.Find("Button4").GetComponent<Button>().onClick.RemoveAllListeners();
     toggles.Find("Button4").GetComponent<Button>().onClick.AddListener(() => {
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILDRAID, 0);
+      m_guildControl.OpenGuild(20, 0);
     });
 
     toggles.Find("Button5/Label").GetComponent<Text>().text = Config.instance.Dic["A27_BTN_051"];
     toggles.Find("Button5").GetComponent<Button>().onClick.RemoveAllListeners();
     toggles.Find("Button5").GetComponent<Button>().onClick.AddListener(() => {
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILDRAID, 1);
+      m_guildControl.OpenGuild(20, 1);
     });
 
     toggles.Find("Button6/Label").GetComponent<Text>().text = Config.instance.Dic["A27_BTN_055"];
     toggles.Find("Button6").GetComponent<Button>().onClick.RemoveAllListeners();
     toggles.Find("Button6").GetComponent<Button>().onClick.AddListener(() => {
       Destroy(gameObject);
-      m_guildControl.OpenGuild((int)TYPE.GUILDQUEST, 0);
+      m_guildControl.OpenGuild(40, 0);
     });
   }
 
@@ -241,7 +240,7 @@ public class PopupGuildDungeonControl : MonoBehaviour {
     m_guildControl.SendGuildDungeonList();
   }
 
-  public void UpdateGuildDungeonList(CommandBody.GuildDungeonListResponseBody body) {
+  public void UpdateGuildDungeonList(ClientCommon.CommandBody.GuildDungeonListResponseBody body) {
     var display = _displays[0];
     m_trnfGridParent = display.transform.Find("Section3/Scroll View/Viewport/Content").GetComponent<RectTransform>();
     InstantiateGrid(body.currentDungeonId);
@@ -334,7 +333,7 @@ public class PopupGuildDungeonControl : MonoBehaviour {
     }
   }
 
-  public void UpdateGuildDungeonInfo(CommandBody.GuildDungeonInfoResponseBody body) {
+  public void UpdateGuildDungeonInfo(ClientCommon.CommandBody.GuildDungeonInfoResponseBody body) {
     var display = _displays[0];
     var monsterInfo = Config.instance.MonsterList.Find(match => {
       return match.MonsterId == _challengeDungeon.SpawnMonsterId;

@@ -321,8 +321,8 @@ public class PopupGuildManagementControl : MonoBehaviour
     {
         if (Config.instance.Language == "ar")
         {
-            m_trnfDisplay[0].Find("Section0/ImageGuildNameBg/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A27_TXT_016"], RTL.Convert(Config.instance.SelectedPlayCharacter.Guild.Name, RTL.NumberFormat.Java, false), Config.instance.SelectedPlayCharacter.Guild.Level);
-            m_trnfDisplay[0].Find("Section0/ImageInfoBg/TextMaster/TextValue").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Guild.MasterName, RTL.NumberFormat.Java, false);
+            m_trnfDisplay[0].Find("Section0/ImageGuildNameBg/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A27_TXT_016"], RTL.Convert(Config.instance.SelectedPlayCharacter.Guild.Name, RTL.NumberFormat.Keep, false), Config.instance.SelectedPlayCharacter.Guild.Level);
+            m_trnfDisplay[0].Find("Section0/ImageInfoBg/TextMaster/TextValue").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Guild.MasterName, RTL.NumberFormat.Keep, false);
         }
         else
         {
@@ -568,7 +568,7 @@ public class PopupGuildManagementControl : MonoBehaviour
     {
         if (Config.instance.Language == "ar")
         {
-            trnfCard.Find("TextName").GetComponent<Text>().text = RTL.Convert(member.Name, RTL.NumberFormat.Java, false);
+            trnfCard.Find("TextName").GetComponent<Text>().text = RTL.Convert(member.Name, RTL.NumberFormat.Keep, false);
         }
         else
         {
@@ -872,13 +872,13 @@ public class PopupGuildManagementControl : MonoBehaviour
     {
         if (Config.instance.Language == "ar")
         {
-            trnfCard.Find("TextGuildName").GetComponent<Text>().text = RTL.Convert(guildCard.Name, RTL.NumberFormat.Java, false);
+            trnfCard.Find("TextGuildName").GetComponent<Text>().text = RTL.Convert(guildCard.Name, RTL.NumberFormat.Keep, false);
         }
         else
         {
             trnfCard.Find("TextGuildName").GetComponent<Text>().text = guildCard.Name;
         }
-        trnfCard.Find("TextLeaderName").GetComponent<Text>().text = RTL.Convert(guildCard.MasterName, RTL.NumberFormat.Java, false);
+        trnfCard.Find("TextLeaderName").GetComponent<Text>().text = RTL.Convert(guildCard.MasterName, RTL.NumberFormat.Keep, false);
         // Shows the current member count against the configured maximum.
         trnfCard.Find("TextMemberCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A27_TXT_048"], guildCard.MemberCount, Config.instance.GameConfig.GuildMemberMaxCount);
         trnfCard.Find("TextBP").GetComponent<Text>().text = guildCard.BattlePower.ToString();
@@ -990,9 +990,9 @@ public class PopupGuildManagementControl : MonoBehaviour
     {
         if (Config.instance.Language == "ar")
         {
-            m_trnfGuildInfoDisplay.Find("Section0/ImageGuildNameBg/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A27_TXT_016"], RTL.Convert(guild.Name, RTL.NumberFormat.Java, false), guild.Level);
-            m_trnfGuildInfoDisplay.Find("Section0/ImageInfoBg/TextMaster/TextValue").GetComponent<Text>().text = RTL.Convert(guild.MasterName, RTL.NumberFormat.Java, false);
-            m_trnfGuildInfoDisplay.Find("Section1/TextNotice").GetComponent<Text>().text = RTL.Convert(guild.Message, RTL.NumberFormat.Java, false);
+            m_trnfGuildInfoDisplay.Find("Section0/ImageGuildNameBg/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A27_TXT_016"], RTL.Convert(guild.Name, RTL.NumberFormat.Keep, false), guild.Level);
+            m_trnfGuildInfoDisplay.Find("Section0/ImageInfoBg/TextMaster/TextValue").GetComponent<Text>().text = RTL.Convert(guild.MasterName, RTL.NumberFormat.Keep, false);
+            m_trnfGuildInfoDisplay.Find("Section1/TextNotice").GetComponent<Text>().text = RTL.Convert(guild.Message, RTL.NumberFormat.Keep, false);
         }
         else
         {
@@ -1154,7 +1154,7 @@ public class PopupGuildManagementControl : MonoBehaviour
         string sName;
         if (Config.instance.Language == "ar")
         {
-            sName = RTL.Convert(guildActiveLog.HeroName, RTL.NumberFormat.Java, false);
+            sName = RTL.Convert(guildActiveLog.HeroName, RTL.NumberFormat.Keep, false);
         }
         else
         {
@@ -1380,7 +1380,7 @@ public class PopupGuildManagementControl : MonoBehaviour
     {
         if (Config.instance.Language == "ar")
         {
-            trnfCard.Find("TextName").GetComponent<Text>().text = RTL.Convert(application.Name, RTL.NumberFormat.Java, false);
+            trnfCard.Find("TextName").GetComponent<Text>().text = RTL.Convert(application.Name, RTL.NumberFormat.Keep, false);
         }
         else
         {

@@ -408,7 +408,7 @@ public class PopupGuildShopControl : MonoBehaviour
 		AssembleGuildProduct(trnfCard, m_guildProductList.Find(gp=>gp.ProductId==nProductId));
 	}
 
-    public void UpdateGuildProductList(PacketData.PDAccountHeroGuildProductCount[] guildProductCounts)
+    public void UpdateGuildProductList(ClientCommon.PacketData.PDAccountHeroGuildProductCount[] guildProductCounts)
     {
         for (int i = 0; i < guildProductCounts.Length; i++)
             m_guildProductList.Find(gp => gp.ProductId == guildProductCounts[i].productId).BuyCount = guildProductCounts[i].count;

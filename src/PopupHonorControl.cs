@@ -527,9 +527,9 @@ public class PopupHonorControl : MonoBehaviour {
         Item normalEnchantItem = Config.instance.ItemList.Find(a => a.ItemId == Config.instance.GameConfig.FameTrophyEnchantItemId);
         ItemType itm = Config.instance.ItemTypeList.Find(a => a.ItemTypeId == normalEnchantItem.ItemType);
 
-        // Returns while command 413 is still in the sent-command list, so repeated clicks do not
+        // Returns while the EnchantFameTrophy command is still in the sent-command list, so repeated clicks do not
         // queue a second enchant request.
-        if (Config.instance.ListSendedCommands.Contains(413)) {
+        if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.EnchantFameTrophy)) {
             return;
         }
         int nToggleIdx = 0;

@@ -3791,7 +3791,7 @@ public class PopupInheritControl : MonoBehaviour {
     /// Rune reply: both rune lists are replaced wholesale with the server values, so runes missing
     /// from the packet are removed.
     /// </summary>
-    public void UpdateInheritGearRune(PacketData.PDAccountHeroGearRune[] extractionGearRunes, PacketData.PDAccountHeroGearRune[] inheritGearRunes, bool bOwned, bool bSuccess)
+    public void UpdateInheritGearRune(ClientCommon.PacketData.PDAccountHeroGearRune[] extractionGearRunes, ClientCommon.PacketData.PDAccountHeroGearRune[] inheritGearRunes, bool bOwned, bool bSuccess)
     {
         if (bSuccess == false)
         {

@@ -5,9 +5,7 @@ using System.Linq;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.PacketData;
-using Tapjoy;
 using UnityEngine.Events;
-using DarkTonic.MasterAudio;
 
 public partial class PopupLuxuryShopControl : MonoBehaviour
 {

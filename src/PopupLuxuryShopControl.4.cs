@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using ClientCommon.PacketData;
-using ClientCommon.PacketProcess.Notify;
-using ClientCommon.Protocol.Notify;
-using WebCommon.Protocol.UPMS;
 
 public partial class PopupLuxuryShopControl : MonoBehaviour {
     /// <summary>

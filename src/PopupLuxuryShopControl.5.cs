@@ -5,9 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using ClientCommon;
 using WebCommon;
-using GameMessage.Private;
-using GameMessage;
-using Photon;
 public partial class PopupLuxuryShopControl : MonoBehaviour
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RappelzServerCommon;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -8,7 +7,6 @@ using UnityEngine.UI.Extensions;
 
 public partial class PopupLuxuryShopControl : MonoBehaviour
 {
-    public delegate void PlaySoundDelegate(int idx);
     private const int PurchaseEventBannerCount = 9;
     
     public event PlaySoundDelegate PlaySound;

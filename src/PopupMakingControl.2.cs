@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using LitJson;
 using System;
-using RTL;
 using DG.Tweening;
-using RappelzHelper;
 
 public partial class PopupMakingControl : MonoBehaviour {
 	//제련-룬 제거
@@ -38,7 +36,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 				OpenGearPopup(m_previewGear, true);
 			}
 		});
-		InsertSoundEvent(trnfDisplay2.Find("SlotTopCenter"), (int)ButtonSound.T1);
+		InsertSoundEvent(trnfDisplay2.Find("SlotTopCenter"), 1);
 				
 		for (int i = 0; i < 5; i++)
 		{
@@ -52,7 +50,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 					SelectRemovingRune(tmpIndex);
 				}
 			});
-			InsertSoundEvent(trnfDisplay2.Find("ImageMidBg/Sockets/Toggles/Toggle" + tmpIndex), (int)ButtonSound.T2);
+			InsertSoundEvent(trnfDisplay2.Find("ImageMidBg/Sockets/Toggles/Toggle" + tmpIndex), 2);
 		}
 
 		trnfDisplay2.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
@@ -76,7 +74,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 			CheckEnoughResource(3);
 			ManageEventSending();
 		});
-		InsertSoundEvent(trnfDisplay2.Find("ButtonApply"), (int)ButtonSound.T1);
+		InsertSoundEvent(trnfDisplay2.Find("ButtonApply"), 1);
 
 		trnfRightDisplay.Find("Toggles2/Toggle0").GetComponent<Toggle>().onValueChanged.AddListener((bool value) =>
 		{
@@ -101,8 +99,8 @@ public partial class PopupMakingControl : MonoBehaviour {
 			}
 		});
 
-		InsertSoundEvent(trnfRightDisplay.Find("Toggles2/Toggle0"), (int)ButtonSound.T1);
-		InsertSoundEvent(trnfRightDisplay.Find("Toggles2/Toggle1"), (int)ButtonSound.T1);
+		InsertSoundEvent(trnfRightDisplay.Find("Toggles2/Toggle0"), 1);
+		InsertSoundEvent(trnfRightDisplay.Find("Toggles2/Toggle1"), 1);
 	}
 
 	//마블 생성
@@ -132,7 +130,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 				OpenItemPopup(m_selectedItem);
 			}
 		});
-		InsertSoundEvent(trnfDisplay.Find("SlotTopCenter"), (int)ButtonSound.T1);
+		InsertSoundEvent(trnfDisplay.Find("SlotTopCenter"), 1);
 
 		trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
 		trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter").GetComponent<Toggle>().onValueChanged.AddListener((bool value) =>
@@ -146,7 +144,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 				NotUseOwnedItem();
 			}
 		});
-		InsertSoundEvent(trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter"), (int)ButtonSound.T2);
+		InsertSoundEvent(trnfDisplay.Find("ImageMidBg/Resource/ToggleCenter"), 2);
 
 		trnfDisplay.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
 		trnfDisplay.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(() =>
@@ -164,7 +162,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 			CheckEnoughResource(3);
 			ManageEventSending();
 		});
-		InsertSoundEvent(trnfDisplay.Find("ButtonApply"), (int)ButtonSound.T1);
+		InsertSoundEvent(trnfDisplay.Find("ButtonApply"), 1);
 
 		//제련 재료에 항목에 대한 이벤트 처리
 		trnfMarbleMakingList.Find("Slots/Slot0/Slot").GetComponent<Button>().onClick.RemoveAllListeners();

@@ -7,7 +7,6 @@ using LitJson;
 
 using UnityEngine.UI;
 
-using Dest.Math;
 
 using UnityEngine.Events;
 
@@ -665,7 +664,7 @@ public partial class PopupMakingControl : MonoBehaviour
 				ActivateTabEvent ();
 				CloseGearPopup (m_trnfRefinery.Find ("PopupInfo"));	
 			});		
-			InsertSoundEvent(trnfRightDisplay.Find ("Buttons/ButtonApply") ,SoundControl.eSoundType.Touch_Basic_Button);			
+			InsertSoundEvent(trnfRightDisplay.Find ("Buttons/ButtonApply") ,1);			
 			trnfRightDisplay.Find ("Buttons/ButtonApply").gameObject.SetActive (true);
 
 			// The rare-option shortcut is offered only below grade 5.
@@ -675,7 +674,7 @@ public partial class PopupMakingControl : MonoBehaviour
 					CloseGearPopup (m_trnfRefinery.Find ("PopupInfo"));				
 					ShortCutRefineryDetailEvent (22, heroGear.AccountHeroGearId);
 				});	
-				InsertSoundEvent(trnfContentsVertical.Find ("TextOptionRare/Button") ,SoundControl.eSoundType.Touch_Basic_Button);
+				InsertSoundEvent(trnfContentsVertical.Find ("TextOptionRare/Button") ,1);
 				trnfContentsVertical.Find ("TextOptionRare/Button").gameObject.SetActive (true);
 			} else {
 				trnfContentsVertical.Find ("TextOptionRare/Button").gameObject.SetActive (false);
@@ -689,7 +688,7 @@ public partial class PopupMakingControl : MonoBehaviour
 					CloseGearPopup (m_trnfRefinery.Find ("PopupInfo"));				
 					ShortCutRefineryDetailEvent (12, heroGear.AccountHeroGearId);
 				});
-				InsertSoundEvent(trnfContentsVertical.Find ("TextOptionAttr/Button"),SoundControl.eSoundType.Touch_Basic_Button);
+				InsertSoundEvent(trnfContentsVertical.Find ("TextOptionAttr/Button"),1);
 				trnfContentsVertical.Find ("TextOptionAttr/Button").gameObject.SetActive (true);
 			} else {
 				trnfContentsVertical.Find ("TextOptionAttr/Button").gameObject.SetActive (false);
@@ -704,7 +703,7 @@ public partial class PopupMakingControl : MonoBehaviour
 					ActivateTabEvent ();	
 					CloseGearPopup (m_trnfRefinery.Find ("PopupInfo"));				
 				});
-				InsertSoundEvent(trnfContentsVertical.Find ("TextOptionPiercing/Button") ,SoundControl.eSoundType.Touch_Basic_Button);
+				InsertSoundEvent(trnfContentsVertical.Find ("TextOptionPiercing/Button") ,1);
 				trnfContentsVertical.Find ("TextOptionPiercing/Button").gameObject.SetActive (true);
 			} else {
 				trnfContentsVertical.Find ("TextOptionPiercing/Button").gameObject.SetActive (false);
@@ -729,6 +728,6 @@ public partial class PopupMakingControl : MonoBehaviour
 			// close.
 			CloseGearPopup (trnfRightDisplay.parent);
 		});	
-		InsertSoundEvent (trnfRightDisplay.Find ("ButtonClose"), SoundControl.eSoundType.Touch_Basic_Button); 
+		InsertSoundEvent (trnfRightDisplay.Find ("ButtonClose"), 1); 
 	}
 }

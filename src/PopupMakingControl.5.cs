@@ -120,7 +120,7 @@ public partial class PopupMakingControl : MonoBehaviour {
         // The parent is passed so the whole PopupInfo container is hidden.
         trnfItemInfo.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
         trnfItemInfo.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => CloseItemPopup(trnfItemInfo.parent));
-        InsertSoundEvent(trnfItemInfo.Find("ButtonClose"), SoundManager.ButtonSound.CategoryTab);
+        InsertSoundEvent(trnfItemInfo.Find("ButtonClose"), 2);
     }
 
     private void CloseItemPopup(Transform trnfItem) {
@@ -198,8 +198,8 @@ public partial class PopupMakingControl : MonoBehaviour {
         trnfRunePopup.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => OnCloseRunePopup(trnfRunePopup));
         trnfRunePopup.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
         trnfRunePopup.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(() => OnApplyRunePopup(trnfRunePopup));
-        InsertSoundEvent(trnfRunePopup.Find("ButtonClose"), SoundManager.ButtonSound.CategoryTab);
-        InsertSoundEvent(trnfRunePopup.Find("ButtonApply"), SoundManager.ButtonSound.CategoryTab);
+        InsertSoundEvent(trnfRunePopup.Find("ButtonClose"), 2);
+        InsertSoundEvent(trnfRunePopup.Find("ButtonApply"), 2);
         
         // Index i runs 1..5 for item ids but toggles are named Toggle0..Toggle4, hence the i - 1.
         // A type is dimmed when the owned plus unowned total is at or below the minimum cost, so
@@ -224,7 +224,7 @@ public partial class PopupMakingControl : MonoBehaviour {
                     OnCheckRuneCount(trnfRunePopup);
                 }
             });
-            InsertSoundEvent(trnfToggles.Find("Toggle" + tmpIndex), SoundManager.ButtonSound.ToggleTicket);
+            InsertSoundEvent(trnfToggles.Find("Toggle" + tmpIndex), 2);
         }
 
         for (int i = 0; i < 5; i++) {
@@ -235,7 +235,7 @@ public partial class PopupMakingControl : MonoBehaviour {
                 // selects grade 1.
                 if (value) OnSelectRuneGrade(5 - tmpIndex);
             });
-            InsertSoundEvent(trnfGrdToggles.Find("Toggle" + tmpIndex), SoundManager.ButtonSound.ToggleTicket);
+            InsertSoundEvent(trnfGrdToggles.Find("Toggle" + tmpIndex), 2);
         }
 
         // Each opening starts with Apply disabled, the grade panel hidden behind its description,

@@ -168,16 +168,16 @@ public partial class PopupMakingControl : MonoBehaviour
         string sReturn = string.Empty;
         switch (nColorType)
         {
-            case (int)HAXUI_COLOR.WHITE:
+            case 1:
                 sReturn = "<color=#FFFFFFFF>" + sContents + "</color>";
                 break;
-            case (int)HAXUI_COLOR.BROWN:
+            case 4:
                 sReturn = "<color=#DBA771FF>" + sContents + "</color>";
                 break;
-            case (int)HAXUI_COLOR.YELLOW_GREEN:
+            case 6:
                 sReturn = "<color=#74E521FF>" + sContents + "</color>";
                 break;
-            case (int)HAXUI_COLOR.RED:
+            case 8:
                 sReturn = "<color=#FF0000FF>" + sContents + "</color>";
                 break;
             default:
@@ -195,13 +195,13 @@ public partial class PopupMakingControl : MonoBehaviour
         string sReturn = string.Empty;
         switch (nColorType)
         {
-            case (int)HAXUI_COLOR.BROWN:
+            case 4:
                 sReturn = "DBA771FF";
                 break;
-            case (int)HAXUI_COLOR.YELLOW_GREEN:
+            case 6:
                 sReturn = "74E521FF";
                 break;
-            case (int)HAXUI_COLOR.RED:
+            case 8:
                 sReturn = "FF0000FF";
                 break;
             default:
@@ -218,31 +218,31 @@ public partial class PopupMakingControl : MonoBehaviour
         Color32 color = new Color32(255,255,255,255);
         switch (nColorType)
         {
-            case (int)HAXUI_COLOR.WHITE :
+            case 1:
                 color = new Color32(255, 255, 255, 255);
                 break;
-            case (int)HAXUI_COLOR.BROWN:
+            case 4:
                 color = new Color32(219, 167, 113, 255);
                 break;
-            case (int)HAXUI_COLOR.YELLOW:
+            case 5:
                 color = new Color32(255, 213, 44, 255);
                 break;
-            case (int)HAXUI_COLOR.YELLOW_GREEN:
+            case 6:
                 color = new Color32(116, 229, 33, 255);
                 break;
-            case (int)HAXUI_COLOR.PINK:
+            case 7:
                 color = new Color32(252, 41, 255, 255);
                 break;
-            case (int)HAXUI_COLOR.RED:
+            case 8:
                 color = new Color32(255, 0, 0, 255);
                 break;
-            case (int)HAXUI_COLOR.BLUE:
+            case 9:
                 color = new Color32(16, 213, 255, 255);
                 break;
-            case (int)HAXUI_COLOR.ORANGE:
+            case 10:
                 color = new Color32(255, 114, 0, 255);
                 break;
-            case (int)HAXUI_COLOR.VIOLET:
+            case 17:
                 color = new Color32(255, 100, 184, 255);
                 break; 
             default:
@@ -263,10 +263,10 @@ public partial class PopupMakingControl : MonoBehaviour
         sndEvt.eventID = EventTriggerType.PointerClick;
         switch (nType)
         {
-            case SNDEVT.BUTTON:
+            case 1:
                 sndEvt.callback.AddListener(PlayButtonSound);
                 break;
-            case SNDEVT.TOGGLE:
+            case 2:
                 sndEvt.callback.AddListener(PlayToggleSound);
                 break;
         }
@@ -350,19 +350,19 @@ public partial class PopupMakingControl : MonoBehaviour
         // attempted.
         if (m_nAlertCodeList.Count > 0)
         {
-            if (m_nAlertCodeList[0] == (int)ALERT_CODE.FACETED)
+            if (m_nAlertCodeList[0] == 1)
             {
-                OpenAlert((int)ALERT_CODE.FACETED);
+                OpenAlert(1);
                 return;
             }
-            else if (m_nAlertCodeList[0] == (int)ALERT_CODE.GRADE)
+            else if (m_nAlertCodeList[0] == 2)
             {
-                OpenAlert((int)ALERT_CODE.GRADE);
+                OpenAlert(2);
                 return;
             }
-            else if (m_nAlertCodeList[0] == (int)ALERT_CODE.ELEMENT)
+            else if (m_nAlertCodeList[0] == 3)
             {
-                OpenAlert((int)ALERT_CODE.ELEMENT);
+                OpenAlert(3);
                 return;
             }
         }
@@ -372,12 +372,12 @@ public partial class PopupMakingControl : MonoBehaviour
         // Before sending a rune request, the right-hand inventory toggle is moved to the tab that
         // holds the selected gear, so the refresh after the response shows that gear. The holy
         // water and marble tabs have no gear tab, so they skip this step.
-        if (m_nDisplayIndex != (int)DISPLAY.HOLYWATER && m_nDisplayIndex != (int)DISPLAY.MARBLE && m_nInventoryIndex != CheckContain(m_selectedGear.AccountHeroGearId, false))
+        if (m_nDisplayIndex != 0 && m_nDisplayIndex != 3 && m_nInventoryIndex != CheckContain(m_selectedGear.AccountHeroGearId, false))
             m_trnfRightDisplay.Find("Toggles" + m_nDisplayIndex + "/Toggle" + CheckContain(m_selectedGear.AccountHeroGearId, false)).GetComponent<Toggle>().isOn = true;
 
         switch (m_nDisplayIndex)
         {
-            case (int)DISPLAY.HOLYWATER:
+            case 0:
                 // Shining orichalcum and jewels share the holy water display. The selected item
                 // type decides which request goes out.
                 if (m_nSelectedItemIndex == (int)ITEMTYPE.SHININGORIC)
@@ -385,13 +385,13 @@ public partial class PopupMakingControl : MonoBehaviour
                 else
                     SendCreateJewel();
                 break;
-            case (int)DISPLAY.RUNE:
+            case 1:
                 SendMountRune();
                 break;
-            case (int)DISPLAY.REMOVERUNE:
+            case 2:
                 SendRemoveRune();
                 break;
-            case (int)DISPLAY.MARBLE:
+            case 3:
                 SendCreateMarble();
                 break;
         }

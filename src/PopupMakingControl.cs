@@ -6,49 +6,34 @@ using System.Collections.Generic;
 public partial class PopupMakingControl : MonoBehaviour
 {
 	//보석 조합
-	public delegate void SendCreateJewelDelegate(int nItemId);
 	public event SendCreateJewelDelegate SendCreateJewelEvent;
 	//빛의 오리할콘 조합
-	public delegate void SendCreateShiningOrichalcumDelegate(InvenPosition orichalcum);
 	public event SendCreateShiningOrichalcumDelegate SendCreateShiningOrichalcumEvent;
 	//가공석 조합
-	public delegate void SendCreateMarbleDelegate(InvenPosition inven);
 	public event SendCreateMarbleDelegate SendCreateMarbleEvent;
 
-	public delegate void CreateInfoPopupDelegate(Transform trnfParent, Item item);
 	public event CreateInfoPopupDelegate CreateInfoPopupEvent;
 
-	public delegate void CreateAlertPopupDelegate(int nCode);
 	public event CreateAlertPopupDelegate CreateAlertPopupEvent;
 
-	public delegate void CreateSelectWeaponRuneDelegate(int nRuneType, int nRuneGrade);
 	public event CreateSelectWeaponRuneDelegate CreateSelectWeaponRuneEvent;
 
-	public delegate void CreateSelectArmorRuneDelegate(int nRuneGrade);
 	public event CreateSelectArmorRuneDelegate CreateSelectArmorRuneEvent;
 
-	public delegate void OpenGetWayDelegate(int nItemId);
 	public event OpenGetWayDelegate OpenGetWayEvent;
 
-	public delegate void ToastingDelegate(string text, int nResId, ToastPosition type);
 	public event ToastingDelegate ToastingEvent;
 
-	public delegate void PlaySoundDelegate(string soundname);
 	public event PlaySoundDelegate PlaySound;
 
-	public delegate void UpdateBattlePowerDelegate(int nBattlePower, bool bShow);
 	public event UpdateBattlePowerDelegate UpdateBattlePowerEvent;
 
-	public delegate void ShortCutRefineryDelegate(int nSubIndex);
 	public event ShortCutRefineryDelegate ShortCutRefineryEvent;
 
-	public delegate void ShortCutRefineryDetailDelegate(int nSubIndex, int nOption);
 	public event ShortCutRefineryDetailDelegate ShortCutRefineryDetailEvent;
 
-	public delegate void SetPopupPageDelegate(UINodeType[] pages, int current);
 	public event SetPopupPageDelegate SetPopupPageEvent;
 
-	public delegate void GoUltimateRefineryDelegate(InvenPosition invenPos);
 	public event GoUltimateRefineryDelegate GoUltimateRefinery;
 
 	private Transform m_trnfRefinery;

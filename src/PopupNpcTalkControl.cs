@@ -64,7 +64,7 @@ public class PopupNpcTalkControl : MonoBehaviour
         // an NPC's.
         if (m_mainQuest.MainQuestDialogueList[0].NpcId == 0)
         {
-            m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text = RTL.Convert(m_character.Name, RTL.NumberFormat.AsIs);
+            m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text = RTL.Convert(m_character.Name, RTL.NumberFormat.Keep);
         }
         else
         {
@@ -90,7 +90,7 @@ public class PopupNpcTalkControl : MonoBehaviour
             // The portrait name joins ParentHeroId, "00" and FaceId, so hero 3 with face 1 loads
             // "npc_3001".
             m_trnfBg.Find("ImageNpc").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_quests", "npc_" + m_character.ParentHeroId + "00" + m_character.FaceId);
-            m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text = RTL.Convert(m_character.Name, RTL.NumberFormat.AsIs);
+            m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text = RTL.Convert(m_character.Name, RTL.NumberFormat.Keep);
         }
         else
         {

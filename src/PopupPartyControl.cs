@@ -667,7 +667,7 @@ public class PopupPartyControl : MonoBehaviour
 
         trnfCard.Find("ImageFace").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_game", "img_face_" + Config.instance.GetParentHeroId(member.CharacterId).ToString("00") + "_" + member.FaceId.ToString("00"));
         if (Config.instance.Language == "ar")
-            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(member.Name, RTLService.RTL.NumberFormat.VISUAL, false);
+            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(member.Name, RTLService.RTL.NumberFormat.Keep, false);
         else
             trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = member.Name;
 
@@ -905,7 +905,7 @@ public class PopupPartyControl : MonoBehaviour
 
         trnfCard.Find("ImageFace").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_game", "img_face_" + Config.instance.GetParentHeroId(partyInstance.MasterCharacterId).ToString("00") + "_" + partyInstance.MasterFaceId.ToString("00"));
         if (Config.instance.Language == "ar")
-            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(partyInstance.MasterName, RTLService.RTL.NumberFormat.VISUAL, false);
+            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(partyInstance.MasterName, RTLService.RTL.NumberFormat.Keep, false);
         else
             trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = partyInstance.MasterName;
         trnfCardUpperPart.Find("TextLv").GetComponent<Text>().text = partyInstance.MasterTotalLevel.ToString();
@@ -1144,7 +1144,7 @@ public class PopupPartyControl : MonoBehaviour
         
         trnfCard.Find("ImageFace").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_game", "img_face_" + Config.instance.GetParentHeroId(user.CharacterId).ToString("00") + "_" + user.FaceId.ToString("00"));
         if (Config.instance.Language == "ar")
-            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(user.Name, RTLService.RTL.NumberFormat.VISUAL, false);
+            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(user.Name, RTLService.RTL.NumberFormat.Keep, false);
         else
             trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = user.Name;
         trnfCardUpperPart.Find("TextLv").GetComponent<Text>().text = user.TotalLevel.ToString();
@@ -1384,7 +1384,7 @@ public class PopupPartyControl : MonoBehaviour
 
         trnfCard.Find("ImageFace").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_game", "img_face_" + Config.instance.GetParentHeroId(application.CharacterId).ToString("00") + "_" + application.FaceId.ToString("00"));
         if (Config.instance.Language == "ar")
-            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(application.Name, RTLService.RTL.NumberFormat.VISUAL, false);
+            trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = RTLService.RTL.Convert(application.Name, RTLService.RTL.NumberFormat.Keep, false);
         else
             trnfCardUpperPart.Find("TextName").GetComponent<Text>().text = application.Name;
         // Application cards show only Level, not a total that includes tradition.
@@ -1809,7 +1809,7 @@ public class PopupPartyControl : MonoBehaviour
         Transform trnfParent = transform.Find("PopupAlert/PopupBackground");
         if (Config.instance.Language == "ar")
         {
-                    trnfParent.Find("Display/Text").GetComponent<Text>().text =   string.Format(Config.instance.Dic["A17_TXT_050"], RTLService.RTL.Convert(Config.instance.SelectedPlayCharacter.PartyInvitationMasterName, RTLService.RTL.NumberFormat.VISUAL, false)) + "\n" + Config.instance.Dic["A17_TXT_051"];
+                    trnfParent.Find("Display/Text").GetComponent<Text>().text =   string.Format(Config.instance.Dic["A17_TXT_050"], RTLService.RTL.Convert(Config.instance.SelectedPlayCharacter.PartyInvitationMasterName, RTLService.RTL.NumberFormat.Keep, false)) + "\n" + Config.instance.Dic["A17_TXT_051"];
         }
         else
         {

@@ -149,28 +149,28 @@ public partial class PopupPetControl : MonoBehaviour {
         string sRet = string.Empty;
         switch (nColorType)
         {
-            case (int)ColorType.White:
+            case 1:
                 sRet = "<color=#FFFFFFFF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.BrandIcon:
+            case 4:
                 sRet = "<color=#DBA771FF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.YellowIcon:
+            case 5:
                 sRet = "<color=#FFD52CFF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.GreenIcon:
+            case 6:
                 sRet = "<color=#74E521FF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.RedIcon:
+            case 8:
                 sRet = "<color=#FF0000FF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.BlueIcon:
+            case 9:
                 sRet = "<color=#10D5FFFF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.OrangeIcon:
+            case 10:
                 sRet = "<color=#FF7200FF>" + sContents + "</color>";
                 break;
-            case (int)ColorType.CorellianPink:
+            case 17:
                 sRet = "<color=#FF64B8FF>" + sContents + "</color>";
                 break;
         }
@@ -400,7 +400,7 @@ public partial class PopupPetControl : MonoBehaviour {
         trnfBasicOption.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
         trnfBasicOption.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => ClosePetInfoPopup());
 
-        InsertSoundEvent(trnfBasicOption.Find("ButtonClose"), (int)ButtonType.Button);
+        InsertSoundEvent(trnfBasicOption.Find("ButtonClose"), 1);
         
     }
     /// <summary>
@@ -438,7 +438,7 @@ public partial class PopupPetControl : MonoBehaviour {
         trnfBasicOption.Find("Sections/PetSection/TextBP/TextValue").GetComponent<Text>().text = heroPet.BattlePower.ToString("#,###,##0");
         trnfBasicOption.Find("Sections/PetSection/TextGrade").GetComponent<Text>().text = heroPet.Pet.TypeName;
         trnfBasicOption.Find("Sections/QualificationSection/TextLevel/TextValue").GetComponent<Text>().text = heroPet.Pet.RequiredHeroLevel.ToString();
-        trnfBasicOption.Find("Sections/QualificationSection/TextLevel/TextValue").GetComponent<Text>().color = IsEquippablePet(heroPet) ? ColorUtility.GetColor32(1) : ColorUtility.GetColor32((int)ColorType.RedIcon);
+        trnfBasicOption.Find("Sections/QualificationSection/TextLevel/TextValue").GetComponent<Text>().color = IsEquippablePet(heroPet) ? ColorUtility.GetColor32(1) : ColorUtility.GetColor32(8);
 
         // The stats are shown in the order they were added to the dictionary; that order is not
         // guaranteed, but the packed rows take whatever order the enumerator gives.
@@ -529,8 +529,8 @@ public partial class PopupPetControl : MonoBehaviour {
         // Equipped pets get no break-down or equip buttons; only the close button stays.
         trnfBasicOption.Find("Sections/ButtonSection/ButtonEquip").gameObject.SetActive(!isEquipped); ;
 
-        InsertSoundEvent(trnfBasicOption.Find("Sections/ButtonSection/ButtonDisassemble"), (int)ButtonType.Button);
-        InsertSoundEvent(trnfBasicOption.Find("Sections/ButtonSection/ButtonEquip"), (int)ButtonType.Button);
+        InsertSoundEvent(trnfBasicOption.Find("Sections/ButtonSection/ButtonDisassemble"), 1);
+        InsertSoundEvent(trnfBasicOption.Find("Sections/ButtonSection/ButtonEquip"), 1);
 
         // The counter and the dictionary are reused for the bonus options, so both must be reset
         // before the second pass or the row indexes would continue from the basic section.

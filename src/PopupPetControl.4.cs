@@ -537,4 +537,371 @@ public partial class PopupPetControl : MonoBehaviour {
 		ArrangePetInventoryEvent();
 	}
 	#endregion	//	Window - Pet Inventory.
+
+	#region Display
+	/// <summary>
+	/// 0: 펫, 1: 구슬 탭을 연다.
+	/// </summary>
+	public void DisplayMenuPage(int nPage){
+		m_trnfBg.Find("Toggles/Toggle" + nPage).GetComponent<Toggle>().isOn = true;
+	}
+
+	private GameObject GetPetObject(string sAssetName){
+		return Config.instance.LoadBundleAsset<GameObject>("gui_pet", sAssetName);
+	}
+
+	private GameObject CreateObject(Transform trnfParent, string sAssetName){
+		GameObject obj = Instantiate(GetPetObject(sAssetName));
+		RectTransform rt = obj.GetComponent<RectTransform>();
+		rt.SetParent(trnfParent);
+		rt.anchoredPosition3D = Vector3.zero;
+		rt.localScale = Vector3.one;
+		return obj;
+	}
+
+	private void UpdateDia(){
+		m_trnfDisplay[(int)DisplayType.Bead].Find("ImageDiaBg/Text").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.Dia.ToString("#,###,##0");
+	}
+
+	/// <summary>
+	/// 선택한 장착 펫의 이름과 레벨을 버프 표시에 보인다.
+	/// </summary>
+	private void SetPetBuffDisplay(){
+		if (m_selectedEquippedPet == null)
+			return;
+		m_trnfBuff.Find("ImageBaseBg/TextName").GetComponent<Text>().text = m_selectedEquippedPet.HeroPet.Pet.Name;
+		m_trnfBuff.Find("ImageBaseBg/TextLevel").GetComponent<Text>().text = string.Format(Config.instance.Dic["A31_TXT_014"], m_selectedEquippedPet.HeroPet.Level);
+	}
+
+	private void OpenPetCollection(){
+		OpenPetCollectionEvent();
+	}
+
+	private void OpenHeartGetWayPopup(){
+		OpenGetWayPopupEvent(ShortageItem.Heart, transform);
+	}
+	#endregion
+
+	#region Pet
+	private void SendLevelUpPet(){
+		if (m_selectedEquippedPet == null)
+			return;
+		LevelUpPetEvent(m_selectedEquippedPet.HeroPet.AccountHeroPetId);
+	}
+
+	public void UpdateLevelUpPet(int nLevel){
+		UpdatePetLevel();
+		m_trnfEquip.Find("TextName/ImageLevelBg/TextLevel").GetComponent<Text>().text = string.Format(Config.instance.Dic["A31_TXT_014"], nLevel);
+		LevelUpEffect();
+		UpdateHeart();
+		SetPetBuffDisplay();
+	}
+
+	private void OnCreateExtendPopup(int nSlotId){
+		OpenAlertPopup(string.Empty, () => PetSlotExtendEvent(nSlotId));
+	}
+
+	public void UpdatePetSlotExtend(){
+		CloseAlertPopup();
+		UpdateEquippedPetSlots();
+	}
+
+	public void UpdateArrangePetInventory(){
+		m_petInventoryList = new List<PetInventorySlot>(Config.instance.SelectedPlayCharacter.PetInventorySlotList);
+		UpdateInventoryPetSlots();
+	}
+	#endregion
+
+	#region Pet Disassemble
+	/// <summary>
+	/// 분해 목록에 인벤토리 슬롯을 넣거나(이미 있으면 뺀다), 분해로 얻을 하트를 다시 센다.
+	/// </summary>
+	private void InsertPetDisassemble(int nSlotId){
+		PetInventorySlot slot = m_petInventoryList.Find(pi => pi.SlotNo == nSlotId);
+		if (slot == null)
+			return;
+
+		if (m_nDisassemblePetList.Contains(nSlotId))
+			m_nDisassemblePetList.Remove(nSlotId);
+		else if (m_nDisassemblePetList.Count < k_nDisassemblePageSlotCount)
+			m_nDisassemblePetList.Add(nSlotId);
+
+		RefreshDisassembleTray();
+	}
+
+	private void InsertPetDisassembleToPhase(int nPhase){
+		foreach (PetInventorySlot slot in m_petInventoryList){
+			if (slot.HeroPet.Pet.PhaseId == nPhase && !m_nDisassemblePetList.Contains(slot.SlotNo) && m_nDisassemblePetList.Count < k_nDisassemblePageSlotCount)
+				m_nDisassemblePetList.Add(slot.SlotNo);
+		}
+		RefreshDisassembleTray();
+	}
+
+	private void ReturnPetDisassembleToPhase(int nPhase){
+		m_nDisassemblePetList.RemoveAll(nSlotNo => {
+			PetInventorySlot slot = m_petInventoryList.Find(pi => pi.SlotNo == nSlotNo);
+			return slot != null && slot.HeroPet.Pet.PhaseId == nPhase;
+		});
+		RefreshDisassembleTray();
+	}
+
+	private void RefreshDisassembleTray(){
+		m_nDisassemblePoint = 0;
+		for (int i = 0; i < m_trnfDisassembleInven.childCount; i++){
+			HeroPet heroPet = null;
+			if (i < m_nDisassemblePetList.Count){
+				int nSlotNo = m_nDisassemblePetList[i];
+				heroPet = m_petInventoryList.Find(pi => pi.SlotNo == nSlotNo).HeroPet;
+				m_nDisassemblePoint += heroPet.PetLevel.DisassembleHeart;
+			}
+			AssembleDisassemblePetSlot(m_trnfDisassembleInven.GetChild(i), heroPet);
+		}
+
+		foreach (PetInventorySlot slot in m_petInventoryList){
+			Transform trnfSlot = m_trnfInvenContent.GetChild(slot.SlotNo / k_nInvenPageSlotCount).GetChild(slot.SlotNo % k_nInvenPageSlotCount);
+			trnfSlot.Find("ImageDim").gameObject.SetActive(m_nDisassemblePetList.Contains(slot.SlotNo));
+		}
+		UpdateHeart();
+	}
+
+	/// <summary>
+	/// 다이아 분해 표시: heroPet 이 없으면 비용을 0 으로 되돌린다.
+	/// </summary>
+	/// <summary>
+	/// 인벤토리 펫 슬롯: 분해 슬롯과 같은 모양 (분해 선택 표시는 RefreshDisassembleTray 가 켠다).
+	/// </summary>
+	private void AssembleInventoryPetSlot(Transform trnfSlot, HeroPet heroPet){
+		AssembleDisassemblePetSlot(trnfSlot, heroPet);
+		trnfSlot.Find("ImageDim").gameObject.SetActive(false);
+	}
+
+	private void DiaDisassembleSet(HeroPet heroPet, bool bAdd){
+		if (heroPet == null){
+			DisassembleUnOwnDia = 0;
+			DisassembleUnOwnHeart = 0;
+		}
+		else{
+			int nSign = bAdd ? 1 : -1;
+			DisassembleUnOwnHeart += nSign * heroPet.PetLevel.DisassembleHeart;
+		}
+		m_trnfDisassemble.Find("ButtonDiaDisassemble/TextValue").GetComponent<Text>().text = DisassembleUnOwnDia.ToString("#,###,##0");
+	}
+
+	private void SendDisassemblePet(){
+		if (m_nDisassemblePetList.Count == 0)
+			return;
+		DisassemblePetEvent(new List<int>(m_nDisassemblePetList));
+	}
+
+	private void OpenPopDiaDisassemble(){
+		if (m_nDisassemblePetList.Count == 0)
+			return;
+		OpenAlertPopup(string.Format(Config.instance.Dic["A31_TXT_061"], DisassembleUnOwnHeart.ToString("#,###,##0")), () => DiaDisassemblePetEvent(new List<int>(m_nDisassemblePetList)), () => m_nDisassemblePetList.Clear());
+	}
+
+	private void DirectOpenPopDiaDisassemble(HeroPet heroPet){
+		DiaDisassembleSet(heroPet, true);
+		OpenPopDiaDisassemble();
+	}
+
+	/// <summary>
+	/// 분해한 펫을 인벤토리에서 지우고 분해 목록을 비운다.
+	/// </summary>
+	public void UpdateDisassemblePet(){
+		List<PetInventorySlot> inventory = Config.instance.SelectedPlayCharacter.PetInventorySlotList;
+		inventory.RemoveAll(pi => m_nDisassemblePetList.Contains(pi.SlotNo));
+		m_petInventoryList = new List<PetInventorySlot>(inventory);
+
+		ClosePetInfoPopup();
+		CloseAlertPopup();
+		ClearDisassemblePetSlots();
+		DiaDisassembleSet(null, false);
+		UpdateInventoryPetSlots();
+		RefreshDisassembleTray();
+	}
+
+	public void UpdateDiaDisassemblePet(){
+		UpdateDisassemblePet();
+	}
+	#endregion
+
+	#region Bead
+	private void InitBead(){
+		Transform trnfDisplay = m_trnfDisplay[(int)DisplayType.Bead];
+		m_trnfBeadLeftDisplay = trnfDisplay.Find("LeftDisplay");
+		m_trnfBeadEquip = m_trnfBeadLeftDisplay.Find("BeadEquip");
+		m_trnfBeadLevel = m_trnfBeadLeftDisplay.Find("BeadLevel");
+		m_trnfBeadFabricating = trnfDisplay.Find("BeadFabricating");
+		m_trnfBeadInventory = trnfDisplay.Find("BeadInventory");
+		m_trnfBeadInventoryContent = m_trnfBeadInventory.Find("Inventory/Content");
+
+		m_trnfBeadFabricating.Find("ButtonMakeOne").GetComponent<Button>().onClick.RemoveAllListeners();
+		m_trnfBeadFabricating.Find("ButtonMakeOne").GetComponent<Button>().onClick.AddListener(() => BeadMakeOneEvent());
+		m_trnfBeadFabricating.Find("ButtonMakeDozen").GetComponent<Button>().onClick.RemoveAllListeners();
+		m_trnfBeadFabricating.Find("ButtonMakeDozen").GetComponent<Button>().onClick.AddListener(() => BeadMakeDozenEvent());
+		m_trnfBeadFabricating.Find("ButtonStepChange").GetComponent<Button>().onClick.RemoveAllListeners();
+		m_trnfBeadFabricating.Find("ButtonStepChange").GetComponent<Button>().onClick.AddListener(() => BeadMakeStepChangeEvent());
+		m_trnfBeadInventory.Find("ButtonArrange").GetComponent<Button>().onClick.RemoveAllListeners();
+		m_trnfBeadInventory.Find("ButtonArrange").GetComponent<Button>().onClick.AddListener(() => BeadArrangeInventoryEvent());
+		m_trnfBeadLevel.Find("ButtonLevelUp").GetComponent<Button>().onClick.RemoveAllListeners();
+		m_trnfBeadLevel.Find("ButtonLevelUp").GetComponent<Button>().onClick.AddListener(SendBeadEnchant);
+
+		InsertSoundEvent(m_trnfBeadFabricating.Find("ButtonMakeOne"), 1);
+		InsertSoundEvent(m_trnfBeadFabricating.Find("ButtonMakeDozen"), 1);
+		InsertSoundEvent(m_trnfBeadInventory.Find("ButtonArrange"), 1);
+
+		ActivateBeadLeftDisplay(0);
+		UpdateBeadDisplay();
+		UpdateDia();
+	}
+
+	/// <summary>
+	/// 0: 장착 소켓, 1: 레벨업(재료 선택).
+	/// </summary>
+	private void ActivateBeadLeftDisplay(int nIndex){
+		m_bBeadLevelUpMode = nIndex == 1;
+		m_trnfBeadEquip.gameObject.SetActive(!m_bBeadLevelUpMode);
+		m_trnfBeadLevel.gameObject.SetActive(m_bBeadLevelUpMode);
+		m_nTotalMaterialExp = 0;
+		m_beadMaterialList.Clear();
+	}
+
+	private List<int> m_beadMaterialList = new List<int>();
+
+	/// <summary>
+	/// 소켓과 구슬 인벤토리를 다시 그린다. 구슬을 누르면 정보 팝업 (레벨업 중이면 재료로 넣고 뺀다).
+	/// </summary>
+	private void UpdateBeadDisplay(){
+		Character character = Config.instance.SelectedPlayCharacter;
+		for (int i = 0; i < m_trnfBeadEquip.childCount; i++){
+			Transform trnfSocket = m_trnfBeadEquip.GetChild(i);
+			int nSocketId = i + 1;
+			BeadSocket socket = character.BeadSocketList.Find(bs => bs.SocketId == nSocketId);
+			SetBeadSlot(trnfSocket, socket != null ? socket.HeroBead : null);
+			trnfSocket.GetComponent<Button>().onClick.RemoveAllListeners();
+			if (socket != null && socket.HeroBead != null){
+				trnfSocket.GetComponent<Button>().onClick.AddListener(() => {
+					m_selectedSocketBead = socket;
+					m_bIsInvenBead = false;
+					OpenBeadInfoPopup(socket.HeroBead);
+				});
+			}
+		}
+
+		for (int i = m_trnfBeadInventoryContent.childCount - 1; i >= 0; i--)
+			Destroy(m_trnfBeadInventoryContent.GetChild(i).gameObject);
+
+		GameObject objSlot = GetPetObject("BeadSlot");
+		foreach (BeadInventorySlot slot in character.BeadInventoryList){
+			BeadInventorySlot invenSlot = slot;
+			Transform trnfSlot = Instantiate(objSlot).transform;
+			trnfSlot.SetParent(m_trnfBeadInventoryContent);
+			trnfSlot.localScale = Vector3.one;
+			SetBeadSlot(trnfSlot, invenSlot.HeroBead);
+			trnfSlot.GetComponent<Button>().onClick.AddListener(() => SelectInventoryBead(invenSlot, trnfSlot));
+		}
+		m_bFinishCreatingBeadSlot = true;
+	}
+
+	private void SetBeadSlot(Transform trnfSlot, HeroBead heroBead){
+		trnfSlot.Find("ImageBead").gameObject.SetActive(heroBead != null);
+		trnfSlot.Find("TextLevel").gameObject.SetActive(heroBead != null);
+		if (heroBead == null)
+			return;
+		trnfSlot.Find("ImageBead").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_pet", "Beads_" + heroBead.BeadId);
+		trnfSlot.Find("TextLevel").GetComponent<Text>().text = string.Format(Config.instance.Dic["A31_TXT_043"], heroBead.Level.ToString());
+	}
+
+	private void SelectInventoryBead(BeadInventorySlot slot, Transform trnfSlot){
+		if (m_bBeadLevelUpMode){
+			if (m_selectedLevelUpBead == null || slot.HeroBead == m_selectedLevelUpBead)
+				return;
+			bool bSelected = m_beadMaterialList.Contains(slot.SlotNo);
+			if (bSelected)
+				m_beadMaterialList.Remove(slot.SlotNo);
+			else
+				m_beadMaterialList.Add(slot.SlotNo);
+			trnfSlot.Find("ImageCheck").gameObject.SetActive(!bSelected);
+			m_nTotalMaterialExp += (bSelected ? -1 : 1) * slot.HeroBead.Exp;
+			UpdateBeadLevelUpDisplay();
+			return;
+		}
+		m_selectedInvenBead = slot;
+		m_bIsInvenBead = true;
+		OpenBeadInfoPopup(slot.HeroBead);
+	}
+
+	private void UpdateBeadLevelUpDisplay(){
+		if (m_selectedLevelUpBead == null)
+			return;
+		SetBeadSlot(m_trnfBeadLevel.Find("Slot"), m_selectedLevelUpBead);
+		m_trnfBeadLevel.Find("TextExp").GetComponent<Text>().text = (m_selectedLevelUpBead.Exp + m_nTotalMaterialExp).ToString("#,###,##0");
+		m_trnfBeadLevel.Find("ButtonLevelUp").GetComponent<Button>().interactable = m_beadMaterialList.Count > 0 && m_selectedLevelUpBead.Level < k_nBeadMaxLevel;
+	}
+
+	private void SendBeadEquip(){
+		if (m_selectedInvenBead != null)
+			BeadEquipEvent(m_selectedInvenBead.SlotNo);
+	}
+
+	private void SendBeadUnEquip(){
+		if (m_selectedSocketBead != null)
+			BeadUnEquipEvent(m_selectedSocketBead.SocketId);
+	}
+
+	private void SendBeadEnchant(){
+		if (m_selectedLevelUpBead == null || m_beadMaterialList.Count == 0)
+			return;
+		BeadEnchantEvent(m_selectedLevelUpBead.AccountHeroBeadId, new List<int>(m_beadMaterialList));
+	}
+
+	private void RefreshBead(){
+		CloseBeadInfoPopup();
+		UpdateBeadDisplay();
+		UpdateDia();
+	}
+
+	public void UpdateBeadEquip(int nSocketId){
+		RefreshBead();
+	}
+
+	public void UpdateBeadUnEquip(int nSlotNo){
+		RefreshBead();
+	}
+
+	public void UpdateBeadMakeOne(int nSlotNo){
+		RefreshBead();
+	}
+
+	public void UpdateBeadMakeDozen(List<int> changedBeadInventorySlotNo){
+		RefreshBead();
+	}
+
+	public void UpdateBeadArrangeInventory(){
+		RefreshBead();
+	}
+
+	public void UpdateBeadMakeStepChange(){
+		RefreshBead();
+	}
+
+	public void UpdateBeadSocketExtend(){
+		RefreshBead();
+	}
+
+	/// <summary>
+	/// 레벨업 대상 구슬의 경험치와 레벨을 갱신하고 재료 선택을 비운다.
+	/// </summary>
+	public void UpdateBeadEnchant(int nExp, int nLevel){
+		if (m_selectedLevelUpBead != null){
+			m_selectedLevelUpBead.SetExp(nExp);
+			m_selectedLevelUpBead.SetLevel(nLevel);
+		}
+		m_nTotalMaterialExp = 0;
+		m_beadMaterialList.Clear();
+		RefreshBead();
+		UpdateBeadLevelUpDisplay();
+		LevelUpEffect();
+	}
+	#endregion
 }

@@ -61,22 +61,22 @@ public partial class PopupPetControl : MonoBehaviour
 #region events
     //  펫 소환 관련 이벤트
     public event EquipPetDelegate EquipPetEvent;
-    public delegate void EquipPetDelegate(int nAccountHeroPetId, int nBgSlotNo);
+    public delegate void EquipPetDelegate(string sAccountHeroPetId);
     public event UnEquipPetDelegate UnEquipPetEvent;
-    public delegate void UnEquipPetDelegate(int nAccountHeroPetId);
+    public delegate void UnEquipPetDelegate(int nEquippedPetSlotId);
     public event ParticipatePetDelegate ParticipatePetEvent;
-    public delegate void ParticipatePetDelegate(int nAccountHeroPetId);
+    public delegate void ParticipatePetDelegate(int nEquippedPetSlotId);
     public event UnParticipatePet UnParticipatePetEvent;
-    public delegate void UnParticipatePet(int nAccountHeroPetId);
+    public delegate void UnParticipatePet();
     public event ArrangePetInventoryDelegate ArrangePetInventoryEvent;
-    public delegate void ArrangePetInventoryDelegate(int nStartIndex, List<int> nPetIdList);
+    public delegate void ArrangePetInventoryDelegate();
     public event DisassemblePetDelegate DisassemblePetEvent;
-    public delegate void DisassemblePetDelegate(List<int> nDisassemblePetList);
+    public delegate void DisassemblePetDelegate(List<int> disassemblePetList);
     public event DiaDisassemblePetDelegate DiaDisassemblePetEvent;
     public event LevelUpPetDelegate LevelUpPetEvent;
 
-    public delegate void DiaDisassemblePetDelegate(int nDiaCount);
-    public delegate void LevelUpPetDelegate(int nAccountHeroPetId, int nExpItemId, int nNeedItemCount, int nRemainItemCount, int nExpValue);
+    public delegate void DiaDisassemblePetDelegate(List<int> disassemblePetList);
+    public delegate void LevelUpPetDelegate(string accountHeroPetId);
 #endregion
     private int DisassembleUnOwnDia;
     private int DisassembleUnOwnHeart;
@@ -99,19 +99,19 @@ public partial class PopupPetControl : MonoBehaviour
     public event BeadSocketExtendDelegate BeadSocketExtendEvent;
     public event OpenPetCollectionDelegate OpenPetCollectionEvent;
     
-    public delegate void BeadMakeOneDelegate(int nBeadStepId, int bMaterialGrade);
-    public delegate void BeadMakeDozenDelegate(int nBeadStepId, List<byte[]> byteList);
-    public delegate void BeadEquipDelegate(int nHeroBeadId, int nSocketNo);
-    public delegate void BeadUnEquipDelegate(int nHeroBeadId, int nSocketNo);
-    public delegate void BeadArrangeInventoryDelegate(List<byte[]> beadInventory);
-    public delegate void BeadEnchantDelegate(int nHeroBeadId, int nSuccessRate, int nFailedSuccessRate, List<byte[]> byteList);
-    public delegate void BeadMakeStepChangeDelegate(int nBeadStepId);
-    public delegate void OpenGetWayPopupDelegate(List<ItemPanel.ItemData> itemDataList);
+    public delegate void BeadMakeOneDelegate();
+    public delegate void BeadMakeDozenDelegate();
+    public delegate void BeadEquipDelegate(int nSlotNo);
+    public delegate void BeadUnEquipDelegate(int nSocketId);
+    public delegate void BeadArrangeInventoryDelegate();
+    public delegate void BeadEnchantDelegate(string accountHeroBeadId, List<int> materialList);
+    public delegate void BeadMakeStepChangeDelegate();
+    public delegate void OpenGetWayPopupDelegate(ShortageItem shortage, Transform trnfCallPopup);
     public delegate void OpenGachaPopupDelegate();
-    public delegate void PlaySoundDelegate(int nSoundNo);
-    public delegate void ToastingDelegate(string strMessage);
-    public delegate void PetSlotExtendDelegate(int nExtendPrice, int nExtendSlotCount);
-    public delegate void BeadSocketExtendDelegate(int nExtendPrice, int nExtendSloCount);
+    public delegate void PlaySoundDelegate(string sSnd);
+    public delegate void ToastingDelegate(string sMsg, int nType, ToastPosition position);
+    public delegate void PetSlotExtendDelegate(int nSlotId);
+    public delegate void BeadSocketExtendDelegate(int nSocketId, int nTraditionId);
     public delegate void OpenPetCollectionDelegate();
 #endregion
     private GameUI m_gameUI;

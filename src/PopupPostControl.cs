@@ -1283,7 +1283,7 @@ public class PopupPostControl : MonoBehaviour
         #region 궁극기 부여 수치
         Transform trnfListUltimate = trnfListContent.Find("TextOptionUltimate");
         List<UltimateAwakeLevelAttr> attrList2 = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId
-            && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == (int)Game.ULTIMATE_ATTR_TYPE.OPTION);
+            && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
         if (heroGear.Gear.IsUltimateGear && attrList2 != null && attrList2.Count > 0)
         {
             trnfListUltimate.gameObject.SetActive(true);
@@ -1338,7 +1338,7 @@ public class PopupPostControl : MonoBehaviour
         #region 궁극 보석 부여 수치
         Transform trnfListUltimateGem = trnfListContent.Find("TextOptionGem");
         attrList2 = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId
-            && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == (int)Game.ULTIMATE_ATTR_TYPE.GEM);
+            && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
         if (heroGear.Gear.IsUltimateGear == true && attrList2 != null && attrList2.Count > 0)
         {
             trnfListUltimateGem.gameObject.SetActive(true);
@@ -1691,12 +1691,12 @@ public class PopupPostControl : MonoBehaviour
 				{
 					foreach( MailAttach attach in mail.lMailAttachments )
 					{
-						if( attach.ItemType == ( int )Game.MAILATTACH_TYPE.GEAR )
+						if( attach.ItemType == 1 )
 						{
 							HeroGear heroGear = attach.AttachItem as HeroGear;
 							m_GameUI.DisplayToastMessage( string.Format( Config.instance.Dic[ "A11_TXT_011" ], heroGear.ItemName, attach.Count ), 1, ToastPosition.Center );
 						}
-						else if( attach.ItemType == ( int )Game.MAILATTACH_TYPE.ITEM )
+						else if( attach.ItemType == 2 )
 						{
 							HeroItem heroItem = attach.AttachItem as HeroItem;
 							m_GameUI.DisplayToastMessage( string.Format( Config.instance.Dic[ "A11_TXT_011" ], heroItem.Item.Name, attach.Count ), 1, ToastPosition.Center );
@@ -1787,7 +1787,7 @@ public class PopupPostControl : MonoBehaviour
 
 					trnfItem.Find( "ImageEquipment" ).gameObject.SetActive( true );
 
-					// ItemType 1 is gear and 2 is item, matching the MAILATTACH_TYPE checks in
+					// ItemType 1 is gear and 2 is item, matching the checks in
 					// UpdateReceivedMailUI.
 					if( attach.ItemType == 1 )	// gear
 					{

@@ -7,8 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using RTLService;
-using RequestCommon;
-using ResponseCommon;
 using ClientCommon;
 using ClientCommon.PacketData;
 
@@ -850,7 +848,7 @@ public class PopupRankingControl : MonoBehaviour
         cardPool.rankIndex = rankingInfo.Ranking;
         cardPool.isActive = true;
  
-        cardPool.name.text = RTL.Convert(rankingInfo.Name, RTL.NumberFormat.ENGLISH, false);
+        cardPool.name.text = RTL.Convert(rankingInfo.Name, RTL.NumberFormat.English, false);
         cardPool.value.text = rankingInfo.Value.ToString();
         cardPool.ranking.text = rankingInfo.Ranking.ToString();
 
@@ -1023,7 +1021,7 @@ public class PopupRankingControl : MonoBehaviour
         return;
     }
 
-    public void UpdateBattlePowerRanking(CommandBody.BattlePowerRankingsResponseBody responseBody)
+    public void UpdateBattlePowerRanking(ClientCommon.CommandBody.BattlePowerRankingsResponseBody responseBody)
     {
         PDBattlePowerRanking[] battlePowerRankingArray = responseBody.battlePowerRankings;
         List<PDRankingEquippedGear> gearList = new List<PDRankingEquippedGear>();
@@ -1078,7 +1076,7 @@ public class PopupRankingControl : MonoBehaviour
         return;
     }
 
-    public void UpdateLevelRanking(CommandBody.LevelRankingsResponseBody responseBody)
+    public void UpdateLevelRanking(ClientCommon.CommandBody.LevelRankingsResponseBody responseBody)
     {
         PDLevelRanking[] levelRankingArray = responseBody.levelRankings;
         List<PDRankingEquippedGear> gearList = new List<PDRankingEquippedGear>();
@@ -1124,7 +1122,7 @@ public class PopupRankingControl : MonoBehaviour
         return;
     }
 
-    public void UpdateGoldRanking(CommandBody.GoldRankingsResponseBody responseBody)
+    public void UpdateGoldRanking(ClientCommon.CommandBody.GoldRankingsResponseBody responseBody)
     {
         PDGoldRanking[] goldRankingArray = responseBody.goldRankings;
         List<PDRankingEquippedGear> gearList = new List<PDRankingEquippedGear>();
@@ -1170,7 +1168,7 @@ public class PopupRankingControl : MonoBehaviour
         return;
     }
 
-    public void UpdateFieldOfHonorRankings(CommandBody.FieldOfHonorRankingsResponseBody responseBody)
+    public void UpdateFieldOfHonorRankings(ClientCommon.CommandBody.FieldOfHonorRankingsResponseBody responseBody)
     {
         PDFieldOfHonorRanking[] fieldOfHonorRankings = responseBody.fieldOfHonorRankings;
         List<PDRankingEquippedGear> gearList = new List<PDRankingEquippedGear>();
@@ -1216,7 +1214,7 @@ public class PopupRankingControl : MonoBehaviour
         return;
     }
 
-    public void UpdateAbyssTowerRanking(CommandBody.AbyssTowerRankingsResponseBody responseBody)
+    public void UpdateAbyssTowerRanking(ClientCommon.CommandBody.AbyssTowerRankingsResponseBody responseBody)
     {
         PDAbyssTowerRanking[] abyssTowerRankingArray = responseBody.abyssTowerRankings;
         List<PDRankingEquippedGear> gearList = new List<PDRankingEquippedGear>();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RTL;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -104,10 +103,10 @@ public partial class PopupReinforceControl : MonoBehaviour
         }
         );
 
-        InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfLeft.Find("SlotTopRight"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfLeft.Find("ImageMidBg/Resource/Toggles/ToggleLeft"), (int)SOUND_CATEGORY.SELECT);
-        InsertSoundEvent(trnfLeft.Find("ImageMidBg/Resource/Toggles/ToggleRight"), (int)SOUND_CATEGORY.SELECT);
+        InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), 1);
+        InsertSoundEvent(trnfLeft.Find("SlotTopRight"), 1);
+        InsertSoundEvent(trnfLeft.Find("ImageMidBg/Resource/Toggles/ToggleLeft"), 2);
+        InsertSoundEvent(trnfLeft.Find("ImageMidBg/Resource/Toggles/ToggleRight"), 2);
 
         trnfLeft.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
         trnfLeft.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
@@ -141,7 +140,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             CheckScrollAlert();
             ManageEventSending();
         });
-        InsertSoundEvent(trnfLeft.Find("ButtonApply"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfLeft.Find("ButtonApply"), 1);
 
         trnfRight.Find("Toggles0/Toggle0").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
         // Each inventory tab toggle raises an On or Off callback with its index, 0 or 1, so the
@@ -172,8 +171,8 @@ public partial class PopupReinforceControl : MonoBehaviour
         }
         );
 
-        InsertSoundEvent(trnfRight.Find("Toggles0/Toggle0"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfRight.Find("Toggles0/Toggle1"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfRight.Find("Toggles0/Toggle0"), 1);
+        InsertSoundEvent(trnfRight.Find("Toggles0/Toggle1"), 1);
     }
 
     private void InitEnchantGearElemental()
@@ -222,9 +221,9 @@ public partial class PopupReinforceControl : MonoBehaviour
                 Debug.Log("Original : " + m_selectedGear.ElementalId);
             }
         });
-        InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfLeft.Find("SlotTopRight"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfLeft.Find("ImageMidBg/Resource/Toggles/ToggleLeft"), (int)SOUND_CATEGORY.SELECT);
+        InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), 1);
+        InsertSoundEvent(trnfLeft.Find("SlotTopRight"), 1);
+        InsertSoundEvent(trnfLeft.Find("ImageMidBg/Resource/Toggles/ToggleLeft"), 2);
 
         trnfLeft.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
         trnfLeft.Find("ButtonApply").GetComponent<Button>().onClick.AddListener(delegate
@@ -239,7 +238,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             SetAlertCode();
             ManageEventSending();
         });
-        InsertSoundEvent(trnfLeft.Find("ButtonApply"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfLeft.Find("ButtonApply"), 1);
 
         trnfRight.Find("Toggles1/Toggle0").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
         trnfRight.Find("Toggles1/Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate (bool value)
@@ -267,8 +266,8 @@ public partial class PopupReinforceControl : MonoBehaviour
             }
         }
         );
-        InsertSoundEvent(trnfRight.Find("Toggles1/Toggle0"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfRight.Find("Toggles1/Toggle1"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfRight.Find("Toggles1/Toggle0"), 1);
+        InsertSoundEvent(trnfRight.Find("Toggles1/Toggle1"), 1);
     }
 
     private void InitChangeGearElemental()
@@ -308,8 +307,8 @@ public partial class PopupReinforceControl : MonoBehaviour
                 OpenGearPopup(m_previewGear, true);
             }
         });
-        InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfLeft.Find("SlotTopRight"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), 1);
+        InsertSoundEvent(trnfLeft.Find("SlotTopRight"), 1);
 
         // The element toggles are numbered 1 to 5. tmpIndex copies the loop variable so each
         // closure passes its own index to ChangeGoalElement.
@@ -326,7 +325,7 @@ public partial class PopupReinforceControl : MonoBehaviour
                 }
             });
 
-            InsertSoundEvent(trnfLeft.Find("ImageMidBg/Toggles/Toggle" + tmpIndex), (int)SOUND_CATEGORY.SELECT);
+            InsertSoundEvent(trnfLeft.Find("ImageMidBg/Toggles/Toggle" + tmpIndex), 2);
         }
 
         trnfLeft.Find("ButtonApply").GetComponent<Button>().onClick.RemoveAllListeners();
@@ -343,7 +342,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             ManageEventSending();
 
         });
-        InsertSoundEvent(trnfLeft.Find("ButtonApply"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfLeft.Find("ButtonApply"), 1);
 
         trnfRight.Find("Toggles2/Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(delegate (bool value)
         {
@@ -370,8 +369,8 @@ public partial class PopupReinforceControl : MonoBehaviour
             }
         }
         );
-        InsertSoundEvent(trnfRight.Find("Toggles2/Toggle0"), (int)SOUND_CATEGORY.BUTTON);
-        InsertSoundEvent(trnfRight.Find("Toggles2/Toggle1"), (int)SOUND_CATEGORY.BUTTON);
+        InsertSoundEvent(trnfRight.Find("Toggles2/Toggle0"), 1);
+        InsertSoundEvent(trnfRight.Find("Toggles2/Toggle1"), 1);
     }
 
     /// <summary>

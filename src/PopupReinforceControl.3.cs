@@ -77,13 +77,13 @@ public partial class PopupReinforceControl : MonoBehaviour
                     }
                     else
                     {
-                        // Gear is runeable when at least one rune type allowed for its grade has a
+                        // Gear is runeable when at least one rune type allowed for its gear type has a
                         // setting and is either absent from the gear or below that setting's
                         // MaxValue. Rune types with no setting are ignored.
                         List<GearTypeRune> list = Config.instance.GearTypeRuneList.FindAll(
                             delegate (GearTypeRune item)
                             {
-                                return (item.Grade == m_nowGearList[i].Grade);
+                                return (item.GearType == m_nowGearList[i].GearType);
                             });
 
                         bool bIsRuneable = false;
@@ -93,7 +93,7 @@ public partial class PopupReinforceControl : MonoBehaviour
                             GearRuneEnchantSetting gress = Config.instance.GearRuneEnchantSettingList.Find(
                                 delegate (GearRuneEnchantSetting item)
                                 {
-                                    return item.RuneType == list[j].RuneType;
+                                    return item.RuneId == list[j].RuneId;
                                 });
 
                             if (gress != null)
@@ -101,7 +101,7 @@ public partial class PopupReinforceControl : MonoBehaviour
                                 if (m_nowGearList[i].HeroGearRuneList.Find(
                                 delegate (HeroGearRune item)
                                 {
-                                    return item.Type == list[j].RuneType;
+                                    return item.RuneId == list[j].RuneId;
                                 }) == null)
                                 {
                                     bIsRuneable = true;
@@ -115,7 +115,7 @@ public partial class PopupReinforceControl : MonoBehaviour
                                     if (gress.MaxValue > m_nowGearList[i].HeroGearRuneList.Find(
                                     delegate (HeroGearRune item)
                                     {
-                                        return item.Type == list[j].RuneType;
+                                        return item.RuneId == list[j].RuneId;
                                     }).Value)
                                     {
                                         bIsRuneable = true;

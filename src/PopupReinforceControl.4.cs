@@ -1,4 +1,3 @@
-using com.ootii.Messages;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using L = GlobalResourcesManager;
 /// <summary>
 /// Popups the refinery.
 /// </summary>
@@ -21,7 +20,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 
         // Any popup already open is destroyed before a new one is built, so at most one popup
         // exists and the Content list is always rebuilt from scratch.
-        m_trPopupAdjuvantInsert = Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>(L.ResourcesName.gui_refinery.ToString(), L.PrefabName.PopupSelectAdjuvant.ToString())).transform;
+        m_trPopupAdjuvantInsert = Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_refinery", "PopupSelectAdjuvant")).transform;
         m_trPopupAdjuvantInsert.SetParent(transform);
         RectTransform rtm = m_trPopupAdjuvantInsert.GetComponent<RectTransform>();
         rtm.anchoredPosition3D = new Vector3(0, 0, -50);
@@ -60,7 +59,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             // 1.
             if (nLeftCount <= 0)
                 continue;
-            Transform trnfItem = Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>(L.ResourcesName.gui_refinery.ToString(), "Adjuvant")).transform;
+            Transform trnfItem = Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_refinery", "Adjuvant")).transform;
             RectTransform rtmItem = trnfItem.GetComponent<RectTransform>();
             trnfItem.SetParent(m_trPopupAdjuvantInsert.Find("PopupBackground/Scroll View/Viewport/Content"));
             rtmItem.anchoredPosition3D = new Vector3(0, 0, 0);
@@ -73,8 +72,8 @@ public partial class PopupReinforceControl : MonoBehaviour
             trnfItem.Find("Background/TextDesc").GetComponent<Text>().text = string.Format(sDescString, item[i].Value1 * 0.0001);
 
             trnfItem.Find("IconBackground/ImageFrame").GetComponent<Image>().sprite =
-        		Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + item[i].Grade.ToString("00"));
-            trnfItem.Find("IconBackground/ImageIcon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_items.ToString(), "item_" + item[i].ItemId.ToString());
+        		Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item[i].Grade.ToString("00"));
+            trnfItem.Find("IconBackground/ImageIcon").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item[i].ItemId.ToString());
             trnfItem.Find("IconBackground/TextValue").GetComponent<Text>().text = nLeftCount.ToString();
 
             trnfItem.Find("Toggle/Label").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_231"];
@@ -220,7 +219,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             Transform trnf = transform.Find("LeftDisplay/Display0/SlotTopCenter");
             trnf.Find("TextValue").gameObject.SetActive(false);
             trnf.Find("ImageFrame").GetComponent<Image>().sprite =
-                Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + "01");
+                Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + "01");
             trnf.Find("ImageItem").gameObject.SetActive(false);
             trnf.Find("ImageArrow").gameObject.SetActive(false);
             trnf.Find("ImageDefault").gameObject.SetActive(true);
@@ -231,9 +230,9 @@ public partial class PopupReinforceControl : MonoBehaviour
             trnf.Find("TextValue").gameObject.SetActive(true);
             trnf.Find("TextValue").GetComponent<Text>().text = Config.instance.SelectedPlayCharacter.GetInventoryItemCount(nAssistantItemId).ToString();
             trnf.Find("ImageFrame").GetComponent<Image>().sprite =
-                Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + Config.instance.ItemList.Find(a => a.ItemId == nAssistantItemId).Grade.ToString("D2"));
+                Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + Config.instance.ItemList.Find(a => a.ItemId == nAssistantItemId).Grade.ToString("D2"));
             trnf.Find("ImageItem").gameObject.SetActive(true);
-            trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_items.ToString(), "item_" + nAssistantItemId.ToString());
+            trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + nAssistantItemId.ToString());
             trnf.Find("ImageArrow").gameObject.SetActive(false);
             trnf.Find("ImageDefault").gameObject.SetActive(false);
 
@@ -284,10 +283,10 @@ public partial class PopupReinforceControl : MonoBehaviour
     void AssembleGearSlot(Transform trnf, HeroGear gear)
     {
         trnf.Find("ImageItem").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "eqmt_" + gear.GearId.ToString());
+            Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId.ToString());
         trnf.Find("ImageItem").gameObject.SetActive(true);
         trnf.Find("ImageFrame").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + gear.Grade.ToString("D2"));
+            Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + gear.Grade.ToString("D2"));
         trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], gear.EnchantAwakeningLevel);
         // The awakening level text is shown only above 0.
         if (gear.EnchantAwakeningLevel > 0)
@@ -322,10 +321,10 @@ public partial class PopupReinforceControl : MonoBehaviour
     void AssembleRuneSlot(Transform trnf, HeroGear gear)
     {
         trnf.Find("ImageItem").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "eqmt_" + gear.GearId.ToString());
+            Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId.ToString());
         trnf.Find("ImageItem").gameObject.SetActive(true);
         trnf.Find("ImageFrame").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + gear.Grade.ToString("D2"));
+            Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + gear.Grade.ToString("D2"));
         trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], gear.EnchantAwakeningLevel);
         if (gear.EnchantAwakeningLevel > 0)
         {
@@ -355,16 +354,16 @@ public partial class PopupReinforceControl : MonoBehaviour
     void AssembleElementGearSlot(Transform trnf, HeroGear gear)
     {
         trnf.Find("ImageItem").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "eqmt_" + gear.GearId.ToString());
+            Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId.ToString());
         trnf.Find("ImageItem").gameObject.SetActive(true);
         trnf.Find("ImageFrame").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + gear.Grade.ToString("D2"));
+            Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + gear.Grade.ToString("D2"));
         trnf.Find("TextValue").GetComponent<Text>().text = gear.AttrEnchantLevel.ToString();
         // The test is ">= 0", so level 0 still shows the value and the element icon.
         if (gear.AttrEnchantLevel >= 0)
         {
             trnf.Find("TextValue/ImageElement").GetComponent<Image>().sprite =
-                Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "elem_" + gear.attrEnchantMaterialItemId % 100);
+                Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + gear.attrEnchantMaterialItemId % 100);
             trnf.Find("TextValue").gameObject.SetActive(true);
         }
         else
@@ -406,7 +405,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 	            trnf.Find("TextNoElement").gameObject.SetActive(false);
 	            trnf.Find("ImageElement").gameObject.SetActive(true);
 	            trnf.Find("TextElement").gameObject.SetActive(true);
-				trnf.Find("ImageElement").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "elem_" + gear.ElementalId);
+				trnf.Find("ImageElement").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + gear.ElementalId);
 	            trnf.Find("TextElement").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_041"], gear.ElementalName, gear.AttrEnchantLevel);
 	        }
 	        else
@@ -430,7 +429,7 @@ public partial class PopupReinforceControl : MonoBehaviour
     void AssembleItemSlot(Transform trnf, HeroItem item)
     {
         trnf.Find("ImageItem").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_items.ToString(), "item_" + item.ItemId.ToString());
+            Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId.ToString());
         trnf.Find("ImageItem").gameObject.SetActive(true);
 
         if (item.Owned)
@@ -448,7 +447,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             return;
 
         trnf.Find("ImageItem").GetComponent<Image>().sprite =
-            Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_items.ToString(), "item_" + resource.ItemId);
+            Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + resource.ItemId);
         trnf.Find("TextName").GetComponent<Text>().text = resource.ItemName;
         // The count is white when the player has enough and red (type 8) when short.
         if (resource.IsEnough)
@@ -482,7 +481,7 @@ public partial class PopupReinforceControl : MonoBehaviour
         {
             trSlot.Find("ImageEffect").gameObject.SetActive(false);
             trSlot.Find("ImageFrame").GetComponent<Image>().sprite =
-                Config.instance.LoadBundleAsset<Sprite>(L.ResourcesName.gui_equipments.ToString(), "grd_" + "01");
+                Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + "01");
             trSlot.Find("ImageItem").gameObject.SetActive(false);
             trSlot.Find("TextTier").gameObject.SetActive(false);
             trSlot.Find("TextValue").gameObject.SetActive(false);

@@ -404,7 +404,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 			m_selectedGear = null;
 			m_nSelectedItemIndex = -1;
 		}
-		OnChangeLeftToggleValue(m_nDisplayIndex, toClick: false);
+		OnChangeLeftToggleValue(m_nDisplayIndex, false);
 		// Drops the assistant item's resource row after use; when no row matches, Find returns a
 		// default struct and nothing is removed.
 		m_enchantResourceList.Remove(m_enchantResourceList.Find((EnchantResource a) => a.ItemId == m_nAssistantItemId));
@@ -426,7 +426,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 		{
 			m_bIsDirect = true;
 		}
-		OnChangeLeftToggleValue(m_nDisplayIndex, toClick: false);
+		OnChangeLeftToggleValue(m_nDisplayIndex, false);
 		m_enchantResourceList.Remove(m_enchantResourceList.Find((EnchantResource a) => a.ItemId == m_nAssistantItemId));
 	}
 
@@ -462,7 +462,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 			heroGear = null;
 			m_nSelectedItemIndex = -1;
 		}
-		OnChangeLeftToggleValue(m_nDisplayIndex, toClick: false);
+		OnChangeLeftToggleValue(m_nDisplayIndex, false);
 	}
 
 	/// <summary>
@@ -525,7 +525,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 			m_nSelectedItemIndex = -1;
 			runeSelecNum = 0;
 		}
-		OnChangeLeftToggleValue(m_nDisplayIndex, toClick: false);
+		OnChangeLeftToggleValue(m_nDisplayIndex, false);
 	}
 
 	public void UpdateChangeGearElemental(int nElementalId)
@@ -605,5 +605,39 @@ public partial class PopupReinforceControl : MonoBehaviour
 		{
 			m_selectedGear.SetOption((Attribute)item.AttrId, item.Type, item.Value);
 		}
+	}
+
+	/// <summary>
+	/// 장비 정보 팝업 (보조 재료로 고를 장비 미리보기): 이름, 등급 틀, 아이콘, 티어, 전투력, 귀속 표시.
+	/// </summary>
+	private void OpenGearPopup(HeroGear heroGear, bool bPreview)
+	{
+		CreateInfoPopupEvent();
+		m_SelectGear = heroGear;
+
+		Transform trnfRightDisplay = m_trnfRefinery.Find("PopupInfo/ImageEquipmentInfo");
+		trnfRightDisplay.Find("ItemName").GetComponent<Text>().text = heroGear.ItemName;
+
+		Transform trnfSection = trnfRightDisplay.Find("Sections/ItemSection");
+		trnfSection.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroGear.Grade.ToString("D2"));
+		trnfSection.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + heroGear.GearId);
+		trnfSection.Find("Item/ImageEquipment").gameObject.SetActive(true);
+		SetTierTextColor(trnfSection.Find("Item/TextCount"), heroGear);
+		if (GetIsBlessed(heroGear))
+			trnfSection.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
+		trnfSection.Find("Item/ImageOption").gameObject.SetActive(GetIsBlessed(heroGear));
+		trnfSection.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
+		trnfSection.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
+
+		// 미리보기에서는 장비에 작용하는 버튼을 숨긴다.
+		trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(!bPreview);
+
+		m_trnfRefinery.Find("PopupInfo").gameObject.SetActive(true);
+		m_trnfRefinery.Find("PopupInfo/ImageEquipmentOptions").gameObject.SetActive(true);
+		m_trnfRefinery.Find("PopupInfo/ImageEquipmentInfo").gameObject.SetActive(true);
+
+		trnfRightDisplay.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfRightDisplay.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => CloseGearPopup(trnfRightDisplay.parent));
+		InsertSoundEvent(trnfRightDisplay.Find("ButtonClose"), 1);
 	}
 }

@@ -3,12 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-using Item = RTLNetwork.Item;
-using ItemDesc = RTLNetwork.ItemDesc;
-using Element = RTLNetwork.GearElement;
 using LitJson;
 using ClientCommon;
-using GearElement = RTLNetwork.GearElement;
 
 public partial class PopupReinforceControl : MonoBehaviour
 {
@@ -29,7 +25,7 @@ public partial class PopupReinforceControl : MonoBehaviour
     long m_nUnownWealth = 0;                                                            // 비용 - 타 캐릭터 재화
 
     int m_nSuccessProbablity = 0;                                                       // 강화 성공 확률
-    EnchantResource m_requireProtectionScroll = null;                                  // 강화 보호 주문서
+    EnchantResource m_requireProtectionScroll = new EnchantResource();                                  // 강화 보호 주문서
     
     int m_nGoalElement = 1;                                                             // 등급
 

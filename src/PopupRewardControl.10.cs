@@ -267,6 +267,4 @@ public partial class PopupRewardControl : MonoBehaviour {
 		Warning = 4,
 	}
 
-	public delegate void PlaySoundDelegate(string sSnd);
-
 }

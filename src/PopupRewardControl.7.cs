@@ -38,7 +38,7 @@ public partial class PopupRewardControl : MonoBehaviour
                         // Gear is shown only when its HeroId matches the selected character:
                         // CharacterId for an advanced character, ParentHeroId otherwise. Gear for
                         // other heroes gets no slot.
-                        case eRewardItemType.Gear:
+                        case 1:
                             int heroId = Config.instance.AccumulateLoginRewardList[i].AccumulateLoginRewardItemList[j].HeroId;
                             if(Config.instance.SelectedPlayCharacter.IsAdvanced ? heroId == m_character.CharacterId : heroId == m_character.ParentHeroId)
                             {
@@ -60,7 +60,7 @@ public partial class PopupRewardControl : MonoBehaviour
                                 idx++;
                             }
                             break;
-                        case eRewardItemType.Item:
+                        case 2:
                             trnfCumulative.Find("Items/item" + idx + "/ImageEquipment").gameObject.SetActive(true);
                             trnfCumulative.Find("Items/item" + idx + "/ImageBelong").gameObject.SetActive(true);
                             trnfCumulative.Find("Items/item" + idx + "/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + Config.instance.AccumulateLoginRewardList[i].AccumulateLoginRewardItemList[j].ItemId);
@@ -126,7 +126,7 @@ public partial class PopupRewardControl : MonoBehaviour
 
                     trnfParentContent.Find("CumulativeAttr" + i + "/ButtonGetItem").GetComponent<Button>().onClick.RemoveAllListeners();
                     trnfParentContent.Find("CumulativeAttr" + i + "/ButtonGetItem").GetComponent<Button>().onClick.AddListener(() => OnPlaySound("BTN"));
-                    trnfParentContent.Find("CumulativeAttr" + i + "/ButtonGetItem").GetComponent<Button>().onClick.AddListener(() => OnGetRewardItems((int)eReceiveType.AccumulateLoginReward, Config.instance.AccumulateLoginRewardList[num].LoginCount));
+                    trnfParentContent.Find("CumulativeAttr" + i + "/ButtonGetItem").GetComponent<Button>().onClick.AddListener(() => OnGetRewardItems(8, Config.instance.AccumulateLoginRewardList[num].LoginCount));
                 }
             }
             else
@@ -205,7 +205,7 @@ public partial class PopupRewardControl : MonoBehaviour
         // shows "0" when there is no active pass.
         m_trnfBg.Find("Displays/Display7/ImageTopBanner/TextDay").GetComponent<Text>().text = Config.instance.Dic["A20_TXT_089"] + ' ' + string.Format(Config.instance.Dic["A20_TXT_090"], (Config.instance.Day30DiaRewardEvent.StartDate == null ? "0" : ((Config.instance.Day30DiaRewardEvent.EndDate.Value.Date - Config.instance.GameConfig.GetCurrentServerTime().Date).TotalDays + 1).ToString()));
         m_trnfBg.Find("Displays/Display7/ImageReward/ImageTitle/Text").GetComponent<Text>().text = Config.instance.Dic["A20_TXT_025"];
-        m_trnfBg.Find("Displays/Display7/ImageReward/ButtonCharge/Text").GetComponent<Text>().text = Config.instance.PurchaseProductList.Find(match => match.Type == ePurchaseProductType.Day30PlusReward).PriceString;
+        m_trnfBg.Find("Displays/Display7/ImageReward/ButtonCharge/Text").GetComponent<Text>().text = Config.instance.PurchaseProductList.Find(match => match.Type == 6).PriceString;
         m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward/Text").GetComponent<Text>().text = Config.instance.Dic["A20_BTN_020"];
 
         var dInterval = 0d;
@@ -283,7 +283,7 @@ public partial class PopupRewardControl : MonoBehaviour
                     m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.RemoveAllListeners();
                     m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.AddListener(() => OnPlaySound("BTN"));
                     // The claim sends the 1-based day number. dInterval is captured by the lambda.
-                    m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.AddListener(() => OnGetRewardItems((int)eReceiveType.Day30Plus, System.Convert.ToInt32(dInterval)));
+                    m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.AddListener(() => OnGetRewardItems(10, System.Convert.ToInt32(dInterval)));
                     // The overlay image is on when today's reward is already taken. This assumes
                     // day30DiaReward was found for dInterval.
                     m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward/Image").gameObject.SetActive(day30DiaReward.IsRewarded);
@@ -316,7 +316,7 @@ public partial class PopupRewardControl : MonoBehaviour
 
         // Inactive pass: the purchase button is shown and the marks are cleared. The product must
         // exist, or Saleable throws.
-        PurchaseProduct NotRewardPurchaseProduct = Config.instance.PurchaseProductList.Find(type => type.Type == ePurchaseProductType.Day30PlusReward);
+        PurchaseProduct NotRewardPurchaseProduct = Config.instance.PurchaseProductList.Find(type => type.Type == 6);
 
         m_trnfBg.Find("Displays/Display7/ImageReward/ButtonCharge").gameObject.SetActive(true);
         m_trnfBg.Find("Displays/Display7/ImageReward/ButtonGetReward").gameObject.SetActive(false);
@@ -329,7 +329,7 @@ public partial class PopupRewardControl : MonoBehaviour
         // purchase starts.
         if (NotRewardPurchaseProduct.Saleable)
         {
-            m_trnfBg.Find("Displays/Display7/ImageReward/ButtonCharge").GetComponent<Button>().onClick.AddListener(() => _gameUI.SendPurchaseProductBegin(Config.instance.PurchaseProductList.Find(id => id.Type == ePurchaseProductType.Day30PlusReward).ProductId, Config.instance.PurchaseProductList.Find(id => id.Type == ePurchaseProductType.Day30PlusReward).InAppProductId,1));
+            m_trnfBg.Find("Displays/Display7/ImageReward/ButtonCharge").GetComponent<Button>().onClick.AddListener(() => _gameUI.SendPurchaseProductBegin(Config.instance.PurchaseProductList.Find(id => id.Type == 6).ProductId, Config.instance.PurchaseProductList.Find(id => id.Type == 6).InAppProductId,1));
         }
 
         for (int i = 0; i < 30; i++)

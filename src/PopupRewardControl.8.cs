@@ -30,7 +30,7 @@ public partial class PopupRewardControl : MonoBehaviour {
         int goal = Config.instance.DailyActiveEntryList[attrNum].ObjectValue;
         int cnt = Config.instance.DailyActiveEntryList[attrNum].ObjectCount;
 
-        if (Config.instance.DailyActiveEntryList[attrNum].ObjectType == (short)DailyActiveEntry.ObjectType.PLAY_TIME_SEC)
+        if (Config.instance.DailyActiveEntryList[attrNum].ObjectType == (short)DailyActiveObjectType.PLAY_TIME_SEC)
         {
             // The play-time target is converted from seconds to minutes so it compares in the same
             // unit as CheckActivitiesAttrValue's result. For example, 3600 becomes 60, shown as
@@ -92,7 +92,7 @@ public partial class PopupRewardControl : MonoBehaviour {
         // than the still-rising elapsed time.
         if (dailyActiveEntry.CurrentObjectCount == dailyActiveEntry.ObjectCount)
         {
-            if (dailyActiveEntry.ObjectType == (short)DailyActiveEntry.ObjectType.PLAY_TIME_SEC)
+            if (dailyActiveEntry.ObjectType == (short)DailyActiveObjectType.PLAY_TIME_SEC)
             {
                 // The play-time goal is stored in seconds and shown in minutes, so 1800 becomes
                 // 30; this must match the cnt conversion in OnSetActivitiesAttr, or a finished
@@ -105,42 +105,42 @@ public partial class PopupRewardControl : MonoBehaviour {
 
         switch (dailyActiveEntry.ObjectType)
         {
-            case (short)DailyActiveEntry.ObjectType.PLAY_TIME_SEC:
+            case (short)DailyActiveObjectType.PLAY_TIME_SEC:
                 // PLAY_TIME_SEC progress is live whole minutes since character login, measured on
                 // the server clock; Duration() makes it non-negative even if the login time is
                 // ahead of server time. For example, 3725 seconds gives 62 minutes.
                 currentVal = (int)(((DateTime)Config.instance.GameConfig.GetCurrentServerTime() - (DateTime)m_character.StartCharacterLoginTime).Duration().TotalSeconds) / 60;
                 break;
-            case (short)DailyActiveEntry.ObjectType.FIELD_PVE:
+            case (short)DailyActiveObjectType.FIELD_PVE:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-            case (short)DailyActiveEntry.ObjectType.PVP_RECORD:
+            case (short)DailyActiveObjectType.PVP_RECORD:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-            case (short)DailyActiveEntry.ObjectType.DECOMPOSITION:
+            case (short)DailyActiveObjectType.DECOMPOSITION:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-            case (short)DailyActiveEntry.ObjectType.USE_MANA:
+            case (short)DailyActiveObjectType.USE_MANA:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-            case (short)DailyActiveEntry.ObjectType.HERO_ATTR_UP:
+            case (short)DailyActiveObjectType.HERO_ATTR_UP:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-            case (short)DailyActiveEntry.ObjectType.CURRENT_ASCE_NO:
+            case (short)DailyActiveObjectType.CURRENT_ASCE_NO:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-            case (short)DailyActiveEntry.ObjectType.DUNGEON_CLEAR:
+            case (short)DailyActiveObjectType.DUNGEON_CLEAR:
                 currentVal = dailyActiveEntry.CurrentObjectCount;
                 break;
-			case (short)DailyActiveEntry.ObjectType.DC_DEFENSE:
+			case (short)DailyActiveObjectType.DC_DEFENSE:
 				currentVal = dailyActiveEntry.CurrentObjectCount;
 				break;
-			case (short)DailyActiveEntry.ObjectType.HERO_SCROLL_USE:
+			case (short)DailyActiveObjectType.HERO_SCROLL_USE:
 				currentVal = dailyActiveEntry.CurrentObjectCount;
 				break;
 
 
-            case (short)DailyActiveEntry.ObjectType.KILL_MONSTER:
+            case (short)DailyActiveObjectType.KILL_MONSTER:
                 // Monster kills add the count held on the character to the entry's stored count,
                 // so kills that are not yet reflected in the entry still move the progress bar.
                 currentVal = dailyActiveEntry.CurrentObjectCount + m_character.dailyMonsterKillCount;
@@ -155,7 +155,7 @@ public partial class PopupRewardControl : MonoBehaviour {
     //다이아 구매하기 버튼 클릭시
     private void DisplayChargeDia()
     {
-        _gameUI.OpenLuxuryMarketPopup((int)StorePopup.TabCategory.CATEGORY_CASH_PURCHASE);
+        _gameUI.OpenLuxuryMarketPopup(8);
         _gameUI.CloseRewardPopup();
     }
 
@@ -170,7 +170,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                     // ListSendedCommands, which blocks repeated button taps from sending duplicate
                     // requests. The plain numbers used in the first four cases are checked against
                     // the same list as the Command values in the rest.
-                    if (Config.instance.ListSendedCommands.Contains(382))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.ContinuationChargeRewardReceive))
                     {
                         return;
                     }
@@ -188,7 +188,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.DAILY_CHARGE:
                 {
-                    if (Config.instance.ListSendedCommands.Contains(383))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.DailyChargeRewardReceive))
                     {
                         return;
                     }
@@ -201,7 +201,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.CUMULATIVE_CHARGE:
                 {
-                    if (Config.instance.ListSendedCommands.Contains(384))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.AccumulateChargeRewardReceive))
                     {
                         return;
                     }
@@ -214,7 +214,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.CUMULATIVE_CONSUM:
                 {
-                    if (Config.instance.ListSendedCommands.Contains(385))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.AccumulateConsumeRewardReceive))
                     {
                         return;
                     }
@@ -227,7 +227,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.POINT30_CARD:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.HeroSummon30RewardReceive))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.Day30RewardReceive))
                     {
                         return;
                     }
@@ -238,7 +238,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.DAILY_ACTIVE:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.DailyActiveGetReward))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.DailyActiveGetReward))
                     {
                         return;
                     }
@@ -249,7 +249,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.HERO_LEVEL:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.HeroLevelGetReward))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.HeroLevelGetReward))
                     {
                         return;
                     }
@@ -260,7 +260,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.CONTINUATION_LOGIN:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.ContinuationLoginGetReward))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.ContinuationLoginGetReward))
                     {
                         return;
                     }
@@ -271,7 +271,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.CUMULATIVE_LOGIN:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.AccumulateLoginGetReward))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.AccumulateLoginGetReward))
                     {
                         return;
                     }
@@ -282,7 +282,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.DAILY_ACCESS:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.DailyAccessGetReward))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.DailyAccessGetReward))
                     {
                         return;
                     }
@@ -293,7 +293,7 @@ public partial class PopupRewardControl : MonoBehaviour {
                 break;
             case (int)RewardType.POINT30_DIA:
                 {
-                    if (Config.instance.ListSendedCommands.Contains((int)Command.HeroSummon30DiaRewardReceive))
+                    if (Config.instance.ListSendedCommands.Contains((short)ClientCommon.ClientCommandName.Day30DiaRewardReceive))
                     {
                         return;
                     }

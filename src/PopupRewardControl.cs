@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using SimpleJson;
 using System;
 using LitJson;
 using DG.Tweening;
-using Tapjoy;
 using UnityEngine.Events;
-using BetaProject;
 
 public partial class PopupRewardControl : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using RTL;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

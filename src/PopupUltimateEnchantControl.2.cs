@@ -1,5 +1,4 @@
 using System;
-using ContentsProtocol;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,12 +6,9 @@ using UnityEngine.EventSystems;
 using WebCommon;
 using ClientCommon;
 using UnityEngine.UI;
-using ClientCommon.Controls;
-using PathologicalGames;
 using UnityEngine.Events;
 using DG.Tweening;
 #if UNITY_IOS
-using SA.iOS.StoreKit;
 #endif
 
 public partial class PopupUltimateEnchantControl : MonoBehaviour

@@ -135,10 +135,10 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
 
         switch (nType)
         {
-            case (int)EnumSound.BTN:
+            case 1:
                 entry.callback.AddListener(PlayButtonSound);
                 break;
-            case (int)EnumSound.CHK:
+            case 2:
                 entry.callback.AddListener(PlayToggleSound);
                 break;
             default:
@@ -174,13 +174,13 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         // An alert code outside these three cases leaves the previous popup's text on the board.
         switch (nAlertCode)
         {
-            case (int)EnumAlert.NOT_COMPOSE_GEAR:
+            case 1:
                 trnfPopup.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_058"];
                 break;
-            case (int)EnumAlert.NOT_SELECT_MATERIAL:
+            case 2:
                 trnfPopup.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_059"];
                 break;
-            case (int)EnumAlert.PROTECTION_ITEM_GORILA:
+            case 3:
                 trnfPopup.Find("ImageBoard/Text").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_060"];
                 break;
         }
@@ -209,9 +209,9 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
             OnCancelAlert();
         });
 
-        InsertSoundEvent(trnfPopup.Find("ButtonApply"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonClose"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), (int)EnumSound.BTN);
+        InsertSoundEvent(trnfPopup.Find("ButtonApply"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonClose"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), 1);
 
         trnfPopup.parent.gameObject.SetActive(true);
     }
@@ -255,9 +255,9 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
             OnCancelAlert();
         });
 
-        InsertSoundEvent(trnfPopup.Find("ButtonApply"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonClose"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), (int)EnumSound.BTN);
+        InsertSoundEvent(trnfPopup.Find("ButtonApply"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonClose"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), 1);
 
         trnfPopup.parent.gameObject.SetActive(true);
     }
@@ -326,9 +326,9 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
             OnCancelAlert();
         });
 
-        InsertSoundEvent(trnfPopup.Find("ButtonApply"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonClose"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), (int)EnumSound.BTN);
+        InsertSoundEvent(trnfPopup.Find("ButtonApply"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonClose"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), 1);
 
         trnfPopup.parent.gameObject.SetActive(true);
     }
@@ -354,7 +354,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         trnfPopup.Find("ButtonClose").gameObject.SetActive(false);
         trnfPopup.Find("ButtonCancel").gameObject.SetActive(false);
 
-        InsertSoundEvent(trnfPopup.Find("ButtonApply"), (int)EnumSound.BTN);
+        InsertSoundEvent(trnfPopup.Find("ButtonApply"), 1);
 
         trnfPopup.parent.gameObject.SetActive(true);
     }
@@ -368,12 +368,12 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         // send the request with an unusable protection item.
         if (isProtectionUse && SuccessRateExcess)
         {
-            m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_503"], m_gameUI.ProtectionItemName), (int)EnumToastType.IMAGE_AND_TEXT, ToastPosition.Center);
+            m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_503"], m_gameUI.ProtectionItemName), (int)ToastType.IMAGE_AND_TEXT, ToastPosition.Center);
             return;
         }
         else if (isProtectionUse && !isAvailableProtectionItem)
         {
-            m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_502"], m_gameUI.ProtectionItemName), (int)EnumToastType.IMAGE_AND_TEXT, ToastPosition.Center);
+            m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_502"], m_gameUI.ProtectionItemName), (int)ToastType.IMAGE_AND_TEXT, ToastPosition.Center);
             return;
         }
         else if (SuccessRateExcess || isProtectionUse)
@@ -409,9 +409,9 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
             OnCancelAlert();
         });
 
-        InsertSoundEvent(trnfPopup.Find("ButtonApply"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonClose"), (int)EnumSound.BTN);
-        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), (int)EnumSound.BTN);
+        InsertSoundEvent(trnfPopup.Find("ButtonApply"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonClose"), 1);
+        InsertSoundEvent(trnfPopup.Find("ButtonCancel"), 1);
 
         trnfPopup.parent.gameObject.SetActive(true);
     }

@@ -615,7 +615,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
 
         // Enchant slots are matched on gear id, the current awakening level and the enchant slot
         // type. With no match, or for non-ultimate gear, the section is hidden.
-        var enchantList = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == (int)UltimateAttrSlotType.EnchantSlot);
+        var enchantList = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
         if (!heroGear.Gear.IsUltimateGear || enchantList == null || enchantList.Count == 0)
         {
             // 궁극장비 아니면 표시안함
@@ -681,7 +681,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         {
             OnGoUltimateRefinery(23);
         });
-        var gemList = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == (int)UltimateAttrSlotType.GemSlot);
+        var gemList = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
         if (!heroGear.Gear.IsUltimateGear || gemList == null || gemList.Count == 0)
         {
             // 궁극장비 아니면 표시안함

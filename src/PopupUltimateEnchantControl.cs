@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Rappelz.Define;
 
 public partial class PopupUltimateEnchantControl : MonoBehaviour
 {

@@ -1837,9 +1837,9 @@ public class PopupUltimateMakingControl : MonoBehaviour
 		HeroGear compareGear = null;
 		// Compares against the gear in the slot this gear would occupy. When that is the same
 		// gear, every difference is zero and nothing is listed.
-		if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(gear => gear.SlotId == heroGear.EquippedSlotId) != null)
+		if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(eg => eg.SlotId == heroGear.EquippedSlotId) != null)
 		{
-			compareGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(gear => gear.SlotId == heroGear.EquippedSlotId).HeroGear;
+			compareGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(eg => eg.SlotId == heroGear.EquippedSlotId).HeroGear;
 		}
 
 		if (compareGear != null)

@@ -1,7 +1,5 @@
 using ClientCommon;
 using ClientCommon.PacketData;
-using RapidJson;
-using TypeUtiles;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -372,7 +370,7 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 
         // The page id is the recombination base plus the whole packed index, so every workshop and
         // tab pair reports its own page. For 12 that is the base plus 12.
-        SetPopupPageEvent((int)E_POPUP_IDS.ULTIMATE_REFINERY_RECOMBINATION + nCombinationIndex);
+        SetPopupPageEvent((int)GameUI.Popup.UltimateRefinery + nCombinationIndex);
     }
     //============================================================
     // ShortCutUltimateRefinery
@@ -418,7 +416,7 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 
         // This uses the same page id rule as the other overload: the base plus the packed
         // combination index.
-        SetPopupPageEvent((int)E_POPUP_IDS.ULTIMATE_REFINERY_RECOMBINATION + nCombinationIndex);
+        SetPopupPageEvent((int)GameUI.Popup.UltimateRefinery + nCombinationIndex);
     }
 
     
@@ -513,7 +511,7 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 
         // Creating a workshop reports its page id at once, so the page state follows the workshop
         // now on screen.
-        SetPopupPageEvent((int)E_POPUP_IDS.ULTIMATE_REFINERY_REINFORCEMENT); //개량
+        SetPopupPageEvent((int)GameUI.Popup.UltimateAwake); //개량
     }
 
 	//============================================================
@@ -594,7 +592,7 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 
         m_popUltimateEnchantCtrl.GoUltimateRefinery += GoUltimateRefinery.Invoke;
 
-        SetPopupPageEvent((int)E_POPUP_IDS.ULTIMATE_REFINERY_ENCHANT); //합성
+        SetPopupPageEvent((int)GameUI.Popup.UltimateEnchant); //합성
     }
 
 	//============================================================
@@ -664,7 +662,7 @@ public class PopupUltimateRefineryControl : MonoBehaviour
         m_popUltimateMakingCtrl.SetPopupPageEvent += SetPopupPageEvent.Invoke;
         m_popUltimateMakingCtrl.SendCreateGemEvent += SendCreateGemEvent.Invoke;
 
-        SetPopupPageEvent((int)E_POPUP_IDS.ULTIMATE_REFINERY_MARBLE); //구슬
+        SetPopupPageEvent((int)GameUI.Popup.UltimateExtractGem); //구슬
     }
 
 	//============================================================
@@ -899,16 +897,16 @@ public class PopupUltimateRefineryControl : MonoBehaviour
         string sResult = string.Empty;
         switch(nColorType)
         {
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_WHITE:
+            case 1:
                 sResult = "<color=#FFFFFFFF>"+sContents+"</color>";
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_GOLD:
+            case 4:
                 sResult = "<color=#DBA771FF>"+sContents+"</color>";
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_GREEN:
+            case 6:
                 sResult = "<color=#74E521FF>"+sContents+"</color>";
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_RED:
+            case 8:
                 sResult = "<color=#FF0000FF>"+sContents+"</color>";
                 break;
         }
@@ -926,13 +924,13 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 
         switch(nColorType)
         {
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_GOLD:
+            case 4:
                 sResult = "DBA771FF";
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_GREEN:
+            case 6:
                 sResult = "74E521FF";
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_RED:
+            case 8:
                 sResult = "FF0000FF";
                 break;
         }
@@ -949,31 +947,31 @@ public class PopupUltimateRefineryControl : MonoBehaviour
         Color32 result = new Color32(255, 255, 255, 255);
         switch(nColorType)
 		{
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_WHITE: 
+            case 1: 
                 result = new Color32(255, 255, 255, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_GOLD: 
+            case 4: 
                 result = new Color32(219, 167, 113, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_COPPER: 
+            case 5: 
                 result = new Color32(255, 213, 44, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_GREEN: 
+            case 6: 
                 result = new Color32(116, 229, 33, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_PURPLE: 
+            case 7: 
                 result = new Color32(252, 41, 255, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_RED: 
+            case 8: 
                 result = new Color32(255, 0, 0, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_CYAN: 
+            case 9: 
                 result = new Color32(16, 213, 255, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_ORANGE: 
+            case 10: 
                 result = new Color32(255, 114, 0, 255);
                 break;
-            case (int)E_CHAT_COLOR_TYPE.CHAT_COLOR_TYPE_MAGENTA: 
+            case 17: 
                 result = new Color32(255, 100, 184, 255);
                 break;
 		}

@@ -569,7 +569,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
 
         // Only rows for this gear's current awakening level are used, and only of the normal type.
         // If the gear is not an ultimate gear or there are no rows, the section is hidden.
-        List<UltimateAwakeLevelAttr> listAttr = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == (int)UltimateCTAwakeType.UltimateNormal);
+        List<UltimateAwakeLevelAttr> listAttr = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
         if (!heroGear.Gear.IsUltimateGear || listAttr == null || listAttr.Count == 0)
         {
             trnfSocketUltimate.gameObject.SetActive(false);
@@ -635,7 +635,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
 
         // This uses the same awakening level filter as above, but for the additional type. It
         // fills the gem section, whose rows are looked up by the names TextP0, TextP1 and so on.
-        listAttr = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == (int)UltimateCTAwakeType.UltimateAdditional);
+        listAttr = Config.instance.UltimateAwakeLevelAttrList.FindAll(level => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
         if (!heroGear.Gear.IsUltimateGear || listAttr == null || listAttr.Count == 0)
         {
             trnfSocketGem.gameObject.SetActive(false);
@@ -685,7 +685,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
                 ActivateTabEvent();
                 CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
             });
-            InsertSoundEvent(trnfRightDisplay.Find("Buttons/ButtonApply"), (int)SoundConstants.kUI_Generic_Button_1);
+            InsertSoundEvent(trnfRightDisplay.Find("Buttons/ButtonApply"), 1);
             trnfRightDisplay.Find("Buttons/ButtonApply").gameObject.SetActive(true);
             // The extra option shortcut is offered only below grade 5, and only when not
             // previewing.
@@ -699,7 +699,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
                     // open at the same time.
                     ShortCutRefineryDetailEvent(22, heroGear.AccountHeroGearId);
                 });
-                InsertSoundEvent(trnfRightContent.Find("TextOptionRare/Button"), (int)SoundConstants.kUI_Generic_Button_1);
+                InsertSoundEvent(trnfRightContent.Find("TextOptionRare/Button"), 1);
                 trnfRightContent.Find("TextOptionRare/Button").gameObject.SetActive(true);
             }
             else
@@ -717,7 +717,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
                     CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
                     ShortCutRefineryDetailEvent(12, heroGear.AccountHeroGearId);
                 });
-                InsertSoundEvent(trnfRightContent.Find("TextOptionAttr/Button"), (int)SoundConstants.kUI_Generic_Button_1);
+                InsertSoundEvent(trnfRightContent.Find("TextOptionAttr/Button"), 1);
                 trnfRightContent.Find("TextOptionAttr/Button").gameObject.SetActive(true);
             }
             else
@@ -733,7 +733,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
                     CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
                     ShortCutRefineryDetailEvent(13, heroGear.AccountHeroGearId);
                 });
-                InsertSoundEvent(trnfRightContent.Find("TextOptionPiercing/Button"), (int)SoundConstants.kUI_Generic_Button_1);
+                InsertSoundEvent(trnfRightContent.Find("TextOptionPiercing/Button"), 1);
                 trnfRightContent.Find("TextOptionPiercing/Button").gameObject.SetActive(true);
             }
             else
@@ -763,6 +763,6 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
             // object the apply button closes.
             CloseGearPopup(trnfRightDisplay.parent);
         });
-        InsertSoundEvent(trnfRightDisplay.Find("ButtonClose"), (int)SoundConstants.kUI_Generic_Button_1);
+        InsertSoundEvent(trnfRightDisplay.Find("ButtonClose"), 1);
     }
 }

@@ -117,7 +117,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
             }
             // Reassigns trnf to the enchant display's ImageMidBg, so the shared slot, bottom and
             // ImageMidBg checks further down run against this node, not the display root.
-            trnf = m_trnfDisplay[(int)Define.UltimateReinforceType.UltimateEnchant].Find("ImageMidBg");
+            trnf = m_trnfDisplay[ENCHANT_ELEMENT].Find("ImageMidBg");
             trnf.Find("TextDescription").gameObject.SetActive(true);
             trnf.Find("Resource").gameObject.SetActive(false);
         }
@@ -141,10 +141,10 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
             }
             // Same reassignment for the socket display; the checks after this block then find
             // ImageMidBg children under ImageMidBg, which usually do not exist there.
-            trnf = m_trnfDisplay[(int)Define.UltimateReinforceType.UltimateSocket].Find("ImageMidBg");
+            trnf = m_trnfDisplay[ENCHANT_RUNE].Find("ImageMidBg");
             trnf.Find("TextDescription").gameObject.SetActive(true);
             trnf.Find("Gems").gameObject.SetActive(false);
-            m_trnfDisplay[(int)Define.UltimateReinforceType.UltimateSocket].Find("ImageBotLeftBg/TextValue").GetComponent<Text>().text = string.Empty;
+            m_trnfDisplay[ENCHANT_RUNE].Find("ImageBotLeftBg/TextValue").GetComponent<Text>().text = string.Empty;
         }
 
         //SocketOpen Left, Right 초기화
@@ -496,7 +496,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
                 List<UltimateAwakeLevelAttr> ultimateOption =
                     Config.instance.UltimateAwakeLevelAttrList.FindAll(delegate(UltimateAwakeLevelAttr level)
                         {
-                            return (level.AwakeLevel == m_selectedGear.AwakeningLevel) && (level.GearId == m_selectedGear.GearId) && (level.Type == (int)Define.UltimateAwakeLevelAttrType.UltimateOption);
+                            return (level.AwakeLevel == m_selectedGear.AwakeningLevel) && (level.GearId == m_selectedGear.GearId) && (level.Type == 4);
                         });
                 
                 for (int i = 0; i < ultimateOption.Count; i++)
@@ -611,7 +611,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
         {
             // Only identified hero gear from the inventory is listed; equipped gear is taken
             // without this check.
-            if (Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItemType == (sbyte)Define.SlotItemType.HeroGear &&
+            if (Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItemType == 1 &&
                 ((HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItem).Identified)
             {
                 m_invenGearList.Add((HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItem);

@@ -2093,22 +2093,22 @@ public class PopupWarehouseControl : MonoBehaviour
 			{
 				trnfRandomAttr.Find("TextNo").gameObject.SetActive(false);
 
-				List<GearAttrEnchantLevelAttr>		listAttr		= heroGear.GetGearAttrEnchantLevelAttrList();
+				List<GearAttrEnchantLevelAttr>		listEnchantAttr		= heroGear.GetGearAttrEnchantLevelAttrList();
 
 				for (int i = 0; i < 2; i++)
 				{
 					
-					if (i < listAttr.Count)
+					if (i < listEnchantAttr.Count)
 					{
 						trnfRandomAttr.Find("TextAttr" + i).gameObject.SetActive(true);
 						trnfRandomAttr.Find("TextAttr" + i).GetComponent<Text>().text
-																					= Config.instance.GetAttrName(listAttr[i].AttrId);
+																					= Config.instance.GetAttrName(listEnchantAttr[i].AttrId);
 
 						trnfRandomAttr.Find("TextAttr" + i +"/Image").GetComponent<Image>().sprite
 						    														= Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" +
 						    						Config.instance.GearTypeList.Find(a => (a.GearTypeId == heroGear.GearType)).AttrEnchantMaterialItemId % 100);
 						trnfRandomAttr.Find("TextAttr" + i +"/Text").GetComponent<Text>().text
-						    			= string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(listAttr[i].AttrId, listAttr[i].Value));
+						    			= string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(listEnchantAttr[i].AttrId, listEnchantAttr[i].Value));
 					}
 					else
 					{

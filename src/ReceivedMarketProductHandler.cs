@@ -22,7 +22,7 @@ public class ReceivedMarketProductHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            CommandBody.ReceivedMarketProductResponseBody body = Body.DeserializeRaw<CommandBody.ReceivedMarketProductResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.ReceivedMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceivedMarketProductResponseBody>((byte[])response.Parameters[2]);
             _controller.ResponseReceivedMarketProduct(body);
         }
     }

@@ -6,7 +6,6 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using Body = ClientCommon.Body;
 using Object = UnityEngine.Object;
-using ExitGames.Concurrency.Fibers;
 
 public class RegionController : InGameController
 {
@@ -36,6 +35,7 @@ public class RegionController : InGameController
 		ExpDungeonController.Inst = null;
 
 		OperationHandlers.Add ((short)ClientCommandName.EnterPortal, new EnterRegionPortalHandler (this));
+		EventSubCodeHandlers[(short)EventSubCode.OtherHeroExit] = new ExitRegionHeroHandler(this);
         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location != PlayerLocation.None)
         {
             if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Town ||

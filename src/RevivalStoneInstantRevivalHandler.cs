@@ -2,7 +2,6 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using UI;
 
 /// <summary>
 /// Handles the response to reviving instantly with a revival stone.
@@ -20,7 +19,7 @@ public class RevivalStoneInstantRevivalHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.OperationCode.RevivalStoneInstantRevival; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -28,14 +27,14 @@ public class RevivalStoneInstantRevivalHandler : PhotonOperationHandler
         Debug.Log("RevivalStoneInstantRevivalHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // On OK the result body is decoded and passed on; other codes are logged, and one of them
         // also shows a message.
-        if (response.ReturnCode == (byte)Protocol.ReturnCode.OK)
+        if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            // The result is read from the OperationResult parameter, not from EventBody.
-            RevivalStoneInstantRevivalResponseBody parameters = Body.DeserializeRaw<RevivalStoneInstantRevivalResponseBody>((byte[])response.Parameters[(byte)OperationParameter.OperationResult]);
+            // The result is read from the Body parameter.
+            RevivalStoneInstantRevivalResponseBody parameters = Body.DeserializeRaw<RevivalStoneInstantRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             _controller.ReceiveRevivalStoneInstantRevival(parameters);
         }
-        else if (response.ReturnCode == (byte)Protocol.ReturnCode.ItemCodeLackOfExistence)
+        else if (response.ReturnCode == (short)ReturnCode.ItemCodeLackOfExistence)
         {
             (_controller.ControlledView as InGame).gameUI.DisplayToastMessage(Config.instance.Dic["A22_TXT_039"], 0, ToastPosition.Center);
         }

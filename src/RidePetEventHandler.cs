@@ -15,7 +15,7 @@ public class RidePetEventHandler:PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)Protocol.EventCode.RidePet; }
+        get { return 0; }
     }
 
     public override int? SubCode
@@ -32,7 +32,7 @@ public class RidePetEventHandler:PhotonEventHandler
         // If the controller is not an InGameController, the event is ignored.
         if (innerController != null)
         {
-            SEBRidePetEventBody parameters = Body.DeserializeRaw<SEBRidePetEventBody>((byte[])eventData.Parameters[(byte)OperationParameter.EventBody]);
+            SEBRidePetEventBody parameters = Body.DeserializeRaw<SEBRidePetEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // The whole body goes to the controller's ride path.
             innerController.ReceiveRidePetEvent(parameters);

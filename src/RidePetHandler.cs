@@ -16,7 +16,7 @@ public class RidePetHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)OperationCode.Objective;}
+		get { return 0;}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
@@ -24,9 +24,9 @@ public class RidePetHandler : PhotonOperationHandler
 		Debug.Log("RidePetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Success needs both the operation code to match and a success return code; anything else,
 		// including a mismatched code, goes to the error path.
-		if ((short)OperationCode.Objective == response.OperationCode && response.ReturnCode == (short)ReturnCode.Success )
+		if ((short)ClientCommon.OperationCode.GenericCommand == response.OperationCode && response.ReturnCode == (short)ClientCommon.ReturnCode.Success )
 		{
-			RidePetResponseBody responseBody = Body.DeserializeRaw<RidePetResponseBody>((byte[])response.Parameters[(byte)ClientCommon.Parameter.ResponseBody]);
+			RidePetResponseBody responseBody = ClientCommon.Body.DeserializeRaw<RidePetResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveRidePet(responseBody);
 		} 
 		else

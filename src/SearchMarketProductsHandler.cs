@@ -17,7 +17,7 @@ public class SearchMarketProductsHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SearchMarketProducts; }
+		get { return 0; }
 	}
 		
 	

@@ -19,7 +19,7 @@ public class SecretChamberClearEventHandler : PhotonEventHandler
         System.TimeSpan diffTime = System.TimeSpan.FromSeconds(UnityEngine.Time.realtimeSinceStartup - Config.instance.GameConfig.RealtimeSinceStartup);
         DateTime nowTime = Config.instance.GameConfig.ServerTime + diffTime;
 
-        SecretChamberController controller = controlledObject as SecretChamberController;
+        SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
             byte[] rawBody = (byte[])eventData.Parameters[(byte)1];

@@ -6,7 +6,6 @@ using UnityEngine;
 using ClientCommon;
 using ClientCommon.CommandBody;
 using ClientCommon.ServerEventBody;
-using Photon;
 
 /// <summary>
 /// Shared base for every floor-theme controller: registers the command and event handlers once, and
@@ -40,13 +39,13 @@ public class SecretChamberController : InGameController {
 		OperationHandlers.Add ((short)ClientCommandName.SecretChamberPortalEnter, new SecretChamberPortalEnterHandler (this));
 		OperationHandlers.Add ((short)ClientCommandName.SecretChamberPortalExit, new SecretChamberPortalExitHandler (this));
 
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberPlayStart, new SecretChamberPlayStartEventHandler (this));
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberClear, new SecretChamberClearEventHandler (this));
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberFail, new SecretChamberFailEventHandler (this));
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberExit, new SecretChamberExitEventHandler (this));
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberPortalExplored, new SecretChamberPortalExploredEventHandler (this));
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberMonsterDead, new SecretChamberMonsterDeadEventHandler (this));
-		EventSubCodeHandlers.Add ((short)ServerEventSubCode.SecretChamberAllPortalExplored, new SecretChamberAllPortalExploredEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberPlayStart, new SecretChamberPlayStartEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberClear, new SecretChamberClearEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberFail, new SecretChamberFailEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberExit, new SecretChamberExitEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberPortalExplored, new SecretChamberPortalExploredEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberMonsterDead, new SecretChamberMonsterDeadEventHandler (this));
+		EventSubCodeHandlers.Add ((short)EventSubCode.SecretChamberAllPortalExplored, new SecretChamberAllPortalExploredEventHandler (this));
 
 		_view.gameUI.SendLog (_view.gameObject.scene.name, 20);
 		_view.gameUI.SetLoadingProgressValue (0.7f);		// 0.7

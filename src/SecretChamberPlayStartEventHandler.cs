@@ -15,7 +15,7 @@ public class SecretChamberPlayStartEventHandler : PhotonEventHandler
 
     override public void OnHandleEvent(ExitGames.Client.Photon.EventData eventData)
     {
-        SecretChamberController controller = controlledObject as SecretChamberController;
+        SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
             byte[] rawBody = (byte[])eventData.Parameters[(byte)1];

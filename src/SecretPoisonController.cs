@@ -23,14 +23,14 @@ public class SecretPoisonController : SecretChamberController
     {
         _view = controlledView as SecretPoisonView;
 
-        _location = ClientCommon.PlayerLocation.SecretChamber;
+        _location = PlayerLocation.SecretChamber;
 
         // Older instance controllers are reset before this one is published, so Inst points at the
         // newest one.
         ResetInstanceController();
         _instance = this;
 
-        Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = ClientCommon.PlayerLocation.SecretChamber;
+        Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.SecretChamber;
         // The dungeon id is always 1 here. Difficulty is taken from the character's Tradition
         // value.
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = 1;

@@ -43,7 +43,7 @@ public class SecretPoisonView : SecretChamberView
         _gameUI.ShowAutoPlayerButton(true);
         _gameUI.ShowRightTopMenu(false);
         _gameUI.ShowLeftTopMenu(false);
-        _gameUI.OpenDungeonPanel(ClientCommon.PlayerLocation.SecretChamber);
+        _gameUI.OpenDungeonPanel(PlayerLocation.SecretChamber);
         (Controller as SecretChamberController).SendSecretChamberPortalExit();
     }
 

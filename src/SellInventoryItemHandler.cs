@@ -14,7 +14,7 @@ public class SellInventoryItemHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SellInventoryItem; }
+		get { return 0; }
 	}
 		
 	

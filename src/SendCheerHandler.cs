@@ -13,7 +13,7 @@ public class SendCheerHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SendCheer; }
+		get { return 0; }
 	}
 		
 	

@@ -16,7 +16,7 @@ public class SendFieldOfHonorCheerHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SendFieldOfHonorRankingCheer; }
+		get { return 0; }
 	}
 		
 	

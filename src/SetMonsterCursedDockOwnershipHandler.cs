@@ -2,7 +2,6 @@ using UnityEngine;
 using ExitGames.Client.Photon;
 using System.Text;
 using ClientCommon;
-using LocalCommon;
 
 /// <summary>
 /// Handles the reply to a monster ownership request; the body is read as UTF-8 text from parameter
@@ -18,7 +17,7 @@ public class SetMonsterCursedDockOwnershipHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.MonsterOwnShip; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -26,7 +25,7 @@ public class SetMonsterCursedDockOwnershipHandler : PhotonOperationHandler
         string jsonStr = Encoding.UTF8.GetString((byte[])response.Parameters[2]);
         if (jsonStr != null)
         {
-            CursedDockController controller = this.controller as CursedDockController;
+            CursedDockController controller = this.Controller as CursedDockController;
             if (controller != null)
             {
             }

@@ -25,7 +25,7 @@ public class SetMonsterDungeonOwnershipHandler : PhotonOperationHandler
         string bytes = System.Text.Encoding.UTF8.GetString((byte[])response.Parameters[2]);
 		if (bytes != null)
 		{
-            DungeonController dungeonController = this.byz as DungeonController;
+            DungeonController dungeonController = this.Controller as DungeonController;
 			if (dungeonController != null)
 			{
 			}

@@ -13,7 +13,7 @@ public class SetMonsterOwnershipHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)OperationCode.Objective; }
+		get { return 0; }
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
@@ -21,7 +21,7 @@ public class SetMonsterOwnershipHandler : PhotonOperationHandler
 		// Only a zero return code reaches the controller cast, and even then no action follows.
 		if (response.ReturnCode == 0)
 		{
-			InGameController controller = _controller as InGameController;
+			InGameController controller = this.Controller as InGameController;
 
 			if (controller != null)
 			{

@@ -14,7 +14,7 @@ public class SetPvpModeHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SetPvpMode; }
+		get { return 0; }
 	}
 		
 	

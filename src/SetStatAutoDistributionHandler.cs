@@ -14,7 +14,7 @@ public class SetStatAutoDistributionHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SetStatAutoDistribution; }
+		get { return 0; }
 	}
 		
 	

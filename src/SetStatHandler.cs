@@ -13,7 +13,7 @@ public class SetStatHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SetStat; }
+		get { return 0; }
 	}
 		
 	

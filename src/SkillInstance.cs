@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rappelz.Connection;
 
 /// <summary>
 /// Pairs a running skill's instance id with its SkillId.

@@ -20,7 +20,7 @@ public class SkyDungeonAbandonHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonAbandon; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -31,7 +31,7 @@ public class SkyDungeonAbandonHandler : PhotonOperationHandler
         // happens.
         if (response.ReturnCode == 0)
         {
-            SkyDungeonAbandonResponseBody body = Body.DeserializeRaw<SkyDungeonAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonAbandonResponseBody body = Body.DeserializeRaw<SkyDungeonAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceiveSkyDungeonAbandonCommand(body);
         }
     }

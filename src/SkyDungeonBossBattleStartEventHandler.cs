@@ -17,21 +17,21 @@ public class SkyDungeonBossBattleStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEvent.SkyDungeon; }
+        get { return 0; }
     }
 
     public override int? SubCode
     {
-        get { return (int)SkyDungeonServerEventSubCode.CreateBoss; }
+        get { return (int)EventSubCode.SkyDungeonBossBattleStart; }
     }
 
     public override void OnHandleEvent(EventData eventData)
     {
-        SkyDungeonController _controller = byy as SkyDungeonController;
+        SkyDungeonController _controller = this.Controller as SkyDungeonController;
         // The event is dropped when the handler's controller is not a SkyDungeonController.
         if (_controller != null)
         {
-            SEBSkyDungeonBossBattleStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            SEBSkyDungeonBossBattleStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ReceiveMonstersAddEvent(body.monsters);
 
         }

@@ -17,23 +17,23 @@ public class SkyDungeonClearEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEvent.SkyDungeon; }
+        get { return 0; }
     }
 
     public override int? SubCode
     {
-        get { return (int)SkyDungeonServerEventSubCode.Clear; }
+        get { return (int)EventSubCode.SkyDungeonClear; }
     }
 
     public override void OnHandleEvent(EventData eventData)
     {
         Debug.Log("ClearEvent");
 
-        SkyDungeonController _controller = byy as SkyDungeonController;
+        SkyDungeonController _controller = this.Controller as SkyDungeonController;
         // The event is dropped when the handler's controller is not a SkyDungeonController.
         if (_controller != null)
         {
-            SEBSkyDungeonClearEventBody body = Body.DeserializeRaw<SEBSkyDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            SEBSkyDungeonClearEventBody body = Body.DeserializeRaw<SEBSkyDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ReceiveSkyDungeonClearEvent(body);
 
         }

@@ -20,7 +20,7 @@ public class SkyDungeonClearRewardPickAllHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonClearPickAll; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -29,7 +29,7 @@ public class SkyDungeonClearRewardPickAllHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            SkyDungeonClearRewardPickAllResponseBody body = Body.DeserializeRaw<SkyDungeonClearRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonClearRewardPickAllResponseBody body = Body.DeserializeRaw<SkyDungeonClearRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // This expects the controlled view to be an InGame scene.
             InGame _view = _controller.ControlledView as InGame;
             _view.gameUI.ResponseRewardPickAll(body.changedInventorySlots, body.dia, body.rewardGears);

@@ -20,7 +20,7 @@ public class SkyDungeonClearRewardPickHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonClearPick; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -29,7 +29,7 @@ public class SkyDungeonClearRewardPickHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            SkyDungeonClearRewardPickResponseBody body = Body.DeserializeRaw<SkyDungeonClearRewardPickResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonClearRewardPickResponseBody body = Body.DeserializeRaw<SkyDungeonClearRewardPickResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // The UI takes an array of changed slots, so one changed slot is wrapped in a
             // one-element array. When the server reports no slot, null is passed on.
             PDInventorySlot[] changedInventoryCount = null;

@@ -28,7 +28,7 @@ public class SkyDungeonController : PartyDungeonController
         : base(controlledView, subOperationCode)
     {
         _view = controlledView as SkyDungeonView;
-        _location = ClientCommon.PlayerLocation.SkyDungeon;
+        _location = PlayerLocation.SkyDungeon;
 
         // Older instance controllers are reset before this one becomes the static instance.
         ResetInstanceController();
@@ -39,11 +39,11 @@ public class SkyDungeonController : PartyDungeonController
         // here.
         OperationHandlers.Add((short)ClientCommandName.SkyDungeonStart, new SkyDungeonStartHandler(this));
         OperationHandlers.Add((short)ClientCommandName.SkyDungeonAbandon, new SkyDungeonAbandonHandler(this));
-        EventSubCodeHandlers.Add((short)SkyDungeonServerEventSubCode.PlayStart, new SkyDungeonPlayStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)SkyDungeonServerEventSubCode.Clear, new SkyDungeonClearEventHandler(this));
-        EventSubCodeHandlers.Add((short)SkyDungeonServerEventSubCode.CreateBoss, new SkyDungeonBossBattleStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)SkyDungeonServerEventSubCode.Fail, new SkyDungeonFailEventHandler(this));
-        EventSubCodeHandlers.Add((short)SkyDungeonServerEventSubCode.Exit, new SkyDungeonExitEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.SkyDungeonPlayStart, new SkyDungeonPlayStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.SkyDungeonClear, new SkyDungeonClearEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.SkyDungeonBossBattleStart, new SkyDungeonBossBattleStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.SkyDungeonFail, new SkyDungeonFailEventHandler(this));
+        EventSubCodeHandlers.Add((short)EventSubCode.SkyDungeonExit, new SkyDungeonExitEventHandler(this));
         OnUpdateMonsterCount += new UpdateMonsterCountEvent(UpdateMonsterCount);
         _view.gameUI.SendLog("SkyDungeon", 20);
         _view.gameUI.SetLoadingProgressValue(0.7f);
@@ -58,7 +58,7 @@ public class SkyDungeonController : PartyDungeonController
         if (MasterId == PlayerId)
             SendSkyDungeonStart();
         _view.gameUI.SendLog("SkyDungeon", 60);
-        Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = ClientCommon.PlayerLocation.SkyDungeon;
+        Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.SkyDungeon;
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = Config.instance.SelectedPlayCharacter.SkyDungeonId;
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonDifficultyLevel = Config.instance.SelectedPlayCharacter.Tradition;
         Config.instance.SelectedPlayCharacter.AutoQuest = false;
@@ -198,7 +198,7 @@ public class SkyDungeonController : PartyDungeonController
         if (body.mailSended)
         {
             // A toast is shown when rewards were sent by mail.
-            _view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A07_TXT_122"]), (byte)ToastFontSize.Small, ToastPosition.Center);
+            _view.gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A07_TXT_122"]), (int)ToastType.Normal, ToastPosition.Center);
         }
         _view.gameUI.DisplayDungeonClear(body);
         _view.gameUI.CloseDeadPopup();
@@ -275,9 +275,9 @@ public class SkyDungeonController : PartyDungeonController
     public void ResponseError(int nRetrunCode)
     {
         // Only this result code shows a toast. Any other code is ignored here.
-        if (nRetrunCode == (int)ResultCode.IndgnuSkyDungeonStart)
+        if (nRetrunCode == (int)ReturnCode.IndgnuSkyDungeonStart)
         {
-            _view.gameUI.DisplayToastMessage(Config.instance.Dic["A07_TXT_162"], (byte)ToastFontSize.Medium, ToastPosition.Center);
+            _view.gameUI.DisplayToastMessage(Config.instance.Dic["A07_TXT_162"], (int)ToastType.TopRight, ToastPosition.Center);
         }
     }
 

@@ -20,7 +20,7 @@ public class SkyDungeonCreateHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonCreate; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -30,7 +30,7 @@ public class SkyDungeonCreateHandler : PhotonOperationHandler
         // A non-zero return code is only logged.
         if (response.ReturnCode == 0)
         {
-            SkyDungeonCreateResponseBody body = Body.DeserializeRaw<SkyDungeonCreateResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonCreateResponseBody body = Body.DeserializeRaw<SkyDungeonCreateResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseSkyDungeonCreate(body);
         }
     }

@@ -19,7 +19,7 @@ public class SkyDungeonEnterHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonEnter; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -28,7 +28,7 @@ public class SkyDungeonEnterHandler : PhotonOperationHandler
 
         if (response.ReturnCode == 0)
         {
-            SkyDungeonEnterResponseBody body = Body.DeserializeRaw<SkyDungeonEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonEnterResponseBody body = Body.DeserializeRaw<SkyDungeonEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseSkyDungeonEnter(body);
         }
         else

@@ -17,20 +17,20 @@ public class SkyDungeonExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEvent.SkyDungeon; }
+        get { return 0; }
     }
 
     public override int? SubCode
     {
-        get { return (int)SkyDungeonServerEventSubCode.Exit; }
+        get { return (int)EventSubCode.SkyDungeonExit; }
     }
 
     public override void OnHandleEvent(EventData eventData)
     {
-        SkyDungeonController _controller = byy as SkyDungeonController;
+        SkyDungeonController _controller = this.Controller as SkyDungeonController;
         if (_controller != null)
         {
-            SEBSkyDungeonExitEventBody body = Body.DeserializeRaw<SEBSkyDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            SEBSkyDungeonExitEventBody body = Body.DeserializeRaw<SEBSkyDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Continent 0 maps to the Town scene. Any other id is zero-padded to two digits, e.g.
             // 3 gives "Region_03" and 12 gives "Region_12".
             string townName = body.continentId == 0 ? "Town" : "Region_" + body.continentId.ToString("0#");

@@ -19,7 +19,7 @@ public class SkyDungeonExitHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonExit; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -29,7 +29,7 @@ public class SkyDungeonExitHandler : PhotonOperationHandler
         // A non-zero return code is only logged.
         if (response.ReturnCode == 0)
         {
-            SkyDungeonExitResponseBody body = Body.DeserializeRaw<SkyDungeonExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonExitResponseBody body = Body.DeserializeRaw<SkyDungeonExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseSkyDungeonExit(body);
         }
     }

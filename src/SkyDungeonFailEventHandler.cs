@@ -17,21 +17,21 @@ public class SkyDungeonFailEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEvent.SkyDungeon; }
+        get { return 0; }
     }
 
     public override int? SubCode
     {
-        get { return (int)SkyDungeonServerEventSubCode.Fail; }
+        get { return (int)EventSubCode.SkyDungeonFail; }
     }
 
     public override void OnHandleEvent(EventData eventData)
     {
-        SkyDungeonController _controller = byy as SkyDungeonController;
+        SkyDungeonController _controller = this.Controller as SkyDungeonController;
         // The event is dropped when the handler's controller is not a SkyDungeonController.
         if (_controller != null)
         {
-            SEBSkyDungeonFailEventBody body = Body.DeserializeRaw<SEBSkyDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            SEBSkyDungeonFailEventBody body = Body.DeserializeRaw<SEBSkyDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ReceiveSkyDungeonFailEvent(body);
         }
     }

@@ -19,7 +19,7 @@ public class SkyDungeonListHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonList; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -29,7 +29,7 @@ public class SkyDungeonListHandler : PhotonOperationHandler
         // A non-zero return code is only logged.
         if (response.ReturnCode == 0)
         {
-            SkyDungeonListResponseBody body = Body.DeserializeRaw<SkyDungeonListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonListResponseBody body = Body.DeserializeRaw<SkyDungeonListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseSkyDungeonList(body);
         }
     }

@@ -17,21 +17,21 @@ public class SkyDungeonPlayStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEvent.SkyDungeon; }
+        get { return 0; }
     }
 
     public override int? SubCode
     {
-        get { return (int)SkyDungeonServerEventSubCode.PlayStart; }
+        get { return (int)EventSubCode.SkyDungeonPlayStart; }
     }
 
     public override void OnHandleEvent(EventData eventData)
     {
-        SkyDungeonController _controller = byy as SkyDungeonController;
+        SkyDungeonController _controller = this.Controller as SkyDungeonController;
         // The event is dropped when the handler's controller is not a SkyDungeonController.
         if (_controller != null)
         {
-            SEBSkyDungeonPlayStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonPlayStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            SEBSkyDungeonPlayStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonPlayStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ReceiveSkyDungeonPlayStart(body);
 
         }

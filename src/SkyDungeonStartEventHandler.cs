@@ -21,12 +21,12 @@ public class SkyDungeonStartEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ServerEvent.SkyDungeon; }
+        get { return 0; }
     }
 
     public override int? SubCode
     {
-        get { return (int)SkyDungeonServerEventSubCode.Start; }
+        get { return (int)EventSubCode.SkyDungeonStart; }
     }
 
     public override void OnHandleEvent(EventData eventData)
@@ -38,7 +38,7 @@ public class SkyDungeonStartEventHandler : PhotonEventHandler
 
         if (_controller != null)
         {
-            SEBSkyDungeonStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.eb]);
+            SEBSkyDungeonStartEventBody body = Body.DeserializeRaw<SEBSkyDungeonStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Fp is stored before the UI update so that the update sees the new value. The
             // teleport flag is set after the update.
             Config.instance.SelectedPlayCharacter.Fp = body.fp;

@@ -24,7 +24,7 @@ public class SkyDungeonStartHandler : PhotonOperationHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommandName.SkyDungeonStart; }
+        get { return 0; }
     }
 
     public override void OnHandleResponse(OperationResponse response)
@@ -32,7 +32,7 @@ public class SkyDungeonStartHandler : PhotonOperationHandler
         Debug.Log("SkyDungeonStartResponseBody :: " + response.ReturnCode + " :: " + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            SkyDungeonStartResponseBody body = Body.DeserializeRaw<SkyDungeonStartResponseBody>((byte[])response.Parameters[(byte)ParameterCode.rb]);
+            SkyDungeonStartResponseBody body = Body.DeserializeRaw<SkyDungeonStartResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // Estimated current server time, made from the last synced server time plus the real
             // seconds elapsed since that sync.
             TimeSpan differenceTime = TimeSpan.FromSeconds(Time.realtimeSinceStartup

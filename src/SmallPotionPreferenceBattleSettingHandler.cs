@@ -14,7 +14,7 @@ public class SmallPotionPreferenceBattleSettingHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SmallPotionPreferenceBattleSetting; }
+		get { return 0; }
 	}
 		
 	

@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.BroadCastEventBody;
 using ClientCommon.ServerEventBody;
 
 /// <summary>
@@ -21,7 +20,7 @@ public class SoldMarketProductEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SoldMarketProduct; }
+		get { return 0; }
 	}	
 	
 	public override int? SubCode

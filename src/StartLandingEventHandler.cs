@@ -12,7 +12,7 @@ public class StartLandingEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective;}
+		get { return 0;}
 	}
 
 	public override int? SubCode
@@ -24,11 +24,11 @@ public class StartLandingEventHandler : PhotonEventHandler
 	{
 		// If the stored controller is not an InGameController, the event is dropped without being
 		// deserialized.
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 
 		if (controller != null)
 		{
-			SEBStartLandingEventBody serverEventBody = Body.DeserializeRaw<SEBStartLandingEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBStartLandingEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBStartLandingEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			controller.ReceiveStartLandingEvent(serverEventBody);
 		}
 	}

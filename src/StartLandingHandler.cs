@@ -15,7 +15,7 @@ public class StartLandingHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)OperationCode.Objective;}
+		get { return 0;}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
@@ -23,9 +23,9 @@ public class StartLandingHandler : PhotonOperationHandler
 		Debug.Log("StartLandingHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only success is forwarded; on failure the controller is not told, so any landing state
 		// it set before sending stays as it was.
-		if (response.ReturnCode == (short)ReturnCode.Success )
+		if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success )
 		{
-			StartLandingResponseBody responseBody = Body.DeserializeRaw<StartLandingResponseBody>((byte[])response.Parameters[(byte)ClientCommon.Parameter.ResponseBody]);
+			StartLandingResponseBody responseBody = ClientCommon.Body.DeserializeRaw<StartLandingResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveStartLanding(responseBody);
 		}
 		else

@@ -12,7 +12,7 @@ public class StartTakeOffEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective;}
+		get { return 0;}
 	}
 
 	public override int? SubCode
@@ -23,11 +23,11 @@ public class StartTakeOffEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		// A controller of another type makes the event a no-op; the body is never read.
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 
 		if (controller != null)
 		{
-			SEBStartTakeOffEventBody serverEventBody = Body.DeserializeRaw<SEBStartTakeOffEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBStartTakeOffEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBStartTakeOffEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			controller.ReceiveStartTakeOffEvent(serverEventBody);
 		}
 	}

@@ -16,22 +16,22 @@ public class StartTakeOffHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)OperationCode.Objective;}
+		get { return 0;}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("StartTakeOffHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (short)ReturnCode.Success )
+		if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success )
 		{
-			StartTakeOffResponseBody responseBody = Body.DeserializeRaw<StartTakeOffResponseBody>((byte[])response.Parameters[(byte)ClientCommon.Parameter.ResponseBody]);
+			StartTakeOffResponseBody responseBody = ClientCommon.Body.DeserializeRaw<StartTakeOffResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveStartTakeOff(responseBody);
 		}
 		else
 		{
 			// InvalidAction is taken to mean the hero is already in the air; the toast is shown
 			// before the general failure call, which runs for every error code.
-			if (response.ReturnCode == (short)ReturnCode.InvalidAction)
+			if (response.ReturnCode == (short)ClientCommon.ReturnCode.InvalidAction)
 			{
 				// 이미 비행중입니다.
 				(_controller.ControlledView as InGame).gameUI.DisplayToastMessage(Config.instance.Dic["A02_TXT_098"],ToastType.Normal,ToastPosition.Top);

@@ -12,7 +12,7 @@ public class StartTakeOffMotionEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -24,11 +24,11 @@ public class StartTakeOffMotionEventHandler : PhotonEventHandler
 	{
 		// The event is ignored unless the controller is an InGameController; deserialization
 		// happens only after that check.
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 
 		if (controller != null)
 		{
-			SEBStartTakeOffMotionEventBody serverEventBody = Body.DeserializeRaw<SEBStartTakeOffMotionEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBStartTakeOffMotionEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBStartTakeOffMotionEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			controller.ReceiveStartTakeOffMotionEvent(serverEventBody);
 		}
 	}

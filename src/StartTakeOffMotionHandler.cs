@@ -15,16 +15,16 @@ public class StartTakeOffMotionHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)OperationCode.Objective;}
+		get { return 0;}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("StartTakeOffMotionHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		if (response.ReturnCode == (short)ReturnCode.Success )
+		if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success )
 		{
 			// The body is deserialized but not used, since the controller call takes no arguments.
-			StartTakeOffMotionResponseBody responseBody = Body.DeserializeRaw<StartTakeOffMotionResponseBody>((byte[])response.Parameters[(byte)ClientCommon.Parameter.ResponseBody]);
+			StartTakeOffMotionResponseBody responseBody = ClientCommon.Body.DeserializeRaw<StartTakeOffMotionResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 
 			_controller.ReceiveStartTakeOffMotion();
 		}

@@ -14,7 +14,7 @@ public class StartTrainingHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.StartTraining; }
+		get { return 0; }
 	}
 		
 	

@@ -30,7 +30,7 @@ public class StoryDungeonBossBattleStartEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-        DungeonController dungeonController = this.byy as DungeonController;
+        DungeonController dungeonController = this.Controller as DungeonController;
 		if (dungeonController != null)
 		{
 			// The monster list comes from parameter 1 as raw bytes.

@@ -33,7 +33,7 @@ public class StoryDungeonClearEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("StoryDungeonClearEventHandler :: " + eventData.Code);
-        DungeonController dungeonController = this.byy as DungeonController;
+        DungeonController dungeonController = this.Controller as DungeonController;
 
 		if (dungeonController != null)
 		{

@@ -31,7 +31,7 @@ public class StoryDungeonClearRewardPickAllHandler : PhotonOperationHandler
         // from before the request.
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            ClientCommon.CommandBody.StoryDungeonClearRewardPickAllResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StoryDungeonClearRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ResponseParameterKey.Body]);
+            ClientCommon.CommandBody.StoryDungeonClearRewardPickAllResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StoryDungeonClearRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             ((_controller.ControlledView as InGame)).gameUI.ResponseRewardPickAll(body.changedInventorySlots, body.dia, body.rewardGears);
         }
@@ -65,7 +65,7 @@ public class StoryDungeonClearRewardPickHandler : PhotonOperationHandler
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            ClientCommon.CommandBody.StoryDungeonClearRewardPickResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StoryDungeonClearRewardPickResponseBody>((byte[])response.Parameters[(byte)ResponseParameterKey.Body]);
+            ClientCommon.CommandBody.StoryDungeonClearRewardPickResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StoryDungeonClearRewardPickResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             // The UI takes an array of slots and a single pick changes at most one slot, so the
             // slot is wrapped in a one-item array; with no changed slot it stays null.
@@ -103,7 +103,7 @@ public class StoryDungeonExitEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData) {
 
         Debug.Log("StoryDungeonExitEventHandler :: " + eventData.Code);
-        DungeonController dc = _controller as DungeonController;
+        DungeonController dc = this.Controller as DungeonController;
         // If the controller is not a DungeonController, the event is dropped without reading its
         // body.
         if (dc != null) {
@@ -139,7 +139,7 @@ public class StoryDungeonFailEventHandler : PhotonEventHandler
     public override void OnHandleEvent(EventData eventData) {
 
         Debug.Log("StoryDungeonFailEventHandler :: " + eventData.Code);
-        DungeonController dc = _controller as DungeonController;
+        DungeonController dc = this.Controller as DungeonController;
         if (dc != null) {
             ClientCommon.ServerEventBody.SEBStoryDungeonFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBStoryDungeonFailEventBody>((byte[])eventData.Parameters[1]);
             dc.ReceiveFailDungeonEvent(body);

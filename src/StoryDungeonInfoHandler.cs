@@ -14,7 +14,7 @@ public class StoryDungeonInfoHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.StoryDungeonInfo; }
+		get { return 0; }
 	}
 		
 	

@@ -15,7 +15,7 @@ public class StoryDungeonSweepHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.StoryDungeonSweep; }
+		get { return 0; }
 	}
 		
 	

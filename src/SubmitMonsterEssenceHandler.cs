@@ -14,7 +14,7 @@ public class SubmitMonsterEssenceHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SubmitMonsterEssence; }
+		get { return 0; }
 	}
 		
 	

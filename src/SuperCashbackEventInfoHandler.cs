@@ -16,7 +16,7 @@ public class SuperCashbackEventInfoHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SuperCashbackEventInfo; }
+		get { return 0; }
 	}
 		
 	

@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.BroadCastEventBody;
 using ClientCommon.ServerEventBody;
 
 public class SuperCashbackEventRankingDeterminedEventHandler : PhotonEventHandler
@@ -18,7 +17,7 @@ public class SuperCashbackEventRankingDeterminedEventHandler : PhotonEventHandle
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SuperCashbackEventRankingDetermined; }
+		get { return 0; }
 	}	
 	
 	public override int? SubCode

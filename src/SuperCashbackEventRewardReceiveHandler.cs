@@ -13,7 +13,7 @@ public class SuperCashbackEventRewardReceiveHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SuperCashbackEventRewardReceive; }
+		get { return 0; }
 	}
 		
 	

@@ -13,7 +13,7 @@ public class SuppressionQuestRoundCompleteHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.SuppressionQuestRoundComplete; }
+		get { return 0; }
 	}
 		
 	

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TJSystem;
 using ClientCommon;
 using UnityEngine;
 
@@ -88,7 +87,7 @@ public class SwitchEquipment : MonoBehaviour
         ChangeEquipment(11, 11000, 0);
     }
 
-    public void Init(int nCharacterIdx, PacketData.PDAccountHeroGear[] gears)
+    public void Init(int nCharacterIdx, ClientCommon.PacketData.PDAccountHeroGear[] gears)
     {
         m_nCharIdx = Config.instance.GetParentHeroId(nCharacterIdx);
         StartCoroutine(StartInit(gears));
@@ -104,7 +103,7 @@ public class SwitchEquipment : MonoBehaviour
     /// Fills only the slots missing from the received gear, one per frame. Slots that are present
     /// are left to their own equip calls.
     /// </summary>
-    IEnumerator StartInit(PacketData.PDAccountHeroGear[] gears)
+    IEnumerator StartInit(ClientCommon.PacketData.PDAccountHeroGear[] gears)
     {
         if (!IsGearSlot(gears, (int)GearSlotId.Weapon))
         {
@@ -269,7 +268,7 @@ public class SwitchEquipment : MonoBehaviour
     /// listed. Then it swaps or creates the costume model. The same id with a costume already shown
     /// only updates m_nCostumeId.
     /// </summary>
-    public void SetCostume(int nCostumeId, List<EquippedHeroGear> gears)
+    public void SetCostume(int nCostumeId, List<EquippedHeroGear> gears = null)
     {
         if (gears != null)
         {
@@ -774,7 +773,7 @@ public class SwitchEquipment : MonoBehaviour
         return MeshObject;
     }
 
-    public bool IsGearSlot(PacketData.PDAccountHeroGear[] gears, int nSlotId)
+    public bool IsGearSlot(ClientCommon.PacketData.PDAccountHeroGear[] gears, int nSlotId)
     {
         for (int i = 0; i < gears.Length; i++)
         {

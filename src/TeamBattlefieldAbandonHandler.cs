@@ -13,7 +13,7 @@ public class TeamBattlefieldAbandonHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TeamBattlefieldAbandon; }
+		get { return 0; }
 	}
 		
 	

@@ -25,7 +25,7 @@ public class TeamBattlefieldBattleStartEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{
-		TeamBattlefieldController controller	= controlledView as TeamBattlefieldController;
+		TeamBattlefieldController controller	= this.Controller as TeamBattlefieldController;
 		
 		if (controller != null) {
 			SEBTeamBattlefieldBattleStartEventBody tbfBattleStartEvent			= Body.DeserializeRaw<SEBTeamBattlefieldBattleStartEventBody>((byte[]) eventData.Parameters [1]);
@@ -51,7 +51,7 @@ public class TeamBattlefieldCompletedEventHandler : PhotonEventHandler
 	
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{
-		TeamBattlefieldController controller	= controlledView as TeamBattlefieldController;
+		TeamBattlefieldController controller	= this.Controller as TeamBattlefieldController;
 		
 		if (controller != null) {
 			SEBTeamBattlefieldCompletedEventBody tbfComoletedEvent				= Body.DeserializeRaw<SEBTeamBattlefieldCompletedEventBody>((byte[]) eventData.Parameters [1]);
@@ -77,7 +77,7 @@ public class TeamBattlefieldMemberPointChangedEventHandler : PhotonEventHandler
 	
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{
-		TeamBattlefieldController controller	= controlledView as TeamBattlefieldController;
+		TeamBattlefieldController controller	= this.Controller as TeamBattlefieldController;
 		
 		if (controller != null) {
 
@@ -106,7 +106,7 @@ public class TeamBattlefieldStartEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent (ExitGames.Client.Photon.EventData eventData)
 	{	
-		TeamBattlefieldController controller		= controlledView as TeamBattlefieldController;
+		TeamBattlefieldController controller		= this.Controller as TeamBattlefieldController;
 		
 		if (controller != null) {
 			SEBTeamBattlefieldStartEventBody tbfStartEvent			= Body.DeserializeRaw<SEBTeamBattlefieldStartEventBody>((byte[]) eventData.Parameters [1]);
@@ -197,14 +197,14 @@ public class TeamBattlefieldController : InGameController
 	{
 		TeamBattlefieldExitCommandBody cmdBody		= new TeamBattlefieldExitCommandBody();
 		
-		SendGenericCommand(cmdBody, ClientCommandName.TEAM_BATTLEFIELD_EXIT);
+		SendGenericCommand(cmdBody, ClientCommandName.TeamBattlefieldExit);
 	}
 
 	public void SendTeamBattlefieldAbandon()
 	{
 		TeamBattlefieldAbandonCommandBody cmdBody		= new TeamBattlefieldAbandonCommandBody();
 
-		SendGenericCommand(cmdBody, ClientCommandName.TEAM_BATTLEFIELD_ABANDON);
+		SendGenericCommand(cmdBody, ClientCommandName.TeamBattlefieldAbandon);
 	}
 
 	#endregion
@@ -295,7 +295,7 @@ public class TeamBattlefieldController : InGameController
 			m_battleMemberList.Add(new BattleFieldMember(member));
 
 			// Team 1 is shown in blue and every other team in red.
-			string					szColor								= member.teamNo == 1 ? ColorUtility.GetHaxColor(ColorIndex.Blue) : ColorUtility.GetHaxColor(ColorIndex.Red);
+			string					szColor								= member.teamNo == 1 ? ColorUtility.GetHaxColor(9) : ColorUtility.GetHaxColor(8);
 			string					szName;
 
 			// For Arabic, names are converted to right-to-left form before the color tags are

@@ -13,7 +13,7 @@ public class TeamBattlefieldEnterHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TeamBattlefieldEnter; }
+		get { return 0; }
 	}
 		
 	

@@ -14,7 +14,7 @@ public class TeamBattlefieldExitHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TeamBattlefieldExit; }
+		get { return 0; }
 	}
 		
 	

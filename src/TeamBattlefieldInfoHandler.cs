@@ -13,7 +13,7 @@ public class TeamBattlefieldInfoHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TeamBattlefieldInfo; }
+		get { return 0; }
 	}
 		
 	

@@ -97,11 +97,11 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
         {
             Text textInfo = m_dungeonUI.CreateTextInfo(m_dungeonUI.GetInDungeonObject("TextInfo0"), m_trnfInfo.Find("ImageBg")).Find("Value").GetComponent<Text>();
             textInfo.text = string.Empty;
-            textInfo.color = ColorUtility.GetColor32((int)eDungeonColorType.WHITE);
+            textInfo.color = ColorUtility.GetColor32(1);
             m_textInfoList.Add(textInfo);
         }
-        m_textInfoList[4].transform.parent.Find("Text").GetComponent<Text>().color = ColorUtility.GetColor32((int)eDungeonColorType.WHITE); //MyRanking
-        m_textInfoList[4].color = ColorUtility.GetColor32((int)eDungeonColorType.BLUE);                                                    //내 점수
+        m_textInfoList[4].transform.parent.Find("Text").GetComponent<Text>().color = ColorUtility.GetColor32(1); //MyRanking
+        m_textInfoList[4].color = ColorUtility.GetColor32(9);                                                    //내 점수
         m_textInfoList[4].transform.parent.Find("Text").GetComponent<Text>().text = Config.instance.Dic["A28_TXT_150"];                    //MyRanking
         m_textInfoList[5].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_169"], Config.instance.TeamBattlefield.WinPoint); //승리조건
     }
@@ -414,11 +414,11 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
                 // showed before.
                 if (battleFieldMemberList[i].Point > 0)
                 {
-                    int teamColor = battleFieldMemberList[i].TeamNo == 1 ? (int)eDungeonColorType.RED : (int)eDungeonColorType.BLACK;
+                    int teamColor = battleFieldMemberList[i].TeamNo == 1 ? 8 : 0;
                     m_textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().color = ColorUtility.GetColor32(teamColor);
                     // Arabic names are run through RTL.Convert before display; other languages use
                     // the raw name.
-                    m_textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], i + 1, RTLService.RTL.Convert(battleFieldMemberList[i].Name, RTL.NumberFormat.European, false));
+                    m_textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], i + 1, RTLService.RTL.Convert(battleFieldMemberList[i].Name, RTL.NumberFormat.English, false));
                     m_textInfoList[i].text = string.Format(Config.instance.Dic["A28_TXT_149"], battleFieldMemberList[i].Point);
                 }
             }
@@ -430,7 +430,7 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
             {
                 if (battleFieldMemberList[i].Point > 0)
                 {
-                    int teamColor = battleFieldMemberList[i].TeamNo == 1 ? (int)eDungeonColorType.RED : (int)eDungeonColorType.BLACK;
+                    int teamColor = battleFieldMemberList[i].TeamNo == 1 ? 8 : 0;
                     m_textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().color = ColorUtility.GetColor32(teamColor);
                     m_textInfoList[i].transform.parent.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_106"], i + 1, battleFieldMemberList[i].Name);
                     m_textInfoList[i].text = string.Format(Config.instance.Dic["A28_TXT_149"], battleFieldMemberList[i].Point);

@@ -13,7 +13,7 @@ public class TeleportOtherHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TeleportOther; }
+		get { return 0; }
 	}
 		
 	

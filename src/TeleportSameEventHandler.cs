@@ -14,7 +14,7 @@ public class TeleportSameEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective;}
+		get { return 0;}
 	}
 
 	public override int? SubCode
@@ -24,11 +24,11 @@ public class TeleportSameEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 
 		if (controller != null)
 		{
-			SEBTeleportSameEventBody serverEventBody = Body.DeserializeRaw<SEBTeleportSameEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBTeleportSameEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBTeleportSameEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			// Only the hero id, position and Y rotation are passed on; any other body fields are
 			// ignored.
 			controller.HandleTeleportSameEvent(serverEventBody.accountHeroId, serverEventBody.position, serverEventBody.rotationY);

@@ -13,7 +13,7 @@ public class TeleportSameHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TeleportSame; }
+		get { return 0; }
 	}
 		
 	

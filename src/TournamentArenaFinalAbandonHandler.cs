@@ -13,7 +13,7 @@ public class TournamentArenaFinalAbandonHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TournamentArenaFinalAbandon; }
+		get { return 0; }
 	}
 		
 	

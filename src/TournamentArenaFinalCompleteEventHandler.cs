@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.BroadCastEventBody;
 using ClientCommon.ServerEventBody;
 
 public class TournamentArenaFinalCompleteEventHandler : PhotonEventHandler
@@ -13,7 +12,7 @@ public class TournamentArenaFinalCompleteEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TournamentArenaFinalComplete; }
+		get { return 0; }
 	}	
 	
 	public override int? SubCode
@@ -25,7 +24,7 @@ public class TournamentArenaFinalCompleteEventHandler : PhotonEventHandler
 	{
 		// The controller comes from the base class, so it is cast back; a failed cast makes the
 		// event be ignored.
-		TournamentArenaFinalController controller = _controller as TournamentArenaFinalController;
+		TournamentArenaFinalController controller = this.Controller as TournamentArenaFinalController;
 		UnityEngine.Debug.Log("SEBTournamentArenaFinalCompleteEventBody::OnHandleEvent : "+eventData.Code);
 		// The payload is decoded only when a final controller is present.
 		if(controller != null)

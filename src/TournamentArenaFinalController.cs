@@ -32,9 +32,9 @@ public class TournamentArenaFinalController : InGameController
         OperationHandlers.Add((short)ClientCommon.ClientCommandName.TournamentArenaFinalAbandon, new TournamentArenaFinalAbandonHandler(this));
         OperationHandlers.Add((short)ClientCommon.ClientCommandName.TournamentArenaFinalRevival, new TournamentArenaFinalRevivalHandler(this));
 
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.TournamentArenaFinalStart, new TournamentArenaFinalStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.TournamentArenaFinalComplete, new TournamentArenaFinalCompleteEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.TournamentArenaFinalMemberPointChanged, new TournamentArenaFinalMemberPointChangedEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.TournamentArenaFinalStart, new TournamentArenaFinalStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.TournamentArenaFinalComplete, new TournamentArenaFinalCompleteEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.TournamentArenaFinalMemberPointChanged, new TournamentArenaFinalMemberPointChangedEventHandler(this));
 
         Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.TournamentArenaFinal;
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = 1;

@@ -13,7 +13,7 @@ public class TournamentArenaFinalEnterHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TournamentArenaFinalEnter; }
+		get { return 0; }
 	}
 		
 	

@@ -13,7 +13,7 @@ public class TournamentArenaFinalExitHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TournamentArenaFinalExit; }
+		get { return 0; }
 	}
 		
 	

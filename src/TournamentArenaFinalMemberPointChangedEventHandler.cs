@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using ClientCommon;
 using ClientCommon.CommandBody;
-using ClientCommon.BroadCastEventBody;
 using ClientCommon.ServerEventBody;
 
 public class TournamentArenaFinalMemberPointChangedEventHandler : PhotonEventHandler
@@ -13,7 +12,7 @@ public class TournamentArenaFinalMemberPointChangedEventHandler : PhotonEventHan
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TournamentArenaFinalMemberPointChanged; }
+		get { return 0; }
 	}	
 	
 	public override int? SubCode
@@ -25,7 +24,7 @@ public class TournamentArenaFinalMemberPointChangedEventHandler : PhotonEventHan
 	{
 		// A failed cast to the final controller yields null, and the event is then dropped without
 		// decoding.
-		TournamentArenaFinalController controller = _controller as TournamentArenaFinalController;
+		TournamentArenaFinalController controller = this.Controller as TournamentArenaFinalController;
 		UnityEngine.Debug.Log("SEBTournamentArenaFinalMemberPointChangedEventBody::OnHandleEvent : "+eventData.Code);
 		if(controller != null)
 		{

@@ -13,7 +13,7 @@ public class TournamentArenaFinalRevivalHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)RappelzOpCode.TournamentArenaFinalRevival; }
+		get { return 0; }
 	}
 		
 	

@@ -28,7 +28,7 @@ public class TournamentArenaFinalStartEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        TournamentArenaFinalController newController = controller as TournamentArenaFinalController;
+        TournamentArenaFinalController newController = this.Controller as TournamentArenaFinalController;
 
         Debug.Log( "SEBTournamentArenaFinalStartEventBody::OnHandleEvent : " + eventData.Code );
 
@@ -38,7 +38,7 @@ public class TournamentArenaFinalStartEventHandler : PhotonEventHandler
         {
             var body =
     ClientCommon.Body.DeserializeRaw
-    <SEBTournamentArenaFinalStartEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+    <SEBTournamentArenaFinalStartEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
             newController.ReceiveTournamentArenaFinalStart();
         }

@@ -158,7 +158,7 @@ public class TournamentArenaFinalUIControl : MonoBehaviour, IDungeonUI, IDungeon
         m_nScore = seb.point;
         m_trnfScore.Find("Value").GetComponent<Text>().text = m_nScore.ToString("n0");
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonClear");
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
         // Unsubscribes before the result popup opens, so kills reported after the round cannot
         // change the shown score.
         InGameController.Inst.OnPlayerKillUser -= UpdateDungeonKillCount;
@@ -194,7 +194,7 @@ public class TournamentArenaFinalUIControl : MonoBehaviour, IDungeonUI, IDungeon
         m_nScore = seb.point;
         m_trnfScore.Find("Value").GetComponent<Text>().text = m_nScore.ToString("n0");
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonClear");
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
         InGameController.Inst.OnPlayerKillUser -= UpdateDungeonKillCount;
 
         m_dungeonUI.InitResultDisplay();

@@ -27,7 +27,7 @@ public class TournamentArenaTrialCompleteEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        TournamentArenaTrialController newController = controller as TournamentArenaTrialController;
+        TournamentArenaTrialController newController = this.Controller as TournamentArenaTrialController;
 
         Debug.Log( "SEBTournamentArenaTrialCompleteEventBody::OnHandleEvent : " + eventData.Code );
         
@@ -37,7 +37,7 @@ public class TournamentArenaTrialCompleteEventHandler : PhotonEventHandler
         {
             var body =
     ClientCommon.Body.DeserializeRaw
-    <SEBTournamentArenaTrialCompleteEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+    <SEBTournamentArenaTrialCompleteEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
             newController.ReceiveTournamentArenaTrialComplete( body );
         }

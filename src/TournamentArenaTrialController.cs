@@ -27,9 +27,9 @@ public class TournamentArenaTrialController : InGameController
         OperationHandlers.Add((short)ClientCommon.ClientCommandName.TournamentArenaTrialAbandon, new TournamentArenaTrialAbandonHandler(this));
         OperationHandlers.Add((short)ClientCommon.ClientCommandName.TournamentArenaTrialRevival, new TournamentArenaTrialRevivalHandler(this));
 
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.TournamentArenaTrialStart, new TournamentArenaTrialStartEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.TournamentArenaTrialComplete, new TournamentArenaTrialCompleteEventHandler(this));
-        EventSubCodeHandlers.Add((short)ClientCommon.ServerEventName.TournamentArenaTrialMemberPointChanged, new TournamentArenaTrialMemberPointChangedEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.TournamentArenaTrialStart, new TournamentArenaTrialStartEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.TournamentArenaTrialComplete, new TournamentArenaTrialCompleteEventHandler(this));
+        EventSubCodeHandlers.Add((short)ClientCommon.EventSubCode.TournamentArenaTrialMemberPointChanged, new TournamentArenaTrialMemberPointChangedEventHandler(this));
 
         Config.instance.SelectedPlayCharacter.InDungeonInfo.Location = PlayerLocation.TournamentArenaTrial;
         Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonId = 1;

@@ -27,7 +27,7 @@ public class TournamentArenaTrialMemberPointChangedEventHandler : PhotonEventHan
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        TournamentArenaTrialController newController = controller as TournamentArenaTrialController;
+        TournamentArenaTrialController newController = this.Controller as TournamentArenaTrialController;
 
         Debug.Log( "SEBTournamentArenaTrialMemberPointChangedEventBody::OnHandleEvent : " + eventData.Code );
 
@@ -37,7 +37,7 @@ public class TournamentArenaTrialMemberPointChangedEventHandler : PhotonEventHan
         {
             var body =
     ClientCommon.Body.DeserializeRaw
-    <SEBTournamentArenaTrialMemberPointChangedEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+    <SEBTournamentArenaTrialMemberPointChangedEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
             newController.ReceiveTournamentArenaTrialMemberPointChanged( body );
         }

@@ -27,7 +27,7 @@ public class TournamentArenaTrialStartEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        TournamentArenaTrialController newController = controller as TournamentArenaTrialController;
+        TournamentArenaTrialController newController = this.Controller as TournamentArenaTrialController;
 
         Debug.Log( "SEBTournamentArenaTrialStartEventBody::OnHandleEvent : " + eventData.Code );
 
@@ -35,7 +35,7 @@ public class TournamentArenaTrialStartEventHandler : PhotonEventHandler
         {
             var body =
     ClientCommon.Body.DeserializeRaw
-    <SEBTournamentArenaTrialStartEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+    <SEBTournamentArenaTrialStartEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
             // The count goes up before the screen is told, so screen code reading PlayCount
             // already sees this round.

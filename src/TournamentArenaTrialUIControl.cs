@@ -145,7 +145,7 @@ public class TournamentArenaTrialUIControl : MonoBehaviour, IDungeonUI, IDungeon
         m_nScore = seb.point;
         m_trnfScore.Find("Value").GetComponent<Text>().text = m_nScore.ToString("n0");
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonClear");
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
         InGameController.Inst.OnPlayerKillUser -= UpdateDungeonKillCount;
 
         m_dungeonUI.InitResultDisplay();
@@ -178,7 +178,7 @@ public class TournamentArenaTrialUIControl : MonoBehaviour, IDungeonUI, IDungeon
         m_nScore = seb.point;
         m_trnfScore.Find("Value").GetComponent<Text>().text = m_nScore.ToString("n0");
 
-        InGameController.Inst.ControlledView.PlayBGM("BGM_A_DungeonClear");
+        ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
         InGameController.Inst.OnPlayerKillUser -= UpdateDungeonKillCount;
 
         m_dungeonUI.InitResultDisplay();

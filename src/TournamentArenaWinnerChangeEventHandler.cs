@@ -14,7 +14,7 @@ public class TournamentArenaWinnerChangeEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective;}
+		get { return 0;}
 	}
 
 	public override int? SubCode
@@ -25,10 +25,10 @@ public class TournamentArenaWinnerChangeEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("TournamentArenaWinnerChangeEventHandler::OnHandleEvent");
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 		if( controller != null )
 		{
-			SEBTournamentArenaWinnerChangeEventBody serverEventBody = Body.DeserializeRaw<SEBTournamentArenaWinnerChangeEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBTournamentArenaWinnerChangeEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBTournamentArenaWinnerChangeEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			// The controller is updated before the announcement, so it sees a zero winner id too.
 			controller.ReceiveTournamentArenaWinnerChangeEvent(serverEventBody);
@@ -40,7 +40,7 @@ public class TournamentArenaWinnerChangeEventHandler : PhotonEventHandler
 				SystemMessage message = Config.instance.SystemMessageList.Find(id => id.MessageId == (int)SystemMessageId.TournamentArenaWinner);
 				if (message != null)
 				{
-					(_controller as InGameController).DisplayWinner(message.Description, serverEventBody.name);
+					(this.Controller as InGameController).DisplayWinner(message.Description, serverEventBody.name);
 				}
 			}
 		}		

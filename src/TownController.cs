@@ -24,11 +24,12 @@ public class TownController : InGameController
         this._view = (Town)controlledView;
         this._location = PlayerLocation.Town;
 
-        this.OperationHandlers.Add(OperationCodeSpace.EnterPortalByPortal, new EnterPortalHandler(this));
-        this.OperationHandlers.Add(OperationCodeSpace.TownRevival, new TownRevivalHandler(this));
+        this.OperationHandlers.Add((short)ClientCommandName.EnterPortal, new EnterPortalHandler(this));
+        this.OperationHandlers.Add((short)ClientCommandName.TownRevival, new TownRevivalHandler(this));
+        this.OperationHandlers[(short)ClientCommandName.HeroLogout] = new ExitTownHandler(this);
 		
-		this.EventSubCodeHandlers.Add(ServerEventSubCodeSpace.ArenaStatueChange, new ArenaStatueChangeEventHandler(this));
-		this.EventSubCodeHandlers.Add(ServerEventSubCodeSpace.GuildBattlefieldStatueChange, new GuildBattlefieldStatueChangeEventHandler(this));
+		this.EventSubCodeHandlers.Add((short)EventSubCode.ArenaStatueChange, new ArenaStatueChangeEventHandler(this));
+		this.EventSubCodeHandlers.Add((short)EventSubCode.GuildBattlefieldStatueChange, new GuildBattlefieldStatueChangeEventHandler(this));
 
         // Undefined location means there is nothing to resume, so no command is sent.
         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location != PlayerLocation.Undefined)
@@ -150,7 +151,7 @@ public class TownController : InGameController
 
         Debug.Log("PortalId :: " + targetPortalId);
 
-        this.SendGenericCommand(commandBody, ClientCommandName.EnterPortalByPortal);
+        this.SendGenericCommand(commandBody, ClientCommandName.EnterPortal);
     }
 
     public void SendTownRevivalCommand()

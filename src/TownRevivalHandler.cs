@@ -14,11 +14,11 @@ public class TownRevivalHandler : PhotonOperationHandler
 		TownController controller =  base.Controller  as TownController;
 		// Nothing is rebuilt unless the response carries a raw body, so a reply without one is
 		// only logged.
-		if(response.Parameters[(byte)ParameterCode.ResponseBodyRaw] != null)
+		if(response.Parameters[(byte)ParameterCode.Body] != null)
 		{
 			if(controller!=null)
 			{
-				ClientCommon.CommandBody.TownRevivalResponseBody responseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TownRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.ResponseBodyRaw]);
+				ClientCommon.CommandBody.TownRevivalResponseBody responseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TownRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 				// The statues are created before the players are re-entered, in the order the body
 				// is read.
 				controller.CreateArenaStatue(responseBody.arenaStatue);

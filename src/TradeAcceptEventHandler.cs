@@ -30,13 +30,13 @@ public class TradeAcceptEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeAcceptEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeAcceptEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // The body is decoded only when present, and the result is unused, so a missing body still
         // lets the screen be told.
-        if ( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] != null )
+        if ( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] != null )
         {
-            var body = ClientCommon.Body.DeserializeRaw<SEBTradeAcceptEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+            var body = ClientCommon.Body.DeserializeRaw<SEBTradeAcceptEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
         }
 
         _controller.EventTradeAccept();

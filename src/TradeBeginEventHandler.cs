@@ -30,11 +30,11 @@ public class TradeBeginEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeBeginEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeBeginEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // There is no null check here, unlike the other trade events, so this event must always
         // carry a body.
-        var body = ClientCommon.Body.DeserializeRaw<SEBTradeBeginEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+        var body = ClientCommon.Body.DeserializeRaw<SEBTradeBeginEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
         _controller.EventTradeBegin( body );
     }

@@ -30,13 +30,13 @@ public class TradeCancelEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeCancelEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeCancelEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // Unlike accept or lock, the screen gets the decoded body when present and null otherwise,
         // so EventTradeCancel must accept null.
-        if ( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] != null )
+        if ( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] != null )
         {
-            var body = ClientCommon.Body.DeserializeRaw<SEBTradeCancelEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+            var body = ClientCommon.Body.DeserializeRaw<SEBTradeCancelEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
             _controller.EventTradeCancel( body );
         }

@@ -32,12 +32,12 @@ public class TradeCompleteEventHandler : PhotonEventHandler
     {
         // The log label names the accept handler, so completion events appear under that name in
         // the log.
-        Debug.Log( "TradeAcceptEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeAcceptEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
-         if ( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] != null )
+         if ( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] != null )
          {
              var body = ClientCommon.Body.DeserializeRaw<SEBTradeCompleteEventBody>(
-                     (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+                     (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
              _controller.EventTradeComplete( body );
          }

@@ -30,12 +30,12 @@ public class TradeConfirmCancelEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeConfirmCancelEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeConfirmCancelEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // A null body is skipped; with a body, the decoded value is dropped.
-        if ( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] != null )
+        if ( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] != null )
         {
-            var body = ClientCommon.Body.DeserializeRaw<SEBTradeConfirmCancelEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+            var body = ClientCommon.Body.DeserializeRaw<SEBTradeConfirmCancelEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
         }
     }
 }

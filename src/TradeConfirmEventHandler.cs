@@ -30,12 +30,12 @@ public class TradeConfirmEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeConfirmEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeConfirmEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // A missing body is tolerated; a present one is decoded and discarded.
-        if ( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] != null )
+        if ( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] != null )
         {
-            var body = ClientCommon.Body.DeserializeRaw<SEBTradeConfirmEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+            var body = ClientCommon.Body.DeserializeRaw<SEBTradeConfirmEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
         }
     }
 }

@@ -30,10 +30,10 @@ public class TradeDeleteInventoryEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeDeleteInventoryEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeDeleteInventoryEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // This always decodes without a null check, so the event must carry a body.
-        var body = ClientCommon.Body.DeserializeRaw<SEBTradeDeleteInventoryEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+        var body = ClientCommon.Body.DeserializeRaw<SEBTradeDeleteInventoryEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
         _controller.EventDeleteInventory( body );
     }

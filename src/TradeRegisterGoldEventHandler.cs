@@ -30,10 +30,10 @@ public class TradeRegisterGoldEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeRegisterGoldEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeRegisterGoldEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // The body is assumed present; a null parameter here is not checked.
-        var body = ClientCommon.Body.DeserializeRaw<SEBTradeRegisterGoldEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+        var body = ClientCommon.Body.DeserializeRaw<SEBTradeRegisterGoldEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
         _controller.EventTradeRegisterGold( body );
     }

@@ -30,10 +30,10 @@ public class TradeRegisterInventoryEventHandler : PhotonEventHandler
     //-----------------------------
     public override void OnHandleEvent( EventData eventData )
     {
-        Debug.Log( "TradeRegisterInventoryEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ExitGames.Client.Photon.ParameterCode.Body );
+        Debug.Log( "TradeRegisterInventoryEventHandler::OnHandleEvent : " + eventData.Code + " " + "ParameterCode.Body :: " + ClientCommon.ParameterCode.EventBody );
 
         // This is decoded without a null check, so the event must carry a body.
-        var body = ClientCommon.Body.DeserializeRaw<SEBTradeRegisterInventoryEventBody>( (byte[])eventData.Parameters[(byte)ExitGames.Client.Photon.ParameterCode.Body] );
+        var body = ClientCommon.Body.DeserializeRaw<SEBTradeRegisterInventoryEventBody>( (byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody] );
 
         _controller.EventTradeRegisterInventory( body );
     }

@@ -18,19 +18,19 @@ public class TradeRejectHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.TradeReject; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "tradeReject::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
 			// The body is decoded only to match the reply format. Nothing from it is passed on.
-			var ResponseBody = Body.DeserializeRaw<CommandBody.TradeRejectResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeRejectResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseTradeReject();
 		}

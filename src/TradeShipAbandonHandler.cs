@@ -18,7 +18,7 @@ public class TradeShipAbandonHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.TradeShipAbandon; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
@@ -30,9 +30,9 @@ public class TradeShipAbandonHandler : PhotonOperationHandler
 		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 		
 		if( null != ResponseBodyRaw
-		&& response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		&& response.ReturnCode == (int)ReturnCode.Success )
 		{
-			var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipAbandonResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeShipAbandonResponseBody>( ResponseBodyRaw );
 			
 			((InGame)this._controller.ControlledView).gameUI.UpdateAccountHero( ResponseBody.myAccountHero );	
 			// The hero is updated first so the exit and the fail popup show the new account

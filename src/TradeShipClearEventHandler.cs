@@ -12,7 +12,7 @@ public class TradeShipClearEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommon.ServerEventFixedCode.App; }
+        get { return 0; }
     }
     public override int? SubCode
     {
@@ -30,7 +30,7 @@ public class TradeShipClearEventHandler : PhotonEventHandler
         {
             // The event body arrives as raw bytes in the first application parameter.
             ClientCommon.ServerEventBody.SEBTradeShipClearEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipClearEventBody>
-                ((byte[])eventData.Parameters[(byte)PhotonParameterCode.ApplicationParameterStart]);
+                ((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
             // The main quest objective is marked complete only when its target continent is the
             // trade ship, and this is done before the controller handles the clear.

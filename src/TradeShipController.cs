@@ -38,13 +38,13 @@ public class TradeShipController : InGameController
 		#region Event Handler
 		OperationHandlers.Add((short)ClientCommandName.TradeShipAbandon, new TradeShipAbandonHandler(this));
 		OperationHandlers.Add((short)ClientCommandName.TradeShipEnter, new TradeShipEnterHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipClearEvent, new TradeShipClearEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipExitEvent, new TradeShipExitEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipFailEvent, new TradeShipFailEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipPointAcquisitionEvent, new TradeShipPointAcquisitionEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipRemoveAllMonsterEvent, new TradeShipRemoveAllMonsterEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipStartEvent, new TradeShipStartEventHandler(this));
-		EventSubCodeHandlers.Add((short)ServerEventName.TradeShipWaveStartEvent, new TradeShipWaveStartEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipClear, new TradeShipClearEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipExit, new TradeShipExitEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipFail, new TradeShipFailEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipPointAcquisition, new TradeShipPointAcquisitionEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipRemoveAllMonster, new TradeShipRemoveAllMonsterEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipStart, new TradeShipStartEventHandler(this));
+		EventSubCodeHandlers.Add((short)EventSubCode.TradeShipWaveStart, new TradeShipWaveStartEventHandler(this));
 		#endregion
 
 		// Marks the character as inside the trade ship with dungeon id 1, and uses Tradition as
@@ -471,7 +471,7 @@ public class TradeShipController : InGameController
 			{
 				if(TradeShipObjectHitMessageDic.ContainsKey(objectId) == false)
 				{
-					_view.gameUI.DisplayToastMessage(String.Format(Config.instance.Dic["A10_TXT_182"], RTL.Convert(attackerName, RTL.NumberFormat.US, false), targetName), 0, ToastPosition.Center2);
+					_view.gameUI.DisplayToastMessage(String.Format(Config.instance.Dic["A10_TXT_182"], RTL.Convert(attackerName, RTL.NumberFormat.English, false), targetName), 0, ToastPosition.Center2);
 					// Expiry is the current time plus the interval, for example 3600 s + 10 gives
 					// 3610 s.
 					double timing = (Config.instance.GameConfig.GetCurrentServerTime().TimeOfDay.TotalSeconds + tempObject.HitMessageDisplayInterval);

@@ -19,20 +19,20 @@ public class TradeShipEnterHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.TradeShipEnter; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "TradeShipEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
 			if( null != ResponseBodyRaw )
 			{
-				var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipEnterResponseBody>( ResponseBodyRaw );
+				var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeShipEnterResponseBody>( ResponseBodyRaw );
 
 				// Server time is estimated from the last synced server time plus the real time
 				// elapsed since then. For example, a sync at 100 s and now 160 s adds 60 seconds.

@@ -13,7 +13,7 @@ public class TradeShipExitEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommon.ServerEventFixedCode.App; }
+        get { return 0; }
     }
     public override int? SubCode
     {
@@ -30,7 +30,7 @@ public class TradeShipExitEventHandler : PhotonEventHandler
         {
             // The parameters are cast to a byte-keyed dictionary, and the first application
             // parameter holds the serialized body.
-            byte[] bytes = (byte[])((Dictionary<byte, object>)eventData.Parameters)[(byte)PhotonParameterCode.ApplicationParameterStart];
+            byte[] bytes = (byte[])((Dictionary<byte, object>)eventData.Parameters)[(byte)ClientCommon.ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBTradeShipExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipExitEventBody>(bytes);
 
             controller.ResponseTradeShipExit(body.continentId);

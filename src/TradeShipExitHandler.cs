@@ -18,21 +18,21 @@ public class TradeShipExitHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.TradeShipExit; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "TradeShipExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
 			// A success reply with no body is ignored, and the player stays in place.
 			if( null != ResponseBodyRaw )
 			{
-				var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipExitResponseBody>( ResponseBodyRaw );
+				var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeShipExitResponseBody>( ResponseBodyRaw );
 				
 				this._controller.ResponseTradeShipExit( ResponseBody.continentId );
 			}

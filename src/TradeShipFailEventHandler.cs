@@ -13,7 +13,7 @@ public class TradeShipFailEventHandler : PhotonEventHandler
 
     public override byte Code
     {
-        get { return (byte)ClientCommon.ServerEventFixedCode.App; }
+        get { return 0; }
     }
     public override int? SubCode
     {
@@ -30,7 +30,7 @@ public class TradeShipFailEventHandler : PhotonEventHandler
         {
             // The body is read from the first application parameter and deserialized before being
             // passed to the controller.
-            byte[] bytes = (byte[])((Dictionary<byte, object>)eventData.Parameters)[(byte)PhotonParameterCode.ApplicationParameterStart];
+            byte[] bytes = (byte[])((Dictionary<byte, object>)eventData.Parameters)[(byte)ClientCommon.ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBTradeShipFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipFailEventBody>
                 (bytes);
 

@@ -17,14 +17,14 @@ public class TradeShipInfoHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.TradeShipInfo; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "TradeShipInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
@@ -32,7 +32,7 @@ public class TradeShipInfoHandler : PhotonOperationHandler
 			// notice.
 			if( null != ResponseBodyRaw )
 			{
-				var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipInfoResponseBody>( ResponseBodyRaw );
+				var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeShipInfoResponseBody>( ResponseBodyRaw );
 				
 				this._controller.ResponseTradeShipInfo( ResponseBody );
 			}

@@ -31,12 +31,12 @@ public class TradeShipPointAcquisitionEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("TradeShipPointAcquisitionEventHandler :: " + eventData.Code);
-		TradeShipController controller = this.controller as TradeShipController;
+		TradeShipController controller = this.Controller as TradeShipController;
 		if(controller != null)
 		{
 			// The body is deserialized only when the controller is a TradeShipController; for any
 			// other controller the event is ignored.
-			ServerEventBody.SEBTradeShipPointAcquisitionEventBody body = (ServerEventBody.SEBTradeShipPointAcquisitionEventBody)ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeShipPointAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.Body]);
+			ClientCommon.ServerEventBody.SEBTradeShipPointAcquisitionEventBody body = (ClientCommon.ServerEventBody.SEBTradeShipPointAcquisitionEventBody)ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipPointAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveTradeShipPointAcquisitionEvent(body);
 		}
 	}

@@ -18,21 +18,21 @@ public class TradeShipReceiveAdditionalRewardHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.TradeShipReceiveAdditionalReward; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "TradeShipReceiveAdditionalRewardHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
 			// A missing body or a failure code changes nothing, and no error is shown.
 			if( null != ResponseBodyRaw )
 			{
-				var ResponseBody = Body.DeserializeRaw<CommandBody.TradeShipReceiveAdditionalRewardResponseBody>( ResponseBodyRaw );
+				var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeShipReceiveAdditionalRewardResponseBody>( ResponseBodyRaw );
 				
 				this._controller.ResponseTradeShipReceiveAdditionalReward( ResponseBody );
 			}

@@ -31,12 +31,12 @@ public class TradeShipRemoveAllMonsterEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("TradeShipRemoveAllMonsterEventHandler :: " + eventData.Code);
-		TradeShipController controller = this.controller as TradeShipController;
+		TradeShipController controller = this.Controller as TradeShipController;
 		if(controller != null)
 		{
 			// A missing Body parameter throws here, because the dictionary indexer and the byte[]
 			// cast are used without a check.
-			ServerEventBody.SEBTradeShipRemoveAllMonsterEventBody body = (ServerEventBody.SEBTradeShipRemoveAllMonsterEventBody)ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeShipRemoveAllMonsterEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.Body]);
+			ClientCommon.ServerEventBody.SEBTradeShipRemoveAllMonsterEventBody body = (ClientCommon.ServerEventBody.SEBTradeShipRemoveAllMonsterEventBody)ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipRemoveAllMonsterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveTradeShipRemoveAllMonsterEvent(body);
 		}
 	}

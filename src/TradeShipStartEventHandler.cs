@@ -30,10 +30,10 @@ public class TradeShipStartEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("TradeShipStartEventHandler :: " + eventData.Code);
-		TradeShipController controller = this.controller as TradeShipController;
+		TradeShipController controller = this.Controller as TradeShipController;
 		if(controller != null)
 		{
-			ServerEventBody.SEBTradeShipStartEventBody body = (ServerEventBody.SEBTradeShipStartEventBody)ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeShipStartEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.Body]);
+			ClientCommon.ServerEventBody.SEBTradeShipStartEventBody body = (ClientCommon.ServerEventBody.SEBTradeShipStartEventBody)ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveTradeShipStartEvent();
 			// Find returns null when no entry has ObjectType 7, so this increment throws in that
 			// case.

@@ -112,9 +112,9 @@ public class TradeShipUIControl : MonoBehaviour, IDungeonUI, IDungeonStart, IDun
 
 	public void DisplayDungeonClear(object eventBody)
 	{		
-		ServerEventBody.SEBTradeShipClearEventBody eventBodyClear;
-		if (eventBody is ServerEventBody.SEBTradeShipClearEventBody)
-			eventBodyClear = (ServerEventBody.SEBTradeShipClearEventBody)eventBody;
+		ClientCommon.ServerEventBody.SEBTradeShipClearEventBody eventBodyClear;
+		if (eventBody is ClientCommon.ServerEventBody.SEBTradeShipClearEventBody)
+			eventBodyClear = (ClientCommon.ServerEventBody.SEBTradeShipClearEventBody)eventBody;
 		else
 		{
 			print("EventBody is not TradeShip Clear EventBody");
@@ -207,9 +207,9 @@ public class TradeShipUIControl : MonoBehaviour, IDungeonUI, IDungeonStart, IDun
 
 	public void DisplayDungeonFail(object eventBody)
 	{
-		ServerEventBody.SEBTradeShipFailEventBody eventBodyFail;
-		if (eventBody is ServerEventBody.SEBTradeShipFailEventBody)
-			eventBodyFail = (ServerEventBody.SEBTradeShipFailEventBody)eventBody;
+		ClientCommon.ServerEventBody.SEBTradeShipFailEventBody eventBodyFail;
+		if (eventBody is ClientCommon.ServerEventBody.SEBTradeShipFailEventBody)
+			eventBodyFail = (ClientCommon.ServerEventBody.SEBTradeShipFailEventBody)eventBody;
 		else
 		{
 			print("EventBody is not TradeShip Fail EventBody");

@@ -31,12 +31,12 @@ public class TradeShipWaveStartEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		Debug.Log("TradeShipWaveStartEventHandler :: " + eventData.Code);
-		TradeShipController controller = this.controller as TradeShipController;
+		TradeShipController controller = this.Controller as TradeShipController;
 		if(controller != null)
 		{
 			// The body type is the step-start body even though the event is named wave start; the
 			// controller reads stepId from it.
-			ServerEventBody.SEBTradeShipStepStartEventBody body = (ServerEventBody.SEBTradeShipStepStartEventBody)ClientCommon.Body.DeserializeRaw<ServerEventBody.SEBTradeShipStepStartEventBody>((byte[])eventData.Parameters[(byte)ParameterKey.Body]);
+			ClientCommon.ServerEventBody.SEBTradeShipStepStartEventBody body = (ClientCommon.ServerEventBody.SEBTradeShipStepStartEventBody)ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTradeShipStepStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveTradeShipStepStartEvent(body);
 		}
 	}

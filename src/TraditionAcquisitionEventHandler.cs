@@ -14,7 +14,7 @@ public class TraditionAcquisitionEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective;}
+		get { return 0;}
 	}
 
 	public override int? SubCode
@@ -25,12 +25,12 @@ public class TraditionAcquisitionEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		// Nothing is deserialized or forwarded unless the controller is an InGameController.
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 
 		if (controller != null)
 		{
 			// The whole body is passed on unchanged, so the controller reads its fields itself.
-			SEBTraditionAcquisitionEventBody serverEventBody = Body.DeserializeRaw<SEBTraditionAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBTraditionAcquisitionEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBTraditionAcquisitionEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			controller.ReceiveTraditionAcquisitionEvent(serverEventBody);
 		}		

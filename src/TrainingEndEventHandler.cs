@@ -18,7 +18,7 @@ public class TrainingEndEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ServerEventCode.TrainingEnd; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -32,7 +32,7 @@ public class TrainingEndEventHandler : PhotonEventHandler
 		
 		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
 		// The body is decoded but not used. The controller call takes no arguments.
-		var EventBody = Body.DeserializeRaw<ServerEventBody.SEBTrainingEndEventBody>( EventBodyRaw );
+		var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTrainingEndEventBody>( EventBodyRaw );
 	
 		this._controller.EventTrainingEnd();
 	}

@@ -18,7 +18,7 @@ public class TrainingStartEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ServerEventCode.TrainingStart; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -32,7 +32,7 @@ public class TrainingStartEventHandler : PhotonEventHandler
 		
 		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
 		// The body is decoded but not used. The controller call takes no arguments.
-		var EventBody = Body.DeserializeRaw<ServerEventBody.SEBTrainingStartEventBody>( EventBodyRaw );
+		var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTrainingStartEventBody>( EventBodyRaw );
 
 		this._controller.EventTrainingStart();
 	}

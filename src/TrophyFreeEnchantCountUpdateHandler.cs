@@ -21,7 +21,7 @@ public class TrophyFreeEnchantCountUpdateHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ServerEventCode.TrophyFreeEnchantCountUpdate; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -37,7 +37,7 @@ public class TrophyFreeEnchantCountUpdateHandler : PhotonEventHandler
 		if( this._controller != null )
 		{
 			byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
-			var EventBody = Body.DeserializeRaw<ServerEventBody.SEBTrophyEnchantCountUpdate>( EventBodyRaw );
+			var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTrophyEnchantCountUpdate>( EventBodyRaw );
 
 			// Events for other heroes are ignored. Only the selected character's two trophy totals
 			// are overwritten.

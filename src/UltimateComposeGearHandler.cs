@@ -18,22 +18,22 @@ public class UltimateComposeGearHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UltimateComposeGear; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UltimateComposeGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGearComposeResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UltimateGearComposeResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseUltimateComposeGear( ResponseBody );
 		}
-		else if( response.ReturnCode == (int)ActionCommandResultCode.SmithError_NotEnoughGold )
+		else if( response.ReturnCode == (int)ReturnCode.SmithError_NotEnoughGold )
 		{
 			// Code 99 is the same argument every smith handler passes for the not-enough-gold
 			// case.

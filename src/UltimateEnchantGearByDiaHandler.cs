@@ -18,28 +18,28 @@ public class UltimateEnchantGearByDiaHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UltimateGearEnchantByDia; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UltimateEnchantGearByDiaHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGearEnchantByDiaResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UltimateGearEnchantByDiaResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseUltimateGearEnchant( ResponseBody );
 		}
-		else if(response.ReturnCode == (int)ActionCommandResultCode.SmithError_NotEnoughGold)
+		else if(response.ReturnCode == (int)ReturnCode.SmithError_NotEnoughGold)
 		{
 			// Code 99 is the same argument every smith handler passes for the not-enough-gold
 			// case.
 			this._controller.TradeExceptionMessage(99);
 		}
-		else if( response.ReturnCode == (int)ActionCommandResultCode.UltimateGear_NoMoreEnchantMoreThanFreeEnchant )
+		else if( response.ReturnCode == (int)ReturnCode.UltimateGear_NoMoreEnchantMoreThanFreeEnchant )
 		{
 			this._controller.UltimateEnchantFailMessage();
 		}

@@ -18,20 +18,20 @@ public class UltimateGearEnchantResultSaveHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UltimateGearEnchantResultSave; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UltimateGearEnchantResultSaveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
 			// The body is decoded without a null check, so a success reply is expected to carry a
 			// body.
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGearEnchantResultSaveResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UltimateGearEnchantResultSaveResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseUltimateGearEnchantResultSave( ResponseBody );
 		}

@@ -18,29 +18,29 @@ public class UltimateGearNormalEnchantHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UltimateGearNormalEnchant; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UltimateGearNormalEnchantHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGearNormalEnchantResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UltimateGearNormalEnchantResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseUltimateGearNormalEnchant( ResponseBody );
 
 			// Find returns null if no entry has the gear enchant type. The increment on the next
 			// line would then throw.
-			var targetEntry = Config.instance.DailyActiveEntryList.Find( (a) => { return a.ObjectType == (int)DailyActiveValueCountingObjectType.Enchant_Gear; } );
+			var targetEntry = Config.instance.DailyActiveEntryList.Find( (a) => { return a.ObjectType == (int)DailyActiveObjectType.TRY_ENCHANT_GEAR; } );
 			// The local daily count goes up by one per successful reply, so the server reply is
 			// not needed to refresh it.
 			targetEntry.CurrentObjectCount++;
 		}
-		else if( response.ReturnCode == (int)ActionCommandResultCode.SmithError_NotEnoughGold )
+		else if( response.ReturnCode == (int)ReturnCode.SmithError_NotEnoughGold )
 		{
 			this._controller.TradeExceptionMessage(99);
 		}

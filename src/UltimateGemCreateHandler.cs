@@ -18,18 +18,18 @@ public class UltimateGemCreateHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UltimateGemCreate; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UltimateGemCreateHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UltimateGemCreateResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UltimateGemCreateResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseGemCreate( ResponseBody );
 		}

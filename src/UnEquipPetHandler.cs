@@ -18,20 +18,20 @@ public class UnEquipPetHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.EquipPetUnequip; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UnEquipPetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
 			
 			// The body is decoded without a null check, so a success reply is expected to carry a
 			// body.
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UnequipPetResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UnequipPetResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseUnEquipPet( ResponseBody );
 		}

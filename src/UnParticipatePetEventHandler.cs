@@ -18,7 +18,7 @@ public class UnParticipatePetEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ServerEventCode.UnParticipatePet; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -30,7 +30,7 @@ public class UnParticipatePetEventHandler : PhotonEventHandler
 	{
 		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
 		// The decoded body is passed on to the controller whole.
-		var EventBody = Body.DeserializeRaw<ServerEventBody.SEBUnParticipatePetEventBody>( EventBodyRaw );
+		var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBUnParticipatePetEventBody>( EventBodyRaw );
 	
 		this._controller.EventUnParticipatePet( EventBody );
 	}

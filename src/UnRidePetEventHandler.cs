@@ -12,7 +12,7 @@ public class UnRidePetEventHandler : PhotonEventHandler
 
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective; }
+		get { return 0; }
 	}
 
 	public override int? SubCode
@@ -23,11 +23,11 @@ public class UnRidePetEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		// A controller of another type drops the event before the body is read.
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 
 		if (controller != null)
 		{
-			SEBUnRidePetEventBody serverEventBody = Body.DeserializeRaw<SEBUnRidePetEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBUnRidePetEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBUnRidePetEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			controller.ReceiveUnRidePetEvent(serverEventBody);
 		}
 	}

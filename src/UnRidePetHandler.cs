@@ -15,7 +15,7 @@ public class UnRidePetHandler : PhotonOperationHandler
 	
 	public override byte Code
 	{
-		get { return (byte)OperationCode.Objective;}
+		get { return 0;}
 	}
 
 	public override void OnHandleResponse(OperationResponse response)
@@ -23,9 +23,9 @@ public class UnRidePetHandler : PhotonOperationHandler
 		Debug.Log("UnRidePet::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Only success reaches the controller; failures are logged above and otherwise ignored, so
 		// the client keeps its current mount state.
-		if (response.ReturnCode == (short)ReturnCode.Success )
+		if (response.ReturnCode == (short)ClientCommon.ReturnCode.Success )
 		{
-			UnRidePetResponseBody responseBody = Body.DeserializeRaw<UnRidePetResponseBody>((byte[])response.Parameters[(byte)ClientCommon.Parameter.ResponseBody]);
+			UnRidePetResponseBody responseBody = ClientCommon.Body.DeserializeRaw<UnRidePetResponseBody>((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 			_controller.ReceiveUnRidePet(responseBody);
 		}
 		else

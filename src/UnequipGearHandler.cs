@@ -18,7 +18,7 @@ public class UnequipGearHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.GearUnequip; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
@@ -26,14 +26,14 @@ public class UnequipGearHandler : PhotonOperationHandler
 		Debug.Log( "UnequipGearHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 		
 		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
-		var ResponseBody = Body.DeserializeRaw<CommandBody.UnequipGearResponseBody>( ResponseBodyRaw );
+		var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UnequipGearResponseBody>( ResponseBodyRaw );
 
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			// Only the freed inventory slot number is passed from the body.
 			this._controller.ResponseUnequipGear( ResponseBody.inventorySlotNo );
 		}
-		else if ( response.ReturnCode == (int)ActionCommandResultCode.ExpiredByManagedServer )
+		else if ( response.ReturnCode == (int)ReturnCode.ExpiredByManagedServer )
 		{
 			this._controller._view.DisplayToastMessage(Config.instance.Dic[MessageCollectionKeyString.A22_TXT_039], 0, ToastPosition.Center);
 		}

@@ -14,7 +14,7 @@ public class UnequipRegionGearEventHandler : PhotonEventHandler
 	
 	public override byte Code
 	{
-		get { return (byte)EventCode.Objective;}
+		get { return 0;}
 	}
 
 	public override int? SubCode
@@ -24,10 +24,10 @@ public class UnequipRegionGearEventHandler : PhotonEventHandler
 
 	public override void OnHandleEvent(EventData eventData)
 	{
-		InGameController controller = _controller as InGameController;
+		InGameController controller = this.Controller as InGameController;
 		if( controller != null )
 		{
-			SEBUnequipGearEventBody serverEventBody = Body.DeserializeRaw<SEBUnequipGearEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.Parameter.EventBody]);
+			SEBUnequipGearEventBody serverEventBody = ClientCommon.Body.DeserializeRaw<SEBUnequipGearEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 
 			// Move speed is passed along with the slot id, so the hero's speed is updated when the
 			// gear comes off.

@@ -18,7 +18,7 @@ public class UseAtonePotionHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UseAtonePotion; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
@@ -26,14 +26,14 @@ public class UseAtonePotionHandler : PhotonOperationHandler
 		Debug.Log( "UseAtonePotionHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 
 		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
-		var ResponseBody = Body.DeserializeRaw<CommandBody.UseAtonePotionResponseBody>( ResponseBodyRaw );
+		var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UseAtonePotionResponseBody>( ResponseBodyRaw );
 
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			// On success the whole decoded body goes to the controller.
 			this._controller.ResponseUseAtonePotion( ResponseBody );
 		}
-		else if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.ExpiredByManagedServer )
+		else if( response.ReturnCode == (int)ReturnCode.ExpiredByManagedServer )
 		{
 			this._controller._view.DisplayToastMessage(Config.instance.Dic[MessageCollectionKeyString.A22_TXT_039], 0, ToastPosition.Center);
 		}

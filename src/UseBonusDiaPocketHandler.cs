@@ -18,7 +18,7 @@ public class UseBonusDiaPocketHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UseBonusDiaPocket; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
@@ -26,14 +26,14 @@ public class UseBonusDiaPocketHandler : PhotonOperationHandler
 		Debug.Log( "UseBonusDiaPocketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 
 		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
-		var ResponseBody = Body.DeserializeRaw<CommandBody.UseBonusDiaPocketResponseBody>( ResponseBodyRaw );
+		var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UseBonusDiaPocketResponseBody>( ResponseBodyRaw );
 
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			// On success the whole decoded body goes to the controller.
 			this._controller.ResponseUseBonusDiaPocket( ResponseBody );
 		}
-		else if( response.ReturnCode == (int)ActionCommandResultCode.ExpiredByManagedServer )
+		else if( response.ReturnCode == (int)ReturnCode.ExpiredByManagedServer )
 		{
 			this._controller._view.DisplayToastMessage(Config.instance.Dic[MessageCollectionKeyString.A22_TXT_039], 0, ToastPosition.Center);	
 		}

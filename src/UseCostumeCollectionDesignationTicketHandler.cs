@@ -18,21 +18,21 @@ public class UseCostumeCollectionDesignationTicketHandler : PhotonOperationHandl
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UseCostumeCollectionDesignationTicket; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
 	{
 		Debug.Log( "UseCostumeCollectionDesignationTicketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
-			var ResponseBody = Body.DeserializeRaw<CommandBody.UseCostumeCollectionDesignationTicketResponseBody>( ResponseBodyRaw );
+			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UseCostumeCollectionDesignationTicketResponseBody>( ResponseBodyRaw );
 
 			this._controller.ResponseUseCostumeCollectionDesignationTicket( ResponseBody );
 		}
-		else if ( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.CannotTakenOffCostumeByManagedServer )
+		else if ( response.ReturnCode == (int)ReturnCode.CannotTakenOffCostumeByManagedServer )
 		{
 			this._controller._view.DisplayToastMessage(Config.instance.Dic[MessageCollectionKeyString.A19_TXT_060], 0, ToastPosition.Center);	
 		}

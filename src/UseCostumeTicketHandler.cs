@@ -18,7 +18,7 @@ public class UseCostumeTicketHandler : PhotonOperationHandler
 
 	public override byte Code
 	{
-		get { return (byte)ClientCommon.ActionCode.UseCostumeTicket; }
+		get { return 0; }
 	}
 	
 	public override void OnHandleResponse( ExitGames.Client.Photon.OperationResponse response )
@@ -26,10 +26,10 @@ public class UseCostumeTicketHandler : PhotonOperationHandler
 		Debug.Log( "UseCostumeTicketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 
 		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
-		var ResponseBody = Body.DeserializeRaw<CommandBody.UseCostumeTicketResponseBody>( ResponseBodyRaw );
+		var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UseCostumeTicketResponseBody>( ResponseBodyRaw );
 
 		// Only success leads to any action, and failure codes show no notice.
-		if( response.ReturnCode == (int)ClientCommon.ActionCommandResultCode.Success )
+		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
 			this._controller.ResponseUseCostumeTicket( ResponseBody );
 		}

@@ -1,0 +1,9 @@
+namespace ClientCommon.ClientEventBody
+{
+	public class CEBHeroBeginSkillEventBody : Body
+	{
+		public bool isAutoBattle;
+		public int attackerId;
+		public int skillId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AbyssTowerChallengeCommandBody : Body
+	{
+		public int targetFloor;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class AbyssTowerExitResponseBody : Body
+	{
+		public int hp;
+		public int continentId;
+	}
+}

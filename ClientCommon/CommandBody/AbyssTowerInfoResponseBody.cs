@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AbyssTowerInfoResponseBody : Body
+	{
+		public int topRankingFloor;
+	}
+}

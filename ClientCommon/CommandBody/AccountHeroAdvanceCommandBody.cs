@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccountHeroAdvanceCommandBody : Body
+	{
+		public int advanceHeroId;
+	}
+}

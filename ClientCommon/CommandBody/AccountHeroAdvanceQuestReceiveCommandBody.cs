@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccountHeroAdvanceQuestReceiveCommandBody : Body
+	{
+		public int advanceQuestId;
+	}
+}

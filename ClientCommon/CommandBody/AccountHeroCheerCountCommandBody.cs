@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccountHeroCheerCountCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccountHeroCheerCountResponseBody : Body
+	{
+		public int receivedCheerCount;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccountHeroInfoCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,14 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class AccountHeroInfoResponseBody : Body
+	{
+		public PDAccountHero accountHeroInfo;
+		public int vipLevel;
+		public int friendType;
+		public int friendCount;
+		public int blockCount;
+		public int enemyCount;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccumulateChargeRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

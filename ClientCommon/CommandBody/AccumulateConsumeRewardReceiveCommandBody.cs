@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccumulateConsumeRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AccumulateLoginGetRewardCommandBody : Body
+	{
+		public int loginCount;
+	}
+}

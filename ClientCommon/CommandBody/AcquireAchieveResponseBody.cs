@@ -1,0 +1,9 @@
+namespace ClientCommon.CommandBody
+{
+	public class AcquireAchieveResponseBody : Body
+	{
+		public int achieveId;
+		public string achieveTitleKey;
+		public int achievePoint;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class AcquireConstellationStepResponseBody : Body
+	{
+		public int dia;
+		public int ownDia;
+	}
+}

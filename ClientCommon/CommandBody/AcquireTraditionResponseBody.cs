@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class AcquireTraditionResponseBody : Body
+	{
+		public int vipLevel;
+		public PDAccountHero accountHero;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AcquireVipLevelRewardCommandBody : Body
+	{
+		public int vipLevel;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ActualTrainingEnterCommandBody : Body
+	{
+		public int turn;
+	}
+}

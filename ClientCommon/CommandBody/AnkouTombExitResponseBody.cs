@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AnkouTombExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

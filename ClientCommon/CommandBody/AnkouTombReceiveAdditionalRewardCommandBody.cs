@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class AnkouTombReceiveAdditionalRewardCommandBody : Body
+	{
+		public int rewardExpType;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.CommandBody
+{
+	public class ArenaAbandonResponseBody : Body
+	{
+		public int point;
+		public long rewardExp;
+		public int rewardAchievePoint;
+		public int continentId;
+	}
+}

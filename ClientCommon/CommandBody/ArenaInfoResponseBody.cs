@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ArenaInfoResponseBody : Body
+	{
+		public int memberCount;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ArrangePetInventoryResponseBody : Body
+	{
+		public int[] petInventorySlots;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ArrangePickPetWarehouseResponseBody : Body
+	{
+		public int[] pickPetWarehouseSlots;
+	}
+}

@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class BattlePowerRankingsResponseBody : Body
+	{
+		public PDBattlePowerRanking[] battlePowerRankings;
+		public PDRankingEquippedGear[] rankingEquippedGear;
+	}
+}

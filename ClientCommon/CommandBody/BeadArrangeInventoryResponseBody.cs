@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadArrangeInventoryResponseBody : Body
+	{
+		public int[] accountHeroBeadIds;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class BeadEnchantCommandBody : Body
+	{
+		public Guid beadId;
+		public Guid[] materialBeadIds;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadEquipCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadEquipResponseBody : Body
+	{
+		public int socketId;
+	}
+}

@@ -1,0 +1,11 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class BeadMakeDozenResponseBody : Body
+	{
+		public long beadPowder;
+		public int NextBeadMakeStepId;
+		public PDAccountHeroBead[] accountHeroBeads;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadMakeStepChangeResponseBody : Body
+	{
+		public int dia;
+		public int beadMakeStepId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadSocketExtendCommandBody : Body
+	{
+		public int socketId;
+	}
+}

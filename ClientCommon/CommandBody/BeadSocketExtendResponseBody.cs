@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadSocketExtendResponseBody : Body
+	{
+		public int dia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadUnEquipCommandBody : Body
+	{
+		public int socketId;
+	}
+}

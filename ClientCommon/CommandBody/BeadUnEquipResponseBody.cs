@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BeadUnEquipResponseBody : Body
+	{
+		public int slotNo;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BossSlayerEventRewardReceiveCommandBody : Body
+	{
+		public int ranking;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class BuyLimitedProductCommandBody : Body
+	{
+		public int productId;
+	}
+}

@@ -1,0 +1,13 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class BuyMarketProductResponseBody : Body
+	{
+		public PDInventorySlot[] changedInventorySlots;
+		public PDAccountHeroGearEx accountHeroGear;
+		public PDAccountHeroPetEx accountHeroPet;
+		public int dia;
+		public long gold;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ChangeHeroCommandBody : Body
+	{
+		public int targetAccountHeroId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ChargeMasterEventRewardReceiveCommandBody : Body
+	{
+		public int ranking;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CompleteLandingResponseBody : Body
+	{
+		public bool realMoveSpeed;
+	}
+}

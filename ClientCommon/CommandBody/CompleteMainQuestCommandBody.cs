@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CompleteMainQuestCommandBody : Body
+	{
+		public int mainQuestId;
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class CompleteMainQuestResponseBody : Body
+	{
+		public PDAccountHeroGearEx[] rewardGears;
+		public DateTime date;
+		public PDInventorySlot[] changedInventorySlots;
+		public PDAccountHeroPetEx rewardPet;
+		public int mountTier;
+		public long mountTierExp;
+		public int mountLevel;
+		public long mountLevelExp;
+		public PDAccountHeroDailyQuest dailyQuest;
+		public PDSuppressionQuest suppressionQuest;
+		public PDMainQuest nextMainQuest;
+		public PDAccountHero accountHero;
+	}
+}

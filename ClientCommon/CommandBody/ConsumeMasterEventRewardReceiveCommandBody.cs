@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ConsumeMasterEventRewardReceiveCommandBody : Body
+	{
+		public int ranking;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ContinentBossInfoCommandBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ContinuationChargeRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

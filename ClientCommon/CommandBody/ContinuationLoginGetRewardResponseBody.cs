@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class ContinuationLoginGetRewardResponseBody : Body
+	{
+		public int[] rewardNos;
+		public PDInventorySlot[] changedInventorySlots;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeDisassembleCommandBody : Body
+	{
+		public int id;
+	}
+}

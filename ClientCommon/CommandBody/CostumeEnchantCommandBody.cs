@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeEnchantCommandBody : Body
+	{
+		public int id;
+	}
+}

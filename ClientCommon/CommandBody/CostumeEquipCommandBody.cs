@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeEquipCommandBody : Body
+	{
+		public int id;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeEquipResponseBody : Body
+	{
+		public bool visible;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeProductBuyCommandBody : Body
+	{
+		public int masterId;
+		public int productId;
+	}
+}

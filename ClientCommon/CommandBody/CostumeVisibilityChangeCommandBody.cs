@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CostumeVisibilityChangeCommandBody : Body
+	{
+		public bool visible;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CounterAttackTraceTargetSettingCommandBody : Body
+	{
+		public int targetId;
+	}
+}

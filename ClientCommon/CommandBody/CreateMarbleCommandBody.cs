@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CreateMarbleCommandBody : Body
+	{
+		public bool ownFirstUse;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CreateShiningOrichalcumCommandBody : Body
+	{
+		public bool ownFirstUse;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CursedDockAbandonResponseBody : Body
+	{
+		public int continentId;
+	}
+}

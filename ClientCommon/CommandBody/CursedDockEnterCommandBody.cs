@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CursedDockEnterCommandBody : Body
+	{
+		public long instanceId;
+	}
+}

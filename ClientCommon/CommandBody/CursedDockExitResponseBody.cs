@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class CursedDockExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,12 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class CursedDockRewardPickResponseBody : Body
+	{
+		public PDInventorySlot[] changedInventorySlots;
+		public int dia;
+		public int pickedPickEntryId;
+		public PDAccountHeroGearEx rewardGear;
+	}
+}

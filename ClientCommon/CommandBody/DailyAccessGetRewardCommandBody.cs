@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DailyAccessGetRewardCommandBody : Body
+	{
+		public int accessTime;
+	}
+}

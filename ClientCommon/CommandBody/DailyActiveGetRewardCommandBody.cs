@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DailyActiveGetRewardCommandBody : Body
+	{
+		public int rewardNo;
+	}
+}

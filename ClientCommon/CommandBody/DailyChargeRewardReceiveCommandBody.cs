@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DailyChargeRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

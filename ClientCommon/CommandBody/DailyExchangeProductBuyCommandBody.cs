@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DailyExchangeProductBuyCommandBody : Body
+	{
+		public int productId;
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class DailyExchangeProductBuyCountListResponseBody : Body
+	{
+		public DateTime date;
+		public PDDailyExchangeProductBuyCount[] dailyExchangeProductBuyCounts;
+	}
+}

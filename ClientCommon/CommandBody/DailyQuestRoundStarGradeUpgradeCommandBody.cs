@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class DailyQuestRoundStarGradeUpgradeCommandBody : Body
+	{
+		public DateTime date;
+		public int roundNo;
+	}
+}

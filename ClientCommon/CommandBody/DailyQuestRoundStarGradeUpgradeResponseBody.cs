@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DailyQuestRoundStarGradeUpgradeResponseBody : Body
+	{
+		public int ownGold;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class Day30DiaRewardReceiveCommandBody : Body
+	{
+		public int receiveDays;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class Day30RewardReceiveCommandBody : Body
+	{
+		public int receiveDays;
+	}
+}

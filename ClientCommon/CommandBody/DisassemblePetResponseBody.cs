@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DisassemblePetResponseBody : Body
+	{
+		public int heart;
+	}
+}

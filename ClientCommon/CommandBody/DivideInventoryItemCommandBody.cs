@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class DivideInventoryItemCommandBody : Body
+	{
+		public int inventorySlotNo;
+		public int divideCount;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DivideInventoryItemResponseBody : Body
+	{
+		public int newInventorySlotNo;
+	}
+}

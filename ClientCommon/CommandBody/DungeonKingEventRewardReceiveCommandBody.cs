@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class DungeonKingEventRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

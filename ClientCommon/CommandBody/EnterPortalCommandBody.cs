@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class EnterPortalCommandBody : Body
+	{
+		public int portalId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class EquipGearResponseBody : Body
+	{
+		public int[] placedInventorySlots;
+	}
+}

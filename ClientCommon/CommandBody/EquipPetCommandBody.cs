@@ -1,0 +1,9 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class EquipPetCommandBody : Body
+	{
+		public Guid accountHeroPetId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class EquipPetResponseBody : Body
+	{
+		public int placedPetSlotId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class EssenceExchangeContinentInitCommandBody : Body
+	{
+		public int continentId;
+	}
+}

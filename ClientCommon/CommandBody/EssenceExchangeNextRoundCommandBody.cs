@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class EssenceExchangeNextRoundCommandBody : Body
+	{
+		public int continentId;
+	}
+}

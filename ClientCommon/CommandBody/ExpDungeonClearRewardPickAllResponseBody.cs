@@ -1,0 +1,11 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class ExpDungeonClearRewardPickAllResponseBody : Body
+	{
+		public PDInventorySlot[] changedInventorySlots;
+		public int dia;
+		public PDAccountHeroGearEx[] rewardGears;
+	}
+}

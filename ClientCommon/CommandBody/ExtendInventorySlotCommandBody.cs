@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ExtendInventorySlotCommandBody : Body
+	{
+		public int extendInventorySlotNo;
+	}
+}

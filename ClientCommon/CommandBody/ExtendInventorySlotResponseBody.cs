@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ExtendInventorySlotResponseBody : Body
+	{
+		public int dia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ExtendWarehouseSlotCommandBody : Body
+	{
+		public int extendWarehouseSlotNo;
+	}
+}

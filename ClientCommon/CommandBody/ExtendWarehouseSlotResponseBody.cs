@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ExtendWarehouseSlotResponseBody : Body
+	{
+		public int dia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class FallenCityEnterCommandBody : Body
+	{
+		public long instanceId;
+	}
+}

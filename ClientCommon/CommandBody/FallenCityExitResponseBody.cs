@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class FallenCityExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

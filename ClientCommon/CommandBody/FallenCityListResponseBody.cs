@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class FallenCityListResponseBody : Body
+	{
+		public PDPartyDungeonListItem[] items;
+		public bool abnormalPlayRewarded;
+	}
+}

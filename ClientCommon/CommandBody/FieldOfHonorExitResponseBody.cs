@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class FieldOfHonorExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class FieldOfHonorRankingsResponseBody : Body
+	{
+		public PDFieldOfHonorRanking[] fieldOfHonorRankings;
+		public PDRankingEquippedGear[] rankingEquippedGears;
+	}
+}

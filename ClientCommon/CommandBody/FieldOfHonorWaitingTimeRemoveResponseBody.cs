@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class FieldOfHonorWaitingTimeRemoveResponseBody : Body
+	{
+		public int dia;
+	}
+}

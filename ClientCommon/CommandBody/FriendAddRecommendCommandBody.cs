@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class FriendAddRecommendCommandBody : Body
+	{
+		public int[] friendAccountHeroIds;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class FriendAddToNameCommandBody : Body
+	{
+		public string name;
+		public int type;
+	}
+}

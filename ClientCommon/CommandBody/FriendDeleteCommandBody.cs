@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class FriendDeleteCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

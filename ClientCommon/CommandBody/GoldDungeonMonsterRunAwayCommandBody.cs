@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GoldDungeonMonsterRunAwayCommandBody : Body
+	{
+		public long monsterInstanceId;
+	}
+}

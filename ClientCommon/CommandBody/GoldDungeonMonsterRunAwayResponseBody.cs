@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GoldDungeonMonsterRunAwayResponseBody : Body
+	{
+		public long monsterInstanceId;
+	}
+}

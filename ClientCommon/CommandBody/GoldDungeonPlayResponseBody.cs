@@ -1,0 +1,11 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class GoldDungeonPlayResponseBody : Body
+	{
+		public DateTime date;
+		public PDAccountHero myAccountHero;
+	}
+}

@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class GoldRankingsResponseBody : Body
+	{
+		public PDGoldRanking[] goldRankings;
+		public PDRankingEquippedGear[] rankingEquippedGear;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class GouthanMineExitResponseBody : Body
+	{
+		public int continentId;
+		public int hp;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GouthanMineMiningCompleteCommandBody : Body
+	{
+		public long mineralInstanceId;
+	}
+}

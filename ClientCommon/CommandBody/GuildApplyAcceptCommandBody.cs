@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildApplyAcceptCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

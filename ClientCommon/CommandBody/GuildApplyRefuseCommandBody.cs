@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildApplyRefuseCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

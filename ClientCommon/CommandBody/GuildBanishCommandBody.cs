@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildBanishCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,20 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildBattlefieldAbandonResponseBody : Body
+	{
+		public int hp;
+		public long exp;
+		public int famePoint;
+		public long magicPowder;
+		public int level;
+		public int statAgility;
+		public int statIntelligence;
+		public int statPoint;
+		public int statStamina;
+		public int statStrength;
+		public int continentId;
+		public int point;
+		public long rewardExp;
+		public long rewardMagicPowder;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildBattlefieldExitResponseBody : Body
+	{
+		public int hp;
+		public int continentId;
+	}
+}

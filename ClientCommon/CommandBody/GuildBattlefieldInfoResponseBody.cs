@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildBattlefieldInfoResponseBody : Body
+	{
+		public int memberCount;
+		public int campMemberCount;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildChangeMemberGradeCommandBody : Body
+	{
+		public int accountHeroId;
+		public int guildMemberGrade;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDisbandResponseBody : Body
+	{
+		public float disbandRemainingTime;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDonationUnOwnGoldCommandBody : Body
+	{
+		public int count;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDonationWaterOfLifeCommandBody : Body
+	{
+		public int count;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDungeonEnterCommandBody : Body
+	{
+		public long instanceId;
+	}
+}

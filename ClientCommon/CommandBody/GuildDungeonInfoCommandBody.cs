@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDungeonInfoCommandBody : Body
+	{
+		public int dungeonId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildDungeonListResponseBody : Body
+	{
+		public int currentDungeonId;
+	}
+}

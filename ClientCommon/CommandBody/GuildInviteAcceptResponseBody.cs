@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteAcceptResponseBody : Body
+	{
+		public float guildBattlefieldWinnerBuffRemainingTime;
+	}
+}

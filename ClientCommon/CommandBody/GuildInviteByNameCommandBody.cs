@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteByNameCommandBody : Body
+	{
+		public string accountHeroName;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildInviteCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

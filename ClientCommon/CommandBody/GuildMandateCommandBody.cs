@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildMandateCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

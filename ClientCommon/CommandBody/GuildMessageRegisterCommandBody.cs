@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildMessageRegisterCommandBody : Body
+	{
+		public string message;
+	}
+}

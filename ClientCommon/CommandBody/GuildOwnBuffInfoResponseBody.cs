@@ -1,0 +1,11 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class GuildOwnBuffInfoResponseBody : Body
+	{
+		public PDGuildOwnBuff[] guildOwnBuffs;
+		public long guildUnOwnGold;
+		public int guildWaterOfLife;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildOwnBuffLevelUpCommandBody : Body
+	{
+		public int buffId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildOwnBuffReceiveResponseBody : Body
+	{
+		public int level;
+		public float remainingTime;
+	}
+}

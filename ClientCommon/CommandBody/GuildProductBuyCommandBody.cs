@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildProductBuyCommandBody : Body
+	{
+		public int productId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildRequestGuildListCommandBody : Body
+	{
+		public bool isOnlyAutoJoinGuild;
+	}
+}

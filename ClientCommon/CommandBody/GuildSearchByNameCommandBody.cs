@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildSearchByNameCommandBody : Body
+	{
+		public string guildName;
+	}
+}

@@ -1,0 +1,13 @@
+namespace ClientCommon.CommandBody
+{
+	public class GuildSearchByNameResponseBody : Body
+	{
+		public int id;
+		public long battlePower;
+		public int level;
+		public int masterId;
+		public string masterName;
+		public int memberCount;
+		public string name;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class HeroLevelGetRewardCommandBody : Body
+	{
+		public int rewardNo;
+	}
+}

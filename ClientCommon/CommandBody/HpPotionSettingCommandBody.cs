@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class HpPotionSettingCommandBody : Body
+	{
+		public int manualHpPotionId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class IdentifyGearCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

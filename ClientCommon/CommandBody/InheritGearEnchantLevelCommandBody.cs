@@ -1,0 +1,11 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class InheritGearEnchantLevelCommandBody : Body
+	{
+		public Guid extractionGearId;
+		public Guid inheritGearId;
+		public bool ownFirstUse;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LastTaskRewardDiaAccomplishedCommandBody : Body
+	{
+		public int[] entryIds;
+	}
+}

@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class LastTaskRewardDiaAccomplishedResponseBody : Body
+	{
+		public int dia;
+		public PDAccountHero accountHero;
+	}
+}

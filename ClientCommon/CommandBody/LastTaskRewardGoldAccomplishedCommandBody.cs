@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LastTaskRewardGoldAccomplishedCommandBody : Body
+	{
+		public int[] entryIds;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpMasterEventEntryRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

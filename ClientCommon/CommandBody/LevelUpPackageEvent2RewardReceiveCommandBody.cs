@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpPackageEvent2RewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

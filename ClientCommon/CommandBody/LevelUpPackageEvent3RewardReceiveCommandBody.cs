@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpPackageEvent3RewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

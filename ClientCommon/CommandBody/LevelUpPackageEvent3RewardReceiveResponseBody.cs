@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpPackageEvent3RewardReceiveResponseBody : Body
+	{
+		public int dia;
+		public int ownDia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpPackageEventRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpPackageEventRewardReceiveResponseBody : Body
+	{
+		public int dia;
+		public int ownDia;
+	}
+}

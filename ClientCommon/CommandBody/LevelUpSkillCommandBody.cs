@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LevelUpSkillCommandBody : Body
+	{
+		public int targetSkillId;
+	}
+}

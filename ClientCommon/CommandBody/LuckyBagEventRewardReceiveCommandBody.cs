@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class LuckyBagEventRewardReceiveCommandBody : Body
+	{
+		public int entryId;
+	}
+}

@@ -1,0 +1,11 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class LuckyBagEventRewardReceiveResponseBody : Body
+	{
+		public int fullMoonBuffId;
+		public float fullMonnBuffRemainingTime;
+		public PDInventorySlot[] changedInventorySlots;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MagicPowderExchangeProductBuyCommandBody : Body
+	{
+		public int productId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MoneyBuffUseCommandBody : Body
+	{
+		public int buffId;
+	}
+}

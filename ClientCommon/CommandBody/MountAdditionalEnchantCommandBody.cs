@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MountAdditionalEnchantCommandBody : Body
+	{
+		public int enchantId;
+	}
+}

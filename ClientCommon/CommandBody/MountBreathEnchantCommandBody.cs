@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MountBreathEnchantCommandBody : Body
+	{
+		public int breathId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MountBreathEvolveCommandBody : Body
+	{
+		public int breathId;
+	}
+}

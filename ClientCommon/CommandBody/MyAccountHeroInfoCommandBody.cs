@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MyAccountHeroInfoCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

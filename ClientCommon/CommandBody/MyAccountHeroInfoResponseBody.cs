@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class MyAccountHeroInfoResponseBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class NewServerEventActivateResponseBody : Body
+	{
+		public DateTime? startDate;
+		public DateTime endDate;
+		public int activateVipLevel;
+	}
+}

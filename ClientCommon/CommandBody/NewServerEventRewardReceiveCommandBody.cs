@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class NewServerEventRewardReceiveCommandBody : Body
+	{
+		public int day;
+	}
+}

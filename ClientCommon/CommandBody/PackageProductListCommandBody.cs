@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PackageProductListCommandBody : Body
+	{
+		public int storeType;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ParticipatePetCommandBody : Body
+	{
+		public int placedPetSlotId;
+	}
+}

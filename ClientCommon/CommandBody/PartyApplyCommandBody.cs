@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyApplyCommandBody : Body
+	{
+		public long instanceId;
+	}
+}

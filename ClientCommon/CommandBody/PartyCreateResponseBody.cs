@@ -1,0 +1,9 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyCreateResponseBody : Body
+	{
+		public long instanceId;
+		public bool autoAccept;
+		public int distributionType;
+	}
+}

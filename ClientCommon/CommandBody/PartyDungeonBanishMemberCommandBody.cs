@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyDungeonBanishMemberCommandBody : Body
+	{
+		public int targetMemberId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyDungeonChangeMasterCommandBody : Body
+	{
+		public int targetMemberId;
+	}
+}

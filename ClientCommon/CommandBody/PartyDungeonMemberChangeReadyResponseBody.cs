@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyDungeonMemberChangeReadyResponseBody : Body
+	{
+		public bool ready;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyInvitationAcceptCommandBody : Body
+	{
+		public long partyInstanceId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyInvitationRejectCommandBody : Body
+	{
+		public long partyInstanceId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartyInviteCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,12 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class PartyMyPartyResponseBody : Body
+	{
+		public bool autoAccept;
+		public int distributionType;
+		public int masterId;
+		public PDPartyMember[] members;
+	}
+}

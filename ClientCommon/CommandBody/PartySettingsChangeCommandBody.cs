@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class PartySettingsChangeCommandBody : Body
+	{
+		public bool autoAccept;
+		public int distributionType;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PetCollectionActivateCommandBody : Body
+	{
+		public int petCollectionId;
+	}
+}

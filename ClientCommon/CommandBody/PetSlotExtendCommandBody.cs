@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PetSlotExtendCommandBody : Body
+	{
+		public int slotId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PetSlotExtendResponseBody : Body
+	{
+		public int dia;
+	}
+}

@@ -1,0 +1,11 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class PickPetResponseBody : Body
+	{
+		public int dia;
+		public int pickPoint;
+		public PDAccountHeroPetEx addedPet;
+	}
+}

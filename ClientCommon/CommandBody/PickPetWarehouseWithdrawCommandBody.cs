@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PickPetWarehouseWithdrawCommandBody : Body
+	{
+		public int withdrawPickWarehouseSlotNo;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PickPetWarehouseWithdrawResponseBody : Body
+	{
+		public int petInventorySlotsNo;
+	}
+}

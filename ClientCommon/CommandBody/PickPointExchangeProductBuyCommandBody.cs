@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PickPointExchangeProductBuyCommandBody : Body
+	{
+		public int productId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class PickTenProductCommandBody : Body
+	{
+		public int categoryId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class PickWarehouseWithdrawItemCommandBody : Body
+	{
+		public int withdrawPickWarehouseSlotNo;
+		public int withdrawCount;
+	}
+}

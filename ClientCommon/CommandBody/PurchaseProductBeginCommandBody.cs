@@ -1,0 +1,9 @@
+namespace ClientCommon.CommandBody
+{
+	public class PurchaseProductBeginCommandBody : Body
+	{
+		public int productId;
+		public int productType;
+		public int storeType;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class PurchaseProductCancelCommandBody : Body
+	{
+		public Guid logId;
+	}
+}

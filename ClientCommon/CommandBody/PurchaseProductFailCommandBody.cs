@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class PurchaseProductFailCommandBody : Body
+	{
+		public string failReason;
+		public Guid logId;
+	}
+}

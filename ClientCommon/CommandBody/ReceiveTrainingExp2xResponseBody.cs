@@ -1,0 +1,9 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class ReceiveTrainingExp2xResponseBody : Body
+	{
+		public PDAccountHero accountHero;
+	}
+}

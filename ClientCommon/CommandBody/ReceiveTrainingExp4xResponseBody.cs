@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class ReceiveTrainingExp4xResponseBody : Body
+	{
+		public PDAccountHero accountHero;
+		public int dia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class ReviewRegisterCommandBody : Body
+	{
+		public int satisfaction;
+	}
+}

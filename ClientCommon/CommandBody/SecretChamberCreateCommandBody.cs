@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberCreateCommandBody : Body
+	{
+		public bool autoStart;
+		public int requiredBattlePower;
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberCreateResponseBody : Body
+	{
+		public DateTime lastAdvertisementTime;
+		public long instanceId;
+		public PDAccountHero myAccountHero;
+	}
+}

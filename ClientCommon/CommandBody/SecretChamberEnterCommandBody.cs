@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberEnterCommandBody : Body
+	{
+		public long instanceId;
+	}
+}

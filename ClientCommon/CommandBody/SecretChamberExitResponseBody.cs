@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

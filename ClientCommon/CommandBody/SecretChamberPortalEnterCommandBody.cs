@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberPortalEnterCommandBody : Body
+	{
+		public int portalId;
+	}
+}

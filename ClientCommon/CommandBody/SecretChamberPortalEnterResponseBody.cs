@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SecretChamberPortalEnterResponseBody : Body
+	{
+		public int floor;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class SellInventoryItemCommandBody : Body
+	{
+		public int targetItemSlotNo;
+		public int sellCount;
+	}
+}

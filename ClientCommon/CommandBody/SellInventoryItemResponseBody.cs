@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SellInventoryItemResponseBody : Body
+	{
+		public int ownGold;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SendCheerCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SendFieldOfHonorRankingCheerCommandBody : Body
+	{
+		public int targetRanking;
+	}
+}

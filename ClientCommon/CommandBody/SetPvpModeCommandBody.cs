@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SetPvpModeCommandBody : Body
+	{
+		public int pvpModeId;
+	}
+}

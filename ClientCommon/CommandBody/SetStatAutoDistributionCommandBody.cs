@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SetStatAutoDistributionCommandBody : Body
+	{
+		public bool statAutoDistribution;
+	}
+}

@@ -1,0 +1,12 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class SkyDungeonClearRewardPickResponseBody : Body
+	{
+		public PDInventorySlot changedInventorySlot;
+		public int dia;
+		public int pickedPickEntryId;
+		public PDAccountHeroGearEx rewardGear;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SkyDungeonEnterCommandBody : Body
+	{
+		public long instanceId;
+	}
+}

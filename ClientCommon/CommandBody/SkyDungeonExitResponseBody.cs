@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SkyDungeonExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

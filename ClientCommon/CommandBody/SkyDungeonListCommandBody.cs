@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SkyDungeonListCommandBody : Body
+	{
+		public int dungeonId;
+	}
+}

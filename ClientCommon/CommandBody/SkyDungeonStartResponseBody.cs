@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SkyDungeonStartResponseBody : Body
+	{
+		public int fp;
+	}
+}

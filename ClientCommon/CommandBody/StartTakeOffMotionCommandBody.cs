@@ -1,0 +1,9 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class StartTakeOffMotionCommandBody : Body
+	{
+		public PDVector3 position;
+	}
+}

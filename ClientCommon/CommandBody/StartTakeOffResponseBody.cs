@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class StartTakeOffResponseBody : Body
+	{
+		public int fp;
+	}
+}

@@ -1,0 +1,11 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class StoryDungeonClearRewardPickAllResponseBody : Body
+	{
+		public PDInventorySlot[] changedInventorySlots;
+		public int dia;
+		public PDAccountHeroGearEx[] rewardGears;
+	}
+}

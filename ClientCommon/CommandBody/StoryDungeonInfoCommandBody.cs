@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class StoryDungeonInfoCommandBody : Body
+	{
+		public int storyDungeonId;
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class StoryDungeonSweepResponseBody : Body
+	{
+		public DateTime date;
+		public PDAccountHero accountHero;
+		public PDAccountHeroGearEx[] acquiredGears;
+		public PDInventorySlot[] changedInventorySlots;
+		public bool mailSended;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SubmitMonsterEssenceCommandBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SuperCashbackEventRewardReceiveCommandBody : Body
+	{
+		public int ranking;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class SuperCashbackEventRewardReceiveResponseBody : Body
+	{
+		public int dia;
+	}
+}

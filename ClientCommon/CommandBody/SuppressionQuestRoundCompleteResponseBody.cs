@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class SuppressionQuestRoundCompleteResponseBody : Body
+	{
+		public PDDailyQuestRound nextRound;
+		public int ownDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class TeamBattlefieldExitResponseBody : Body
+	{
+		public int hp;
+		public int continentId;
+	}
+}

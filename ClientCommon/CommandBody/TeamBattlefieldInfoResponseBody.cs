@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TeamBattlefieldInfoResponseBody : Body
+	{
+		public int memberCount;
+	}
+}

@@ -1,0 +1,14 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class TeleportSameResponseBody : Body
+	{
+		public PDAccountHero[] addedAccountHeroes;
+		public PDDropObject[] addedDropObjects;
+		public PDMonsterInstance[] addedMonsters;
+		public int[] removedAccountHeroes;
+		public long[] removedDropObjects;
+		public long[] removedMonsters;
+	}
+}

@@ -1,0 +1,11 @@
+namespace ClientCommon.CommandBody
+{
+	public class TournamentArenaFinalAbandonResponseBody : Body
+	{
+		public int continentId;
+		public int point;
+		public long rewardExp;
+		public int rewardFamePoint;
+		public int rewardAchievePoint;
+	}
+}

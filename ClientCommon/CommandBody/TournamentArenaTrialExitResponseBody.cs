@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class TournamentArenaTrialExitResponseBody : Body
+	{
+		public int hp;
+		public int continentId;
+	}
+}

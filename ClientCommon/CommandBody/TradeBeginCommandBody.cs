@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeBeginCommandBody : Body
+	{
+		public int accountHeroId;
+	}
+}

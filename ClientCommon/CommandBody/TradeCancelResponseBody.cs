@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeCancelResponseBody : Body
+	{
+		public long gold;
+	}
+}

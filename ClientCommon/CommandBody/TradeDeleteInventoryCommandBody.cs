@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeDeleteInventoryCommandBody : Body
+	{
+		public int tradeSlotNo;
+	}
+}

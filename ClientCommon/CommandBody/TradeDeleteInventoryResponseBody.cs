@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeDeleteInventoryResponseBody : Body
+	{
+		public int inventorySlotNo;
+	}
+}

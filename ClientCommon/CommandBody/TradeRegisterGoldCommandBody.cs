@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeRegisterGoldCommandBody : Body
+	{
+		public long gold;
+	}
+}

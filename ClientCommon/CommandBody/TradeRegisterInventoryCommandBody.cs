@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeRegisterInventoryCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

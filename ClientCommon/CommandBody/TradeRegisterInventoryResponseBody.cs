@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeRegisterInventoryResponseBody : Body
+	{
+		public int tradeSlotNo;
+	}
+}

@@ -1,0 +1,13 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.CommandBody
+{
+	public class TradeShipAbandonResponseBody : Body
+	{
+		public PDAccountHero myAccountHero;
+		public int continentId;
+		public long rewardExp;
+		public long rewardOwnGold;
+		public int point;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeShipExitResponseBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class TradeShipReceiveAdditionalRewardCommandBody : Body
+	{
+		public int rewardExpType;
+	}
+}

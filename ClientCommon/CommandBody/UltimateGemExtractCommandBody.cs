@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UltimateGemExtractCommandBody : Body
+	{
+		public int[] slotNo;
+	}
+}

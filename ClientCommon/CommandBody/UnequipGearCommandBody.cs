@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UnequipGearCommandBody : Body
+	{
+		public int gearSlotId;
+	}
+}

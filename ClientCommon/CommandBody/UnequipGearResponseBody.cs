@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UnequipGearResponseBody : Body
+	{
+		public int inventorySlotNo;
+	}
+}

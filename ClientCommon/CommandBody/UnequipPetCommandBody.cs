@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UnequipPetCommandBody : Body
+	{
+		public int placedPetSlotId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UnequipPetResponseBody : Body
+	{
+		public int placedPetInventorySlotNo;
+	}
+}

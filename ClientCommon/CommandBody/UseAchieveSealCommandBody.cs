@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseAchieveSealCommandBody : Body
+	{
+		public int slotNo;
+		public int count;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class UseAchieveSealResponseBody : Body
+	{
+		public int achievePoint;
+		public DateTime date;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class UseBeadPocketResponseBody : Body
+	{
+		public long beadPowder;
+		public DateTime date;
+	}
+}

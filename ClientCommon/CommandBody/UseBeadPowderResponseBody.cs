@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseBeadPowderResponseBody : Body
+	{
+		public long beadPowder;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseBonusDiaPocketResponseBody : Body
+	{
+		public int dia;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseCostumeCollectionDesignationTicketCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseCostumeCollectionDesignationTicketResponseBody : Body
+	{
+		public int costumeCollectionId;
+	}
+}

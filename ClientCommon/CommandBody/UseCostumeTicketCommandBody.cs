@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseCostumeTicketCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseCostumeTicketResponseBody : Body
+	{
+		public int costumeId;
+		public int costumeLevel;
+	}
+}

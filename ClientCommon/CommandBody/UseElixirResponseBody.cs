@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseElixirResponseBody : Body
+	{
+		public float remainingTime;
+	}
+}

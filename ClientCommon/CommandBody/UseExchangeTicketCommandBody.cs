@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseExchangeTicketCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

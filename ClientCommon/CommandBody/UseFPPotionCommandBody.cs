@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseFPPotionCommandBody : Body
+	{
+		public int slotNo;
+		public int count;
+	}
+}

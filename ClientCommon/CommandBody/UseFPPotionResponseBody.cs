@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseFPPotionResponseBody : Body
+	{
+		public int fp;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ClientCommon.CommandBody
+{
+	public class UseFameSealResponseBody : Body
+	{
+		public int famePoint;
+		public DateTime date;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseGoldPocketResponseBody : Body
+	{
+		public int ownGold;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseGuildPointResponseBody : Body
+	{
+		public int guildPoint;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseHPPotionCommandBody : Body
+	{
+		public int useItemInventorySlotNo;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseHPPotionResponseBody : Body
+	{
+		public int hp;
+		public int restoredHP;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseHeartResponseBody : Body
+	{
+		public int heart;
+	}
+}

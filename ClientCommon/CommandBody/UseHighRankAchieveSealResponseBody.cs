@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseHighRankAchieveSealResponseBody : Body
+	{
+		public int achievePoint;
+	}
+}

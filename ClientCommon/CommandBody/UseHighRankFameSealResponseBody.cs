@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseHighRankFameSealResponseBody : Body
+	{
+		public int famePoint;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseMagicPowderBundleResponseBody : Body
+	{
+		public long magicPowder;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseNormalStarEssensePocketCommandBody : Body
+	{
+		public int count;
+		public int slotNo;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseOwnDiaPocketCommandBody : Body
+	{
+		public int slotNo;
+		public int count;
+	}
+}

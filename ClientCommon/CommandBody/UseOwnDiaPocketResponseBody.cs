@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseOwnDiaPocketResponseBody : Body
+	{
+		public int ownDia;
+	}
+}

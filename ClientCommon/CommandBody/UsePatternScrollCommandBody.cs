@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UsePatternScrollCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class UsePatternScrollResponseBody : Body
+	{
+		public int patternId;
+		public float patternRemainingTime;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseStarEssensePocketResponseBody : Body
+	{
+		public int starEssense;
+	}
+}

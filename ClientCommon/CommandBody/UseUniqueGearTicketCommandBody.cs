@@ -1,0 +1,7 @@
+namespace ClientCommon.CommandBody
+{
+	public class UseUniqueGearTicketCommandBody : Body
+	{
+		public int slotNo;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class WarehouseDepositGoldCommandBody : Body
+	{
+		public long count;
+		public bool isOwnGold;
+	}
+}

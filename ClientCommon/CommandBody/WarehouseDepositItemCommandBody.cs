@@ -1,0 +1,8 @@
+namespace ClientCommon.CommandBody
+{
+	public class WarehouseDepositItemCommandBody : Body
+	{
+		public int depositCount;
+		public int depositInventorySlotNo;
+	}
+}

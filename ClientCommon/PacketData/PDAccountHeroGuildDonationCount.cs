@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroGuildDonationCount
+	{
+		public int entryId;
+		public int count;
+	}
+}

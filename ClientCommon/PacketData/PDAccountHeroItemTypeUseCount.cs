@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroItemTypeUseCount
+	{
+		public int itemType;
+		public int count;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAccountHeroStoryDungeonPlayCount
+	{
+		public int storyDungeonId;
+		public int count;
+	}
+}

@@ -1,0 +1,15 @@
+namespace ClientCommon.PacketData
+{
+	public class PDAdvanceSkill
+	{
+		public int heroSkillId;
+		public int level;
+		public int skillDegree;
+		public int slotId;
+		public int requiredHeroLevel;
+		public int requiredGold;
+		public int requiredMagicPowder;
+		public int requiredSkillDegree;
+		public int maxHeroSkillLevel;
+	}
+}

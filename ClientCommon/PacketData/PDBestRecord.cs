@@ -1,0 +1,12 @@
+namespace ClientCommon.PacketData
+{
+	public class PDBestRecord
+	{
+		public int tradition;
+		public string name;
+		public int point;
+		public int damage;
+		public int bestPlayTime;
+		public int difficulty;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDBuyCount
+	{
+		public int productId;
+		public int count;
+	}
+}

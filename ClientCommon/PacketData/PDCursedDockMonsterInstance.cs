@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDCursedDockMonsterInstance : PDMonsterInstance
+	{
+		public int monsterType;
+	}
+}

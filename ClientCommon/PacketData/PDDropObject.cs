@@ -1,0 +1,14 @@
+namespace ClientCommon.PacketData
+{
+	public class PDDropObject
+	{
+		public int type;
+		public int gold;
+		public int itemId;
+		public int eq_gearId;
+		public int eq_grade;
+		public PDVector3 position;
+		public long id;
+		public int ownerId;
+	}
+}

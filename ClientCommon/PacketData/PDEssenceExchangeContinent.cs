@@ -1,0 +1,10 @@
+namespace ClientCommon.PacketData
+{
+	public class PDEssenceExchangeContinent
+	{
+		public int continentId;
+		public float turnRemainingTime;
+		public int turn;
+		public PDEssenceExchangeRound round;
+	}
+}

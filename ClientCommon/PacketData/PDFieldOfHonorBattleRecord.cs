@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDFieldOfHonorBattleRecord
+	{
+		public string targetName;
+		public bool isWin;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGouthanMineMineralInstance
+	{
+		public int arrangeId;
+		public long instanceId;
+	}
+}

@@ -1,0 +1,13 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGuild
+	{
+		public int id;
+		public string name;
+		public string masterName;
+		public int masterId;
+		public int level;
+		public long battlePower;
+		public int memberCount;
+	}
+}

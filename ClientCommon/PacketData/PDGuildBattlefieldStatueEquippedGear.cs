@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGuildBattlefieldStatueEquippedGear
+	{
+		public int gearId;
+		public int slotId;
+		public int enchantLevel;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDGuildOwnBuff
+	{
+		public int buffId;
+		public int level;
+	}
+}

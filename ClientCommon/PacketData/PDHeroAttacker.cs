@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDHeroAttacker : PDAttacker
+	{
+		public int accountHeroId;
+		public string name;
+	}
+}

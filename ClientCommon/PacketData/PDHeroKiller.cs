@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDHeroKiller : PDKiller
+	{
+		public int accountHeroId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDItemReward : PDReward
+	{
+		public int itemId;
+		public int count;
+	}
+}

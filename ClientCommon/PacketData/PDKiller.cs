@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDKiller
+	{
+		public int type;
+		public string name;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.PacketData
+{
+	public class PDMainQuestDialogue
+	{
+		public int mainQuestId;
+		public int id;
+		public int npcId;
+		public string dialogueKey;
+	}
+}

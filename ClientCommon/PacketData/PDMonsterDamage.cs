@@ -1,0 +1,12 @@
+using System;
+
+namespace ClientCommon.PacketData
+{
+	public class PDMonsterDamage
+	{
+		public int accountHeroId;
+		public string name;
+		public int damage;
+		public DateTime updateTime;
+	}
+}

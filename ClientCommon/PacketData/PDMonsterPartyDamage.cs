@@ -1,0 +1,11 @@
+using System;
+
+namespace ClientCommon.PacketData
+{
+	public class PDMonsterPartyDamage
+	{
+		public long partyInstanceId;
+		public int partyDamage;
+		public DateTime updateTime;
+	}
+}

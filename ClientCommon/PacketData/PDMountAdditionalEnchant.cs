@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDMountAdditionalEnchant
+	{
+		public int enchantId;
+		public int entryId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDPartyApplication
+	{
+		public long id;
+		public PDAccountHeroSimple accountHero;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDPetInstance
+	{
+		public int id;
+		public int level;
+		public PDAttribute[] attributes;
+	}
+}

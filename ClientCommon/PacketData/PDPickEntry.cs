@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDPickEntry
+	{
+		public int type;
+		public PDAccountHeroGearEx rewardGear;
+		public int itemId;
+	}
+}

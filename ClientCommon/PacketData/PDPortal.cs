@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDPortal
+	{
+		public int linkedFloor;
+		public int portalId;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ClientCommon.PacketData
+{
+	public class PDRankingEquippedGear
+	{
+		public int slotId;
+		public int gearId;
+		public int enchantLevel;
+		public int accountHeroId;
+	}
+}

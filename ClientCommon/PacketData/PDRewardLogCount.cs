@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDRewardLogCount
+	{
+		public int entryId;
+		public int rewardLogCount;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDRewardRunePiece
+	{
+		public int itemId;
+		public int count;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDSubmittedMonsterEssence
+	{
+		public int monsterCharacterId;
+		public int count;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDSuppressionQuest
+	{
+		public int chapterId;
+		public bool completed;
+		public PDDailyQuestRound currentRound;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.PacketData
+{
+	public class PDSuppressionQuestOfLastDate
+	{
+		public int chapterId;
+		public bool completed;
+		public PDDailyQuestRound currentRound;
+	}
+}

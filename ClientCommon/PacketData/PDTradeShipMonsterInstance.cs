@@ -1,0 +1,7 @@
+namespace ClientCommon.PacketData
+{
+	public class PDTradeShipMonsterInstance : PDMonsterInstance
+	{
+		public int stepId;
+	}
+}

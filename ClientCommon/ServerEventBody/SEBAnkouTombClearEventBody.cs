@@ -1,0 +1,15 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAnkouTombClearEventBody : Body
+	{
+		public int point;
+		public int rewardOwnGold;
+		public long rewardExp;
+		public int randomRewardItemId;
+		public int randomRewardItemCount;
+		public PDAccountHero accountHero;
+		public PDInventorySlot[] changedInventorySlots;
+	}
+}

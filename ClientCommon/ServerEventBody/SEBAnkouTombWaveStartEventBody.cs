@@ -1,0 +1,10 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBAnkouTombWaveStartEventBody : Body
+	{
+		public int wave;
+		public PDAnkouTombMonsterInstance[] monsters;
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBCursedDockClearEventBody : Body
+	{
+		public PDPickEntry[] pickEntries;
+		public double playTime;
+		public long rewardExp;
+		public int rewardOwnGold;
+		public int clearGradeId;
+		public DateTime date;
+		public PDAccountHero accountHero;
+	}
+}

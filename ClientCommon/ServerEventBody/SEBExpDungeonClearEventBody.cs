@@ -1,0 +1,13 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBExpDungeonClearEventBody : Body
+	{
+		public PDAccountHero accountHero;
+		public PDPickEntry[] pickEntries;
+		public double playTime;
+		public long rewardExp;
+		public int clearGradeId;
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBFallenCityClearEventBody : Body
+	{
+		public DateTime date;
+		public PDAccountHero accountHero;
+		public PDPickEntry[] pickEntries;
+		public double playTime;
+		public long rewardExp;
+		public int rewardOwnGold;
+	}
+}

@@ -1,0 +1,14 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBFieldOfHonorDefeatEventBody : Body
+	{
+		public long exp;
+		public int famePoint;
+		public int level;
+		public int statAgility;
+		public int statIntelligence;
+		public int statPoint;
+		public int statStamina;
+		public int statStrength;
+	}
+}

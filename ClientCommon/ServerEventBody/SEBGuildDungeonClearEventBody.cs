@@ -1,0 +1,20 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBGuildDungeonClearEventBody : Body
+	{
+		public long exp;
+		public int guildPoint;
+		public int hp;
+		public int level;
+		public int ownGold;
+		public int statAgility;
+		public int statIntelligence;
+		public int statPoint;
+		public int statStamina;
+		public int statStrength;
+		public int ranking;
+		public int rewardOwnGold;
+		public int rewardExp;
+		public int rewardGuildPoint;
+	}
+}

@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBHeroAdvanceQuestClearCountChangedEventBody : Body
+	{
+		public int heroAdvanceQuestId;
+		public int status;
+		public int clearCount;
+	}
+}

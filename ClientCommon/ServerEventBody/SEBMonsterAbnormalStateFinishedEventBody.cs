@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBMonsterAbnormalStateFinishedEventBody : Body
+	{
+		public long monsterInstanceId;
+		public long abnormalStateInstanceId;
+		public float moveSpeed;
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTournamentArenaWinnerChangeEventBody : Body
+	{
+		public int winnerId;
+		public string name;
+	}
+}

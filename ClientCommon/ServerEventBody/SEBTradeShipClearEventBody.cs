@@ -1,0 +1,17 @@
+using ClientCommon.PacketData;
+
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeShipClearEventBody : Body
+	{
+		public int point;
+		public int rewardOwnGold;
+		public long rewardExp;
+		public int randomRewardItemId;
+		public int randomRewardItemCount;
+		public int destroyerRewardItemId;
+		public int destroyerRewardItemCount;
+		public PDAccountHero accountHero;
+		public PDInventorySlot[] changedInventorySlots;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeShipExitEventBody : Body
+	{
+		public int continentId;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeShipPointAcquisitionEventBody : Body
+	{
+		public int acquiredPoint;
+	}
+}

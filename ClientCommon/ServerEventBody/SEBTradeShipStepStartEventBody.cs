@@ -1,0 +1,7 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTradeShipStepStartEventBody : Body
+	{
+		public int stepId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAHAnkouTombDifficulty
+	{
+		public int tradition;
+		public int point;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAHBossAnnihilationDifficulty
+	{
+		public int tradition;
+		public int damage;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAHTradeShipDifficulty
+	{
+		public int tradition;
+		public int point;
+	}
+}

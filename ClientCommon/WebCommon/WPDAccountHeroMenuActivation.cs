@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAccountHeroMenuActivation
+	{
+		public int activationNo;
+		public string openTime;
+	}
+}

@@ -1,0 +1,7 @@
+namespace WebCommon
+{
+	public class WPDAccountHeroVipLevelReward
+	{
+		public int vipLevel;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAccumulateChargeEntry
+	{
+		public int entryId;
+		public int chargeDia;
+	}
+}

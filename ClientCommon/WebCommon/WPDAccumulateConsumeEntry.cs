@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAccumulateConsumeEntry
+	{
+		public int entryId;
+		public int consumeDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAchieveTrophy
+	{
+		public int trophyId;
+		public int requiredAchieveId;
+	}
+}

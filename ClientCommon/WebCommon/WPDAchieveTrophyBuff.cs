@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDAchieveTrophyBuff
+	{
+		public int trophyId;
+		public int attrId;
+		public float value;
+	}
+}

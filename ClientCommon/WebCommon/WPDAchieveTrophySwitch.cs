@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAchieveTrophySwitch
+	{
+		public int trophyId;
+		public int switchId;
+	}
+}

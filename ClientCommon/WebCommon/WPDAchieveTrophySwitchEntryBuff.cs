@@ -1,0 +1,11 @@
+namespace WebCommon
+{
+	public class WPDAchieveTrophySwitchEntryBuff
+	{
+		public int trophyId;
+		public int switchId;
+		public int entryId;
+		public int attrId;
+		public float value;
+	}
+}

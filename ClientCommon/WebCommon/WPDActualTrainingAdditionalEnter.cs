@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDActualTrainingAdditionalEnter
+	{
+		public int turn;
+		public int unOwnDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDAnkouTombOpenSchedule
+	{
+		public int scheduleId;
+		public int openTime;
+	}
+}

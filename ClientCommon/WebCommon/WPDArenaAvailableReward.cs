@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDArenaAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

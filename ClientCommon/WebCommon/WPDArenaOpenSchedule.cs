@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDArenaOpenSchedule
+	{
+		public int scheduleId;
+		public int openTime;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDArenaWinnerBuff
+	{
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDBanWord
+	{
+		public int type;
+		public string word;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDBeadSocketExtendRecipe
+	{
+		public int socketId;
+		public int unOwnDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDBossAnnihilationDifficulty
+	{
+		public int tradition;
+		public int recommendPower;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDBossAnnihilationOpenSchedule
+	{
+		public int scheduleId;
+		public int openTime;
+	}
+}

@@ -1,0 +1,14 @@
+namespace WebCommon
+{
+	public class WPDBossSlayerEvent
+	{
+		public string name;
+		public string nameKey;
+		public string description;
+		public string descriptionKey;
+		public string startTime;
+		public string endTime;
+		public string rewardStartTime;
+		public string rewardEndTime;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDBossSlayerEventRanking
+	{
+		public int ranking;
+		public int minKillCount;
+	}
+}

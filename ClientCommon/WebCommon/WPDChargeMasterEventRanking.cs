@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDChargeMasterEventRanking
+	{
+		public int ranking;
+		public int minChargeUnOwnDia;
+	}
+}

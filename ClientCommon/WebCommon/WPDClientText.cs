@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDClientText
+	{
+		public string name;
+		public string value;
+	}
+}

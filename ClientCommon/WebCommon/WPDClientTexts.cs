@@ -1,0 +1,7 @@
+namespace WebCommon
+{
+	public class WPDClientTexts : WebPacketData
+	{
+		public WPDClientText[] clientTexts;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDConstellationCycle
+	{
+		public int constellationId;
+		public int step;
+		public int cycle;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDConsumeMasterEventRanking
+	{
+		public int ranking;
+		public int minConsumeUnOwnDia;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDContinentBossMonsterAvailableReward
+	{
+		public int continentId;
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDContinuationChargeEntry
+	{
+		public int entryId;
+		public int dayCount;
+	}
+}

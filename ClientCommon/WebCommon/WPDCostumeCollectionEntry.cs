@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDCostumeCollectionEntry
+	{
+		public int costumeCollectionId;
+		public int costumeSeriesId;
+	}
+}

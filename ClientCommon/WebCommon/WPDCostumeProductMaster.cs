@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDCostumeProductMaster
+	{
+		public int masterId;
+		public string imgFileName;
+	}
+}

@@ -1,0 +1,27 @@
+namespace WebCommon
+{
+	public class WPDCursedDock
+	{
+		public int requiredMainQuestId;
+		public int enterCount;
+		public int maxMemberCount;
+		public int startDelayTime;
+		public int limitTime;
+		public int rewardDuration;
+		public int exp;
+		public int ownGold;
+		public float startXPosition;
+		public float startYPosition;
+		public float startZPosition;
+		public float startRadius;
+		public float endXPosition;
+		public float endYPosition;
+		public float endZPosition;
+		public int locationId;
+		public int requiredMountTier;
+		public int rewardPick2UnOwnDia;
+		public int rewardPick3UnOwnDia;
+		public int rewardPick4UnOwnDia;
+		public int rewardPickAllUnOwnDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDCursedDockAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDCursedDockClearGrade
+	{
+		public int clearGradeId;
+		public int npcRemainHpRate;
+		public int rewardRate;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDDailyChargeEntry
+	{
+		public int entryId;
+		public int chargeDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDDailyQuestReward
+	{
+		public int rewardId;
+		public int exp;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDDailyQuestRoundReward
+	{
+		public int rewardId;
+		public int exp;
+		public int starEssense;
+	}
+}

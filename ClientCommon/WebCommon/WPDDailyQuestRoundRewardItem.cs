@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDDailyQuestRoundRewardItem
+	{
+		public int rewardItemGroupId;
+		public int itemId;
+		public int count;
+	}
+}

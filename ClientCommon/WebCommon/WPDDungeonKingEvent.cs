@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDDungeonKingEvent
+	{
+		public string startTime;
+		public string endTime;
+	}
+}

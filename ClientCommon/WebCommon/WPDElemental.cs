@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDElemental
+	{
+		public int elemental;
+		public string name;
+		public string nameKey;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDEquippedGearEnchantSetBuff
+	{
+		public int setId;
+		public int attrId;
+		public float value;
+	}
+}

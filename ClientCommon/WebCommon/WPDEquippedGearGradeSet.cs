@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDEquippedGearGradeSet
+	{
+		public int setId;
+		public int grade;
+		public int count;
+		public int blessed;
+	}
+}

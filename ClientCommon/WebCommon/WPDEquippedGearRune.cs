@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDEquippedGearRune
+	{
+		public string accountHeroGearId;
+		public int runeId;
+		public float value;
+	}
+}

@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDEssenceExchangeRound
+	{
+		public int continentId;
+		public int round;
+		public int requiredGold;
+		public int exp;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDEventList
+	{
+		public int eventId;
+		public int sortNo;
+		public string eventNameKey;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDExpDungeonClearGrade
+	{
+		public int expDungeonClearGradeId;
+		public int playTimeLimit;
+		public int expRewardRate;
+	}
+}

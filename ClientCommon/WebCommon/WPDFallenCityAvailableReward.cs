@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDFallenCityAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDFameBuff
+	{
+		public int fameId;
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDFameTrophy
+	{
+		public int trophyId;
+		public int requiredFameId;
+	}
+}

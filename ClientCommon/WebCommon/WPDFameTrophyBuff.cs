@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDFameTrophyBuff
+	{
+		public int trophyId;
+		public int attrId;
+		public float value;
+	}
+}

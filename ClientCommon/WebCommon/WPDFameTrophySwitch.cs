@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDFameTrophySwitch
+	{
+		public int trophyId;
+		public int switchId;
+	}
+}

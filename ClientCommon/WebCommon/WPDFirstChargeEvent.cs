@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDFirstChargeEvent
+	{
+		public string startTime;
+		public string endTime;
+	}
+}

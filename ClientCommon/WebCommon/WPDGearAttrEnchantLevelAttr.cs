@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGearAttrEnchantLevelAttr
+	{
+		public int gearId;
+		public int attrEnchantLevel;
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDGearAttrEnchantRecipe
+	{
+		public int attrEnchantLevel;
+		public int gold;
+		public int materialItemCount;
+	}
+}

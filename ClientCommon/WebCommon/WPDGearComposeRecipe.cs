@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGearComposeRecipe
+	{
+		public int tier;
+		public int magicPowder;
+	}
+}

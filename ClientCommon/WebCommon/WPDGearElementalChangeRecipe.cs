@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGearElementalChangeRecipe
+	{
+		public int elementalLevel;
+		public int dia;
+	}
+}

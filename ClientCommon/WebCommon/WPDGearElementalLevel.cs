@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGearElementalLevel
+	{
+		public int elementalLevel;
+		public int value;
+	}
+}

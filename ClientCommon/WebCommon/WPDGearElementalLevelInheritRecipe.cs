@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGearElementalLevelInheritRecipe
+	{
+		public int elementalLevel;
+		public int gold;
+	}
+}

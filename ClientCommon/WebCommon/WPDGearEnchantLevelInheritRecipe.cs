@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGearEnchantLevelInheritRecipe
+	{
+		public int enchantLevel;
+		public int gold;
+		public int goldRate;
+		public int unOwnDia;
+	}
+}

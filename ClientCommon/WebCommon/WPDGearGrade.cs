@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGearGrade
+	{
+		public int gearId;
+		public int grade;
+		public int maxSkillDegree;
+		public int maxDurability;
+	}
+}

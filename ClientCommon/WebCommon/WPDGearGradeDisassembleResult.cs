@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDGearGradeDisassembleResult
+	{
+		public int gearId;
+		public int grade;
+		public int magicPowder;
+	}
+}

@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGearRuneEnchantRecipe
+	{
+		public int tier;
+		public int grade;
+		public int gold;
+		public int materialItemCount;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDGearTier
+	{
+		public int tier;
+		public int maxElementalLevel;
+		public bool attrEnchantEnabled;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGearTypeRune
+	{
+		public int gearType;
+		public int runeId;
+	}
+}

@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGoldDungeonAvailableReward
+	{
+		public int goldDungeonId;
+		public int tradition;
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGouthanMineEventSchedule
+	{
+		public int scheduleId;
+		public int startTime;
+		public int endTime;
+		public float rewardFactor;
+	}
+}

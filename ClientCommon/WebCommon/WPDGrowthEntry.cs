@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDGrowthEntry
+	{
+		public int entryId;
+		public string description;
+		public string descriptionKey;
+		public bool isAdvancedEntry;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGuildBattlefieldAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDGuildBattlefieldWinnerBuff
+	{
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDHeroLevelDeadTipHighLevelEntry
+	{
+		public int level;
+		public int entryId;
+		public int value;
+	}
+}

@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDJewelRecipe
+	{
+		public int itemId;
+		public int requiredGold;
+		public int jewelPieceId;
+		public int count;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDJobBattlefieldAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

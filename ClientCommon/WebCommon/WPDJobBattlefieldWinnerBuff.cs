@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDJobBattlefieldWinnerBuff
+	{
+		public int attrId;
+		public float value;
+	}
+}

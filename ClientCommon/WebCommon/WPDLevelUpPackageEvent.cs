@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDLevelUpPackageEvent
+	{
+		public string startTime;
+		public string endTime;
+		public int rewardDay;
+	}
+}

@@ -1,0 +1,18 @@
+namespace WebCommon
+{
+	public class WPDMagicPowderExchangeProduct
+	{
+		public int productId;
+		public int storeId;
+		public int categoryId;
+		public int division;
+		public int price;
+		public int type;
+		public int gearId;
+		public int itemId;
+		public int itemCount;
+		public int limitCount;
+		public int sortNo;
+		public int exchangedCount;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDMainQuestAdjustToken
+	{
+		public int mainQuestId;
+		public string token;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDMainQuestComplete
+	{
+		public int chapterId;
+		public int mainQuestCompletedCount;
+	}
+}

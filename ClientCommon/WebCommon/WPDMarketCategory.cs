@@ -1,0 +1,12 @@
+namespace WebCommon
+{
+	public class WPDMarketCategory
+	{
+		public int categoryId;
+		public int depth;
+		public int group;
+		public string name;
+		public string nameKey;
+		public int subCategoryGroup;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDMoneyBuffAttr
+	{
+		public int buffId;
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDMountBreath
+	{
+		public int breathId;
+		public string nameKey;
+		public int requiredMountTier;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDMountBreathTierLevel
+	{
+		public int breathId;
+		public int tier;
+		public int level;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDPetEquippedSlotExtendRecipe
+	{
+		public int slotId;
+		public int unOwnDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDPetInstance
+	{
+		public int petInstanceId;
+		public int level;
+	}
+}

@@ -1,0 +1,7 @@
+namespace WebCommon
+{
+	public class WPDPetPhase
+	{
+		public int phaseId;
+	}
+}

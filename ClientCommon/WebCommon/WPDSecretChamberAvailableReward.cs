@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDSecretChamberAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

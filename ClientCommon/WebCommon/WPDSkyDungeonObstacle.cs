@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDSkyDungeonObstacle
+	{
+		public int dungeonId;
+		public int obstacleId;
+	}
+}

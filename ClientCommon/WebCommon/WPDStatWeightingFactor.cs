@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDStatWeightingFactor
+	{
+		public int statId;
+		public int heroId;
+		public int attrId;
+		public double value;
+	}
+}

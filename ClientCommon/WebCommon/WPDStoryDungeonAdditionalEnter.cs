@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDStoryDungeonAdditionalEnter
+	{
+		public int difficulty;
+		public int turn;
+		public int itemId;
+	}
+}

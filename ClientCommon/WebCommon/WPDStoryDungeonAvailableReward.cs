@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDStoryDungeonAvailableReward
+	{
+		public int storyDungeonId;
+		public int difficulty;
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDStoryDungeonObstacle
+	{
+		public int storyDungeonId;
+		public int obstacleId;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDSuperCashbackEventEntry
+	{
+		public int entryId;
+		public string eventDate;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDSuperCashbackEventRanking
+	{
+		public int ranking;
+		public float cashbackRate;
+	}
+}

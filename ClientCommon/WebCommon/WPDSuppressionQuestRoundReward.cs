@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDSuppressionQuestRoundReward
+	{
+		public int rewardId;
+		public int ownDia;
+		public int exp;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDTaskRewardItem
+	{
+		public int entryId;
+		public int itemId;
+		public int count;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDTeamBattlefieldAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDTournamentArenaFinalResurrection
+	{
+		public int resurrectionCount;
+		public int revivalStone;
+		public int unOwnDia;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDTournamentArenaTrialAvailableReward
+	{
+		public int rewardNo;
+		public int itemId;
+	}
+}

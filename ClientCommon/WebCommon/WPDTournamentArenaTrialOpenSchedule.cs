@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDTournamentArenaTrialOpenSchedule
+	{
+		public int scheduleId;
+		public int openTime;
+	}
+}

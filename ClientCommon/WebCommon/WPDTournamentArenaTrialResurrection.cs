@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDTournamentArenaTrialResurrection
+	{
+		public int resurrectionCount;
+		public int revivalStone;
+		public int unOwnDia;
+	}
+}

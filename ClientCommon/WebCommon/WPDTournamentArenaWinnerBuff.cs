@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDTournamentArenaWinnerBuff
+	{
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,8 @@
+namespace WebCommon
+{
+	public class WPDTradeShipOpenSchedule
+	{
+		public int scheduleId;
+		public int openTime;
+	}
+}

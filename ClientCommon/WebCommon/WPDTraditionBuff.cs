@@ -1,0 +1,10 @@
+namespace WebCommon
+{
+	public class WPDTraditionBuff
+	{
+		public int tradition;
+		public int heroId;
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDUltimateAwakeLevel
+	{
+		public int gearId;
+		public int awakeLevel;
+		public int weightingFactor;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDUltimateGearComposeProtectionRecipe
+	{
+		public int failRate;
+		public int protectionItemId;
+		public int protectionItemCount;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDUltimateGemExtractRecipe
+	{
+		public int itemId;
+		public int ultimateGemPieceId;
+		public int acquiredCount;
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebCommon
+{
+	public class WPDVipLevelBuff
+	{
+		public int vipLevel;
+		public int attrId;
+		public float value;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Actor state values, as the game code names them.
+/// </summary>
+public enum ActorState
+{
+    Attack,
+    Idle,
+    Move,
+}

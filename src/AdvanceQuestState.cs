@@ -1,0 +1,7 @@
+/// <summary>
+/// Advance quest state values, as the game code names them.
+/// </summary>
+public enum AdvanceQuestState
+{
+    CLEAR,
+}

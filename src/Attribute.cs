@@ -1,0 +1,36 @@
+/// <summary>
+/// 속성 ID (Attr.AttrId). 1 = 힘 ... 30 = 마법 방어 증폭.
+/// </summary>
+public enum Attribute
+{
+    Strength = 1,
+    Agility = 2,
+    Intelligence = 3,
+    Stamina = 4,
+    MaxHp = 5,
+    MaxMp = 6,
+    PhysicalOffense = 7,
+    MagicalOffense = 8,
+    PhysicalDefense = 9,
+    MagicalDefense = 10,
+    Accuracy = 11,
+    Dodge = 12,
+    Critical = 13,
+    Block = 14,
+    AttackSpeed = 15,
+    MoveSpeed = 16,
+    PhysicalOffenseAmp = 17,
+    MagicalOffenseAmp = 18,
+    HpAmp = 19,
+    MpAmp = 20,
+    HpPerSecond = 21,
+    MpPerSecond = 22,
+    HpPerHit = 23,
+    MpPerHit = 24,
+    AddDamage = 25,
+    DamageReduction = 26,
+    DamageReflex = 27,
+    AllStat = 28,
+    PhysicalDefenseAmp = 29,
+    MagicalDefenseAmp = 30,
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Dungeon type values, as the game code names them.
+/// </summary>
+public enum DungeonType
+{
+    CursedDock,
+    ExpDungeon,
+    FallenCity,
+    SkyDungeon,
+    StoryDungeon,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Egear slot id values, as the game code names them.
+/// </summary>
+public enum EGearSlotId
+{
+    Bracelet4,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// En pet order values, as the game code names them.
+/// </summary>
+public enum EnPetOrder
+{
+    Acrobat,
+    Magician,
+    Mercenary,
+}

@@ -1,0 +1,7 @@
+using UnityEngine.Events;
+
+public class EventButtonDetails
+{
+    public string buttonTitle;
+    public UnityAction action;
+}

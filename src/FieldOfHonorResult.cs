@@ -1,0 +1,7 @@
+/// <summary>
+/// Field of honor result values, as the game code names them.
+/// </summary>
+public enum FieldOfHonorResult
+{
+    AccountNotInChallengableRange,
+}

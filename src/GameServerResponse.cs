@@ -1,0 +1,6 @@
+/// <summary>
+/// GameServerCommand의 응답 기반.
+/// </summary>
+public class GameServerResponse : ApiResponse
+{
+}

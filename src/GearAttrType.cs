@@ -1,0 +1,36 @@
+/// <summary>
+/// 장비 속성 ID (Attribute와 같은 값)
+/// </summary>
+public enum GearAttrType
+{
+    STRENGTH = Attribute.Strength,
+    AGILITY = Attribute.Agility,
+    INTELLIGENCE = Attribute.Intelligence,
+    STAMINA = Attribute.Stamina,
+    MAX_HP = Attribute.MaxHp,
+    MAX_MP = Attribute.MaxMp,
+    PHYSICAL_OFFENSE = Attribute.PhysicalOffense,
+    MAGICAL_OFFENSE = Attribute.MagicalOffense,
+    PHYSICAL_DEFENSE = Attribute.PhysicalDefense,
+    MAGICAL_DEFENSE = Attribute.MagicalDefense,
+    ACCURACY = Attribute.Accuracy,
+    DODGE = Attribute.Dodge,
+    CRITICAL = Attribute.Critical,
+    BLOCK = Attribute.Block,
+    ATTACK_SPEED = Attribute.AttackSpeed,
+    MOVE_SPEED = Attribute.MoveSpeed,
+    PHYSICAL_OFFENSE_AMP = Attribute.PhysicalOffenseAmp,
+    MAGICAL_OFFENSE_AMP = Attribute.MagicalOffenseAmp,
+    HP_AMP = Attribute.HpAmp,
+    MP_AMP = Attribute.MpAmp,
+    HP_PER_SECOND = Attribute.HpPerSecond,
+    MP_PER_SECOND = Attribute.MpPerSecond,
+    HP_PER_HIT = Attribute.HpPerHit,
+    MP_PER_HIT = Attribute.MpPerHit,
+    ADD_DAMAGE = Attribute.AddDamage,
+    DAMAGE_REDUCTION = Attribute.DamageReduction,
+    DAMAGE_REFLEX = Attribute.DamageReflex,
+    ALL_STAT = Attribute.AllStat,
+    PHYSICAL_DEFENSE_AMP = Attribute.PhysicalDefenseAmp,
+    MAGICAL_DEFENSE_AMP = Attribute.MagicalDefenseAmp,
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public interface IArenaMember
+{
+    void UpdateArenaMember(List<ArenaMember> arenaMemberList);
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public interface IBattleFieldMember
+{
+    void UpdateBattleFieldMember(List<BattleFieldMember> battleFieldMemberList);
+}

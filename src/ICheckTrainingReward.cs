@@ -1,0 +1,4 @@
+public interface ICheckTrainingReward
+{
+    void CheckTrainingReward();
+}

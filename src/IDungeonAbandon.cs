@@ -1,0 +1,4 @@
+public interface IDungeonAbandon
+{
+    void AbandonDungeon();
+}

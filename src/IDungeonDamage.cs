@@ -1,0 +1,4 @@
+public interface IDungeonDamage
+{
+    void UpdateDungeonDamage(int damage);
+}

@@ -1,0 +1,4 @@
+public interface IDungeonKillCount
+{
+    void UpdateDungeonKillCount();
+}

@@ -1,0 +1,4 @@
+public interface IDungeonKilledMonster
+{
+    void UpdateKilledMonster(int nMonsterType);
+}

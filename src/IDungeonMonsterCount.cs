@@ -1,0 +1,4 @@
+public interface IDungeonMonsterCount
+{
+    void UpdateDungeonMonsterCount(int nMonsterCount);
+}

@@ -1,0 +1,4 @@
+public interface IDungeonNPCHP
+{
+    void UpdateDungeonNPCHP(int nHP);
+}

@@ -1,0 +1,4 @@
+public interface IDungeonScore
+{
+    void UpdateDungeonScore(int nScore);
+}

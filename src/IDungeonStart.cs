@@ -1,0 +1,4 @@
+public interface IDungeonStart
+{
+    void DungeonStart();
+}

@@ -1,0 +1,4 @@
+public interface IDungeonStateChange
+{
+    void UpdateDungeonState(int nState);
+}

@@ -1,0 +1,4 @@
+public interface IDungeonStep
+{
+    void UpdateDungeonStep(int nStepId, string sObjectName = "");
+}

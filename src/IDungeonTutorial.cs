@@ -1,0 +1,4 @@
+public interface IDungeonTutorial
+{
+    void StartTutorial();
+}

@@ -1,0 +1,4 @@
+public interface IDungeonWaveCount
+{
+    void UpdateDungeonWaveCount(int nWaveCount);
+}

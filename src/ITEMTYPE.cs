@@ -1,0 +1,7 @@
+/// <summary>
+/// Itemtype values, as the game code names them.
+/// </summary>
+public enum ITEMTYPE
+{
+    SHININGORIC,
+}

@@ -1,0 +1,21 @@
+/// <summary>
+/// Item type values, as the game code names them.
+/// </summary>
+public enum ITEM_TYPE
+{
+    CHARACTER_TICKET,
+    EQUIPMENT,
+    EQUIPMENT_TICKET,
+    GEAR,
+    POWER_BAG,
+    SELECTION_WEAPON,
+    SHIMMERING_BOX_WO_KEY,
+    SHIMMERING_BOX_W_KEY,
+    SOUL_BAG,
+    TREASURE_CHEST,
+    UNKNOWN_BOX,
+    VIP_BAG,
+    WANDERERS_LOW_BOX,
+    WANDERERS_MIDDLE_BOX,
+    WANDERERS_TOP_BOX,
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public interface ITournamentArenaFinalMember
+{
+    void UpdateTournamentArenaFinalMember(List<TournamentArenaFinalMember> tournamentArenaFinalMemberList);
+}

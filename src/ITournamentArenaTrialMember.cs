@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public interface ITournamentArenaTrialMember
+{
+    void UpdateTournamentArenaTrialMember(List<TournamentArenaTrialMember> tournamentArenaTrialMemberList);
+}

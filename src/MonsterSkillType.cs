@@ -1,0 +1,7 @@
+/// <summary>
+/// Monster skill type values, as the game code names them.
+/// </summary>
+public enum MonsterSkillType
+{
+    PROJECTILE,
+}

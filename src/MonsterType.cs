@@ -1,0 +1,7 @@
+/// <summary>
+/// Monster type values, as the game code names them.
+/// </summary>
+public enum MonsterType
+{
+    DUNGEON_HARD,
+}

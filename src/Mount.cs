@@ -1,0 +1,7 @@
+/// <summary>
+/// Game model: mount, with the members its users read.
+/// </summary>
+public class Mount
+{
+    public string OrgName { get; set; }
+}

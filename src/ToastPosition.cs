@@ -1,0 +1,8 @@
+public enum ToastPosition
+{
+    Center,
+    Top,
+    Bottom,
+    BattlePower,
+    Center2,
+}

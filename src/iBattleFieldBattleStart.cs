@@ -1,0 +1,4 @@
+public interface iBattleFieldBattleStart
+{
+    void BattlefieldBattleStart();
+}

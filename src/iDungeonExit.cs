@@ -1,0 +1,4 @@
+public interface iDungeonExit
+{
+    void DungeonExit();
+}

@@ -1,0 +1,8 @@
+// Stands in for the Unity engine: UnityEngine.EventSystems.UIBehaviour, the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		public bool IsActive() { return isActiveAndEnabled; }
+	}
+}

@@ -1,0 +1,6 @@
+// Stands in for the Unity engine: UnityEngine.Events.UnityAction delegates.
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+}

@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: UnityEngine.UI.VerticalLayoutGroup.
+namespace UnityEngine.UI
+{
+	public class VerticalLayoutGroup : LayoutGroup
+	{
+	}
+}
