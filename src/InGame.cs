@@ -269,7 +269,12 @@ public class InGame : View
         return PopEffect(sPath, position, rotation, fLifeTime);
     }
 
-    public Transform PlayCommonEffect(string sName, Vector3 position, Quaternion rotation, float fLifeTime)
+    public Transform PlayCommonEffect(string sName, Vector3 position)
+    {
+        return PlayCommonEffect(sName, position, Quaternion.identity);
+    }
+
+    public Transform PlayCommonEffect(string sName, Vector3 position, Quaternion rotation, float fLifeTime = 3f)
     {
         return PopEffect("effect_common:" + sName, position, rotation, fLifeTime);
     }

@@ -400,7 +400,7 @@ public partial class InGameController : ViewController
     /// Any other shape leaves the id at 0. If no continent matches that id, continent is null and
     /// reading NpcList throws.
     /// </summary>
-    public virtual void ReceiveEnterPlayer(PDAccountHero myAccountHero, PDAccountHero[] accountHeroes,
+    public virtual void ReceiveEnterPlayer(PDAccountHero myAccountHero, PDAccountHero[] accountHeroes = null,
         PDMonsterInstance[] monsters = null, PDDropObject[] dropObjects = null)
     {
         List<Npc> npcList = null;

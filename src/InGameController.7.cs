@@ -105,7 +105,7 @@ public partial class InGameController : ViewController
                 Config.instance.SelectedPlayCharacter.Hp = body.hp;
                 Config.instance.SelectedPlayCharacter.HpBar -= hpDamage;
                 _view.gameUI.SetHP();
-                 playerObject.AddDamage();
+                 playerObject.AddDamage(0, 0, 0);
             }
         }
         else
@@ -258,7 +258,7 @@ public partial class InGameController : ViewController
             // This variant takes the raw server damage with no added damage.
             Config.instance.SelectedPlayCharacter.HpBar -= body.hitResult.hpDamage;
             _view.gameUI.SetHP();
-            playerObject.AddDamage();
+            playerObject.AddDamage(0, 0, 0);
         }
         else
         {

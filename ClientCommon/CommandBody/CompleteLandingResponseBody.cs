@@ -2,6 +2,6 @@ namespace ClientCommon.CommandBody
 {
 	public class CompleteLandingResponseBody : Body
 	{
-		public bool realMoveSpeed;
+		public float realMoveSpeed;
 	}
 }

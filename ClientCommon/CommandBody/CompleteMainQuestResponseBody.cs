@@ -14,7 +14,7 @@ namespace ClientCommon.CommandBody
 		public int mountLevel;
 		public long mountLevelExp;
 		public PDAccountHeroDailyQuest dailyQuest;
-		public PDSuppressionQuest suppressionQuest;
+		public PDAccountHeroSuppressionQuest suppressionQuest;
 		public PDMainQuest nextMainQuest;
 		public PDAccountHero accountHero;
 	}

@@ -71,8 +71,8 @@ namespace ClientCommon.CommandBody
 		public PDFameTrophy[] fameTrophies;
 		public PDAccountHeroDailyQuest dailyQuest;
 		public PDAccountHeroDailyQuest dailyQuestOfLastDate;
-		public PDSuppressionQuest suppressionQuest;
-		public PDSuppressionQuestOfLastDate suppressionQuestOfLastDate;
+		public PDAccountHeroSuppressionQuest suppressionQuest;
+		public PDAccountHeroSuppressionQuest suppressionQuestOfLastDate;
 		public int continuationLoginCount;
 		public int accumulateLoginCount;
 		public int[] cheerAccountHeroes;

@@ -1,3 +1,4 @@
+using System;
 using ClientCommon.PacketData;
 
 namespace ClientCommon.CommandBody
@@ -9,6 +10,6 @@ namespace ClientCommon.CommandBody
 		public int ownGold;
 		public int owndia;
 		public int dia;
-		public int[] receiveMailIds;
+		public Guid[] receiveMailIds;
 	}
 }

@@ -95,6 +95,6 @@ namespace ClientCommon.PacketData
 		public int gemHpPerHit;
 		public int gemMaxHp;
 		public int attrEnchantLevel;
-		public PDRune[] runes;
+		public PDAccountHeroGearRune[] runes;
 	}
 }

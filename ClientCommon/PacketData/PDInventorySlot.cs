@@ -1,3 +1,5 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDInventorySlot
@@ -7,6 +9,6 @@ namespace ClientCommon.PacketData
 		public int cm_itemId;
 		public bool cm_owned;
 		public int cm_count;
-		public int eq_accountHeroGearId;
+		public Guid eq_accountHeroGearId;
 	}
 }

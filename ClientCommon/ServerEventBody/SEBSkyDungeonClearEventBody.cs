@@ -10,7 +10,7 @@ namespace ClientCommon.ServerEventBody
 		public int rewardOwnGold;
 		public PDPickEntry[] pickEntries;
 		public double playTime;
-		public PDRewardRunePiece rewardRunePiece;
+		public PDItemReward rewardRunePiece;
 		public long rewardExp;
 		public int clearGrade;
 	}

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Debug (the log goes to standard output) and its logger switch.
+// Stands in for the Unity engine: Debug (the log goes to standard output), its logger switch and Gizmos.
 using System;
 
 namespace UnityEngine
@@ -14,6 +14,15 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 		static void Write(string kind, object message) { if (logger.logEnabled) Console.WriteLine(kind + (message ?? "Null")); }
+	}
+
+	// Editor-only scene drawing: nothing is drawn.
+	public static class Gizmos
+	{
+		public static Color color { get; set; } = Color.white;
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
 	}
 
 	public sealed class Logger

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Input, Screen, QualitySettings and TouchScreenKeyboard. The host has no keyboard, mouse or touch screen, so no key
+// Stands in for the Unity engine: Input, Screen, QualitySettings/QualityLevel and TouchScreenKeyboard. The host has no keyboard, mouse or touch screen, so no key
 // is down and no touch is there; the screen size is what SetResolution last set.
 namespace UnityEngine
 {
@@ -44,6 +44,8 @@ namespace UnityEngine
 		public static void SetQualityLevel(int index) { s_level = index; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_level = index; }
 	}
+
+	public enum QualityLevel { Fastest = 0, Fast = 1, Simple = 2, Good = 3, Beautiful = 4, Fantastic = 5 }
 
 	public static class TouchScreenKeyboard
 	{

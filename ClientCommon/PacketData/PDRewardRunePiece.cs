@@ -1,8 +1,0 @@
-namespace ClientCommon.PacketData
-{
-	public class PDRewardRunePiece
-	{
-		public int itemId;
-		public int count;
-	}
-}

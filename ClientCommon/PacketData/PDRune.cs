@@ -1,8 +1,0 @@
-namespace ClientCommon.PacketData
-{
-	public class PDRune
-	{
-		public int id;
-		public float value;
-	}
-}

@@ -1,0 +1,9 @@
+namespace ClientCommon.ServerEventBody
+{
+	public class SEBTrophyEnchantCountUpdate : Body
+	{
+		public int accountHeroId;
+		public int achieveTrophyEnchantCount;
+		public int fameTrophyEnchantCount;
+	}
+}

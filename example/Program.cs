@@ -1,0 +1,34 @@
+// The start: does the Unity player's part and no more. Sets the persistent data path, starts the stand-in
+// servers on 127.0.0.1 with the data of stubs/Servers/data, registers the scene table, loads scene 0
+// ("Intro") and runs frames until the game quits or the frame limit (first argument) is reached.
+// Usage: dotnet run --project example [frame limit] [hero name]
+using System;
+using System.IO;
+using StandIn.Servers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		int nFrameLimit = args.Length > 0 ? int.Parse(args[0]) : 3000;
+		Player.HeroName = args.Length > 1 ? args[1] : "Hero";
+
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-player");
+		Directory.CreateDirectory(Application.persistentDataPath);
+
+		using (StandInServers servers = new StandInServers(Path.Combine(AppContext.BaseDirectory, "data")))
+		{
+			NativeApiCommand.NativeLayer = servers.Native.Call;
+			Scenes.Register(servers.Game.Port);
+			SceneManager.LoadScene(0);
+			for (int i = 0; i < nFrameLimit && !EngineHost.QuitRequested; i++)
+			{
+				EngineHost.RunFrame();
+				Player.Play();
+			}
+		}
+		return 0;
+	}
+}
