@@ -1,20 +1,50 @@
 // The scene table: the scenes are not written, so each scene is its root objects and the components that
 // its root carries, with the inspector fields the code reads.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
+	static readonly string[] s_introPanels = { "UseGradePanel", "Logo", "Agreement", "MainLoding", "MainLobby", "Login", "Server",
+		"Config", "Advertising", "AccessAuthority", "CharacterCreate", "CharacterSelect", "MessageLog", "SimpleLoading", "LanguageSelectBackground",
+		"LanguageSelectBackground/LanguageSelect/ImageConfirm" };
+
 	public static void Register(int nGameServerPort)
 	{
 		EngineHost.SetBuildScenes("Intro", "GameUI");
 		EngineHost.RegisterScene("Intro", () =>
 		{
+			GameObject goObject = new GameObject("Object");
+			new GameObject("Resources").transform.SetParent(goObject.transform);
+			new GameObject("Main Camera").AddComponent<Camera>().transform.SetParent(goObject.transform);
+			Transform canvas = new GameObject("Canvas").AddComponent<Canvas>().transform;
+			// The panels are closed until the code opens them.
+			foreach (string sPanel in s_introPanels)
+			{
+				canvas.Find(sPanel).gameObject.SetActive(false);
+			}
+			// One banner of the loading screen, shown while the game loads.
+			Transform baner = new GameObject("Baner1").AddComponent<Image>().transform;
+			baner.SetParent(canvas.Find("MainLoding/BanerList"));
+			new GameObject("Text").AddComponent<Text>().transform.SetParent(baner);
+			baner.gameObject.SetActive(false);
+			new GameObject("Canvas2").AddComponent<Canvas>();
+			new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
 			GameObject go = new GameObject("Intro");
 			go.SetActive(false);
+			go.AddComponent<AudioSource>();
+			new GameObject("BGM").AddComponent<AudioSource>().transform.SetParent(go.transform);
 			Intro intro = go.AddComponent<Intro>();
 			intro.ServerAddress = "127.0.0.1:" + nGameServerPort;
 			intro.ApplicationName = "GameServer";
+			intro.mShaderVariantCollection = new ShaderVariantCollection();
 			go.SetActive(true);
+		});
+		// The movie's skip button, wired in the scene to Intro.IntroMovie_Close.
+		EngineHost.RegisterScene("IntroMovie", () =>
+		{
+			Button skip = new GameObject("IntroMovie").AddComponent<Button>();
+			skip.onClick.AddListener(() => Object.FindObjectOfType<Intro>().IntroMovie_Close());
 		});
 		EngineHost.RegisterScene("GameUI", () => new GameObject("GameUI").AddComponent<GameUI>());
 		EngineHost.RegisterScene("Town", () => new GameObject("Town").AddComponent<Town>());

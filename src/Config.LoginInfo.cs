@@ -6,8 +6,8 @@ using System.Collections.Generic;
 /// </summary>
 public partial class Config
 {
-    // 서버/접속
-    public EnConnectMode ConnectMode { get; set; }
+    // 서버/접속 (폰 빌드는 네이티브 계층을 거친다)
+    public EnConnectMode ConnectMode { get; set; } = EnConnectMode.WITH_SDK;
     public EnServiceMode ServiceMode { get; set; }
     public EnServiceCode ServiceCode { get; set; }
     public EnPlatformID PlatformID { get; set; }

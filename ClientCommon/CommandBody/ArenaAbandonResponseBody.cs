@@ -2,9 +2,9 @@ namespace ClientCommon.CommandBody
 {
 	public class ArenaAbandonResponseBody : Body
 	{
+		public int continentId;
 		public int point;
 		public long rewardExp;
 		public int rewardAchievePoint;
-		public int continentId;
 	}
 }

@@ -1,7 +1,9 @@
+using System;
+
 namespace ClientCommon.CommandBody
 {
 	public class ArrangePetInventoryResponseBody : Body
 	{
-		public int[] petInventorySlots;
+		public Guid[] petInventorySlots;
 	}
 }

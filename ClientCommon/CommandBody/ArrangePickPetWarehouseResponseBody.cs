@@ -1,7 +1,9 @@
+using System;
+
 namespace ClientCommon.CommandBody
 {
 	public class ArrangePickPetWarehouseResponseBody : Body
 	{
-		public int[] pickPetWarehouseSlots;
+		public Guid[] pickPetWarehouseSlots;
 	}
 }

@@ -1,7 +1,9 @@
+using System;
+
 namespace ClientCommon.CommandBody
 {
 	public class BeadArrangeInventoryResponseBody : Body
 	{
-		public int[] accountHeroBeadIds;
+		public Guid[] accountHeroBeadIds;
 	}
 }

@@ -2,9 +2,12 @@ namespace ClientCommon.CommandBody
 {
 	public class GuildBattlefieldAbandonResponseBody : Body
 	{
+		public int point;
+		public long rewardExp;
+		public int famePoint;
+		public long rewardMagicPowder;
 		public int hp;
 		public long exp;
-		public int famePoint;
 		public long magicPowder;
 		public int level;
 		public int statAgility;
@@ -13,8 +16,5 @@ namespace ClientCommon.CommandBody
 		public int statStamina;
 		public int statStrength;
 		public int continentId;
-		public int point;
-		public long rewardExp;
-		public long rewardMagicPowder;
 	}
 }

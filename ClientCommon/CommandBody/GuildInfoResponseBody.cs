@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.CommandBody
 {
 	public class GuildInfoResponseBody : Body
 	{
-		public int id;
+		public Guid id;
 		public int level;
 		public int masterId;
 		public string masterName;

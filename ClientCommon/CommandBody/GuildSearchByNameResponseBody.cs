@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.CommandBody
 {
 	public class GuildSearchByNameResponseBody : Body
 	{
-		public int id;
+		public Guid? id;
 		public long battlePower;
 		public int level;
 		public int masterId;

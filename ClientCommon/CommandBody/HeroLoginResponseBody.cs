@@ -95,7 +95,7 @@ namespace ClientCommon.CommandBody
 		public int beadMakeStepId;
 		public PDGuildBuff[] guildBuffs;
 		public bool guildAutoJoinRefused;
-		public Guid guildId;
+		public Guid? guildId;
 		public string guildName;
 		public int guildPoint;
 		public int guildMemberGrade;

@@ -5,10 +5,10 @@ namespace ClientCommon.CommandBody
 {
 	public class StoryDungeonSweepResponseBody : Body
 	{
-		public DateTime date;
 		public PDAccountHero accountHero;
 		public PDAccountHeroGearEx[] acquiredGears;
 		public PDInventorySlot[] changedInventorySlots;
 		public bool mailSended;
+		public DateTime date;
 	}
 }

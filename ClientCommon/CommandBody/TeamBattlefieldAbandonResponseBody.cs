@@ -2,10 +2,6 @@ namespace ClientCommon.CommandBody
 {
 	public class TeamBattlefieldAbandonResponseBody : Body
 	{
-		public int point;
-		public long rewardExp;
-		public int rewardAchievePoint;
-		public long rewardMagicPowder;
 		public int hp;
 		public long exp;
 		public int achievePoint;
@@ -17,5 +13,9 @@ namespace ClientCommon.CommandBody
 		public int statStamina;
 		public int statStrength;
 		public int continentId;
+		public int point;
+		public long rewardExp;
+		public int rewardAchievePoint;
+		public long rewardMagicPowder;
 	}
 }

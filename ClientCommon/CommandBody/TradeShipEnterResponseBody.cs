@@ -5,9 +5,9 @@ namespace ClientCommon.CommandBody
 {
 	public class TradeShipEnterResponseBody : Body
 	{
-		public DateTime date;
 		public PDAccountHero myAccountHero;
 		public PDAccountHero[] accountHeroes;
 		public PDMonsterInstance[] monsters;
+		public DateTime date;
 	}
 }

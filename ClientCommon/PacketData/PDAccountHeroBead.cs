@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroBead
 	{
-		public int accountHeroBeadId;
+		public Guid accountHeroBeadId;
 		public int exp;
 		public int beadLevel;
 		public int beadId;

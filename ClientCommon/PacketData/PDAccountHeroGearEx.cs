@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroGearEx
 	{
-		public int id;
+		public Guid id;
 		public int gearId;
 		public int grade;
 		public bool owned;

@@ -4,12 +4,10 @@ namespace ClientCommon.PacketData
 {
 	public class PDAccountHeroPetEx
 	{
-		public int inventorySlotNo;
-		public int pickWarehouseSlotNo;
-		public int petId;
-		public bool owned;
 		public Guid accountHeroPetId;
+		public int petId;
 		public int level;
+		public bool owned;
 		public int optDodge;
 		public int optDamageReflection;
 		public int optHPAmp;
@@ -22,5 +20,7 @@ namespace ClientCommon.PacketData
 		public int optMagicalOffenseAmp;
 		public int optPhysicalDefenseAmp;
 		public int optMagicalDefenseAmp;
+		public int inventorySlotNo;
+		public int pickWarehouseSlotNo;
 	}
 }

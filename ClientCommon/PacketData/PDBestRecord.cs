@@ -6,7 +6,7 @@ namespace ClientCommon.PacketData
 		public string name;
 		public int point;
 		public int damage;
-		public int bestPlayTime;
 		public int difficulty;
+		public int bestPlayTime;
 	}
 }

@@ -7,8 +7,8 @@ namespace ClientCommon.PacketData
 		public int itemId;
 		public int eq_gearId;
 		public int eq_grade;
-		public PDVector3 position;
 		public long id;
+		public PDVector3 position;
 		public int ownerId;
 	}
 }

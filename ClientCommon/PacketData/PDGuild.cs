@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDGuild
 	{
-		public int id;
+		public Guid id;
 		public string name;
 		public string masterName;
 		public int masterId;

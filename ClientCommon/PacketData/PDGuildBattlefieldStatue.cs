@@ -4,16 +4,16 @@ namespace ClientCommon.PacketData
 {
 	public class PDGuildBattlefieldStatue
 	{
-		public int heroId;
-		public PDGuildBattlefieldStatueEquippedGear[] equippedGears;
-		public int mountTier;
-		public int costumeId;
-		public bool costumeVisible;
 		public int accountHeroId;
 		public int battlePower;
+		public PDGuildBattlefieldStatueEquippedGear[] equippedGears;
+		public int heroId;
 		public Guid id;
 		public int level;
 		public int tradition;
 		public string name;
+		public int costumeId;
+		public bool costumeVisible;
+		public int mountTier;
 	}
 }

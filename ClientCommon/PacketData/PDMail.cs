@@ -1,8 +1,10 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDMail
 	{
-		public int id;
+		public Guid id;
 		public bool opened;
 		public bool received;
 		public int titleType;

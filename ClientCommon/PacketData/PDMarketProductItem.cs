@@ -2,8 +2,11 @@ namespace ClientCommon.PacketData
 {
 	public class PDMarketProductItem
 	{
-		public int productId;
+		public int status;
 		public int type;
+		public long unOwnGold;
+		public long price;
+		public int productId;
 		public int eq_GearId;
 		public bool identified;
 		public int eq_GearGrade;
@@ -13,13 +16,10 @@ namespace ClientCommon.PacketData
 		public bool equipRequirementIgnored;
 		public int cm_ItemId;
 		public int cm_Count;
-		public long unOwnGold;
 		public int petId;
 		public int petGrade;
 		public int petLevel;
 		public int paymentMoneyType;
-		public long price;
 		public int unitPrice;
-		public int status;
 	}
 }

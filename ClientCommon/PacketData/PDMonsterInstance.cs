@@ -3,6 +3,10 @@ namespace ClientCommon.PacketData
 	public class PDMonsterInstance
 	{
 		public long instanceId;
+		public int monsterId;
+		public float rotationY;
+		public PDVector3 spawnedPosition;
+		public float spawnedRotationY;
 		public int monsterCharacterId;
 		public float attackRange;
 		public float attackSpeed;
@@ -11,16 +15,12 @@ namespace ClientCommon.PacketData
 		public int hpRecovery;
 		public int level;
 		public int maxHP;
-		public int monsterId;
 		public float moveSpeed;
 		public string nameKey;
 		public float scale;
 		public float visibilityDistance;
 		public PDVector3 position;
-		public float rotationY;
 		public int skillId;
 		public int instanceType;
-		public PDVector3 spawnedPosition;
-		public float spawnedRotationY;
 	}
 }

@@ -2,25 +2,25 @@ namespace ClientCommon.PacketData
 {
 	public class PDSearchMarketProductItem
 	{
-		public int productId;
 		public int type;
-		public int gearId;
-		public bool identified;
-		public int grade;
+		public int productId;
 		public bool blessed;
-		public int enchantLevel;
-		public int awakeningLevel;
-		public int battlePower;
+		public int gearId;
+		public int paymentMoneyType;
+		public long price;
 		public bool equipRequirementIgnored;
 		public int ItemId;
 		public long Count;
 		public long unOwnGold;
 		public int petId;
-		public int petGrade;
 		public int petLevel;
+		public int petGrade;
 		public int petBattlePower;
-		public int paymentMoneyType;
-		public long price;
+		public bool identified;
+		public int grade;
+		public int enchantLevel;
+		public int awakeningLevel;
+		public int battlePower;
 		public int unitPrice;
 	}
 }

@@ -4,12 +4,12 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBAnkouTombClearEventBody : Body
 	{
+		public PDAccountHero accountHero;
+		public PDInventorySlot[] changedInventorySlots;
 		public int point;
 		public int rewardOwnGold;
 		public long rewardExp;
 		public int randomRewardItemId;
 		public int randomRewardItemCount;
-		public PDAccountHero accountHero;
-		public PDInventorySlot[] changedInventorySlots;
 	}
 }

@@ -4,9 +4,9 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBAnkouTombFailEventBody : Body
 	{
+		public PDAccountHero accountHero;
 		public int point;
 		public int rewardOwnGold;
 		public long rewardExp;
-		public PDAccountHero accountHero;
 	}
 }

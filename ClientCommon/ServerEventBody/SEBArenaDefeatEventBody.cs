@@ -2,9 +2,6 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBArenaDefeatEventBody : Body
 	{
-		public int point;
-		public long rewardExp;
-		public int rewardAchievePoint;
 		public int hp;
 		public long exp;
 		public int achievePoint;
@@ -14,5 +11,8 @@ namespace ClientCommon.ServerEventBody
 		public int statPoint;
 		public int statStamina;
 		public int statStrength;
+		public int point;
+		public long rewardExp;
+		public int rewardAchievePoint;
 	}
 }

@@ -2,9 +2,6 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBArenaVictoryEventBody : Body
 	{
-		public int point;
-		public long rewardExp;
-		public int rewardAchievePoint;
 		public int hp;
 		public long exp;
 		public int achievePoint;
@@ -15,5 +12,8 @@ namespace ClientCommon.ServerEventBody
 		public int statStamina;
 		public int statStrength;
 		public float winnerBuffRemainingTime;
+		public int point;
+		public long rewardExp;
+		public int rewardAchievePoint;
 	}
 }

@@ -4,10 +4,10 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBExpDungeonClearEventBody : Body
 	{
-		public PDAccountHero accountHero;
 		public PDPickEntry[] pickEntries;
 		public double playTime;
 		public long rewardExp;
 		public int clearGradeId;
+		public PDAccountHero accountHero;
 	}
 }

@@ -4,7 +4,7 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBExpDungeonFailEventBody : Body
 	{
-		public PDAccountHero accountHero;
 		public int rewardExp;
+		public PDAccountHero accountHero;
 	}
 }

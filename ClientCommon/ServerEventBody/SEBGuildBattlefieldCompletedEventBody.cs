@@ -4,6 +4,12 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBGuildBattlefieldCompletedEventBody : Body
 	{
+		public int point;
+		public string winnerGuildName;
+		public long rewardExp;
+		public long rewardFamePoint;
+		public int ranking;
+		public long rewardMagicPowder;
 		public int hp;
 		public long exp;
 		public int famePoint;
@@ -15,11 +21,5 @@ namespace ClientCommon.ServerEventBody
 		public int statStamina;
 		public int statStrength;
 		public Guid winnerGuildId;
-		public int point;
-		public string winnerGuildName;
-		public long rewardExp;
-		public long rewardFamePoint;
-		public int ranking;
-		public long rewardMagicPowder;
 	}
 }

@@ -2,6 +2,10 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBGuildDungeonClearEventBody : Body
 	{
+		public int ranking;
+		public int rewardOwnGold;
+		public int rewardExp;
+		public int rewardGuildPoint;
 		public long exp;
 		public int guildPoint;
 		public int hp;
@@ -12,9 +16,5 @@ namespace ClientCommon.ServerEventBody
 		public int statPoint;
 		public int statStamina;
 		public int statStrength;
-		public int ranking;
-		public int rewardOwnGold;
-		public int rewardExp;
-		public int rewardGuildPoint;
 	}
 }

@@ -4,8 +4,8 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBHeroHitEventBody : Body
 	{
-		public PDHitResult hitResult;
 		public int accountHeroId;
+		public PDHitResult hitResult;
 		public int hp;
 		public int maxHP;
 		public PDKiller killer;

@@ -2,8 +2,8 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBMonsterAbnormalStateFinishedEventBody : Body
 	{
-		public long monsterInstanceId;
 		public long abnormalStateInstanceId;
 		public float moveSpeed;
+		public long monsterInstanceId;
 	}
 }

@@ -6,9 +6,9 @@ namespace ClientCommon.ServerEventBody
 	{
 		public int hpDamage;
 		public long monsterInstanceId;
-		public PDAttacker attacker;
 		public int hp;
-		public PDKiller killer;
+		public PDAttacker attacker;
 		public int damage;
+		public PDKiller killer;
 	}
 }

@@ -2,8 +2,8 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBPartyInviteEventBody : Body
 	{
-		public int masterId;
 		public string masterName;
 		public long partyInstanceId;
+		public int masterId;
 	}
 }

@@ -4,11 +4,11 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBStoryDungeonClearEventBody : Body
 	{
+		public PDAccountHero accountHero;
+		public int clearGradeId;
 		public PDPickEntry[] pickEntries;
 		public double playTime;
 		public long rewardExp;
 		public int rewardOwnGold;
-		public int clearGradeId;
-		public PDAccountHero accountHero;
 	}
 }

@@ -4,8 +4,8 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBStoryDungeonFailEventBody : Body
 	{
+		public PDAccountHero accountHero;
 		public int rewardExp;
 		public int rewardOwnGold;
-		public PDAccountHero accountHero;
 	}
 }

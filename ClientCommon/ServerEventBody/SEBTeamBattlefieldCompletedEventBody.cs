@@ -2,12 +2,6 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBTeamBattlefieldCompletedEventBody : Body
 	{
-		public int point;
-		public int winnerTeamNo;
-		public long rewardExp;
-		public long rewardAchievePoint;
-		public int ranking;
-		public long rewardMagicPowder;
 		public int hp;
 		public long exp;
 		public int achievePoint;
@@ -18,5 +12,11 @@ namespace ClientCommon.ServerEventBody
 		public int statPoint;
 		public int statStamina;
 		public int statStrength;
+		public int winnerTeamNo;
+		public int point;
+		public long rewardExp;
+		public long rewardAchievePoint;
+		public int ranking;
+		public long rewardMagicPowder;
 	}
 }

@@ -2,11 +2,6 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBTournamentArenaTrialCompleteEventBody : Body
 	{
-		public int point;
-		public int ranking;
-		public long rewardExp;
-		public int rewardFamePoint;
-		public int rewardAchievePoint;
 		public int hp;
 		public long exp;
 		public int achievePoint;
@@ -17,5 +12,10 @@ namespace ClientCommon.ServerEventBody
 		public int statPoint;
 		public int statStamina;
 		public int statStrength;
+		public int point;
+		public int ranking;
+		public long rewardExp;
+		public int rewardFamePoint;
+		public int rewardAchievePoint;
 	}
 }

@@ -4,6 +4,8 @@ namespace ClientCommon.ServerEventBody
 {
 	public class SEBTradeShipClearEventBody : Body
 	{
+		public PDAccountHero accountHero;
+		public PDInventorySlot[] changedInventorySlots;
 		public int point;
 		public int rewardOwnGold;
 		public long rewardExp;
@@ -11,7 +13,5 @@ namespace ClientCommon.ServerEventBody
 		public int randomRewardItemCount;
 		public int destroyerRewardItemId;
 		public int destroyerRewardItemCount;
-		public PDAccountHero accountHero;
-		public PDInventorySlot[] changedInventorySlots;
 	}
 }
