@@ -2,11 +2,16 @@
 // permission popup through guest login, server pick and creating a hero, to entering the town.
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Player
 {
 	public static string HeroName;
+
+	// The hero stands in the town.
+	public static bool InTown { get; private set; }
 
 	// Each step: the button's path under the Intro canvas; pressed once it shows, then the next step waits.
 	static readonly string[] s_steps =
@@ -22,25 +27,41 @@ public static class Player
 		"MainLobby/Server/Button",
 		"Server/Background/ServerList/Content/*/Button",
 		"MainLobby/GameStart",
+		"CharacterCreate/TextNickname=",
+		"CharacterCreate/CreateButton",
 	};
 	static int s_nStep;
 
 	public static void Play()
 	{
-		if (s_nStep >= s_steps.Length)
+		if (!InTown && SceneManager.GetActiveScene().name == "Town" && GameObject.Find("Player") != null)
+		{
+			InTown = true;
+			Console.WriteLine("[Player] in the town as " + HeroName);
+		}
+		// Touches reach nothing while the screen's event system is off.
+		if (s_nStep >= s_steps.Length || EventSystem.current == null || !EventSystem.current.enabled)
 			return;
 		GameObject goCanvas = GameObject.Find("Canvas");
-		Transform button = s_steps[s_nStep].StartsWith("/") ? Root(s_steps[s_nStep].Substring(1))
-			: goCanvas == null ? null : Find(goCanvas.transform, s_steps[s_nStep]);
+		string[] step = s_steps[s_nStep].Split('=');
+		Transform button = step[0].StartsWith("/") ? Root(step[0].Substring(1))
+			: goCanvas == null ? null : Find(goCanvas.transform, step[0]);
 		if (button == null || !button.gameObject.activeInHierarchy)
 			return;
-		Console.WriteLine("[Player] press " + s_steps[s_nStep]);
+		s_nStep++;
+		if (step.Length > 1)
+		{
+			// A step "path=" types the hero's name into that input field.
+			Console.WriteLine("[Player] type " + HeroName);
+			button.GetComponent<InputField>().text = HeroName;
+			return;
+		}
+		Console.WriteLine("[Player] press " + step[0]);
 		Selectable selectable = button.GetComponent<Selectable>();
 		if (selectable is Toggle)
 			((Toggle)selectable).OnPointerClick(null);
 		else
 			((Button)selectable).OnPointerClick(null);
-		s_nStep++;
 	}
 
 	static Transform Root(string sName)

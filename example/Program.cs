@@ -12,10 +12,11 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		int nFrameLimit = args.Length > 0 ? int.Parse(args[0]) : 3000;
+		int nFrameLimit = args.Length > 0 ? int.Parse(args[0]) : 1500;
 		Player.HeroName = args.Length > 1 ? args[1] : "Hero";
 
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-player");
+		// A fresh install each run: the first start's screens come up every time.
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-player-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 
 		using (StandInServers servers = new StandInServers(Path.Combine(AppContext.BaseDirectory, "data")))
@@ -29,6 +30,7 @@ public static class Program
 				Player.Play();
 			}
 		}
-		return 0;
+		Directory.Delete(Application.persistentDataPath, true);
+		return Player.InTown ? 0 : 1;
 	}
 }

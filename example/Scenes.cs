@@ -46,7 +46,28 @@ public static class Scenes
 			Button skip = new GameObject("IntroMovie").AddComponent<Button>();
 			skip.onClick.AddListener(() => Object.FindObjectOfType<Intro>().IntroMovie_Close());
 		});
-		EngineHost.RegisterScene("GameUI", () => new GameObject("GameUI").AddComponent<GameUI>());
-		EngineHost.RegisterScene("Town", () => new GameObject("Town").AddComponent<Town>());
+		EngineHost.RegisterScene("GameUI", () =>
+		{
+			new GameObject("UI Camera").AddComponent<Camera>();
+			new GameObject("UI Camera2").AddComponent<Camera>();
+			Transform canvas = new GameObject("Canvas").AddComponent<Canvas>().transform;
+			Transform canvas2 = new GameObject("Canvas2").AddComponent<Canvas>().transform;
+			canvas.Find("PanelChat").gameObject.AddComponent<ChatControl>();
+			canvas.Find("PanelChapterOpen").gameObject.AddComponent<ChapterOpenControl>();
+			canvas.Find("PanelMenuActivation").gameObject.SetActive(true);
+			canvas.Find("PanelPopupCollection").gameObject.SetActive(true);
+			canvas.Find("PanelTouch").gameObject.SetActive(true);
+			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
+			canvas.Find("PanelMenuBottom/Default/ButtonMenuPetRide").gameObject.SetActive(true);
+			canvas.Find("PanelCharacterInfo/ButtonPvp/Icon").gameObject.SetActive(true);
+			canvas2.Find("Toast Panel").gameObject.AddComponent<ToastControl>();
+			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
+			new GameObject("GameUI").AddComponent<GameUI>();
+		});
+		EngineHost.RegisterScene("Town", () =>
+		{
+			new GameObject("Portal").tag = "Portal";
+			new GameObject("Town").AddComponent<Town>();
+		});
 	}
 }

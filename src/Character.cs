@@ -429,12 +429,18 @@ public class Character
     public List<BaseBuff> BuffList { get; set; } = new List<BaseBuff>();
     public List<int> CheerAccountHeroList { get; set; } = new List<int>();
     public List<BaseBuff> DiaBuffList { get; set; } = new List<BaseBuff>();
-    public List<BaseBuff> ElixirList { get; set; } = new List<BaseBuff>();
+    /// <summary>
+    /// 영약 슬롯 5개 (아이템 Value1 - 1 번째), 끝난 슬롯은 EndTime으로 가린다
+    /// </summary>
+    public List<BaseBuff> ElixirList { get; set; } = new List<BaseBuff> { new BaseBuff(1, 0), new BaseBuff(2, 0), new BaseBuff(3, 0), new BaseBuff(4, 0), new BaseBuff(-1, 0) };
     public List<int> EnemyIdList { get; set; } = new List<int>();
     public List<EquippedHeroGear> EquippedHeroGearList { get; set; } = new List<EquippedHeroGear>();
     public List<EquippedPet> EquippedPetList { get; set; } = new List<EquippedPet>();
     public List<BaseBuff> GoldBuffList { get; set; } = new List<BaseBuff>();
-    public List<BaseBuff> GuildBuffList { get; set; } = new List<BaseBuff>();
+    /// <summary>
+    /// 길드 버프 슬롯 4개 (버프 ID - 1 번째)
+    /// </summary>
+    public List<BaseBuff> GuildBuffList { get; set; } = new List<BaseBuff> { new BaseBuff(1, 0), new BaseBuff(2, 0), new BaseBuff(3, 0), new BaseBuff(4, 0) };
     public List<HeroCostume> HeroCostumeList { get; set; } = new List<HeroCostume>();
     public List<InventorySlot> InventoryList { get; set; } = new List<InventorySlot>();
     public List<PetInventorySlot> PetInventorySlotList { get; set; } = new List<PetInventorySlot>();
@@ -690,10 +696,8 @@ public class Character
     {
         float fNow = Time.realtimeSinceStartup;
         BuffList.RemoveAll(a => a.EndTime > 0 && a.EndTime <= fNow);
-        ElixirList.RemoveAll(a => a.EndTime > 0 && a.EndTime <= fNow);
         GoldBuffList.RemoveAll(a => a.EndTime > 0 && a.EndTime <= fNow);
         DiaBuffList.RemoveAll(a => a.EndTime > 0 && a.EndTime <= fNow);
-        GuildBuffList.RemoveAll(a => a.EndTime > 0 && a.EndTime <= fNow);
     }
 
     public void AddGoldBuff()

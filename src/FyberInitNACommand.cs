@@ -24,7 +24,7 @@ public class FyberInitNACommand : NativeApiCommand
 	
 	protected override NativeApiResponse CreateResponse()
     {
-        return new SetUserPropertyNAResponse();
+        return new FyberInitNAResponse();
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ namespace ClientCommon.CommandBody
 		public float fpAutoRecoveryRemainingTime;
 		public int automaticHpPotionId;
 		public int manualHpPotionId;
-		public PDPetInstance[] costumes;
+		public PDCostume[] costumes;
 		public int costumeId;
 		public bool costumeVisible;
 		public bool costumeCollectionActivated;

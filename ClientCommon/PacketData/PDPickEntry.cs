@@ -3,7 +3,7 @@ namespace ClientCommon.PacketData
 	public class PDPickEntry
 	{
 		public int type;
-		public PDAccountHeroGearEx rewardGear;
+		public PDPickEntryGear rewardGear;
 		public int itemId;
 	}
 }

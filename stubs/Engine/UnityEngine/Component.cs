@@ -8,20 +8,21 @@ namespace UnityEngine
 		internal GameObject m_gameObject;
 		internal bool m_dying;
 
-		public GameObject gameObject { get { return m_gameObject; } }
+		public GameObject gameObject { get { ((Transform)m_gameObject.m_components[0]).Attach(); return m_gameObject; } }
+		internal override bool Pending { get { return ((Transform)m_gameObject.m_components[0]).m_pendingParent != null; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 
-		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 
 		// Engine hooks: follow the active/enabled state; reset the per-copy state after Instantiate.
 		internal virtual void SyncState() { }

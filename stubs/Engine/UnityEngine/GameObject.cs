@@ -20,6 +20,15 @@ namespace UnityEngine
 			finally { s_creatingAsset = false; }
 		}
 		static bool s_creatingAsset;
+		// An object in no scene yet (a path that Transform.Find made and nothing has used).
+		internal static GameObject CreateDetached(string name)
+		{
+			s_creatingDetached = true;
+			try { return new GameObject(name); }
+			finally { s_creatingDetached = false; }
+		}
+		static bool s_creatingDetached;
+		internal override bool Pending { get { return ((Transform)m_components[0]).m_pendingParent != null; } }
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
@@ -30,7 +39,7 @@ namespace UnityEngine
 			// every object carries a RectTransform, which both 3D code (as a Transform) and UI code can use.
 			var t = new RectTransform { m_gameObject = this };
 			m_components.Add(t);
-			if (!s_creatingAsset) SceneManagement.SceneManager.AddRoot(this);
+			if (!s_creatingAsset && !s_creatingDetached) SceneManagement.SceneManager.AddRoot(this);
 			foreach (Type c in components) AddComponent(c);
 		}
 

@@ -26,7 +26,8 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && !Alive(this); }
 		public override string ToString() { return m_name + " (" + GetType().FullName + ")"; }
 
-		static bool Alive(Object o) { return (object)o != null && !o.m_destroyed; }
+		static bool Alive(Object o) { return (object)o != null && !o.m_destroyed && !o.Pending; }
+		internal virtual bool Pending { get { return false; } }
 		public static implicit operator bool(Object o) { return Alive(o); }
 		public static bool operator ==(Object a, Object b)
 		{

@@ -1,4 +1,6 @@
 // Stands in for the Unity engine: Transform (hierarchy, local/world placement, Find that makes a missing path).
+// A path that Find makes is pending: it equals null, as a missing child does in Unity, until the code uses it;
+// then it joins the hierarchy.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +10,8 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform m_parent;
+		internal Transform m_pendingParent;
+		Dictionary<string, Transform> m_pending;
 		internal List<Transform> m_children = new List<Transform>();
 		Vector3 m_localPosition;
 		Quaternion m_localRotation = Quaternion.identity;
@@ -23,9 +27,9 @@ namespace UnityEngine
 
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
-		public IEnumerator GetEnumerator() { return m_children.ToList().GetEnumerator(); }
+		public int childCount { get { Attach(); return m_children.Count; } }
+		public Transform GetChild(int index) { Attach(); return m_children[index]; }
+		public IEnumerator GetEnumerator() { Attach(); return m_children.ToList().GetEnumerator(); }
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public void SetSiblingIndex(int index)
@@ -39,6 +43,8 @@ namespace UnityEngine
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
+			Attach();
+			if ((object)parent != null) parent.Attach();
 			if ((object)m_parent == parent) return;
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			SceneManagement.Scene scene = gameObject.scene;
@@ -55,9 +61,10 @@ namespace UnityEngine
 			gameObject.ActivateTree();
 		}
 
-		// The child at path a/b/c; parts that are missing are made (scenes are not written).
+		// The child at path a/b/c; parts that are missing are made pending (scenes are not written).
 		public Transform Find(string n)
 		{
+			Attach();
 			Transform t = this;
 			foreach (string part in n.Split('/'))
 			{
@@ -65,17 +72,35 @@ namespace UnityEngine
 				Transform c = t.m_children.FirstOrDefault(x => x.name == part);
 				if (c == null)
 				{
-					c = new GameObject(part).transform;
-					c.SetParent(t, false);
+					if (t.m_pending == null) t.m_pending = new Dictionary<string, Transform>();
+					if (!t.m_pending.TryGetValue(part, out c))
+					{
+						c = GameObject.CreateDetached(part).transform;
+						c.m_pendingParent = t;
+						t.m_pending[part] = c;
+					}
 				}
 				t = c;
 			}
 			return t;
 		}
 
-		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
-		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
+		// A pending path joins the hierarchy when it is first used.
+		internal void Attach()
+		{
+			Transform parent = m_pendingParent;
+			if ((object)parent == null) return;
+			m_pendingParent = null;
+			parent.m_pending.Remove(m_gameObject.name);
+			parent.Attach();
+			m_parent = parent;
+			parent.m_children.Add(this);
+			m_gameObject.ActivateTree();
+		}
+
+		public Vector3 localPosition { get { return m_localPosition; } set { Attach(); m_localPosition = value; } }
+		public Quaternion localRotation { get { return m_localRotation; } set { Attach(); m_localRotation = value; } }
+		public Vector3 localScale { get { return m_localScale; } set { Attach(); m_localScale = value; } }
 		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 		public Vector3 position
 		{

@@ -81,9 +81,10 @@ namespace UnityEngine.SceneManagement
 		}
 
 		// Root bookkeeping for GameObject/Transform.
+		// The newest scene first: while a scene loads additively beside another, a lookup by name finds its own objects.
 		internal static IEnumerable<GameObject> AllRoots()
 		{
-			IEnumerable<SceneData> scenes = s_dontDestroy != null ? s_loaded.Concat(new[] { s_dontDestroy }) : s_loaded;
+			IEnumerable<SceneData> scenes = s_dontDestroy != null ? s_loaded.AsEnumerable().Reverse().Concat(new[] { s_dontDestroy }) : s_loaded.AsEnumerable().Reverse();
 			return scenes.SelectMany(d => d.roots).ToList();
 		}
 		internal static void AddRoot(GameObject go)

@@ -1,0 +1,8 @@
+namespace ClientCommon.PacketData
+{
+	public class PDCostume
+	{
+		public int id;
+		public int level;
+	}
+}
