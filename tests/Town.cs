@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using StandIn.Servers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// One run of the game for the tests, as the start (example/) runs it: the stand-in servers with the tests'
+// data, the scene table, scene 0, and the player's steps from a fresh install to the town with a new hero.
+// The engine is one per process, so every test that plays runs in this collection, one after another.
+public class Town : IDisposable
+{
+	public readonly StandInServers Servers;
+
+	public Town()
+	{
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Application.persistentDataPath);
+		Servers = new StandInServers(Path.Combine(AppContext.BaseDirectory, "testdata"));
+		NativeApiCommand.NativeLayer = Servers.Native.Call;
+		Player.HeroName = "Tester";
+		Scenes.Register(Servers.Game.Port);
+		SceneManager.LoadScene(0);
+		RunUntil(() => Player.InTown, 1500);
+	}
+
+	// Runs frames, the player's hands included, until the condition holds or the frames run out.
+	public bool RunUntil(Func<bool> condition, int nFrames)
+	{
+		for (int i = 0; i < nFrames && !condition(); i++)
+		{
+			EngineHost.RunFrame();
+			Player.Play();
+		}
+		return condition();
+	}
+
+	public void Dispose()
+	{
+		Servers.Dispose();
+		Directory.Delete(Application.persistentDataPath, true);
+	}
+}
+
+[CollectionDefinition("Town")]
+public class TownCollection : ICollectionFixture<Town>
+{
+}
