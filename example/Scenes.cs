@@ -53,6 +53,7 @@ public static class Scenes
 			Transform canvas = new GameObject("Canvas").AddComponent<Canvas>().transform;
 			Transform canvas2 = new GameObject("Canvas2").AddComponent<Canvas>().transform;
 			canvas.Find("PanelChat").gameObject.AddComponent<ChatControl>();
+			canvas.Find("JoystickImg").gameObject.AddComponent<CJoyStick>();
 			canvas.Find("PanelChapterOpen").gameObject.AddComponent<ChapterOpenControl>();
 			canvas.Find("PanelMenuActivation").gameObject.SetActive(true);
 			canvas.Find("PanelPopupCollection").gameObject.SetActive(true);
@@ -67,6 +68,7 @@ public static class Scenes
 		EngineHost.RegisterScene("Town", () =>
 		{
 			new GameObject("Portal").tag = "Portal";
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("Town").AddComponent<Town>();
 		});
 	}

@@ -1134,6 +1134,8 @@ public class EnterTownHandler : PhotonOperationHandler
 					Config.instance.ShowHelpShift((int)HelpShiftType.AttendanceEvent);
 					Config.instance.ShowNotice = true;
 				}
+				// Entering the town ends here: the loading screen closes, as the dungeon controllers close theirs.
+				((InGame)_controller.ControlledView).gameUI.EndSceneChange();
 			}
 		}
 	}

@@ -708,7 +708,8 @@ public partial class GameUI : MonoBehaviour
     {
         // The NPC marker is cleared before the completion request is sent. m_bQuest stays true
         // until UpdateCompleteMainQuest handles the reply.
-        UpdateQuestNpc(Config.instance.SelectedPlayCharacter.MainQuest.CompleteNpcId, false);
+        if (UpdateQuestNpc != null)
+            UpdateQuestNpc(Config.instance.SelectedPlayCharacter.MainQuest.CompleteNpcId, false);
 
         this.m_bQuest = true;
         _controller.SendCompleteMainQuest();

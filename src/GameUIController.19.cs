@@ -183,6 +183,7 @@ public partial class GameUIController
 		controller.OperationHandlers.Add((short)ClientCommandName.GuildRequestGuildList, new GuildRequestGuildListHandler(this));
 		controller.OperationHandlers.Add((short)ClientCommandName.GuildRequestGuildMemberList, new GuildRequestGuildMemberListHandler(this));
 		controller.OperationHandlers.Add((short)ClientCommandName.GuildSearchByName, new GuildSearchByNameHandler(this));
+		controller.OperationHandlers.Add((short)ClientCommandName.HeroLevelGetReward, new HeroLevelGetRewardHandler(this));
 		controller.OperationHandlers.Add((short)ClientCommandName.HpPotionSetting, new HpPotionSettingHandler(this));
 		controller.OperationHandlers.Add((short)ClientCommandName.IdentifyGear, new IdentifyGearHandler(this));
 		controller.OperationHandlers.Add((short)ClientCommandName.InheritGearAttrEnchantLevel, new InheritGearAttrEnchantLevelHandler(this));

@@ -33,8 +33,9 @@ namespace StandIn.Servers
 			get { return ((IPEndPoint)m_listener.LocalEndpoint).Port; }
 		}
 
-		// Names of the commands received, in order.
+		// Names of the commands and of the client events received, in order.
 		public readonly List<string> Received = new List<string>();
+		public readonly List<string> ReceivedEvents = new List<string>();
 
 		public void Start()
 		{
@@ -83,11 +84,22 @@ namespace StandIn.Servers
 				}
 				else if (request.OperationCode == (byte)OperationCode.ClientEvent)
 				{
-					SendEvents(peer, Entry("clientEvents", ((ClientEventName)(short)request.Parameters[(byte)ParameterCode.EventSubCode]).ToString()));
+					string sName = ((ClientEventName)(short)request.Parameters[(byte)ParameterCode.EventSubCode]).ToString();
+					lock (ReceivedEvents) ReceivedEvents.Add(sName);
+					SendEvents(peer, Entry("clientEvents", sName));
 				}
 			}
 			lock (m_peers) m_peers.Remove(peer);
 			peer.Dispose();
+		}
+
+		// Pushes an event (its body's fields as JSON, or none) to every connected client, as the server does on its own.
+		public void Push(string sName, string sBodyJson = "null")
+		{
+			JsonData joEntry = JsonMapper.ToObject("{\"events\":[{\"name\":\"" + sName + "\",\"body\":" + sBodyJson + "}]}");
+			lock (m_peers)
+				foreach (PhotonServerPeer peer in m_peers)
+					SendEvents(peer, joEntry);
 		}
 
 		private JsonData Entry(string sSection, string sName)

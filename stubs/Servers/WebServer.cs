@@ -1,9 +1,11 @@
 // Stands in for the web servers (gate, auth and game-API): an HttpListener on 127.0.0.1 that answers
 // POST {url}/{api name} with that name's JSON in its data (web.json). A JSON object { "$base64": "<type>",
 // "value": {...} } in the data is sent as WebCommon's base64 form of that WebCommon type ("$zip64": zipped too).
+// A name's { "$turns": [a, b, ...] } answers a to its first call, b to the second, the last one to every later call.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -60,6 +62,8 @@ namespace StandIn.Servers
 					string sRequest = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
 					lock (Received) Received.Add(new KeyValuePair<string, string>(sApiName, sRequest));
 					JsonData joReply = ServerData.Get(m_joData, sApiName);
+					if (joReply != null && joReply.IsObject && joReply.ContainsKey("$turns"))
+						lock (Received) joReply = joReply["$turns"][Math.Min(Received.Count(r => r.Key == sApiName), joReply["$turns"].Count) - 1];
 					byte[] reply = Encoding.UTF8.GetBytes(joReply == null ? "{\"result\":0}" : Expand(joReply).ToJson());
 					context.Response.ContentType = "application/json";
 					context.Response.OutputStream.Write(reply, 0, reply.Length);

@@ -1,11 +1,11 @@
 // Stands in for the Unity engine: Input, Screen, QualitySettings/QualityLevel and TouchScreenKeyboard. The host has no keyboard, mouse or touch screen, so no key
-// is down and no touch is there; the screen size is what SetResolution last set.
+// is down and no touch is there but those the host sets (touches); the screen size is what SetResolution last set.
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
+		public static Touch[] touches { get; set; } = new Touch[0];
+		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }

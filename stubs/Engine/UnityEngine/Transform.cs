@@ -25,7 +25,7 @@ namespace UnityEngine
 		}
 		internal void Detach() { if (m_parent != null) m_parent.m_children.Remove(this); m_parent = null; }
 
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
+		public Transform parent { get { Attach(); return m_parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { Attach(); return m_children.Count; } }
 		public Transform GetChild(int index) { Attach(); return m_children[index]; }

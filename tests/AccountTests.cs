@@ -1,0 +1,143 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 8-12, from the town: change the server and come back (8), link a guest account (9), withdraw and start
+// again as a new guest (10), the relocation application (11), the silent re-login after a lost connection (12).
+[Collection("Town")]
+public class AccountTests
+{
+	readonly Town m_town;
+
+	public AccountTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI UI
+	{
+		get { return GameObject.Find("GameUI").GetComponent<GameUI>(); }
+	}
+
+	// Presses the button at that path once it shows.
+	void Press(string sPath, int nFrames = 100)
+	{
+		Assert.True(m_town.RunUntil(() => GameObject.Find(sPath) != null, nFrames), sPath);
+		Selectable selectable = GameObject.Find(sPath).GetComponent<Selectable>();
+		if (selectable is Toggle)
+			((Toggle)selectable).OnPointerClick(null);
+		else
+			((Button)selectable).OnPointerClick(null);
+	}
+
+	// From the Intro's main lobby as the player: pick the server, start, start with the hero; back in the town.
+	void EnterTheTownFromTheLobby()
+	{
+		Press("Canvas/MainLobby/Server/Button", 1500);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("Canvas/Server/Background/ServerList/Content") != null
+			&& GameObject.Find("Canvas/Server/Background/ServerList/Content").transform.childCount > 0, 300));
+		GameObject.Find("Canvas/Server/Background/ServerList/Content").transform.GetChild(0).Find("Button").GetComponent<Button>().OnPointerClick(null);
+		Press("Canvas/MainLobby/GameStart");
+		Press("Canvas/CharacterSelect/GameStartButton", 1500);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("Player") != null && !UI.IsSceneChanging, 1500));
+	}
+
+	[Fact]
+	public void AGuestLinksTheAccountToGoogle()
+	{
+		UI.OpenConfigPopup();
+		Press("PanelPopupConfig/PopupBackground/Display0/RightPanel/Buttons/Button0");
+		Press("Login/Group/ButtonGoogle");
+
+		Assert.True(m_town.RunUntil(() => Config.instance.CurrentUser.userType == UserType.kType_Google, 300));
+		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "LinkGoogleAccount" && r.Value.Contains("\"googleUserId\":\"g-tester\""));
+		Assert.Null(GameObject.Find("PanelPopupConfig"));
+		Press("ModalPanel/Panel/Button1");
+	}
+
+	[Fact]
+	public void ThePlayerSeesTheRelocationApplicationAndResendsTheMail()
+	{
+		int nInfo = m_town.Servers.Web.Received.Count(r => r.Key == "ServiceRelocationInfo");
+		UI.OpenServiceRelocationPopup();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState") != null
+			&& GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState").GetComponent<Text>().text.StartsWith("tester@mail.test"), 300));
+		Press("PanelPopupServiceRelocation/PopupBackground/ButtonMailResend");
+		Press("PanelPopupServiceRelocation/CheckEmailAddressPanel/Popup/ButtonOk");
+
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Web.Received.Count(r => r.Key == "ServiceRelocationInfo") == nInfo + 2, 300));
+		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "ServiceRelocationEmailResend");
+		Press("PanelPopupServiceRelocation/PopupBackground/ButtonClose");
+	}
+
+	[Fact]
+	public void AfterALostConnectionTheGameLogsInAgainByItselfAndReturnsToTheTown()
+	{
+		// The hero stands in the town: its entry has finished.
+		Assert.True(m_town.RunUntil(() => !UI.IsSceneChanging, 300));
+		int nSent = m_town.Servers.Game.Received.Count;
+		Character before = Config.instance.SelectedPlayCharacter;
+		PhotonEngine.Instance.Peer.Disconnect();
+
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Skip(nSent).Contains("HeroLogin") && GameObject.Find("Player") != null && !UI.IsSceneChanging
+			&& UI.ReConnAutoTryCount == 0, 1500));
+		Assert.Equal(new[] { "Login", "ChangeHero", "MyAccountHeroInfo", "HeroLogin" },
+			m_town.Servers.Game.Received.Skip(nSent).Where(s => s != "GetTime" && s != "PingLogAdd").Take(4));
+		Assert.NotSame(before, Config.instance.SelectedPlayCharacter);
+		Assert.Equal("Town", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void ThePlayerChangesTheServerAndEntersTheTownAgain()
+	{
+		int nSent = m_town.Servers.Game.Received.Count;
+		UI.OpenConfigPopup();
+		Press("PanelPopupConfig/PopupBackground/Display0/RightPanel/Buttons/Button1");
+		EnterTheTownFromTheLobby();
+
+		Assert.Equal(new[] { "Login", "ChangeHero", "MyAccountHeroInfo", "HeroLogin" },
+			m_town.Servers.Game.Received.Skip(nSent).Where(s => s != "GetTime" && s != "PingLogAdd").Take(4));
+		Assert.False(Config.instance.isTransform_Logout);
+		Assert.Equal("Town", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void AWithdrawnAccountIsForgottenAndThePlayerStartsAgainAsANewGuest()
+	{
+		int nSent = m_town.Servers.Game.Received.Count;
+		int nGuests = m_town.Servers.Web.Received.Count(r => r.Key == "CreateGuestUser");
+		UI.OpenConfigPopup();
+		Press("PanelPopupConfig/PopupBackground/MenuList/Menu2");
+		Press("PanelPopupConfig/PopupBackground/Display2/Button");
+		Assert.True(m_town.RunUntil(() => GameObject.Find("LeavePopup/PopupBackground/ImageBg/Image") != null, 100));
+		// The player types the code the popup shows.
+		GameObject.Find("LeavePopup/PopupBackground/ImageBg/Image").GetComponent<InputField>().text =
+			GameObject.Find("LeavePopup/PopupBackground/ImageBg/Text").GetComponent<Text>().text;
+		Press("LeavePopup/PopupBackground/Buttons/Button0");
+
+		// The app forgets the account: the next start is a first visit (intro movie, terms, login).
+		Press("/IntroMovie", 1500);
+		Assert.Equal(new[] { "UserWithdrawalCheck", "UserWithdraw" }, m_town.Servers.Game.Received.Skip(nSent).Where(s => s.StartsWith("UserWithdraw")));
+		Assert.False(PlayerPrefs.HasKey("GuestUserCredentialId"));
+		Press("Canvas/Agreement/Background/Agreement1/Toggle", 300);
+		Press("Canvas/Agreement/Background/Agreement2/Toggle");
+		Press("Canvas/Agreement/Background/Button");
+		Press("Canvas/Login/Group/ButtonGuest", 300);
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Web.Received.Count(r => r.Key == "CreateGuestUser") == nGuests + 1, 300));
+		EnterTheTownFromTheLobby();
+	}
+
+	[Fact]
+	public void AHeroLoggedInElsewhereIsSentBackToTheLobby()
+	{
+		Assert.True(m_town.RunUntil(() => !UI.IsSceneChanging, 300));
+		m_town.Servers.Game.Push("UserLoginDuplicated");
+
+		Assert.True(m_town.RunUntil(() => GameObject.Find("ModalPanel/Panel/Question") != null
+			&& GameObject.Find("ModalPanel/Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A02_TXT_141"], 100));
+		Press("ModalPanel/Panel/Button1");
+		Assert.True(Config.instance.isTransform_Logout);
+		EnterTheTownFromTheLobby();
+	}
+}

@@ -1,0 +1,141 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 25-33: quests, tasks and guidance, started from the town's popups and HUD as the player does.
+[Collection("Town")]
+public class QuestTests
+{
+	readonly Town m_town;
+
+	public QuestTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI GameUI { get { return Object.FindObjectOfType<GameUI>(); } }
+
+	// The player's touch on a button of an open popup.
+	static void Press(string sPopup, string sPath)
+	{
+		GameObject.Find(sPopup).transform.Find(sPath).GetComponent<Button>().OnPointerClick(null);
+	}
+
+	bool Sent(string sCommand)
+	{
+		lock (m_town.Servers.Game.Received)
+			return m_town.Servers.Game.Received.Contains(sCommand);
+	}
+
+	// Job 30: on the rewards popup's activities tab the hero claims the first daily-activity reward.
+	[Fact]
+	public void TheFirstDailyActivityRewardIsClaimedOnTheRewardsPopup()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		DailyActiveReward reward = Config.instance.DailyActiveRewardList[0];
+		GameUI.OpenRewardsPopup(2);
+		m_town.RunUntil(() => GameObject.Find("PanelPopupReward").transform.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn, 100);
+		GameUI.SendDailyActiveGetReward(reward.RewardNo);
+		m_town.RunUntil(() => reward.ReceivedRewardNo != 0, 100);
+		Press("PanelPopupReward", "PopupBackground/ButtonClose");
+
+		Assert.True(Sent("DailyActiveGetReward"));
+		Assert.Equal(reward.RewardNo, reward.ReceivedRewardNo);
+		Assert.Equal(1100, hero.OwnGold);
+		Assert.Equal(5, hero.VIPPoint);
+	}
+
+	// Job 28: a hero at the advancement level takes the first advance quest, paying its gold, on the advance-quest popup.
+	[Fact]
+	public void AHeroAtTheAdvancementLevelTakesAnAdvanceQuest()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		HeroAdvanceQuest quest = Config.instance.HeroAdvanceQuestList[0];
+		int nLevel = hero.Level;
+		hero.Level = Config.instance.GameConfig.HeroAdvanceActivationLevel;
+		hero.OwnGold = 1000;
+		GameUI.OpenAdvanceQuestPopup();
+		m_town.RunUntil(() => GameObject.Find("Quest" + quest.AdvanceQuestId) != null, 10);
+		Press("PanelPopupAdvanceQuest", "Popup/QuestList/Viewport/Content/Quest" + quest.AdvanceQuestId + "/ButtonStart");
+		m_town.RunUntil(() => quest.Status == 1, 100);
+		Press("PanelPopupAdvanceQuest", "PopupBackground/ButtonClose");
+		hero.Level = nLevel;
+
+		Assert.True(Sent("AccountHeroAdvanceQuestReceive"));
+		Assert.Equal(1, quest.Status);
+		Assert.Equal(900, hero.OwnGold);
+	}
+
+	// Job 29: opening the assignments asks for yesterday's tasks; the reply marks the daily-quest task rewarded
+	// and leaves yesterday's daily quest at the round after the three done.
+	[Fact]
+	public void TheAssignmentPopupLoadsYesterdaysTasks()
+	{
+		TaskEntry task = Config.instance.TaskEntryList.Find(a => a.EntryId == (int)TaskEntryId.DailyQuest);
+		GameUI.OpenAssignmentPopup();
+		m_town.RunUntil(() => task.ReceivedEntryId == 1, 100);
+		Press("PanelPopupAssignment", "PopupBackground/ButtonClose");
+
+		Assert.True(Sent("LastTaskInfo"));
+		Assert.Equal(1, task.ReceivedEntryId);
+		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
+	}
+
+	// Job 25: the hero hands in the last main quest of chapter 1 (GameUI.OnQuestComplete, the quest reward popup's
+	// button); the chapter is done and its opening is announced (job 32's chapter part), which the player closes.
+	[Fact]
+	public void TheLastMainQuestOfTheChapterIsHandedIn()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
+		int nCompleted = chapter.CompletedCount;
+		hero.MainQuest = new MainQuest(1, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		GameUI.OnQuestComplete();
+		m_town.RunUntil(() => hero.MainQuest == null, 100);
+		bool bChapterAnnounced = GameObject.Find("ChapterOpenAlert") != null;
+		Press("ChapterOpenAlert", "Button");
+
+		Assert.True(Sent("CompleteMainQuest"));
+		Assert.Null(hero.MainQuest);
+		Assert.Equal(nCompleted + 1, chapter.CompletedCount);
+		Assert.Equal(1, hero.LastCompletedMainChapterId);
+		Assert.True(bChapterAnnounced);
+		Assert.Null(GameObject.Find("ChapterOpenAlert"));
+	}
+
+	// Job 26: the last daily round, its monsters beaten, is completed on the quest popup's daily page; the hero takes the reward.
+	[Fact]
+	public void TheLastDailyRoundCompletesFromTheQuestPopup()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		hero.DailyQuest = new DailyQuest(1, false, 0, 0) { CurrentRound = new DailyQuestRound(10, 0, 5, 5, 0, 0, 1, false) };
+		GameUI.OpenQuestPopup(1);
+		Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonComplete");
+		m_town.RunUntil(() => hero.DailyQuest.Completed, 100);
+		Press("PanelPopupQuest", "PopupBackground/ButtonClose");
+
+		Assert.True(Sent("DailyQuestRoundComplete"));
+		Assert.True(hero.DailyQuest.Completed);
+		Assert.Null(hero.DailyQuest.CurrentRound);
+		Assert.Equal(50, hero.Experience);
+		Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 13).CurrentObjectCount);
+	}
+
+	// Job 27: the last suppression round, its monsters beaten, is completed on the quest popup's suppression page.
+	[Fact]
+	public void TheLastSuppressionRoundCompletesFromTheQuestPopup()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		hero.SuppressionQuest = new SuppressionQuest(1, false) { CurrentRound = new SuppressionQuestRound(10, 0, 5, 5, 0) };
+		GameUI.OpenQuestPopup(2);
+		Press("PanelPopupQuest", "PopupBackground/DisplaySuppression/ButtonComplete");
+		m_town.RunUntil(() => hero.SuppressionQuest.Completed, 100);
+		Press("PanelPopupQuest", "PopupBackground/ButtonClose");
+
+		Assert.True(Sent("SuppressionQuestRoundComplete"));
+		Assert.True(hero.SuppressionQuest.Completed);
+		Assert.Null(hero.SuppressionQuest.CurrentRound);
+		Assert.Equal(50, hero.OwnDia);
+	}
+}

@@ -1,0 +1,153 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 133-144: rewards, events and promotions, claimed from the town against the stand-ins.
+[Collection("Town")]
+public class RewardTests
+{
+	readonly Town m_town;
+
+	public RewardTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI UI
+	{
+		get { return GameObject.Find("GameUI").GetComponent<GameUI>(); }
+	}
+
+	// Job 135: the day-1 reward and the day-1 diamond reward of the 30-day event are claimed and marked received.
+	[Fact]
+	public void ThirtyDayRewardsAreClaimedAndMarkedReceived()
+	{
+		UI.SendDay30RewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 1).IsRewarded, 100));
+		UI.SendDay30DiaRewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.Day30DiaRewardEvent.Day30DiaRewardList.Find(r => r.Day == 1).IsRewarded, 100));
+		Assert.Equal(110, Config.instance.SelectedPlayCharacter.Dia);
+		Assert.Equal(20, Config.instance.SelectedPlayCharacter.OwnDia);
+		Assert.Contains("Day30RewardReceive", m_town.Servers.Game.Received);
+		Assert.Contains("Day30DiaRewardReceive", m_town.Servers.Game.Received);
+	}
+
+	// Job 137: the first-charge event reward is claimed and marked received.
+	[Fact]
+	public void TheFirstChargeRewardIsClaimedAndMarkedReceived()
+	{
+		UI.SendFirstChargeEventRewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived, 100));
+		Assert.Contains("FirstChargeEventRewardReceive", m_town.Servers.Game.Received);
+	}
+
+	// Job 139: a dungeon-king clear-count reward is claimed and its item lands in the inventory.
+	[Fact]
+	public void ADungeonKingRewardIsClaimedIntoTheInventory()
+	{
+		UI.SendDungeonKingEventRewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.InventoryList.Exists(s => s.SlotNo == 87 && s.Count == 3), 100));
+		Assert.Contains("DungeonKingEventRewardReceive", m_town.Servers.Game.Received);
+	}
+
+	// Job 140: the level-up packages 1, 2 and 3 each pay their diamonds and mark their entry rewarded.
+	[Fact]
+	public void LevelUpPackageRewardsPayDiamondsAndAreMarkedRewarded()
+	{
+		UI.SendLevelUpPackageEventRewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.LevelUpPackageEvent.LevelUpPackageEventEntryList[0].IsRewarded, 100));
+		Assert.Equal(210, Config.instance.SelectedPlayCharacter.Dia);
+		UI.SendLevelUpPackageEvent2RewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.LevelUpPackageEvent2.LevelUpPackageEvent2EntryList[0].IsRewarded, 100));
+		Assert.Equal(70, Config.instance.SelectedPlayCharacter.OwnDia);
+		UI.SendLevelUpPackageEvent3RewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.LevelUpPackageEvent3.LevelUpPackageEvent3EntryList[0].IsRewarded, 100));
+		Assert.Equal(310, Config.instance.SelectedPlayCharacter.Dia);
+		Assert.Contains("LevelUpPackageEvent3RewardReceive", m_town.Servers.Game.Received);
+		// The special-event popup, which is not open here, takes the loading mark down on its reply.
+		UI.SetLoading(false);
+	}
+
+	// Job 138: the lucky-bag event's info is fetched, then one of its rewards is claimed and counted.
+	[Fact]
+	public void ALuckyBagRewardIsClaimedAndCounted()
+	{
+		UI.SendLuckybagEventInfo();
+		Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent != null && Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList.Count == 1, 100));
+		UI.SendLuckyBagEventRewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList[0].RewardCount == 1, 100));
+		Assert.Contains("LuckyBagEventRewardReceive", m_town.Servers.Game.Received);
+		UI.SetLoading(false);
+	}
+
+	// Job 136: the continuous, daily and accumulated charge rewards and the accumulated consume reward are claimed.
+	[Fact]
+	public void ChargeAndConsumeRewardsAreClaimedAndMarkedRewarded()
+	{
+		UI.SendContinuationChargeRewardReceive(1);
+		UI.SendDailyChargeRewardReceive(1);
+		UI.SendAccumulateChargeRewardReceive(1);
+		UI.SendAccumulateConsumeRewardReceive(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.ContinuationChargeEntryList[0].IsRewarded && Config.instance.DailyChargeEntryList[0].IsRewarded
+			&& Config.instance.AccumulateChargeEntryList[0].IsRewarded && Config.instance.AccumulateConsumeEntryList[0].IsRewarded, 100));
+		Assert.Contains("AccumulateConsumeRewardReceive", m_town.Servers.Game.Received);
+	}
+
+	// Job 133: the daily access, accumulated login and continuous login rewards are claimed from the rewards popup.
+	[Fact]
+	public void LoginRewardsAreClaimedFromTheRewardsPopup()
+	{
+		UI.OpenRewardsPopup();
+		// The popup is ready once the loading mark is down (after the product list and the store's init).
+		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+		UI.SendDailyAccessGetReward(10);
+		Assert.True(m_town.RunUntil(() => Config.instance.DailyAccessRewardList[0].ReceivedRewardNo == 1, 100));
+		UI.SendAccumulateLoginGetReward(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1, 100));
+		Assert.Equal(10, Config.instance.SelectedPlayCharacter.MagicPowder);
+		UI.SendContinuationLoginGetReward();
+		Assert.True(m_town.RunUntil(() => Config.instance.ContinuationLoginRewardItemList[0].ReceivedRewardNo == 1, 100));
+		Assert.Contains("ContinuationLoginGetReward", m_town.Servers.Game.Received);
+		GameObject.Find("PanelPopupReward").transform.Find("PopupBackground/ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
+	// Job 143: the rating popup sends the player's rating, keeps it per account, and a top rating leads to the store review.
+	[Fact]
+	public void ATopRatingIsRegisteredAndLeadsToTheStoreReview()
+	{
+		UI.OpenAppraisalPopup();
+		Transform bg = GameObject.Find("PanelPopupAppraisal").transform.Find("PopupBackground");
+		bg.Find("Panel/VerySatisfactionBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("ReviewRegister"), 100));
+		Assert.Equal("5", PlayerPrefs.GetString(Config.instance.SelectedPlayCharacter.CharacterAccountId.ToString()));
+		bg.Find("Button2").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("OpenMarketReview") && GameObject.Find("PanelPopupAppraisal") == null, 100));
+	}
+
+	// Job 144: the offer wall of the luxury shop is opened on the platform.
+	[Fact]
+	public void TheOfferWallOpensOnThePlatform()
+	{
+		UI.OpenFyberOfferWall();
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("FyberOfferWall"), 10));
+	}
+
+	// Job 141: entering the town on a server opened days ago activates the new-server event and shows its button.
+	[Fact]
+	public void EnteringTheTownOfANewServerActivatesItsSevenDayEvent()
+	{
+		Assert.Contains("NewServerEventActivate", m_town.Servers.Game.Received);
+		Assert.Equal(new System.DateTime(2026, 12, 13), Config.instance.NewServerEvent.NewServerEventStartDate);
+		Assert.Equal(new System.DateTime(2026, 12, 19), Config.instance.NewServerEvent.NewServerEventEndDate);
+		Assert.True(GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuNewServerEvent").gameObject.activeSelf);
+	}
+
+	// Job 134: a hero-level reward is claimed; its gold and magic powder totals come from the reply.
+	[Fact]
+	public void AHeroLevelRewardIsClaimedWithItsGoldAndPowder()
+	{
+		UI.SendHeroLevelGetReward(1);
+		Assert.True(m_town.RunUntil(() => Config.instance.HeroLevelRewardList[0].ReceivedRewardNo == 1, 100));
+		Assert.Equal(1100, Config.instance.SelectedPlayCharacter.OwnGold);
+		Assert.Equal(15, Config.instance.SelectedPlayCharacter.MagicPowder);
+	}
+}

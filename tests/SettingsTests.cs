@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// Jobs 145-149: settings, help and support, from the town's menus against the stand-ins.
+[Collection("Town")]
+public class SettingsTests
+{
+	readonly Town m_town;
+
+	public SettingsTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI UI
+	{
+		get { return GameObject.Find("GameUI").GetComponent<GameUI>(); }
+	}
+
+	static Transform OpenConfig(int nMenu)
+	{
+		UI.OpenConfigPopup();
+		Transform bg = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
+		bg.Find("MenuList/Menu" + nMenu).GetComponent<Toggle>().isOn = true;
+		return bg.Find("Display" + nMenu);
+	}
+
+	// Job 145: a deny option and the push alarms, changed in the settings popup, go to the server and onto the hero.
+	[Fact]
+	public void DenyAndPushOptionsChangedInTheSettingsAreSavedOnTheServerAndTheHero()
+	{
+		Transform deny = OpenConfig(2);
+		deny.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+		Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.WhisperRefused, 100));
+		Assert.Contains("GamePreferencesSetting", m_town.Servers.Game.Received);
+
+		Transform bg = deny.parent;
+		bg.Find("MenuList/Menu3").GetComponent<Toggle>().isOn = true;
+		bg.Find("Display3/Toggle").GetComponent<Toggle>().isOn = false;
+		bg.Find("Display3/Toggle").GetComponent<Toggle>().isOn = true;
+		Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.PushEnabled && Config.instance.SelectedPlayCharacter.ReceiveMailPushEnabled, 100));
+		Assert.Contains("AccountPreferencesSetting", m_town.Servers.Game.Received);
+
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
+
+	// Job 147: the homepage link of the settings popup closes it and opens the homepage in a web view.
+	[Fact]
+	public void TheHomepageLinkOpensTheHomepageInAWebView()
+	{
+		Transform account = OpenConfig(0);
+		account.Find("Links/ButtonHompage").GetComponent<Button>().onClick.Invoke();
+
+		string sHomepage = Config.instance.SystemSettingList["homepage"];
+		Assert.Contains(Object.FindObjectsOfType<UniWebView>(), w => w.url == sHomepage);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupConfig") == null, 10));
+		GameObject.Find("PanelPopupWebview").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupWebview") == null, 10));
+	}
+
+	// Job 148: the achievements button asks the platform to show the achievements.
+	[Fact]
+	public void TheAchievementsButtonShowsThePlatformAchievements()
+	{
+		UI.ShowAchievement();
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("ShowAchievement"), 10));
+	}
+}
