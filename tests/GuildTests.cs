@@ -1,0 +1,289 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 110-119: the guild, from the guild popup as the player uses it, against the stand-in game server.
+[Collection("Town")]
+public class GuildTests
+{
+	readonly Town m_town;
+
+	public GuildTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI UI { get { return Object.FindObjectOfType<GameUI>(); } }
+
+	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// Job 114: the guild info page asks for the guild's info and the hero's guild takes the reply.
+	[Fact]
+	public void GuildInfoRefreshesTheHerosGuild()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g1");
+		try
+		{
+			UI.SendGuildInfo();
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild.Name == "Knights", 200));
+			Assert.Contains("GuildInfo", m_town.Servers.Game.Received);
+			Assert.Equal(12, Hero.Guild.MemberCount);
+			Assert.Equal(500, Hero.Guild.Gold);
+		}
+		finally
+		{
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 111: the guild popup's establish page sends the typed name; the hero becomes the new guild's master and pays.
+	[Fact]
+	public void CreatingAGuildMakesTheHeroItsMaster()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = null;
+		int nOwnGold = Hero.OwnGold;
+		int nLevel = Hero.Level;
+		Hero.Level = 10;
+		Hero.OwnGold = 1000;
+		UI.OpenGuildPopup();
+		try
+		{
+			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
+			page.transform.Find("Toggles/Toggle0").GetComponent<Toggle>().onValueChanged.Invoke(true);
+			Transform display = ((Transform[])typeof(PopupNonGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page))[0];
+			display.Find("Display/ImageBg/InputField").GetComponent<InputField>().text = "Knights";
+			display.Find("ButtonEstablish").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild != null, 200));
+			Assert.Contains("GuildCreate", m_town.Servers.Game.Received);
+			Assert.Equal("Knights", Hero.Guild.Name);
+			Assert.Equal(Hero.CharacterAccountId, Hero.Guild.MasterId);
+			Assert.Equal(900, Hero.OwnGold);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			Hero.OwnGold = nOwnGold;
+			Hero.Level = nLevel;
+		}
+	}
+
+	// Job 110: the guild list tab asks for the guilds and the page lists the server's guilds.
+	[Fact]
+	public void TheGuildListShowsTheServersGuilds()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = null;
+		UI.OpenGuildPopup();
+		try
+		{
+			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
+			List<GuildCard> cards = (List<GuildCard>)typeof(PopupNonGuildManagementControl).GetField("m_guildCardList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().onValueChanged.Invoke(true);
+
+			Assert.True(m_town.RunUntil(() => cards.Count == 2, 200));
+			Assert.Contains("GuildRequestGuildList", m_town.Servers.Game.Received);
+			Assert.Equal("Rangers", cards[1].Name);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 115: leaving from the guild management page sends GuildExit and the hero is left without a guild.
+	[Fact]
+	public void LeavingTheGuildClearsTheHerosGuild()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g2") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().SendGuildExit();
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild == null, 200));
+			Assert.Contains("GuildExit", m_town.Servers.Game.Received);
+			Assert.NotNull(Object.FindObjectOfType<PopupNonGuildManagementControl>());
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 113: the member list tab of the guild management page fills the hero's guild with the server's members.
+	[Fact]
+	public void TheMemberListTabLoadsTheGuildsMembers()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g3") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		UI.OpenGuildPopup();
+		try
+		{
+			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().onValueChanged.Invoke(true);
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildMemberList.Count == 2, 200));
+			Assert.Contains("GuildRequestGuildMemberList", m_town.Servers.Game.Received);
+			Assert.Equal("Page", Hero.Guild.GuildMemberList[1].Name);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 118: opening the guild shop page asks for its products and the hero's guild takes the reply's level and funds.
+	[Fact]
+	public void TheGuildShopLoadsTheGuildsFunds()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g4") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(40);
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild.Level == 4, 200));
+			Assert.Contains("GuildProductList", m_town.Servers.Game.Received);
+			Assert.Equal(700, Hero.Guild.Gold);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 112: the master opens the applications from the member tab and the server's applicants are listed.
+	[Fact]
+	public void TheMasterSeesTheApplications()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g5") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
+		UI.OpenGuildPopup();
+		try
+		{
+			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().onValueChanged.Invoke(true);
+			Transform display = ((Transform[])typeof(PopupGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page))[1];
+			display.Find("ButtonApplicationList").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildAutoJoin, 200));
+			Assert.Contains("GuildRequestApplyUserList", m_town.Servers.Game.Received);
+			List<GuildApplication> applications = (List<GuildApplication>)typeof(PopupGuildManagementControl).GetField("m_guildApplicationList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.Equal(11, applications[0].AccountHeroId);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 115: the master's disband starts the guild's disbanding countdown.
+	[Fact]
+	public void DisbandingStartsTheCountdown()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g6") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().SendGuildDisband();
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild.IsDisbanding, 200));
+			Assert.Contains("GuildDisband", m_town.Servers.Game.Received);
+			Assert.True(Hero.Guild.DisbandRemainingTime >= 3600);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 119: the guild dungeon page asks for the dungeon list and shows it with the guild's funds.
+	[Fact]
+	public void TheGuildDungeonPageListsTheDungeons()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g7") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
+			PopupGuildDungeonControl page = Object.FindObjectOfType<PopupGuildDungeonControl>();
+			Transform[] displays = (Transform[])typeof(PopupGuildDungeonControl).GetField("_displays", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+
+			Assert.True(m_town.RunUntil(() => displays[0] != null && !displays[0].Find("ButtonEntrance").gameObject.activeSelf, 200));
+			Assert.Contains("GuildDungeonList", m_town.Servers.Game.Received);
+			Assert.Equal(Hero.Guild.Gold.ToString("#,##0"), displays[0].Find("ImageGoldBg/TextValue").GetComponent<Text>().text);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 110: applying to a listed guild that takes members at once makes the hero a member and opens the guild's page.
+	[Fact]
+	public void ApplyingToAnOpenGuildJoinsIt()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = null;
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().SendGuildApply(System.Guid.NewGuid().ToString());
+
+			Assert.True(m_town.RunUntil(() => Hero.Guild != null, 200));
+			Assert.Contains("GuildApply", m_town.Servers.Game.Received);
+			Assert.Equal(4, Hero.Guild.GuildMemberGrade);
+			Assert.NotNull(Object.FindObjectOfType<PopupGuildManagementControl>());
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
+	// Job 114: the master writes a new notice on the info page; once the server takes it the edit buttons go back to idle.
+	[Fact]
+	public void TheMasterRegistersANewNotice()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g8") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
+		UI.OpenGuildPopup();
+		try
+		{
+			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
+			Transform[] displays = (Transform[])typeof(PopupGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.True(m_town.RunUntil(() => displays[0] != null && displays[0].Find("Section1/ButtonInput").gameObject.activeSelf, 200));
+			displays[0].Find("Section1/ButtonInput").GetComponent<Button>().onClick.Invoke();
+			displays[0].Find("Section1/TextNotice").GetComponent<InputField>().text = "Welcome";
+			displays[0].Find("Section1/ButtonApply").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => !displays[0].Find("Section1/ButtonApply").gameObject.activeSelf, 200));
+			Assert.Contains("GuildMessageRegister", m_town.Servers.Game.Received);
+			Assert.True(displays[0].Find("Section1/ButtonInput").gameObject.activeSelf);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 60-69: gear growth in the refinery, started from its popup and the GameUI wrappers its events call.
+[Collection("Town")]
+public class RefineryTests
+{
+	readonly Town m_town;
+	readonly int m_nReceived;
+	readonly int m_nExceptions = EngineHost.Exceptions.Count;
+
+	public RefineryTests(Town town)
+	{
+		m_town = town;
+		lock (town.Servers.Game.Received)
+			m_nReceived = town.Servers.Game.Received.Count;
+	}
+
+	static GameUI UI { get { return UnityEngine.Object.FindObjectOfType<GameUI>(); } }
+
+	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The client's reply code (its controller method) ran through without throwing during this test.
+	void Applied(string sResponseMethod)
+	{
+		Assert.DoesNotContain(EngineHost.Exceptions.GetRange(m_nExceptions, EngineHost.Exceptions.Count - m_nExceptions), e => e.StackTrace.Contains(sResponseMethod));
+	}
+
+	// The game server received the command during this test.
+	bool Sent(string sCommand)
+	{
+		List<string> received = m_town.Servers.Game.Received;
+		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= m_nReceived; }, 100);
+	}
+
+	[Fact]
+	public void Job60_EnchantingGearTakesTheServersGold()
+	{
+		// The reinforce page's enchant event goes to this GameUI wrapper.
+		UI.SendEnchantGear(Guid.NewGuid().ToString(), true, false, 0);
+		Assert.True(Sent("EnchantGear"));
+		Assert.True(m_town.RunUntil(() => Hero.OwnGold == 613, 100));
+		Applied("ResponseEnchantGear");
+	}
+
+	[Fact]
+	public void Job66_NormalEnchantingAnUltimateGearTakesTheServersGold()
+	{
+		// The reinforce page's ultimate-gear enchant event goes to this GameUI wrapper.
+		UI.SendUltimateGearNormalEnchant(Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), 0, true);
+		Assert.True(Sent("UltimateGearNormalEnchant"));
+		Assert.True(m_town.RunUntil(() => Hero.OwnGold == 533, 100));
+		Applied("ResponseUltimateGearNormalEnchant");
+	}
+
+	// Opens the refinery at a page through the game's shortcut (tens: page + 1, units: tab + 1; the menu
+	// locks are not checked on this path), runs the body, and closes the popup with its close button.
+	void InRefinery(int nShortCut, string sGearId, Action body)
+	{
+		try
+		{
+			UI.ShortCutRefinery(nShortCut, sGearId);
+			m_town.RunUntil(() => false, 3);
+			body();
+		}
+		finally
+		{
+			GameObject.Find("PanelPopupRefinery").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => GameObject.Find("PanelPopupRefinery") == null, 10);
+		}
+	}
+
+	[Fact]
+	public void Job62_EnchantingAGearAttributeRaisesItsLevel()
+	{
+		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 42, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		try
+		{
+			// The gear's "enchant attribute" shortcut opens the reinforce page's attribute tab with the gear selected.
+			InRefinery(12, gear.AccountHeroGearId, () =>
+			{
+				UI.SendGearAttributeEnchant(gear.AccountHeroGearId, true);
+				Assert.True(Sent("GearAttributeEnchant"));
+				Assert.True(m_town.RunUntil(() => gear.AttrEnchantLevel == 4, 100));
+				Assert.Equal(559, Hero.OwnGold);
+				Applied("ResponseGearAttributeEnchant");
+			});
+		}
+		finally
+		{
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 42);
+		}
+	}
+
+	[Fact]
+	public void Job63_ComposingGearAppliesTheServersResult()
+	{
+		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 44, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		try
+		{
+			// The gear's "compose" shortcut opens the compose tab with it as the main gear.
+			InRefinery(21, gear.AccountHeroGearId, () =>
+			{
+				UI.SendComposeGear(gear.AccountHeroGearId, Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), true, 0);
+				Assert.True(Sent("ComposeGear"));
+				Assert.True(m_town.RunUntil(() => Hero.MagicPowder == 77, 100));
+				Assert.False(gear.Owned);
+				Applied("ResponseComposeGear");
+			});
+		}
+		finally
+		{
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 44);
+		}
+	}
+
+	[Fact]
+	public void Job64_AFailedEnchantInheritanceStillTakesTheGold()
+	{
+		InRefinery(31, "", () =>
+		{
+			UI.SendInheritGearEnchantLevel(Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), true, false);
+			Assert.True(Sent("InheritGearEnchantLevel"));
+			Assert.True(m_town.RunUntil(() => Hero.OwnGold == 571, 100));
+			Applied("ResponseInheritGearEnchantLevel");
+		});
+	}
+}

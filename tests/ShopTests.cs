@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 120-132: shops and economy, bought from the town against the stand-in game server.
+[Collection("Town")]
+public class ShopTests
+{
+	readonly Town m_town;
+
+	public ShopTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI UI
+	{
+		get { return Object.FindObjectOfType<GameUI>(); }
+	}
+
+	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// Job 121: buying in the variety shop puts the goods in the bag and takes the server's gold.
+	[Fact]
+	public void BuyingInTheVarietyShopFillsTheBagAndTakesTheGold()
+	{
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 95);
+
+		UI.SendBuyProduct(0, 1, 4);
+
+		Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 95 && a.Count == 4 && a.SlotItemId == 21001), 200));
+		Assert.Contains("BuyProduct", m_town.Servers.Game.Received);
+		Assert.Equal(900, Hero.OwnGold);
+	}
+
+	// Job 122: the luxury shop's limited goods load into their store, and buying one counts the sale and fills the bag.
+	[Fact]
+	public void BuyingLimitedGoodsCountsTheSaleAndFillsTheBag()
+	{
+		Store store = Config.instance.StoreList.Find(a => a.StoreId == 902);
+		if (store == null)
+			Config.instance.StoreList.Add(store = new Store(902, "", "A21_TXT_059", 0));
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 96);
+
+		UI.SendLimitedProductMasterInfo(1);
+
+		Assert.True(m_town.RunUntil(() => store.LimitedProductMasterList.Exists(a => a.MasterId == 7), 200));
+		LimitedProduct product = store.LimitedProductMasterList.Find(a => a.MasterId == 7).LimitedProductList.Find(a => a.ProductId == 70);
+
+		UI.SendBuyLimitedProduct(902, 7, 70);
+
+		Assert.True(m_town.RunUntil(() => product.SellCount == 1, 200));
+		Assert.True(Hero.InventoryList.Exists(a => a.SlotNo == 96 && a.SlotItemId == 21001));
+		Assert.Equal(40, Hero.Dia);
+		Assert.Contains("LimitedProductMasterInfo", m_town.Servers.Game.Received);
+		Assert.Contains("BuyLimitedProduct", m_town.Servers.Game.Received);
+	}
+
+	// Job 124: buying back a sold item returns it to the bag and takes the server's gold.
+	[Fact]
+	public void BuyingBackASoldItemReturnsItToTheBag()
+	{
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 97);
+
+		UI.SendBuyBackProductBuy(System.Guid.NewGuid());
+
+		Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 97 && a.Count == 2 && a.SlotItemId == 21001), 200));
+		Assert.Contains("BuybackProductBuy", m_town.Servers.Game.Received);
+		Assert.Equal(700, Hero.OwnGold);
+	}
+
+	// Job 131: the package tab's list request builds the package products with their items.
+	[Fact]
+	public void ThePackageListBuildsTheProductsWithTheirItems()
+	{
+		Config.instance.PackageProductList = null;
+
+		UI.SendPackageProductList();
+
+		Assert.True(m_town.RunUntil(() => Config.instance.PackageProductList != null, 200));
+		PackageProduct package = Assert.Single(Config.instance.PackageProductList);
+		Assert.Equal(501, package.ProductId);
+		Assert.Equal(3, Assert.Single(package.PackageProductItemList).Count);
+		Assert.Contains("PackageProductList", m_town.Servers.Game.Received);
+	}
+
+	// Job 123: a diamond purchase the store leaves unpaid is reported as failed, never completed, and pays nothing.
+	[Fact]
+	public void AnUnpaidDiamondPurchaseFailsAndPaysNothing()
+	{
+		if (!Config.instance.InAppProductList.Exists(a => a.InAppProductId == 7001))
+			Config.instance.InAppProductList.Add(new InAppProduct(7001, "dia_test_7001", "", 100, false, 0, 0));
+		int nDia = Hero.Dia;
+
+		UI.SendPurchaseProductBegin(7001, 7001, 1);
+
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("PurchaseProductFail"), 300));
+		Assert.Contains("PurchaseProductBegin", m_town.Servers.Game.Received);
+		Assert.Contains("StoreKitPurchase", m_town.Servers.Native.Received);
+		Assert.DoesNotContain("PurchaseProductComplete", m_town.Servers.Game.Received);
+		Assert.Equal(nDia, Hero.Dia);
+		Transform modal = ModalPanel.Instance().transform;
+		Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
+		ModalPanel.Instance().ClosePanel();
+	}
+}

@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// Jobs 101-109: chat, whispers, friends, party, trade, mail, notices and invite links, against the stand-in servers.
+[Collection("Town")]
+public class SocialTests
+{
+	readonly Town m_town;
+
+	public SocialTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI GameUI { get { return Object.FindObjectOfType<GameUI>(); } }
+
+	static T Field<T>(object obj, string sName)
+	{
+		return (T)obj.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
+	}
+
+	// Job 103: opening the friends popup asks for the friend list and the popup holds the server's friends.
+	[Fact]
+	public void TheFriendsPopupShowsTheServersFriends()
+	{
+		GameUI.OpenFriendsPopup();
+		try
+		{
+			PopupFriendControl popup = Field<PopupFriendControl>(GameUI, "m_popFriendCtrl");
+			Assert.True(m_town.RunUntil(() => Field<List<Friend>>(popup, "m_FriendList").Exists(a => a.Name == "Pal" && a.AccountHeroId == 7), 200));
+			Assert.Contains("FriendList", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			GameUI.OnCloseFriendsPopup();
+		}
+	}
+
+	// Job 107: opening the mailbox asks for the mail list and the mailbox holds the server's mail.
+	[Fact]
+	public void TheMailboxShowsTheServersMail()
+	{
+		GameUI.OpenPostPopup();
+		try
+		{
+			PopupPostControl popup = Field<PopupPostControl>(GameUI, "m_popPostCtrl");
+			Assert.True(m_town.RunUntil(() => Field<List<PostMail>>(popup, "m_lMailList") != null
+				&& Field<List<PostMail>>(popup, "m_lMailList").Exists(a => a.sMailId == System.Guid.Empty.ToString() && a.sTitle == "Hello"), 200));
+			Assert.Contains("MailList", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			GameUI.ClosePostPopup();
+		}
+	}
+
+	// Job 101: a chat line goes out as the Chat event and the server's Chat event lands in the chat history.
+	[Fact]
+	public void AChatLineGoesOutAndTheServersLineIsKept()
+	{
+		GameUI.SendSendingChatMessage(1, "hello all", new ClientCommon.PacketData.PDChatItem[0]);
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.ReceivedEvents.Contains("Chat"), 100));
+
+		m_town.Servers.Game.Push("Chat", "{\"chatType\":1,\"senderAccountHeroId\":7,\"senderNicName\":\"Pal\",\"message\":\"hi Tester\",\"chatItemList\":[]}");
+
+		object controller = Field<object>(GameUI, "_controller");
+		Assert.True(m_town.RunUntil(() => Field<List<Chat>>(controller, "m_chatList").Exists(a => a.SenderNicName == "Pal" && a.Message == "hi Tester"), 100));
+	}
+
+	// Job 102: a whisper goes out as WhisperChat; the server's "not connected" answer (101) is shown to the player.
+	[Fact]
+	public void AWhisperToAnAbsentPlayerIsAnsweredWithAnAlert()
+	{
+		GameUI.SendSendingWhisperMessage(7, "Pal", "psst", new ClientCommon.PacketData.PDChatItem[0]);
+
+		Assert.True(m_town.RunUntil(() => GameObject.Find("ModalPanel/Panel/Question") != null
+			&& GameObject.Find("ModalPanel/Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A04_TXT_007"], 100));
+		Assert.Contains("WhisperChat", m_town.Servers.Game.Received);
+		GameObject.Find("ModalPanel/Panel/Button1").GetComponent<Button>().OnPointerClick(null);
+	}
+
+	// Job 104: from the party popup the hero creates a party (the hero its one member and leader) and leaves it again.
+	[Fact]
+	public void TheHeroCreatesAPartyAndLeavesIt()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		int nSent = m_town.Servers.Game.Received.Count;
+		GameUI.OpenPartyPopup();
+		try
+		{
+			GameUI.SendPartyCreate();
+			Assert.True(m_town.RunUntil(() => hero.MyParty != null && hero.MyParty.InstanceId == 55, 200));
+			Assert.Equal(1, hero.MyParty.DistributeType);
+			Assert.Equal(hero.Name, hero.MyParty.PartyMemberList[0].Name);
+
+			GameUI.SendPartyExit();
+			Assert.True(m_town.RunUntil(() => hero.MyParty == null, 200));
+			Assert.Equal(new[] { "PartyCreate", "PartyExit" }, m_town.Servers.Game.Received.Skip(nSent).Where(a => a.StartsWith("Party")));
+		}
+		finally
+		{
+			GameUI.ClosePartyPopup();
+		}
+	}
+
+	// Job 105: a pushed party invitation shows the invitation alert; accepting it joins the server's party.
+	[Fact]
+	public void AcceptingAnInvitationJoinsTheParty()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		bool bPopup = Config.instance.GameConfig.PartyInvitationPopupDisplayed;
+		Config.instance.GameConfig.PartyInvitationPopupDisplayed = true;
+		try
+		{
+			m_town.Servers.Game.Push("PartyInvite", "{\"masterName\":\"Lead\",\"partyInstanceId\":77,\"masterId\":9}");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PopupAlert/PopupBackground/ButtonApply") != null, 100));
+			GameObject.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().OnPointerClick(null);
+
+			Assert.True(m_town.RunUntil(() => hero.MyParty != null && hero.MyParty.InstanceId == 77, 200));
+			Assert.Contains("PartyInvitationAccept", m_town.Servers.Game.Received);
+			Assert.Equal(9, hero.MyParty.LeaderId);
+			Assert.Equal("Lead", hero.MyParty.PartyMemberList[0].Name);
+		}
+		finally
+		{
+			Config.instance.GameConfig.PartyInvitationPopupDisplayed = bPopup;
+			GameUI.OpenPartyPopup();
+			GameUI.SendPartyExit();
+			m_town.RunUntil(() => hero.MyParty == null, 200);
+			GameUI.ClosePartyPopup();
+		}
+	}
+
+	// Job 106: a pushed trade request opens the deal popup; accepting opens the deal window, cancelling closes it with the server's gold.
+	[Fact]
+	public void AnAcceptedTradeIsCancelledWithTheServersGold()
+	{
+		m_town.Servers.Game.Push("TradeBegin", "{\"name\":\"Pal\"}");
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal/PopupDealRequested/ButtonOk") != null, 100));
+		GameObject.Find("PanelPopupDeal/PopupDealRequested/ButtonOk").GetComponent<Button>().OnPointerClick(null);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal/PopupDealInventory") != null, 200));
+
+		GameUI.ClosePlayerTrading();
+
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal") == null, 200));
+		Assert.Equal(new[] { "TradeAccept", "TradeCancel" }, m_town.Servers.Game.Received.Where(a => a.StartsWith("Trade")));
+		Assert.Equal(4321, Config.instance.SelectedPlayCharacter.Gold);
+	}
+
+	// Job 109: the invite tab of the rewards popup makes the sharing event's dynamic link through the native layer.
+	[Fact]
+	public void TheInviteTabMakesTheDynamicLink()
+	{
+		string sYn = Config.instance.SystemSettingList["SharingEventYn"];
+		Config.instance.SystemSettingList["SharingEventYn"] = "Y";
+		Config.instance.SharingEventList.Add(new SharingEvent(3, 1, "join me", 5, 1, System.DateTime.Now.AddDays(-1), System.DateTime.Now.AddDays(1), "share"));
+		try
+		{
+			GameUI.OpenRewardsPopup(8);
+			// The popup is ready once the loading mark is down; the tab's toggle is wired to the popup in its prefab.
+			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+			Toggle toggle = GameObject.Find("PanelPopupReward/PopupBackground/Toggles/Toggle8").GetComponent<Toggle>();
+			toggle.isOn = true;
+			typeof(PopupRewardControl).GetMethod("OnValueChangedLeftMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<PopupRewardControl>(GameUI, "m_popRewardCtrl"), new object[] { toggle });
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupReward/PopupBackground/Displays/Display8/PopupBackground/Button") != null, 200));
+			GameObject.Find("PanelPopupReward/PopupBackground/Displays/Display8/PopupBackground/Button").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("FirebaseDynamicLink"), 100));
+			m_town.RunUntil(() => false, 5);
+			GameObject question = GameObject.Find("ModalPanel/Panel/Question");
+			Assert.True(question == null || !question.activeInHierarchy || !question.GetComponent<Text>().text.StartsWith("FirebaseDynamicLink"), question == null ? "" : question.GetComponent<Text>().text);
+		}
+		finally
+		{
+			Config.instance.SystemSettingList["SharingEventYn"] = sYn;
+			Config.instance.SharingEventList.Clear();
+			GameObject.Find("PanelPopupReward").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+	}
+
+	// Job 108: the notice popup shows the notice list page from the settings in a web view; closing it tears the web view down.
+	[Fact]
+	public void TheNoticePopupShowsTheNoticePage()
+	{
+		string sUrl = Config.instance.SystemSettingList["noticeListUrl"];
+		GameUI.OpenNoticePopup();
+
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupNotice") != null, 100));
+		Assert.Contains(Object.FindObjectsOfType<UniWebView>(), a => a.url == sUrl);
+		GameObject.Find("PanelPopupNotice/PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupNotice") == null && GameObject.Find(sUrl) == null, 100));
+	}
+}
