@@ -13,24 +13,34 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		int nFrameLimit = args.Length > 0 ? int.Parse(args[0]) : 1500;
-		Player.HeroName = args.Length > 1 ? args[1] : "Hero";
-
-		// A fresh install each run: the first start's screens come up every time.
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-player-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Application.persistentDataPath);
-
-		using (StandInServers servers = new StandInServers(Path.Combine(AppContext.BaseDirectory, "data")))
+		using (StandInServers servers = Start(Path.Combine(AppContext.BaseDirectory, "data"), args.Length > 1 ? args[1] : "Hero"))
 		{
-			NativeApiCommand.NativeLayer = servers.Native.Call;
-			Scenes.Register(servers.Game.Port);
-			SceneManager.LoadScene(0);
 			for (int i = 0; i < nFrameLimit && !EngineHost.QuitRequested; i++)
-			{
-				EngineHost.RunFrame();
-				Player.Play();
-			}
+				RunFrame();
 		}
 		Directory.Delete(Application.persistentDataPath, true);
 		return Player.InTown ? 0 : 1;
+	}
+
+	// A fresh install (the first start's screens come up every time), the stand-in servers with the data of
+	// sDataDir, the scene table and scene 0.
+	public static StandInServers Start(string sDataDir, string sHeroName)
+	{
+		Player.HeroName = sHeroName;
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-player-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Application.persistentDataPath);
+
+		StandInServers servers = new StandInServers(sDataDir);
+		NativeApiCommand.NativeLayer = servers.Native.Call;
+		Scenes.Register(servers.Game.Port);
+		SceneManager.LoadScene(0);
+		return servers;
+	}
+
+	// One frame of the player loop, then the player's hands.
+	public static void RunFrame()
+	{
+		EngineHost.RunFrame();
+		Player.Play();
 	}
 }

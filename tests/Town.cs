@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using StandIn.Servers;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // One run of the game for the tests, as the start (example/) runs it: the stand-in servers with the tests'
@@ -14,13 +13,7 @@ public class Town : IDisposable
 
 	public Town()
 	{
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Application.persistentDataPath);
-		Servers = new StandInServers(Path.Combine(AppContext.BaseDirectory, "testdata"));
-		NativeApiCommand.NativeLayer = Servers.Native.Call;
-		Player.HeroName = "Tester";
-		Scenes.Register(Servers.Game.Port);
-		SceneManager.LoadScene(0);
+		Servers = Program.Start(Path.Combine(AppContext.BaseDirectory, "testdata"), "Tester");
 		RunUntil(() => Player.InTown, 1500);
 	}
 
@@ -28,10 +21,7 @@ public class Town : IDisposable
 	public bool RunUntil(Func<bool> condition, int nFrames)
 	{
 		for (int i = 0; i < nFrames && !condition(); i++)
-		{
-			EngineHost.RunFrame();
-			Player.Play();
-		}
+			Program.RunFrame();
 		return condition();
 	}
 
