@@ -71,5 +71,25 @@ public static class Scenes
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("Town").AddComponent<Town>();
 		});
+
+		// Regions.
+
+
+		// Solo instances.
+
+
+		// Party dungeons, PvP and the guild dungeon.
+
+
+	}
+
+	// A field or instance scene: its main camera and the root that carries the scene's view.
+	static void RegisterView<T>(string sScene, string sRoot = null) where T : Component
+	{
+		EngineHost.RegisterScene(sScene, () =>
+		{
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			new GameObject(sRoot ?? typeof(T).Name).AddComponent<T>();
+		});
 	}
 }
