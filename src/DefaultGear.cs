@@ -1,7 +1,8 @@
 /// <summary>
-/// Default gear values, as the game code names them.
+/// Default gear ids: the broom's default model is gear 15000 (SwitchEquipment.ChangeEquipment's broom case, which
+/// SetEquipments repeats with this name).
 /// </summary>
 public enum DefaultGear
 {
-    Broomstick,
+    Broomstick = 15000,
 }

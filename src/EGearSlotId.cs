@@ -1,7 +1,8 @@
 /// <summary>
-/// Egear slot id values, as the game code names them.
+/// Gear slot ids under the reward popup's name: its "empty slot shows an up arrow" test excepts slot 7, as the same
+/// test in DungeonUI and PopupCharacterControl does.
 /// </summary>
 public enum EGearSlotId
 {
-    Bracelet4,
+    Bracelet4 = 7,
 }

@@ -1,9 +1,11 @@
 /// <summary>
-/// Hero item type values, as the game code names them.
+/// Slot types of the essence-exchange replies' changed slots, the same field every other reply reads as 0 emptied,
+/// 1 gear, 2 item (InventoryItemType): a used-up essence (marble) slot comes back emptied and is removed, an item
+/// slot carries its new count.
 /// </summary>
 public enum HeroItemType
 {
-    Consume,
-    Gear,
-    Marble,
+    Marble = 0,
+    Gear = 1,
+    Consume = 2,
 }

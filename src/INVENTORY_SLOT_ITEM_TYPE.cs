@@ -1,7 +1,7 @@
 /// <summary>
-/// Inventory slot item type values, as the game code names them.
+/// Inventory slot item types: gear slots carry 1 (Constants.INVENTORYSLOT_ITEM_GEAR).
 /// </summary>
 public enum INVENTORY_SLOT_ITEM_TYPE
 {
-    GEAR,
+    GEAR = 1,
 }

@@ -1,9 +1,10 @@
 /// <summary>
-/// Use count type values, as the game code names them.
+/// How much of a stack one use takes (GameUI.GetItemUseCountType, read where the marble queue is used): 0 the whole
+/// stack, a positive count that many, a negative count nothing.
 /// </summary>
 public enum UseCountType
 {
-    None = 0,
-    All,
-    One,
+    None = -1,
+    All = 0,
+    One = 1,
 }

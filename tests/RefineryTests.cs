@@ -37,13 +37,58 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job60_EnchantingGearTakesTheServersGold()
+	public void Job60_EnchantingAGearFromTheBagTakesTheServersGold()
 	{
-		// The reinforce page's enchant event goes to this GameUI wrapper.
-		UI.SendEnchantGear(Guid.NewGuid().ToString(), true, false, 0);
-		Assert.True(Sent("EnchantGear"));
-		Assert.True(m_town.RunUntil(() => Hero.OwnGold == 613, 100));
-		Applied("ResponseEnchantGear");
+		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 43, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		try
+		{
+			// The gear's "enchant" shortcut opens the reinforce page with the bag's gear selected; its apply button sends.
+			InRefinery(11, gear.AccountHeroGearId, () =>
+			{
+				Transform reinforce = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform;
+				// The bag's list shows the gear, with the selection mark on it.
+				Transform row = reinforce.Find("RightDisplay/Inventory/Mask/Board").GetChild(0);
+				Assert.Equal(gear.ItemName, row.Find("Tab/TextName").GetComponent<Text>().text);
+				Assert.NotNull(row.Find("Tab/ImageSelect"));
+				reinforce.Find("LeftDisplay/Display0/ButtonApply").GetComponent<Button>().onClick.Invoke();
+				Assert.True(Sent("EnchantGear"));
+				Assert.True(m_town.RunUntil(() => Hero.OwnGold == 613, 100));
+				Applied("ResponseEnchantGear");
+			});
+		}
+		finally
+		{
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 43);
+		}
+	}
+
+	[Fact]
+	public void Job65_MakingAnOrbUsesThePiecesInTheBag()
+	{
+		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 46, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 17001, Owned = true }, Count = 3 });
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 47, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 17002, Owned = true }, Count = 1 });
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		try
+		{
+			// The making page (workshop 4) counts the pieces held; its apply button makes an orb.
+			InRefinery(44, "", () =>
+			{
+				Transform making = UnityEngine.Object.FindObjectOfType<PopupMakingControl>().transform;
+				making.Find("LeftDisplay/Display3/ButtonApply").GetComponent<Button>().onClick.Invoke();
+				Assert.True(Sent("CreateMarble"));
+				Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 49 && a.SlotItemId == 28001), 100));
+				Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 46 || a.SlotNo == 47);
+				Assert.Equal(900, Hero.OwnGold);
+				Applied("ResponseCreateMarble");
+				Applied("PopupMakingControl");
+			});
+		}
+		finally
+		{
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 46 && a.SlotNo <= 49);
+		}
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // Jobs 1-7: from the app's start through the Intro screens (permission, language, terms, guest login, server
@@ -19,5 +20,7 @@ public class StartTests
 		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "CreateGuestUser");
 		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "CreateAccountHero" && r.Value.Contains("\"name\":\"Tester\""));
 		Assert.Equal(new[] { "Login", "ChangeHero", "MyAccountHeroInfo", "HeroLogin" }, m_town.Servers.Game.Received.GetRange(0, 4));
+		// The new-hero screen put each class's showcase gear (weapon 6, shield 7, armour 8-11) on its own slot's model.
+		Assert.DoesNotContain(EngineHost.Exceptions.GetRange(0, m_town.BootExceptions), e => e.TargetSite.DeclaringType == typeof(SwitchEquipment));
 	}
 }

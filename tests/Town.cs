@@ -10,11 +10,14 @@ using Xunit;
 public class Town : IDisposable
 {
 	public readonly StandInServers Servers;
+	// How many exceptions the scripts had thrown when the hero reached the town (EngineHost.Exceptions[0..n)).
+	public readonly int BootExceptions;
 
 	public Town()
 	{
 		Servers = Program.Start(Path.Combine(AppContext.BaseDirectory, "testdata"), "Tester");
 		RunUntil(() => Player.InTown, 1500);
+		BootExceptions = EngineHost.Exceptions.Count;
 	}
 
 	// Runs frames, the player's hands included, until the condition holds or the frames run out.
