@@ -7,6 +7,8 @@ using System.Collections.Generic;
 public partial class PopupPetControl : MonoBehaviour
 {
     private const int k_nDisplayCount = 2;
+    // 탭 번호: Toggle0/Display0 펫, Toggle1/Display1 구슬
+    private enum DisplayType { Pet, Bead }
     private Transform m_trnfBg;
     private GameObject[] m_objDisplay = new GameObject[k_nDisplayCount];
     private Transform[] m_trnfDisplay = new Transform[k_nDisplayCount];
