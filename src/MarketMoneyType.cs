@@ -1,7 +1,7 @@
 /// <summary>
-/// Market money type values, as the game code names them.
+/// The market's currency setting: 1 diamonds (the exchange popup: "MoneyType 1 shows only diamonds and 2 only gold").
 /// </summary>
 public enum MarketMoneyType
 {
-    Diamond,
+    Diamond = 1,
 }

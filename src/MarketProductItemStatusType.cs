@@ -1,7 +1,7 @@
 /// <summary>
-/// Market product item status type values, as the game code names them.
+/// A market listing's status: 2 sold (the exchange popup's notice mark takes status 2 as sold).
 /// </summary>
 public enum MarketProductItemStatusType
 {
-    SALESED,
+    SALESED = 2,
 }

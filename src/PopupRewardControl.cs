@@ -8,6 +8,13 @@ using UnityEngine.Events;
 
 public partial class PopupRewardControl : MonoBehaviour
 {
+    // 보상받기 버튼이 OnGetRewardItems에 넘기는 번호 (0 연속 충전 ... 10 30일 다이아)
+    private enum RewardType
+    {
+        CONTINUATION_CHARGE, DAILY_CHARGE, CUMULATIVE_CHARGE, CUMULATIVE_CONSUM, POINT30_CARD, DAILY_ACTIVE,
+        HERO_LEVEL, CONTINUATION_LOGIN, CUMULATIVE_LOGIN, DAILY_ACCESS, POINT30_DIA,
+    }
+
     public delegate void PlaySoundDelegate(string key);
     public event PlaySoundDelegate PlaySound;
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDMarketProductItem
@@ -6,7 +8,7 @@ namespace ClientCommon.PacketData
 		public int type;
 		public long unOwnGold;
 		public long price;
-		public int productId;
+		public Guid productId;
 		public int eq_GearId;
 		public bool identified;
 		public int eq_GearGrade;

@@ -1,9 +1,11 @@
+using System;
+
 namespace ClientCommon.PacketData
 {
 	public class PDSearchMarketProductItem
 	{
 		public int type;
-		public int productId;
+		public Guid productId;
 		public bool blessed;
 		public int gearId;
 		public int paymentMoneyType;
