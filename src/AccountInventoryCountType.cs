@@ -1,11 +1,12 @@
 /// <summary>
-/// Account inventory count type values, as the game code names them.
+/// Item types whose daily use is counted (Config.AddItemTypeUseCount takes an item type): gold bars are item type 20
+/// (GameUI.InitStringGoldBar, whose count the VIP level raises). The others keep declaration order.
 /// </summary>
 public enum AccountInventoryCountType
 {
     UseAchievementSeal,
     UseFameSeal,
-    UseGoldBar,
     UseNormalFPPotion,
     UseNormalStarEssensePocket,
+    UseGoldBar = 20,
 }

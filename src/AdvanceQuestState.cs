@@ -1,7 +1,7 @@
 /// <summary>
-/// Advance quest state values, as the game code names them.
+/// Advance quest status: 2 cleared (the advance quest popup and the clear-count event take status 2 as done).
 /// </summary>
 public enum AdvanceQuestState
 {
-    CLEAR,
+    CLEAR = 2,
 }

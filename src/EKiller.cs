@@ -1,7 +1,7 @@
 /// <summary>
-/// Ekiller values, as the game code names them.
+/// Killer types: 1 a hero (the death handlers read a killer of type 1 as PDHeroKiller).
 /// </summary>
 public enum EKiller
 {
-    Player,
+    Player = 1,
 }

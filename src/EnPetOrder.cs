@@ -1,9 +1,10 @@
 /// <summary>
-/// En pet order values, as the game code names them.
+/// The intro's showcase pets, stored at the index of the class that CharacterCreate reads them by
+/// (GalmerelCharacter: 0 mercenary, 1 acrobat, 2 magician).
 /// </summary>
 public enum EnPetOrder
 {
-    Acrobat,
-    Magician,
-    Mercenary,
+    Mercenary = 0,
+    Acrobat = 1,
+    Magician = 2,
 }

@@ -1,8 +1,8 @@
 /// <summary>
-/// Enum compose phase values, as the game code names them.
+/// The compose page's filter phase: 1 picking the main gear, 2 picking the material (m_nFilterPhase's values).
 /// </summary>
 public enum EnumComposePhase
 {
-    SELECT_MAIN_GEAR,
-    SELECT_MATERIAL_GEAR,
+    SELECT_MAIN_GEAR = 1,
+    SELECT_MATERIAL_GEAR = 2,
 }

@@ -1,7 +1,8 @@
 /// <summary>
-/// Itemtype values, as the game code names them.
+/// The making page's list index: 4 the shining orichalcum recipe (PopupMakingControl.FindItem: "4 is the orichalcum
+/// recipe").
 /// </summary>
 public enum ITEMTYPE
 {
-    SHININGORIC,
+    SHININGORIC = 4,
 }

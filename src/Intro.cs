@@ -372,8 +372,8 @@ public partial class Intro : View
 
 		introResources.prefab_CharacterCreate_FX = introResoucesBox.Find("FX/FX_CharacterCreate").gameObject;
 
-		// Pets are stored by EnPetOrder, not by character index, so each class's pet is looked up
-		// by its enum value.
+		// Pets are stored by EnPetOrder, whose values are the class indexes CharacterCreate reads
+		// them by.
 		introResources.prefab_character_pet[(int)EnPetOrder.Mercenary] = introResoucesBox.Find("Pet/Pet_3003").gameObject;
         introResources.prefab_character_pet[(int)EnPetOrder.Acrobat] = introResoucesBox.Find("Pet/Pet_3004").gameObject;
         introResources.prefab_character_pet[(int)EnPetOrder.Magician] = introResoucesBox.Find("Pet/Pet_90002").gameObject;

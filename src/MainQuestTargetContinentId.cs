@@ -1,7 +1,7 @@
 /// <summary>
-/// Main quest target continent id values, as the game code names them.
+/// Main quest target ids for instance quests: -7 the Ankou tomb (GameUI.UpdateAnkouTombEnter tests the same target).
 /// </summary>
 public enum MainQuestTargetContinentId
 {
-    MONSTER_ARENA,
+    MONSTER_ARENA = -7,
 }

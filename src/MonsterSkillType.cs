@@ -1,7 +1,7 @@
 /// <summary>
-/// Monster skill type values, as the game code names them.
+/// Skill types: 1 hit at once (hitscan), 2 a projectile that flies forward (CMonsterObject, CPvpUserObject).
 /// </summary>
 public enum MonsterSkillType
 {
-    PROJECTILE,
+    PROJECTILE = 2,
 }

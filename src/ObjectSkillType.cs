@@ -1,8 +1,8 @@
 /// <summary>
-/// Object skill type values, as the game code names them.
+/// Skill types: 1 hit at once (hitscan), 2 a projectile that flies forward (CMonsterObject, CPvpUserObject).
 /// </summary>
 public enum ObjectSkillType
 {
-    Melee,
-    Projectile,
+    Melee = 1,
+    Projectile = 2,
 }

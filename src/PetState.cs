@@ -1,7 +1,8 @@
 /// <summary>
-/// Pet state values, as the game code names them.
+/// CPlayerObject.CreatePetAsync's type: 1 shows the pet riding, ends the riding sequence and sets the riding speed
+/// (what the caller's other branch does by hand).
 /// </summary>
 public enum PetState
 {
-    RIDING,
+    RIDING = 1,
 }

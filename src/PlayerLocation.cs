@@ -28,5 +28,6 @@ public enum PlayerLocation
     TournamentArenaFinal,
     TournamentArenaTrial,
     Town,
-    TradeShip,
+    // The trade ship's quest target (TradeShipClearEventHandler compares it with the -8 TradeShipController tests).
+    TradeShip = -8,
 }

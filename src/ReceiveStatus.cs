@@ -1,7 +1,7 @@
 /// <summary>
-/// Receive status values, as the game code names them.
+/// A task entry's received mark: 1 received, 0 not yet (GameUIController.ResponseLastTaskInfo, GameUI's "== 0").
 /// </summary>
 public enum ReceiveStatus
 {
-    Received,
+    Received = 1,
 }

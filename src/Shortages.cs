@@ -1,8 +1,9 @@
 /// <summary>
-/// Shortages values, as the game code names them.
+/// The making page's alert codes (its OpenAlert shows 1-3): 1 owned stock needed (as PopupUltimateMakingControl's
+/// SetAlertCode), 2 owned stock used on unowned gear (as PopupReinforceControl's).
 /// </summary>
 public enum Shortages
 {
-    NotEnoughResource,
-    ShortageOwnResource1,
+    ShortageOwnResource1 = 1,
+    NotEnoughResource = 2,
 }

@@ -1,7 +1,7 @@
 /// <summary>
-/// Variety shop category id values, as the game code names them.
+/// The shop a limited-product request is for: 0 the variety shop, 1 the luxury shop (GameUI.SendLimitedProductMasterInfo).
 /// </summary>
 public enum VarietyShopCategoryId
 {
-    FASHION,
+    FASHION = 0,
 }
