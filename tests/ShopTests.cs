@@ -33,6 +33,33 @@ public class ShopTests
 		Assert.Equal(900, Hero.OwnGold);
 	}
 
+	// Job 122: the luxury shop builds its tabs from the luxury store (StoreList[1]); a product picked on a tab and
+	// bought with its info popup's button fills the bag.
+	[Fact]
+	public void BuyingOnALuxuryShopTabFillsTheBag()
+	{
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 95);
+		int nDia = Hero.Dia;
+		Hero.SetDia(100);
+		UI.OpenLuxuryMarketPopup();
+		Transform popup = GameObject.Find("PanelPopupLuxuryShop").transform;
+		try
+		{
+			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+			popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+			popup.Find("PopupBackground/Displays/Display2/ImageItems/Scroll View/Viewport/Content/item0").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 95 && a.Count == 4 && a.SlotItemId == 21001), 200));
+			Assert.Contains("BuyProduct", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Hero.SetDia(nDia);
+		}
+	}
+
 	// Job 122: the luxury shop's limited goods load into their store, and buying one counts the sale and fills the bag.
 	[Fact]
 	public void BuyingLimitedGoodsCountsTheSaleAndFillsTheBag()
