@@ -1,4 +1,7 @@
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 133-144: rewards, events and promotions, claimed from the town against the stand-ins.
@@ -79,17 +82,50 @@ public class RewardTests
 		UI.SetLoading(false);
 	}
 
-	// Job 136: the continuous, daily and accumulated charge rewards and the accumulated consume reward are claimed.
-	[Fact]
-	public void ChargeAndConsumeRewardsAreClaimedAndMarkedRewarded()
+	// The rewards popup at a tab: its left menu toggles are wired in the prefab to OnValueChangedLeftMenu.
+	PopupRewardControl OpenRewards(int nTab)
 	{
-		UI.SendContinuationChargeRewardReceive(1);
-		UI.SendDailyChargeRewardReceive(1);
-		UI.SendAccumulateChargeRewardReceive(1);
-		UI.SendAccumulateConsumeRewardReceive(1);
+		UI.OpenRewardsPopup();
+		// The popup is ready once the loading mark is down (after the product list and the store's init).
+		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+		PopupRewardControl popup = Object.FindObjectOfType<PopupRewardControl>();
+		Toggle toggle = popup.transform.Find("PopupBackground/Toggles/Toggle" + nTab).GetComponent<Toggle>();
+		toggle.isOn = true;
+		Invoke(popup, "OnValueChangedLeftMenu", toggle);
+		return popup;
+	}
+
+	static void Invoke(PopupRewardControl popup, string sMethod, Toggle toggle)
+	{
+		typeof(PopupRewardControl).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(popup, new object[] { toggle });
+	}
+
+	// Job 136: the charge tab's four pages (continuous, daily and accumulated charge, accumulated consume) each
+	// claim their first reward with its own button.
+	[Fact]
+	public void ChargeAndConsumeRewardsAreClaimedWithTheirButtons()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		hero.LastChargeTime = Config.instance.GameConfig.GetCurrentServerTime();
+		hero.ContinuationChargeDayCount = 1;
+		hero.DailyAccumulateChargeDia = hero.TotalPurchasedDia = hero.TotalConsumedDia = 10;
+		Config.instance.ContinuationChargeEntryList[0].IsRewarded = Config.instance.DailyChargeEntryList[0].IsRewarded = false;
+		Config.instance.AccumulateChargeEntryList[0].IsRewarded = Config.instance.AccumulateConsumeEntryList[0].IsRewarded = false;
+		PopupRewardControl popup = OpenRewards(0);
+		string[] commands = { "ContinuationChargeRewardReceive", "DailyChargeRewardReceive", "AccumulateChargeRewardReceive", "AccumulateConsumeRewardReceive" };
+		for (int i = 0; i < 4; i++)
+		{
+			// The page toggles above the list are wired by InitDisplay0 to OnValueChangedTopMenu.
+			Toggle page = popup.transform.Find("PopupBackground/Displays/Display0/ToggleTop/Toggle" + i).GetComponent<Toggle>();
+			page.isOn = true;
+			Invoke(popup, "OnValueChangedTopMenu", page);
+			int nSent = m_town.Servers.Game.Received.Count;
+			popup.transform.Find("PopupBackground/Displays/Display0/ImageBottom" + i + "/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Skip(nSent).Contains(commands[i]), 100), commands[i]);
+		}
 		Assert.True(m_town.RunUntil(() => Config.instance.ContinuationChargeEntryList[0].IsRewarded && Config.instance.DailyChargeEntryList[0].IsRewarded
 			&& Config.instance.AccumulateChargeEntryList[0].IsRewarded && Config.instance.AccumulateConsumeEntryList[0].IsRewarded, 100));
-		Assert.Contains("AccumulateConsumeRewardReceive", m_town.Servers.Game.Received);
+		popup.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
 	// Job 133: the daily access, accumulated login and continuous login rewards are claimed from the rewards popup.
@@ -101,7 +137,12 @@ public class RewardTests
 		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
 		UI.SendDailyAccessGetReward(10);
 		Assert.True(m_town.RunUntil(() => Config.instance.DailyAccessRewardList[0].ReceivedRewardNo == 1, 100));
-		UI.SendAccumulateLoginGetReward(1);
+		// The accumulated login tab's claim button.
+		PopupRewardControl popup = Object.FindObjectOfType<PopupRewardControl>();
+		Toggle toggle = popup.transform.Find("PopupBackground/Toggles/Toggle5").GetComponent<Toggle>();
+		toggle.isOn = true;
+		Invoke(popup, "OnValueChangedLeftMenu", toggle);
+		popup.transform.Find("PopupBackground/Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1, 100));
 		Assert.Equal(10, Config.instance.SelectedPlayCharacter.MagicPowder);
 		UI.SendContinuationLoginGetReward();
