@@ -31,6 +31,7 @@ public static class Program
 		Directory.CreateDirectory(Application.persistentDataPath);
 
 		StandInServers servers = new StandInServers(sDataDir);
+		EngineHost.Assets.AddRange(File.ReadAllLines(Path.Combine(sDataDir, "assets.txt")));
 		NativeApiCommand.NativeLayer = servers.Native.Call;
 		Scenes.Register(servers.Game.Port);
 		SceneManager.LoadScene(0);

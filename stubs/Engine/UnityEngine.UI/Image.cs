@@ -5,7 +5,8 @@ namespace UnityEngine.UI
 	{
 		float m_FillAmount = 1f;
 
-		public Sprite sprite { get; set; }
+		// Scenes are not written: an image carries a blank sprite, as the prefab's art would.
+		public Sprite sprite { get; set; } = new Sprite();
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 
 		// Sizes the rect to the sprite's pixel size.

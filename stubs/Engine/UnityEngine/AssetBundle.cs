@@ -1,5 +1,7 @@
 // Stands in for the Unity engine: AssetBundle. Its assets are blank placeholders (see Resources), loaded at once.
+// The whole bundle holds the assets that the host lists under the bundle's file name (EngineHost.Assets).
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,13 +13,18 @@ namespace UnityEngine
 		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_asset = LoadAsset(name, type), m_done = true }; }
 		public bool Contains(string name) { return true; }
-		public T[] LoadAllAssets<T>() where T : Object { return new T[0]; }
-		public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return new AssetBundleRequest { m_done = true }; }
+		public T[] LoadAllAssets<T>() where T : Object
+		{
+			string bundle = name.Substring(name.LastIndexOf('/') + 1) + ":";
+			return EngineHost.Assets.Where(a => a.StartsWith(bundle)).Select(a => LoadAsset<T>(a.Substring(bundle.Length))).ToArray();
+		}
+		public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return new AssetBundleRequest { m_all = LoadAllAssets<T>(), m_done = true }; }
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	public class AssetBundleRequest : ResourceRequest
 	{
-		public Object[] allAssets { get { return new Object[0]; } }
+		internal Object[] m_all = new Object[0];
+		public Object[] allAssets { get { return m_all; } }
 	}
 }

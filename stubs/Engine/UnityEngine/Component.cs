@@ -9,7 +9,7 @@ namespace UnityEngine
 		internal bool m_dying;
 
 		public GameObject gameObject { get { ((Transform)m_gameObject.m_components[0]).Attach(); return m_gameObject; } }
-		internal override bool Pending { get { return ((Transform)m_gameObject.m_components[0]).m_pendingParent != null; } }
+		internal override bool Pending { get { return (object)((Transform)m_gameObject.m_components[0]).m_pendingParent != null; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }

@@ -5,6 +5,9 @@
 //   EngineHost.RunFrame() / RunFrames(n)   - one frame / up to n frames, stopping when Application.Quit was called
 //   EngineHost.QuitRequested, Exceptions   - Application.Quit seen; exceptions thrown by scripts (also logged)
 //   EngineHost.Reset()                     - unloads everything and sets time back to 0 (between tests)
+//   EngineHost.Assets                      - the art that whole-bundle and whole-folder loads list, one a line as the
+//                                            code names it: bundle:asset (AssetBundle.LoadAllAssets), folder/asset
+//                                            (Resources.LoadAll); each is a blank placeholder like any other art
 //   EngineHost.FrameStep, Paced            - game seconds a frame (1/30); Paced: also wait that long in real time
 //                                            (for a run against servers; unpaced frames only wait for HTTP in flight)
 // Each frame: scene loads, FixedUpdate, WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, LateUpdate,
@@ -21,6 +24,7 @@ namespace UnityEngine
 	{
 		public static float FrameStep = 1f / 30f;
 		public static bool Paced;
+		public static readonly List<string> Assets = new List<string>();
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static bool QuitRequested { get { return Application.s_quit; } }
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 			finally { s_creatingDetached = false; }
 		}
 		static bool s_creatingDetached;
-		internal override bool Pending { get { return ((Transform)m_components[0]).m_pendingParent != null; } }
+		internal override bool Pending { get { return (object)((Transform)m_components[0]).m_pendingParent != null; } }
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }

@@ -72,8 +72,9 @@ namespace UnityEngine
 		}
 		static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Action<Transform> place)
 		{
-			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+			if ((object)srcGo != null) srcGo.transform.Attach();
+			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			if (srcGo == null)
 			{
 				Object c = original.CloneShallow();

@@ -1,8 +1,10 @@
 // Stands in for the Unity engine: Resources. The game's art is not here: each path gives a blank placeholder
 // asset of the asked type (the same one for the same path); a GameObject placeholder is a prefab-like asset
-// that lives in no scene. Text assets are data, not art: none exist, so loading one gives null.
+// that lives in no scene. Text assets are data, not art: none exist, so loading one gives null. A whole folder
+// holds the assets that the host lists under it (EngineHost.Assets).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -14,7 +16,7 @@ namespace UnityEngine
 		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
 		public static Object Load(string path, Type systemTypeInstance) { return Placeholder("res:" + path, path, systemTypeInstance); }
 		public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { m_asset = Load(path), m_done = true }; }
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+		public static T[] LoadAll<T>(string path) where T : Object { return EngineHost.Assets.Where(a => a.StartsWith(path + "/")).Select(a => Load<T>(a)).ToArray(); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_done = true }; }
 
 		// One placeholder per key and type: a GameObject asset, a component on one, or a blank object of that type.

@@ -28,7 +28,13 @@ namespace UnityEngine
 		public Transform parent { get { Attach(); return m_parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { Attach(); return m_children.Count; } }
-		public Transform GetChild(int index) { Attach(); return m_children[index]; }
+		// Scenes are not written: a child past the ones there is made blank, as the prefab's row would be.
+		public Transform GetChild(int index)
+		{
+			Attach();
+			while (index >= m_children.Count) new GameObject().transform.SetParent(this, false);
+			return m_children[index];
+		}
 		public IEnumerator GetEnumerator() { Attach(); return m_children.ToList().GetEnumerator(); }
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
