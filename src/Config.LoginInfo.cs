@@ -62,7 +62,10 @@ public partial class Config
     public string AccessToken { get; set; }
     public List<Character> CharacterList = new List<Character>();
     public Character SelectedPlayCharacter { get; set; }
-    public int SelectedIndex { get; set; }
+    /// <summary>
+    /// 선택한 영웅의 CharacterList 안 위치 (없으면 0)
+    /// </summary>
+    public int SelectedIndex { get { return SelectedPlayCharacter == null ? 0 : Math.Max(0, CharacterList.FindIndex(a => a.CharacterAccountId == SelectedPlayCharacter.CharacterAccountId)); } }
     public GameConfig GameConfig { get; set; }
     public GameEnvSetting GameEnvSetting { get; set; }
     public EXFieldOFHonor FieldOfHonor { get; set; }

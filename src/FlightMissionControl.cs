@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 하단 미션 알림: 입장 가능한 비행/전장 미션이 있으면 알림을 띄우고, 버튼을 누르면 그 미션 종류를 알린다.
+/// 하단 미션 알림: 1초마다 각 미션의 입장 조건(서버 시간에 열린 일정, 필요 메인 퀘스트, 남은 플레이 횟수, 탈것 티어,
+/// 길드 전장은 길드)과 남은 시간(열려 있으면 닫힐 때까지, 아니면 다음 일정까지)을 정하고,
+/// 입장 가능한 비행/전장 미션이 있으면 알림을 띄우고, 버튼을 누르면 그 미션 종류를 알린다.
 /// 입장 가능한 미션이 바뀌면 OnMissionUpdated 로 알린다.
 /// </summary>
 public class FlightMissionControl : MonoBehaviour
@@ -49,6 +52,7 @@ public class FlightMissionControl : MonoBehaviour
         if (Config.instance == null || Config.instance.SelectedPlayCharacter == null)
             return;
 
+        UpdateConditionsOfAdmission();
         MissionNoticeType mission = FindEnterableMission();
         if (mission == m_currentMission)
             return;
@@ -74,7 +78,96 @@ public class FlightMissionControl : MonoBehaviour
             return MissionNoticeType.TeamBattleField;
         if (Config.instance.GuildBattlefield != null && Config.instance.GuildBattlefield.IsRealEnterAdmitted)
             return MissionNoticeType.GuildBattleField;
+        if (Config.instance.TournamentArenaTrial != null && Config.instance.TournamentArenaTrial.IsRealEnterAdmitted)
+            return MissionNoticeType.TournamentArenaTrial;
         return MissionNoticeType.None;
+    }
+
+    private void UpdateConditionsOfAdmission()
+    {
+        Character character = Config.instance.SelectedPlayCharacter;
+        int nNow = (int)Config.instance.GameConfig.GetCurrentServerTime().TimeOfDay.TotalSeconds;
+        VIPLevel vip = character.VIPLevel > 0 ? character.GetMyVIPLevel() : null;
+        bool bOpen;
+
+        AnkouTomb tomb = Config.instance.AnkouTomb;
+        if (tomb != null)
+        {
+            tomb.SetRemainingTime(RemainingTime(tomb.OpenScheduleList, tomb.StartDelayTime + tomb.LimitTime, nNow, out bOpen));
+            tomb.SetConditionsOfAdmission(Conditions(bOpen, tomb.RequiredMainQuestId, tomb.EnterCount + (vip != null ? vip.AdditionalTombEnterCount : 0) - tomb.PlayCount, tomb.RequiredMountTier));
+        }
+        BossAnnihilation boss = Config.instance.BossAnnihilation;
+        if (boss != null)
+        {
+            boss.SetRemainingTime(RemainingTime(boss.OpenScheduleList, boss.StartDelayTime + boss.LimitTime, nNow, out bOpen));
+            boss.SetConditionsOfAdmission(Conditions(bOpen, boss.RequiredMainQuestId, boss.MaxPlayCount - boss.PlayCount, boss.RequiredMountTier));
+        }
+        TradeShip ship = Config.instance.TradeShip;
+        if (ship != null)
+        {
+            ship.SetRemainingTime(RemainingTime(ship.OpenScheduleList, ship.StartDelayTime + ship.LimitTime, nNow, out bOpen));
+            ship.SetConditionsOfAdmission(Conditions(bOpen, ship.RequiredMainQuestId, ship.EnterCount + (vip != null ? vip.AdditionalTradeShipEnterCount : 0) - ship.PlayCount, ship.RequiredMountTier));
+        }
+        Arena arena = Config.instance.Arena;
+        if (arena != null)
+        {
+            arena.SetRemainingTime(RemainingTime(arena.OpenScheduleList, arena.StartDelayTime + arena.LimitTime, nNow, out bOpen));
+            arena.SetConditionsOfAdmission(Conditions(bOpen, arena.RequiredMainQuestId, arena.MaxPlayCount - arena.PlayCount, arena.RequiredMountTier));
+        }
+        TournamentArenaTrial trial = Config.instance.TournamentArenaTrial;
+        if (trial != null)
+        {
+            trial.SetRemainingTime(RemainingTime(trial.OpenScheduleList, trial.StartDelayTime + trial.LimitTime, nNow, out bOpen));
+            trial.SetConditionsOfAdmission(Conditions(bOpen, trial.RequiredMainQuestId, trial.MaxPlayCount - trial.PlayCount, trial.RequiredMountTier));
+        }
+        TeamBattlefield team = Config.instance.TeamBattlefield;
+        if (team != null)
+        {
+            team.SetRemainingTime(RemainingTime(team.OpenScheduleList, team.StartDelayTime + team.LimitTime, nNow, out bOpen));
+            team.SetConditionsOfAdmission(Conditions(bOpen, team.RequiredMainQuestId, team.MaxPlayCount - team.PlayCount, team.RequiredMountTier));
+        }
+        GuildBattlefield guild = Config.instance.GuildBattlefield;
+        if (guild != null)
+        {
+            guild.SetRemainingTime(RemainingTime(guild.OpenScheduleList, guild.StartDelayTime + guild.LimitTime, nNow, out bOpen));
+            guild.SetConditionsOfAdmission(Conditions(bOpen, guild.RequiredMainQuestId, guild.MaxPlayCount - guild.PlayCount, guild.RequiredMountTier)
+                | (character.Guild != null ? FlightMissionConditions.Guild : 0));
+        }
+    }
+
+    /// <summary>
+    /// 오늘의 초(nNow)에 열린 일정([OpenTime, OpenTime + nDuration))이 있으면 닫힐 때까지, 없으면 다음 일정이 열릴 때까지 남은 초.
+    /// </summary>
+    private static int RemainingTime(List<OpenSchedule> scheduleList, int nDuration, int nNow, out bool bOpen)
+    {
+        int nNext = scheduleList.Count > 0 ? int.MaxValue : 0;
+        foreach (OpenSchedule schedule in scheduleList)
+        {
+            if (nNow >= schedule.OpenTime && nNow < schedule.OpenTime + nDuration)
+            {
+                bOpen = true;
+                return schedule.OpenTime + nDuration - nNow;
+            }
+            int nUntil = schedule.OpenTime - nNow;
+            nNext = Mathf.Min(nNext, nUntil > 0 ? nUntil : nUntil + 86400);
+        }
+        bOpen = false;
+        return nNext;
+    }
+
+    private static FlightMissionConditions Conditions(bool bOpen, int nRequiredMainQuestId, int nRemainingPlayCount, int nRequiredMountTier)
+    {
+        Character character = Config.instance.SelectedPlayCharacter;
+        FlightMissionConditions conditions = 0;
+        if (bOpen)
+            conditions |= FlightMissionConditions.Time;
+        if (character.MainQuestId > nRequiredMainQuestId)
+            conditions |= FlightMissionConditions.MainQuest;
+        if (nRemainingPlayCount > 0)
+            conditions |= FlightMissionConditions.EnterCount;
+        if (character.MountTierId >= nRequiredMountTier)
+            conditions |= FlightMissionConditions.Tier;
+        return conditions;
     }
 
     private void ClickNotice()

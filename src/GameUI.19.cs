@@ -155,7 +155,11 @@ public partial class GameUI : MonoBehaviour
 
 	public void UpdateInheritGearEnchantLevel(int nExtractionEnchantLevel, int nExtractionAwakeningLevel, int nInheritEnchantLevel, int nInheritAwakeningLevel, bool bOwned, bool bSuccess = true)
 	{
-		m_popRefineryCtrl.UpdateInheritGearEnchantLevel(nExtractionEnchantLevel, nExtractionAwakeningLevel, nInheritEnchantLevel, nInheritAwakeningLevel, bOwned, bSuccess);
+		// 궁극 제련의 전승 화면에서 보낸 명령이면 그 화면으로
+		if (m_popRefineryCtrl == null)
+			m_popUltimateRefineryCtrl.UpdateInheritGearEnchantLevel(nExtractionEnchantLevel, nExtractionAwakeningLevel, nInheritEnchantLevel, nInheritAwakeningLevel, bOwned, bSuccess);
+		else
+			m_popRefineryCtrl.UpdateInheritGearEnchantLevel(nExtractionEnchantLevel, nExtractionAwakeningLevel, nInheritEnchantLevel, nInheritAwakeningLevel, bOwned, bSuccess);
 	}
 
 	public void SendInheritGearAttrEnchantLevel(string sExtractionGearId, string sInheritGearId, bool bOwned, bool bUseDia)
@@ -165,7 +169,11 @@ public partial class GameUI : MonoBehaviour
 
 	public void UpdateInheritGearAttrEnchantLevel(int nExtractionGearAttrEnchantLevel, int nInheritGearAttrEnchantLevel, bool bOwned, bool bSuccess = true)
 	{
-		m_popRefineryCtrl.UpdateInheritGearAttrEnchantLevel(nExtractionGearAttrEnchantLevel, nInheritGearAttrEnchantLevel, bOwned, bSuccess);
+		// 궁극 제련의 전승 화면에서 보낸 명령이면 그 화면으로
+		if (m_popRefineryCtrl == null)
+			m_popUltimateRefineryCtrl.UpdateInheritGearAttrEnchantLevel(nExtractionGearAttrEnchantLevel, nInheritGearAttrEnchantLevel, bOwned, bSuccess);
+		else
+			m_popRefineryCtrl.UpdateInheritGearAttrEnchantLevel(nExtractionGearAttrEnchantLevel, nInheritGearAttrEnchantLevel, bOwned, bSuccess);
 	}
 
 	public void SendInheritGearRune(string sExtractionGearId, string sInheritGearId, bool bOwned, bool bUseDia)
@@ -175,7 +183,11 @@ public partial class GameUI : MonoBehaviour
 
 	public void UpdateInheritGearRune(PDAccountHeroGearRune[] extractionGearRunes, PDAccountHeroGearRune[] inheritGearRunes, bool inheritGearOwned, bool bSuccess = true)
 	{
-		m_popRefineryCtrl.UpdateInheritGearRune(extractionGearRunes, inheritGearRunes, inheritGearOwned, bSuccess);
+		// 궁극 제련의 전승 화면에서 보낸 명령이면 그 화면으로
+		if (m_popRefineryCtrl == null)
+			m_popUltimateRefineryCtrl.UpdateInheritGearRune(extractionGearRunes, inheritGearRunes, inheritGearOwned, bSuccess);
+		else
+			m_popRefineryCtrl.UpdateInheritGearRune(extractionGearRunes, inheritGearRunes, inheritGearOwned, bSuccess);
 	}
 
 	public void SendCreateJewel(int nItemId, bool bOwned)

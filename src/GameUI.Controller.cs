@@ -255,7 +255,7 @@ public partial class GameUIController
             PDPartyDungeonListItem x = body.items[i];
             // List entries carry only a summary; their member lists stay empty until an enter
             // reply fills them.
-            Config.instance.FallenCity.DungeonPartyList.Add(new DungeonParty(x.instanceId, x.masterId, x.masterName, x.requiredBattlePower, x.memberCount));
+            Config.instance.FallenCity.DungeonPartyList.Add(new DungeonParty(x.instanceId, x.masterId, x.masterName, x.requiredBattlePower, x.memberCount) { MemberMaxCount = Config.instance.FallenCity.MaxMemberCount });
         }
 
 		_view.UpdateFallenCityList(body, returnCode);
@@ -419,7 +419,7 @@ public partial class GameUIController
         for (int i = 0; i < body.items.Length; ++i)
         {
             PDPartyDungeonListItem x = body.items[i];
-            Config.instance.SecretChamber.DungeonPartyList.Add(new DungeonParty(x.instanceId, x.masterId, x.masterName, x.requiredBattlePower, x.memberCount));
+            Config.instance.SecretChamber.DungeonPartyList.Add(new DungeonParty(x.instanceId, x.masterId, x.masterName, x.requiredBattlePower, x.memberCount) { MemberMaxCount = Config.instance.SecretChamber.MaxMemberCount });
         }
 
         _view.UpdateSecretChamberList(body, returnCode);
@@ -503,7 +503,7 @@ public partial class GameUIController
         for (int i = 0; i < body.items.Length; ++i)
         {
             var x = body.items[i];
-            dungeonInfo.DungeonPartyList.Add(new DungeonParty(x.instanceId, x.masterId, x.masterName, x.requiredBattlePower, x.memberCount));
+            dungeonInfo.DungeonPartyList.Add(new DungeonParty(x.instanceId, x.masterId, x.masterName, x.requiredBattlePower, x.memberCount) { MemberMaxCount = dungeonInfo.MaxMemberCount });
         }
         _view.UpdateSkyDungeonList(dungeonInfo);
         // The id is reset after use, so a later reply with no matching request finds no dungeon.

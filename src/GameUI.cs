@@ -553,8 +553,8 @@ public partial class GameUI : MonoBehaviour
 		m_menuActivationCtrl = GameObject.Find("PanelMenuActivation").GetComponent<MenuActivationControl>();
 		m_menuActivationCtrl.OnMenuActivationComplete += UpdateChapterOpen;
 		m_menuActivationCtrl.OnUpdateSubQuest += UpdateSubQuest;
-		m_menuActivationCtrl.OnUpdateCanFlying += (bool bCanFly) =>{ GameObject.Find("Canvas/PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(bCanFly);};
-		m_menuActivationCtrl.OnUpdatePetRiding += (bool bCanPetRide) =>{ GameObject.Find("Canvas/PanelMenuBottom/Default/ButtonMenuPetRide").gameObject.SetActive(bCanPetRide);};
+		m_menuActivationCtrl.OnUpdateCanFlying += (bool bCanFly) =>{ m_trnfPanelMenuBottom.Find("Default/ButtonMenuFly").gameObject.SetActive(bCanFly);};
+		m_menuActivationCtrl.OnUpdatePetRiding += (bool bCanPetRide) =>{ m_trnfPanelMenuBottom.Find("Default/ButtonMenuPetRide").gameObject.SetActive(bCanPetRide);};
 
 		m_menuActivationCtrl.PopupClearEvent += ClearPopup;
 		m_trnfPanelMenuRightTop.Find("Grid/ButtonMenuSelect").gameObject.SetActive(true);

@@ -775,7 +775,7 @@ public partial class GameUIController
 		for (int i = 0; i < body.items.Length; i++)
 		{
 			ClientCommon.PacketData.PDPartyDungeonListItem PartyDungeon = body.items[i];
-			Config.instance.CursedDock.CursedDockDungeonParty.Add(new DungeonParty(PartyDungeon.instanceId, PartyDungeon.masterId, PartyDungeon.masterName, PartyDungeon.requiredBattlePower, PartyDungeon.memberCount));
+			Config.instance.CursedDock.CursedDockDungeonParty.Add(new DungeonParty(PartyDungeon.instanceId, PartyDungeon.masterId, PartyDungeon.masterName, PartyDungeon.requiredBattlePower, PartyDungeon.memberCount) { MemberMaxCount = Config.instance.CursedDock.MaxMemberCount });
 		}
 
 		_view.UpdateCursedDockList();

@@ -3,7 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// 화면에 하나 있는 모달 알림/확인 창. 버튼을 누르면 그 버튼의 동작을 부르고 창을 닫는다.
+/// 화면에 하나 있는 모달 알림/확인 창. 버튼을 누르면 창을 닫고 그 버튼의 동작을 부른다 (동작이 새 선택을 열 수 있다).
 /// </summary>
 public class ModalPanel : MonoBehaviour
 {
@@ -49,9 +49,9 @@ public class ModalPanel : MonoBehaviour
         if (buttonDetails == null)
             return;
 
+        button.onClick.AddListener(ClosePanel);
         if (buttonDetails.action != null)
             button.onClick.AddListener(buttonDetails.action);
-        button.onClick.AddListener(ClosePanel);
         button.transform.Find("Text").GetComponent<Text>().text = buttonDetails.buttonTitle;
         button.interactable = true;
     }

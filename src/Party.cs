@@ -14,7 +14,7 @@ public class Party
     public bool AutoAccept { get; set; }
     public int DistributeType { get; set; }
     public string DistributeTypeName { get; set; }
-    public int MemberCount { get; set; }
+    public int MemberCount { get { return PartyMemberList.Count; } }
     public long InstanceId { get; set; }
     public int LeaderId { get; set; }
     public List<PartyMember> PartyMemberList { get; set; } = new List<PartyMember>();
@@ -37,6 +37,5 @@ public class Party
     public void RemovePartyMember(int nAccountHeroId)
     {
         PartyMemberList.RemoveAll(a => a.AccountHeroId == nAccountHeroId);
-        MemberCount = PartyMemberList.Count;
     }
 }

@@ -407,6 +407,8 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 		// distinguished; only 0 to 3 match a bottom display.
 		num = int.Parse(toggle.name.Substring(toggle.name.Length - 1));
 		if (toggle.isOn) {
+			// 픽포인트 교환 탭이 열리면 교환 수량(과 교환 기간)을 먼저 받는다.
+			_gameUI.SendPickPointExchangeProductBuyCountList();
 			for (int i = 0; i < 4; i++) {
 				if (i == num) {
 					_panelBackground.Find("Displays/Display2/DisplayBottom" + i).gameObject.SetActive(true);

@@ -1297,9 +1297,10 @@ public class PopupNewServerControl : MonoBehaviour {
 			return;
 
 		eventContents.Find("Event" + eventName + "/Background/Bottom/Diamond/Count/Text").GetComponent<Text>().text = currentEntry.CashbackBonusUnOwnDia.ToString("#,##0");
-		// The button is interactable only when the entry's IsRewarded is true and the player has a
-		// positive ranking.
-		eventContents.Find("Event" + eventName + "/Background/Bottom/Button").GetComponent<Button>().interactable = (currentEntry.IsRewarded && (currentEntry.MyRanking > 0));
+		// The claim is wired for this entry and offered while it is not yet rewarded and the player
+		// has a positive ranking, as for the other events.
+		UpdateButton(currentEntry.IsRewarded, currentEntry.EntryId, currentEntry.MyRanking);
+		eventContents.Find("Event" + eventName + "/Background/Bottom/Button").GetComponent<Button>().interactable = (!currentEntry.IsRewarded && (currentEntry.MyRanking > 0));
 	}
 
 	/// <summary>

@@ -126,6 +126,7 @@ public class PopupUltimateRefineryControl : MonoBehaviour
     private PopupUltimateReinforceControl  m_popUltimateReinforceCtrl;
     private PopupUltimateEnchantControl    m_popUltimateEnchantCtrl;
     private PopupUltimateMakingControl     m_popUltimateMakingCtrl;
+    private PopupInheritControl            m_popUltimateInheritCtrl;
 
     private bool                m_bEnchantable          = false;
 
@@ -279,8 +280,6 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 	{
         m_nRefineryIndex = nRefineryIndex;
 
-        // Indexes 2 and 3 build no workshop here. The background and title still switch to the
-        // in-workshop layout and the front menu is hidden.
         switch(m_nRefineryIndex)
         {
             case 0: // 합성 제련
@@ -292,10 +291,14 @@ public class PopupUltimateRefineryControl : MonoBehaviour
                 m_popUltimateReinforceCtrl.EntryAction(Enchantable);
                 break;
 
-            case 2:
+            case 2: // 전승 제련
+                CreateInheritRefinery();
+                m_popUltimateInheritCtrl.EntryAction(Enchantable);
                 break;
 
-            case 3:
+            case 3: // 보석 제련
+                CreateMakingRefinery();
+                m_popUltimateMakingCtrl.EntryAction(Enchantable);
                 break;
         }
         
@@ -446,7 +449,8 @@ public class PopupUltimateRefineryControl : MonoBehaviour
     //============================================================
 	public void DestroyRefinery()
 	{
-        // Only indexes 0 to 2 have a teardown. For -1 or 3 nothing is destroyed.
+        // Only indexes 0 to 2 have a teardown. For -1 or 3 nothing is destroyed. Index 2 is the
+        // inheritance workshop from the front menu and the making workshop from a shortcut.
         switch(m_nRefineryIndex)
         {
             case 0:     // 합성 제련
@@ -458,7 +462,10 @@ public class PopupUltimateRefineryControl : MonoBehaviour
                 break;
 
             case 2:
-                DestroyMakingRefinery();
+                if (m_popUltimateInheritCtrl != null)
+                    DestroyInheritRefinery();
+                else
+                    DestroyMakingRefinery();
                 break;
         }
     }
@@ -623,6 +630,71 @@ public class PopupUltimateRefineryControl : MonoBehaviour
         m_trnfRefinery = null;
     }
     #endregion
+    #region Inherit Refinery UI
+    //============================================================
+    // CreateInheritRefinery
+    //============================================================
+	void CreateInheritRefinery()
+	{
+        if(m_objInheritRefinery == null)
+        {
+            m_objInheritRefinery = Config.instance.LoadBundleAsset<GameObject>("gui_refinery", "UltimateInheritRefinery");
+        }
+
+        m_trnfRefinery = Instantiate(m_objInheritRefinery).transform;
+        m_trnfRefinery.SetParent(m_trnfBg);
+        m_trnfRefinery.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+        m_trnfRefinery.GetComponent<RectTransform>().localScale         = Vector3.one;
+        m_trnfRefinery.GetComponent<RectTransform>().offsetMin          = Vector2.zero;
+        m_trnfRefinery.GetComponent<RectTransform>().offsetMax          = Vector2.zero;
+
+        m_popUltimateInheritCtrl               = m_trnfRefinery.GetComponent<PopupInheritControl>();
+        m_popUltimateInheritCtrl.SendInheritGearEnchantLevelEvent += SendInheritGearEnchantLevelEvent.Invoke;
+        m_popUltimateInheritCtrl.SendInheritGearAttrEnchantLevelEvent += SendInheritGearAttrEnchantLevelEvent.Invoke;
+        m_popUltimateInheritCtrl.SendInheritGearRuneEvent += SendInheritGearRuneEvent.Invoke;
+        m_popUltimateInheritCtrl.CreateAlertPopupEvent += CreateAlertPopup;
+        m_popUltimateInheritCtrl.CreateInfoPopupEvent += CreateInfoPopup;
+        m_popUltimateInheritCtrl.OpenGetWayEvent += OpenGetWayEvent.Invoke;
+
+        m_popUltimateInheritCtrl.ToastingEvent  += ToastingEvent.Invoke;
+        m_popUltimateInheritCtrl.PlaySound      += PlaySound.Invoke;
+        m_popUltimateInheritCtrl.UpdateBattlePowerEvent += UpdateBattlePowerEvent.Invoke;
+
+        m_popUltimateInheritCtrl.ShortCutRefineryEvent += ShortCutUltimateRefinery;
+        m_popUltimateInheritCtrl.ShortCutRefineryDetailEvent += GoRefinery.Invoke;
+
+        m_popUltimateInheritCtrl.SetPopupPageEvent += SetPopupPageEvent.Invoke;
+        m_popUltimateInheritCtrl.GoUltimateRefinery += GoUltimateRefinery.Invoke;
+    }
+
+	//============================================================
+    // DestroyInheritRefinery
+    //============================================================
+	void DestroyInheritRefinery()
+	{
+        m_popUltimateInheritCtrl.SendInheritGearEnchantLevelEvent -= SendInheritGearEnchantLevelEvent.Invoke;
+        m_popUltimateInheritCtrl.SendInheritGearAttrEnchantLevelEvent -= SendInheritGearAttrEnchantLevelEvent.Invoke;
+        m_popUltimateInheritCtrl.SendInheritGearRuneEvent -= SendInheritGearRuneEvent.Invoke;
+        m_popUltimateInheritCtrl.CreateAlertPopupEvent -= CreateAlertPopup;
+        m_popUltimateInheritCtrl.CreateInfoPopupEvent -= CreateInfoPopup;
+        m_popUltimateInheritCtrl.OpenGetWayEvent -= OpenGetWayEvent.Invoke;
+
+        m_popUltimateInheritCtrl.ToastingEvent  -= ToastingEvent.Invoke;
+        m_popUltimateInheritCtrl.PlaySound      -= PlaySound.Invoke;
+        m_popUltimateInheritCtrl.UpdateBattlePowerEvent -= UpdateBattlePowerEvent.Invoke;
+
+        m_popUltimateInheritCtrl.ShortCutRefineryEvent -= ShortCutUltimateRefinery;
+        m_popUltimateInheritCtrl.ShortCutRefineryDetailEvent -= GoRefinery.Invoke;
+
+        m_popUltimateInheritCtrl.SetPopupPageEvent -= SetPopupPageEvent.Invoke;
+        m_popUltimateInheritCtrl.GoUltimateRefinery -= GoUltimateRefinery.Invoke;
+
+        m_popUltimateInheritCtrl = null;
+        Destroy(m_trnfRefinery.gameObject);
+        m_trnfRefinery = null;
+    }
+	#endregion
+
     #region Making Refinery UI
     
     //============================================================
@@ -1068,6 +1140,41 @@ public class PopupUltimateRefineryControl : MonoBehaviour
         
         // The workshop refresh runs for both success and failure, since the flag is not passed on.
         m_popUltimateMakingCtrl.UpdateCreateMarble();
+    }
+
+    //============================================================
+    // UpdateInheritGear* : 전승 제련 결과
+    //============================================================
+    public void UpdateInheritGearEnchantLevel(int nExtractionEnchantLevel, int nExtractionAwakeningLevel, int nInheritEnchantLevel, int nInheritAwakeningLevel, bool bOwned, bool bSuccess)
+    {
+        ShowInheritResultEffect(bSuccess);
+        m_popUltimateInheritCtrl.UpdateInheritGearEnchantLevel(nExtractionEnchantLevel, nExtractionAwakeningLevel, nInheritEnchantLevel, nInheritAwakeningLevel, bOwned, bSuccess);
+    }
+
+    public void UpdateInheritGearAttrEnchantLevel(int nExtractionGearAttrEnchantLevel, int nInheritGearAttrEnchantLevel, bool bOwned, bool bSuccess)
+    {
+        ShowInheritResultEffect(bSuccess);
+        m_popUltimateInheritCtrl.UpdateInheritGearAttrEnchantLevel(nExtractionGearAttrEnchantLevel, nInheritGearAttrEnchantLevel, bOwned, bSuccess);
+    }
+
+    public void UpdateInheritGearRune(PDAccountHeroGearRune[] extractionGearRunes, PDAccountHeroGearRune[] inheritGearRunes, bool inheritGearOwned, bool bSuccess)
+    {
+        ShowInheritResultEffect(bSuccess);
+        m_popUltimateInheritCtrl.UpdateInheritGearRune(extractionGearRunes, inheritGearRunes, inheritGearOwned, bSuccess);
+    }
+
+    void ShowInheritResultEffect(bool bSuccess)
+    {
+        if (bSuccess)
+        {
+            ShowSuccessEffect();
+        }
+        else
+        {
+            RectTransform trnfEffect = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_refinery", "FailedEffect")).GetComponent<RectTransform>();
+            StartCoroutine(IResultEffect(trnfEffect.transform));
+            PlaySound("FAIL");
+        }
     }
 
     public void UpdateUltimateGearEnchant(PDAccountHeroGearAttribute[] changedAttributes)

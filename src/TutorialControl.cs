@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 퀘스트 튜토리얼: 메인 퀘스트가 메뉴를 여는 퀘스트 바로 다음일 때 GameUI 가 띄운다 (GameUI.CheckTutorial 과 같은 순서:
 /// 0 비행/탈것 강화, 1 뽑기, 2 별자리, 3 장비 강화, 4 장비 합성, 5 거래소).
-/// 단계마다 이벤트로 GameUI 에 팝업을 열고 요청을 보내게 하고, 터치나 서버 응답(Update*)을 기다려 다음 단계로 간다.
+/// 단계마다 이벤트로 GameUI 에 팝업을 열고 요청을 보내게 하고, 터치나 서버 응답(Update*, 다음 프레임)을 기다려 다음 단계로 간다.
 /// 마지막 단계 뒤 TutorialCompleteEvent.
 /// </summary>
 public class TutorialControl : MonoBehaviour
@@ -241,10 +242,19 @@ public class TutorialControl : MonoBehaviour
         NextStep();
     }
 
+    // 응답을 알린 쪽(GameUI.Update*)이 제 처리를 마친 다음 프레임에 다음 단계로 간다.
     private void Received(Wait wait)
     {
-        if (m_wait == wait)
-            NextStep();
+        if (m_wait != wait)
+            return;
+        m_wait = Wait.None;
+        StartCoroutine(NextStepNextFrame());
+    }
+
+    private IEnumerator NextStepNextFrame()
+    {
+        yield return null;
+        NextStep();
     }
 
     public void UpdateEnchantMount()

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// 뷰의 컨트롤러: 서버로 오퍼레이션을 보내고, PhotonEngine이 넘겨준 응답과 이벤트를 그 안에 실린 이름으로
 /// 등록된 핸들러에 나눠 준다. 응답은 명령 이름(ParameterCode.OperationSubCode), 이벤트는 이벤트 서브코드
-/// (ParameterCode.EventSubCode)로 찾는다.
+/// (ParameterCode.EventSubCode)로 찾는다. 답이 온 명령은 Config.ListSendedCommands에서 뺀다.
 /// </summary>
 public class ViewController : IViewController
 {
@@ -65,8 +65,11 @@ public class ViewController : IViewController
         if (response.OperationCode != (byte)OperationCode.GenericCommand)
             return;
 
-        if (response.Parameters != null && response.Parameters.TryGetValue((byte)ParameterCode.OperationSubCode, out name) && name != null
-            && OperationHandlers.TryGetValue(Convert.ToInt16(name), out handler))
+        // 답이 온 명령은 보낸 명령 목록(GameUIController.SendGenericCommand가 넣는다)에서 뺀다.
+        if (response.Parameters != null && response.Parameters.TryGetValue((byte)ParameterCode.OperationSubCode, out name) && name != null)
+            Config.instance.ListSendedCommands.Remove(Convert.ToInt16(name));
+
+        if (name != null && OperationHandlers.TryGetValue(Convert.ToInt16(name), out handler))
         {
             handler.OnHandleResponse(response);
         }
