@@ -28,6 +28,8 @@ public class ResourceContainer : MonoBehaviour
     {
         Instance = this;
         GameObjectPoolManager = gameObject.AddComponent<GameObjectPoolManager>();
+        // 풀 오브젝트들도 세션 동안 유지되도록 컨테이너 아래에 둔다
+        GameObjectPoolManager.containerTransform.SetParent(transform);
         DontDestroyOnLoad(gameObject);
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,6 +20,18 @@ public class ShopTests
 	}
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The toast with the text shows (a copy of the gui_toast bundle's blank Toast prefab).
+	bool ToastShown(string sText)
+	{
+		return m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sText), 100);
+	}
+
+	bool Sent(string sCommand, int nFrom)
+	{
+		System.Collections.Generic.List<string> received = m_town.Servers.Game.Received;
+		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= nFrom; }, 200);
+	}
 
 	// Job 121: buying in the variety shop puts the goods in the bag and takes the server's gold.
 	[Fact]
@@ -102,5 +115,55 @@ public class ShopTests
 		Transform modal = ModalPanel.Instance().transform;
 		Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
 		ModalPanel.Instance().ClosePanel();
+	}
+
+	// Job 126: the daily exchange shows its goods with the server's counts; too few diamonds is told in a toast and
+	// nothing is sent; an exchange takes the server's diamonds and experience, which levels the hero up (the level,
+	// its HUD text and the level-up effect); the magic-powder tab exchanges powder for an item in the bag.
+	[Fact]
+	public void TheDailyAndMagicPowderExchangesTradeForTheServersGoods()
+	{
+		int nLevel = Hero.Level, nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
+		long lnPowder = Hero.MagicPowder;
+		Hero.SetDia(10);
+		Hero.MagicPowder = 30;
+		UI.OpenExchangePopup();
+		Transform bg = GameObject.Find("PanelPopupDailyExchangeShop").transform.Find("PopupBackground");
+		Transform menu = bg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
+		try
+		{
+			string sLeft = Config.instance.Dic["A21_TXT_032"];
+			Assert.True(m_town.RunUntil(() => menu.Find("item1/ImageInner/TextPossible").GetComponent<Text>().text == string.Format(sLeft, 2), 200));
+			Assert.Equal(string.Format(sLeft, 5), menu.Find("item2/ImageInner/TextPossible").GetComponent<Text>().text);
+
+			Button change = bg.Find("Displays/Display0/ImageBackground/ButtonChange").GetComponent<Button>();
+			change.onClick.Invoke();
+			Assert.True(ToastShown(string.Format(Config.instance.Dic["A21_TXT_037"], Config.instance.Dic["A26_NAME_006"])));
+			Assert.DoesNotContain("DailyExchangeProductBuy", m_town.Servers.Game.Received.Skip(nReceived));
+
+			Hero.SetDia(100);
+			change.onClick.Invoke();
+			Assert.True(Sent("DailyExchangeProductBuy", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Level == 2, 200));
+			Assert.Equal(60, Hero.Dia);
+			Assert.Equal(string.Format(sLeft, 1), menu.Find("item1/ImageInner/TextPossible").GetComponent<Text>().text);
+			Assert.Equal("2", GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/TextLevel").GetComponent<Text>().text);
+			Assert.NotNull(InGameController.Inst.FindPlayer().transform.Find("effect_common:mflyff_levelUP"));
+
+			bg.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform content = bg.Find("Displays/Display1/DisplayBottom0/Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => content.Find("item12") != null, 100));
+			content.Find("item11/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("MagicPowderExchangeProductBuy", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == 40 && Hero.InventoryList.Exists(a => a.SlotNo == 91 && a.SlotItemId == 1 && a.Count == 5), 200));
+		}
+		finally
+		{
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Hero.Level = Hero.MyAccountHero.Level = nLevel;
+			Hero.SetDia(nDia);
+			Hero.MagicPowder = lnPowder;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 91);
+		}
 	}
 }
