@@ -50,7 +50,7 @@ public class SocialTests
 		{
 			PopupPostControl popup = Field<PopupPostControl>(GameUI, "m_popPostCtrl");
 			Assert.True(m_town.RunUntil(() => Field<List<PostMail>>(popup, "m_lMailList") != null
-				&& Field<List<PostMail>>(popup, "m_lMailList").Exists(a => a.sMailId == System.Guid.Empty.ToString() && a.sTitle == "Hello"), 200));
+				&& Field<List<PostMail>>(popup, "m_lMailList").Exists(a => a.sMailId == "3f2504e0-4f89-11d3-9a0c-0305e82c3301" && a.sTitle == "Hello"), 200));
 			Assert.Contains("MailList", m_town.Servers.Game.Received);
 		}
 		finally

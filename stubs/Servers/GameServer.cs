@@ -1,7 +1,9 @@
 // Stands in for the game server (a Photon application): listens on 127.0.0.1 and answers each command from
 // its data (game.json): "commands": { name: { "returnCode", "body", "events": [ { "name", "body" } ] } },
 // "clientEvents": { name: { "events": [...] } }. A command with no entry gets ReturnCode 0 and an empty body
-// of its response class. Bodies are ClientCommon's classes, filled from the JSON and sent as Body bytes.
+// of its response class. Bodies are ClientCommon's classes, filled from the JSON and sent as Body bytes: a Guid is
+// read from its string; a field declared with a base packet class takes the derived class that "$type" names
+// ({"$type": "PDHeroAttacker", ...}).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +22,11 @@ namespace StandIn.Servers
 		private readonly JsonData m_joData;
 		private readonly Dictionary<string, Type> m_bodyTypes;
 		private readonly List<PhotonServerPeer> m_peers = new List<PhotonServerPeer>();
+
+		static GameServer()
+		{
+			JsonMapper.RegisterImporter<string, Guid>(s => new Guid(s));
+		}
 
 		public GameServer(JsonData joData)
 		{
@@ -130,7 +137,7 @@ namespace StandIn.Servers
 			Type type;
 			if (!m_bodyTypes.TryGetValue(sTypeName, out type))
 				return null;
-			Body body = joBody == null ? (Body)Activator.CreateInstance(type) : (Body)JsonMapper.ToObject(joBody.ToJson(), type);
+			Body body = joBody == null ? (Body)Activator.CreateInstance(type) : (Body)ServerData.Derived(joBody, JsonMapper.ToObject(joBody.ToJson(), type));
 			return Body.SerializeRaw(body);
 		}
 

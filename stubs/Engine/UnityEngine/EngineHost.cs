@@ -2,12 +2,14 @@
 // Host API (for example/ and tests):
 //   EngineHost.RegisterScene(name, build)  - a scene: build() makes its root objects (Awake runs after it returns)
 //   EngineHost.SetBuildScenes(names...)    - the build list (index -> scene name) for LoadScene(int)
+//   EngineHost.RegisterAsset(path, fill)   - an asset that is not written either: fill(o) gives the blank placeholder of
+//                                            a path that starts with path (a bundle asset's path is its name) what the code relies on
 //   EngineHost.RunFrame() / RunFrames(n)   - one frame / up to n frames, stopping when Application.Quit was called
 //   EngineHost.QuitRequested, Exceptions   - Application.Quit seen; exceptions thrown by scripts (also logged)
 //   EngineHost.Reset()                     - unloads everything and sets time back to 0 (between tests)
 //   EngineHost.FrameStep, Paced            - game seconds a frame (1/30); Paced: also wait that long in real time
 //                                            (for a run against servers; unpaced frames only wait for HTTP in flight)
-// Each frame: scene loads, FixedUpdate, WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, LateUpdate,
+// Each frame: scene loads, FixedUpdate, WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, animators, LateUpdate,
 // WaitForEndOfFrame, then deferred Destroy. Time advances by FrameStep (scaled by Time.timeScale).
 using System;
 using System.Collections;
@@ -30,6 +32,9 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { s_builders[name] = build; }
 		public static void SetBuildScenes(params string[] names) { s_buildScenes.Clear(); s_buildScenes.AddRange(names); }
+		static readonly Dictionary<string, Action<Object>> s_assets = new Dictionary<string, Action<Object>>();
+		public static void RegisterAsset(string path, Action<Object> fill) { s_assets[path] = fill; }
+		internal static void FillAsset(string path, Object o) { foreach (var a in s_assets) if (path.StartsWith(a.Key)) a.Value(o); }
 		internal static bool HasScene(string name) { return s_builders.ContainsKey(name) || s_buildScenes.Contains(name); }
 		internal static string SceneName(int index) { return index >= 0 && index < s_buildScenes.Count ? s_buildScenes[index] : null; }
 		internal static int BuildIndex(string name) { return s_buildScenes.IndexOf(name); }
@@ -63,6 +68,7 @@ namespace UnityEngine
 			RunCoroutines(Update);
 			RunInvokes();
 			AI.NavMeshAgent.StepAll(Time.deltaTime);
+			Animator.StepAll(Time.deltaTime);
 			foreach (MonoBehaviour b in live) if (b.m_on && b.m_started) Send(b, "LateUpdate");
 			Phase(End);
 			RunCoroutines(End);
@@ -73,7 +79,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			SceneManagement.SceneManager.Reset();
-			s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear(); Exceptions.Clear(); AI.NavMeshAgent.s_agents.Clear();
+			s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear(); Exceptions.Clear(); AI.NavMeshAgent.s_agents.Clear(); Animator.s_animators.Clear();
 			Application.s_quit = false;
 			s_seq = 0;
 			Time.Reset();

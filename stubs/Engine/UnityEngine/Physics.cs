@@ -1,5 +1,7 @@
-// Stands in for the Unity engine: colliders, rigidbodies and Physics queries. No physics world is simulated,
-// so queries find no hit.
+// Stands in for the Unity engine: colliders, rigidbodies and Physics queries. No physics world is simulated:
+// rays find no hit; a sphere finds the enabled colliders of its layers whose object's position lies in it.
+using System.Linq;
+
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -37,7 +39,11 @@ namespace UnityEngine
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
+			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0
+				&& (c.transform.position - position).sqrMagnitude <= radius * radius).ToArray();
+		}
 	}
 
 	// Layer names to numbers: the built-in ones, others numbered from 8 as they are first asked for.

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: Resources. The game's art is not here: each path gives a blank placeholder
-// asset of the asked type (the same one for the same path); a GameObject placeholder is a prefab-like asset
+// asset of the asked type (the same one for the same path; filled in by what the host registers for its path,
+// EngineHost.RegisterAsset); a GameObject placeholder is a prefab-like asset
 // that lives in no scene. Text assets are data, not art: none exist, so loading one gives null.
 using System;
 using System.Collections.Generic;
@@ -29,6 +30,7 @@ namespace UnityEngine
 			if (type == typeof(GameObject)) o = GameObject.CreateAsset(name);
 			else if (typeof(Component).IsAssignableFrom(type)) o = GameObject.CreateAsset(name).GetComponent(type);
 			else { o = (Object)Activator.CreateInstance(type, true); o.name = name; }
+			EngineHost.FillAsset(path, o);
 			return s_assets[key] = o;
 		}
 	}
