@@ -56,6 +56,9 @@ public static class Scenes
 			canvas.Find("JoystickImg").gameObject.AddComponent<CJoyStick>();
 			canvas.Find("PanelChapterOpen").gameObject.AddComponent<ChapterOpenControl>();
 			canvas.Find("PanelMenuActivation").gameObject.SetActive(true);
+			canvas.Find("PanelMenuActivation/MenuActivationAlert").gameObject.SetActive(false);
+			canvas.Find("PanelSkill").gameObject.SetActive(false);
+			canvas.Find("PanelDeadPopup").gameObject.SetActive(false);
 			canvas.Find("PanelPopupCollection").gameObject.SetActive(true);
 			canvas.Find("PanelTouch").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
@@ -67,13 +70,19 @@ public static class Scenes
 		});
 		EngineHost.RegisterScene("Town", () =>
 		{
-			new GameObject("Portal").tag = "Portal";
+			BuildPortals(0);
+			new GameObject("PvpWinnerPlatform");
+			new GameObject("PvpWinnerPlatform_Guild");
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("Town").AddComponent<Town>();
 		});
 
-		// Regions.
-
+		// Regions: continents 1 to 10 (the continents that PlayerControl.MoveToPortal routes between).
+		for (int i = 1; i <= 10; i++)
+		{
+			int nContinentId = i;
+			RegisterView<Region>("Region_" + nContinentId.ToString("00"), null, () => BuildPortals(nContinentId));
+		}
 
 		// Solo instances.
 
@@ -83,13 +92,26 @@ public static class Scenes
 
 	}
 
-	// A field or instance scene: its main camera and the root that carries the scene's view.
-	static void RegisterView<T>(string sScene, string sRoot = null) where T : Component
+	// A field or instance scene: its main camera, the root that carries the scene's view, and what buildMore makes.
+	static void RegisterView<T>(string sScene, string sRoot = null, System.Action buildMore = null) where T : Component
 	{
 		EngineHost.RegisterScene(sScene, () =>
 		{
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject(sRoot ?? typeof(T).Name).AddComponent<T>();
+			if (buildMore != null)
+				buildMore();
 		});
+	}
+
+	// A continent's portals from the game data: trigger colliders tagged "Portal", named "Portal:<id>", where the portal stands.
+	static void BuildPortals(int nContinentId)
+	{
+		foreach (Portal portal in Config.instance.ContinentList.Find(c => c.ContinentId == nContinentId).PortalList)
+		{
+			GameObject go = new GameObject("Portal:" + portal.PotalId) { tag = "Portal" };
+			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition);
+			go.AddComponent<BoxCollider>().isTrigger = true;
+		}
 	}
 }

@@ -99,7 +99,8 @@ public class InGame : View
     #region Objects
 
     /// <summary>
-    /// 입장할 때 받은 객체들을 만든다: 내 영웅, 다른 영웅, 몬스터, 드롭, NPC.
+    /// 입장할 때 받은 객체들을 만든다: 내 영웅, 다른 영웅, 몬스터, 드롭, NPC. 그러면 씬 변경이 끝난다
+    /// (SkyDungeonController.SetPlayers 가 자기 영웅들을 만든 뒤 끝내듯이).
     /// </summary>
     public void CreateObjects(PDAccountHero myAccountHero, PDAccountHero[] accountHeroes, PDMonsterInstance[] monsters, PDDropObject[] dropObjects, List<Npc> npcList)
     {
@@ -123,6 +124,8 @@ public class InGame : View
             for (int i = 0; i < npcList.Count; i++)
                 controller.CreateNpc(npcList[i]);
         }
+
+        gameUI.EndSceneChange();
     }
 
     private void CreateOthers(InGameController controller, PDAccountHero[] accountHeroes, PDMonsterInstance[] monsters)

@@ -7,7 +7,7 @@
 //   EngineHost.Reset()                     - unloads everything and sets time back to 0 (between tests)
 //   EngineHost.FrameStep, Paced            - game seconds a frame (1/30); Paced: also wait that long in real time
 //                                            (for a run against servers; unpaced frames only wait for HTTP in flight)
-// Each frame: scene loads, FixedUpdate, WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, LateUpdate,
+// Each frame: scene loads, FixedUpdate, trigger contacts (Physics), WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, LateUpdate,
 // WaitForEndOfFrame, then deferred Destroy. Time advances by FrameStep (scaled by Time.timeScale).
 using System;
 using System.Collections;
@@ -55,6 +55,7 @@ namespace UnityEngine
 			SceneManagement.SceneManager.ProcessLoads();
 			List<MonoBehaviour> live = Live();
 			foreach (MonoBehaviour b in live) if (b.m_on && b.m_started) Send(b, "FixedUpdate");
+			Physics.StepTriggers(live);
 			RunCoroutines(Fixed);
 			Phase(Update);
 			foreach (MonoBehaviour b in Live()) if (b.m_on && !b.m_started) { b.m_started = true; Send(b, "Start"); }
