@@ -79,16 +79,44 @@ public static class Scenes
 
 
 		// Party dungeons, PvP and the guild dungeon.
-
-
+		RegisterView<CursedDockView>("CursedDock", null, () => new GameObject("CursedDockNpc").AddComponent<CCursedDockNpcControl>());
+		RegisterView<FallenCityView>("FallenCity", null, () =>
+		{
+			foreach (string sName in new[] { "tr_FX_heneycomb_01_wide", "Noway_00", "Noway_01", "Noway_02", "Noway_03", "Noway_05" })
+				new GameObject(sName);
+		});
+		// The secret chamber's floors (rooms), each with its five portals (PlayerControl reads the number after ':').
+		System.Action portals = () =>
+		{
+			for (int i = 0; i < 5; i++)
+				foreach (string sName in new[] { "tr_portal_01:0", "tr_portal_01_Green:0", "tr_portal_01_Red:0" })
+					new GameObject(sName + i) { tag = "Portal" }.AddComponent<BoxCollider>().isTrigger = true;
+		};
+		RegisterView<SecretDarknessView>("SecretChamber1", null, portals);
+		RegisterView<SecretIceView>("SecretChamber2", null, portals);
+		RegisterView<SecretLavaView>("SecretChamber3", null, portals);
+		RegisterView<SecretLightView>("SecretChamber4", null, portals);
+		RegisterView<SecretPoisonView>("SecretChamber5", null, portals);
+		RegisterView<SecretHiddenView>("SecretChamber6", null, portals);
+		RegisterView<SkyDungeonView>("SkyDungeon");
+		RegisterView<ArenaView>("Arena");
+		RegisterView<TournamentArenaTrialView>("TournamentArenaTrial");
+		RegisterView<TournamentArenaFinalView>("TournamentArenaFinal");
+		RegisterView<FieldOfHonorView>("FieldOfHonor");
+		RegisterView<TeamBattlefieldView>("TeamBattlefield");
+		RegisterView<GuildBattlefieldView>("GuildBattlefield");
+		RegisterView<GuildDungeonView>("GuildDungeon");
 	}
 
-	// A field or instance scene: its main camera and the root that carries the scene's view.
-	static void RegisterView<T>(string sScene, string sRoot = null) where T : Component
+	// A field or instance scene: its main camera, the root that carries the scene's view
+	// and the objects that the code finds there (built by objects).
+	static void RegisterView<T>(string sScene, string sRoot = null, System.Action objects = null) where T : Component
 	{
 		EngineHost.RegisterScene(sScene, () =>
 		{
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			if (objects != null)
+				objects();
 			new GameObject(sRoot ?? typeof(T).Name).AddComponent<T>();
 		});
 	}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -284,6 +285,54 @@ public class GuildTests
 		{
 			UI.OnCloseGuildPopup();
 			Hero.Guild = guild;
+		}
+	}
+
+	// Job 119: the guild dungeon page's boss card shows the boss and its entrance loads the dungeon, which sends its
+	// enter; the server's clear pays the guild points and the result's button leaves for the town.
+	[Fact]
+	public void ClearingAGuildDungeonPaysGuildPointsAndReturnsToTown()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g8") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
+		int nLevel = Hero.Level, nOwnGold = Hero.OwnGold, nHp = Hero.Hp;
+		long lnExp = Hero.Experience;
+		int nStr = Hero.StatStrength, nAgi = Hero.StatAgility, nSta = Hero.StatStamina, nInt = Hero.StatIntelligence, nStatPoint = Hero.StatPoint;
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
+			PopupGuildDungeonControl page = Object.FindObjectOfType<PopupGuildDungeonControl>();
+			Transform[] displays = (Transform[])typeof(PopupGuildDungeonControl).GetField("_displays", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.True(m_town.RunUntil(() => displays[0] != null && GameObject.Find("GuildBossCard1") != null, 200));
+
+			displays[0].Find("Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => displays[0].Find("ButtonEntrance").gameObject.activeSelf, 200));
+			Assert.Equal(300, Hero.GuildDungeonDamage);
+
+			displays[0].Find("ButtonEntrance").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => GuildDungeonController.Inst != null && GuildDungeonController.Inst.BossMaxHp == 8000, 600));
+			Assert.Equal("GuildDungeon", SceneManager.GetActiveScene().name);
+			Assert.Contains("GuildDungeonEnter", m_town.Servers.Game.Received);
+
+			m_town.Servers.Game.Push("GuildDungeonClear", "{\"ranking\":2,\"rewardGuildPoint\":40,\"guildPoint\":140,\"exp\":" + lnExp + ",\"hp\":" + nHp
+				+ ",\"level\":" + nLevel + ",\"ownGold\":" + nOwnGold + ",\"statAgility\":" + nAgi + ",\"statIntelligence\":" + nInt + ",\"statPoint\":" + nStatPoint
+				+ ",\"statStamina\":" + nSta + ",\"statStrength\":" + nStr + "}");
+			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildPoint == 140, 100));
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelDungeon/PanelResult/DisplayGuildDungeonWin/Button") != null, 300));
+
+			GameObject.Find("PanelDungeon/PanelResult/DisplayGuildDungeonWin/Button").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "Town" && !UI.IsSceneChanging
+				&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600));
+			Assert.Contains("GuildDungeonExit", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			if (Object.FindObjectOfType<PopupGuildControl>() != null)
+				UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			Hero.Level = nLevel; Hero.OwnGold = nOwnGold; Hero.Hp = nHp; Hero.Experience = lnExp;
+			Hero.StatStrength = nStr; Hero.StatAgility = nAgi; Hero.StatStamina = nSta; Hero.StatIntelligence = nInt; Hero.StatPoint = nStatPoint;
 		}
 	}
 }

@@ -1,0 +1,224 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 87-91: the party dungeons, from the dungeon popup's party pages as the player uses them, against the stand-in game server.
+[Collection("Town")]
+public class PartyDungeonTests
+{
+	readonly Town m_town;
+
+	public PartyDungeonTests(Town town)
+	{
+		m_town = town;
+	}
+
+	static GameUI UI { get { return Object.FindObjectOfType<GameUI>(); } }
+
+	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	static Button ButtonAt(Transform root, string sPath)
+	{
+		return root.Find(sPath).GetComponent<Button>();
+	}
+
+	// A main quest past the party dungeons' required one.
+	static MainQuest QuestPast(int nMainQuestId)
+	{
+		return new MainQuest(nMainQuestId + 1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+	}
+
+	// The dungeon popup's party page with the given dungeon's card chosen, once the server's party list shows.
+	Transform OpenPartyPage(string sDungeon, long lnListedParty)
+	{
+		UI.OpenDungeonPopup();
+		Transform popup = Object.FindObjectOfType<PopupDungeonControl>().transform;
+		popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+		Transform page = popup.Find("PopupBackground/Display2");
+		page.Find("Dungeon/Scroll View/List/" + sDungeon).GetComponent<Toggle>().isOn = true;
+		Assert.True(m_town.RunUntil(() => GameObject.Find("Party" + lnListedParty) != null, 200));
+		return page;
+	}
+
+	// The page's recruit button opens the create popup, whose button creates the party; the leader's start button
+	// then loads the dungeon's scene.
+	void CreateAndStartParty(Transform page, long lnInstanceId)
+	{
+		ButtonAt(page, "Party/Buttons/Button1").onClick.Invoke();
+		ButtonAt(page.parent.parent, "Popup/PopupParty/PopupBackground/Button").onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => Hero.IsDungeonParty, 200));
+		Assert.Equal(lnInstanceId, Hero.InDungeonInfo.PartyInstanceId);
+		ButtonAt(page, "Party/Buttons/Button0").onClick.Invoke();
+	}
+
+	// The dungeon panel's out button asks first; its apply button abandons the dungeon.
+	static void Abandon()
+	{
+		ButtonAt(GameObject.Find("PanelDungeon").transform, "PanelBackground/ImageTimeBg/ButtonOut").onClick.Invoke();
+		ButtonAt(GameObject.Find("PanelDungeon").transform, "PopupAlert/PopupBackground/ButtonApply").onClick.Invoke();
+	}
+
+	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
+	bool BackInTown()
+	{
+		return m_town.RunUntil(() => SceneManager.GetActiveScene().name == "Town" && !UI.IsSceneChanging
+			&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600);
+	}
+
+	// Job 91: the sky dungeon page lists the parties, the hero creates one and starts it; the dungeon's scene sends
+	// its start, the reply sets the hero's FP, and abandoning from the dungeon panel brings the hero back to town.
+	[Fact]
+	public void ASkyDungeonPartyIsCreatedStartedAndAbandoned()
+	{
+		int nMountTier = Hero.MountTierId;
+		int nFp = Hero.Fp;
+		MainQuest quest = Hero.MainQuest;
+		Hero.MountTierId = 1;
+		Hero.MainQuest = QuestPast(0);
+		try
+		{
+			UI.OpenDungeonPopup();
+			Transform popup = Object.FindObjectOfType<PopupDungeonControl>().transform;
+			popup.Find("PopupBackground/Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
+			Transform page = popup.Find("PopupBackground/Display3");
+			Assert.True(m_town.RunUntil(() => page.Find("Party/ImageBg/Scroll View0/List").childCount == 2, 200));
+			Assert.Contains("SkyDungeonList", m_town.Servers.Game.Received);
+
+			ButtonAt(page, "Party/Buttons/Button1").onClick.Invoke();
+			ButtonAt(popup, "Popup/PopupParty/PopupBackground/Button").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.IsDungeonParty, 200));
+			Assert.Equal(73, Hero.InDungeonInfo.PartyInstanceId);
+
+			ButtonAt(page, "Party/Buttons/Button0").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.Fp == 90, 600));
+			Assert.Equal("SkyDungeon", SceneManager.GetActiveScene().name);
+			Assert.Contains("SkyDungeonStart", m_town.Servers.Game.Received);
+
+			Transform panel = GameObject.Find("PanelDungeon").transform;
+			ButtonAt(panel, "PanelBackground/ImageTimeBg/ButtonOut").onClick.Invoke();
+			ButtonAt(panel, "PopupAlert/PopupBackground/ButtonApply").onClick.Invoke();
+			Assert.True(BackInTown());
+			Assert.Contains("SkyDungeonAbandon", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			Hero.MountTierId = nMountTier;
+			Hero.Fp = nFp;
+			Hero.MainQuest = quest;
+			Hero.InDungeonInfo.PartyInstanceId = 0;
+		}
+	}
+
+	// Job 88: the Cursed Dock card lists the parties; the hero's new party starts the dock, whose scene sends its start;
+	// at the play start the escort moves (the leader reports its moves) and abandoning brings the hero back to town.
+	[Fact]
+	public void TheCursedDockStartsItsEscortAndAbandoningReturnsToTown()
+	{
+		MainQuest quest = Hero.MainQuest;
+		int nMountTier = Hero.MountTierId;
+		Hero.MainQuest = QuestPast(Config.instance.CursedDock.RequiredMainQuestId);
+		Hero.MountTierId = 1;
+		try
+		{
+			Transform page = OpenPartyPage("CursedDock", 61);
+			CreateAndStartParty(page, 74);
+			Assert.True(m_town.RunUntil(() => CursedDockController.Inst != null && m_town.Servers.Game.Received.Contains("CursedDockStart"), 600));
+			Assert.Equal("CursedDock", SceneManager.GetActiveScene().name);
+
+			int nSeen = m_town.Servers.Game.ReceivedEvents.Count;
+			m_town.Servers.Game.Push("CursedDockPlayStart");
+			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.ReceivedEvents.Skip(nSeen).Contains("CursedDockNpcMove"), 100));
+
+			Abandon();
+			Assert.True(BackInTown());
+			Assert.Contains("CursedDockAbandon", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+			Hero.MountTierId = nMountTier;
+			Hero.InDungeonInfo.PartyInstanceId = 0;
+		}
+	}
+
+	// Job 89: the Fallen City card lists the parties; the hero's new party starts the city, whose scene sends its start
+	// and takes the monsters of the reply; at the play start they appear and the barriers drop; abandoning returns to town.
+	[Fact]
+	public void TheFallenCityStartsWithTheRepliedMonstersAndAbandoningReturnsToTown()
+	{
+		MainQuest quest = Hero.MainQuest;
+		int nMountTier = Hero.MountTierId;
+		Hero.MainQuest = QuestPast(Config.instance.FallenCity.RequiredMainQuestId);
+		Hero.MountTierId = 1;
+		try
+		{
+			Transform page = OpenPartyPage("FallenCity", 63);
+			CreateAndStartParty(page, 75);
+			Assert.True(m_town.RunUntil(() => FallenCityController.Inst != null && Config.instance.FallenCity.MonsterList.Count == 2, 600));
+			Assert.Equal("FallenCity", SceneManager.GetActiveScene().name);
+			Assert.Contains("FallenCityStart", m_town.Servers.Game.Received);
+
+			m_town.Servers.Game.Push("FallenCityPlayStart");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("Noway_00") == null, 100));
+			Assert.Equal(2, FallenCityController.Inst.MonstersCount());
+
+			Abandon();
+			Assert.True(BackInTown());
+			Assert.Contains("FallenCityAbandon", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+			Hero.MountTierId = nMountTier;
+			Hero.InDungeonInfo.PartyInstanceId = 0;
+		}
+	}
+
+	// Job 90: the Secret Chamber card lists the parties; the hero's new party starts the first floor, whose scene sends
+	// its start; touching a portal enters the floor it leads to, whose room sends its portal exit and shows its monster;
+	// abandoning there returns to town.
+	[Fact]
+	public void TheSecretChambersPortalLeadsToTheNextRoomAndAbandoningReturnsToTown()
+	{
+		MainQuest quest = Hero.MainQuest;
+		int nMountTier = Hero.MountTierId;
+		int nFloor = Hero.SecretChamberFloor;
+		Hero.MainQuest = QuestPast(Config.instance.SecretChamber.RequiredMainQuestId);
+		Hero.MountTierId = 1;
+		try
+		{
+			Transform page = OpenPartyPage("SecretChamber", 65);
+			CreateAndStartParty(page, 76);
+			Assert.True(m_town.RunUntil(() => SecretChamberController.Inst != null && m_town.Servers.Game.Received.Contains("SecretChamberStart"), 600));
+			Assert.Equal("SecretChamber1", SceneManager.GetActiveScene().name);
+
+			m_town.Servers.Game.Push("SecretChamberPlayStart");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("tr_portal_01:01").transform.position.x == 6, 100));
+
+			typeof(PlayerControl).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(InGameController.Inst.FindPlayer().playerControl, new object[] { GameObject.Find("tr_portal_01:01").GetComponent<Collider>() });
+			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "SecretChamber2" && SecretChamberController.Inst is SecretIceController
+				&& SecretChamberController.Inst.MonstersCount() == 1, 600));
+			Assert.Contains("SecretChamberPortalEnter", m_town.Servers.Game.Received);
+			Assert.Contains("SecretChamberPortalExit", m_town.Servers.Game.Received);
+			Assert.Equal(1, Hero.SecretChamberFloor);
+			// The hero's object, made from the portal exit's reply, starts in the next frame.
+			m_town.RunUntil(() => false, 2);
+
+			Abandon();
+			Assert.True(BackInTown());
+			Assert.Contains("SecretChamberAbandon", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+			Hero.MountTierId = nMountTier;
+			Hero.InDungeonInfo.PartyInstanceId = 0;
+			Hero.SecretChamberFloor = nFloor;
+		}
+	}
+}
