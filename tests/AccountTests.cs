@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8-12, from the town: change the server and come back (8), link a guest account (9), withdraw and start
-// again as a new guest (10), the relocation application (11), the silent re-login after a lost connection (12).
+// Jobs 7-12, from the town: select the last played hero and enter (7), change the server and come back (8), link a guest
+// account (9), withdraw and start again as a new guest (10), the relocation application (11), the silent re-login
+// after a lost connection and the duplicate-login kick (12). The account has two heroes, the second last played.
 [Collection("Town")]
 public class AccountTests
 {
@@ -31,7 +32,7 @@ public class AccountTests
 			((Button)selectable).OnPointerClick(null);
 	}
 
-	// From the Intro's main lobby as the player: pick the server, start, start with the hero; back in the town.
+	// From the Intro's main lobby as the player: pick the server, start, start with the last played hero; back in the town.
 	void EnterTheTownFromTheLobby()
 	{
 		Press("Canvas/MainLobby/Server/Button", 1500);
@@ -39,8 +40,15 @@ public class AccountTests
 			&& GameObject.Find("Canvas/Server/Background/ServerList/Content").transform.childCount > 0, 300));
 		GameObject.Find("Canvas/Server/Background/ServerList/Content").transform.GetChild(0).Find("Button").GetComponent<Button>().OnPointerClick(null);
 		Press("Canvas/MainLobby/GameStart");
-		Press("Canvas/CharacterSelect/GameStartButton", 1500);
+		// At character select the last played hero, the second of two, is selected; the game starts with it.
+		int nWeb = m_town.Servers.Web.Received.Count;
+		Assert.True(m_town.RunUntil(() => GameObject.Find("Canvas/CharacterSelect/GameStartButton") != null, 1500));
+		Assert.Equal(2, Config.instance.CharacterList.Count);
+		Assert.Equal(2, Config.instance.SelectedPlayCharacter.CharacterAccountId);
+		Assert.Equal(1, Config.instance.SelectedIndex);
+		Press("Canvas/CharacterSelect/GameStartButton");
 		Assert.True(m_town.RunUntil(() => GameObject.Find("Player") != null && !UI.IsSceneChanging, 1500));
+		Assert.Contains(m_town.Servers.Web.Received.Skip(nWeb), r => r.Key == "AccountHeroPacketInfo" && r.Value.Contains("\"accountHeroId\":2"));
 	}
 
 	[Fact]
@@ -88,6 +96,7 @@ public class AccountTests
 		Assert.Equal("Town", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
+	// Jobs 7 and 8: back in the lobby through the server change, the last played hero is selected and enters.
 	[Fact]
 	public void ThePlayerChangesTheServerAndEntersTheTownAgain()
 	{

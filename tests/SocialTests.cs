@@ -84,23 +84,46 @@ public class SocialTests
 		GameObject.Find("ModalPanel/Panel/Button1").GetComponent<Button>().OnPointerClick(null);
 	}
 
-	// Job 104: from the party popup the hero creates a party (the hero its one member and leader) and leaves it again.
+	// The party popup's member cards that show.
+	static List<Transform> MemberCards(PopupPartyControl popup)
+	{
+		Transform cards = Field<Transform>(popup, "m_trnfMemberCardBg");
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < cards.childCount; i++)
+			if (cards.GetChild(i).gameObject.activeSelf)
+				list.Add(cards.GetChild(i));
+		return list;
+	}
+
+	const string k_sMemberEnter = "{{\"member\":{{\"accountHeroId\":{0},\"heroId\":1,\"faceId\":1,\"name\":\"{1}\",\"level\":3,\"tradition\":0,\"battlePower\":10,\"locationId\":0,\"isSamePlace\":false,\"position\":{{\"x\":0,\"y\":0,\"z\":0}}}}}}";
+
+	// Job 104: from the party popup the hero creates a party (the hero its leader) and two players join: the popup
+	// shows the three members' cards; the leader banishes one from its card's menu and leaves the party.
 	[Fact]
-	public void TheHeroCreatesAPartyAndLeavesIt()
+	public void TheHeroCreatesAPartyOfThreeBanishesAMemberAndLeaves()
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		int nSent = m_town.Servers.Game.Received.Count;
 		GameUI.OpenPartyPopup();
 		try
 		{
+			PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
 			GameUI.SendPartyCreate();
 			Assert.True(m_town.RunUntil(() => hero.MyParty != null && hero.MyParty.InstanceId == 55, 200));
 			Assert.Equal(1, hero.MyParty.DistributeType);
-			Assert.Equal(hero.Name, hero.MyParty.PartyMemberList[0].Name);
+			m_town.Servers.Game.Push("PartyMemberEnter", string.Format(k_sMemberEnter, 7, "Pal"));
+			m_town.Servers.Game.Push("PartyMemberEnter", string.Format(k_sMemberEnter, 11, "Squire"));
+			string[] cards = { hero.CharacterAccountId.ToString(), "7", "11" };
+			Assert.True(m_town.RunUntil(() => hero.MyParty.MemberCount == 3 && MemberCards(popup).Select(a => a.name).SequenceEqual(cards), 200));
+
+			MemberCards(popup)[1].GetComponent<Button>().onClick.Invoke();
+			Field<Transform>(popup, "m_trnfMenuButtons").Find("Button4").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => hero.MyParty.MemberCount == 2 && MemberCards(popup).Count == 2, 200));
+			Assert.Null(hero.MyParty.GetPartyMember(7));
 
 			GameUI.SendPartyExit();
 			Assert.True(m_town.RunUntil(() => hero.MyParty == null, 200));
-			Assert.Equal(new[] { "PartyCreate", "PartyExit" }, m_town.Servers.Game.Received.Skip(nSent).Where(a => a.StartsWith("Party")));
+			Assert.Equal(new[] { "PartyCreate", "PartyBanish", "PartyExit" }, m_town.Servers.Game.Received.Skip(nSent).Where(a => a.StartsWith("Party") && !a.StartsWith("PartySurrounding")));
 		}
 		finally
 		{
@@ -108,7 +131,8 @@ public class SocialTests
 		}
 	}
 
-	// Job 105: a pushed party invitation shows the invitation alert; accepting it joins the server's party.
+	// Job 105: a pushed party invitation shows the invitation alert; accepting it joins the server's party of three, whose
+	// members' cards the party popup shows (it asks for the party on opening).
 	[Fact]
 	public void AcceptingAnInvitationJoinsTheParty()
 	{
@@ -124,7 +148,11 @@ public class SocialTests
 			Assert.True(m_town.RunUntil(() => hero.MyParty != null && hero.MyParty.InstanceId == 77, 200));
 			Assert.Contains("PartyInvitationAccept", m_town.Servers.Game.Received);
 			Assert.Equal(9, hero.MyParty.LeaderId);
-			Assert.Equal("Lead", hero.MyParty.PartyMemberList[0].Name);
+			Assert.Equal(3, hero.MyParty.MemberCount);
+			GameUI.OpenPartyPopup();
+			PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
+			string[] cards = { "9", "7", hero.CharacterAccountId.ToString() };
+			Assert.True(m_town.RunUntil(() => MemberCards(popup).Select(a => a.name).SequenceEqual(cards), 200));
 		}
 		finally
 		{
