@@ -26,7 +26,10 @@ public static class Animations
 		monster.AddState("skill1", "skill1", "attack", Clip(1.5f, "SkillEffectEvent", 0.7f, 0), typeof(CMonsterSkillState));
 		EngineHost.RegisterAsset("mon_", o =>
 		{
-			GameObject go = (GameObject)o;
+			// The monsters' portraits (bundle "gui_monsters") share the name.
+			GameObject go = o as GameObject;
+			if (go == null)
+				return;
 			go.tag = "Mob";
 			go.layer = LayerMask.NameToLayer("Mob");
 			go.AddComponent<CapsuleCollider>();
