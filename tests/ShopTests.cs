@@ -166,4 +166,45 @@ public class ShopTests
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 91);
 		}
 	}
+
+	// Job 127: the gacha shop lists its draws; with too few diamonds a single draw opens the get-way popup and sends
+	// nothing; a single draw takes the server's diamonds and puts the drawn item in the pick warehouse and on the
+	// card; the result box's ten draw puts ten more there.
+	[Fact]
+	public void GachaSingleAndTenDrawsFillThePickWarehouse()
+	{
+		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
+		Hero.SetDia(50);
+		UI.OpenGachaMarketPopup();
+		m_town.RunUntil(() => false, 3);
+		Transform bg = GameObject.Find("PanelPopupGachaShop").transform;
+		Transform rows = bg.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
+		try
+		{
+			Assert.Equal(new[] { "item1", "item8" }, rows.Cast<Transform>().Select(a => a.name));
+			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
+			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.NotNull(GameObject.Find("PanelPopupGetWay"));
+			GameObject.Find("PanelPopupGetWay").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain("PickProduct", m_town.Servers.Game.Received.Skip(nReceived));
+
+			Hero.SetDia(1000);
+			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
+			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickProduct", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 900 && Hero.PickProductList.Exists(a => a.SlotNo == 10 && a.SlotItemId == 21001), 200));
+			Transform box = GameObject.Find("Gacha_PopupItemBox").transform;
+			Assert.Equal(Config.instance.ItemList.Find(a => a.ItemId == 21001).Name, box.Find("ImageItem/Item/Text2").GetComponent<Text>().text);
+
+			box.Find("Buttons/Button10").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickTenProduct", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 0 && Hero.PickProductList.Count(a => a.SlotNo > 10 && a.SlotNo <= 20) == 10, 200));
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.SetDia(nDia);
+			Hero.PickProductList.RemoveAll(a => a.SlotNo >= 10 && a.SlotNo <= 20);
+		}
+	}
 }

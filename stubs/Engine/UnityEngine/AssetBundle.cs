@@ -8,7 +8,7 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name, Type type) { return Resources.Placeholder("bundle:" + this.name + "/", name, type); }
+		public Object LoadAsset(string name, Type type) { return Resources.Placeholder("bundle:" + this.name + "/" + name, name, type); }
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
 		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_asset = LoadAsset(name, type), m_done = true }; }

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Job 100: the rankings, from the ranking popup as the player uses it, against the stand-in game server.
+[Collection("Town")]
+public class RankingTests
+{
+	readonly Town m_town;
+	readonly int m_nReceived;
+
+	public RankingTests(Town town)
+	{
+		m_town = town;
+		lock (town.Servers.Game.Received)
+			m_nReceived = town.Servers.Game.Received.Count;
+	}
+
+	static GameUI UI { get { return Object.FindObjectOfType<GameUI>(); } }
+
+	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The game server received the command during this test.
+	bool Sent(string sCommand)
+	{
+		List<string> received = m_town.Servers.Game.Received;
+		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= m_nReceived; }, 200);
+	}
+
+	// Job 100: the ranking popup opens on the battle-power board with the server's rankers; the player picks the
+	// second ranker and cheers: the cheer goes to that ranker, the hero counts it and a toast shows its experience.
+	[Fact]
+	public void TheBattlePowerBoardListsTheServersRankersAndTheHeroCheersOne()
+	{
+		UI.OpenRankingPopup();
+		Transform bg = GameObject.Find("PanelPopupRanking").transform.Find("PopupBackground");
+		Transform cards = bg.Find("Section0/ScrollView/Viewport/Content");
+		try
+		{
+			Assert.True(Sent("BattlePowerRankings"));
+			Assert.True(m_town.RunUntil(() => cards.Find("RankingCard1/TextName").GetComponent<Text>().text == "Page", 100));
+			Assert.Equal("Elder", cards.Find("RankingCard0/TextName").GetComponent<Text>().text);
+
+			cards.Find("RankingCard1").GetComponent<Button>().onClick.Invoke();
+			bg.Find("ButtonCheer").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("SendCheer"));
+			Assert.True(m_town.RunUntil(() => Hero.CheerAccountHeroList.Contains(9), 200));
+			string sToast = string.Format(Config.instance.Dic["A12_TXT_036"], "1");
+			Assert.True(m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sToast), 100));
+		}
+		finally
+		{
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+	}
+}
