@@ -208,7 +208,7 @@ public class Character
     public bool AutoQuest { get; set; }
     public bool AutoSuppressionQuest { get; set; }
     public int AutomaticHpPotionId { get; set; }
-    public int AutomoveContinentId { get; set; }
+    public int AutomoveContinentId { get; set; } = -1;
     public Vector3 AutomovePosition { get; set; }
     public int BeadMakeStepId { get; set; }
     public long BeadPowder { get; set; }
