@@ -76,6 +76,14 @@ public static class Scenes
 
 
 		// Solo instances.
+		RegisterView<Dungeon>("StoryDungeon_02_01", "Stage");
+		RegisterView<Dungeon>("StoryDungeon_02_02", "Stage");
+		RegisterView<ExpDungeonView>("a01_pvp_01");
+		RegisterView<GoldDungeonView>("GoldDungeon", null, () => new GameObject("01_Gd_3"));
+		RegisterView<AbyssTowerView>("AbyssTower_Floor_01");
+		RegisterView<AbyssTowerView>("AbyssTower_Floor_02");
+		RegisterView<ActualTrainingView>("ActualTraining");
+		RegisterView<GouthanMineView>("Madrigal");
 
 
 		// Party dungeons, PvP and the guild dungeon.
@@ -83,13 +91,15 @@ public static class Scenes
 
 	}
 
-	// A field or instance scene: its main camera and the root that carries the scene's view.
-	static void RegisterView<T>(string sScene, string sRoot = null) where T : Component
+	// A field or instance scene: its main camera, the root that carries the scene's view, and what buildMore makes.
+	static void RegisterView<T>(string sScene, string sRoot = null, System.Action buildMore = null) where T : Component
 	{
 		EngineHost.RegisterScene(sScene, () =>
 		{
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject(sRoot ?? typeof(T).Name).AddComponent<T>();
+			if (buildMore != null)
+				buildMore();
 		});
 	}
 }

@@ -122,7 +122,7 @@ namespace UnityEngine
 				Component c = t.gameObject.FindComponent(typeof(T));
 				if (c != null) return (T)(object)c;
 			}
-			return default(T);
+			return GetComponent<T>();
 		}
 
 		internal override void DestroyNow()

@@ -1,0 +1,287 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 75-86: the solo instances, each entered by its page's enter button from the town, played as far as the
+// job goes, and left the game's own way back to the town (the next test starts there).
+[Collection("Town")]
+public class DungeonTests
+{
+	readonly Town m_town;
+	readonly int m_nReceived;
+	readonly int m_nReceivedEvents;
+	readonly int m_nExceptions = EngineHost.Exceptions.Count;
+
+	public DungeonTests(Town town)
+	{
+		m_town = town;
+		lock (town.Servers.Game.Received)
+			m_nReceived = town.Servers.Game.Received.Count;
+		lock (town.Servers.Game.ReceivedEvents)
+			m_nReceivedEvents = town.Servers.Game.ReceivedEvents.Count;
+	}
+
+	// Runs frames until the condition holds, a millisecond apart so that the stand-in servers' replies come in between.
+	bool Until(System.Func<bool> condition, int nFrames)
+	{
+		return m_town.RunUntil(() => { if (condition()) return true; System.Threading.Thread.Sleep(1); return false; }, nFrames);
+	}
+
+	static GameUI UI { get { return Object.FindObjectOfType<GameUI>(); } }
+
+	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The player's touch on a button or toggle that shows.
+	static void Touch(Transform trnf)
+	{
+		Assert.True(trnf.gameObject.activeInHierarchy, trnf.name + " shows");
+		Selectable selectable = trnf.GetComponent<Selectable>();
+		if (selectable is Toggle)
+			((Toggle)selectable).OnPointerClick(null);
+		else
+			trnf.GetComponent<Button>().OnPointerClick(null);
+	}
+
+	static Transform Find(string sName)
+	{
+		GameObject go = GameObject.Find(sName);
+		return go == null ? null : go.transform;
+	}
+
+	// What the code puts up (a popup the reply opens, say), once it shows.
+	Transform Shown(string sName)
+	{
+		Assert.True(Until(() => Find(sName) != null, 100), sName + " shows");
+		return Find(sName);
+	}
+
+	// The game server received the command (or the client event) during this test.
+	bool Sent(string sCommand)
+	{
+		List<string> received = m_town.Servers.Game.Received;
+		return Until(() => { lock (received) return received.LastIndexOf(sCommand) >= m_nReceived; }, 100);
+	}
+
+	bool SentEvent(string sEvent)
+	{
+		List<string> received = m_town.Servers.Game.ReceivedEvents;
+		return Until(() => { lock (received) return received.LastIndexOf(sEvent) >= m_nReceivedEvents; }, 100);
+	}
+
+	// The instance's scene is up and its controller has taken the enter reply (the hero stands in it, a second).
+	bool InInstance<T>(string sScene) where T : InGameController
+	{
+		bool bIn = Until(() => SceneManager.GetActiveScene().name == sScene && InGameController.Inst is T
+			&& InGameController.Inst.FindPlayer() != null, 300);
+		Until(() => false, 30);
+		return bIn;
+	}
+
+	// Back in the town, entered again (the hero stands in it).
+	bool BackInTown()
+	{
+		return Until(() => SceneManager.GetActiveScene().name == "Town" && InGameController.Inst is TownController
+			&& InGameController.Inst.FindPlayer() != null && Hero.InDungeonInfo.Location == PlayerLocation.Town, 300);
+	}
+
+	// No script of the instance threw during this test.
+	void Clean(params string[] names)
+	{
+		foreach (System.Exception e in EngineHost.Exceptions.GetRange(m_nExceptions, EngineHost.Exceptions.Count - m_nExceptions))
+			foreach (string sName in names)
+				Assert.False(e.StackTrace.Contains(sName), e.ToString());
+	}
+
+	// The clear result's reward cards, once the win animation lets them be picked.
+	Transform RewardCards()
+	{
+		Transform pick = null;
+		Assert.True(Until(() => (pick = Find("ButtonPick")) != null && pick.GetComponent<Button>().interactable, 600));
+		return pick.parent;
+	}
+
+	const string c_sPickEntries = "\"pickEntries\":[{\"type\":2,\"itemId\":1},{\"type\":2,\"itemId\":18002},{\"type\":2,\"itemId\":21001},{\"type\":2,\"itemId\":1}],"
+		+ "\"accountHero\":{\"accountHeroId\":1,\"heroId\":1,\"level\":1,\"exp\":40,\"hp\":500,\"maxHP\":500,\"position\":{\"x\":0,\"y\":0,\"z\":0},"
+		+ "\"equippedGears\":[],\"abnormalStateEffects\":[],\"equippedGearExs\":[]}";
+
+	// Jobs 75 and 86 (pick one): the dungeon popup's story page, a continent and its first dungeon, the enter button;
+	// the dungeon's boss comes and falls, the hero picks one reward card, leaves the result and goes out to the town,
+	// where the dungeon popup opens again at the cleared dungeon.
+	[Fact]
+	public void Job75_AStoryDungeonIsEnteredClearedAndLeftWithOneRewardPicked()
+	{
+		UI.OpenDungeonPopup();
+		Until(() => false, 3);
+		Touch(Find("Cont2"));
+		Touch(Find("Card1").Find("ImagePrev"));
+		Assert.True(Sent("StoryDungeonInfo"));
+		Transform popup = Shown("PopupStory");
+		Assert.True(Until(() => popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text == "Old cellar", 100));
+		Touch(popup.Find("Buttons/Button1"));
+
+		Assert.True(InInstance<DungeonController>("StoryDungeon_02_01"));
+		Assert.True(Sent("StoryDungeonPlay"));
+		Assert.Equal(PlayerLocation.Dungeon, Hero.InDungeonInfo.Location);
+		Assert.Equal(1, Hero.InDungeonInfo.DungeonId);
+
+		m_town.Servers.Game.Push("StoryDungeonBossBattleStart", "{\"monsters\":[{\"instanceId\":77,\"monsterId\":901,\"monsterCharacterId\":7,"
+			+ "\"hp\":1000,\"maxHP\":1000,\"level\":5,\"moveSpeed\":3,\"attackSpeed\":1,\"attackRange\":2,\"hitRange\":1,\"scale\":1,"
+			+ "\"nameKey\":\"DATA_MONSTER_901\",\"position\":{\"x\":3,\"y\":0,\"z\":3},\"spawnedPosition\":{\"x\":3,\"y\":0,\"z\":3}}]}");
+		Assert.True(Until(() => DungeonController.Inst.FindMonster(77) != null, 200));
+		m_town.Servers.Game.Push("StoryDungeonClear", "{\"playTime\":83,\"rewardExp\":100,\"rewardOwnGold\":50,\"clearGradeId\":1," + c_sPickEntries + "}");
+		Transform result = RewardCards();
+		StoryDungeonDifficulty difficulty = Config.instance.ContinentList.Find(c => c.ContinentId == 2).StoryDungeonList[0].StoryDungeonDifficultyList[0];
+		Assert.Equal(1, difficulty.StoryDungeonClearGradeId);
+
+		Touch(result.Find("Toggles/Toggle1/Toggle"));
+		Assert.True(Sent("StoryDungeonClearRewardPick"));
+		Assert.True(Until(() => Hero.Dia == 9, 100));
+		Assert.True(Until(() => result.Find("Button").GetComponent<Button>().interactable, 100));
+		Assert.Equal(18002, ((HeroItem)Hero.InventoryList.Find(s => s.SlotNo == 72).SlotItem).ItemId);
+		Touch(result.Find("Button"));
+		Until(() => false, 3);
+		Touch(Find("ButtonOut"));
+
+		Assert.True(SentEvent("StoryDungeonExit"));
+		Assert.True(BackInTown());
+		Assert.True(Until(() => Find("PanelPopupDungeon") != null, 30));
+		Touch(Find("PanelPopupDungeon").Find("PopupBackground/ButtonClose"));
+		Assert.Equal(0, Hero.SucceededStoryDungeonId);
+		Clean("DungeonController", "DungeonUI", "StoryDungeon");
+	}
+
+	// Jobs 77 and 86 (pick all): the daily page's EXP card and enter button; the dungeon is cleared, the hero takes
+	// every reward card at once and goes out to the town.
+	[Fact]
+	public void Job77_TheExpDungeonIsClearedAndLeftWithAllRewardsPicked()
+	{
+		int nPlayCount = Config.instance.ExpDungeonList[0].PlayCount;
+		UI.OpenDungeonPopup();
+		Object.FindObjectOfType<PopupDungeonControl>().DisplayMenuPage(1);
+		Touch(Find("CardExp").Find("ImagePrev"));
+		Assert.True(Sent("ExpDungeonInfo"));
+		Transform popup = Shown("PopupDaily");
+		Touch(popup.Find("Buttons/Button0"));
+
+		Assert.True(InInstance<ExpDungeonController>("a01_pvp_01"));
+		Assert.True(Sent("ExpDungeonPlay"));
+		Assert.Equal(nPlayCount + 1, Config.instance.ExpDungeonList[0].PlayCount);
+		Assert.Equal(PlayerLocation.ExpDungeon, Hero.InDungeonInfo.Location);
+
+		m_town.Servers.Game.Push("ExpDungeonClear", "{\"playTime\":83,\"rewardExp\":300,\"clearGradeId\":1," + c_sPickEntries + "}");
+		Transform result = RewardCards();
+		Touch(result.Find("ButtonPick"));
+		Assert.True(Sent("ExpDungeonClearRewardPickAll"));
+		Assert.True(Until(() => Hero.Dia == 7 && result.Find("Button").GetComponent<Button>().interactable, 100));
+		Assert.Equal(2, Hero.InventoryList.Find(s => s.SlotNo == 70).Count);
+		Assert.Equal(18002, ((HeroItem)Hero.InventoryList.Find(s => s.SlotNo == 71).SlotItem).ItemId);
+		Touch(result.Find("Button"));
+		Until(() => false, 3);
+		Touch(Find("ButtonOut"));
+
+		Assert.True(SentEvent("ExpDungeonExit"));
+		Assert.True(BackInTown());
+		Clean("ExpDungeon", "DungeonUI");
+	}
+
+	// Job 78: the daily page's gold card and enter button; the hero gives the dungeon up (leave, then confirm) and
+	// the server's exit brings it back to the town.
+	[Fact]
+	public void Job78_TheGoldDungeonIsEnteredAndAbandoned()
+	{
+		int nPlayCount = Config.instance.GoldDungeonList[0].PlayCount;
+		UI.OpenDungeonPopup();
+		Object.FindObjectOfType<PopupDungeonControl>().DisplayMenuPage(1);
+		Touch(Find("CardGold").Find("ImagePrev"));
+		Assert.True(Sent("GoldDungeonInfo"));
+		Transform popup = Shown("PopupDaily");
+		Touch(popup.Find("Buttons/Button0"));
+
+		Assert.True(InInstance<GoldDungeonController>("GoldDungeon"));
+		Assert.True(Sent("GoldDungeonPlay"));
+		Assert.Equal(nPlayCount + 1, Config.instance.GoldDungeonList[0].PlayCount);
+		Assert.Equal(PlayerLocation.GoldDungeon, Hero.InDungeonInfo.Location);
+
+		Touch(Find("ButtonOut"));
+		Until(() => false, 3);
+		Touch(Find("ButtonApply"));
+		Assert.True(SentEvent("GoldDungeonAbandon"));
+		Assert.True(BackInTown());
+		Clean("GoldDungeon", "DungeonUI");
+	}
+
+	// Job 79: the training popup's Abyss Tower page (the shortcut the game uses) and its challenge button load the
+	// floor above the hero's; the tower takes the challenge's reply, and its leave button brings the hero back.
+	[Fact]
+	public void Job79_TheAbyssTowerIsChallengedAndLeft()
+	{
+		UI.GotoInfiniteTop();
+		Assert.True(Sent("AbyssTowerInfo"));
+		Transform page = Find("PanelPopupTraining").Find("PopupBackground/Display5");
+		Assert.True(Until(() => page.Find("Section0/ImageBanner/TextTopRecord/TextFloor").GetComponent<Text>().text == "2", 100));
+		Touch(page.Find("ButtonChallenge"));
+
+		Assert.True(InInstance<AbyssTowerController>("AbyssTower_Floor_0" + (Hero.AbyssTowerFloor + 1)));
+		Assert.True(Sent("AbyssTowerChallenge"));
+		Assert.Equal(PlayerLocation.AbyssTower, Hero.InDungeonInfo.Location);
+
+		Touch(Find("ButtonOut"));
+		Assert.True(Sent("AbyssTowerExit"));
+		Assert.True(BackInTown());
+		Assert.Null(Find("PanelPopupTraining"));
+		Clean("AbyssTower", "DungeonUI");
+	}
+
+	// Job 81: the training popup's actual training page and its enter button (time is left today); the reply sets the
+	// turn and the time left, the leave button's reply takes the time used and brings the hero back.
+	[Fact]
+	public void Job81_ActualTrainingIsEnteredAndLeft()
+	{
+		UI.GoToActualTraining();
+		Until(() => false, 3);
+		Touch(Find("PanelPopupTraining").Find("PopupBackground/Display1/Button"));
+
+		Assert.True(InInstance<ActualTrainingController>("ActualTraining"));
+		Assert.True(Sent("ActualTrainingEnter"));
+		Assert.Equal(1, Config.instance.ActualTraining.ActualTrainingTurn);
+		Assert.Equal(1700, Config.instance.ActualTraining.RemainTime);
+
+		Touch(Find("ButtonOut"));
+		Assert.True(Sent("ActualTrainingExit"));
+		Assert.True(BackInTown());
+		Assert.Equal(1500, Config.instance.ActualTraining.RemainTime);
+		Clean("ActualTraining", "DungeonUI");
+	}
+
+	// Job 85: a hero past the mine's quest opens the training popup's mine page; its button loads the mine, which takes
+	// the enter reply, and the leave button's reply brings the hero back.
+	[Fact]
+	public void Job85_GouthanMineIsEnteredAndLeft()
+	{
+		MainQuest quest = Hero.MainQuest;
+		Hero.MainQuest = new MainQuest(1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		try
+		{
+			UI.OpenTrainingPopup(3);
+			Until(() => false, 3);
+			Touch(Find("PanelPopupTraining").Find("PopupBackground/Display3/Button"));
+
+			Assert.True(InInstance<GouthanMineController>("Madrigal"));
+			Assert.True(Sent("GouthanMineEnter"));
+			Assert.Equal(PlayerLocation.GouthanMine, Hero.InDungeonInfo.Location);
+
+			Touch(Find("ButtonOut"));
+			Assert.True(Sent("GouthanMineExit"));
+			Assert.True(BackInTown());
+			Clean("GouthanMine", "DungeonUI");
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+		}
+	}
+}
