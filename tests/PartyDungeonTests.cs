@@ -221,4 +221,53 @@ public class PartyDungeonTests
 			Hero.SecretChamberFloor = nFloor;
 		}
 	}
+
+	// Job 87: the party page's join button joins the first listed party with room (the first is full); the member readies up; made leader by
+	// the server, the hero banishes one member from its card and hands the lead to the other, then leaves, which loads the town again.
+	[Fact]
+	public void AJoinedPartyIsReadiedLedBanishedFromHandedOnAndLeft()
+	{
+		MainQuest quest = Hero.MainQuest;
+		int nMountTier = Hero.MountTierId;
+		Hero.MainQuest = QuestPast(Config.instance.CursedDock.RequiredMainQuestId);
+		Hero.MountTierId = 1;
+		try
+		{
+			Transform page = OpenPartyPage("CursedDock", 61);
+			ButtonAt(page, "Party/Buttons/Button0").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.IsDungeonParty, 200));
+			Assert.Equal(62, Hero.InDungeonInfo.PartyInstanceId);
+			DungeonParty party = Config.instance.CursedDock.CursedDockDungeonParty.Find(p => p.InstanceId == 62);
+			Assert.Equal(new[] { 7, 9, 1 }, party.MemberList.Select(m => m.accountHeroId));
+
+			ButtonAt(page, "Party/Buttons/Button0").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.partyDungeonReady, 200));
+			Assert.True(page.Find("Party/ImageBg/Scroll View1/List/1/Ready").gameObject.activeSelf);
+
+			m_town.Servers.Game.Push("PartyDungeonMasterChanged", "{\"masterId\":1}");
+			Assert.True(m_town.RunUntil(() => party.MasterId == 1 && GameObject.Find("BANISH") != null, 100));
+			page.Find("Party/ImageBg/Scroll View1/List/9").GetComponent<Toggle>().isOn = true;
+			ButtonAt(page, "Party/Popup/Buttons/BANISH").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => party.MemberList.Count == 2, 100));
+			Assert.Contains("PartyDungeonBanishMember", m_town.Servers.Game.Received);
+
+			page.Find("Party/ImageBg/Scroll View1/List/7").GetComponent<Toggle>().isOn = true;
+			ButtonAt(page, "Party/Popup/Buttons/APPOINT_MASTER").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => party.MemberList[0].accountHeroId == 7, 100));
+			Assert.Contains("PartyDungeonChangeMaster", m_town.Servers.Game.Received);
+
+			TownController town = TownController.Inst;
+			ButtonAt(page, "Party/Buttons/Button1").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => TownController.Inst != town, 200));
+			Assert.True(BackInTown());
+			Assert.Contains("CursedDockExit", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+			Hero.MountTierId = nMountTier;
+			Hero.InDungeonInfo.PartyInstanceId = 0;
+			Hero.SetPartyDungeonReady(false);
+		}
+	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,13 +17,66 @@ public class PvpTests
 		m_town = town;
 	}
 
-	static GameUI UI { get { return Object.FindObjectOfType<GameUI>(); } }
+	static GameUI UI { get { return UnityEngine.Object.FindObjectOfType<GameUI>(); } }
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
 	static Button ButtonAt(Transform root, string sPath)
 	{
 		return root.Find(sPath).GetComponent<Button>();
+	}
+
+	// A main quest past the contents' required one.
+	static MainQuest QuestPast(int nMainQuestId)
+	{
+		return new MainQuest(nMainQuestId + 1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+	}
+
+	// The training popup's card of that name: its picture asks for the content's info, whose reply opens the enter
+	// popup; the popup's button enters.
+	void EnterFromTheCard(string sCard, string sInfoCommand)
+	{
+		Transform training = UnityEngine.Object.FindObjectOfType<PopupTrainingControl>().transform;
+		Transform card = training.GetComponentsInChildren<Transform>().First(t => t.name == sCard);
+		ButtonAt(card, "ImagePrev").onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("EnterPopup") != null, 200));
+		Assert.Contains(sInfoCommand, m_town.Servers.Game.Received);
+		ButtonAt(GameObject.Find("EnterPopup").transform, "Button").onClick.Invoke();
+	}
+
+	// Before the fight starts, the dungeon panel's out button leaves at once.
+	static void LeaveBeforeTheStart()
+	{
+		ButtonAt(GameObject.Find("PanelDungeon").transform, "PanelBackground/ImageTimeBg/ButtonOut").onClick.Invoke();
+	}
+
+	// Runs a PvP content from the town with the hero past its quest, on a mount of its tier, in a guild and with its
+	// FP, experience and points put back afterwards.
+	void WithTheHeroAdmitted(Action play)
+	{
+		MainQuest quest = Hero.MainQuest;
+		int nMountTier = Hero.MountTierId, nFp = Hero.Fp, nFame = Hero.FamePoint, nAchieve = Hero.AchievePoint;
+		long lnExp = Hero.Experience, lnPowder = Hero.MagicPowder;
+		Guild guild = Hero.Guild;
+		Hero.MainQuest = QuestPast(0);
+		Hero.MountTierId = 1;
+		Hero.Guild = guild ?? new Guild("g9") { Name = "Knights", GuildMemberGrade = 1 };
+		try
+		{
+			play();
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+			Hero.MountTierId = nMountTier;
+			Hero.Fp = nFp;
+			Hero.FamePoint = nFame;
+			Hero.AchievePoint = nAchieve;
+			Hero.Experience = lnExp;
+			Hero.MagicPowder = lnPowder;
+			Hero.Guild = guild;
+		}
 	}
 
 	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
@@ -42,7 +97,7 @@ public class PvpTests
 		try
 		{
 			UI.GoToFieldOfHonor();
-			PopupTrainingControl training = Object.FindObjectOfType<PopupTrainingControl>();
+			PopupTrainingControl training = UnityEngine.Object.FindObjectOfType<PopupTrainingControl>();
 			Transform page = (Transform)typeof(PopupTrainingControl).GetField("m_trnfFieldOfHonor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(training);
 			Assert.True(m_town.RunUntil(() => page.Find("Viewport/Content/Ranker2").gameObject.activeSelf, 200));
 			Assert.Equal("Rival", page.Find("Viewport/Content/Ranker2/TextName").GetComponent<Text>().text);
@@ -59,14 +114,120 @@ public class PvpTests
 			GameObject.Find("PanelDungeon/PanelResult/DisplayDungeonClear/ButtonClose").GetComponent<Button>().onClick.Invoke();
 			Assert.True(BackInTown());
 			Assert.Contains("FieldOfHonorExit", m_town.Servers.Game.Received);
-			Assert.NotNull(Object.FindObjectOfType<PopupTrainingControl>());
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<PopupTrainingControl>());
 		}
 		finally
 		{
-			if (Object.FindObjectOfType<PopupTrainingControl>() != null)
+			if (UnityEngine.Object.FindObjectOfType<PopupTrainingControl>() != null)
 				UI.OnCloseTrainingPopup();
 			Hero.Dia = nDia;
 			Hero.FamePoint = nFame;
 		}
+	}
+
+	// Job 92: the arena's card and enter popup fly the hero to the arena, whose scene sends its enter; the reply's hero
+	// sets the FP, and leaving before the fight starts brings the hero back to town.
+	[Fact]
+	public void TheArenaIsEnteredFromItsCardAndLeavingReturnsToTown()
+	{
+		WithTheHeroAdmitted(() =>
+		{
+			// The mission notice checks the admission every second.
+			Assert.True(m_town.RunUntil(() => Config.instance.Arena.IsEnterAdmitted, 60));
+			UI.GoToArena();
+			EnterFromTheCard("Arena", "ArenaInfo");
+			Assert.True(m_town.RunUntil(() => ArenaController.Inst != null && Hero.Fp == 97, 600));
+			Assert.Equal("Arena", SceneManager.GetActiveScene().name);
+			Assert.Contains("ArenaEnter", m_town.Servers.Game.Received);
+
+			LeaveBeforeTheStart();
+			Assert.True(BackInTown());
+			Assert.Contains("ArenaExit", m_town.Servers.Game.Received);
+		});
+	}
+
+	// Job 93: the tournament's card and enter popup fly the hero to the trial round, whose scene sends its enter; the
+	// reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
+	[Fact]
+	public void TheTournamentTrialIsEnteredFromItsCardAndLeavingReturnsToTown()
+	{
+		WithTheHeroAdmitted(() =>
+		{
+			Assert.True(m_town.RunUntil(() => Config.instance.TournamentArenaTrial.IsEnterAdmitted, 60));
+			UI.GoToTournamentArena();
+			EnterFromTheCard("TournamentArena", "TournamentArenaTrialInfo");
+			Assert.True(m_town.RunUntil(() => TournamentArenaTrialController.Inst != null && Hero.Fp == 96, 600));
+			Assert.Equal("TournamentArenaTrial", SceneManager.GetActiveScene().name);
+			Assert.Contains("TournamentArenaTrialEnter", m_town.Servers.Game.Received);
+
+			LeaveBeforeTheStart();
+			Assert.True(BackInTown());
+			Assert.Contains("TournamentArenaTrialExit", m_town.Servers.Game.Received);
+		});
+	}
+
+	// Job 94: a trial round that ends within the cut-off shows the result's button to the final; the final's scene sends
+	// its enter, the reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
+	[Fact]
+	public void AQualifyingTrialLeadsToTheFinalAndLeavingReturnsToTown()
+	{
+		WithTheHeroAdmitted(() =>
+		{
+			Assert.True(m_town.RunUntil(() => Config.instance.TournamentArenaTrial.IsEnterAdmitted, 60));
+			UI.GoToTournamentArena();
+			EnterFromTheCard("TournamentArena", "TournamentArenaTrialInfo");
+			Assert.True(m_town.RunUntil(() => TournamentArenaTrialController.Inst != null && Hero.Fp == 96, 600));
+
+			m_town.Servers.Game.Push("TournamentArenaTrialComplete", "{\"ranking\":2,\"point\":30,\"hp\":500,\"level\":" + Hero.Level + "}");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelDungeon/PanelResult/PopupTournamentArenaResult/Button") != null, 100));
+			GameObject.Find("PanelDungeon/PanelResult/PopupTournamentArenaResult/Button").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => TournamentArenaFinalController.Inst != null && Hero.Fp == 95, 600));
+			Assert.Equal("TournamentArenaFinal", SceneManager.GetActiveScene().name);
+			Assert.Contains("TournamentArenaFinalEnter", m_town.Servers.Game.Received);
+
+			LeaveBeforeTheStart();
+			Assert.True(BackInTown());
+			Assert.Contains("TournamentArenaFinalExit", m_town.Servers.Game.Received);
+		});
+	}
+
+	// Job 97: the battlefield page's team card and enter popup load the team battlefield, whose scene sends its enter;
+	// the reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
+	[Fact]
+	public void TheTeamBattlefieldIsEnteredFromItsCardAndLeavingReturnsToTown()
+	{
+		WithTheHeroAdmitted(() =>
+		{
+			Assert.True(m_town.RunUntil(() => Config.instance.TeamBattlefield.IsEnterAdmitted, 60));
+			UI.GoToBattleField();
+			EnterFromTheCard("TeamBattleField", "TeamBattlefieldInfo");
+			Assert.True(m_town.RunUntil(() => TeamBattlefieldController.Inst != null && Hero.Fp == 94, 600));
+			Assert.Equal("TeamBattlefield", SceneManager.GetActiveScene().name);
+			Assert.Contains("TeamBattlefieldEnter", m_town.Servers.Game.Received);
+
+			LeaveBeforeTheStart();
+			Assert.True(BackInTown());
+			Assert.Contains("TeamBattlefieldExit", m_town.Servers.Game.Received);
+		});
+	}
+
+	// Job 98: the battlefield page's guild card and enter popup load the guild battlefield for a guild member, whose scene
+	// sends its enter; the reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
+	[Fact]
+	public void TheGuildBattlefieldIsEnteredFromItsCardAndLeavingReturnsToTown()
+	{
+		WithTheHeroAdmitted(() =>
+		{
+			Assert.True(m_town.RunUntil(() => Config.instance.GuildBattlefield.IsEnterAdmitted, 60));
+			UI.GoToBattleField();
+			EnterFromTheCard("GuildBattleField", "GuildBattlefieldInfo");
+			Assert.True(m_town.RunUntil(() => GuildBattlefieldController.Inst != null && Hero.Fp == 93, 600));
+			Assert.Equal("GuildBattlefield", SceneManager.GetActiveScene().name);
+			Assert.Contains("GuildBattlefieldEnter", m_town.Servers.Game.Received);
+
+			LeaveBeforeTheStart();
+			Assert.True(BackInTown());
+			Assert.Contains("GuildBattlefieldExit", m_town.Servers.Game.Received);
+		});
 	}
 }
