@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -298,6 +299,7 @@ public class GuildTests
 		int nLevel = Hero.Level, nOwnGold = Hero.OwnGold, nHp = Hero.Hp;
 		long lnExp = Hero.Experience;
 		int nStr = Hero.StatStrength, nAgi = Hero.StatAgility, nSta = Hero.StatStamina, nInt = Hero.StatIntelligence, nStatPoint = Hero.StatPoint;
+		int nSent = m_town.Servers.Game.Received.Count;
 		UI.OpenGuildPopup();
 		try
 		{
@@ -313,7 +315,7 @@ public class GuildTests
 			displays[0].Find("ButtonEntrance").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => GuildDungeonController.Inst != null && GuildDungeonController.Inst.BossMaxHp == 8000, 600));
 			Assert.Equal("GuildDungeon", SceneManager.GetActiveScene().name);
-			Assert.Contains("GuildDungeonEnter", m_town.Servers.Game.Received);
+			Assert.Contains("GuildDungeonEnter", m_town.Servers.Game.Received.Skip(nSent));
 
 			m_town.Servers.Game.Push("GuildDungeonClear", "{\"ranking\":2,\"rewardGuildPoint\":40,\"guildPoint\":140,\"exp\":" + lnExp + ",\"hp\":" + nHp
 				+ ",\"level\":" + nLevel + ",\"ownGold\":" + nOwnGold + ",\"statAgility\":" + nAgi + ",\"statIntelligence\":" + nInt + ",\"statPoint\":" + nStatPoint
@@ -324,7 +326,7 @@ public class GuildTests
 			GameObject.Find("PanelDungeon/PanelResult/DisplayGuildDungeonWin/Button").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "Town" && !UI.IsSceneChanging
 				&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600));
-			Assert.Contains("GuildDungeonExit", m_town.Servers.Game.Received);
+			Assert.Contains("GuildDungeonExit", m_town.Servers.Game.Received.Skip(nSent));
 		}
 		finally
 		{

@@ -10,15 +10,24 @@ using Xunit;
 public class PartyDungeonTests
 {
 	readonly Town m_town;
+	readonly int m_nSent;
 
 	public PartyDungeonTests(Town town)
 	{
 		m_town = town;
+		m_nSent = town.Servers.Game.Received.Count;
 	}
 
 	static GameUI UI { get { return Object.FindObjectOfType<GameUI>(); } }
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The command went to the server during this test.
+	bool Sent(string sCommand)
+	{
+		lock (m_town.Servers.Game.Received)
+			return m_town.Servers.Game.Received.Skip(m_nSent).Contains(sCommand);
+	}
 
 	static Button ButtonAt(Transform root, string sPath)
 	{
@@ -86,7 +95,7 @@ public class PartyDungeonTests
 			popup.Find("PopupBackground/Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
 			Transform page = popup.Find("PopupBackground/Display3");
 			Assert.True(m_town.RunUntil(() => page.Find("Party/ImageBg/Scroll View0/List").childCount == 2, 200));
-			Assert.Contains("SkyDungeonList", m_town.Servers.Game.Received);
+			Assert.True(Sent("SkyDungeonList"));
 
 			ButtonAt(page, "Party/Buttons/Button1").onClick.Invoke();
 			ButtonAt(popup, "Popup/PopupParty/PopupBackground/Button").onClick.Invoke();
@@ -96,13 +105,11 @@ public class PartyDungeonTests
 			ButtonAt(page, "Party/Buttons/Button0").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => Hero.Fp == 90, 600));
 			Assert.Equal("SkyDungeon", SceneManager.GetActiveScene().name);
-			Assert.Contains("SkyDungeonStart", m_town.Servers.Game.Received);
+			Assert.True(Sent("SkyDungeonStart"));
 
-			Transform panel = GameObject.Find("PanelDungeon").transform;
-			ButtonAt(panel, "PanelBackground/ImageTimeBg/ButtonOut").onClick.Invoke();
-			ButtonAt(panel, "PopupAlert/PopupBackground/ButtonApply").onClick.Invoke();
+			Abandon();
 			Assert.True(BackInTown());
-			Assert.Contains("SkyDungeonAbandon", m_town.Servers.Game.Received);
+			Assert.True(Sent("SkyDungeonAbandon"));
 		}
 		finally
 		{
@@ -126,7 +133,7 @@ public class PartyDungeonTests
 		{
 			Transform page = OpenPartyPage("CursedDock", 61);
 			CreateAndStartParty(page, 74);
-			Assert.True(m_town.RunUntil(() => CursedDockController.Inst != null && m_town.Servers.Game.Received.Contains("CursedDockStart"), 600));
+			Assert.True(m_town.RunUntil(() => CursedDockController.Inst != null && Sent("CursedDockStart"), 600));
 			Assert.Equal("CursedDock", SceneManager.GetActiveScene().name);
 
 			int nSeen = m_town.Servers.Game.ReceivedEvents.Count;
@@ -135,7 +142,7 @@ public class PartyDungeonTests
 
 			Abandon();
 			Assert.True(BackInTown());
-			Assert.Contains("CursedDockAbandon", m_town.Servers.Game.Received);
+			Assert.True(Sent("CursedDockAbandon"));
 		}
 		finally
 		{
@@ -160,7 +167,7 @@ public class PartyDungeonTests
 			CreateAndStartParty(page, 75);
 			Assert.True(m_town.RunUntil(() => FallenCityController.Inst != null && Config.instance.FallenCity.MonsterList.Count == 2, 600));
 			Assert.Equal("FallenCity", SceneManager.GetActiveScene().name);
-			Assert.Contains("FallenCityStart", m_town.Servers.Game.Received);
+			Assert.True(Sent("FallenCityStart"));
 
 			m_town.Servers.Game.Push("FallenCityPlayStart");
 			Assert.True(m_town.RunUntil(() => GameObject.Find("Noway_00") == null, 100));
@@ -168,7 +175,7 @@ public class PartyDungeonTests
 
 			Abandon();
 			Assert.True(BackInTown());
-			Assert.Contains("FallenCityAbandon", m_town.Servers.Game.Received);
+			Assert.True(Sent("FallenCityAbandon"));
 		}
 		finally
 		{
@@ -193,7 +200,7 @@ public class PartyDungeonTests
 		{
 			Transform page = OpenPartyPage("SecretChamber", 65);
 			CreateAndStartParty(page, 76);
-			Assert.True(m_town.RunUntil(() => SecretChamberController.Inst != null && m_town.Servers.Game.Received.Contains("SecretChamberStart"), 600));
+			Assert.True(m_town.RunUntil(() => SecretChamberController.Inst != null && Sent("SecretChamberStart"), 600));
 			Assert.Equal("SecretChamber1", SceneManager.GetActiveScene().name);
 
 			m_town.Servers.Game.Push("SecretChamberPlayStart");
@@ -203,15 +210,15 @@ public class PartyDungeonTests
 				.Invoke(InGameController.Inst.FindPlayer().playerControl, new object[] { GameObject.Find("tr_portal_01:01").GetComponent<Collider>() });
 			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "SecretChamber2" && SecretChamberController.Inst is SecretIceController
 				&& SecretChamberController.Inst.MonstersCount() == 1, 600));
-			Assert.Contains("SecretChamberPortalEnter", m_town.Servers.Game.Received);
-			Assert.Contains("SecretChamberPortalExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("SecretChamberPortalEnter"));
+			Assert.True(Sent("SecretChamberPortalExit"));
 			Assert.Equal(1, Hero.SecretChamberFloor);
 			// The hero's object, made from the portal exit's reply, starts in the next frame.
 			m_town.RunUntil(() => false, 2);
 
 			Abandon();
 			Assert.True(BackInTown());
-			Assert.Contains("SecretChamberAbandon", m_town.Servers.Game.Received);
+			Assert.True(Sent("SecretChamberAbandon"));
 		}
 		finally
 		{
@@ -222,8 +229,9 @@ public class PartyDungeonTests
 		}
 	}
 
-	// Job 87: the party page's join button joins the first listed party with room (the first is full); the member readies up; made leader by
-	// the server, the hero banishes one member from its card and hands the lead to the other, then leaves, which loads the town again.
+	// Job 87: the party page's join button joins the first listed party with room (the first is full) and the member
+	// readies up; made leader by the server, the hero banishes one member from its card and hands the lead to the other,
+	// then leaves, which loads the town again.
 	[Fact]
 	public void AJoinedPartyIsReadiedLedBanishedFromHandedOnAndLeft()
 	{
@@ -249,18 +257,18 @@ public class PartyDungeonTests
 			page.Find("Party/ImageBg/Scroll View1/List/9").GetComponent<Toggle>().isOn = true;
 			ButtonAt(page, "Party/Popup/Buttons/BANISH").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => party.MemberList.Count == 2, 100));
-			Assert.Contains("PartyDungeonBanishMember", m_town.Servers.Game.Received);
+			Assert.True(Sent("PartyDungeonBanishMember"));
 
 			page.Find("Party/ImageBg/Scroll View1/List/7").GetComponent<Toggle>().isOn = true;
 			ButtonAt(page, "Party/Popup/Buttons/APPOINT_MASTER").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => party.MemberList[0].accountHeroId == 7, 100));
-			Assert.Contains("PartyDungeonChangeMaster", m_town.Servers.Game.Received);
+			Assert.True(Sent("PartyDungeonChangeMaster"));
 
 			TownController town = TownController.Inst;
 			ButtonAt(page, "Party/Buttons/Button1").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => TownController.Inst != town, 200));
 			Assert.True(BackInTown());
-			Assert.Contains("CursedDockExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("CursedDockExit"));
 		}
 		finally
 		{

@@ -11,15 +11,24 @@ using Xunit;
 public class PvpTests
 {
 	readonly Town m_town;
+	readonly int m_nSent;
 
 	public PvpTests(Town town)
 	{
 		m_town = town;
+		m_nSent = town.Servers.Game.Received.Count;
 	}
 
 	static GameUI UI { get { return UnityEngine.Object.FindObjectOfType<GameUI>(); } }
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The command went to the server during this test.
+	bool Sent(string sCommand)
+	{
+		lock (m_town.Servers.Game.Received)
+			return m_town.Servers.Game.Received.Skip(m_nSent).Contains(sCommand);
+	}
 
 	static Button ButtonAt(Transform root, string sPath)
 	{
@@ -41,7 +50,7 @@ public class PvpTests
 		Transform card = training.GetComponentsInChildren<Transform>().First(t => t.name == sCard);
 		ButtonAt(card, "ImagePrev").onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => GameObject.Find("EnterPopup") != null, 200));
-		Assert.Contains(sInfoCommand, m_town.Servers.Game.Received);
+		Assert.True(Sent(sInfoCommand));
 		ButtonAt(GameObject.Find("EnterPopup").transform, "Button").onClick.Invoke();
 	}
 
@@ -105,7 +114,7 @@ public class PvpTests
 			ButtonAt(page, "Viewport/Content/Ranker2/ButtonChallenge").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "FieldOfHonor" && FieldOfHonorController.Inst != null
 				&& FieldOfHonorController.Inst.heroManager.ContainsKey(22), 600));
-			Assert.Contains("FieldOfHonorChallenge", m_town.Servers.Game.Received);
+			Assert.True(Sent("FieldOfHonorChallenge"));
 
 			m_town.Servers.Game.Push("FieldOfHonorVictory", "{\"exp\":" + lnExp + ",\"famePoint\":" + (nFame + 30) + ",\"level\":" + Hero.Level + "}");
 			Assert.True(m_town.RunUntil(() => Hero.FamePoint == nFame + 30, 100));
@@ -113,7 +122,7 @@ public class PvpTests
 
 			GameObject.Find("PanelDungeon/PanelResult/DisplayDungeonClear/ButtonClose").GetComponent<Button>().onClick.Invoke();
 			Assert.True(BackInTown());
-			Assert.Contains("FieldOfHonorExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("FieldOfHonorExit"));
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<PopupTrainingControl>());
 		}
 		finally
@@ -138,11 +147,11 @@ public class PvpTests
 			EnterFromTheCard("Arena", "ArenaInfo");
 			Assert.True(m_town.RunUntil(() => ArenaController.Inst != null && Hero.Fp == 97, 600));
 			Assert.Equal("Arena", SceneManager.GetActiveScene().name);
-			Assert.Contains("ArenaEnter", m_town.Servers.Game.Received);
+			Assert.True(Sent("ArenaEnter"));
 
 			LeaveBeforeTheStart();
 			Assert.True(BackInTown());
-			Assert.Contains("ArenaExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("ArenaExit"));
 		});
 	}
 
@@ -158,11 +167,11 @@ public class PvpTests
 			EnterFromTheCard("TournamentArena", "TournamentArenaTrialInfo");
 			Assert.True(m_town.RunUntil(() => TournamentArenaTrialController.Inst != null && Hero.Fp == 96, 600));
 			Assert.Equal("TournamentArenaTrial", SceneManager.GetActiveScene().name);
-			Assert.Contains("TournamentArenaTrialEnter", m_town.Servers.Game.Received);
+			Assert.True(Sent("TournamentArenaTrialEnter"));
 
 			LeaveBeforeTheStart();
 			Assert.True(BackInTown());
-			Assert.Contains("TournamentArenaTrialExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("TournamentArenaTrialExit"));
 		});
 	}
 
@@ -183,11 +192,11 @@ public class PvpTests
 			GameObject.Find("PanelDungeon/PanelResult/PopupTournamentArenaResult/Button").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => TournamentArenaFinalController.Inst != null && Hero.Fp == 95, 600));
 			Assert.Equal("TournamentArenaFinal", SceneManager.GetActiveScene().name);
-			Assert.Contains("TournamentArenaFinalEnter", m_town.Servers.Game.Received);
+			Assert.True(Sent("TournamentArenaFinalEnter"));
 
 			LeaveBeforeTheStart();
 			Assert.True(BackInTown());
-			Assert.Contains("TournamentArenaFinalExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("TournamentArenaFinalExit"));
 		});
 	}
 
@@ -203,11 +212,11 @@ public class PvpTests
 			EnterFromTheCard("TeamBattleField", "TeamBattlefieldInfo");
 			Assert.True(m_town.RunUntil(() => TeamBattlefieldController.Inst != null && Hero.Fp == 94, 600));
 			Assert.Equal("TeamBattlefield", SceneManager.GetActiveScene().name);
-			Assert.Contains("TeamBattlefieldEnter", m_town.Servers.Game.Received);
+			Assert.True(Sent("TeamBattlefieldEnter"));
 
 			LeaveBeforeTheStart();
 			Assert.True(BackInTown());
-			Assert.Contains("TeamBattlefieldExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("TeamBattlefieldExit"));
 		});
 	}
 
@@ -223,11 +232,11 @@ public class PvpTests
 			EnterFromTheCard("GuildBattleField", "GuildBattlefieldInfo");
 			Assert.True(m_town.RunUntil(() => GuildBattlefieldController.Inst != null && Hero.Fp == 93, 600));
 			Assert.Equal("GuildBattlefield", SceneManager.GetActiveScene().name);
-			Assert.Contains("GuildBattlefieldEnter", m_town.Servers.Game.Received);
+			Assert.True(Sent("GuildBattlefieldEnter"));
 
 			LeaveBeforeTheStart();
 			Assert.True(BackInTown());
-			Assert.Contains("GuildBattlefieldExit", m_town.Servers.Game.Received);
+			Assert.True(Sent("GuildBattlefieldExit"));
 		});
 	}
 }
