@@ -68,7 +68,7 @@ public class PvpTests
 		int nMountTier = Hero.MountTierId, nFp = Hero.Fp, nFame = Hero.FamePoint, nAchieve = Hero.AchievePoint;
 		long lnExp = Hero.Experience, lnPowder = Hero.MagicPowder;
 		Guild guild = Hero.Guild;
-		Hero.MainQuest = QuestPast(0);
+		Hero.MainQuest = QuestPast(1);
 		Hero.MountTierId = 1;
 		Hero.Guild = guild ?? new Guild("g9") { Name = "Knights", GuildMemberGrade = 1 };
 		try
