@@ -130,4 +130,68 @@ public class RefineryTests
 			Applied("ResponseInheritGearEnchantLevel");
 		});
 	}
+
+	// As an advanced hero past the ultimate menus' main quest, opens the ultimate refinery, presses the front menu's
+	// workshop button, runs the body, and closes the popup with its close button.
+	void InUltimateRefinery(int nWorkshop, Action<Transform> body)
+	{
+		int nCharacterId = Hero.CharacterId;
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.CharacterId = 11;
+		Hero.MainQuest = new MainQuest(1000, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		try
+		{
+			UI.OpenUltimateRefineryPopup();
+			Transform popup = GameObject.Find("PanelPopupUltimateRefinery").transform;
+			Assert.False(popup.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nWorkshop + "/ImageLock").gameObject.activeSelf);
+			popup.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nWorkshop).GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => false, 3);
+			body(popup.Find("PopupBackground"));
+		}
+		finally
+		{
+			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => GameObject.Find("PanelPopupUltimateRefinery") == null, 10);
+			Hero.CharacterId = nCharacterId;
+			Hero.MainQuest = mainQuest;
+		}
+	}
+
+	[Fact]
+	public void Job64_TheUltimateInheritanceFromTheFrontMenuTakesTheGold()
+	{
+		InUltimateRefinery(2, bg =>
+		{
+			Assert.NotNull(bg.GetComponentInChildren<PopupInheritControl>());
+			// The inheritance page's enchant-level event goes to this GameUI wrapper; the reply returns to the page.
+			UI.SendInheritGearEnchantLevel(Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), true, false);
+			Assert.True(Sent("InheritGearEnchantLevel"));
+			Assert.True(m_town.RunUntil(() => Hero.OwnGold == 571, 100));
+			Applied("ResponseInheritGearEnchantLevel");
+		});
+	}
+
+	[Fact]
+	public void Job69_TheGemWorkshopFromTheFrontMenuExtractsAGem()
+	{
+		InventorySlot gem = new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 21001, Owned = true }, Count = 1 };
+		Hero.InventoryList.Add(gem);
+		try
+		{
+			InUltimateRefinery(3, bg =>
+			{
+				Assert.True(bg.GetComponentInChildren<PopupUltimateMakingControl>().transform.Find("Display0").gameObject.activeSelf);
+				// The extract page's event goes to this GameUI wrapper; the reply empties the gem's slot.
+				UI.SendGemExtract(new List<InventorySlot>() { gem });
+				Assert.True(Sent("UltimateGemExtract"));
+				Assert.True(m_town.RunUntil(() => !Hero.InventoryList.Contains(gem), 100));
+				Applied("UpdateGemExtract");
+			});
+		}
+		finally
+		{
+			Hero.InventoryList.Remove(gem);
+		}
+	}
 }
