@@ -138,4 +138,29 @@ public class QuestTests
 		Assert.Null(hero.SuppressionQuest.CurrentRound);
 		Assert.Equal(50, hero.OwnDia);
 	}
+
+	// Job 32: past the main quests that unlock flying (menu 32) and pet riding (35), the menu refresh shows the bottom
+	// menu's fly and pet-ride buttons, which stay hidden while they are locked.
+	[Fact]
+	public void PassingTheirQuestShowsTheFlyAndPetRideButtons()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		MainQuest mainQuest = hero.MainQuest;
+		Transform menu = GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Default");
+		GameUI.UpdateMenuActivationByQuest(false);
+		Assert.False(menu.Find("ButtonMenuFly").gameObject.activeSelf);
+		hero.MainQuest = new MainQuest(1001, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		try
+		{
+			GameUI.UpdateMenuActivationByQuest();
+			Assert.True(menu.Find("ButtonMenuFly").gameObject.activeSelf);
+			Assert.True(menu.Find("ButtonMenuPetRide").gameObject.activeSelf);
+		}
+		finally
+		{
+			hero.MainQuest = mainQuest;
+			GameUI.UpdateMenuActivationByQuest(false);
+		}
+	}
 }
