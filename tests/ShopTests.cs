@@ -103,4 +103,40 @@ public class ShopTests
 		Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
 		ModalPanel.Instance().ClosePanel();
 	}
+
+	// Job 129: the pick-point exchange tab asks for this period's exchange counts when it opens; a product at its limit
+	// is refused on the spot, and buying another adds to its count within the period.
+	[Fact]
+	public void ThePickPointTabKnowsItsCountsAndRefusesAProductAtItsLimit()
+	{
+		PickPointExchangeProduct full = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 801);
+		PickPointExchangeProduct other = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 802);
+		int nPickPoint = Hero.PickPoint;
+		Hero.PickPoint = 100;
+		UI.OpenGachaMarketPopup();
+		PopupGachaShopControl popup = Object.FindObjectOfType<PopupGachaShopControl>();
+		try
+		{
+			// The bottom tab of the pick-point exchange (its toggle is wired to the popup in the prefab).
+			Toggle tab = popup.transform.Find("PopupBackground/Displays/Display2/Toggles/Toggle0").GetComponent<Toggle>();
+			tab.isOn = true;
+			popup.OnShopDisplay1ToggleValueChange(tab);
+			Assert.True(m_town.RunUntil(() => full.ExchangedCount == 1 && other.ExchangedCount == 1, 200));
+			Assert.Contains("PickPointExchangeProductBuyCountList", m_town.Servers.Game.Received);
+			Transform items = popup.transform.Find("PopupBackground/Displays/Display2/DisplayBottom0/Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => items.Find("item802") != null, 100));
+
+			items.Find("item801/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain("PickPointExchangeProductBuy", m_town.Servers.Game.Received);
+			items.Find("item802/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => other.ExchangedCount == 2, 200));
+			Assert.Equal(1, full.ExchangedCount);
+			Assert.Equal(90, Hero.PickPoint);
+		}
+		finally
+		{
+			Hero.PickPoint = nPickPoint;
+			UI.OnCloseGachaMarketPopup();
+		}
+	}
 }
