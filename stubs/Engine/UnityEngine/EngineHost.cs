@@ -11,7 +11,7 @@
 //                                            code names it: bundle:asset (AssetBundle.LoadAllAssets), folder/asset
 //                                            (Resources.LoadAll); each is a blank placeholder like any other art
 //   EngineHost.FrameStep, Paced            - game seconds a frame (1/30); Paced: also wait that long in real time
-//                                            (for a run against servers; unpaced frames only wait for HTTP in flight)
+//                                            (for a run against servers; unpaced frames only wait for HTTP and Photon replies in flight)
 // Each frame: scene loads, FixedUpdate, trigger contacts (Physics), WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, animators, LateUpdate,
 // WaitForEndOfFrame, then deferred Destroy. Time advances by FrameStep (scaled by Time.timeScale).
 using System;
@@ -58,7 +58,7 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			if (Paced) System.Threading.Thread.Sleep((int)(FrameStep * 1000));
-			else WebTransfer.WaitForAny((int)(FrameStep * 1000));
+			else { WebTransfer.WaitForAny((int)(FrameStep * 1000)); ExitGames.Client.Photon.PhotonPeer.WaitForReplies((int)(FrameStep * 1000)); }
 			Time.Advance(FrameStep);
 			Phase(Fixed);
 			SceneManagement.SceneManager.ProcessLoads();
