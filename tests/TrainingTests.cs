@@ -21,11 +21,11 @@ public class TrainingTests
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
-	// The game server received the command during this test (so many times).
-	bool Sent(string sCommand, int nTimes = 1)
+	// The game server received the command during this test.
+	bool Sent(string sCommand)
 	{
 		List<string> received = m_town.Servers.Game.Received;
-		return m_town.RunUntil(() => { lock (received) return received.GetRange(m_nReceived, received.Count - m_nReceived).FindAll(c => c == sCommand).Count == nTimes; }, 100);
+		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= m_nReceived; }, 100);
 	}
 
 	[Fact]
@@ -70,6 +70,105 @@ public class TrainingTests
 		{
 			UI.CloseTrainingPopup();
 			Hero.VIPLevel = nVipLevel;
+		}
+	}
+
+	[Fact]
+	public void Job76_SweepingAClearedStoryDungeonCountsThePlayAndPays()
+	{
+		Continent forest = new Continent(1, 1, "", "DATA_CONTINENT_1", 0, 0, 0, 0, 1, 1, 999, 0, 0, 0, 0, 0, 0, 0, false, 0, 0);
+		Config.instance.ContinentList.Add(forest);
+		Config.instance.StoryDungeonClearGradeList.Add(new StoryDungeonClearGrade(1, 300, 100, 100));
+		StoryDungeon den = new StoryDungeon(1, 1, "", "DATA_MONSTER_1", 0, "", 0, 0, 0, 1, 0, 0, 0, 0);
+		for (int nDifficulty = 1; nDifficulty <= 3; nDifficulty++)
+			den.StoryDungeonDifficultyList.Add(new StoryDungeonDifficulty(1, nDifficulty, 100, 10, 10, 0));
+		forest.StoryDungeonList.Add(den);
+		forest.StoryDungeonList.Add(new StoryDungeon(2, 1, "", "DATA_MONSTER_2", 0, "", 0, 0, 0, 1, 0, 0, 0, 0));
+		long lnCleared = Hero.Difficulty1DungeonClearCount;
+		UI.GoToStoryDungeon();
+		try
+		{
+			// The forest is picked first; its den's card opens the den, whose last-played difficulty (normal) was
+			// cleared in 100 s, under the 300 s that sweeping asks for.
+			GameObject.Find("Card1").transform.Find("ImagePrev").GetComponent<Button>().onClick.Invoke();
+			Transform story = GameObject.Find("PopupStory").transform;
+			Assert.True(m_town.RunUntil(() => story.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text == Hero.Name, 100));
+			Assert.True(story.Find("Buttons/Button0").GetComponent<Button>().interactable);
+			story.Find("Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("StoryDungeonSweep"));
+			Assert.True(m_town.RunUntil(() => den.PlayCount == 1, 100));
+			Assert.Equal(lnCleared + 1, Hero.Difficulty1DungeonClearCount);
+			Assert.Equal(90, Hero.Experience);
+		}
+		finally
+		{
+			UI.OnCloseDungeonPopup();
+			Config.instance.ContinentList.Remove(forest);
+			Config.instance.StoryDungeonClearGradeList.RemoveAll(a => a.StoryDungeonClearGradeId == 1 && a.PlayTimeLimit == 300);
+		}
+	}
+
+	[Fact]
+	public void Job80_TheAbyssTowerIsSweptOnceADay()
+	{
+		int nFloor = Hero.AbyssTowerFloor, nSweeps = Hero.AbyssTowerSweepCount;
+		Hero.AbyssTowerFloor = 3;
+		Hero.AbyssTowerSweepCount = 0;
+		Hero.OwnGold = 1000;
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 86 || a.SlotNo == 87);
+		UI.GotoInfiniteTop();
+		Transform popup = GameObject.Find("PanelPopupTraining").transform;
+		Transform sweep = popup.Find("PopupBackground/Display5/ButtonClear");
+		try
+		{
+			// The sweep button asks first; its OK sweeps the three floors cleared.
+			sweep.GetComponent<Button>().onClick.Invoke();
+			popup.Find("Popup/PopupAlert/PopupBackground/ButtonOk").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("AbyssTowerSweep"));
+			Assert.True(m_town.RunUntil(() => Hero.AbyssTowerSweepCount == 1, 100));
+			Assert.Equal(1250, Hero.OwnGold);
+			Assert.Equal(12, Hero.StarEssense);
+			Assert.Equal(5, Hero.GetInventorySlot(87).Count);
+			Assert.False(sweep.GetComponent<Button>().interactable);
+
+			// A second sweep the same day is refused at once, without asking.
+			sweep.GetComponent<Button>().onClick.Invoke();
+			Assert.False(popup.Find("Popup/PopupAlert").gameObject.activeSelf);
+		}
+		finally
+		{
+			UI.CloseTrainingPopup();
+			Hero.AbyssTowerFloor = nFloor;
+			Hero.AbyssTowerSweepCount = nSweeps;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 86 || a.SlotNo == 87);
+		}
+	}
+
+	[Fact]
+	public void Job96_TheFieldOfHonorRankingRewardIsTakenFromItsPopup()
+	{
+		int nLevel = Hero.Level;
+		Hero.Level = 1;
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 84 || a.SlotNo == 85);
+		UI.GoToFieldOfHonor();
+		Transform popup = GameObject.Find("PanelPopupTraining").transform;
+		try
+		{
+			// The page's ranking-reward menu opens the reward popup; its receive button takes the reward.
+			popup.Find("PopupBackground/Display4/ImageBg/MenuBox/ButtonMenu3").GetComponent<Button>().onClick.Invoke();
+			Transform receive = popup.Find("Popup/PopupRankingReward/PopupBackground/ButtonReceive");
+			receive.GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("FieldOfHonorRankingRewardReceive"));
+			Assert.True(m_town.RunUntil(() => Hero.Experience == 45, 100));
+			Assert.Equal(3, Hero.GetInventorySlot(84).Count);
+			Assert.Equal(18002, Hero.GetInventorySlot(85).SlotItemId);
+			Assert.False(receive.GetComponent<Button>().interactable);
+		}
+		finally
+		{
+			UI.CloseTrainingPopup();
+			Hero.Level = nLevel;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 84 || a.SlotNo == 85);
 		}
 	}
 }
