@@ -286,4 +286,79 @@ public class GuildTests
 			Hero.Guild = guild;
 		}
 	}
+
+	// Job 116: the management page's donation button opens the guild house; a donation of nothing is not sent, and
+	// three waters of life counted on the calculator are.
+	[Fact]
+	public void DonatingWaterOfLifeRaisesTheGuildsPoints()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g9") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		GuildDonationEntry water = Config.instance.GuildDonationEntryList.Find(a => a.EntryId == 1);
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button0").GetComponent<Button>().onClick.Invoke();
+			Transform entry = Object.FindObjectOfType<PopupGuildHouseManagementControl>().transform.Find("DisplayDonation/Entry1");
+			Assert.True(m_town.RunUntil(() => water.DonationCount == 1 && Hero.Guild.Water == 40, 200));
+			Assert.Contains("GuildDonationInfo", m_town.Servers.Game.Received);
+
+			entry.Find("ButtonDonation").GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => false, 10);
+			Assert.DoesNotContain("GuildDonationWaterOfLife", m_town.Servers.Game.Received);
+
+			entry.Find("ButtonCount").GetComponent<Button>().onClick.Invoke();
+			Transform calculator = Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupCalculator/PopupBackground/NumberList");
+			calculator.Find("Button3").GetComponent<Button>().onClick.Invoke();
+			calculator.Find("ButtonOk").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal("3", entry.Find("ButtonCount/Text").GetComponent<Text>().text);
+			entry.Find("ButtonDonation").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => water.DonationCount == 4, 200));
+			Assert.Contains("GuildDonationWaterOfLife", m_town.Servers.Game.Received);
+			Assert.Equal(30, Hero.Guild.GuildPoint);
+			Assert.Equal(43, Hero.Guild.Water);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			water.DonationCount = 0;
+		}
+	}
+
+	// Job 117: the management page's buff button opens the guild buffs; the first buff is levelled up with the guild's
+	// water and gold, then received for the guild's points.
+	[Fact]
+	public void TheGuildBuffIsLevelledUpAndReceived()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g10") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1, GuildPoint = 100 };
+		GuildBuff might = Config.instance.GuildBuffList.Find(a => a.BuffId == 1);
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button1").GetComponent<Button>().onClick.Invoke();
+			Transform buffs = Object.FindObjectOfType<PopupGuildHouseManagementControl>().transform.Find("DisplayBuff");
+			Assert.True(m_town.RunUntil(() => might.Level == 1 && Hero.Guild.Water == 40, 200));
+
+			buffs.Find("ButtonLevelUp").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => might.Level == 2, 200));
+			Assert.Contains("GuildOwnBuffLevelUp", m_town.Servers.Game.Received);
+			Assert.Equal(20, Hero.Guild.Water);
+
+			buffs.Find("ButtonReceive").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildPoint == 70, 200));
+			Assert.Contains("GuildOwnBuffReceive", m_town.Servers.Game.Received);
+			Assert.Equal(1.2f, Hero.GuildBuffList.Find(a => a.AttrId == 1).Value);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			might.Level = 0;
+			Hero.GuildBuffList.RemoveAll(a => a.AttrId == 1);
+			Hero.GuildBuffList.Insert(0, new BaseBuff(1, 0));
+		}
+	}
 }
