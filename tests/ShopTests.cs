@@ -103,4 +103,27 @@ public class ShopTests
 		Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
 		ModalPanel.Instance().ClosePanel();
 	}
+
+	// Job 120: the bottom menu's shop opens the hub with the four stores; the locked gacha keeps it open, the variety
+	// store asks for its goods, opens on the answer and closes the hub.
+	[Fact]
+	public void TheShopHubOpensTheVarietyStoreButNotTheLockedGacha()
+	{
+		UI.OpenMarketPopup();
+		Transform menu = GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu");
+		Assert.Equal("Variety", menu.Find("ButtonNpc0/Text").GetComponent<Text>().text);
+		Assert.Equal("Gacha", menu.Find("ButtonNpc3/Text").GetComponent<Text>().text);
+		Assert.True(menu.Find("ButtonNpc3/ImageLock").gameObject.activeSelf);
+
+		menu.Find("ButtonNpc3").GetComponent<Button>().onClick.Invoke();
+		Assert.NotNull(GameObject.Find("PanelPopupShop"));
+		Assert.Null(Object.FindObjectOfType<PopupGachaShopControl>());
+
+		int nSent = m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count;
+		menu.Find("ButtonNpc0").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupVarietyShop") != null, 200));
+		Assert.Null(GameObject.Find("PanelPopupShop"));
+		Assert.Equal(nSent + 1, m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count);
+		GameObject.Find("PanelPopupVarietyShop").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
 }
