@@ -67,4 +67,20 @@ public class SettingsTests
 		UI.ShowAchievement();
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("ShowAchievement"), 10));
 	}
+
+	// Job 149: the settings popup's quit button tells the platform that the player logs out, and quits. The quit is
+	// only the engine's flag, which the start's frame loop obeys; the tests' shared run goes on.
+	[Fact]
+	public void TheQuitButtonLogsOutAndQuits()
+	{
+		Transform account = OpenConfig(0);
+		int nTracked = m_town.Servers.Native.Received.FindAll(a => a == "SendTracking").Count;
+		Assert.False(EngineHost.QuitRequested);
+
+		account.Find("RightPanel/Buttons/Button3").GetComponent<Button>().onClick.Invoke();
+
+		Assert.True(EngineHost.QuitRequested);
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.FindAll(a => a == "SendTracking").Count > nTracked, 10));
+		account.parent.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
 }

@@ -126,4 +126,27 @@ public class ShopTests
 		Assert.Equal(nSent + 1, m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count);
 		GameObject.Find("PanelPopupVarietyShop").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
+
+	// Job 132: the settings popup's coupon link opens the coupon popup; an empty code is refused there, a typed one
+	// goes to the server and the popup closes.
+	[Fact]
+	public void ACouponCodeIsSentAndAnEmptyOneIsNot()
+	{
+		UI.OpenConfigPopup();
+		Transform config = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
+		config.Find("MenuList/Menu0").GetComponent<Toggle>().isOn = true;
+		config.Find("Display0/Links/ButtonCoupon").GetComponent<Button>().onClick.Invoke();
+		Transform coupon = GameObject.Find("Canvas2").transform.Find("PanelCoupon");
+		Assert.True(coupon.gameObject.activeSelf);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupConfig") == null, 10));
+
+		coupon.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+		Assert.True(coupon.gameObject.activeSelf);
+
+		coupon.Find("PopupBackground/ImageBg/ImageInput").GetComponent<InputField>().text = "GIFT-2026";
+		coupon.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+		Assert.False(coupon.gameObject.activeSelf);
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("CouponUse"), 100));
+		Assert.Equal(1, m_town.Servers.Game.Received.FindAll(c => c == "CouponUse").Count);
+	}
 }
