@@ -149,4 +149,38 @@ public class ShopTests
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("CouponUse"), 100));
 		Assert.Equal(1, m_town.Servers.Game.Received.FindAll(c => c == "CouponUse").Count);
 	}
+
+	// Job 128: on the gacha popup's warehouse tab, with withdrawing on touch, a touched item goes to the bag; arranging
+	// packs what is left to the front.
+	[Fact]
+	public void TheGachaWarehouseHandsOutAnItemAndArrangesTheRest()
+	{
+		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 0, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 21001, Owned = true }, Count = 4 });
+		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 5, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 2 });
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
+		PlayerPrefs.SetInt("UserPickWarehouseAuto", 1);
+		UI.OpenGachaMarketPopup();
+		Transform bg = GameObject.Find("PanelPopupGachaShop").transform.Find("PopupBackground");
+		try
+		{
+			bg.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform warehouse = bg.Find("Displays/Display1/ImageLeftBg");
+			warehouse.Find("ImageWarehouse/List/Grid0/WarehouseItem000").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => Hero.GetInventorySlot(83) != null, 200));
+			Assert.Contains("PickWarehouseWithdrawItem", m_town.Servers.Game.Received);
+			Assert.Equal(4, Hero.GetInventorySlot(83).Count);
+			Assert.DoesNotContain(Hero.PickProductList, a => a.SlotNo == 0);
+
+			warehouse.Find("ButtonArrange").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.PickProductList.Exists(a => a.SlotNo == 0), 200));
+			Assert.Contains("ArrangePickWarehouse", m_town.Servers.Game.Received);
+			Assert.Equal(1, Assert.Single(Hero.PickProductList).SlotItemId);
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.PickProductList.Clear();
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
+		}
+	}
 }
