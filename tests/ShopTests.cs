@@ -243,4 +243,84 @@ public class ShopTests
 			UI.OnCloseGachaMarketPopup();
 		}
 	}
+
+	// Job 120: the bottom menu's shop opens the hub with the four stores; the locked gacha keeps it open, the variety
+	// store asks for its goods, opens on the answer and closes the hub.
+	[Fact]
+	public void TheShopHubOpensTheVarietyStoreButNotTheLockedGacha()
+	{
+		UI.OpenMarketPopup();
+		Transform menu = GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu");
+		Assert.Equal("Variety", menu.Find("ButtonNpc0/Text").GetComponent<Text>().text);
+		Assert.Equal("Gacha", menu.Find("ButtonNpc3/Text").GetComponent<Text>().text);
+		Assert.True(menu.Find("ButtonNpc3/ImageLock").gameObject.activeSelf);
+
+		menu.Find("ButtonNpc3").GetComponent<Button>().onClick.Invoke();
+		Assert.NotNull(GameObject.Find("PanelPopupShop"));
+		Assert.Null(Object.FindObjectOfType<PopupGachaShopControl>());
+
+		int nSent = m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count;
+		menu.Find("ButtonNpc0").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupVarietyShop") != null, 200));
+		Assert.Null(GameObject.Find("PanelPopupShop"));
+		Assert.Equal(nSent + 1, m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count);
+		GameObject.Find("PanelPopupVarietyShop").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
+
+	// Job 132: the settings popup's coupon link opens the coupon popup; an empty code is refused there, a typed one
+	// goes to the server and the popup closes.
+	[Fact]
+	public void ACouponCodeIsSentAndAnEmptyOneIsNot()
+	{
+		UI.OpenConfigPopup();
+		Transform config = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
+		config.Find("MenuList/Menu0").GetComponent<Toggle>().isOn = true;
+		config.Find("Display0/Links/ButtonCoupon").GetComponent<Button>().onClick.Invoke();
+		Transform coupon = GameObject.Find("Canvas2").transform.Find("PanelCoupon");
+		Assert.True(coupon.gameObject.activeSelf);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupConfig") == null, 10));
+
+		coupon.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+		Assert.True(coupon.gameObject.activeSelf);
+
+		coupon.Find("PopupBackground/ImageBg/ImageInput").GetComponent<InputField>().text = "GIFT-2026";
+		coupon.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+		Assert.False(coupon.gameObject.activeSelf);
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("CouponUse"), 100));
+		Assert.Equal(1, m_town.Servers.Game.Received.FindAll(c => c == "CouponUse").Count);
+	}
+
+	// Job 128: on the gacha popup's warehouse tab, with withdrawing on touch, a touched item goes to the bag; arranging
+	// packs what is left to the front.
+	[Fact]
+	public void TheGachaWarehouseHandsOutAnItemAndArrangesTheRest()
+	{
+		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 0, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 21001, Owned = true }, Count = 4 });
+		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 5, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 2 });
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
+		PlayerPrefs.SetInt("UserPickWarehouseAuto", 1);
+		UI.OpenGachaMarketPopup();
+		Transform bg = GameObject.Find("PanelPopupGachaShop").transform.Find("PopupBackground");
+		try
+		{
+			bg.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform warehouse = bg.Find("Displays/Display1/ImageLeftBg");
+			warehouse.Find("ImageWarehouse/List/Grid0/WarehouseItem000").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => Hero.GetInventorySlot(83) != null, 200));
+			Assert.Contains("PickWarehouseWithdrawItem", m_town.Servers.Game.Received);
+			Assert.Equal(4, Hero.GetInventorySlot(83).Count);
+			Assert.DoesNotContain(Hero.PickProductList, a => a.SlotNo == 0);
+
+			warehouse.Find("ButtonArrange").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.PickProductList.Exists(a => a.SlotNo == 0), 200));
+			Assert.Contains("ArrangePickWarehouse", m_town.Servers.Game.Received);
+			Assert.Equal(1, Assert.Single(Hero.PickProductList).SlotItemId);
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.PickProductList.Clear();
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
+		}
+	}
 }
