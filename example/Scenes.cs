@@ -84,6 +84,10 @@ public static class Scenes
 		RegisterView<AbyssTowerView>("AbyssTower_Floor_02");
 		RegisterView<ActualTrainingView>("ActualTraining");
 		RegisterView<GouthanMineView>("Madrigal");
+		RegisterView<AnkouTombView>("AnkouTomb");
+		RegisterView<AnkouTombView>("AnkouTomb_01");
+		RegisterView<BossAnnihilationView>("BossAnnihilation");
+		RegisterView<TradeShipView>("TradeShip");
 
 
 		// Party dungeons, PvP and the guild dungeon.

@@ -284,4 +284,66 @@ public class DungeonTests
 			Hero.MainQuest = quest;
 		}
 	}
+
+	// A flight mission taken from the training popup's timed page (its card, then its enter popup's button) by a hero
+	// past the missions' main quest and with a mount, while the mission's first schedule is open (the mission notice
+	// admits it); the scene loads and its controller sends its own enter command; the leave button goes back.
+	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave) where T : InGameController
+	{
+		MainQuest quest = Hero.MainQuest;
+		MountTier mountTier = new MountTier(0, "", "A01_TXT_083", 0, 0, 0, 0, 0, 0, 0, 0, 0, false);
+		Hero.MainQuest = new MainQuest(2, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
+			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		if (Hero.MountTier == null)
+			Config.instance.MountTierList.Add(mountTier);
+		try
+		{
+			Assert.True(Until(() => mission.IsEnterAdmitted, 100));
+			UI.OpenTrainingPopup(2);
+			Until(() => false, 3);
+			Touch(Find("Grid0/" + sCard).Find("ImagePrev"));
+			Assert.True(Sent(sInfo));
+			// The enter popup opens at the touch; the info reply fills it (the recommended power) and wires its button.
+			Transform enter = Shown("EnterPopup");
+			Assert.True(Until(() => !string.IsNullOrEmpty(enter.Find("Display0/TextList/TextPower/Text1").GetComponent<Text>().text), 100));
+			Touch(enter.Find("Button"));
+
+			Assert.True(InInstance<T>(sScene));
+			Assert.True(Sent(sEnter));
+			Assert.Null(Find("PanelPopupTraining"));
+
+			Touch(Find("ButtonOut"));
+			Assert.True(Sent(sLeave));
+			Assert.True(BackInTown());
+		}
+		finally
+		{
+			Hero.MainQuest = quest;
+			Config.instance.MountTierList.Remove(mountTier);
+		}
+	}
+
+	// Job 82: the Ankou Tomb open now is entered, and left by giving it up.
+	[Fact]
+	public void Job82_TheAnkouTombIsEnteredAndAbandoned()
+	{
+		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon");
+		Clean("AnkouTomb", "DungeonUI");
+	}
+
+	// Job 83: the Boss Annihilation open now is entered and left.
+	[Fact]
+	public void Job83_TheBossAnnihilationIsEnteredAndLeft()
+	{
+		FlightMission<BossAnnihilationController>(Config.instance.BossAnnihilation, "BossAnnihilation", "BossAnnihilationInfo", "BossAnnihilation", "BossAnnihilationEnter", "BossAnnihilationExit");
+		Clean("BossAnnihilation", "DungeonUI");
+	}
+
+	// Job 84: the Trade Ship open now is entered, and left by giving it up before it sails.
+	[Fact]
+	public void Job84_TheTradeShipIsEnteredAndAbandoned()
+	{
+		FlightMission<TradeShipController>(Config.instance.TradeShip, "TradeShip", "TradeShipInfo", "TradeShip", "TradeShipEnter", "TradeShipAbandon");
+		Clean("TradeShip", "DungeonUI");
+	}
 }
