@@ -87,7 +87,12 @@ public static class Scenes
 		RegisterView<AnkouTombView>("AnkouTomb");
 		RegisterView<AnkouTombView>("AnkouTomb_01");
 		RegisterView<BossAnnihilationView>("BossAnnihilation");
-		RegisterView<TradeShipView>("TradeShip");
+		// The ship's obstacles, which its steps clear (TradeShipController finds them by the game data's ids).
+		RegisterView<TradeShipView>("TradeShip", null, () =>
+		{
+			foreach (TradeShipObstacle obstacle in Config.instance.TradeShip.TradeShipObstacleList)
+				new GameObject("Obstacle_" + obstacle.ObstacleId.ToString("00#")).transform.position = new Vector3(obstacle.XPosition, obstacle.YPosition, obstacle.ZPosition);
+		});
 
 
 		// Party dungeons, PvP and the guild dungeon.
