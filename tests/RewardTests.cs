@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 133-144: rewards, events and promotions, claimed from the town against the stand-ins.
@@ -149,5 +150,31 @@ public class RewardTests
 		Assert.True(m_town.RunUntil(() => Config.instance.HeroLevelRewardList[0].ReceivedRewardNo == 1, 100));
 		Assert.Equal(1100, Config.instance.SelectedPlayCharacter.OwnGold);
 		Assert.Equal(15, Config.instance.SelectedPlayCharacter.MagicPowder);
+	}
+
+	// Job 142: on the new-server popup's super cashback event, the hero ranked first in the last final draw claims the
+	// cashback bonus with the claim button, offered while the bonus is not yet received.
+	[Fact]
+	public void TheSuperCashbackBonusIsClaimedFromTheNewServerPopup()
+	{
+		SuperCashbackEventEntry entry = Config.instance.SuperCashbackEvent.SuperCashbackEventEntryList.Find(a => a.EntryId == 2);
+		UI.OpenNewServerPopup();
+		Transform popup = GameObject.Find("PanelPopupNewServer").transform;
+		try
+		{
+			popup.Find("PopupBackground/NewServer_Display/EventList/Contents/Toggle4").GetComponent<Toggle>().isOn = true;
+			Button claim = null;
+			Assert.True(m_town.RunUntil(() => (claim = popup.Find("PopupBackground/NewServer_Display/RewardList/Contents/ScrollPanel/Event4/Background/Bottom/Button").GetComponent<Button>()).interactable, 100));
+			claim.onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => entry.IsRewarded, 100));
+			Assert.Contains("SuperCashbackEventRewardReceive", m_town.Servers.Game.Received);
+			Assert.Equal(150, Config.instance.SelectedPlayCharacter.Dia);
+			Assert.True(m_town.RunUntil(() => !claim.interactable, 100));
+		}
+		finally
+		{
+			entry.IsRewarded = false;
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 }
