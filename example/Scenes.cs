@@ -102,19 +102,28 @@ public static class Scenes
 			foreach (string sName in new[] { "tr_FX_heneycomb_01_wide", "Noway_00", "Noway_01", "Noway_02", "Noway_03", "Noway_05" })
 				new GameObject(sName);
 		});
-		// The secret chamber's floors (rooms), each with its five portals (PlayerControl reads the number after ':').
-		System.Action portals = () =>
+		// The secret chamber's floors (its rooms), with the portals of the floor's data where they stand (PlayerControl
+		// reads the number after ':'); the green and red ones are their open and closed looks, which the code moves in place.
+		System.Func<int, System.Action> portals = nFloor => () =>
 		{
-			for (int i = 0; i < 5; i++)
+			SecretChamberFloor floor = Config.instance.SecretChamber.SecretChamberFloorList.Find(f => f.Floor == nFloor);
+			for (int i = 0; floor != null && i < floor.SecretChamberFloorPortalList.Count; i++)
+			{
+				SecretChamberFloorPortal portal = floor.SecretChamberFloorPortalList[i];
 				foreach (string sName in new[] { "tr_portal_01:0", "tr_portal_01_Green:0", "tr_portal_01_Red:0" })
-					new GameObject(sName + i) { tag = "Portal" }.AddComponent<BoxCollider>().isTrigger = true;
+				{
+					GameObject go = new GameObject(sName + i) { tag = "Portal" };
+					go.transform.position = new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition);
+					go.AddComponent<BoxCollider>().isTrigger = true;
+				}
+			}
 		};
-		RegisterView<SecretDarknessView>("SecretChamber1", null, portals);
-		RegisterView<SecretIceView>("SecretChamber2", null, portals);
-		RegisterView<SecretLavaView>("SecretChamber3", null, portals);
-		RegisterView<SecretLightView>("SecretChamber4", null, portals);
-		RegisterView<SecretPoisonView>("SecretChamber5", null, portals);
-		RegisterView<SecretHiddenView>("SecretChamber6", null, portals);
+		RegisterView<SecretDarknessView>("SecretChamber1", null, portals(1));
+		RegisterView<SecretIceView>("SecretChamber2", null, portals(2));
+		RegisterView<SecretLavaView>("SecretChamber3", null, portals(3));
+		RegisterView<SecretLightView>("SecretChamber4", null, portals(4));
+		RegisterView<SecretPoisonView>("SecretChamber5", null, portals(5));
+		RegisterView<SecretHiddenView>("SecretChamber6", null, portals(6));
 		RegisterView<SkyDungeonView>("SkyDungeon");
 		RegisterView<ArenaView>("Arena");
 		RegisterView<TournamentArenaTrialView>("TournamentArenaTrial");

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -185,9 +184,9 @@ public class PartyDungeonTests
 		}
 	}
 
-	// Job 90: the Secret Chamber card lists the parties; the hero's new party starts the first floor, whose scene sends
-	// its start; touching a portal enters the floor it leads to, whose room sends its portal exit and shows its monster;
-	// abandoning there returns to town.
+	// Job 90: the Secret Chamber card lists the parties; the hero's new party starts the first floor, whose room sends
+	// its start and its portal exit; at the play start its portals open, and walking into one enters the floor it leads
+	// to, whose room sends its portal exit and shows its monster; abandoning there returns to town.
 	[Fact]
 	public void TheSecretChambersPortalLeadsToTheNextRoomAndAbandoningReturnsToTown()
 	{
@@ -203,11 +202,13 @@ public class PartyDungeonTests
 			Assert.True(m_town.RunUntil(() => SecretChamberController.Inst != null && Sent("SecretChamberStart"), 600));
 			Assert.Equal("SecretChamber1", SceneManager.GetActiveScene().name);
 
+			// The room's portal exit shows its portals closed (the second leads back down), the play start opens them all.
+			Assert.True(m_town.RunUntil(() => GameObject.Find("tr_portal_01:01").transform.position.x == 100, 100));
 			m_town.Servers.Game.Push("SecretChamberPlayStart");
-			Assert.True(m_town.RunUntil(() => GameObject.Find("tr_portal_01:01").transform.position.x == 6, 100));
+			Assert.True(m_town.RunUntil(() => GameObject.Find("tr_portal_01:01").transform.position.x == 6
+				&& GameObject.Find("tr_portal_01_Red:01").transform.position.x == 100, 100));
 
-			typeof(PlayerControl).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic)
-				.Invoke(InGameController.Inst.FindPlayer().playerControl, new object[] { GameObject.Find("tr_portal_01:01").GetComponent<Collider>() });
+			InGameController.Inst.FindPlayer().transform.position = GameObject.Find("tr_portal_01:01").transform.position;
 			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "SecretChamber2" && SecretChamberController.Inst is SecretIceController
 				&& SecretChamberController.Inst.MonstersCount() == 1, 600));
 			Assert.True(Sent("SecretChamberPortalEnter"));
