@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 133-144: rewards, events and promotions, claimed from the town against the stand-ins.
@@ -131,14 +133,33 @@ public class RewardTests
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("FyberOfferWall"), 10));
 	}
 
-	// Job 141: entering the town on a server opened days ago activates the new-server event and shows its button.
+	// Job 141: entering the town on a server opened days ago activates the new-server event (day 1's reward comes with
+	// it) and shows its button; its popup shows the seven days' rewards with today (day 2) claimable, and claiming it
+	// marks the day received.
 	[Fact]
 	public void EnteringTheTownOfANewServerActivatesItsSevenDayEvent()
 	{
+		Assert.True(m_town.RunUntil(() => Config.instance.NewServerEvent.NewServerEventEndDate.Year == 2026, 100));
 		Assert.Contains("NewServerEventActivate", m_town.Servers.Game.Received);
-		Assert.Equal(new System.DateTime(2026, 12, 13), Config.instance.NewServerEvent.NewServerEventStartDate);
-		Assert.Equal(new System.DateTime(2026, 12, 19), Config.instance.NewServerEvent.NewServerEventEndDate);
+		Assert.Equal(new System.DateTime(2026, 12, 12), Config.instance.NewServerEvent.NewServerEventStartDate);
+		Assert.Equal(new System.DateTime(2026, 12, 18), Config.instance.NewServerEvent.NewServerEventEndDate);
 		Assert.True(GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuNewServerEvent").gameObject.activeSelf);
+
+		// The popup prefab's seven day slots (prefabs are not written).
+		Config.instance.LoadBundleAsset<GameObject>("gui_newserver", "PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2/RewardPanel").GetChild(6);
+		UI.OpenNewServerEventPopup();
+		Transform display = GameObject.Find("PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2");
+		Transform days = display.Find("RewardPanel");
+		Assert.Equal(new[] { "1", "20", "3", "40", "5", "60", "7" }, days.Cast<Transform>().Select(a => a.Find("TextCount").GetComponent<Text>().text));
+		Assert.Equal(new[] { false, true, false, false, false, false, false }, days.Cast<Transform>().Select(a => a.GetComponent<Button>().interactable));
+		Assert.True(days.GetChild(0).Find("Check1").gameObject.activeSelf);
+
+		days.GetChild(1).GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => Config.instance.NewServerEvent.NewServerEventRewardReceiveDays.Contains(2), 100));
+		Assert.Contains("NewServerEventRewardReceive", m_town.Servers.Game.Received);
+		Assert.False(days.GetChild(1).GetComponent<Button>().interactable);
+		Assert.True(days.GetChild(1).Find("Check1").gameObject.activeSelf);
+		display.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
 	// Job 134: a hero-level reward is claimed; its gold and magic powder totals come from the reply.
