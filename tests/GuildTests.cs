@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -120,12 +121,14 @@ public class GuildTests
 		}
 	}
 
-	// Job 113: the member list tab of the guild management page fills the hero's guild with the server's members.
+	// Job 113: the member list tab of the guild management page fills the hero's guild with the server's members; the
+	// master picks a member, assigns a grade from the grade menu (the member's grade first, the others after) and
+	// the member takes it once the server accepts.
 	[Fact]
-	public void TheMemberListTabLoadsTheGuildsMembers()
+	public void TheMasterLoadsTheMembersAndChangesAMembersGrade()
 	{
 		Guild guild = Hero.Guild;
-		Hero.Guild = new Guild("g3") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		Hero.Guild = new Guild("g3") { Name = "Knights", MasterId = 1, GuildMemberGrade = 1 };
 		UI.OpenGuildPopup();
 		try
 		{
@@ -134,7 +137,23 @@ public class GuildTests
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildMemberList.Count == 2, 200));
 			Assert.Contains("GuildRequestGuildMemberList", m_town.Servers.Game.Received);
-			Assert.Equal("Page", Hero.Guild.GuildMemberList[1].Name);
+			GuildMember member = Hero.Guild.GuildMemberList[1];
+			Assert.Equal("Page", member.Name);
+
+			Transform cards = (Transform)typeof(PopupGuildManagementControl).GetField("m_trnfGuildMemberContent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.True(m_town.RunUntil(() => cards.Find("9") != null, 100));
+			m_town.RunUntil(() => false, 3);
+			cards.Find("9").GetComponent<Button>().OnPointerClick(null);
+			// The member menu opens on the picked card (under the list's content).
+			cards.Find("ImageMenuBg/ButtonAssign").GetComponent<Button>().onClick.Invoke();
+			Transform popup = Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupMemberManagement/PopupBackground");
+			Transform grades = popup.Find("Display/Position");
+			Assert.Equal(new[] { "Member", "Master", "Officer" }, grades.Cast<Transform>().Select(a => a.Find("Text").GetComponent<Text>().text));
+			grades.GetChild(2).GetComponent<Button>().onClick.Invoke();
+			popup.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => member.Grade == 2, 200));
+			Assert.Contains("GuildChangeMemberGrade", m_town.Servers.Game.Received);
 		}
 		finally
 		{
