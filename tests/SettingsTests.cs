@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -66,5 +67,28 @@ public class SettingsTests
 	{
 		UI.ShowAchievement();
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("ShowAchievement"), 10));
+	}
+
+	// Job 146: a shortage (here too little magic powder, as the skill level-up finds it) opens the get-way guide with
+	// its ways; a locked way is told in a toast, an open way leads to its screen (the bag, to disassemble) and closes
+	// the guide.
+	[Fact]
+	public void TheGetWayGuideListsItsWaysAndLeadsToAnOpenOne()
+	{
+		UI.OpenGetWayPopup(ShortageItem.MagicPowder);
+		Transform ways = GameObject.Find("PanelPopupGetWay").transform.Find("PopupBackground/ScrollRect/Viewport/Content");
+		Assert.Equal(new[] { Config.instance.Dic["A26_BTN_004"], Config.instance.Dic["A26_BTN_006"] },
+			ways.Cast<Transform>().Where(a => a.gameObject.activeSelf).Select(a => a.Find("Text").GetComponent<Text>().text));
+
+		ways.GetChild(1).GetComponent<Button>().onClick.Invoke();
+		string sLocked = string.Format(Config.instance.Dic["A02_TXT_097"], "Menu 22");
+		Assert.True(m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sLocked), 100));
+		Assert.NotNull(GameObject.Find("PanelPopupGetWay"));
+
+		ways.GetChild(0).GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupGetWay") == null, 10));
+		Transform character = GameObject.Find("PanelPopupCharacter").transform;
+		character.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupCharacter") == null, 10));
 	}
 }
