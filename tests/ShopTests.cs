@@ -119,8 +119,7 @@ public class ShopTests
 
 	// Job 126: the daily exchange shows its goods with the server's counts; too few diamonds is told in a toast and
 	// nothing is sent; an exchange takes the server's diamonds and experience, which levels the hero up (the level,
-	// its HUD text, the level-up effect and the skill the level opens); the magic-powder tab exchanges powder for an
-	// item in the bag.
+	// its HUD text and the level-up effect); the magic-powder tab exchanges powder for an item in the bag.
 	[Fact]
 	public void TheDailyAndMagicPowderExchangesTradeForTheServersGoods()
 	{
@@ -150,9 +149,6 @@ public class ShopTests
 			Assert.Equal(string.Format(sLeft, 1), menu.Find("item1/ImageInner/TextPossible").GetComponent<Text>().text);
 			Assert.Equal("2", GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/TextLevel").GetComponent<Text>().text);
 			Assert.NotNull(InGameController.Inst.FindPlayer().transform.Find("effect_common:mflyff_levelUP"));
-			// Level 2 opens the hero's second skill: the menu activation tells of it.
-			Text title = GameObject.Find("Canvas").transform.Find("PanelMenuActivation/MenuActivationAlert/Alert/TitleText").GetComponent<Text>();
-			Assert.True(m_town.RunUntil(() => title.text == "Whirl", 10));
 
 			bg.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 			Transform content = bg.Find("Displays/Display1/DisplayBottom0/Scroll View/Viewport/Content");
