@@ -14,9 +14,9 @@ public static class Animations
 		{
 			int nId = nCharacterId;
 			string sController = "Animation/" + nId + "/HeroController_Default";
-			EngineHost.RegisterAsset(sController, o => Hero((RuntimeAnimatorController)o, nId));
-			EngineHost.RegisterAsset("Avatar/Player0" + nId, o => Carry((GameObject)o, Resources.Load<RuntimeAnimatorController>(sController)));
-			EngineHost.RegisterAsset("Avatar/Player1" + nId, o => Carry((GameObject)o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<RuntimeAnimatorController>(sController, o => Hero(o, nId));
+			EngineHost.RegisterAsset<GameObject>("Avatar/Player0" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<GameObject>("Avatar/Player1" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
 		}
 
 		// The monsters (bundle "monster", "mon_<character>"): a "Mob" that targeting finds, playing the monster controller.
@@ -24,9 +24,8 @@ public static class Animations
 		for (int i = 0; i < 4; i++)
 			monster.AddState("attack" + i, "attack" + (i + 1), "attack", Clip(1f, "AttackEvent", 0.5f, 0), typeof(CMonsterAttackState));
 		monster.AddState("skill1", "skill1", "attack", Clip(1.5f, "SkillEffectEvent", 0.7f, 0), typeof(CMonsterSkillState));
-		EngineHost.RegisterAsset("mon_", o =>
+		EngineHost.RegisterAsset<GameObject>("monster:mon_", go =>
 		{
-			GameObject go = (GameObject)o;
 			go.tag = "Mob";
 			go.layer = LayerMask.NameToLayer("Mob");
 			go.AddComponent<CapsuleCollider>();

@@ -8,14 +8,15 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name, Type type) { return Resources.Placeholder("bundle:" + this.name + "/", name, type); }
+		public Object LoadAsset(string name, Type type) { return Resources.Placeholder("bundle:" + this.name + "/" + name, Bundle + ":" + name, type); }
+		string Bundle { get { return name.Substring(name.LastIndexOf('/') + 1); } }
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
 		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_asset = LoadAsset(name, type), m_done = true }; }
 		public bool Contains(string name) { return true; }
 		public T[] LoadAllAssets<T>() where T : Object
 		{
-			string bundle = name.Substring(name.LastIndexOf('/') + 1) + ":";
+			string bundle = Bundle + ":";
 			return EngineHost.Assets.Where(a => a.StartsWith(bundle)).Select(a => LoadAsset<T>(a.Substring(bundle.Length))).ToArray();
 		}
 		public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return new AssetBundleRequest { m_all = LoadAllAssets<T>(), m_done = true }; }

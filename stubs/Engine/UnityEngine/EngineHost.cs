@@ -2,8 +2,8 @@
 // Host API (for example/ and tests):
 //   EngineHost.RegisterScene(name, build)  - a scene: build() makes its root objects (Awake runs after it returns)
 //   EngineHost.SetBuildScenes(names...)    - the build list (index -> scene name) for LoadScene(int)
-//   EngineHost.RegisterAsset(path, fill)   - an asset that is not written either: fill(o) gives the blank placeholder of
-//                                            a path that starts with path (a bundle asset's path is its name) what the code relies on
+//   EngineHost.RegisterAsset<T>(path, fill) - an asset that is not written either: fill gives the blank placeholder of
+//                                            type T whose path starts with path (a bundle's asset: bundle:asset) what the code relies on
 //   EngineHost.RunFrame() / RunFrames(n)   - one frame / up to n frames, stopping when Application.Quit was called
 //   EngineHost.QuitRequested, Exceptions   - Application.Quit seen; exceptions thrown by scripts (also logged)
 //   EngineHost.Reset()                     - unloads everything and sets time back to 0 (between tests)
@@ -36,8 +36,8 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { s_builders[name] = build; }
 		public static void SetBuildScenes(params string[] names) { s_buildScenes.Clear(); s_buildScenes.AddRange(names); }
-		static readonly Dictionary<string, Action<Object>> s_assets = new Dictionary<string, Action<Object>>();
-		public static void RegisterAsset(string path, Action<Object> fill) { s_assets[path] = fill; }
+		static readonly List<KeyValuePair<string, Action<Object>>> s_assets = new List<KeyValuePair<string, Action<Object>>>();
+		public static void RegisterAsset<T>(string path, Action<T> fill) where T : Object { s_assets.Add(new KeyValuePair<string, Action<Object>>(path, o => { if (o is T) fill((T)o); })); }
 		internal static void FillAsset(string path, Object o) { foreach (var a in s_assets) if (path.StartsWith(a.Key)) a.Value(o); }
 		internal static bool HasScene(string name) { return s_builders.ContainsKey(name) || s_buildScenes.Contains(name); }
 		internal static string SceneName(int index) { return index >= 0 && index < s_buildScenes.Count ? s_buildScenes[index] : null; }

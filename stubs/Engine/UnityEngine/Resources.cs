@@ -28,7 +28,7 @@ namespace UnityEngine
 			key += "|" + type.FullName;
 			Object o;
 			if (s_assets.TryGetValue(key, out o) && o) return o;
-			string name = path.Substring(path.LastIndexOf('/') + 1);
+			string name = path.Substring(Math.Max(path.LastIndexOf('/'), path.LastIndexOf(':')) + 1);
 			if (type == typeof(GameObject)) o = GameObject.CreateAsset(name);
 			else if (typeof(Component).IsAssignableFrom(type)) o = GameObject.CreateAsset(name).GetComponent(type);
 			else { o = (Object)Activator.CreateInstance(type, true); o.name = name; }
