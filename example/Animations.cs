@@ -9,7 +9,8 @@ public static class Animations
 	public static void Register()
 	{
 		// Each hero's controller (Resources "Animation/<character>/HeroController_Default"), carried by its prefabs: the
-		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>".
+		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>"; the mount and
+		// collector controllers override it.
 		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
 		{
 			int nId = nCharacterId;
@@ -17,6 +18,7 @@ public static class Animations
 			EngineHost.RegisterAsset<RuntimeAnimatorController>(sController, o => Hero(o, nId));
 			EngineHost.RegisterAsset<GameObject>("Avatar/Player0" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
 			EngineHost.RegisterAsset<GameObject>("Avatar/Player1" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<AnimatorOverrideController>("Animation/" + nId + "/HeroController_", o => o.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController));
 		}
 
 		// The monsters (bundle "monster", "mon_<character>"): a "Mob" that targeting finds, playing the monster controller.

@@ -51,7 +51,13 @@ namespace UnityEngine
 
 		List<RuntimeAnimatorController.State> States
 		{
-			get { return runtimeAnimatorController != null ? runtimeAnimatorController.m_states : new List<RuntimeAnimatorController.State>(); }
+			get
+			{
+				// An override controller plays its base controller's states.
+				RuntimeAnimatorController controller = runtimeAnimatorController is AnimatorOverrideController
+					? ((AnimatorOverrideController)runtimeAnimatorController).runtimeAnimatorController : runtimeAnimatorController;
+				return controller != null ? controller.m_states : new List<RuntimeAnimatorController.State>();
+			}
 		}
 
 		AnimatorStateInfo Info(RuntimeAnimatorController.State state)
@@ -131,7 +137,10 @@ namespace UnityEngine
 		public float normalizedTime { get { return m_normalizedTime; } }
 	}
 
-	public class AnimatorOverrideController : RuntimeAnimatorController { }
+	public class AnimatorOverrideController : RuntimeAnimatorController
+	{
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+	}
 	public class Avatar : Object { }
 	public class AnimatorControllerParameter
 	{
