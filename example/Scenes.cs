@@ -85,6 +85,14 @@ public static class Scenes
 		}
 
 		// Solo instances.
+		RegisterView<Dungeon>("StoryDungeon_02_01", "Stage");
+		RegisterView<Dungeon>("StoryDungeon_02_02", "Stage");
+		RegisterView<ExpDungeonView>("a01_pvp_01");
+		RegisterView<GoldDungeonView>("GoldDungeon", null, () => new GameObject("01_Gd_3"));
+		RegisterView<AbyssTowerView>("AbyssTower_Floor_01");
+		RegisterView<AbyssTowerView>("AbyssTower_Floor_02");
+		RegisterView<ActualTrainingView>("ActualTraining");
+		RegisterView<GouthanMineView>("Madrigal");
 
 
 		// Party dungeons, PvP and the guild dungeon.

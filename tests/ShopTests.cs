@@ -166,4 +166,81 @@ public class ShopTests
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 91);
 		}
 	}
+
+	// Job 127: the gacha shop lists its draws; with too few diamonds a single draw opens the get-way popup and sends
+	// nothing; a single draw takes the server's diamonds and puts the drawn item in the pick warehouse and on the
+	// card; the result box's ten draw puts ten more there.
+	[Fact]
+	public void GachaSingleAndTenDrawsFillThePickWarehouse()
+	{
+		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
+		Hero.SetDia(50);
+		UI.OpenGachaMarketPopup();
+		m_town.RunUntil(() => false, 3);
+		Transform bg = GameObject.Find("PanelPopupGachaShop").transform;
+		Transform rows = bg.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
+		try
+		{
+			Assert.Equal(new[] { "item1", "item8" }, rows.Cast<Transform>().Select(a => a.name));
+			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
+			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.NotNull(GameObject.Find("PanelPopupGetWay"));
+			GameObject.Find("PanelPopupGetWay").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain("PickProduct", m_town.Servers.Game.Received.Skip(nReceived));
+
+			Hero.SetDia(1000);
+			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
+			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickProduct", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 900 && Hero.PickProductList.Exists(a => a.SlotNo == 10 && a.SlotItemId == 21001), 200));
+			Transform box = GameObject.Find("Gacha_PopupItemBox").transform;
+			Assert.Equal(Config.instance.ItemList.Find(a => a.ItemId == 21001).Name, box.Find("ImageItem/Item/Text2").GetComponent<Text>().text);
+
+			box.Find("Buttons/Button10").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickTenProduct", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 0 && Hero.PickProductList.Count(a => a.SlotNo > 10 && a.SlotNo <= 20) == 10, 200));
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.SetDia(nDia);
+			Hero.PickProductList.RemoveAll(a => a.SlotNo >= 10 && a.SlotNo <= 20);
+		}
+	}
+
+	// Job 129: the pick-point exchange tab asks for this period's exchange counts when it opens; a product at its limit
+	// is refused on the spot, and buying another adds to its count within the period.
+	[Fact]
+	public void ThePickPointTabKnowsItsCountsAndRefusesAProductAtItsLimit()
+	{
+		PickPointExchangeProduct full = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 801);
+		PickPointExchangeProduct other = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 802);
+		int nPickPoint = Hero.PickPoint;
+		Hero.PickPoint = 100;
+		UI.OpenGachaMarketPopup();
+		PopupGachaShopControl popup = Object.FindObjectOfType<PopupGachaShopControl>();
+		try
+		{
+			// The bottom tab of the pick-point exchange (its toggle is wired to the popup in the prefab).
+			Toggle tab = popup.transform.Find("PopupBackground/Displays/Display2/Toggles/Toggle0").GetComponent<Toggle>();
+			tab.isOn = true;
+			popup.OnShopDisplay1ToggleValueChange(tab);
+			Assert.True(m_town.RunUntil(() => full.ExchangedCount == 1 && other.ExchangedCount == 1, 200));
+			Assert.Contains("PickPointExchangeProductBuyCountList", m_town.Servers.Game.Received);
+			Transform items = popup.transform.Find("PopupBackground/Displays/Display2/DisplayBottom0/Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => items.Find("item802") != null, 100));
+
+			items.Find("item801/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain("PickPointExchangeProductBuy", m_town.Servers.Game.Received);
+			items.Find("item802/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => other.ExchangedCount == 2, 200));
+			Assert.Equal(1, full.ExchangedCount);
+			Assert.Equal(90, Hero.PickPoint);
+		}
+		finally
+		{
+			Hero.PickPoint = nPickPoint;
+			UI.OnCloseGachaMarketPopup();
+		}
+	}
 }

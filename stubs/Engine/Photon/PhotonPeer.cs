@@ -1,6 +1,7 @@
 // Stands in for the Photon client library (ExitGames.Client.Photon): PhotonPeer, the client's connection to the game
 // server. TCP to "host:port"; a reader thread queues what arrives and Service() dispatches it to the listener on the
-// calling thread, after sending the queued requests. Frames are PhotonWire's.
+// calling thread, after sending the queued requests. Frames are PhotonWire's. An unpaced frame waits a little for
+// what requests sent within the last second bring back (WaitForReplies), as it does for HTTP in flight.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -12,6 +13,9 @@ namespace ExitGames.Client.Photon
 	public class PhotonPeer
 	{
 		const long PingIntervalMs = 1000;
+		static readonly object s_signal = new object();
+		static readonly Stopwatch s_time = Stopwatch.StartNew();
+		static long s_lastSent = -1, s_lastArrived = -1;
 
 		readonly IPhotonPeerListener m_listener;
 		readonly Queue<object> m_incoming = new Queue<object>();
@@ -90,6 +94,14 @@ namespace ExitGames.Client.Photon
 		void Enqueue(object item, TcpClient from)
 		{
 			lock (m_incoming) if (from == m_client) m_incoming.Enqueue(item);
+			lock (s_signal) { s_lastArrived = s_time.ElapsedMilliseconds; Monitor.PulseAll(s_signal); }
+		}
+
+		// Waits up to ms for something to arrive while a request sent within the last second has had no answer yet.
+		internal static void WaitForReplies(int ms)
+		{
+			lock (s_signal)
+				if (s_lastSent > s_lastArrived && s_time.ElapsedMilliseconds - s_lastSent < 1000) Monitor.Wait(s_signal, ms);
 		}
 
 		// Queues an operation for the next Service(); false when not connected.
@@ -135,6 +147,7 @@ namespace ExitGames.Client.Photon
 						OperationRequest request;
 						lock (m_outgoing) { if (m_outgoing.Count == 0) break; request = (OperationRequest)m_outgoing.Dequeue(); }
 						PhotonWire.Write(stream, PhotonWire.Request, request);
+						lock (s_signal) s_lastSent = s_time.ElapsedMilliseconds;
 					}
 				}
 			}
