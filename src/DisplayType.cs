@@ -1,6 +1,7 @@
 /// <summary>
-/// Display type values, as the game code names them: the ranking popup's boards are its Toggle0 to Toggle4
-/// (Toggle0 is the battle power board), the pet popup's displays its Toggle0 and Toggle1.
+/// The ranking popup's tabs, the index of their toggles (Toggle0 battle power, as EntryAction's comment says;
+/// Toggle3 the field of honor, DirectGoFieldOfHonorRanking), the others in the order the popup lists them.
+/// The pet popup's tabs are its own nested DisplayType.
 /// </summary>
 public enum DisplayType
 {
@@ -9,6 +10,4 @@ public enum DisplayType
     Gold = 2,
     FieldOfHonor = 3,
     AbyssTower = 4,
-    Pet = 0,
-    Bead = 1,
 }
