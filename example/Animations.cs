@@ -9,14 +9,16 @@ public static class Animations
 	public static void Register()
 	{
 		// Each hero's controller (Resources "Animation/<character>/HeroController_Default"), carried by its prefabs: the
-		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>".
+		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>"; the mount and
+		// collector controllers override it.
 		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
 		{
 			int nId = nCharacterId;
 			string sController = "Animation/" + nId + "/HeroController_Default";
-			EngineHost.RegisterAsset(sController, o => Hero((RuntimeAnimatorController)o, nId));
-			EngineHost.RegisterAsset("Avatar/Player0" + nId, o => Carry((GameObject)o, Resources.Load<RuntimeAnimatorController>(sController)));
-			EngineHost.RegisterAsset("Avatar/Player1" + nId, o => Carry((GameObject)o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<RuntimeAnimatorController>(sController, o => Hero(o, nId));
+			EngineHost.RegisterAsset<GameObject>("Avatar/Player0" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<GameObject>("Avatar/Player1" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<AnimatorOverrideController>("Animation/" + nId + "/HeroController_", o => o.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController));
 		}
 
 		// The monsters (bundle "monster", "mon_<character>"): a "Mob" that targeting finds, playing the monster controller.
@@ -24,12 +26,8 @@ public static class Animations
 		for (int i = 0; i < 4; i++)
 			monster.AddState("attack" + i, "attack" + (i + 1), "attack", Clip(1f, "AttackEvent", 0.5f, 0), typeof(CMonsterAttackState));
 		monster.AddState("skill1", "skill1", "attack", Clip(1.5f, "SkillEffectEvent", 0.7f, 0), typeof(CMonsterSkillState));
-		EngineHost.RegisterAsset("mon_", o =>
+		EngineHost.RegisterAsset<GameObject>("monster:mon_", go =>
 		{
-			// The monsters' portraits (bundle "gui_monsters") share the name.
-			GameObject go = o as GameObject;
-			if (go == null)
-				return;
 			go.tag = "Mob";
 			go.layer = LayerMask.NameToLayer("Mob");
 			go.AddComponent<CapsuleCollider>();
