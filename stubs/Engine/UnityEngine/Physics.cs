@@ -1,7 +1,10 @@
-// Stands in for the Unity engine: colliders, rigidbodies and Physics queries. No physics world is simulated,
-// so queries find no hit. Triggers: each fixed step, a script that takes trigger messages stands, at its object's
+// Stands in for the Unity engine: colliders, rigidbodies and Physics queries. No physics world is simulated:
+// rays find no hit; a sphere finds the enabled colliders of its layers whose object's position lies in it.
+// Triggers: each fixed step, a script that takes trigger messages stands, at its object's
 // position, for the body that its (blank) prefab carries; entering or leaving the bounds of an enabled trigger
 // collider sends it OnTriggerEnter / OnTriggerExit with that collider.
+using System.Linq;
+
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -40,7 +43,11 @@ namespace UnityEngine
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
+			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0
+				&& (c.transform.position - position).sqrMagnitude <= radius * radius).ToArray();
+		}
 
 		static readonly System.Collections.Generic.List<System.Tuple<MonoBehaviour, Collider>> s_inside = new System.Collections.Generic.List<System.Tuple<MonoBehaviour, Collider>>();
 		internal static void StepTriggers(System.Collections.Generic.List<MonoBehaviour> live)
