@@ -73,6 +73,7 @@ namespace UnityEngine
 		static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Action<Transform> place)
 		{
 			GameObject srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+			// Copying a path that Transform.Find made is a use of it: it joins the hierarchy first.
 			if ((object)srcGo != null) srcGo.transform.Attach();
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			if (srcGo == null)
