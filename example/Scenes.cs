@@ -56,6 +56,9 @@ public static class Scenes
 			canvas.Find("JoystickImg").gameObject.AddComponent<CJoyStick>();
 			canvas.Find("PanelChapterOpen").gameObject.AddComponent<ChapterOpenControl>();
 			canvas.Find("PanelMenuActivation").gameObject.SetActive(true);
+			canvas.Find("PanelMenuActivation/MenuActivationAlert").gameObject.SetActive(false);
+			canvas.Find("PanelSkill").gameObject.SetActive(false);
+			canvas.Find("PanelDeadPopup").gameObject.SetActive(false);
 			canvas.Find("PanelPopupCollection").gameObject.SetActive(true);
 			canvas.Find("PanelTouch").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
@@ -67,29 +70,100 @@ public static class Scenes
 		});
 		EngineHost.RegisterScene("Town", () =>
 		{
-			new GameObject("Portal").tag = "Portal";
+			BuildPortals(0);
+			new GameObject("PvpWinnerPlatform");
+			new GameObject("PvpWinnerPlatform_Guild");
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("Town").AddComponent<Town>();
 		});
 
-		// Regions.
-
+		// Regions: continents 1 to 10 (the continents that PlayerControl.MoveToPortal routes between).
+		for (int i = 1; i <= 10; i++)
+		{
+			int nContinentId = i;
+			RegisterView<Region>("Region_" + nContinentId.ToString("00"), null, () => BuildPortals(nContinentId));
+		}
 
 		// Solo instances.
+		RegisterView<Dungeon>("StoryDungeon_02_01", "Stage");
+		RegisterView<Dungeon>("StoryDungeon_02_02", "Stage");
+		RegisterView<ExpDungeonView>("a01_pvp_01");
+		RegisterView<GoldDungeonView>("GoldDungeon", null, () => new GameObject("01_Gd_3"));
+		RegisterView<AbyssTowerView>("AbyssTower_Floor_01");
+		RegisterView<AbyssTowerView>("AbyssTower_Floor_02");
+		RegisterView<ActualTrainingView>("ActualTraining");
+		RegisterView<GouthanMineView>("Madrigal");
+		RegisterView<AnkouTombView>("AnkouTomb");
+		RegisterView<AnkouTombView>("AnkouTomb_01");
+		RegisterView<BossAnnihilationView>("BossAnnihilation");
+		// The ship's obstacles, which its steps clear (TradeShipController finds them by the game data's ids).
+		RegisterView<TradeShipView>("TradeShip", null, () =>
+		{
+			foreach (TradeShipObstacle obstacle in Config.instance.TradeShip.TradeShipObstacleList)
+				new GameObject("Obstacle_" + obstacle.ObstacleId.ToString("00#")).transform.position = new Vector3(obstacle.XPosition, obstacle.YPosition, obstacle.ZPosition);
+		});
 
 
 		// Party dungeons, PvP and the guild dungeon.
-
-
+		RegisterView<CursedDockView>("CursedDock", null, () => new GameObject("CursedDockNpc").AddComponent<CCursedDockNpcControl>());
+		RegisterView<FallenCityView>("FallenCity", null, () =>
+		{
+			foreach (string sName in new[] { "tr_FX_heneycomb_01_wide", "Noway_00", "Noway_01", "Noway_02", "Noway_03", "Noway_05" })
+				new GameObject(sName);
+		});
+		// The secret chamber's floors (its rooms), with the portals of the floor's data where they stand (PlayerControl
+		// reads the number after ':'); the green and red ones are their open and closed looks, which the code moves in place.
+		System.Func<int, System.Action> portals = nFloor => () =>
+		{
+			SecretChamberFloor floor = Config.instance.SecretChamber.SecretChamberFloorList.Find(f => f.Floor == nFloor);
+			for (int i = 0; floor != null && i < floor.SecretChamberFloorPortalList.Count; i++)
+			{
+				SecretChamberFloorPortal portal = floor.SecretChamberFloorPortalList[i];
+				foreach (string sName in new[] { "tr_portal_01:0", "tr_portal_01_Green:0", "tr_portal_01_Red:0" })
+				{
+					GameObject go = new GameObject(sName + i) { tag = "Portal" };
+					go.transform.position = new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition);
+					go.AddComponent<BoxCollider>().isTrigger = true;
+				}
+			}
+		};
+		RegisterView<SecretDarknessView>("SecretChamber1", null, portals(1));
+		RegisterView<SecretIceView>("SecretChamber2", null, portals(2));
+		RegisterView<SecretLavaView>("SecretChamber3", null, portals(3));
+		RegisterView<SecretLightView>("SecretChamber4", null, portals(4));
+		RegisterView<SecretPoisonView>("SecretChamber5", null, portals(5));
+		RegisterView<SecretHiddenView>("SecretChamber6", null, portals(6));
+		RegisterView<SkyDungeonView>("SkyDungeon");
+		RegisterView<ArenaView>("Arena");
+		RegisterView<TournamentArenaTrialView>("TournamentArenaTrial");
+		RegisterView<TournamentArenaFinalView>("TournamentArenaFinal");
+		RegisterView<FieldOfHonorView>("FieldOfHonor");
+		RegisterView<TeamBattlefieldView>("TeamBattlefield");
+		RegisterView<GuildBattlefieldView>("GuildBattlefield");
+		RegisterView<GuildDungeonView>("GuildDungeon");
 	}
 
-	// A field or instance scene: its main camera and the root that carries the scene's view.
-	static void RegisterView<T>(string sScene, string sRoot = null) where T : Component
+	// A field or instance scene: its main camera, the root that carries the scene's view
+	// and the objects that the code finds there (built by objects).
+	static void RegisterView<T>(string sScene, string sRoot = null, System.Action objects = null) where T : Component
 	{
 		EngineHost.RegisterScene(sScene, () =>
 		{
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			if (objects != null)
+				objects();
 			new GameObject(sRoot ?? typeof(T).Name).AddComponent<T>();
 		});
+	}
+
+	// A continent's portals from the game data: trigger colliders tagged "Portal", named "Portal:<id>", where the portal stands.
+	static void BuildPortals(int nContinentId)
+	{
+		foreach (Portal portal in Config.instance.ContinentList.Find(c => c.ContinentId == nContinentId).PortalList)
+		{
+			GameObject go = new GameObject("Portal:" + portal.PotalId) { tag = "Portal" };
+			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition);
+			go.AddComponent<BoxCollider>().isTrigger = true;
+		}
 	}
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -120,12 +122,14 @@ public class GuildTests
 		}
 	}
 
-	// Job 113: the member list tab of the guild management page fills the hero's guild with the server's members.
+	// Job 113: the member list tab of the guild management page fills the hero's guild with the server's members; the
+	// master picks a member, assigns a grade from the grade menu (the member's grade first, the others after) and
+	// the member takes it once the server accepts.
 	[Fact]
-	public void TheMemberListTabLoadsTheGuildsMembers()
+	public void TheMasterLoadsTheMembersAndChangesAMembersGrade()
 	{
 		Guild guild = Hero.Guild;
-		Hero.Guild = new Guild("g3") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		Hero.Guild = new Guild("g3") { Name = "Knights", MasterId = 1, GuildMemberGrade = 1 };
 		UI.OpenGuildPopup();
 		try
 		{
@@ -134,7 +138,23 @@ public class GuildTests
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildMemberList.Count == 2, 200));
 			Assert.Contains("GuildRequestGuildMemberList", m_town.Servers.Game.Received);
-			Assert.Equal("Page", Hero.Guild.GuildMemberList[1].Name);
+			GuildMember member = Hero.Guild.GuildMemberList[1];
+			Assert.Equal("Page", member.Name);
+
+			Transform cards = (Transform)typeof(PopupGuildManagementControl).GetField("m_trnfGuildMemberContent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.True(m_town.RunUntil(() => cards.Find("9") != null, 100));
+			m_town.RunUntil(() => false, 3);
+			cards.Find("9").GetComponent<Button>().OnPointerClick(null);
+			// The member menu opens on the picked card (under the list's content).
+			cards.Find("ImageMenuBg/ButtonAssign").GetComponent<Button>().onClick.Invoke();
+			Transform popup = Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupMemberManagement/PopupBackground");
+			Transform grades = popup.Find("Display/Position");
+			Assert.Equal(new[] { "Member", "Master", "Officer" }, grades.Cast<Transform>().Select(a => a.Find("Text").GetComponent<Text>().text));
+			grades.GetChild(2).GetComponent<Button>().onClick.Invoke();
+			popup.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => member.Grade == 2, 200));
+			Assert.Contains("GuildChangeMemberGrade", m_town.Servers.Game.Received);
 		}
 		finally
 		{
@@ -284,6 +304,130 @@ public class GuildTests
 		{
 			UI.OnCloseGuildPopup();
 			Hero.Guild = guild;
+		}
+	}
+
+	// Job 119: the guild dungeon page's boss card shows the boss and its entrance loads the dungeon, which sends its
+	// enter; the server's clear pays the guild points and the result's button leaves for the town.
+	[Fact]
+	public void ClearingAGuildDungeonPaysGuildPointsAndReturnsToTown()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g8") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
+		int nLevel = Hero.Level, nOwnGold = Hero.OwnGold, nHp = Hero.Hp;
+		long lnExp = Hero.Experience;
+		int nStr = Hero.StatStrength, nAgi = Hero.StatAgility, nSta = Hero.StatStamina, nInt = Hero.StatIntelligence, nStatPoint = Hero.StatPoint;
+		int nSent = m_town.Servers.Game.Received.Count;
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
+			PopupGuildDungeonControl page = Object.FindObjectOfType<PopupGuildDungeonControl>();
+			Transform[] displays = (Transform[])typeof(PopupGuildDungeonControl).GetField("_displays", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.True(m_town.RunUntil(() => displays[0] != null && GameObject.Find("GuildBossCard1") != null, 200));
+
+			displays[0].Find("Section3/Scroll View/Viewport/Content/Grid0/GuildBossCard0/ButtonChallenge").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => displays[0].Find("ButtonEntrance").gameObject.activeSelf, 200));
+			Assert.Equal(300, Hero.GuildDungeonDamage);
+
+			displays[0].Find("ButtonEntrance").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => GuildDungeonController.Inst != null && GuildDungeonController.Inst.BossMaxHp == 8000, 600));
+			Assert.Equal("GuildDungeon", SceneManager.GetActiveScene().name);
+			Assert.Contains("GuildDungeonEnter", m_town.Servers.Game.Received.Skip(nSent));
+
+			m_town.Servers.Game.Push("GuildDungeonClear", "{\"ranking\":2,\"rewardGuildPoint\":40,\"guildPoint\":140,\"exp\":" + lnExp + ",\"hp\":" + nHp
+				+ ",\"level\":" + nLevel + ",\"ownGold\":" + nOwnGold + ",\"statAgility\":" + nAgi + ",\"statIntelligence\":" + nInt + ",\"statPoint\":" + nStatPoint
+				+ ",\"statStamina\":" + nSta + ",\"statStrength\":" + nStr + "}");
+			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildPoint == 140, 100));
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelDungeon/PanelResult/DisplayGuildDungeonWin/Button") != null, 300));
+
+			GameObject.Find("PanelDungeon/PanelResult/DisplayGuildDungeonWin/Button").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "Town" && !UI.IsSceneChanging
+				&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600));
+			Assert.Contains("GuildDungeonExit", m_town.Servers.Game.Received.Skip(nSent));
+		}
+		finally
+		{
+			if (Object.FindObjectOfType<PopupGuildControl>() != null)
+				UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			Hero.Level = nLevel; Hero.OwnGold = nOwnGold; Hero.Hp = nHp; Hero.Experience = lnExp;
+			Hero.StatStrength = nStr; Hero.StatAgility = nAgi; Hero.StatStamina = nSta; Hero.StatIntelligence = nInt; Hero.StatPoint = nStatPoint;
+		}
+	}
+
+	// Job 116: the management page's donation button opens the guild house; a donation of nothing is not sent, and
+	// three waters of life counted on the calculator are.
+	[Fact]
+	public void DonatingWaterOfLifeRaisesTheGuildsPoints()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g9") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		GuildDonationEntry water = Config.instance.GuildDonationEntryList.Find(a => a.EntryId == 1);
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button0").GetComponent<Button>().onClick.Invoke();
+			Transform entry = Object.FindObjectOfType<PopupGuildHouseManagementControl>().transform.Find("DisplayDonation/Entry1");
+			Assert.True(m_town.RunUntil(() => water.DonationCount == 1 && Hero.Guild.Water == 40, 200));
+			Assert.Contains("GuildDonationInfo", m_town.Servers.Game.Received);
+
+			entry.Find("ButtonDonation").GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => false, 10);
+			Assert.DoesNotContain("GuildDonationWaterOfLife", m_town.Servers.Game.Received);
+
+			entry.Find("ButtonCount").GetComponent<Button>().onClick.Invoke();
+			Transform calculator = Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupCalculator/PopupBackground/NumberList");
+			calculator.Find("Button3").GetComponent<Button>().onClick.Invoke();
+			calculator.Find("ButtonOk").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal("3", entry.Find("ButtonCount/Text").GetComponent<Text>().text);
+			entry.Find("ButtonDonation").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => water.DonationCount == 4, 200));
+			Assert.Contains("GuildDonationWaterOfLife", m_town.Servers.Game.Received);
+			Assert.Equal(30, Hero.Guild.GuildPoint);
+			Assert.Equal(43, Hero.Guild.Water);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			water.DonationCount = 0;
+		}
+	}
+
+	// Job 117: the management page's buff button opens the guild buffs; the first buff is levelled up with the guild's
+	// water and gold, then received for the guild's points.
+	[Fact]
+	public void TheGuildBuffIsLevelledUpAndReceived()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g10") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1, GuildPoint = 100 };
+		GuildBuff might = Config.instance.GuildBuffList.Find(a => a.BuffId == 1);
+		UI.OpenGuildPopup();
+		try
+		{
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button1").GetComponent<Button>().onClick.Invoke();
+			Transform buffs = Object.FindObjectOfType<PopupGuildHouseManagementControl>().transform.Find("DisplayBuff");
+			Assert.True(m_town.RunUntil(() => might.Level == 1 && Hero.Guild.Water == 40, 200));
+
+			buffs.Find("ButtonLevelUp").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => might.Level == 2, 200));
+			Assert.Contains("GuildOwnBuffLevelUp", m_town.Servers.Game.Received);
+			Assert.Equal(20, Hero.Guild.Water);
+
+			buffs.Find("ButtonReceive").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildPoint == 70, 200));
+			Assert.Contains("GuildOwnBuffReceive", m_town.Servers.Game.Received);
+			Assert.Equal(1.2f, Hero.GuildBuffList.Find(a => a.AttrId == 1).Value);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+			might.Level = 0;
+			Hero.GuildBuffList.RemoveAll(a => a.AttrId == 1);
+			Hero.GuildBuffList.Insert(0, new BaseBuff(1, 0));
 		}
 	}
 }

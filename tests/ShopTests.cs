@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,6 +20,18 @@ public class ShopTests
 	}
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
+
+	// The toast with the text shows (a copy of the gui_toast bundle's blank Toast prefab).
+	bool ToastShown(string sText)
+	{
+		return m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sText), 100);
+	}
+
+	bool Sent(string sCommand, int nFrom)
+	{
+		System.Collections.Generic.List<string> received = m_town.Servers.Game.Received;
+		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= nFrom; }, 200);
+	}
 
 	// Job 121: buying in the variety shop puts the goods in the bag and takes the server's gold.
 	[Fact]
@@ -129,5 +142,212 @@ public class ShopTests
 		Transform modal = ModalPanel.Instance().transform;
 		Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
 		ModalPanel.Instance().ClosePanel();
+	}
+
+	// Job 126: the daily exchange shows its goods with the server's counts; too few diamonds is told in a toast and
+	// nothing is sent; an exchange takes the server's diamonds and experience, which levels the hero up (the level,
+	// its HUD text and the level-up effect); the magic-powder tab exchanges powder for an item in the bag.
+	[Fact]
+	public void TheDailyAndMagicPowderExchangesTradeForTheServersGoods()
+	{
+		int nLevel = Hero.Level, nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
+		long lnPowder = Hero.MagicPowder;
+		Hero.SetDia(10);
+		Hero.MagicPowder = 30;
+		UI.OpenExchangePopup();
+		Transform bg = GameObject.Find("PanelPopupDailyExchangeShop").transform.Find("PopupBackground");
+		Transform menu = bg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
+		try
+		{
+			string sLeft = Config.instance.Dic["A21_TXT_032"];
+			Assert.True(m_town.RunUntil(() => menu.Find("item1/ImageInner/TextPossible").GetComponent<Text>().text == string.Format(sLeft, 2), 200));
+			Assert.Equal(string.Format(sLeft, 5), menu.Find("item2/ImageInner/TextPossible").GetComponent<Text>().text);
+
+			Button change = bg.Find("Displays/Display0/ImageBackground/ButtonChange").GetComponent<Button>();
+			change.onClick.Invoke();
+			Assert.True(ToastShown(string.Format(Config.instance.Dic["A21_TXT_037"], Config.instance.Dic["A26_NAME_006"])));
+			Assert.DoesNotContain("DailyExchangeProductBuy", m_town.Servers.Game.Received.Skip(nReceived));
+
+			Hero.SetDia(100);
+			change.onClick.Invoke();
+			Assert.True(Sent("DailyExchangeProductBuy", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Level == 2, 200));
+			Assert.Equal(60, Hero.Dia);
+			Assert.Equal(string.Format(sLeft, 1), menu.Find("item1/ImageInner/TextPossible").GetComponent<Text>().text);
+			Assert.Equal("2", GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/TextLevel").GetComponent<Text>().text);
+			Assert.NotNull(InGameController.Inst.FindPlayer().transform.Find("effect_common:mflyff_levelUP"));
+
+			bg.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform content = bg.Find("Displays/Display1/DisplayBottom0/Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => content.Find("item12") != null, 100));
+			content.Find("item11/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("MagicPowderExchangeProductBuy", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == 40 && Hero.InventoryList.Exists(a => a.SlotNo == 91 && a.SlotItemId == 1 && a.Count == 5), 200));
+		}
+		finally
+		{
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Hero.Level = Hero.MyAccountHero.Level = nLevel;
+			Hero.SetDia(nDia);
+			Hero.MagicPowder = lnPowder;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 91);
+		}
+	}
+
+	// Job 127: the gacha shop lists its draws; with too few diamonds a single draw opens the get-way popup and sends
+	// nothing; a single draw takes the server's diamonds and puts the drawn item in the pick warehouse and on the
+	// card; the result box's ten draw puts ten more there.
+	[Fact]
+	public void GachaSingleAndTenDrawsFillThePickWarehouse()
+	{
+		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
+		Hero.SetDia(50);
+		UI.OpenGachaMarketPopup();
+		m_town.RunUntil(() => false, 3);
+		Transform bg = GameObject.Find("PanelPopupGachaShop").transform;
+		Transform rows = bg.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
+		try
+		{
+			Assert.Equal(new[] { "item1", "item8" }, rows.Cast<Transform>().Select(a => a.name));
+			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
+			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.NotNull(GameObject.Find("PanelPopupGetWay"));
+			GameObject.Find("PanelPopupGetWay").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain("PickProduct", m_town.Servers.Game.Received.Skip(nReceived));
+
+			Hero.SetDia(1000);
+			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
+			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickProduct", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 900 && Hero.PickProductList.Exists(a => a.SlotNo == 10 && a.SlotItemId == 21001), 200));
+			Transform box = GameObject.Find("Gacha_PopupItemBox").transform;
+			Assert.Equal(Config.instance.ItemList.Find(a => a.ItemId == 21001).Name, box.Find("ImageItem/Item/Text2").GetComponent<Text>().text);
+
+			box.Find("Buttons/Button10").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickTenProduct", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 0 && Hero.PickProductList.Count(a => a.SlotNo > 10 && a.SlotNo <= 20) == 10, 200));
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.SetDia(nDia);
+			Hero.PickProductList.RemoveAll(a => a.SlotNo >= 10 && a.SlotNo <= 20);
+		}
+	}
+
+	// Job 129: the pick-point exchange tab asks for this period's exchange counts when it opens; a product at its limit
+	// is refused on the spot, and buying another adds to its count within the period.
+	[Fact]
+	public void ThePickPointTabKnowsItsCountsAndRefusesAProductAtItsLimit()
+	{
+		PickPointExchangeProduct full = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 801);
+		PickPointExchangeProduct other = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 802);
+		int nPickPoint = Hero.PickPoint;
+		Hero.PickPoint = 100;
+		UI.OpenGachaMarketPopup();
+		PopupGachaShopControl popup = Object.FindObjectOfType<PopupGachaShopControl>();
+		try
+		{
+			// The bottom tab of the pick-point exchange (its toggle is wired to the popup in the prefab).
+			Toggle tab = popup.transform.Find("PopupBackground/Displays/Display2/Toggles/Toggle0").GetComponent<Toggle>();
+			tab.isOn = true;
+			popup.OnShopDisplay1ToggleValueChange(tab);
+			Assert.True(m_town.RunUntil(() => full.ExchangedCount == 1 && other.ExchangedCount == 1, 200));
+			Assert.Contains("PickPointExchangeProductBuyCountList", m_town.Servers.Game.Received);
+			Transform items = popup.transform.Find("PopupBackground/Displays/Display2/DisplayBottom0/Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => items.Find("item802") != null, 100));
+
+			items.Find("item801/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain("PickPointExchangeProductBuy", m_town.Servers.Game.Received);
+			items.Find("item802/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => other.ExchangedCount == 2, 200));
+			Assert.Equal(1, full.ExchangedCount);
+			Assert.Equal(90, Hero.PickPoint);
+		}
+		finally
+		{
+			Hero.PickPoint = nPickPoint;
+			UI.OnCloseGachaMarketPopup();
+		}
+	}
+
+	// Job 120: the bottom menu's shop opens the hub with the four stores; the locked gacha keeps it open, the variety
+	// store asks for its goods, opens on the answer and closes the hub.
+	[Fact]
+	public void TheShopHubOpensTheVarietyStoreButNotTheLockedGacha()
+	{
+		UI.OpenMarketPopup();
+		Transform menu = GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu");
+		Assert.Equal("Variety", menu.Find("ButtonNpc0/Text").GetComponent<Text>().text);
+		Assert.Equal("Gacha", menu.Find("ButtonNpc3/Text").GetComponent<Text>().text);
+		Assert.True(menu.Find("ButtonNpc3/ImageLock").gameObject.activeSelf);
+
+		menu.Find("ButtonNpc3").GetComponent<Button>().onClick.Invoke();
+		Assert.NotNull(GameObject.Find("PanelPopupShop"));
+		Assert.Null(Object.FindObjectOfType<PopupGachaShopControl>());
+
+		int nSent = m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count;
+		menu.Find("ButtonNpc0").GetComponent<Button>().onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupVarietyShop") != null, 200));
+		Assert.Null(GameObject.Find("PanelPopupShop"));
+		Assert.Equal(nSent + 1, m_town.Servers.Game.Received.FindAll(c => c == "LimitedProductMasterInfo").Count);
+		GameObject.Find("PanelPopupVarietyShop").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
+
+	// Job 132: the settings popup's coupon link opens the coupon popup; an empty code is refused there, a typed one
+	// goes to the server and the popup closes.
+	[Fact]
+	public void ACouponCodeIsSentAndAnEmptyOneIsNot()
+	{
+		UI.OpenConfigPopup();
+		Transform config = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
+		config.Find("MenuList/Menu0").GetComponent<Toggle>().isOn = true;
+		config.Find("Display0/Links/ButtonCoupon").GetComponent<Button>().onClick.Invoke();
+		Transform coupon = GameObject.Find("Canvas2").transform.Find("PanelCoupon");
+		Assert.True(coupon.gameObject.activeSelf);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupConfig") == null, 10));
+
+		coupon.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+		Assert.True(coupon.gameObject.activeSelf);
+
+		coupon.Find("PopupBackground/ImageBg/ImageInput").GetComponent<InputField>().text = "GIFT-2026";
+		coupon.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+		Assert.False(coupon.gameObject.activeSelf);
+		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("CouponUse"), 100));
+		Assert.Equal(1, m_town.Servers.Game.Received.FindAll(c => c == "CouponUse").Count);
+	}
+
+	// Job 128: on the gacha popup's warehouse tab, with withdrawing on touch, a touched item goes to the bag; arranging
+	// packs what is left to the front.
+	[Fact]
+	public void TheGachaWarehouseHandsOutAnItemAndArrangesTheRest()
+	{
+		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 0, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 21001, Owned = true }, Count = 4 });
+		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 5, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 2 });
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
+		PlayerPrefs.SetInt("UserPickWarehouseAuto", 1);
+		UI.OpenGachaMarketPopup();
+		Transform bg = GameObject.Find("PanelPopupGachaShop").transform.Find("PopupBackground");
+		try
+		{
+			bg.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform warehouse = bg.Find("Displays/Display1/ImageLeftBg");
+			warehouse.Find("ImageWarehouse/List/Grid0/WarehouseItem000").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => Hero.GetInventorySlot(83) != null, 200));
+			Assert.Contains("PickWarehouseWithdrawItem", m_town.Servers.Game.Received);
+			Assert.Equal(4, Hero.GetInventorySlot(83).Count);
+			Assert.DoesNotContain(Hero.PickProductList, a => a.SlotNo == 0);
+
+			warehouse.Find("ButtonArrange").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.PickProductList.Exists(a => a.SlotNo == 0), 200));
+			Assert.Contains("ArrangePickWarehouse", m_town.Servers.Game.Received);
+			Assert.Equal(1, Assert.Single(Hero.PickProductList).SlotItemId);
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.PickProductList.Clear();
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
+		}
 	}
 }

@@ -2,12 +2,17 @@
 // Host API (for example/ and tests):
 //   EngineHost.RegisterScene(name, build)  - a scene: build() makes its root objects (Awake runs after it returns)
 //   EngineHost.SetBuildScenes(names...)    - the build list (index -> scene name) for LoadScene(int)
+//   EngineHost.RegisterAsset<T>(path, fill) - an asset that is not written either: fill gives the blank placeholder of
+//                                            type T whose path starts with path (a bundle's asset: bundle:asset) what the code relies on
 //   EngineHost.RunFrame() / RunFrames(n)   - one frame / up to n frames, stopping when Application.Quit was called
 //   EngineHost.QuitRequested, Exceptions   - Application.Quit seen; exceptions thrown by scripts (also logged)
 //   EngineHost.Reset()                     - unloads everything and sets time back to 0 (between tests)
+//   EngineHost.Assets                      - the art that whole-bundle and whole-folder loads list, one a line as the
+//                                            code names it: bundle:asset (AssetBundle.LoadAllAssets), folder/asset
+//                                            (Resources.LoadAll); each is a blank placeholder like any other art
 //   EngineHost.FrameStep, Paced            - game seconds a frame (1/30); Paced: also wait that long in real time
-//                                            (for a run against servers; unpaced frames only wait for HTTP in flight)
-// Each frame: scene loads, FixedUpdate, WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, LateUpdate,
+//                                            (for a run against servers; unpaced frames only wait for HTTP in flight); both wait for Photon replies in flight
+// Each frame: scene loads, FixedUpdate, trigger contacts (Physics), WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, animators, LateUpdate,
 // WaitForEndOfFrame, then deferred Destroy. Time advances by FrameStep (scaled by Time.timeScale).
 using System;
 using System.Collections;
@@ -21,6 +26,7 @@ namespace UnityEngine
 	{
 		public static float FrameStep = 1f / 30f;
 		public static bool Paced;
+		public static readonly List<string> Assets = new List<string>();
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static bool QuitRequested { get { return Application.s_quit; } }
 
@@ -30,6 +36,9 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { s_builders[name] = build; }
 		public static void SetBuildScenes(params string[] names) { s_buildScenes.Clear(); s_buildScenes.AddRange(names); }
+		static readonly List<KeyValuePair<string, Action<Object>>> s_assets = new List<KeyValuePair<string, Action<Object>>>();
+		public static void RegisterAsset<T>(string path, Action<T> fill) where T : Object { s_assets.Add(new KeyValuePair<string, Action<Object>>(path, o => { if (o is T) fill((T)o); })); }
+		internal static void FillAsset(string path, Object o) { foreach (var a in s_assets) if (path.StartsWith(a.Key)) a.Value(o); }
 		internal static bool HasScene(string name) { return s_builders.ContainsKey(name) || s_buildScenes.Contains(name); }
 		internal static string SceneName(int index) { return index >= 0 && index < s_buildScenes.Count ? s_buildScenes[index] : null; }
 		internal static int BuildIndex(string name) { return s_buildScenes.IndexOf(name); }
@@ -50,11 +59,13 @@ namespace UnityEngine
 		{
 			if (Paced) System.Threading.Thread.Sleep((int)(FrameStep * 1000));
 			else WebTransfer.WaitForAny((int)(FrameStep * 1000));
+			ExitGames.Client.Photon.PhotonPeer.WaitForReplies((int)(FrameStep * 1000));
 			Time.Advance(FrameStep);
 			Phase(Fixed);
 			SceneManagement.SceneManager.ProcessLoads();
 			List<MonoBehaviour> live = Live();
 			foreach (MonoBehaviour b in live) if (b.m_on && b.m_started) Send(b, "FixedUpdate");
+			Physics.StepTriggers(live);
 			RunCoroutines(Fixed);
 			Phase(Update);
 			foreach (MonoBehaviour b in Live()) if (b.m_on && !b.m_started) { b.m_started = true; Send(b, "Start"); }
@@ -63,6 +74,7 @@ namespace UnityEngine
 			RunCoroutines(Update);
 			RunInvokes();
 			AI.NavMeshAgent.StepAll(Time.deltaTime);
+			Animator.StepAll(Time.deltaTime);
 			foreach (MonoBehaviour b in live) if (b.m_on && b.m_started) Send(b, "LateUpdate");
 			Phase(End);
 			RunCoroutines(End);
@@ -73,7 +85,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			SceneManagement.SceneManager.Reset();
-			s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear(); Exceptions.Clear(); AI.NavMeshAgent.s_agents.Clear();
+			s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear(); Exceptions.Clear(); AI.NavMeshAgent.s_agents.Clear(); Animator.s_animators.Clear();
 			Application.s_quit = false;
 			s_seq = 0;
 			Time.Reset();
