@@ -109,6 +109,64 @@ public class ShopTests
 		Assert.Equal(700, Hero.OwnGold);
 	}
 
+	// Job 130: on the market a searched listing is bought, the sold own listing's proceeds are collected, the waiting
+	// one is cancelled, and an item from the bag is put up for sale, each with the popup's own buttons.
+	[Fact]
+	public void TradingOnTheMarketBuysCollectsCancelsAndLists()
+	{
+		// The sell page's bag has its five pages of twenty slots in the prefab.
+		Transform pages = Config.instance.LoadBundleAsset<GameObject>("gui_exchangeshop", "Display1").transform.Find("Inventory/Viewport/Content");
+		for (int i = pages.childCount + 1; i <= 5; i++)
+			pages.Find("Page" + i).gameObject.SetActive(true);
+		Hero.InventoryList.RemoveAll(a => a.SlotNo >= 25 && a.SlotNo <= 27);
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 25, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 1, Owned = false }, Count = 5 });
+		long lGold = Hero.Gold;
+		Hero.Gold = 970;
+		int nSent = m_town.Servers.Game.Received.Count;
+		UI.OpenExchangeShopPopup();
+		Transform popup = GameObject.Find("PanelPopupExchangeShop").transform;
+		try
+		{
+			// Buying: a searched listing's row, then the item popup's purchase button.
+			Transform rows = popup.Find("PopupBackground/Display0/ScrollView/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => rows.childCount == 2, 100));
+			rows.Find("3a9e6c1d-4b2f-4e8a-9c7d-5f6e7a8b9c0d").GetComponent<Button>().OnPointerClick(null);
+			popup.Find("PopupInfo/ImageItemInfo/ButtonSection/ButtonPurchase").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 26 && a.SlotItemId == 21001), 100));
+
+			// The sell page: the sold listing shows its receive button, the waiting one opens with a cancel button.
+			popup.Find("PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform board = popup.Find("PopupBackground/Display1/SellBoard/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => board.Find("6f1c3a52-8d3e-4a51-9a3b-2f0c1d2e3f40/ImageDim/ButtonReceive") != null, 100));
+			board.Find("6f1c3a52-8d3e-4a51-9a3b-2f0c1d2e3f40/ImageDim/ButtonReceive").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.Gold == 1180, 100));
+			board.Find("0c7d9e11-2b4a-4c6d-8e9f-102132435465").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => popup.Find("PopupProduct/PopupBackground/ButtonSection/ButtonCancel") != null
+				&& popup.Find("PopupProduct/PopupBackground/ButtonSection/ButtonCancel").gameObject.activeInHierarchy, 100));
+			popup.Find("PopupProduct/PopupBackground/ButtonSection/ButtonCancel").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 27 && a.SlotItemId == 21001), 100));
+
+			// Listing: the bag slot, the item popup's register button, a price of 5 on the calculator, register.
+			Transform slot = popup.Find("PopupBackground/Display1/Inventory/Viewport/Content/Page2/Slot25");
+			Assert.True(m_town.RunUntil(() => slot != null && slot.GetComponent<Button>() != null, 100));
+			slot.GetComponent<Button>().OnPointerClick(null);
+			popup.Find("PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupProduct/PopupBackground/PriceSection/ButtonInput").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupCalculator/PopupBackground/NumberList/Button5").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupCalculator/PopupBackground/NumberList/ButtonOk").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupProduct/PopupBackground/ButtonSection/ButtonRegister").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => !Hero.InventoryList.Exists(a => a.SlotNo == 25), 300));
+			string[] sent = { "BuyMarketProduct", "ReceivedMarketProduct", "CancelMarketProduct", "AddMarketProduct" };
+			Assert.Equal(sent, m_town.Servers.Game.Received.Skip(nSent).Where(c => sent.Contains(c)));
+		}
+		finally
+		{
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 25 && a.SlotNo <= 27);
+			Hero.Gold = lGold;
+		}
+	}
+
 	// Job 131: the package tab's list request builds the package products with their items.
 	[Fact]
 	public void ThePackageListBuildsTheProductsWithTheirItems()
