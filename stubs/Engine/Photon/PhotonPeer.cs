@@ -1,7 +1,7 @@
 // Stands in for the Photon client library (ExitGames.Client.Photon): PhotonPeer, the client's connection to the game
 // server. TCP to "host:port"; a reader thread queues what arrives and Service() dispatches it to the listener on the
 // calling thread, after sending the queued requests. Frames are PhotonWire's. An unpaced frame waits a little for
-// what requests sent within the last second bring back (WaitForReplies), as it does for HTTP in flight.
+// what a connect or the requests sent within the last second bring back (WaitForReplies), as it does for HTTP in flight.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -50,6 +50,7 @@ namespace ExitGames.Client.Photon
 			string host = serverAddress.Substring(0, colon);
 			ServerAddress = serverAddress;
 			PeerState = PeerStateValue.Connecting;
+			lock (s_signal) s_lastSent = s_time.ElapsedMilliseconds;
 			var client = new TcpClient { NoDelay = true };
 			m_client = client;
 			var thread = new Thread(() => Run(client, host, port, applicationName)) { IsBackground = true, Name = "PhotonPeer " + serverAddress };
@@ -97,7 +98,7 @@ namespace ExitGames.Client.Photon
 			lock (s_signal) { s_lastArrived = s_time.ElapsedMilliseconds; Monitor.PulseAll(s_signal); }
 		}
 
-		// Waits up to ms for something to arrive while a request sent within the last second has had no answer yet.
+		// Waits up to ms for something to arrive while a connect or a request of the last second has had no answer yet.
 		internal static void WaitForReplies(int ms)
 		{
 			lock (s_signal)
