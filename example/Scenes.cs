@@ -93,6 +93,13 @@ public static class Scenes
 		RegisterView<AbyssTowerView>("AbyssTower_Floor_02");
 		RegisterView<ActualTrainingView>("ActualTraining");
 		RegisterView<GouthanMineView>("Madrigal");
+		// The mine's craters (prefabs that the controller places by the game data): a box on the MapObject layer, which a tap's
+		// ray hits.
+		EngineHost.RegisterAsset<Transform>("MapObject/Crater_", t =>
+		{
+			t.gameObject.layer = LayerMask.NameToLayer("MapObject");
+			t.gameObject.AddComponent<BoxCollider>();
+		});
 		RegisterView<AnkouTombView>("AnkouTomb");
 		RegisterView<AnkouTombView>("AnkouTomb_01");
 		RegisterView<BossAnnihilationView>("BossAnnihilation");

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -256,11 +257,13 @@ public class DungeonTests
 	}
 
 	// Job 85: a hero past the mine's quest opens the training popup's mine page; its button loads the mine, which takes
-	// the enter reply, and the leave button's reply brings the hero back.
+	// the enter reply; the server adds minerals, the hero taps one and mines it; the leave button's reply brings him back.
 	[Fact]
-	public void Job85_GouthanMineIsEnteredAndLeft()
+	public void Job85_GouthanMineIsEnteredMinedAndLeft()
 	{
 		MainQuest quest = Hero.MainQuest;
+		int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
+		int nGold = Hero.OwnGold;
 		Hero.MainQuest = new MainQuest(1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
 			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
 		try
@@ -273,6 +276,18 @@ public class DungeonTests
 			Assert.True(Sent("GouthanMineEnter"));
 			Assert.Equal(PlayerLocation.GouthanMine, Hero.InDungeonInfo.Location);
 
+			// Two minerals come up; the hero taps the one beside him, mines it and takes its gold.
+			m_town.Servers.Game.Push("GouthanMineMineralAdd", "{\"mineralInsts\":[{\"arrangeId\":1,\"instanceId\":501},{\"arrangeId\":2,\"instanceId\":502}]}");
+			Transform crater = Shown("Crater_0001_501");
+			Assert.True(Find("Crater_0002_502").GetChild(0).gameObject.activeSelf);
+			Tap(crater);
+			Assert.True(Sent("GouthanMineMiningStart"));
+			Assert.True(Sent("GouthanMineMiningComplete"));
+			Assert.True(Until(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1, 100));
+			Assert.Equal(nGold + 30, Hero.OwnGold);
+			Assert.False(crater.GetChild(0).gameObject.activeSelf);
+			Assert.True(Find("Crater_0002_502").GetChild(0).gameObject.activeSelf);
+
 			Touch(Find("ButtonOut"));
 			Assert.True(Sent("GouthanMineExit"));
 			Assert.True(BackInTown());
@@ -281,7 +296,22 @@ public class DungeonTests
 		finally
 		{
 			Hero.MainQuest = quest;
+			Config.instance.GameConfig.GouthanMineMiningCount = nCount;
+			Hero.OwnGold = nGold;
 		}
+	}
+
+	// The player's tap on the screen where the object shows: a press on the touch panel, the mouse down there this frame.
+	void Tap(Transform trnf)
+	{
+		PanelTouch panel = Object.FindObjectOfType<PanelTouch>();
+		PointerEventData pointer = new PointerEventData(EventSystem.current);
+		panel.OnPointerDown(pointer);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(trnf.position);
+		Input.mouseButtonsDown = new[] { 0 };
+		Until(() => false, 1);
+		Input.mouseButtonsDown = new int[0];
+		panel.OnPointerUp(pointer);
 	}
 
 	// A flight mission taken from the training popup's timed page (its card, then its enter popup's button) by a hero

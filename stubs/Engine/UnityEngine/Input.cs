@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: Input, Screen, QualitySettings/QualityLevel and TouchScreenKeyboard. The host has no keyboard, mouse or touch screen, so no key
-// is down and no touch is there but those the host sets (touches); the screen size is what SetResolution last set.
+// is down and no touch or mouse press is there but those the host sets (touches; mouseButtonsDown, the buttons pressed this
+// frame, at mousePosition); the screen size is what SetResolution last set.
 namespace UnityEngine
 {
 	public static class Input
@@ -11,8 +12,9 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool anyKeyDown { get { return false; } }
 		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static int[] mouseButtonsDown { get; set; } = new int[0];
+		public static bool GetMouseButtonDown(int button) { return System.Array.IndexOf(mouseButtonsDown, button) >= 0; }
+		public static Vector3 mousePosition { get; set; }
 		public static float GetAxis(string axisName) { return 0f; }
 	}
 

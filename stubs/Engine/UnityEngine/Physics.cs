@@ -1,5 +1,7 @@
 // Stands in for the Unity engine: colliders, rigidbodies and Physics queries. No physics world is simulated:
-// rays find no hit; a sphere finds the enabled colliders of its layers whose object's position lies in it.
+// a ray hits the enabled colliders of its layers whose box (bounds: a box collider's size at its object's position,
+// any other collider a point there) it crosses within its length, nearest first; a sphere finds the enabled colliders
+// of its layers whose object's position lies in it.
 // Triggers: each fixed step, a script that takes trigger messages stands, at its object's
 // position, for the body that its (blank) prefab carries; entering or leaving the bounds of an enabled trigger
 // collider sends it OnTriggerEnter / OnTriggerExit with that collider.
@@ -35,14 +37,50 @@ namespace UnityEngine
 	}
 	public struct RaycastHit
 	{
-		public Collider collider { get { return null; } }
-		public Vector3 point { get { return Vector3.zero; } }
+		public Collider collider { get; internal set; }
+		public Vector3 point { get; internal set; }
+		public float distance { get; internal set; }
 	}
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+			hitInfo = hits.FirstOrDefault();
+			return hits.Length > 0;
+		}
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			var hits = new System.Collections.Generic.List<RaycastHit>();
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				float fDistance;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Enters(ray, c.bounds, out fDistance) && fDistance <= maxDistance)
+					hits.Add(new RaycastHit { collider = c, point = ray.origin + ray.direction * fDistance, distance = fDistance });
+			}
+			return hits.OrderBy(h => h.distance).ToArray();
+		}
+		// Where the ray enters the box (slabs on each axis); a ray starting inside enters at 0.
+		static bool Enters(Ray ray, Bounds box, out float fDistance)
+		{
+			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			float[] c = { box.center.x, box.center.y, box.center.z }, e = { box.extents.x, box.extents.y, box.extents.z };
+			float fNear = 0f, fFar = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				if (d[i] == 0f)
+				{
+					if (Mathf.Abs(o[i] - c[i]) > e[i]) { fDistance = 0f; return false; }
+					continue;
+				}
+				float t1 = (c[i] - e[i] - o[i]) / d[i], t2 = (c[i] + e[i] - o[i]) / d[i];
+				fNear = Mathf.Max(fNear, Mathf.Min(t1, t2));
+				fFar = Mathf.Min(fFar, Mathf.Max(t1, t2));
+			}
+			fDistance = fNear;
+			return fNear <= fFar;
+		}
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
 			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0
