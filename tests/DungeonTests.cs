@@ -316,8 +316,10 @@ public class DungeonTests
 
 	// A flight mission taken from the training popup's timed page (its card, then its enter popup's button) by a hero
 	// past the missions' main quest and with a mount, while the mission's first schedule is open (the mission notice
-	// admits it); the scene loads and its controller sends its own enter command; the leave button goes back.
-	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave) where T : InGameController
+	// admits it); the scene loads and its controller sends its own enter command (then what the job plays there); the
+	// leave button goes back.
+	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave,
+		System.Action play = null) where T : InGameController
 	{
 		MainQuest quest = Hero.MainQuest;
 		MountTier mountTier = new MountTier(0, "", "A01_TXT_083", 0, 0, 0, 0, 0, 0, 0, 0, 0, false);
@@ -340,6 +342,8 @@ public class DungeonTests
 			Assert.True(InInstance<T>(sScene));
 			Assert.True(Sent(sEnter));
 			Assert.Null(Find("PanelPopupTraining"));
+			if (play != null)
+				play();
 
 			Touch(Find("ButtonOut"));
 			Assert.True(Sent(sLeave));
@@ -368,11 +372,18 @@ public class DungeonTests
 		Clean("BossAnnihilation", "DungeonUI");
 	}
 
-	// Job 84: the Trade Ship open now is entered, and left by giving it up before it sails.
+	// Job 84: the Trade Ship open now is entered; its first step starts (the wave-start event, which the client reads as a
+	// step start) and clears that step's obstacle; the ship is left by giving it up.
 	[Fact]
-	public void Job84_TheTradeShipIsEnteredAndAbandoned()
+	public void Job84_TheTradeShipIsEnteredItsStepStartsAndItIsAbandoned()
 	{
-		FlightMission<TradeShipController>(Config.instance.TradeShip, "TradeShip", "TradeShipInfo", "TradeShip", "TradeShipEnter", "TradeShipAbandon");
+		FlightMission<TradeShipController>(Config.instance.TradeShip, "TradeShip", "TradeShipInfo", "TradeShip", "TradeShipEnter", "TradeShipAbandon", () =>
+		{
+			Assert.NotNull(Find("Obstacle_001"));
+			m_town.Servers.Game.Push("TradeShipWaveStart", "{\"$type\":\"SEBTradeShipStepStartEventBody\",\"stepId\":1}");
+			Assert.True(Until(() => Find("Obstacle_001") == null, 100));
+			Assert.NotNull(Find("Obstacle_002"));
+		});
 		Clean("TradeShip", "DungeonUI");
 	}
 }

@@ -3,7 +3,8 @@
 // "clientEvents": { name: { "events": [...] } }. A command with no entry gets ReturnCode 0 and an empty body
 // of its response class. Bodies are ClientCommon's classes, filled from the JSON and sent as Body bytes: a Guid is
 // read from its string; a field declared with a base packet class takes the derived class that "$type" names
-// ({"$type": "PDHeroAttacker", ...}).
+// ({"$type": "PDHeroAttacker", ...}). A body is of the class "<command>ResponseBody" / "SEB<event>EventBody", or of the
+// one its "$type" names where the client's handler reads another ({"$type": "SEBTradeShipStepStartEventBody", ...}).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -135,7 +136,8 @@ namespace StandIn.Servers
 		private byte[] MakeBody(string sTypeName, JsonData joBody)
 		{
 			Type type;
-			if (!m_bodyTypes.TryGetValue(sTypeName, out type))
+			JsonData joType = joBody == null ? null : ServerData.Get(joBody, "$type");
+			if (!m_bodyTypes.TryGetValue(joType == null ? sTypeName : (string)joType, out type))
 				return null;
 			Body body = joBody == null ? (Body)Activator.CreateInstance(type) : (Body)ServerData.Derived(joBody, JsonMapper.ToObject(joBody.ToJson(), type));
 			return Body.SerializeRaw(body);
