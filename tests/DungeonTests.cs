@@ -314,10 +314,18 @@ public class DungeonTests
 		panel.OnPointerUp(pointer);
 	}
 
+	// A monster of a wave, where the hero stands.
+	static string Monster(long lnInstanceId, int nMonsterId, string sNameKey)
+	{
+		return "{\"instanceId\":" + lnInstanceId + ",\"monsterId\":" + nMonsterId + ",\"monsterCharacterId\":1,\"hp\":100,\"maxHP\":100,\"level\":1,"
+			+ "\"moveSpeed\":1,\"attackSpeed\":1,\"attackRange\":2,\"hitRange\":1,\"scale\":1,\"nameKey\":\"" + sNameKey + "\","
+			+ "\"position\":{\"x\":3,\"y\":0,\"z\":3},\"spawnedPosition\":{\"x\":3,\"y\":0,\"z\":3}}";
+	}
+
 	// A flight mission taken from the training popup's timed page (its card, then its enter popup's button) by a hero
 	// past the missions' main quest and with a mount, while the mission's first schedule is open (the mission notice
-	// admits it); the scene loads and its controller sends its own enter command (then what the job plays there); the
-	// leave button goes back.
+	// admits it); the scene loads and its controller sends its own enter command; what the job plays there ends with the
+	// way out (by default the leave button), which goes back.
 	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave,
 		System.Action play = null) where T : InGameController
 	{
@@ -342,10 +350,7 @@ public class DungeonTests
 			Assert.True(InInstance<T>(sScene));
 			Assert.True(Sent(sEnter));
 			Assert.Null(Find("PanelPopupTraining"));
-			if (play != null)
-				play();
-
-			Touch(Find("ButtonOut"));
+			(play ?? (() => Touch(Find("ButtonOut"))))();
 			Assert.True(Sent(sLeave));
 			Assert.True(BackInTown());
 		}
@@ -356,11 +361,28 @@ public class DungeonTests
 		}
 	}
 
-	// Job 82: the Ankou Tomb open now is entered, and left by giving it up.
+	// Job 82: the Ankou Tomb open now is entered; its first wave comes and a monster of it kills the hero; the dead panel
+	// names the killer and offers the instance's choices, and its way to safety gives the tomb up, back to the town.
 	[Fact]
-	public void Job82_TheAnkouTombIsEnteredAndAbandoned()
+	public void Job82_TheAnkouTombIsEnteredAndGivenUpByTheHerosDeath()
 	{
-		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon");
+		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon", () =>
+		{
+			m_town.Servers.Game.Push("AnkouTombWaveStart", "{\"wave\":1,\"monsters\":[" + Monster(301, 1, "DATA_MONSTER_1") + "," + Monster(302, 901, "DATA_MONSTER_901") + "]}");
+			Assert.True(Until(() => AnkouTombController.Inst.FindMonster(302) != null, 200));
+			m_town.Servers.Game.Push("HeroHit", "{\"accountHeroId\":1,\"hp\":0,\"maxHP\":500,\"hitResult\":{\"damage\":600},"
+				+ "\"killer\":{\"$type\":\"PDMonsterKiller\",\"type\":2,\"instanceId\":302}}");
+			Transform dead = Shown("PanelDeadPopup");
+			Assert.Equal(0, Hero.Hp);
+			Assert.Equal("Ogre", dead.Find("Title/TextMon").GetComponent<Text>().text);
+			Assert.Equal("A07_BTN_097", dead.Find("ButtonSafe/Text").GetComponent<Text>().text);
+
+			// The dead panel's ButtonSafe (wired in the GameUI scene to GoToTown).
+			UI.GoToTown();
+			Assert.Null(Find("PanelDeadPopup"));
+		});
+		Assert.Equal(500, Hero.Hp);
+		Assert.True(UI.IsMovable);
 		Clean("AnkouTomb", "DungeonUI");
 	}
 
@@ -383,6 +405,7 @@ public class DungeonTests
 			m_town.Servers.Game.Push("TradeShipWaveStart", "{\"$type\":\"SEBTradeShipStepStartEventBody\",\"stepId\":1}");
 			Assert.True(Until(() => Find("Obstacle_001") == null, 100));
 			Assert.NotNull(Find("Obstacle_002"));
+			Touch(Find("ButtonOut"));
 		});
 		Clean("TradeShip", "DungeonUI");
 	}
