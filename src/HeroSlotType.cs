@@ -3,5 +3,5 @@
 /// </summary>
 public static class HeroSlotType
 {
-    public const int Gear = 0;
+    public const int Gear = 1;
 }

@@ -239,4 +239,59 @@ public class RefineryTests
 			Hero.InventoryList.Remove(gem);
 		}
 	}
+
+	[Fact]
+	public void Job67_ComposingThreeLegendGearsMakesTheUltimateOne()
+	{
+		int nCharacterId = Hero.CharacterId;
+		long lnPowder = Hero.MagicPowder;
+		Hero.MagicPowder = 100;
+		HeroGear[] blades = new HeroGear[3];
+		for (int i = 0; i < 3; i++)
+		{
+			blades[i] = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 601, Grade = 4, Owned = false, Identified = true };
+			Hero.InventoryList.Add(new InventorySlot() { SlotNo = 45 + i, SlotItemType = (int)InventoryItemType.Gear, SlotItem = blades[i], Count = 1 });
+		}
+		try
+		{
+			// The bottom menu's ultimate refinery is for advanced heroes only; it opens on the compose workshop.
+			UI.OpenUltimateRefineryPopup();
+			Assert.Null(GameObject.Find("PanelPopupUltimateRefinery"));
+			Hero.CharacterId = 11;
+			UI.OpenUltimateRefineryPopup();
+			Transform compose = UnityEngine.Object.FindObjectOfType<PopupUltimateEnchantControl>().transform;
+			Transform rows = compose.Find("RightDisplay/Inventory/Mask/Board");
+
+			// Applying with nothing chosen only says so.
+			compose.Find("LeftDisplay/Display0/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			Assert.Null(GameObject.Find("PanelPopupUltimateRefinery/PopupAlert"));
+
+			// The main blade by its row's tab, then each material blade by its tab and the alert's apply; then the
+			// compose and its confirmation.
+			Button alertApply = null;
+			rows.GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+			for (int i = 1; i < 3; i++)
+			{
+				rows.GetChild(i).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				alertApply = GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>();
+				alertApply.onClick.Invoke();
+			}
+			compose.Find("LeftDisplay/Display0/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			alertApply.onClick.Invoke();
+			Assert.True(Sent("UltimateGearCompose"));
+			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == 70, 100));
+			Applied("ResponseUltimateComposeGear");
+			HeroGear ultimate = Assert.Single(blades, a => a.GearId == 701);
+			Assert.Equal(5, ultimate.Grade);
+			Assert.Null(Hero.GetInventorySlot(46));
+		}
+		finally
+		{
+			if (GameObject.Find("PanelPopupUltimateRefinery") != null)
+				UI.OnCloseUltimateRefineryPopup();
+			Hero.CharacterId = nCharacterId;
+			Hero.MagicPowder = lnPowder;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 45 && a.SlotNo <= 47);
+		}
+	}
 }
