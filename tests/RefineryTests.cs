@@ -294,4 +294,51 @@ public class RefineryTests
 			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 45 && a.SlotNo <= 47);
 		}
 	}
+
+	[Fact]
+	public void Job68_AnUltimateEnchantIsTriedAndItsResultSaved()
+	{
+		int nCharacterId = Hero.CharacterId;
+		HeroGear blade = new HeroGear() { AccountHeroGearId = "5f0c6a52-7d3e-4b8e-9a41-000000000701", GearId = 701, Grade = 5, Owned = false, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Gear, SlotItem = blade, Count = 1 });
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 49, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 25001, Owned = true }, Count = 2 });
+		Hero.OwnGold = 1000;
+		Hero.CharacterId = 11;
+		try
+		{
+			// The ultimate refinery's second workshop, its enchant tab, the bag's list and the blade's row.
+			UI.OpenUltimateRefineryPopup();
+			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc1").GetComponent<Button>().onClick.Invoke();
+			Transform reinforce = UnityEngine.Object.FindObjectOfType<PopupUltimateReinforceControl>().transform;
+			reinforce.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			reinforce.Find("RightDisplay/Toggles1/Toggle1").GetComponent<Toggle>().isOn = true;
+			reinforce.Find("RightDisplay/Inventory/Mask/Board").GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+			Transform enchant = reinforce.Find("LeftDisplay/Display1");
+
+			// Saving before any try only says so.
+			enchant.Find("ButtonSave").GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => false, 5);
+			Assert.False(Sent("UltimateGearEnchantResultSave"));
+
+			// A try paid in gold (the alert's apply accepts the bound gold and scroll), then its result saved.
+			enchant.Find("Bottom/ImageBotLeftBg").GetComponent<Toggle>().isOn = true;
+			enchant.Find("ButtonTry").GetComponent<Button>().onClick.Invoke();
+			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("UltimateGearEnchant"));
+			Assert.True(m_town.RunUntil(() => Hero.OwnGold == 900, 100));
+			Assert.Equal(1, Hero.GetInventorySlot(49).Count);
+			enchant.Find("ButtonSave").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("UltimateGearEnchantResultSave"));
+			Assert.True(m_town.RunUntil(() => blade.GetUltimateOption(11) == 12, 100));
+			Assert.Equal(9, blade.GetUltimateOption(12));
+			Applied("ResponseUltimateGearEnchantResultSave");
+		}
+		finally
+		{
+			if (GameObject.Find("PanelPopupUltimateRefinery") != null)
+				UI.OnCloseUltimateRefineryPopup();
+			Hero.CharacterId = nCharacterId;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 48 || a.SlotNo == 49);
+		}
+	}
 }
