@@ -9,15 +9,20 @@ public static class Animations
 	public static void Register()
 	{
 		// Each hero's controller (Resources "Animation/<character>/HeroController_Default"), carried by its prefabs: the
-		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>"; the mount and
-		// collector controllers override it.
+		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>" (also the town's
+		// statues), which carry no PlayerControl (the code tells the player's own hero by it); the mount and collector
+		// controllers override it.
 		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
 		{
 			int nId = nCharacterId;
 			string sController = "Animation/" + nId + "/HeroController_Default";
 			EngineHost.RegisterAsset<RuntimeAnimatorController>(sController, o => Hero(o, nId));
 			EngineHost.RegisterAsset<GameObject>("Avatar/Player0" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
-			EngineHost.RegisterAsset<GameObject>("Avatar/Player1" + nId, o => Carry(o, Resources.Load<RuntimeAnimatorController>(sController)));
+			EngineHost.RegisterAsset<GameObject>("Avatar/Player1" + nId, o =>
+			{
+				Carry(o, Resources.Load<RuntimeAnimatorController>(sController));
+				EngineHost.Lacks(o, typeof(PlayerControl));
+			});
 			EngineHost.RegisterAsset<AnimatorOverrideController>("Animation/" + nId + "/HeroController_", o => o.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController));
 		}
 

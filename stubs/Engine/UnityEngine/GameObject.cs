@@ -11,6 +11,8 @@ namespace UnityEngine
 		internal SceneManagement.Scene m_scene;
 		bool m_activeSelf = true;
 		internal bool m_asset;
+		// The code's components that this object's prefab does not carry (EngineHost.Lacks): GetComponent adds none of them.
+		internal Type[] m_lacks = new Type[0];
 
 		// A prefab-like asset: in no scene, never active, so its scripts wake only in copies (Instantiate).
 		internal static GameObject CreateAsset(string name)
@@ -84,19 +86,20 @@ namespace UnityEngine
 		}
 		internal static bool CanAdd(Type type) { return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters; }
 
-		// Scenes are not written: a component the code asks for and the object lacks is added (concrete types only).
+		// Scenes are not written: a component the code asks for and the object lacks is added (concrete types only),
+		// unless its prefab is said not to carry it.
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
 		{
 			Component c = FindComponent(type);
-			if (c == null && CanAdd(type)) c = AddComponent(type);
+			if (c == null && CanAdd(type) && !m_lacks.Any(x => x.IsAssignableFrom(type))) c = AddComponent(type);
 			return c;
 		}
 		public Component GetComponent(string type)
 		{
 			Component c = m_components.FirstOrDefault(x => x.GetType().Name == type && !x.m_destroyed);
 			Type t = c != null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(x => x.Name == type && CanAdd(x))).FirstOrDefault(x => x != null);
-			return c ?? (t != null ? AddComponent(t) : null);
+			return c ?? (t != null ? GetComponent(t) : null);
 		}
 		public T[] GetComponents<T>() { return m_components.Where(c => c is T && !c.m_destroyed).Cast<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -139,7 +142,7 @@ namespace UnityEngine
 		// Makes the copy's objects and blank components (inactive until Object.Instantiate has filled them in).
 		internal GameObject CloneTree(Dictionary<Object, Object> map, Transform parent)
 		{
-			var go = new GameObject(name) { m_activeSelf = false, tag = tag, layer = layer };
+			var go = new GameObject(name) { m_activeSelf = false, tag = tag, layer = layer, m_lacks = m_lacks };
 			map[this] = go;
 			map[transform] = go.transform;
 			foreach (Component c in m_components.Skip(1))
