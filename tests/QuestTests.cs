@@ -139,6 +139,46 @@ public class QuestTests
 		Assert.Equal(50, hero.OwnDia);
 	}
 
+	// Job 32: a reward that levels the hero up (the daily quests' total reward, whose reply carries level 3) unlocks the
+	// skill of that level: its notice opens the bottom menu and flies its icon to the character button, shown at the end;
+	// the player closes the bottom menu.
+	[Fact]
+	public void ALevelUpByRewardAnnouncesTheSkillItUnlocks()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		DailyQuest dailyQuest = hero.DailyQuest;
+		int nLevel = hero.Level, nDia = hero.Dia;
+		Transform canvas = GameObject.Find("Canvas").transform;
+		Transform alert = canvas.Find("PanelMenuActivation/MenuActivationAlert");
+		Toggle bottomMenu = canvas.Find("PanelMenuBottom/Toggle").GetComponent<Toggle>();
+		hero.DailyQuest = new DailyQuest(1, false, 0, 0);
+		try
+		{
+			GameUI.OpenQuestPopup(1);
+			Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonTotalComplete");
+			Assert.True(m_town.RunUntil(() => hero.Level == 3, 100));
+			Press("PanelPopupQuest", "PopupBackground/ButtonClose");
+			Assert.True(Sent("DailyQuestTotalComplete"));
+			Assert.Equal("3", canvas.Find("PanelCharacterInfo/TextLevel").GetComponent<Text>().text);
+			Assert.True(hero.AccountHeroSkillList.Find(a => a.HeroSkillId == 2).IsOpened);
+
+			Assert.True(m_town.RunUntil(() => alert.gameObject.activeSelf, 10));
+			Assert.Equal("Whirl", alert.Find("Alert/TitleText").GetComponent<Text>().text);
+			Assert.Equal(Config.instance.Dic["A02_TXT_064"], alert.Find("Alert/Text").GetComponent<Text>().text);
+			Assert.True(bottomMenu.isOn);
+			Assert.True(m_town.RunUntil(() => !alert.gameObject.activeSelf, 300));
+			Assert.True(canvas.Find("PanelMenuBottom/Grid/ButtonMenuCharacter").gameObject.activeSelf);
+		}
+		finally
+		{
+			bottomMenu.isOn = false;
+			m_town.RunUntil(() => !alert.gameObject.activeSelf, 300);
+			hero.Level = hero.MyAccountHero.Level = nLevel;
+			hero.DailyQuest = dailyQuest;
+			hero.SetDia(nDia);
+		}
+	}
+
 	// Job 32: past the main quests that unlock flying (menu 32) and pet riding (35), the menu refresh shows the bottom
 	// menu's fly and pet-ride buttons, which stay hidden while they are locked.
 	[Fact]
