@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -256,11 +257,13 @@ public class DungeonTests
 	}
 
 	// Job 85: a hero past the mine's quest opens the training popup's mine page; its button loads the mine, which takes
-	// the enter reply, and the leave button's reply brings the hero back.
+	// the enter reply; the server adds minerals, the hero taps one and mines it; the leave button's reply brings him back.
 	[Fact]
-	public void Job85_GouthanMineIsEnteredAndLeft()
+	public void Job85_GouthanMineIsEnteredMinedAndLeft()
 	{
 		MainQuest quest = Hero.MainQuest;
+		int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
+		int nGold = Hero.OwnGold;
 		Hero.MainQuest = new MainQuest(1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
 			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
 		try
@@ -273,6 +276,18 @@ public class DungeonTests
 			Assert.True(Sent("GouthanMineEnter"));
 			Assert.Equal(PlayerLocation.GouthanMine, Hero.InDungeonInfo.Location);
 
+			// Two minerals come up; the hero taps the one beside him, mines it and takes its gold.
+			m_town.Servers.Game.Push("GouthanMineMineralAdd", "{\"mineralInsts\":[{\"arrangeId\":1,\"instanceId\":501},{\"arrangeId\":2,\"instanceId\":502}]}");
+			Transform crater = Shown("Crater_0001_501");
+			Assert.True(Find("Crater_0002_502").GetChild(0).gameObject.activeSelf);
+			Tap(crater);
+			Assert.True(Sent("GouthanMineMiningStart"));
+			Assert.True(Sent("GouthanMineMiningComplete"));
+			Assert.True(Until(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1, 100));
+			Assert.Equal(nGold + 30, Hero.OwnGold);
+			Assert.False(crater.GetChild(0).gameObject.activeSelf);
+			Assert.True(Find("Crater_0002_502").GetChild(0).gameObject.activeSelf);
+
 			Touch(Find("ButtonOut"));
 			Assert.True(Sent("GouthanMineExit"));
 			Assert.True(BackInTown());
@@ -281,13 +296,38 @@ public class DungeonTests
 		finally
 		{
 			Hero.MainQuest = quest;
+			Config.instance.GameConfig.GouthanMineMiningCount = nCount;
+			Hero.OwnGold = nGold;
 		}
+	}
+
+	// The player's tap on the screen where the object shows: a press on the touch panel, the mouse down there this frame.
+	void Tap(Transform trnf)
+	{
+		PanelTouch panel = Object.FindObjectOfType<PanelTouch>();
+		PointerEventData pointer = new PointerEventData(EventSystem.current);
+		panel.OnPointerDown(pointer);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(trnf.position);
+		Input.mouseButtonsDown = new[] { 0 };
+		Until(() => false, 1);
+		Input.mouseButtonsDown = new int[0];
+		panel.OnPointerUp(pointer);
+	}
+
+	// A monster of a wave, where the hero stands.
+	static string Monster(long lnInstanceId, int nMonsterId, string sNameKey)
+	{
+		return "{\"instanceId\":" + lnInstanceId + ",\"monsterId\":" + nMonsterId + ",\"monsterCharacterId\":1,\"hp\":100,\"maxHP\":100,\"level\":1,"
+			+ "\"moveSpeed\":1,\"attackSpeed\":1,\"attackRange\":2,\"hitRange\":1,\"scale\":1,\"nameKey\":\"" + sNameKey + "\","
+			+ "\"position\":{\"x\":3,\"y\":0,\"z\":3},\"spawnedPosition\":{\"x\":3,\"y\":0,\"z\":3}}";
 	}
 
 	// A flight mission taken from the training popup's timed page (its card, then its enter popup's button) by a hero
 	// past the missions' main quest and with a mount, while the mission's first schedule is open (the mission notice
-	// admits it); the scene loads and its controller sends its own enter command; the leave button goes back.
-	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave) where T : InGameController
+	// admits it); the scene loads and its controller sends its own enter command; what the job plays there ends with the
+	// way out (by default the leave button), which goes back.
+	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave,
+		System.Action play = null) where T : InGameController
 	{
 		MainQuest quest = Hero.MainQuest;
 		MountTier mountTier = new MountTier(0, "", "A01_TXT_083", 0, 0, 0, 0, 0, 0, 0, 0, 0, false);
@@ -310,8 +350,7 @@ public class DungeonTests
 			Assert.True(InInstance<T>(sScene));
 			Assert.True(Sent(sEnter));
 			Assert.Null(Find("PanelPopupTraining"));
-
-			Touch(Find("ButtonOut"));
+			(play ?? (() => Touch(Find("ButtonOut"))))();
 			Assert.True(Sent(sLeave));
 			Assert.True(BackInTown());
 		}
@@ -322,11 +361,28 @@ public class DungeonTests
 		}
 	}
 
-	// Job 82: the Ankou Tomb open now is entered, and left by giving it up.
+	// Job 82: the Ankou Tomb open now is entered; its first wave comes and a monster of it kills the hero; the dead panel
+	// names the killer and offers the instance's choices, and its way to safety gives the tomb up, back to the town.
 	[Fact]
-	public void Job82_TheAnkouTombIsEnteredAndAbandoned()
+	public void Job82_TheAnkouTombIsEnteredAndGivenUpByTheHerosDeath()
 	{
-		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon");
+		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon", () =>
+		{
+			m_town.Servers.Game.Push("AnkouTombWaveStart", "{\"wave\":1,\"monsters\":[" + Monster(301, 1, "DATA_MONSTER_1") + "," + Monster(302, 901, "DATA_MONSTER_901") + "]}");
+			Assert.True(Until(() => AnkouTombController.Inst.FindMonster(302) != null, 200));
+			m_town.Servers.Game.Push("HeroHit", "{\"accountHeroId\":1,\"hp\":0,\"maxHP\":500,\"hitResult\":{\"damage\":600},"
+				+ "\"killer\":{\"$type\":\"PDMonsterKiller\",\"type\":2,\"instanceId\":302}}");
+			Transform dead = Shown("PanelDeadPopup");
+			Assert.Equal(0, Hero.Hp);
+			Assert.Equal("Ogre", dead.Find("Title/TextMon").GetComponent<Text>().text);
+			Assert.Equal("A07_BTN_097", dead.Find("ButtonSafe/Text").GetComponent<Text>().text);
+
+			// The dead panel's ButtonSafe (wired in the GameUI scene to GoToTown).
+			UI.GoToTown();
+			Assert.Null(Find("PanelDeadPopup"));
+		});
+		Assert.Equal(500, Hero.Hp);
+		Assert.True(UI.IsMovable);
 		Clean("AnkouTomb", "DungeonUI");
 	}
 
@@ -338,11 +394,19 @@ public class DungeonTests
 		Clean("BossAnnihilation", "DungeonUI");
 	}
 
-	// Job 84: the Trade Ship open now is entered, and left by giving it up before it sails.
+	// Job 84: the Trade Ship open now is entered; its first step starts (the wave-start event, which the client reads as a
+	// step start) and clears that step's obstacle; the ship is left by giving it up.
 	[Fact]
-	public void Job84_TheTradeShipIsEnteredAndAbandoned()
+	public void Job84_TheTradeShipIsEnteredItsStepStartsAndItIsAbandoned()
 	{
-		FlightMission<TradeShipController>(Config.instance.TradeShip, "TradeShip", "TradeShipInfo", "TradeShip", "TradeShipEnter", "TradeShipAbandon");
+		FlightMission<TradeShipController>(Config.instance.TradeShip, "TradeShip", "TradeShipInfo", "TradeShip", "TradeShipEnter", "TradeShipAbandon", () =>
+		{
+			Assert.NotNull(Find("Obstacle_001"));
+			m_town.Servers.Game.Push("TradeShipWaveStart", "{\"$type\":\"SEBTradeShipStepStartEventBody\",\"stepId\":1}");
+			Assert.True(Until(() => Find("Obstacle_001") == null, 100));
+			Assert.NotNull(Find("Obstacle_002"));
+			Touch(Find("ButtonOut"));
+		});
 		Clean("TradeShip", "DungeonUI");
 	}
 }

@@ -239,4 +239,106 @@ public class RefineryTests
 			Hero.InventoryList.Remove(gem);
 		}
 	}
+
+	[Fact]
+	public void Job67_ComposingThreeLegendGearsMakesTheUltimateOne()
+	{
+		int nCharacterId = Hero.CharacterId;
+		long lnPowder = Hero.MagicPowder;
+		Hero.MagicPowder = 100;
+		HeroGear[] blades = new HeroGear[3];
+		for (int i = 0; i < 3; i++)
+		{
+			blades[i] = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 601, Grade = 4, Owned = false, Identified = true };
+			Hero.InventoryList.Add(new InventorySlot() { SlotNo = 45 + i, SlotItemType = (int)InventoryItemType.Gear, SlotItem = blades[i], Count = 1 });
+		}
+		try
+		{
+			// The bottom menu's ultimate refinery is for advanced heroes only; it opens on the compose workshop.
+			UI.OpenUltimateRefineryPopup();
+			Assert.Null(GameObject.Find("PanelPopupUltimateRefinery"));
+			Hero.CharacterId = 11;
+			UI.OpenUltimateRefineryPopup();
+			Transform compose = UnityEngine.Object.FindObjectOfType<PopupUltimateEnchantControl>().transform;
+			Transform rows = compose.Find("RightDisplay/Inventory/Mask/Board");
+
+			// Applying with nothing chosen only says so.
+			compose.Find("LeftDisplay/Display0/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			Assert.Null(GameObject.Find("PanelPopupUltimateRefinery/PopupAlert"));
+
+			// The main blade by its row's tab, then each material blade by its tab and the alert's apply; then the
+			// compose and its confirmation.
+			Button alertApply = null;
+			rows.GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+			for (int i = 1; i < 3; i++)
+			{
+				rows.GetChild(i).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				alertApply = GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>();
+				alertApply.onClick.Invoke();
+			}
+			compose.Find("LeftDisplay/Display0/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			alertApply.onClick.Invoke();
+			Assert.True(Sent("UltimateGearCompose"));
+			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == 70, 100));
+			Applied("ResponseUltimateComposeGear");
+			HeroGear ultimate = Assert.Single(blades, a => a.GearId == 701);
+			Assert.Equal(5, ultimate.Grade);
+			Assert.Null(Hero.GetInventorySlot(46));
+		}
+		finally
+		{
+			if (GameObject.Find("PanelPopupUltimateRefinery") != null)
+				UI.OnCloseUltimateRefineryPopup();
+			Hero.CharacterId = nCharacterId;
+			Hero.MagicPowder = lnPowder;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 45 && a.SlotNo <= 47);
+		}
+	}
+
+	[Fact]
+	public void Job68_AnUltimateEnchantIsTriedAndItsResultSaved()
+	{
+		int nCharacterId = Hero.CharacterId;
+		HeroGear blade = new HeroGear() { AccountHeroGearId = "5f0c6a52-7d3e-4b8e-9a41-000000000701", GearId = 701, Grade = 5, Owned = false, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Gear, SlotItem = blade, Count = 1 });
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 49, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 25001, Owned = true }, Count = 2 });
+		Hero.OwnGold = 1000;
+		Hero.CharacterId = 11;
+		try
+		{
+			// The ultimate refinery's second workshop, its enchant tab, the bag's list and the blade's row.
+			UI.OpenUltimateRefineryPopup();
+			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc1").GetComponent<Button>().onClick.Invoke();
+			Transform reinforce = UnityEngine.Object.FindObjectOfType<PopupUltimateReinforceControl>().transform;
+			reinforce.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			reinforce.Find("RightDisplay/Toggles1/Toggle1").GetComponent<Toggle>().isOn = true;
+			reinforce.Find("RightDisplay/Inventory/Mask/Board").GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+			Transform enchant = reinforce.Find("LeftDisplay/Display1");
+
+			// Saving before any try only says so.
+			enchant.Find("ButtonSave").GetComponent<Button>().onClick.Invoke();
+			m_town.RunUntil(() => false, 5);
+			Assert.False(Sent("UltimateGearEnchantResultSave"));
+
+			// A try paid in gold (the alert's apply accepts the bound gold and scroll), then its result saved.
+			enchant.Find("Bottom/ImageBotLeftBg").GetComponent<Toggle>().isOn = true;
+			enchant.Find("ButtonTry").GetComponent<Button>().onClick.Invoke();
+			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("UltimateGearEnchant"));
+			Assert.True(m_town.RunUntil(() => Hero.OwnGold == 900, 100));
+			Assert.Equal(1, Hero.GetInventorySlot(49).Count);
+			enchant.Find("ButtonSave").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("UltimateGearEnchantResultSave"));
+			Assert.True(m_town.RunUntil(() => blade.GetUltimateOption(11) == 12, 100));
+			Assert.Equal(9, blade.GetUltimateOption(12));
+			Applied("ResponseUltimateGearEnchantResultSave");
+		}
+		finally
+		{
+			if (GameObject.Find("PanelPopupUltimateRefinery") != null)
+				UI.OnCloseUltimateRefineryPopup();
+			Hero.CharacterId = nCharacterId;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 48 || a.SlotNo == 49);
+		}
+	}
 }
