@@ -64,6 +64,37 @@ public class RefineryTests
 	}
 
 	[Fact]
+	public void Job61_EnchantingARuneOfABagGearTakesItsStones()
+	{
+		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 111, Grade = 3, Owned = true, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 51, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 52, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 15002, Owned = true }, Count = 2 });
+		int nGold = Hero.OwnGold;
+		Hero.OwnGold = 1000;
+		try
+		{
+			// The gear's "rune" shortcut opens the reinforce page's rune tab with the bag's gear selected; the second
+			// socket's toggle picks the life rune and the apply button sends.
+			InRefinery(13, gear.AccountHeroGearId, () =>
+			{
+				Transform rune = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("LeftDisplay/Display2");
+				rune.Find("ImageMidBg/Sockets/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+				rune.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+				Assert.True(Sent("GearRuneEnchant"));
+				Assert.True(m_town.RunUntil(() => Hero.OwnGold == 700, 100));
+				Assert.Equal(12f, gear.HeroGearRuneList.Find(a => a.RuneId == 2).Value);
+				Assert.Null(Hero.GetInventorySlot(52));
+				Applied("ResponseGearRuneEnchant");
+			});
+		}
+		finally
+		{
+			Hero.OwnGold = nGold;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 51 || a.SlotNo == 52);
+		}
+	}
+
+	[Fact]
 	public void Job65_MakingAnOrbUsesThePiecesInTheBag()
 	{
 		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
