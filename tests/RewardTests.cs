@@ -20,18 +20,42 @@ public class RewardTests
 		get { return GameObject.Find("GameUI").GetComponent<GameUI>(); }
 	}
 
-	// Job 135: the day-1 reward and the day-1 diamond reward of the 30-day event are claimed and marked received.
+	// Job 135: with both 30-day cards running (the normal one since yesterday, its day 1 received; the diamond one
+	// since today), their tabs show; each tab's claim button takes today's reward and checks its day.
 	[Fact]
-	public void ThirtyDayRewardsAreClaimedAndMarkedReceived()
+	public void ThirtyDayRewardsAreClaimedWithTheirTabsButtons()
 	{
-		UI.SendDay30RewardReceive(1);
-		Assert.True(m_town.RunUntil(() => Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 1).IsRewarded, 100));
-		UI.SendDay30DiaRewardReceive(1);
-		Assert.True(m_town.RunUntil(() => Config.instance.Day30DiaRewardEvent.Day30DiaRewardList.Find(r => r.Day == 1).IsRewarded, 100));
-		Assert.Equal(110, Config.instance.SelectedPlayCharacter.Dia);
-		Assert.Equal(20, Config.instance.SelectedPlayCharacter.OwnDia);
-		Assert.Contains("Day30RewardReceive", m_town.Servers.Game.Received);
-		Assert.Contains("Day30DiaRewardReceive", m_town.Servers.Game.Received);
+		PopupRewardControl popup = OpenRewards(1);
+		Transform bg = popup.transform.Find("PopupBackground");
+		try
+		{
+			Assert.True(bg.Find("Toggles/Toggle1").gameObject.activeSelf);
+			Assert.True(bg.Find("Toggles/Toggle7").gameObject.activeSelf);
+			Transform card = bg.Find("Displays/Display1");
+			Assert.False(card.Find("ImageReward/ButtonCharge").gameObject.activeSelf);
+			card.Find("ImageReward/ButtonGetReward").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 2).IsRewarded, 100));
+			Assert.Contains("Day30RewardReceive", m_town.Servers.Game.Received);
+			Assert.True(card.Find("ImageItems/Scroll View/Viewport/Content/item0/ImageCheck").gameObject.activeSelf);
+			Assert.True(card.Find("ImageItems/Scroll View/Viewport/Content/item1/ImageCheck").gameObject.activeSelf);
+			Assert.False(Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 3).IsRewarded);
+
+			Toggle dia = bg.Find("Toggles/Toggle7").GetComponent<Toggle>();
+			dia.isOn = true;
+			Invoke(popup, "OnValueChangedLeftMenu", dia);
+			bg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Config.instance.Day30DiaRewardEvent.Day30DiaRewardList.Find(r => r.Day == 1).IsRewarded, 100));
+			Assert.Contains("Day30DiaRewardReceive", m_town.Servers.Game.Received);
+			Assert.Equal(110, Config.instance.SelectedPlayCharacter.Dia);
+			Assert.Equal(20, Config.instance.SelectedPlayCharacter.OwnDia);
+			Assert.True(bg.Find("Displays/Display7/ImageItems/Scroll View/Viewport/Content/item0/ImageCheck").gameObject.activeSelf);
+		}
+		finally
+		{
+			Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 2).IsRewarded = false;
+			Config.instance.Day30DiaRewardEvent.Day30DiaRewardList.Find(r => r.Day == 1).IsRewarded = false;
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 
 	// Job 137: the first-charge event reward is claimed and marked received.
