@@ -152,27 +152,39 @@ public class RewardTests
 		popup.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 133: the daily access, accumulated login and continuous login rewards are claimed from the rewards popup.
+	// Job 133: the daily access, accumulated login and continuous login rewards are claimed with their tabs' buttons:
+	// after 33 minutes played the daily access roulette takes the 10- and 30-minute rewards, and on the second day in a
+	// row the continuous login roulette takes both days' rewards.
 	[Fact]
 	public void LoginRewardsAreClaimedFromTheRewardsPopup()
 	{
-		UI.OpenRewardsPopup();
-		// The popup is ready once the loading mark is down (after the product list and the store's init).
-		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
-		UI.SendDailyAccessGetReward(10);
-		Assert.True(m_town.RunUntil(() => Config.instance.DailyAccessRewardList[0].ReceivedRewardNo == 1, 100));
+		PopupRewardControl popup = OpenRewards(6);
+		Transform bg = popup.transform.Find("PopupBackground");
+		Button access = bg.Find("Displays/Display6/ImageBackground/ButtonGetReward").GetComponent<Button>();
+		Assert.True(access.interactable);
+		access.onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => Config.instance.DailyAccessRewardList.Find(a => a.RewardNo == 3).ReceivedRewardNo == 3, 100));
+		Assert.Equal(1, Config.instance.DailyAccessRewardList[0].ReceivedRewardNo);
+		Assert.Equal(0, Config.instance.DailyAccessRewardList.Find(a => a.RewardNo == 2).ReceivedRewardNo);
+
 		// The accumulated login tab's claim button.
-		PopupRewardControl popup = Object.FindObjectOfType<PopupRewardControl>();
-		Toggle toggle = popup.transform.Find("PopupBackground/Toggles/Toggle5").GetComponent<Toggle>();
+		Toggle toggle = bg.Find("Toggles/Toggle5").GetComponent<Toggle>();
 		toggle.isOn = true;
 		Invoke(popup, "OnValueChangedLeftMenu", toggle);
-		popup.transform.Find("PopupBackground/Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
+		bg.Find("Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1, 100));
 		Assert.Equal(10, Config.instance.SelectedPlayCharacter.MagicPowder);
-		UI.SendContinuationLoginGetReward();
-		Assert.True(m_town.RunUntil(() => Config.instance.ContinuationLoginRewardItemList[0].ReceivedRewardNo == 1, 100));
+
+		toggle = bg.Find("Toggles/Toggle4").GetComponent<Toggle>();
+		toggle.isOn = true;
+		Invoke(popup, "OnValueChangedLeftMenu", toggle);
+		Button login = bg.Find("Displays/Display4/ImageDisplay/ButtonGetReward").GetComponent<Button>();
+		Assert.True(login.interactable);
+		login.onClick.Invoke();
+		Assert.True(m_town.RunUntil(() => Config.instance.ContinuationLoginRewardItemList.Find(a => a.LoginCount == 2 && a.RewardNo == 2).ReceivedRewardNo == 2, 100));
+		Assert.Equal(1, Config.instance.ContinuationLoginRewardItemList[0].ReceivedRewardNo);
 		Assert.Contains("ContinuationLoginGetReward", m_town.Servers.Game.Received);
-		GameObject.Find("PanelPopupReward").transform.Find("PopupBackground/ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
 	// Job 143: the rating popup sends the player's rating, keeps it per account, and a top rating leads to the store review.
