@@ -173,6 +173,8 @@ public class QuestTests
 		{
 			bottomMenu.isOn = false;
 			m_town.RunUntil(() => !alert.gameObject.activeSelf, 300);
+			// The notice clears the popups half a second after it hides: that ends here, not in a later test.
+			m_town.RunUntil(() => false, 20);
 			hero.Level = hero.MyAccountHero.Level = nLevel;
 			hero.DailyQuest = dailyQuest;
 			hero.SetDia(nDia);

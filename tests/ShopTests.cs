@@ -137,7 +137,9 @@ public class ShopTests
 			// The sell page: the sold listing shows its receive button, the waiting one opens with a cancel button.
 			popup.Find("PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 			Transform board = popup.Find("PopupBackground/Display1/SellBoard/Viewport/Content");
-			Assert.True(m_town.RunUntil(() => board.Find("6f1c3a52-8d3e-4a51-9a3b-2f0c1d2e3f40/ImageDim/ButtonReceive") != null, 100));
+			// The bag's hundred slots are built over twenty frames; a reply that refreshes the bag waits for them.
+			Assert.True(m_town.RunUntil(() => board.Find("6f1c3a52-8d3e-4a51-9a3b-2f0c1d2e3f40/ImageDim/ButtonReceive") != null
+				&& popup.Find("PopupBackground/Display1/Inventory/Viewport/Content/Page5/Slot99") != null, 100));
 			board.Find("6f1c3a52-8d3e-4a51-9a3b-2f0c1d2e3f40/ImageDim/ButtonReceive").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => Hero.Gold == 1180, 100));
 			board.Find("0c7d9e11-2b4a-4c6d-8e9f-102132435465").GetComponent<Button>().OnPointerClick(null);
@@ -147,8 +149,10 @@ public class ShopTests
 			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 27 && a.SlotItemId == 21001), 100));
 
 			// Listing: the bag slot, the item popup's register button, a price of 5 on the calculator, register.
-			Transform slot = popup.Find("PopupBackground/Display1/Inventory/Viewport/Content/Page2/Slot25");
-			Assert.True(m_town.RunUntil(() => slot != null && slot.GetComponent<Button>() != null, 100));
+			// The slot takes its click once the bag shows the item in it.
+			Transform slot = null;
+			Assert.True(m_town.RunUntil(() => (slot = popup.Find("PopupBackground/Display1/Inventory/Viewport/Content/Page2/Slot25")) != null
+				&& slot.Find("ImageItem").GetComponent<Image>().sprite.name == "item_1", 100));
 			slot.GetComponent<Button>().OnPointerClick(null);
 			popup.Find("PopupInfo/ImageItemInfo/ButtonSection/ButtonRegister").GetComponent<Button>().onClick.Invoke();
 			popup.Find("PopupProduct/PopupBackground/PriceSection/ButtonInput").GetComponent<Button>().onClick.Invoke();

@@ -1,7 +1,8 @@
 // Stands in for the Photon client library (ExitGames.Client.Photon): PhotonPeer, the client's connection to the game
 // server. TCP to "host:port"; a reader thread queues what arrives and Service() dispatches it to the listener on the
-// calling thread, after sending the queued requests. Frames are PhotonWire's. An unpaced frame waits a little for
-// what a connect or the requests sent within the last second bring back (WaitForReplies), as it does for HTTP in flight.
+// calling thread, after sending the queued requests. Frames are PhotonWire's. A frame waits until a connect in flight
+// has its result and the server has handled each request sent (its Done frame; WaitForReplies), so what they bring
+// back is there, however slow the machine.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -12,10 +13,9 @@ namespace ExitGames.Client.Photon
 {
 	public class PhotonPeer
 	{
-		const long PingIntervalMs = 1000;
+		const long PingIntervalMs = 1000, ReplyTimeoutMs = 10000;
 		static readonly object s_signal = new object();
-		static readonly Stopwatch s_time = Stopwatch.StartNew();
-		static long s_lastSent = -1, s_lastArrived = -1;
+		static int s_awaiting;
 
 		readonly IPhotonPeerListener m_listener;
 		readonly Queue<object> m_incoming = new Queue<object>();
@@ -24,6 +24,7 @@ namespace ExitGames.Client.Photon
 		TcpClient m_client;
 		NetworkStream m_stream;
 		long m_lastPing = -PingIntervalMs;
+		int m_awaiting;
 
 		public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
 		{
@@ -50,9 +51,9 @@ namespace ExitGames.Client.Photon
 			string host = serverAddress.Substring(0, colon);
 			ServerAddress = serverAddress;
 			PeerState = PeerStateValue.Connecting;
-			lock (s_signal) s_lastSent = s_time.ElapsedMilliseconds;
 			var client = new TcpClient { NoDelay = true };
 			m_client = client;
+			Await();
 			var thread = new Thread(() => Run(client, host, port, applicationName)) { IsBackground = true, Name = "PhotonPeer " + serverAddress };
 			thread.Start();
 			return true;
@@ -70,10 +71,12 @@ namespace ExitGames.Client.Photon
 			catch (Exception e)
 			{
 				Enqueue(new Status(StatusCode.ExceptionOnConnect, e.Message), client);
+				Answered(client);
 				return;
 			}
 			m_stream = stream;
 			Enqueue(new Status(StatusCode.Connect, null), client);
+			Answered(client);
 			try
 			{
 				while (true)
@@ -83,6 +86,7 @@ namespace ExitGames.Client.Photon
 					if (message == null) break;
 					if (kind == PhotonWire.Pong) RoundTripTime = (int)(m_clock.ElapsedMilliseconds - (long)message);
 					else if (kind == PhotonWire.Response || kind == PhotonWire.Event) Enqueue(message, client);
+					else if (kind == PhotonWire.Done) Answered(client);
 				}
 				Enqueue(new Status(StatusCode.DisconnectByServer, null), client);
 			}
@@ -95,14 +99,28 @@ namespace ExitGames.Client.Photon
 		void Enqueue(object item, TcpClient from)
 		{
 			lock (m_incoming) if (from == m_client) m_incoming.Enqueue(item);
-			lock (s_signal) { s_lastArrived = s_time.ElapsedMilliseconds; Monitor.PulseAll(s_signal); }
 		}
 
-		// Waits up to ms for something to arrive while a connect or a request of the last second has had no answer yet.
-		internal static void WaitForReplies(int ms)
+		void Await()
+		{
+			lock (s_signal) { m_awaiting++; s_awaiting++; }
+		}
+
+		void Answered(TcpClient from)
+		{
+			lock (m_incoming) lock (s_signal)
+			{
+				if (from == m_client && m_awaiting > 0) { m_awaiting--; s_awaiting = Math.Max(0, s_awaiting - 1); }
+				Monitor.PulseAll(s_signal);
+			}
+		}
+
+		// Waits while a connect or a request sent has not been answered; a server silent for ReplyTimeoutMs is given up.
+		internal static void WaitForReplies()
 		{
 			lock (s_signal)
-				if (s_lastSent > s_lastArrived && s_time.ElapsedMilliseconds - s_lastSent < 1000) Monitor.Wait(s_signal, ms);
+				while (s_awaiting > 0)
+					if (!Monitor.Wait(s_signal, (int)ReplyTimeoutMs)) s_awaiting = 0;
 		}
 
 		// Queues an operation for the next Service(); false when not connected.
@@ -147,8 +165,8 @@ namespace ExitGames.Client.Photon
 					{
 						OperationRequest request;
 						lock (m_outgoing) { if (m_outgoing.Count == 0) break; request = (OperationRequest)m_outgoing.Dequeue(); }
+						Await();
 						PhotonWire.Write(stream, PhotonWire.Request, request);
-						lock (s_signal) s_lastSent = s_time.ElapsedMilliseconds;
 					}
 				}
 			}
@@ -188,7 +206,7 @@ namespace ExitGames.Client.Photon
 		{
 			PeerState = PeerStateValue.Disconnected;
 			TcpClient client;
-			lock (m_incoming) { client = m_client; m_client = null; }
+			lock (m_incoming) lock (s_signal) { client = m_client; m_client = null; s_awaiting = Math.Max(0, s_awaiting - m_awaiting); m_awaiting = 0; Monitor.PulseAll(s_signal); }
 			lock (m_outgoing) m_outgoing.Clear();
 			m_stream = null;
 			if (client != null) client.Close();

@@ -1,5 +1,6 @@
 // Stands in for the Photon server side (for the game-server stand-in): one accepted client connection speaking
-// PhotonWire. ReadRequest answers pings and takes the Init frame itself; sends are safe from any thread.
+// PhotonWire. ReadRequest answers pings and takes the Init frame itself, and tells the client that the request it gave
+// before has been handled (Done); sends are safe from any thread.
 using System;
 using System.Net.Sockets;
 
@@ -9,6 +10,7 @@ namespace ExitGames.Client.Photon
 	{
 		readonly TcpClient m_client;
 		readonly NetworkStream m_stream;
+		bool m_handling;
 
 		public PhotonServerPeer(TcpClient client)
 		{
@@ -25,12 +27,14 @@ namespace ExitGames.Client.Photon
 		{
 			try
 			{
+				if (m_handling) Send(PhotonWire.Done, null);
+				m_handling = false;
 				while (true)
 				{
 					byte kind;
 					object message = PhotonWire.Read(m_stream, out kind);
 					if (message == null) return null;
-					if (kind == PhotonWire.Request) return (OperationRequest)message;
+					if (kind == PhotonWire.Request) { m_handling = true; return (OperationRequest)message; }
 					if (kind == PhotonWire.Init) AppName = (string)message;
 					else if (kind == PhotonWire.Ping) Send(PhotonWire.Pong, message);
 				}

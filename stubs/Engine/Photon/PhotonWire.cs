@@ -6,6 +6,7 @@
 //   Response byte opCode, short returnCode, bool hasMessage [string debugMessage], table (server -> client)
 //   Event    byte code, table                    (server -> client)
 //   Ping     long stamp (client -> server), Pong long stamp echoed (server -> client)
+//   Done     nothing (server -> client): the last request has been handled, its response and events are sent
 // A table is short count, then (byte key, value) pairs; a value is a type byte then its data (see WriteValue).
 using System;
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ namespace ExitGames.Client.Photon
 {
 	public static class PhotonWire
 	{
-		public const byte Init = 0, Request = 1, Response = 2, Event = 3, Ping = 4, Pong = 5;
+		public const byte Init = 0, Request = 1, Response = 2, Event = 3, Ping = 4, Pong = 5, Done = 6;
 		public const int MaxFrame = 64 * 1024 * 1024;
 
 		// Writes one whole frame; message is the appName (Init), an OperationRequest, OperationResponse, EventData or a long (Ping/Pong).
@@ -49,6 +50,7 @@ namespace ExitGames.Client.Photon
 					break;
 				case Ping:
 				case Pong: w.Write((long)message); break;
+				case Done: break;
 				default: throw new ArgumentException("unknown frame kind " + kind);
 			}
 			w.Flush();
@@ -82,6 +84,7 @@ namespace ExitGames.Client.Photon
 				case Event: return new EventData { Code = r.ReadByte(), Parameters = ReadTable(r) };
 				case Ping:
 				case Pong: return r.ReadInt64();
+				case Done: return kind;
 				default: throw new InvalidDataException("unknown frame kind " + kind);
 			}
 		}

@@ -13,9 +13,9 @@
 //                                            code names it: bundle:asset (AssetBundle.LoadAllAssets), folder/asset
 //                                            (Resources.LoadAll); each is a blank placeholder like any other art
 //   EngineHost.FrameStep, Paced            - game seconds a frame (1/30); Paced: also wait that long in real time
-//                                            (for a run against servers; unpaced frames only wait for HTTP in flight); both wait for Photon replies in flight
+//                                            (for a run against servers; unpaced frames wait for HTTP in flight to finish)
 // Each frame: scene loads, FixedUpdate, trigger contacts (Physics), WaitForFixedUpdate, Start, Update, coroutines, Invoke, nav agents, animators, LateUpdate,
-// WaitForEndOfFrame, then deferred Destroy. Time advances by FrameStep (scaled by Time.timeScale).
+// WaitForEndOfFrame, deferred Destroy, then a wait until the Photon server has handled what was sent. Time advances by FrameStep (scaled by Time.timeScale).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -61,8 +61,7 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			if (Paced) System.Threading.Thread.Sleep((int)(FrameStep * 1000));
-			else WebTransfer.WaitForAny((int)(FrameStep * 1000));
-			ExitGames.Client.Photon.PhotonPeer.WaitForReplies((int)(FrameStep * 1000));
+			else WebTransfer.WaitForAll(10000);
 			Time.Advance(FrameStep);
 			Phase(Fixed);
 			SceneManagement.SceneManager.ProcessLoads();
@@ -83,6 +82,7 @@ namespace UnityEngine
 			RunCoroutines(End);
 			foreach (var d in s_destroys.ToList())
 				if (d.Value <= Time.time) { s_destroys.Remove(d); if (d.Key) d.Key.DestroyNow(); }
+			ExitGames.Client.Photon.PhotonPeer.WaitForReplies();
 		}
 
 		public static void Reset()

@@ -40,12 +40,12 @@ namespace UnityEngine
 		}
 
 		// Gives transfers in flight up to ms of real time to finish, so that a frame's fixed time step does not
-		// run far ahead of the network (called by the player loop once a frame).
-		internal static void WaitForAny(int ms)
+		// run ahead of the network (called by the player loop once a frame).
+		internal static void WaitForAll(int ms)
 		{
 			Task[] tasks;
 			lock (s_inFlight) { s_inFlight.RemoveAll(t => t.IsCompleted); tasks = s_inFlight.ToArray(); }
-			if (tasks.Length > 0) Task.WaitAny(tasks, ms);
+			if (tasks.Length > 0) Task.WaitAll(tasks, ms);
 		}
 
 		// Checks the transfer without blocking; true once it has finished (with a body or an error).
