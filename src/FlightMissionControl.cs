@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -88,86 +87,63 @@ public class FlightMissionControl : MonoBehaviour
         Character character = Config.instance.SelectedPlayCharacter;
         int nNow = (int)Config.instance.GameConfig.GetCurrentServerTime().TimeOfDay.TotalSeconds;
         VIPLevel vip = character.VIPLevel > 0 ? character.GetMyVIPLevel() : null;
-        bool bOpen;
 
         AnkouTomb tomb = Config.instance.AnkouTomb;
         if (tomb != null)
-        {
-            tomb.SetRemainingTime(RemainingTime(tomb.OpenScheduleList, tomb.StartDelayTime + tomb.LimitTime, nNow, out bOpen));
-            tomb.SetConditionsOfAdmission(Conditions(bOpen, tomb.RequiredMainQuestId, tomb.EnterCount + (vip != null ? vip.AdditionalTombEnterCount : 0) - tomb.PlayCount, tomb.RequiredMountTier));
-        }
+            Admit(tomb, nNow, tomb.EnterCount + (vip != null ? vip.AdditionalTombEnterCount : 0) - tomb.PlayCount);
         BossAnnihilation boss = Config.instance.BossAnnihilation;
         if (boss != null)
-        {
-            boss.SetRemainingTime(RemainingTime(boss.OpenScheduleList, boss.StartDelayTime + boss.LimitTime, nNow, out bOpen));
-            boss.SetConditionsOfAdmission(Conditions(bOpen, boss.RequiredMainQuestId, boss.MaxPlayCount - boss.PlayCount, boss.RequiredMountTier));
-        }
+            Admit(boss, nNow, boss.MaxPlayCount - boss.PlayCount);
         TradeShip ship = Config.instance.TradeShip;
         if (ship != null)
-        {
-            ship.SetRemainingTime(RemainingTime(ship.OpenScheduleList, ship.StartDelayTime + ship.LimitTime, nNow, out bOpen));
-            ship.SetConditionsOfAdmission(Conditions(bOpen, ship.RequiredMainQuestId, ship.EnterCount + (vip != null ? vip.AdditionalTradeShipEnterCount : 0) - ship.PlayCount, ship.RequiredMountTier));
-        }
+            Admit(ship, nNow, ship.EnterCount + (vip != null ? vip.AdditionalTradeShipEnterCount : 0) - ship.PlayCount);
         Arena arena = Config.instance.Arena;
         if (arena != null)
-        {
-            arena.SetRemainingTime(RemainingTime(arena.OpenScheduleList, arena.StartDelayTime + arena.LimitTime, nNow, out bOpen));
-            arena.SetConditionsOfAdmission(Conditions(bOpen, arena.RequiredMainQuestId, arena.MaxPlayCount - arena.PlayCount, arena.RequiredMountTier));
-        }
+            Admit(arena, nNow, arena.MaxPlayCount - arena.PlayCount);
         TournamentArenaTrial trial = Config.instance.TournamentArenaTrial;
         if (trial != null)
-        {
-            trial.SetRemainingTime(RemainingTime(trial.OpenScheduleList, trial.StartDelayTime + trial.LimitTime, nNow, out bOpen));
-            trial.SetConditionsOfAdmission(Conditions(bOpen, trial.RequiredMainQuestId, trial.MaxPlayCount - trial.PlayCount, trial.RequiredMountTier));
-        }
+            Admit(trial, nNow, trial.MaxPlayCount - trial.PlayCount);
         TeamBattlefield team = Config.instance.TeamBattlefield;
         if (team != null)
-        {
-            team.SetRemainingTime(RemainingTime(team.OpenScheduleList, team.StartDelayTime + team.LimitTime, nNow, out bOpen));
-            team.SetConditionsOfAdmission(Conditions(bOpen, team.RequiredMainQuestId, team.MaxPlayCount - team.PlayCount, team.RequiredMountTier));
-        }
+            Admit(team, nNow, team.MaxPlayCount - team.PlayCount);
         GuildBattlefield guild = Config.instance.GuildBattlefield;
         if (guild != null)
-        {
-            guild.SetRemainingTime(RemainingTime(guild.OpenScheduleList, guild.StartDelayTime + guild.LimitTime, nNow, out bOpen));
-            guild.SetConditionsOfAdmission(Conditions(bOpen, guild.RequiredMainQuestId, guild.MaxPlayCount - guild.PlayCount, guild.RequiredMountTier)
-                | (character.Guild != null ? FlightMissionConditions.Guild : 0));
-        }
+            Admit(guild, nNow, guild.MaxPlayCount - guild.PlayCount, character.Guild != null ? FlightMissionConditions.Guild : 0);
     }
 
     /// <summary>
-    /// 오늘의 초(nNow)에 열린 일정([OpenTime, OpenTime + nDuration))이 있으면 닫힐 때까지, 없으면 다음 일정이 열릴 때까지 남은 초.
+    /// 오늘의 초(nNow)에 열린 일정([OpenTime, OpenTime + 시작 대기 + 제한 시간))이 있으면 닫힐 때까지, 없으면 다음 일정이 열릴 때까지 남은 초와,
+    /// 열린 일정, 필요 메인 퀘스트, 남은 플레이 횟수, 탈것 티어의 입장 조건(더해 extra)을 미션에 정한다.
     /// </summary>
-    private static int RemainingTime(List<OpenSchedule> scheduleList, int nDuration, int nNow, out bool bOpen)
+    private static void Admit(IFlightMission mission, int nNow, int nRemainingPlayCount, FlightMissionConditions extra = 0)
     {
-        int nNext = scheduleList.Count > 0 ? int.MaxValue : 0;
-        foreach (OpenSchedule schedule in scheduleList)
+        Character character = Config.instance.SelectedPlayCharacter;
+        int nDuration = mission.StartDelayTime + mission.LimitTime;
+        bool bOpen = false;
+        int nRemaining = mission.OpenScheduleList.Count > 0 ? int.MaxValue : 0;
+        foreach (OpenSchedule schedule in mission.OpenScheduleList)
         {
             if (nNow >= schedule.OpenTime && nNow < schedule.OpenTime + nDuration)
             {
                 bOpen = true;
-                return schedule.OpenTime + nDuration - nNow;
+                nRemaining = schedule.OpenTime + nDuration - nNow;
+                break;
             }
             int nUntil = schedule.OpenTime - nNow;
-            nNext = Mathf.Min(nNext, nUntil > 0 ? nUntil : nUntil + 86400);
+            nRemaining = Mathf.Min(nRemaining, nUntil > 0 ? nUntil : nUntil + 86400);
         }
-        bOpen = false;
-        return nNext;
-    }
+        mission.SetRemainingTime(nRemaining);
 
-    private static FlightMissionConditions Conditions(bool bOpen, int nRequiredMainQuestId, int nRemainingPlayCount, int nRequiredMountTier)
-    {
-        Character character = Config.instance.SelectedPlayCharacter;
-        FlightMissionConditions conditions = 0;
+        FlightMissionConditions conditions = extra;
         if (bOpen)
             conditions |= FlightMissionConditions.Time;
-        if (character.MainQuestId > nRequiredMainQuestId)
+        if (character.MainQuestId > mission.RequiredMainQuestId)
             conditions |= FlightMissionConditions.MainQuest;
         if (nRemainingPlayCount > 0)
             conditions |= FlightMissionConditions.EnterCount;
-        if (character.MountTierId >= nRequiredMountTier)
+        if (character.MountTierId >= mission.RequiredMountTier)
             conditions |= FlightMissionConditions.Tier;
-        return conditions;
+        mission.SetConditionsOfAdmission(conditions);
     }
 
     private void ClickNotice()
