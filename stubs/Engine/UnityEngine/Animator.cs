@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -116,10 +115,8 @@ namespace UnityEngine
 		void Fire(AnimationEvent e)
 		{
 			foreach (MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>())
-			{
-				MethodInfo m = EngineHost.FindMethod(b.GetType(), e.functionName, 1) ?? EngineHost.FindMethod(b.GetType(), e.functionName, 0);
-				if (m != null) Call(() => m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { e.intParameter } : null));
-			}
+				if (EngineHost.FindMethod(b.GetType(), e.functionName, 1) != null) EngineHost.Send(b, e.functionName, e.intParameter);
+				else EngineHost.Send(b, e.functionName);
 		}
 
 		static void Call(Action action)

@@ -112,14 +112,14 @@ namespace UnityEngine
 					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args && !x.IsGenericMethodDefinition);
 			return byName[key] = m;
 		}
-		internal static void Send(MonoBehaviour b, string message)
+		internal static void Send(MonoBehaviour b, string message, params object[] args)
 		{
 			if (b.m_destroyed) return;
-			MethodInfo m = FindMethod(b.GetType(), message, 0);
+			MethodInfo m = FindMethod(b.GetType(), message, args.Length);
 			if (m == null) return;
 			try
 			{
-				object r = m.Invoke(b, null);
+				object r = m.Invoke(b, args.Length == 0 ? null : args);
 				if (r is IEnumerator && b.gameObject.activeInHierarchy) StartCoroutine(b, (IEnumerator)r, null);
 			}
 			catch (Exception e) { Report(e); }

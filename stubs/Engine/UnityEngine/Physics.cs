@@ -110,22 +110,15 @@ namespace UnityEngine
 					var pair = System.Tuple.Create(b, col);
 					if (bInside == s_inside.Contains(pair)) continue;
 					if (bInside) s_inside.Add(pair); else s_inside.Remove(pair);
-					Send(b, bInside ? "OnTriggerEnter" : "OnTriggerExit", col);
+					EngineHost.Send(b, bInside ? "OnTriggerEnter" : "OnTriggerExit", col);
 				}
 			}
 			foreach (var pair in s_inside.ToArray())
 				if (!triggers.Contains(pair.Item2) || pair.Item1.m_destroyed)
 				{
 					s_inside.Remove(pair);
-					if (!pair.Item1.m_destroyed) Send(pair.Item1, "OnTriggerExit", pair.Item2);
+					EngineHost.Send(pair.Item1, "OnTriggerExit", pair.Item2);
 				}
-		}
-		static void Send(MonoBehaviour b, string message, Collider col)
-		{
-			System.Reflection.MethodInfo m = EngineHost.FindMethod(b.GetType(), message, 1);
-			if (m == null) return;
-			try { m.Invoke(b, new object[] { col }); }
-			catch (System.Exception e) { EngineHost.Report(e); }
 		}
 	}
 
