@@ -127,11 +127,7 @@ public static class Scenes
 			{
 				SecretChamberFloorPortal portal = floor.SecretChamberFloorPortalList[i];
 				foreach (string sName in new[] { "tr_portal_01:0", "tr_portal_01_Green:0", "tr_portal_01_Red:0" })
-				{
-					GameObject go = new GameObject(sName + i) { tag = "Portal" };
-					go.transform.position = new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition);
-					go.AddComponent<BoxCollider>().isTrigger = true;
-				}
+					BuildPortal(sName + i, new Vector3(portal.XPosition, portal.YPosition, portal.ZPosition));
 			}
 		};
 		RegisterView<SecretDarknessView>("SecretChamber1", null, portals(1));
@@ -167,10 +163,14 @@ public static class Scenes
 	static void BuildPortals(int nContinentId)
 	{
 		foreach (Portal portal in Config.instance.ContinentList.Find(c => c.ContinentId == nContinentId).PortalList)
-		{
-			GameObject go = new GameObject("Portal:" + portal.PotalId) { tag = "Portal" };
-			go.transform.position = new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition);
-			go.AddComponent<BoxCollider>().isTrigger = true;
-		}
+			BuildPortal("Portal:" + portal.PotalId, new Vector3(portal.StartXPosition, portal.StartYPosition, portal.StartZPosition));
+	}
+
+	// A portal: a trigger collider tagged "Portal" where it stands.
+	static void BuildPortal(string sName, Vector3 position)
+	{
+		GameObject go = new GameObject(sName) { tag = "Portal" };
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().isTrigger = true;
 	}
 }
