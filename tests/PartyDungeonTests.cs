@@ -24,8 +24,7 @@ public class PartyDungeonTests
 	// The command went to the server during this test.
 	bool Sent(string sCommand)
 	{
-		lock (m_town.Servers.Game.Received)
-			return m_town.Servers.Game.Received.Skip(m_nSent).Contains(sCommand);
+		return m_town.Sent(sCommand, m_nSent);
 	}
 
 	static Button ButtonAt(Transform root, string sPath)
@@ -71,11 +70,6 @@ public class PartyDungeonTests
 	}
 
 	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
-	bool BackInTown()
-	{
-		return m_town.RunUntil(() => SceneManager.GetActiveScene().name == "Town" && !UI.IsSceneChanging
-			&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600);
-	}
 
 	// Job 91: the sky dungeon page lists the parties, the hero creates one and starts it; the dungeon's scene sends
 	// its start, the reply sets the hero's FP, and abandoning from the dungeon panel brings the hero back to town.
@@ -107,7 +101,7 @@ public class PartyDungeonTests
 			Assert.True(Sent("SkyDungeonStart"));
 
 			Abandon();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("SkyDungeonAbandon"));
 		}
 		finally
@@ -140,7 +134,7 @@ public class PartyDungeonTests
 			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.ReceivedEvents.Skip(nSeen).Contains("CursedDockNpcMove"), 100));
 
 			Abandon();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("CursedDockAbandon"));
 		}
 		finally
@@ -173,7 +167,7 @@ public class PartyDungeonTests
 			Assert.Equal(2, FallenCityController.Inst.MonstersCount());
 
 			Abandon();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("FallenCityAbandon"));
 		}
 		finally
@@ -218,7 +212,7 @@ public class PartyDungeonTests
 			m_town.RunUntil(() => false, 2);
 
 			Abandon();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("SecretChamberAbandon"));
 		}
 		finally
@@ -268,7 +262,7 @@ public class PartyDungeonTests
 			TownController town = TownController.Inst;
 			ButtonAt(page, "Party/Buttons/Button1").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => TownController.Inst != town, 200));
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("CursedDockExit"));
 		}
 		finally

@@ -26,8 +26,7 @@ public class PvpTests
 	// The command went to the server during this test.
 	bool Sent(string sCommand)
 	{
-		lock (m_town.Servers.Game.Received)
-			return m_town.Servers.Game.Received.Skip(m_nSent).Contains(sCommand);
+		return m_town.Sent(sCommand, m_nSent);
 	}
 
 	static Button ButtonAt(Transform root, string sPath)
@@ -89,11 +88,6 @@ public class PvpTests
 	}
 
 	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
-	bool BackInTown()
-	{
-		return m_town.RunUntil(() => SceneManager.GetActiveScene().name == "Town" && !UI.IsSceneChanging
-			&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600);
-	}
 
 	// Job 95: the Field of Honor page lists the matched rankers; challenging one loads the duel, the server's victory
 	// pays the fame, and the result's close button leaves for the town, where the page opens again.
@@ -121,7 +115,7 @@ public class PvpTests
 			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelDungeon/PanelResult/DisplayDungeonClear/ButtonClose") != null, 300));
 
 			GameObject.Find("PanelDungeon/PanelResult/DisplayDungeonClear/ButtonClose").GetComponent<Button>().onClick.Invoke();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("FieldOfHonorExit"));
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<PopupTrainingControl>());
 		}
@@ -150,7 +144,7 @@ public class PvpTests
 			Assert.True(Sent("ArenaEnter"));
 
 			LeaveBeforeTheStart();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("ArenaExit"));
 		});
 	}
@@ -170,7 +164,7 @@ public class PvpTests
 			Assert.True(Sent("TournamentArenaTrialEnter"));
 
 			LeaveBeforeTheStart();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("TournamentArenaTrialExit"));
 		});
 	}
@@ -195,7 +189,7 @@ public class PvpTests
 			Assert.True(Sent("TournamentArenaFinalEnter"));
 
 			LeaveBeforeTheStart();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("TournamentArenaFinalExit"));
 		});
 	}
@@ -215,7 +209,7 @@ public class PvpTests
 			Assert.True(Sent("TeamBattlefieldEnter"));
 
 			LeaveBeforeTheStart();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("TeamBattlefieldExit"));
 		});
 	}
@@ -235,7 +229,7 @@ public class PvpTests
 			Assert.True(Sent("GuildBattlefieldEnter"));
 
 			LeaveBeforeTheStart();
-			Assert.True(BackInTown());
+			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("GuildBattlefieldExit"));
 		});
 	}

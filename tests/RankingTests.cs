@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,8 +24,7 @@ public class RankingTests
 	// The game server received the command during this test.
 	bool Sent(string sCommand)
 	{
-		List<string> received = m_town.Servers.Game.Received;
-		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= m_nReceived; }, 200);
+		return m_town.Sent(sCommand, m_nReceived, 200);
 	}
 
 	// Job 100: the ranking popup opens on the battle-power board with the server's rankers; the player picks the

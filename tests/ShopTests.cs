@@ -29,8 +29,7 @@ public class ShopTests
 
 	bool Sent(string sCommand, int nFrom)
 	{
-		System.Collections.Generic.List<string> received = m_town.Servers.Game.Received;
-		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= nFrom; }, 200);
+		return m_town.Sent(sCommand, nFrom, 200);
 	}
 
 	// Job 121: buying in the variety shop puts the goods in the bag and takes the server's gold.

@@ -28,6 +28,21 @@ public class Town : IDisposable
 		return condition();
 	}
 
+	// The game server got the command (its nFrom-th or a later one) within nFrames.
+	public bool Sent(string sCommand, int nFrom, int nFrames = 100)
+	{
+		var received = Servers.Game.Received;
+		return RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= nFrom; }, nFrames);
+	}
+
+	// Back from an instance: the town is loaded, its controller runs and the hero stands in it.
+	public bool BackInTown()
+	{
+		return RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Town"
+			&& !UnityEngine.Object.FindObjectOfType<GameUI>().IsSceneChanging
+			&& InGameController.Inst is TownController && GameObject.Find("Player") != null, 600);
+	}
+
 	public void Dispose()
 	{
 		Servers.Dispose();

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,8 +23,7 @@ public class TrainingTests
 	// The game server received the command during this test.
 	bool Sent(string sCommand)
 	{
-		List<string> received = m_town.Servers.Game.Received;
-		return m_town.RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= m_nReceived; }, 100);
+		return m_town.Sent(sCommand, m_nReceived);
 	}
 
 	[Fact]
