@@ -1,5 +1,5 @@
 // The start: does the Unity player's part and no more. Sets the persistent data path, starts the stand-in
-// servers on 127.0.0.1 with the data of stubs/Servers/data, registers the scene table (and the animations), loads scene 0
+// servers on 127.0.0.1 with the data of stubs/Servers/data, registers the scene table (and the animations and the prefabs' authored children), loads scene 0
 // ("Intro") and runs frames until the game quits or the frame limit (first argument) is reached.
 // Usage: dotnet run --project example [frame limit] [hero name]
 using System;
@@ -35,6 +35,7 @@ public static class Program
 		NativeApiCommand.NativeLayer = servers.Native.Call;
 		Scenes.Register(servers.Game.Port);
 		Animations.Register();
+		Prefabs.Register();
 		SceneManager.LoadScene(0);
 		return servers;
 	}

@@ -30,6 +30,8 @@ namespace UnityEngine.UI
 		}
 
 		public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
+		// A copy of a prefab's toggle joins the copy of its group.
+		internal override void ResetCopy() { base.ResetCopy(); if (m_Group != null) m_Group.RegisterToggle(this); }
 
 		internal void Set(bool value, bool sendCallback)
 		{

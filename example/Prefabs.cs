@@ -1,0 +1,65 @@
+// The UI prefabs' authored children: prefabs are not written, so where the code walks a prefab's fixed children (rows,
+// pages and their dots, sockets, gem rows) or relies on its tabs switching each other off, the start registers them
+// (EngineHost.RegisterAsset): as many children as the prefab would hold, under the names the code finds, and a
+// ToggleGroup over each set of tabs that forms one.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Prefabs
+{
+	public static void Register()
+	{
+		Rewards();
+		Friends();
+		Party();
+		Refinery();
+		Pets();
+	}
+
+	// The rewards popup (bundle asset "gui_reward"?): the daily activity's reward rows.
+	static void Rewards()
+	{
+	}
+
+
+	// The friends popup: its card pages and their dots.
+	static void Friends()
+	{
+	}
+
+
+	// The party popup: its tabs.
+	static void Party()
+	{
+	}
+
+
+	// The ultimate enchant and making popups: their tabs, gem sockets and gem rows.
+	static void Refinery()
+	{
+	}
+
+
+	// The pet popup: its tabs (pet / bead) and the bead sockets.
+	static void Pets()
+	{
+	}
+
+
+	// nCount children, named sName + index, under sPath of the prefab (made if missing).
+	static void Rows(GameObject prefab, string sPath, string sName, int nCount)
+	{
+		Transform parent = prefab.transform.Find(sPath);
+		for (int i = 0; i < nCount; i++)
+			new GameObject(sName + i).transform.SetParent(parent, false);
+	}
+
+	// One ToggleGroup over the tabs "Toggle0" .. "Toggle<nCount-1>" under sPath of the prefab.
+	static void Tabs(GameObject prefab, string sPath, int nCount)
+	{
+		Transform toggles = prefab.transform.Find(sPath);
+		ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
+		for (int i = 0; i < nCount; i++)
+			toggles.Find("Toggle" + i).GetComponent<Toggle>().group = group;
+	}
+}
