@@ -16,7 +16,11 @@ public static class Prefabs
 		Pets();
 	}
 
-	// The rewards popup (bundle asset "gui_reward"?): the daily activity's reward rows.
+	// The rewards popup ("gui_reward:PanelPopupReward"): nothing to register. Its displays are not in it: a tab's toggle
+	// makes its display from "gui_reward:Display<n>" (OnCreateDisplay), and the daily activity's reward rows are the code's
+	// own copies of "Today'sActivityPoint", one a DailyActiveRewardList entry (OnCreateDisplay2ActivitiesReward), before
+	// InitDisplay2 wires their claim buttons. Rows registered here would make Display2 exist, so it would only be shown,
+	// and no claim button would be wired. The tabs switch their displays themselves (OnValueChangedLeftMenu).
 	static void Rewards()
 	{
 	}

@@ -15,5 +15,5 @@ public static class DailyActiveObjectType
     public const int HERO_SCROLL_USE = 10;
     public const int KILL_MONSTER = 11;
     public const int TRY_ENCHANT_GEAR = 12;
-    public const int ANKOUTOMB = 13;
+    public const int ANKOUTOMB = 14;
 }

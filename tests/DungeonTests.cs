@@ -368,6 +368,13 @@ public class DungeonTests
 	{
 		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon", () =>
 		{
+			// The tomb's start counts its own daily activity entry, not the daily quest's (13).
+			DailyActiveEntry tomb = Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == DailyActiveObjectType.ANKOUTOMB);
+			DailyActiveEntry quest = Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 13);
+			int nTomb = tomb.CurrentObjectCount, nQuest = quest.CurrentObjectCount;
+			m_town.Servers.Game.Push("AnkouTombStart");
+			Assert.True(Until(() => tomb.CurrentObjectCount == nTomb + 1, 100));
+			Assert.Equal(nQuest, quest.CurrentObjectCount);
 			m_town.Servers.Game.Push("AnkouTombWaveStart", "{\"wave\":1,\"monsters\":[" + Monster(301, 1, "DATA_MONSTER_1") + "," + Monster(302, 901, "DATA_MONSTER_901") + "]}");
 			Assert.True(Until(() => AnkouTombController.Inst.FindMonster(302) != null, 200));
 			m_town.Servers.Game.Push("HeroHit", "{\"accountHeroId\":1,\"hp\":0,\"maxHP\":500,\"hitResult\":{\"damage\":600},"

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -27,20 +28,36 @@ public class QuestTests
 			return m_town.Servers.Game.Received.Contains(sCommand);
 	}
 
-	// Job 30: on the rewards popup's activities tab the hero claims the first daily-activity reward.
+	// Job 30: on the rewards popup's activities tab (its toggle wired in the prefab to OnValueChangedLeftMenu), with the
+	// daily quest's entry done (10 points), the first tier's row claims its reward with its button; the second (20) has none.
 	[Fact]
 	public void TheFirstDailyActivityRewardIsClaimedOnTheRewardsPopup()
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		DailyActiveReward reward = Config.instance.DailyActiveRewardList[0];
+		DailyActiveEntry quest = Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 13);
+		DailyActiveEntry tomb = Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == DailyActiveObjectType.ANKOUTOMB);
+		int nQuest = quest.CurrentObjectCount, nTomb = tomb.CurrentObjectCount;
+		quest.CurrentObjectCount = quest.ObjectCount;
+		tomb.CurrentObjectCount = 0;
 		GameUI.OpenRewardsPopup(2);
-		m_town.RunUntil(() => GameObject.Find("PanelPopupReward").transform.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn, 100);
-		GameUI.SendDailyActiveGetReward(reward.RewardNo);
+		Transform bg = GameObject.Find("PanelPopupReward").transform.Find("PopupBackground");
+		m_town.RunUntil(() => bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn, 100);
+		typeof(PopupRewardControl).GetMethod("OnValueChangedLeftMenu", BindingFlags.NonPublic | BindingFlags.Instance)
+			.Invoke(bg.parent.GetComponent<PopupRewardControl>(), new object[] { bg.Find("Toggles/Toggle2").GetComponent<Toggle>() });
+		Transform rows = bg.Find("Displays/Display2/ImageRight/ImageAttr/Scroll View/Viewport/Content");
+		bool bSecond = rows.Find("ActivitiesReward1/ButtonGetReward").gameObject.activeSelf;
+		rows.Find("ActivitiesReward0/ButtonGetReward").GetComponent<Button>().OnPointerClick(null);
 		m_town.RunUntil(() => reward.ReceivedRewardNo != 0, 100);
+		bool bDone = rows.Find("ActivitiesReward0/ImageComplete").gameObject.activeSelf;
 		Press("PanelPopupReward", "PopupBackground/ButtonClose");
+		quest.CurrentObjectCount = nQuest;
+		tomb.CurrentObjectCount = nTomb;
 
 		Assert.True(Sent("DailyActiveGetReward"));
 		Assert.Equal(reward.RewardNo, reward.ReceivedRewardNo);
+		Assert.True(bDone);
+		Assert.False(bSecond);
 		Assert.Equal(1100, hero.OwnGold);
 		Assert.Equal(5, hero.VIPPoint);
 	}
