@@ -16,13 +16,22 @@ public static class Prefabs
 		Pets();
 	}
 
-	// The rewards popup ("gui_reward:PanelPopupReward"): nothing to register. Its displays are not in it: a tab's toggle
-	// makes its display from "gui_reward:Display<n>" (OnCreateDisplay), and the daily activity's reward rows are the code's
-	// own copies of "Today'sActivityPoint", one a DailyActiveRewardList entry (OnCreateDisplay2ActivitiesReward), before
-	// InitDisplay2 wires their claim buttons. Rows registered here would make Display2 exist, so it would only be shown,
-	// and no claim button would be wired. The tabs switch their displays themselves (OnValueChangedLeftMenu).
+	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
+	// 0-8), are one group, each wired to the popup's OnValueChangedLeftMenu with itself. Its displays are not in it: a tab
+	// makes its display from "gui_reward:Display<n>" (OnCreateDisplay), and the daily activity's reward rows are the
+	// code's own copies, one a DailyActiveRewardList entry (OnCreateDisplay2ActivitiesReward).
 	static void Rewards()
 	{
+		EngineHost.RegisterAsset<GameObject>("gui_reward:PanelPopupReward", go =>
+		{
+			Tabs(go, "PopupBackground/Toggles", 9);
+			PopupRewardControl popup = go.GetComponent<PopupRewardControl>();
+			for (int i = 0; i < 9; i++)
+			{
+				Toggle toggle = go.transform.Find("PopupBackground/Toggles/Toggle" + i).GetComponent<Toggle>();
+				EngineHost.Wire(toggle.onValueChanged, popup, "OnValueChangedLeftMenu", toggle);
+			}
+		});
 	}
 
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,7 +27,7 @@ public class QuestTests
 			return m_town.Servers.Game.Received.Contains(sCommand);
 	}
 
-	// Job 30: on the rewards popup's activities tab (its toggle wired in the prefab to OnValueChangedLeftMenu), with the
+	// Job 30: on the rewards popup's activities tab (which its toggle opens, the prefab wiring it to OnValueChangedLeftMenu), with the
 	// daily quest's entry done (10 points), the first tier's row claims its reward with its button; the second (20) has none.
 	[Fact]
 	public void TheFirstDailyActivityRewardIsClaimedOnTheRewardsPopup()
@@ -42,10 +41,9 @@ public class QuestTests
 		tomb.CurrentObjectCount = 0;
 		GameUI.OpenRewardsPopup(2);
 		Transform bg = GameObject.Find("PanelPopupReward").transform.Find("PopupBackground");
-		m_town.RunUntil(() => bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn, 100);
-		typeof(PopupRewardControl).GetMethod("OnValueChangedLeftMenu", BindingFlags.NonPublic | BindingFlags.Instance)
-			.Invoke(bg.parent.GetComponent<PopupRewardControl>(), new object[] { bg.Find("Toggles/Toggle2").GetComponent<Toggle>() });
-		Transform rows = bg.Find("Displays/Display2/ImageRight/ImageAttr/Scroll View/Viewport/Content");
+		Transform rows = null;
+		m_town.RunUntil(() => (rows = bg.Find("Displays/Display2/ImageRight/ImageAttr/Scroll View/Viewport/Content/ActivitiesReward1")) != null, 100);
+		rows = rows.parent;
 		bool bSecond = rows.Find("ActivitiesReward1/ButtonGetReward").gameObject.activeSelf;
 		rows.Find("ActivitiesReward0/ButtonGetReward").GetComponent<Button>().OnPointerClick(null);
 		m_town.RunUntil(() => reward.ReceivedRewardNo != 0, 100);

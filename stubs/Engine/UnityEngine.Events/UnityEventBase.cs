@@ -7,15 +7,29 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> m_listeners = new List<Delegate>();
+		// The calls that a prefab's or scene's inspector sets (Unity's persistent calls): a method by name on an object,
+		// given the inspector's object argument or none (a script's method here). They run before the code's listeners and are copied by
+		// Instantiate, aimed at the copy's objects (EngineHost.Wire).
+		internal readonly List<KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>> m_persistent = new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>>();
 
 		public void RemoveAllListeners() { m_listeners.Clear(); }
 
 		internal void Add(Delegate listener) { if (listener != null) m_listeners.Add(listener); }
+		internal UnityEventBase CopyFor(Dictionary<Object, Object> map)
+		{
+			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			foreach (var p in m_persistent)
+				copy.m_persistent.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>((MonoBehaviour)Mapped(p.Key, map), new KeyValuePair<string, Object>(p.Value.Key, Mapped(p.Value.Value, map))));
+			return copy;
+		}
+		static Object Mapped(Object o, Dictionary<Object, Object> map) { Object m; return o != null && map.TryGetValue(o, out m) ? m : o; }
 		internal void Remove(Delegate listener) { m_listeners.RemoveAll(d => d.Equals(listener)); }
 		// Invokes every listener present when the call starts, in the order added; an exception in one is reported
 		// (logged, and kept in EngineHost.Exceptions) and the others still run, as in Unity.
 		internal void Call(Action<Delegate> call)
 		{
+			foreach (var p in m_persistent.ToArray())
+				if (p.Key) EngineHost.Send(p.Key, p.Value.Key, p.Value.Value == null ? new object[0] : new object[] { p.Value.Value });
 			foreach (Delegate d in m_listeners.ToArray())
 			{
 				try { call(d); }

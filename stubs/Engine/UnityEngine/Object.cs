@@ -114,6 +114,7 @@ namespace UnityEngine
 			Object o; Object m;
 			if (type.IsValueType || type == typeof(string)) return true;
 			if (typeof(Object).IsAssignableFrom(type)) { o = v as Object; if (o != null && map.TryGetValue(o, out m)) r = m; return true; }
+			if (v is Events.UnityEventBase) { r = ((Events.UnityEventBase)v).CopyFor(map); return true; }
 			if (engine || depth > 7) return false;
 			Type elem = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
 			if (elem != null)
