@@ -43,6 +43,15 @@ public static class Prefabs
 	// The pet popup: its tabs (pet / bead) and the bead sockets.
 	static void Pets()
 	{
+		// The two tabs, pet (Toggle0/Display0) and bead (Toggle1/Display1): PopupPetControl's k_nDisplayCount.
+		EngineHost.RegisterAsset<GameObject>("gui_pet:PanelPopupPet", go => Tabs(go, "PopupBackground/Toggles", 2));
+		// The pet bag's pages of twenty slots (CreatePetInventory puts slot i on page i / 20), enough for the game
+		// config's bag.
+		EngineHost.RegisterAsset<GameObject>("gui_pet:Display0", go =>
+			Rows(go, "PetInventory/Inventory/Viewport/Content", "Page", (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20));
+		// The bead sockets (UpdateBeadDisplay: child i is socket i + 1), as many as the game config's sockets.
+		EngineHost.RegisterAsset<GameObject>("gui_pet:Display1", go =>
+			Rows(go, "LeftDisplay/BeadEquip", "Socket", Config.instance.GameConfig.BeadSocketCount));
 	}
 
 

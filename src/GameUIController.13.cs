@@ -354,6 +354,7 @@ public partial class GameUIController
         if (equippedPet != null)
         {
             equippedPet.HeroPet.Owned = levelUpPetResponseBody.owned;
+            equippedPet.HeroPet.SetLevel(levelUpPetResponseBody.level);
         }
         _view.UpdateLevelUpPet(levelUpPetResponseBody.level);
     }

@@ -786,6 +786,8 @@ public partial class PopupPetControl : MonoBehaviour {
 					OpenBeadInfoPopup(socket.HeroBead);
 				});
 			}
+			else if (nSocketId == character.BeadSocketCount + 1)
+				trnfSocket.GetComponent<Button>().onClick.AddListener(() => OpenAlertPopup(string.Empty, () => BeadSocketExtendEvent(nSocketId, Config.instance.TraditionList.Find(a => a.BeadSocketCount == nSocketId).TraditionId)));
 		}
 
 		for (int i = m_trnfBeadInventoryContent.childCount - 1; i >= 0; i--)
@@ -862,10 +864,14 @@ public partial class PopupPetControl : MonoBehaviour {
 	}
 
 	public void UpdateBeadEquip(int nSocketId){
+		Config.instance.SelectedPlayCharacter.BeadInventoryList.Remove(m_selectedInvenBead);
+		Config.instance.SelectedPlayCharacter.BeadSocketList.Add(new BeadSocket(nSocketId, m_selectedInvenBead.HeroBead));
 		RefreshBead();
 	}
 
 	public void UpdateBeadUnEquip(int nSlotNo){
+		Config.instance.SelectedPlayCharacter.BeadSocketList.Remove(m_selectedSocketBead);
+		Config.instance.SelectedPlayCharacter.BeadInventoryList.Add(new BeadInventorySlot(nSlotNo, m_selectedSocketBead.HeroBead));
 		RefreshBead();
 	}
 
@@ -886,6 +892,7 @@ public partial class PopupPetControl : MonoBehaviour {
 	}
 
 	public void UpdateBeadSocketExtend(){
+		CloseAlertPopup();
 		RefreshBead();
 	}
 

@@ -1,5 +1,6 @@
 // Stands in for the game server (a Photon application): listens on 127.0.0.1 and answers each command from
 // its data (game.json): "commands": { name: { "returnCode", "body", "events": [ { "name", "body" } ] } },
+// or { "$turns": [a, b, ...] } of such entries (a answers the command's first call, b the second, the last one every later call),
 // "clientEvents": { name: { "events": [...] } }. A command with no entry gets ReturnCode 0 and an empty body
 // of its response class. Bodies are ClientCommon's classes, filled from the JSON and sent as Body bytes: a Guid is
 // read from its string; a field declared with a base packet class takes the derived class that "$type" names
@@ -76,6 +77,8 @@ namespace StandIn.Servers
 					string sName = ((ClientCommandName)(short)request.Parameters[(byte)ParameterCode.OperationSubCode]).ToString();
 					lock (Received) Received.Add(sName);
 					JsonData joEntry = Entry("commands", sName);
+					if (joEntry != null && joEntry.ContainsKey("$turns"))
+						lock (Received) joEntry = joEntry["$turns"][Math.Min(Received.Count(r => r == sName), joEntry["$turns"].Count) - 1];
 					Dictionary<byte, object> parameters = new Dictionary<byte, object>();
 					parameters[(byte)ParameterCode.OperationSubCode] = request.Parameters[(byte)ParameterCode.OperationSubCode];
 					byte[] body = MakeBody(sName + "ResponseBody", joEntry == null ? null : ServerData.Get(joEntry, "body"));
