@@ -25,12 +25,25 @@ public static class Prefabs
 	// The friends popup: its card pages and their dots.
 	static void Friends()
 	{
+		EngineHost.RegisterAsset<GameObject>("gui_friend:PanelPopupFriend", go =>
+		{
+			// InitTransform takes the scroll content's children as the card pages, five cards a page (card i on page i / 5):
+			// ten pages hold the 50 friends, enemies or blocked players that the data's game config allows of each.
+			Rows(go, "PopupBackground/Display/ScrollView/Viewport/Content", "Page", 10);
+			// CheckPageCount shows page i's dot as CircleGroup's child i; a page change turns on "CircleGroup/Toggle<page>" alone.
+			Tabs(go, "PopupBackground/Display/CircleGroup", 10);
+			// The tabs friends, enemies, blocked (InitToggle): turning one on turns the shown one off.
+			Tabs(go, "PopupBackground/Toggles", 3);
+		});
 	}
 
 
 	// The party popup: its tabs.
 	static void Party()
 	{
+		// InitToggle wires each child of Toggles by its index (my party, nearby parties, nearby users); ActivateDisplayToggle(0)
+		// after a join, a banish or a settings change turns tab 0 on, which must turn the shown tab off.
+		EngineHost.RegisterAsset<GameObject>("gui_party:PanelPopupParty", go => Tabs(go, "PopupBackground/Toggles", 3));
 	}
 
 

@@ -24,20 +24,35 @@ public class SocialTests
 		return (T)obj.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
 	}
 
-	// Job 103: opening the friends popup asks for the friend list and the popup holds the server's friends.
+	// The names on the friends popup's cards that show, page by page.
+	static IEnumerable<string> FriendCards(Transform popup)
+	{
+		return popup.Find("Display/ScrollView/Viewport/Content").Cast<Transform>().Where(a => a.gameObject.activeSelf).SelectMany(a => a.Cast<Transform>())
+			.Where(a => a.gameObject.activeSelf).Select(a => a.Find("ImageFace/ImageFrame/TextName").GetComponent<Text>().text);
+	}
+
+	// Job 103: the friends popup shows the server's friends as cards; a friend added by name through the popup's add
+	// button shows as a new card.
 	[Fact]
-	public void TheFriendsPopupShowsTheServersFriends()
+	public void TheFriendsPopupShowsTheServersFriendsAndAnAddedOne()
 	{
 		GameUI.OpenFriendsPopup();
+		Transform popup = GameObject.Find("PanelPopupFriend/PopupBackground").transform;
 		try
 		{
-			PopupFriendControl popup = Field<PopupFriendControl>(GameUI, "m_popFriendCtrl");
-			Assert.True(m_town.RunUntil(() => Field<List<Friend>>(popup, "m_FriendList").Exists(a => a.Name == "Pal" && a.AccountHeroId == 7), 200));
-			Assert.Contains("FriendList", m_town.Servers.Game.Received);
+			Assert.True(m_town.RunUntil(() => FriendCards(popup).SequenceEqual(new[] { "Pal", "Bard" }), 200));
+
+			popup.Find("Buttons/ButtonAdd").GetComponent<Button>().onClick.Invoke();
+			Transform add = GameObject.Find("PanelPopupFriend/PopupAddFriend/PopupBackground").transform;
+			add.Find("Display/TextUserName/InputField").GetComponent<InputField>().text = "Squire";
+			add.Find("ButtonAdd").GetComponent<Button>().onClick.Invoke();
+
+			Assert.True(m_town.RunUntil(() => FriendCards(popup).SequenceEqual(new[] { "Pal", "Bard", "Squire" }), 200));
+			Assert.Equal(new[] { "FriendList", "FriendAddToName" }, m_town.Servers.Game.Received.Where(a => a.StartsWith("Friend")));
 		}
 		finally
 		{
-			GameUI.OnCloseFriendsPopup();
+			popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 		}
 	}
 
@@ -108,7 +123,8 @@ public class SocialTests
 		try
 		{
 			PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
-			GameUI.SendPartyCreate();
+			Transform display = Field<Transform[]>(popup, "m_trnfDisplay")[0];
+			display.Find("ButtonCreate").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => hero.MyParty != null && hero.MyParty.InstanceId == 55, 200));
 			Assert.Equal(1, hero.MyParty.DistributeType);
 			m_town.Servers.Game.Push("PartyMemberEnter", string.Format(k_sMemberEnter, 7, "Pal"));
@@ -121,7 +137,7 @@ public class SocialTests
 			Assert.True(m_town.RunUntil(() => hero.MyParty.MemberCount == 2 && MemberCards(popup).Count == 2, 200));
 			Assert.Null(hero.MyParty.GetPartyMember(7));
 
-			GameUI.SendPartyExit();
+			display.Find("ButtonExit").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => hero.MyParty == null, 200));
 			Assert.Equal(new[] { "PartyCreate", "PartyBanish", "PartyExit" }, m_town.Servers.Game.Received.Skip(nSent).Where(a => a.StartsWith("Party") && !a.StartsWith("PartySurrounding")));
 		}
@@ -159,6 +175,39 @@ public class SocialTests
 			Config.instance.GameConfig.PartyInvitationPopupDisplayed = bPopup;
 			GameUI.OpenPartyPopup();
 			GameUI.SendPartyExit();
+			m_town.RunUntil(() => hero.MyParty == null, 200);
+			GameUI.ClosePartyPopup();
+		}
+	}
+
+	// Job 105, applying: on the nearby parties tab (its own toggle) the hero picks a party's card and applies; the accepted
+	// application turns the my-party tab back on, which asks for the party (PartyMyParty) and shows its three members.
+	[Fact]
+	public void ApplyingToANearbyPartyShowsTheJoinedParty()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		int nSent = m_town.Servers.Game.Received.Count;
+		GameUI.OpenPartyPopup();
+		PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
+		Transform toggles = popup.transform.Find("PopupBackground/Toggles");
+		try
+		{
+			toggles.Find("Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform cards = Field<Transform>(popup, "m_trnfPartyCardBg");
+			Assert.True(m_town.RunUntil(() => cards.childCount > 0 && cards.GetChild(0).Find("9") != null, 200));
+			cards.GetChild(0).Find("9").GetComponent<Button>().onClick.Invoke();
+			Field<Transform>(popup, "m_trnfPartyMenuButtons").Find("Button3").GetComponent<Button>().onClick.Invoke();
+
+			string[] members = { "9", "7", hero.CharacterAccountId.ToString() };
+			Assert.True(m_town.RunUntil(() => hero.MyParty != null && MemberCards(popup).Select(a => a.name).SequenceEqual(members), 200));
+			Assert.True(toggles.Find("Toggle0").GetComponent<Toggle>().isOn && !toggles.Find("Toggle1").GetComponent<Toggle>().isOn);
+			List<string> sent = m_town.Servers.Game.Received.Skip(nSent).ToList();
+			Assert.True(sent.IndexOf("PartyMyParty") > sent.IndexOf("PartyApply"));
+		}
+		finally
+		{
+			if (hero.MyParty != null)
+				Field<Transform[]>(popup, "m_trnfDisplay")[0].Find("ButtonExit").GetComponent<Button>().onClick.Invoke();
 			m_town.RunUntil(() => hero.MyParty == null, 200);
 			GameUI.ClosePartyPopup();
 		}
