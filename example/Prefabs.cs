@@ -37,6 +37,39 @@ public static class Prefabs
 	// The ultimate enchant and making popups: their tabs, gem sockets and gem rows.
 	static void Refinery()
 	{
+		// The ultimate refinery's enchant workshop (PopupUltimateRefineryControl.CreateReinforcementRefinery).
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:UltimateReinforcementRefinery", go =>
+		{
+			// Its tabs: awaken, enchant, gem (Toggle0-2, ENCHANT .. ENCHANT_RUNE).
+			Tabs(go, "Toggles", 3);
+			// Each tab's list tabs, equipped and bag (Toggle0-1, CheckContain's 0 and 1); ActivateInventory turns both
+			// off before it turns one on, so the group lets them all be off.
+			for (int i = 0; i < 3; i++)
+			{
+				Tabs(go, "RightDisplay/Toggles" + i, 2);
+				go.transform.Find("RightDisplay/Toggles" + i).GetComponent<ToggleGroup>().allowSwitchOff = true;
+			}
+			// The gem tab's five sockets and five gem choices (InitDisplay's GemSocket0-4 and Toggle0-4); it turns the
+			// choices off as the tab opens.
+			Rows(go, "LeftDisplay/Display2/SlotTopCenter/GemSockets", "GemSocket", 5);
+			Tabs(go, "LeftDisplay/Display2/ImageMidBg/Gems/Toggles", 5);
+			go.transform.Find("LeftDisplay/Display2/ImageMidBg/Gems/Toggles").GetComponent<ToggleGroup>().allowSwitchOff = true;
+		});
+
+		// The ultimate refinery's gem workshop (CreateMakingRefinery), loaded once the game data is there.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:UltimateMakingRefinery", go =>
+		{
+			// Its tabs: extract, create (InitToggle's Toggle0-1).
+			Tabs(go, "Toggles", 2);
+			// The create tab's making list: a row for each gem that the data's create recipes make, as InitGemCreating
+			// indexes the rows straight into that list; one of them chosen at a time, all off as the tab opens.
+			Rows(go, "RightDisplay/MakingList/Slots", "Slot", new System.Collections.Generic.HashSet<int>(Config.instance.UltimateGemCreateRecipeList.ConvertAll(a => a.ItemId)).Count);
+			Transform slots = go.transform.Find("RightDisplay/MakingList/Slots");
+			ToggleGroup rows = slots.gameObject.AddComponent<ToggleGroup>();
+			rows.allowSwitchOff = true;
+			for (int i = 0; i < slots.childCount; i++)
+				slots.GetChild(i).Find("Tab").GetComponent<Toggle>().group = rows;
+		});
 	}
 
 

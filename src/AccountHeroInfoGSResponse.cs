@@ -230,7 +230,7 @@ public class AccountHeroInfoGSResponse : GameServerResponse
 
 
             // The stat update runs after all equipped gear, sockets and runes are attached.
-            this.Character.UpdateCharacterStat(Config.instance.SelectedPlayCharacter.EquippedHeroGearList);
+            this.Character.UpdateCharacterStat(this.Character.EquippedHeroGearList);
 
 			WPDInventory[] inventories = m_accountHeroInfo.inventories;
 			for (int i = 0; i < inventories.Length; i++){

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -63,33 +62,38 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job61_EnchantingARuneOfABagGearTakesItsStones()
+	public void Job61_EnchantingARuneOfTheEquippedSwordTakesItsStones()
 	{
-		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 111, Grade = 3, Owned = true, Identified = true };
-		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 51, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		// The sword equipped at login (tests/data: AccountHeroPacketInfo) keeps its grade, socket and runes.
+		HeroGear sword = Assert.Single(Hero.EquippedHeroGearList, a => a.HeroGear.GearId == 111).HeroGear;
+		Assert.Equal(3, sword.Grade);
+		Assert.Equal(18002, Assert.Single(sword.HeroGearSocketList).ItemId);
+		Assert.Equal(2, sword.HeroGearRuneList.Count);
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 52, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 15002, Owned = true }, Count = 2 });
 		int nGold = Hero.OwnGold;
 		Hero.OwnGold = 1000;
 		try
 		{
-			// The gear's "rune" shortcut opens the reinforce page's rune tab with the bag's gear selected; the second
-			// socket's toggle picks the life rune and the apply button sends.
-			InRefinery(13, gear.AccountHeroGearId, () =>
+			// The sword's "rune" shortcut opens the reinforce page's rune tab with the sword selected and its runes shown;
+			// the second socket's toggle picks the life rune and the apply button sends.
+			InRefinery(13, sword.AccountHeroGearId, () =>
 			{
 				Transform rune = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("LeftDisplay/Display2");
+				Assert.Equal(Config.instance.FormatAttributeValue(5, 240), rune.Find("SlotTopCenter/RuneSockets/RuneSockets1/TextValue").GetComponent<Text>().text);
 				rune.Find("ImageMidBg/Sockets/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 				rune.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
 				Assert.True(Sent("GearRuneEnchant"));
 				Assert.True(m_town.RunUntil(() => Hero.OwnGold == 700, 100));
-				Assert.Equal(12f, gear.HeroGearRuneList.Find(a => a.RuneId == 2).Value);
+				Assert.Equal(12f, sword.HeroGearRuneList.Find(a => a.RuneId == 2).Value);
 				Assert.Null(Hero.GetInventorySlot(52));
 				Applied("ResponseGearRuneEnchant");
 			});
 		}
 		finally
 		{
+			sword.HeroGearRuneList.Find(a => a.RuneId == 2).Value = 240;
 			Hero.OwnGold = nGold;
-			Hero.InventoryList.RemoveAll(a => a.SlotNo == 51 || a.SlotNo == 52);
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 52);
 		}
 	}
 
@@ -248,25 +252,44 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job69_TheGemWorkshopFromTheFrontMenuExtractsAGem()
+	public void Job69_TheGemWorkshopExtractsAGemAndMakesTheChosenOne()
 	{
-		InventorySlot gem = new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 21001, Owned = true }, Count = 1 };
+		InventorySlot gem = new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 31001, Owned = true }, Count = 1 };
 		Hero.InventoryList.Add(gem);
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 49, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 32001, Owned = true }, Count = 3 });
+		int nGold = Hero.OwnGold;
 		try
 		{
 			InUltimateRefinery(3, bg =>
 			{
-				Assert.True(bg.GetComponentInChildren<PopupUltimateMakingControl>().transform.Find("Display0").gameObject.activeSelf);
-				// The extract page's event goes to this GameUI wrapper; the reply empties the gem's slot.
-				UI.SendGemExtract(new List<InventorySlot>() { gem });
+				Transform making = bg.GetComponentInChildren<PopupUltimateMakingControl>().transform;
+				// The extract tab: the first piece's toggle queues the bag's gems that give it; the extract button sends.
+				making.Find("Display0/ImageCenterBackground/ToggleList/Toggle0").GetComponent<Toggle>().isOn = true;
+				making.Find("Display0/ImageCenterBackground/ButtonExtraction").GetComponent<Button>().onClick.Invoke();
 				Assert.True(Sent("UltimateGemExtract"));
 				Assert.True(m_town.RunUntil(() => !Hero.InventoryList.Contains(gem), 100));
 				Applied("UpdateGemExtract");
+
+				// The create tab by its own toggle, the making list's second row, then the first (the gem made); apply sends.
+				making.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+				Assert.False(making.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn);
+				Transform rows = making.Find("RightDisplay/MakingList/Slots");
+				Assert.Equal("Dodge gem", rows.GetChild(1).Find("Tab/TextName").GetComponent<Text>().text);
+				rows.GetChild(1).Find("Tab").GetComponent<Toggle>().isOn = true;
+				rows.GetChild(0).Find("Tab").GetComponent<Toggle>().isOn = true;
+				Assert.False(rows.GetChild(1).Find("Tab").GetComponent<Toggle>().isOn);
+				Assert.Equal("100", making.Find("LeftDisplay/Display1/ImageBotLeftBg/TextValue").GetComponent<Text>().text);
+				making.Find("LeftDisplay/Display1/ButtonApply").GetComponent<Button>().onClick.Invoke();
+				Assert.True(Sent("UltimateGemCreate"));
+				Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 50 && a.SlotItemId == 31001), 100));
+				Assert.Null(Hero.GetInventorySlot(49));
+				Applied("ResponseGemCreate");
 			});
 		}
 		finally
 		{
-			Hero.InventoryList.Remove(gem);
+			Hero.OwnGold = nGold;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 48 && a.SlotNo <= 50);
 		}
 	}
 
@@ -326,7 +349,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job68_AnUltimateEnchantIsTriedAndItsResultSaved()
+	public void Job68_AnUltimateEnchantIsSavedAndTheGemTabPricesTheChosenGem()
 	{
 		int nCharacterId = Hero.CharacterId;
 		HeroGear blade = new HeroGear() { AccountHeroGearId = "5f0c6a52-7d3e-4b8e-9a41-000000000701", GearId = 701, Grade = 5, Owned = false, Identified = true };
@@ -362,6 +385,17 @@ public class RefineryTests
 			Assert.True(m_town.RunUntil(() => blade.GetUltimateOption(11) == 12, 100));
 			Assert.Equal(9, blade.GetUltimateOption(12));
 			Applied("ResponseUltimateGearEnchantResultSave");
+
+			// The gem tab by its own toggle, the blade again from the bag's list; the second gem's toggle shows its
+			// recipe's gold. Then back to the enchant tab by its toggle.
+			reinforce.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+			reinforce.Find("RightDisplay/Toggles2/Toggle1").GetComponent<Toggle>().isOn = true;
+			reinforce.Find("RightDisplay/Inventory/Mask/Board").GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+			Transform gem = reinforce.Find("LeftDisplay/Display2");
+			gem.Find("ImageMidBg/Gems/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Assert.Equal("150", gem.Find("ImageBotLeftBg/TextValue").GetComponent<Text>().text);
+			reinforce.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Assert.True(enchant.gameObject.activeSelf && !gem.gameObject.activeSelf);
 		}
 		finally
 		{
