@@ -72,14 +72,12 @@ public static class Prefabs
 			// off before it turns one on, so the group lets them all be off.
 			for (int i = 0; i < 3; i++)
 			{
-				Tabs(go, "RightDisplay/Toggles" + i, 2);
-				go.transform.Find("RightDisplay/Toggles" + i).GetComponent<ToggleGroup>().allowSwitchOff = true;
+				Tabs(go, "RightDisplay/Toggles" + i, 2).allowSwitchOff = true;
 			}
 			// The gem tab's five sockets and five gem choices (InitDisplay's GemSocket0-4 and Toggle0-4); it turns the
 			// choices off as the tab opens.
 			Rows(go, "LeftDisplay/Display2/SlotTopCenter/GemSockets", "GemSocket", 5);
-			Tabs(go, "LeftDisplay/Display2/ImageMidBg/Gems/Toggles", 5);
-			go.transform.Find("LeftDisplay/Display2/ImageMidBg/Gems/Toggles").GetComponent<ToggleGroup>().allowSwitchOff = true;
+			Tabs(go, "LeftDisplay/Display2/ImageMidBg/Gems/Toggles", 5).allowSwitchOff = true;
 		});
 
 		// The ultimate refinery's gem workshop (CreateMakingRefinery), loaded once the game data is there.
@@ -122,12 +120,13 @@ public static class Prefabs
 			new GameObject(sName + i).transform.SetParent(parent, false);
 	}
 
-	// One ToggleGroup over the tabs "Toggle0" .. "Toggle<nCount-1>" under sPath of the prefab.
-	static void Tabs(GameObject prefab, string sPath, int nCount)
+	// One ToggleGroup (returned) over the tabs "Toggle0" .. "Toggle<nCount-1>" under sPath of the prefab.
+	static ToggleGroup Tabs(GameObject prefab, string sPath, int nCount)
 	{
 		Transform toggles = prefab.transform.Find(sPath);
 		ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
 		for (int i = 0; i < nCount; i++)
 			toggles.Find("Toggle" + i).GetComponent<Toggle>().group = group;
+		return group;
 	}
 }
