@@ -722,6 +722,8 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour {
                 m_enchantResourceList.Add(new EnchantResource(recipe.MaterialItemId, CatchOwnedResourceCount(recipe.MaterialItemId), CatchUnownedResourceCount(recipe.MaterialItemId), recipe.MaterialItemCount));
                 trnfDisplay.Find("ImageBotLeftBg/TextValue").GetComponent<Text>().text = recipe.Gold.ToString("#,###,##0");
                 ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, recipe.Gold, trnfDisplay.Find("ImageBotLeftBg/TextValue").GetComponent<Text>());
+                SetAlertCode();
+                ManageEventSending();
             });
         }
     }

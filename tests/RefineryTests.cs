@@ -349,12 +349,15 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job68_AnUltimateEnchantIsSavedAndTheGemTabPricesTheChosenGem()
+	public void Job68_AnUltimateEnchantIsSavedAndTheChosenGemEnchantsTheBlade()
 	{
 		int nCharacterId = Hero.CharacterId;
 		HeroGear blade = new HeroGear() { AccountHeroGearId = "5f0c6a52-7d3e-4b8e-9a41-000000000701", GearId = 701, Grade = 5, Owned = false, Identified = true };
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Gear, SlotItem = blade, Count = 1 });
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 49, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 25001, Owned = true }, Count = 2 });
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 50, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 31002, Owned = true }, Count = 2 });
+		int nOwnGold = Hero.OwnGold;
+		long nGold = Hero.Gold;
 		Hero.OwnGold = 1000;
 		Hero.CharacterId = 11;
 		try
@@ -387,13 +390,22 @@ public class RefineryTests
 			Applied("ResponseUltimateGearEnchantResultSave");
 
 			// The gem tab by its own toggle, the blade again from the bag's list; the second gem's toggle shows its
-			// recipe's gold. Then back to the enchant tab by its toggle.
+			// recipe's gold and enchants with that gem (the alert's apply accepts the bound gem and gold); the reply's
+			// gem option, gold and gem slot are the client's. Then back to the enchant tab by its toggle.
 			reinforce.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
 			reinforce.Find("RightDisplay/Toggles2/Toggle1").GetComponent<Toggle>().isOn = true;
 			reinforce.Find("RightDisplay/Inventory/Mask/Board").GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
 			Transform gem = reinforce.Find("LeftDisplay/Display2");
+			int nGemId = 0;
+			reinforce.GetComponent<PopupUltimateReinforceControl>().SendUltimateGearGemEnchantEvent += (sGearId, nGem, bOwned) => nGemId = nGem;
 			gem.Find("ImageMidBg/Gems/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 			Assert.Equal("150", gem.Find("ImageBotLeftBg/TextValue").GetComponent<Text>().text);
+			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("UltimateGearGemEnchant") && nGemId == 31002);
+			Assert.True(m_town.RunUntil(() => blade.GetGemOption(12) == 5, 100));
+			Assert.Equal(750, Hero.OwnGold);
+			Assert.Equal(1, Hero.GetInventorySlot(50).Count);
+			Applied("UpdateUltimateGearGemEnchant");
 			reinforce.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 			Assert.True(enchant.gameObject.activeSelf && !gem.gameObject.activeSelf);
 		}
@@ -402,7 +414,9 @@ public class RefineryTests
 			if (GameObject.Find("PanelPopupUltimateRefinery") != null)
 				UI.OnCloseUltimateRefineryPopup();
 			Hero.CharacterId = nCharacterId;
-			Hero.InventoryList.RemoveAll(a => a.SlotNo == 48 || a.SlotNo == 49);
+			Hero.OwnGold = nOwnGold;
+			Hero.Gold = nGold;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 48 && a.SlotNo <= 50);
 		}
 	}
 }
