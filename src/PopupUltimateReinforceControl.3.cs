@@ -172,7 +172,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour {
 			} else {
 				Debug.Log("1111111111");
 				m_nInventoryIndex = index;
-				m_trnfRightDisplay.Find("Toggles/Toggle"+index).GetComponent<Toggle>().isOn = true;
+				m_trnfRightDisplay.Find("Toggles2/Toggle"+index).GetComponent<Toggle>().isOn = true;
 			}
 		} else {
 			Debug.Log("1111111111");
