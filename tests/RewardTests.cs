@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -40,9 +39,10 @@ public class RewardTests
 			Assert.True(card.Find("ImageItems/Scroll View/Viewport/Content/item1/ImageCheck").gameObject.activeSelf);
 			Assert.False(Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 3).IsRewarded);
 
-			Toggle dia = bg.Find("Toggles/Toggle7").GetComponent<Toggle>();
-			dia.isOn = true;
-			Invoke(popup, "OnValueChangedLeftMenu", dia);
+			// The claim's result closes the popup; the diamond card's tab of a new one.
+			Assert.True(m_town.RunUntil(() => popup == null, 100));
+			popup = OpenRewards(7);
+			bg = popup.transform.Find("PopupBackground");
 			bg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => Config.instance.Day30DiaRewardEvent.Day30DiaRewardList.Find(r => r.Day == 1).IsRewarded, 100));
 			Assert.Contains("Day30DiaRewardReceive", m_town.Servers.Game.Received);
@@ -106,7 +106,7 @@ public class RewardTests
 		UI.SetLoading(false);
 	}
 
-	// The rewards popup at a tab: its left menu toggles are wired in the prefab to OnValueChangedLeftMenu.
+	// The rewards popup at a tab, by its left menu's toggle (the prefab wires it to OnValueChangedLeftMenu).
 	PopupRewardControl OpenRewards(int nTab)
 	{
 		UI.OpenRewardsPopup();
@@ -115,13 +115,7 @@ public class RewardTests
 		PopupRewardControl popup = Object.FindObjectOfType<PopupRewardControl>();
 		Toggle toggle = popup.transform.Find("PopupBackground/Toggles/Toggle" + nTab).GetComponent<Toggle>();
 		toggle.isOn = true;
-		Invoke(popup, "OnValueChangedLeftMenu", toggle);
 		return popup;
-	}
-
-	static void Invoke(PopupRewardControl popup, string sMethod, Toggle toggle)
-	{
-		typeof(PopupRewardControl).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(popup, new object[] { toggle });
 	}
 
 	// Job 136: the charge tab's four pages (continuous, daily and accumulated charge, accumulated consume) each
@@ -142,7 +136,6 @@ public class RewardTests
 			// The page toggles above the list are wired by InitDisplay0 to OnValueChangedTopMenu.
 			Toggle page = popup.transform.Find("PopupBackground/Displays/Display0/ToggleTop/Toggle" + i).GetComponent<Toggle>();
 			page.isOn = true;
-			Invoke(popup, "OnValueChangedTopMenu", page);
 			int nSent = m_town.Servers.Game.Received.Count;
 			popup.transform.Find("PopupBackground/Displays/Display0/ImageBottom" + i + "/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Skip(nSent).Contains(commands[i]), 100), commands[i]);
@@ -170,14 +163,12 @@ public class RewardTests
 		// The accumulated login tab's claim button.
 		Toggle toggle = bg.Find("Toggles/Toggle5").GetComponent<Toggle>();
 		toggle.isOn = true;
-		Invoke(popup, "OnValueChangedLeftMenu", toggle);
 		bg.Find("Displays/Display5/ImageItem/Scroll View/Viewport/Content/CumulativeAttr0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.AccumulateLoginRewardList[0].ReceivedLoginCount == 1, 100));
 		Assert.Equal(10, Config.instance.SelectedPlayCharacter.MagicPowder);
 
 		toggle = bg.Find("Toggles/Toggle4").GetComponent<Toggle>();
 		toggle.isOn = true;
-		Invoke(popup, "OnValueChangedLeftMenu", toggle);
 		Button login = bg.Find("Displays/Display4/ImageDisplay/ButtonGetReward").GetComponent<Button>();
 		Assert.True(login.interactable);
 		login.onClick.Invoke();

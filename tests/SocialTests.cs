@@ -243,7 +243,6 @@ public class SocialTests
 			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
 			Toggle toggle = GameObject.Find("PanelPopupReward/PopupBackground/Toggles/Toggle8").GetComponent<Toggle>();
 			toggle.isOn = true;
-			typeof(PopupRewardControl).GetMethod("OnValueChangedLeftMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<PopupRewardControl>(GameUI, "m_popRewardCtrl"), new object[] { toggle });
 			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupReward/PopupBackground/Displays/Display8/PopupBackground/Button") != null, 200));
 			GameObject.Find("PanelPopupReward/PopupBackground/Displays/Display8/PopupBackground/Button").GetComponent<Button>().onClick.Invoke();
 
