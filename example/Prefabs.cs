@@ -14,6 +14,9 @@ public static class Prefabs
 		Party();
 		Refinery();
 		Pets();
+		QuestReward();
+		CharacterPopup();
+		Map();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -109,6 +112,48 @@ public static class Prefabs
 		// The bead sockets (UpdateBeadDisplay: child i is socket i + 1), as many as the game config's sockets.
 		EngineHost.RegisterAsset<GameObject>("gui_pet:Display1", go =>
 			Rows(go, "LeftDisplay/BeadEquip", "Socket", Config.instance.GameConfig.BeadSocketCount));
+	}
+
+
+	// The quest reward popup ("popup:PanelPopupQuestReward"): its reward button, which GameUI.OpenQuestRewardPopup
+	// gives only the button sound and InitDisplay enables by level, hands the quest in (OnGetQuestReward).
+	static void QuestReward()
+	{
+		EngineHost.RegisterAsset<GameObject>("popup:PanelPopupQuestReward", go =>
+			EngineHost.Wire(go.transform.Find("PopupBackground/ButtonGetReward").GetComponent<Button>().onClick, go.GetComponent<PopupQuestRewardControl>(), "OnGetQuestReward", null));
+	}
+
+
+	// The character sub-popup ("gui_popupcharacter:PanelPopupCharacterPopup"): the stat reset panel's reset button
+	// (ImageInit/ButtonInit, OnInitiateStat) and the suggested-stats panel's apply button (ImageRcmdStat/ButtonApply,
+	// OnChangeState); the code labels both and wires neither.
+	static void CharacterPopup()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
+		{
+			PopupCharacterPopupControl popup = go.GetComponent<PopupCharacterPopupControl>();
+			EngineHost.Wire(go.transform.Find("ImageInit/ButtonInit").GetComponent<Button>().onClick, popup, "OnInitiateStat", null);
+			EngineHost.Wire(go.transform.Find("ImageRcmdStat/ButtonApply").GetComponent<Button>().onClick, popup, "OnChangeState", null);
+		});
+	}
+
+
+	// The map popup ("gui_map:PanelPopupMap"): the local map's list tabs ToggleMap0-2 (NPC, monster, portal), one group
+	// (DisplayLocalInfo switches its allowSwitchOff), each wired to OnValueChangedToggleMap with itself.
+	static void Map()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_map:PanelPopupMap", go =>
+		{
+			Transform toggles = go.transform.Find("PopupBackground/Display1/ImageToggles/Toggles");
+			ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
+			PopupMapControl popup = go.GetComponent<PopupMapControl>();
+			for (int i = 0; i < 3; i++)
+			{
+				Toggle toggle = toggles.Find("ToggleMap" + i).GetComponent<Toggle>();
+				toggle.group = group;
+				EngineHost.Wire(toggle.onValueChanged, popup, "OnValueChangedToggleMap", toggle);
+			}
+		});
 	}
 
 

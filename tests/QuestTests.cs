@@ -96,8 +96,9 @@ public class QuestTests
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
 	}
 
-	// Job 25: the hero hands in the last main quest of chapter 1 (GameUI.OnQuestComplete, the quest reward popup's
-	// button); the chapter is done and its opening is announced (job 32's chapter part), which the player closes.
+	// Job 25: the hero hands in the last main quest of chapter 1 with the quest reward popup's button (its giver a town
+	// NPC, the start wiring the button to OnGetQuestReward); the chapter is done and its opening is announced (job 32's
+	// chapter part), which the player closes.
 	[Fact]
 	public void TheLastMainQuestOfTheChapterIsHandedIn()
 	{
@@ -105,9 +106,13 @@ public class QuestTests
 		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
 		int nCompleted = chapter.CompletedCount;
 		hero.MainQuest = new MainQuest(1, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
-		GameUI.OnQuestComplete();
+			0, 1, 0, 0, 0, 0, 1, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == hero.ContinentId);
+		town.NpcList.Add(new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, 0, 0, 0, 0));
+		GameUI.OpenQuestRewardPopup("Guard");
+		Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
 		m_town.RunUntil(() => hero.MainQuest == null, 100);
+		town.NpcList.RemoveAt(town.NpcList.Count - 1);
 		bool bChapterAnnounced = GameObject.Find("ChapterOpenAlert") != null;
 		Press("ChapterOpenAlert", "Button");
 
