@@ -138,12 +138,20 @@ public static class Prefabs
 	}
 
 
-	// The map popup ("gui_map:PanelPopupMap"): the local map's list tabs ToggleMap0-2 (NPC, monster, portal), one group
-	// (DisplayLocalInfo switches its allowSwitchOff), each wired to OnValueChangedToggleMap with itself.
+	// The map popup ("gui_map:PanelPopupMap"): its tabs Toggle0-1 (whole map, local map), one group, each wired to
+	// OnValueChangedTab with itself (turning Toggle1 on builds the local map, DisplayContinentInfo); the local map's list
+	// tabs ToggleMap0-2 (NPC, monster, portal), one group (DisplayLocalInfo switches its allowSwitchOff), each wired to
+	// OnValueChangedToggleMap with itself.
 	static void Map()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_map:PanelPopupMap", go =>
 		{
+			Tabs(go, "PopupBackground/Toggles", 2);
+			for (int i = 0; i < 2; i++)
+			{
+				Toggle tab = go.transform.Find("PopupBackground/Toggles/Toggle" + i).GetComponent<Toggle>();
+				EngineHost.Wire(tab.onValueChanged, go.GetComponent<PopupMapControl>(), "OnValueChangedTab", tab);
+			}
 			Transform toggles = go.transform.Find("PopupBackground/Display1/ImageToggles/Toggles");
 			ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
 			PopupMapControl popup = go.GetComponent<PopupMapControl>();
