@@ -2,6 +2,7 @@
 // its root carries, with the inspector fields the code reads.
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 public static class Scenes
 {
@@ -66,7 +67,57 @@ public static class Scenes
 			canvas.Find("PanelCharacterInfo/ButtonPvp/Icon").gameObject.SetActive(true);
 			canvas2.Find("Toast Panel").gameObject.AddComponent<ToastControl>();
 			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
-			new GameObject("GameUI").AddComponent<GameUI>();
+			GameUI gameUI = new GameObject("GameUI").AddComponent<GameUI>();
+			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path ends in "Toggle"), at the code's paths.
+			string[,] calls = {
+				{ "PanelMenuBottom/Toggle", "OnValueChangedBottomMenu" },
+				{ "PanelMenuBottom/Grid/ButtonMenuFriends/Menu", "OpenFriendsPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuGuild/Menu", "OpenGuildPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuRanking/Menu", "OpenRankingPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuIllust/Menu", "OpenIllustedPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuEssense/Menu", "OpenExchangeEssencePopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuPets/Menu", "OpenPetPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu", "OpenConfigPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuRefinery/Menu", "OpenRefineryPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu", "OpenUltimateRefineryPopup" },
+				{ "PanelMenuBottom/Grid/ButtonMenuCostume/Menu", "OpenCostumePopup" },
+				{ "PanelMenuBottom/Default/ButtonMenuInventory", "OpenInventoryPopup" },
+				{ "PanelMenuBottom/Default/ButtonMenuMarket", "OpenMarketPopup" },
+				{ "PanelMenuBottom/Default/ButtonMenuFly", "OnClickFlyingButton" },
+				{ "PanelMenuLeftTop/Grid/ButtonMenuTraining", "OpenTrainingPopup" },
+				{ "PanelMenuLeftTop/Grid/ButtonMenuDungeon", "OpenDungeonPopup" },
+				{ "PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation", "OpenServiceRelocationPopup" },
+				{ "PanelMenuRightTop/Toggle", "OnValueChangedRightTopMenu" },
+				{ "PanelMenuRightTop/Grid/ButtonMenuRewards", "OpenRewardsPopup" },
+				{ "PanelMenuRightTop/Grid/ButtonMenuGrowth", "OpenGrowthPopup" },
+				{ "PanelMenuRightTop/Grid/ButtonMenuAssignment", "OpenAssignmentPopup" },
+				{ "PanelMenuRightTop/Grid/ButtonMenuSpecialEvent", "OpenSpecialEventPopup" },
+				{ "PanelMenuRightTop/Grid/ButtonMenuExchange", "OpenExchangePopup" },
+				{ "PanelMenuRight/ImageSubMenu/ButtonMenuNotice", "OpenNoticePopup" },
+				{ "PanelMenuRight/ImageSubMenu/ButtonMenuPost", "OpenPostPopup" },
+				{ "PanelMenuRightBottom1/Toggle", "OnValueChangedRightButtom1Menu" },
+				{ "PanelMenuRightBottom1/Grid/ButtonMenuWarehouse", "OpenWarehousePopup" },
+				{ "PanelCharacterInfo/ButtonParty", "OpenPartyPopup" },
+				{ "PanelCharacterInfo/ButtonPvp", "OpenPvpModePopup" },
+				{ "PanelMinimap/Image/LoadingUserToggle", "OnValueChangedUserLoadingToggle" },
+				{ "PanelQuest/Toggle", "OnValueChangedQuest" },
+				{ "PanelQuest/ImageQuest1", "DoQuest1" } };
+			for (int i = 0; i < calls.GetLength(0); i++)
+			{
+				Transform trnf = canvas.Find(calls[i, 0]);
+				EngineHost.Wire(calls[i, 0].EndsWith("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, calls[i, 1], null);
+			}
+			// The potion button's press and release, and a skill slot's release, come by its EventTrigger.
+			System.Action<string, EventTriggerType, string> trigger = (sPath, type, sMethod) =>
+			{
+				EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
+				EngineHost.Wire(entry.callback, gameUI, sMethod, null);
+				canvas.Find(sPath).GetComponent<EventTrigger>().triggers.Add(entry);
+			};
+			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerDown, "OnPotionPointerDown");
+			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerUp, "OnPotionPointerUp");
+			for (int i = 0; i < 4; i++)
+				trigger("PanelMenuRightBottom2/ButtonSkill" + i, EventTriggerType.PointerUp, "OnSkillPointerUp");
 		});
 		EngineHost.RegisterScene("Town", () =>
 		{

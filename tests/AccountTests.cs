@@ -54,7 +54,7 @@ public class AccountTests
 	[Fact]
 	public void AGuestLinksTheAccountToGoogle()
 	{
-		UI.OpenConfigPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
 		Press("PanelPopupConfig/PopupBackground/Display0/RightPanel/Buttons/Button0");
 		Press("Login/Group/ButtonGoogle");
 
@@ -68,7 +68,7 @@ public class AccountTests
 	public void ThePlayerSeesTheRelocationApplicationAndResendsTheMail()
 	{
 		int nInfo = m_town.Servers.Web.Received.Count(r => r.Key == "ServiceRelocationInfo");
-		UI.OpenServiceRelocationPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState") != null
 			&& GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState").GetComponent<Text>().text.StartsWith("tester@mail.test"), 300));
 		Press("PanelPopupServiceRelocation/PopupBackground/ButtonMailResend");
@@ -101,7 +101,7 @@ public class AccountTests
 	public void ThePlayerChangesTheServerAndEntersTheTownAgain()
 	{
 		int nSent = m_town.Servers.Game.Received.Count;
-		UI.OpenConfigPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
 		Press("PanelPopupConfig/PopupBackground/Display0/RightPanel/Buttons/Button1");
 		EnterTheTownFromTheLobby();
 
@@ -116,7 +116,7 @@ public class AccountTests
 	{
 		int nSent = m_town.Servers.Game.Received.Count;
 		int nGuests = m_town.Servers.Web.Received.Count(r => r.Key == "CreateGuestUser");
-		UI.OpenConfigPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
 		Press("PanelPopupConfig/PopupBackground/MenuList/Menu2");
 		Press("PanelPopupConfig/PopupBackground/Display2/Button");
 		Assert.True(m_town.RunUntil(() => GameObject.Find("LeavePopup/PopupBackground/ImageBg/Image") != null, 100));

@@ -52,7 +52,7 @@ public class InventoryTests
 	public void SellingPartOfAStackKeepsTheRestAndTakesTheGold()
 	{
 		InventorySlot slot = PutInBag(26, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 5);
-		GameUI.OpenInventoryPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Default/ButtonMenuInventory").GetComponent<Button>().onClick.Invoke();
 		try
 		{
 			Raise("OnSellHeroItem", 26, 2);
@@ -127,7 +127,7 @@ public class InventoryTests
 	[Fact]
 	public void DepositingGoldMovesItToTheWarehouse()
 	{
-		GameUI.OpenWarehousePopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuRightBottom1/Grid/ButtonMenuWarehouse").GetComponent<Button>().onClick.Invoke();
 		try
 		{
 			GameUI.SendWarehouseDepositGold(200, true);

@@ -87,7 +87,7 @@ public class QuestTests
 	public void TheAssignmentPopupLoadsYesterdaysTasks()
 	{
 		TaskEntry task = Config.instance.TaskEntryList.Find(a => a.EntryId == (int)TaskEntryId.DailyQuest);
-		GameUI.OpenAssignmentPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuAssignment").GetComponent<Button>().onClick.Invoke();
 		m_town.RunUntil(() => task.ReceivedEntryId == 1, 100);
 		Press("PanelPopupAssignment", "PopupBackground/ButtonClose");
 

@@ -32,7 +32,7 @@ public class RankingTests
 	[Fact]
 	public void TheBattlePowerBoardListsTheServersRankersAndTheHeroCheersOne()
 	{
-		UI.OpenRankingPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuRanking/Menu").GetComponent<Button>().onClick.Invoke();
 		Transform bg = GameObject.Find("PanelPopupRanking").transform.Find("PopupBackground");
 		Transform cards = bg.Find("Section0/ScrollView/Viewport/Content");
 		try

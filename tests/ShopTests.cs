@@ -215,7 +215,7 @@ public class ShopTests
 		long lnPowder = Hero.MagicPowder;
 		Hero.SetDia(10);
 		Hero.MagicPowder = 30;
-		UI.OpenExchangePopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuExchange").GetComponent<Button>().onClick.Invoke();
 		Transform bg = GameObject.Find("PanelPopupDailyExchangeShop").transform.Find("PopupBackground");
 		Transform menu = bg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
 		try
@@ -337,7 +337,7 @@ public class ShopTests
 	[Fact]
 	public void TheShopHubOpensTheVarietyStoreButNotTheLockedGacha()
 	{
-		UI.OpenMarketPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Default/ButtonMenuMarket").GetComponent<Button>().onClick.Invoke();
 		Transform menu = GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu");
 		Assert.Equal("Variety", menu.Find("ButtonNpc0/Text").GetComponent<Text>().text);
 		Assert.Equal("Gacha", menu.Find("ButtonNpc3/Text").GetComponent<Text>().text);
@@ -360,7 +360,7 @@ public class ShopTests
 	[Fact]
 	public void ACouponCodeIsSentAndAnEmptyOneIsNot()
 	{
-		UI.OpenConfigPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
 		Transform config = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
 		config.Find("MenuList/Menu0").GetComponent<Toggle>().isOn = true;
 		config.Find("Display0/Links/ButtonCoupon").GetComponent<Button>().onClick.Invoke();
