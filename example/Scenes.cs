@@ -107,6 +107,15 @@ public static class Scenes
 				Transform trnf = canvas.Find(calls[i, 0]);
 				EngineHost.Wire(calls[i, 0].EndsWith("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, calls[i, 1], null);
 			}
+			// The menu buttons whose call passes the tab to open: the quests' daily tab 1 (as GoToDailyQuest), the character's
+			// tab 0, and the achievements' and collection's own defaults.
+			object[,] tabs = {
+				{ "PanelMenuRightTop/Grid/ButtonMenuQuests/Menu", "OpenQuestPopup", 1 },
+				{ "PanelMenuBottom/Grid/ButtonMenuCharacter/Menu", "OpenCharacterPopup", 0 },
+				{ "PanelMenuBottom/Grid/ButtonMenuAchieve/Menu", "OpenAchievePopup", 0 },
+				{ "PanelMenuBottom/Grid/ButtonMenuCollection/Menu", "OpenCollectionPopup", 2 } };
+			for (int i = 0; i < tabs.GetLength(0); i++)
+				EngineHost.Wire(canvas.Find((string)tabs[i, 0]).GetComponent<Button>().onClick, gameUI, (string)tabs[i, 1], tabs[i, 2]);
 			// The potion button's press and release, and a skill slot's release, come by its EventTrigger.
 			System.Action<string, EventTriggerType, string> trigger = (sPath, type, sMethod) =>
 			{

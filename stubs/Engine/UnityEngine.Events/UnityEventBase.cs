@@ -8,9 +8,9 @@ namespace UnityEngine.Events
 	{
 		internal readonly List<Delegate> m_listeners = new List<Delegate>();
 		// The calls that a prefab's or scene's inspector sets (Unity's persistent calls): a method by name on an object,
-		// given the inspector's object argument or none (a script's method here). They run before the code's listeners and are copied by
+		// given the inspector's argument (an object, int, float, string or bool) or none (a script's method here). They run before the code's listeners and are copied by
 		// Instantiate, aimed at the copy's objects (EngineHost.Wire).
-		internal readonly List<KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>> m_persistent = new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>>();
+		internal readonly List<KeyValuePair<MonoBehaviour, KeyValuePair<string, object>>> m_persistent = new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, object>>>();
 
 		public void RemoveAllListeners() { m_listeners.Clear(); }
 
@@ -19,10 +19,10 @@ namespace UnityEngine.Events
 		{
 			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
 			foreach (var p in m_persistent)
-				copy.m_persistent.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>((MonoBehaviour)Mapped(p.Key, map), new KeyValuePair<string, Object>(p.Value.Key, Mapped(p.Value.Value, map))));
+				copy.m_persistent.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, object>>((MonoBehaviour)Mapped(p.Key, map), new KeyValuePair<string, object>(p.Value.Key, Mapped(p.Value.Value, map))));
 			return copy;
 		}
-		static Object Mapped(Object o, Dictionary<Object, Object> map) { Object m; return o != null && map.TryGetValue(o, out m) ? m : o; }
+		static object Mapped(object o, Dictionary<Object, Object> map) { Object m; return o is Object && map.TryGetValue((Object)o, out m) ? m : o; }
 		internal void Remove(Delegate listener) { m_listeners.RemoveAll(d => d.Equals(listener)); }
 		// Invokes every listener present when the call starts, in the order added; an exception in one is reported
 		// (logged, and kept in EngineHost.Exceptions) and the others still run, as in Unity.

@@ -5,7 +5,7 @@
 //   EngineHost.RegisterAsset<T>(path, fill) - an asset that is not written either: fill gives the blank placeholder of
 //                                            type T whose path starts with path (a bundle's asset: bundle:asset) what the code relies on
 //   EngineHost.Wire(event, script, method, argument) - a call that a prefab's inspector sets on a UI event (a persistent
-//                                            call): the script's method by name, with the argument (an object) or none
+//                                            call): the script's method by name, with the argument (an object, int, float, string or bool) or none
 //   EngineHost.Lacks(prefab, types...)     - the code's components that a prefab does not carry: GetComponent gives null for
 //                                            them on it and on its copies, where it would add them to any other object
 //   EngineHost.RunFrame() / RunFrames(n)   - one frame / up to n frames, stopping when Application.Quit was called
@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static void SetBuildScenes(params string[] names) { s_buildScenes.Clear(); s_buildScenes.AddRange(names); }
 		static readonly List<KeyValuePair<string, Action<Object>>> s_assets = new List<KeyValuePair<string, Action<Object>>>();
 		public static void RegisterAsset<T>(string path, Action<T> fill) where T : Object { s_assets.Add(new KeyValuePair<string, Action<Object>>(path, o => { if (o is T) fill((T)o); })); }
-		public static void Wire(Events.UnityEventBase evt, MonoBehaviour target, string method, Object argument) { evt.m_persistent.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, Object>>(target, new KeyValuePair<string, Object>(method, argument))); }
+		public static void Wire(Events.UnityEventBase evt, MonoBehaviour target, string method, object argument) { evt.m_persistent.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, object>>(target, new KeyValuePair<string, object>(method, argument))); }
 		public static void Lacks(GameObject prefab, params Type[] components) { prefab.m_lacks = components; }
 		internal static void FillAsset(string path, Object o) { foreach (var a in s_assets) if (path.StartsWith(a.Key)) a.Value(o); }
 		internal static bool HasScene(string name) { return s_builders.ContainsKey(name) || s_buildScenes.Contains(name); }
