@@ -93,6 +93,7 @@ public static class Scenes
 				{ "PanelMenuRightTop/Grid/ButtonMenuAssignment", "OpenAssignmentPopup" },
 				{ "PanelMenuRightTop/Grid/ButtonMenuSpecialEvent", "OpenSpecialEventPopup" },
 				{ "PanelMenuRightTop/Grid/ButtonMenuExchange", "OpenExchangePopup" },
+				{ "PanelMenuRightTop/Grid/ButtonMenuSelect", "OpenSelectionPopup" },
 				{ "PanelMenuRight/ImageSubMenu/ButtonMenuNotice", "OpenNoticePopup" },
 				{ "PanelMenuRight/ImageSubMenu/ButtonMenuPost", "OpenPostPopup" },
 				{ "PanelMenuRightBottom1/Toggle", "OnValueChangedRightButtom1Menu" },

@@ -263,7 +263,7 @@ public class ShopTests
 	{
 		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
 		Hero.SetDia(50);
-		UI.OpenGachaMarketPopup();
+		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuSelect").GetComponent<Button>().onClick.Invoke();
 		m_town.RunUntil(() => false, 3);
 		Transform bg = GameObject.Find("PanelPopupGachaShop").transform;
 		Transform rows = bg.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
