@@ -1,7 +1,8 @@
 // The UI prefabs' authored children: prefabs are not written, so where the code walks a prefab's fixed children (rows,
 // pages and their dots, sockets, gem rows) or relies on its tabs switching each other off, the start registers them
-// (EngineHost.RegisterAsset): as many children as the prefab would hold, under the names the code finds, and a
-// ToggleGroup over each set of tabs that forms one.
+// (EngineHost.RegisterAsset): as many children as the prefab would hold, under the names the code finds, a
+// ToggleGroup over each set of tabs that forms one, and the calls the prefab's inspector sets on its buttons and
+// toggles where nothing in the code wires them (EngineHost.Wire).
 using UnityEngine;
 using UnityEngine.UI;
 
