@@ -27,15 +27,7 @@ public static class Prefabs
 	static void Rewards()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_reward:PanelPopupReward", go =>
-		{
-			Tabs(go, "PopupBackground/Toggles", 9);
-			PopupRewardControl popup = go.GetComponent<PopupRewardControl>();
-			for (int i = 0; i < 9; i++)
-			{
-				Toggle toggle = go.transform.Find("PopupBackground/Toggles/Toggle" + i).GetComponent<Toggle>();
-				EngineHost.Wire(toggle.onValueChanged, popup, "OnValueChangedLeftMenu", toggle);
-			}
-		});
+			Tabs(go, "PopupBackground/Toggles", 9, "Toggle", go.GetComponent<PopupRewardControl>(), "OnValueChangedLeftMenu"));
 	}
 
 
@@ -75,9 +67,7 @@ public static class Prefabs
 			// Each tab's list tabs, equipped and bag (Toggle0-1, CheckContain's 0 and 1); ActivateInventory turns both
 			// off before it turns one on, so the group lets them all be off.
 			for (int i = 0; i < 3; i++)
-			{
 				Tabs(go, "RightDisplay/Toggles" + i, 2).allowSwitchOff = true;
-			}
 			// The gem tab's five sockets and five gem choices (InitDisplay's GemSocket0-4 and Toggle0-4); it turns the
 			// choices off as the tab opens.
 			Rows(go, "LeftDisplay/Display2/SlotTopCenter/GemSockets", "GemSocket", 5);
@@ -147,21 +137,9 @@ public static class Prefabs
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_map:PanelPopupMap", go =>
 		{
-			Tabs(go, "PopupBackground/Toggles", 2);
-			for (int i = 0; i < 2; i++)
-			{
-				Toggle tab = go.transform.Find("PopupBackground/Toggles/Toggle" + i).GetComponent<Toggle>();
-				EngineHost.Wire(tab.onValueChanged, go.GetComponent<PopupMapControl>(), "OnValueChangedTab", tab);
-			}
-			Transform toggles = go.transform.Find("PopupBackground/Display1/ImageToggles/Toggles");
-			ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
 			PopupMapControl popup = go.GetComponent<PopupMapControl>();
-			for (int i = 0; i < 3; i++)
-			{
-				Toggle toggle = toggles.Find("ToggleMap" + i).GetComponent<Toggle>();
-				toggle.group = group;
-				EngineHost.Wire(toggle.onValueChanged, popup, "OnValueChangedToggleMap", toggle);
-			}
+			Tabs(go, "PopupBackground/Toggles", 2, "Toggle", popup, "OnValueChangedTab");
+			Tabs(go, "PopupBackground/Display1/ImageToggles/Toggles", 3, "ToggleMap", popup, "OnValueChangedToggleMap");
 		});
 	}
 
@@ -174,13 +152,19 @@ public static class Prefabs
 			new GameObject(sName + i).transform.SetParent(parent, false);
 	}
 
-	// One ToggleGroup (returned) over the tabs "Toggle0" .. "Toggle<nCount-1>" under sPath of the prefab.
-	static ToggleGroup Tabs(GameObject prefab, string sPath, int nCount)
+	// One ToggleGroup (returned) over the tabs sName + 0 .. sName + (nCount-1) under sPath of the prefab; with a script,
+	// the inspector's call of its sMethod with the tab itself on each tab.
+	static ToggleGroup Tabs(GameObject prefab, string sPath, int nCount, string sName = "Toggle", MonoBehaviour script = null, string sMethod = null)
 	{
 		Transform toggles = prefab.transform.Find(sPath);
 		ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
 		for (int i = 0; i < nCount; i++)
-			toggles.Find("Toggle" + i).GetComponent<Toggle>().group = group;
+		{
+			Toggle toggle = toggles.Find(sName + i).GetComponent<Toggle>();
+			toggle.group = group;
+			if (script != null)
+				EngineHost.Wire(toggle.onValueChanged, script, sMethod, toggle);
+		}
 		return group;
 	}
 }

@@ -68,55 +68,52 @@ public static class Scenes
 			canvas2.Find("Toast Panel").gameObject.AddComponent<ToastControl>();
 			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
 			GameUI gameUI = new GameObject("GameUI").AddComponent<GameUI>();
-			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path ends in "Toggle"), at the code's paths.
-			string[,] calls = {
-				{ "PanelMenuBottom/Toggle", "OnValueChangedBottomMenu" },
-				{ "PanelMenuBottom/Grid/ButtonMenuFriends/Menu", "OpenFriendsPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuGuild/Menu", "OpenGuildPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuRanking/Menu", "OpenRankingPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuIllust/Menu", "OpenIllustedPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuEssense/Menu", "OpenExchangeEssencePopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuPets/Menu", "OpenPetPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu", "OpenConfigPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuRefinery/Menu", "OpenRefineryPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu", "OpenUltimateRefineryPopup" },
-				{ "PanelMenuBottom/Grid/ButtonMenuCostume/Menu", "OpenCostumePopup" },
-				{ "PanelMenuBottom/Default/ButtonMenuInventory", "OpenInventoryPopup" },
-				{ "PanelMenuBottom/Default/ButtonMenuMarket", "OpenMarketPopup" },
-				{ "PanelMenuBottom/Default/ButtonMenuFly", "OnClickFlyingButton" },
-				{ "PanelMenuLeftTop/Grid/ButtonMenuTraining", "OpenTrainingPopup" },
-				{ "PanelMenuLeftTop/Grid/ButtonMenuDungeon", "OpenDungeonPopup" },
-				{ "PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation", "OpenServiceRelocationPopup" },
-				{ "PanelMenuRightTop/Toggle", "OnValueChangedRightTopMenu" },
-				{ "PanelMenuRightTop/Grid/ButtonMenuRewards", "OpenRewardsPopup" },
-				{ "PanelMenuRightTop/Grid/ButtonMenuGrowth", "OpenGrowthPopup" },
-				{ "PanelMenuRightTop/Grid/ButtonMenuAssignment", "OpenAssignmentPopup" },
-				{ "PanelMenuRightTop/Grid/ButtonMenuSpecialEvent", "OpenSpecialEventPopup" },
-				{ "PanelMenuRightTop/Grid/ButtonMenuExchange", "OpenExchangePopup" },
-				{ "PanelMenuRightTop/Grid/ButtonMenuSelect", "OpenSelectionPopup" },
-				{ "PanelMenuRight/ImageSubMenu/ButtonMenuNotice", "OpenNoticePopup" },
-				{ "PanelMenuRight/ImageSubMenu/ButtonMenuPost", "OpenPostPopup" },
-				{ "PanelMenuRightBottom1/Toggle", "OnValueChangedRightButtom1Menu" },
-				{ "PanelMenuRightBottom1/Grid/ButtonMenuWarehouse", "OpenWarehousePopup" },
-				{ "PanelCharacterInfo/ButtonParty", "OpenPartyPopup" },
-				{ "PanelCharacterInfo/ButtonPvp", "OpenPvpModePopup" },
-				{ "PanelMinimap/Image/LoadingUserToggle", "OnValueChangedUserLoadingToggle" },
-				{ "PanelQuest/Toggle", "OnValueChangedQuest" },
-				{ "PanelQuest/ImageQuest1", "DoQuest1" } };
-			for (int i = 0; i < calls.GetLength(0); i++)
-			{
-				Transform trnf = canvas.Find(calls[i, 0]);
-				EngineHost.Wire(calls[i, 0].EndsWith("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, calls[i, 1], null);
-			}
-			// The menu buttons whose call passes the tab to open: the quests' daily tab 1 (as GoToDailyQuest), the character's
-			// tab 0, and the achievements' and collection's own defaults.
-			object[,] tabs = {
+			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path ends in "Toggle"), at the code's paths,
+			// with the argument the call passes: the quests' daily tab 1 (as GoToDailyQuest), the character's tab 0, and the
+			// achievements' and collection's own defaults.
+			object[,] calls = {
+				{ "PanelMenuBottom/Toggle", "OnValueChangedBottomMenu", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuFriends/Menu", "OpenFriendsPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuGuild/Menu", "OpenGuildPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuRanking/Menu", "OpenRankingPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuIllust/Menu", "OpenIllustedPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuEssense/Menu", "OpenExchangeEssencePopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuPets/Menu", "OpenPetPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu", "OpenConfigPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuRefinery/Menu", "OpenRefineryPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu", "OpenUltimateRefineryPopup", null },
+				{ "PanelMenuBottom/Grid/ButtonMenuCostume/Menu", "OpenCostumePopup", null },
+				{ "PanelMenuBottom/Default/ButtonMenuInventory", "OpenInventoryPopup", null },
+				{ "PanelMenuBottom/Default/ButtonMenuMarket", "OpenMarketPopup", null },
+				{ "PanelMenuBottom/Default/ButtonMenuFly", "OnClickFlyingButton", null },
+				{ "PanelMenuLeftTop/Grid/ButtonMenuTraining", "OpenTrainingPopup", null },
+				{ "PanelMenuLeftTop/Grid/ButtonMenuDungeon", "OpenDungeonPopup", null },
+				{ "PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation", "OpenServiceRelocationPopup", null },
+				{ "PanelMenuRightTop/Toggle", "OnValueChangedRightTopMenu", null },
+				{ "PanelMenuRightTop/Grid/ButtonMenuRewards", "OpenRewardsPopup", null },
+				{ "PanelMenuRightTop/Grid/ButtonMenuGrowth", "OpenGrowthPopup", null },
+				{ "PanelMenuRightTop/Grid/ButtonMenuAssignment", "OpenAssignmentPopup", null },
+				{ "PanelMenuRightTop/Grid/ButtonMenuSpecialEvent", "OpenSpecialEventPopup", null },
+				{ "PanelMenuRightTop/Grid/ButtonMenuExchange", "OpenExchangePopup", null },
+				{ "PanelMenuRightTop/Grid/ButtonMenuSelect", "OpenSelectionPopup", null },
+				{ "PanelMenuRight/ImageSubMenu/ButtonMenuNotice", "OpenNoticePopup", null },
+				{ "PanelMenuRight/ImageSubMenu/ButtonMenuPost", "OpenPostPopup", null },
+				{ "PanelMenuRightBottom1/Toggle", "OnValueChangedRightButtom1Menu", null },
+				{ "PanelMenuRightBottom1/Grid/ButtonMenuWarehouse", "OpenWarehousePopup", null },
+				{ "PanelCharacterInfo/ButtonParty", "OpenPartyPopup", null },
+				{ "PanelCharacterInfo/ButtonPvp", "OpenPvpModePopup", null },
+				{ "PanelMinimap/Image/LoadingUserToggle", "OnValueChangedUserLoadingToggle", null },
+				{ "PanelQuest/Toggle", "OnValueChangedQuest", null },
+				{ "PanelQuest/ImageQuest1", "DoQuest1", null },
 				{ "PanelMenuRightTop/Grid/ButtonMenuQuests/Menu", "OpenQuestPopup", 1 },
 				{ "PanelMenuBottom/Grid/ButtonMenuCharacter/Menu", "OpenCharacterPopup", 0 },
 				{ "PanelMenuBottom/Grid/ButtonMenuAchieve/Menu", "OpenAchievePopup", 0 },
 				{ "PanelMenuBottom/Grid/ButtonMenuCollection/Menu", "OpenCollectionPopup", 2 } };
-			for (int i = 0; i < tabs.GetLength(0); i++)
-				EngineHost.Wire(canvas.Find((string)tabs[i, 0]).GetComponent<Button>().onClick, gameUI, (string)tabs[i, 1], tabs[i, 2]);
+			for (int i = 0; i < calls.GetLength(0); i++)
+			{
+				Transform trnf = canvas.Find((string)calls[i, 0]);
+				EngineHost.Wire(((string)calls[i, 0]).EndsWith("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, (string)calls[i, 1], calls[i, 2]);
+			}
 			// The potion button's press and release, and a skill slot's release, come by its EventTrigger.
 			System.Action<string, EventTriggerType, string> trigger = (sPath, type, sMethod) =>
 			{
