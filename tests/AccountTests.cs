@@ -54,7 +54,7 @@ public class AccountTests
 	[Fact]
 	public void AGuestLinksTheAccountToGoogle()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu");
 		Press("PanelPopupConfig/PopupBackground/Display0/RightPanel/Buttons/Button0");
 		Press("Login/Group/ButtonGoogle");
 
@@ -68,7 +68,7 @@ public class AccountTests
 	public void ThePlayerSeesTheRelocationApplicationAndResendsTheMail()
 	{
 		int nInfo = m_town.Servers.Web.Received.Count(r => r.Key == "ServiceRelocationInfo");
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation");
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState") != null
 			&& GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState").GetComponent<Text>().text.StartsWith("tester@mail.test"), 300));
 		Press("PanelPopupServiceRelocation/PopupBackground/ButtonMailResend");
@@ -101,7 +101,7 @@ public class AccountTests
 	public void ThePlayerChangesTheServerAndEntersTheTownAgain()
 	{
 		int nSent = m_town.Servers.Game.Received.Count;
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu");
 		Press("PanelPopupConfig/PopupBackground/Display0/RightPanel/Buttons/Button1");
 		EnterTheTownFromTheLobby();
 
@@ -116,7 +116,7 @@ public class AccountTests
 	{
 		int nSent = m_town.Servers.Game.Received.Count;
 		int nGuests = m_town.Servers.Web.Received.Count(r => r.Key == "CreateGuestUser");
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu");
 		Press("PanelPopupConfig/PopupBackground/MenuList/Menu2");
 		Press("PanelPopupConfig/PopupBackground/Display2/Button");
 		Assert.True(m_town.RunUntil(() => GameObject.Find("LeavePopup/PopupBackground/ImageBg/Image") != null, 100));

@@ -113,7 +113,7 @@ public class DungeonTests
 	[Fact]
 	public void Job75_AStoryDungeonIsEnteredClearedAndLeftWithOneRewardPicked()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuDungeon").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 		Until(() => false, 3);
 		Touch(Find("Cont2"));
 		Touch(Find("Card1").Find("ImagePrev"));
@@ -159,7 +159,7 @@ public class DungeonTests
 	public void Job77_TheExpDungeonIsClearedAndLeftWithAllRewardsPicked()
 	{
 		int nPlayCount = Config.instance.ExpDungeonList[0].PlayCount;
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuDungeon").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 		Object.FindObjectOfType<PopupDungeonControl>().DisplayMenuPage(1);
 		Touch(Find("CardExp").Find("ImagePrev"));
 		Assert.True(Sent("ExpDungeonInfo"));
@@ -193,7 +193,7 @@ public class DungeonTests
 	public void Job78_TheGoldDungeonIsEnteredAndAbandoned()
 	{
 		int nPlayCount = Config.instance.GoldDungeonList[0].PlayCount;
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuDungeon").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 		Object.FindObjectOfType<PopupDungeonControl>().DisplayMenuPage(1);
 		Touch(Find("CardGold").Find("ImagePrev"));
 		Assert.True(Sent("GoldDungeonInfo"));

@@ -52,7 +52,7 @@ public class GuildTests
 		int nLevel = Hero.Level;
 		Hero.Level = 10;
 		Hero.OwnGold = 1000;
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
@@ -82,7 +82,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = null;
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
@@ -106,7 +106,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g2") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildControl>().SendGuildExit();
@@ -130,7 +130,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g3") { Name = "Knights", MasterId = 1, GuildMemberGrade = 1 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
@@ -169,7 +169,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g4") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(40);
@@ -191,7 +191,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g5") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
@@ -217,7 +217,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g6") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildControl>().SendGuildDisband();
@@ -239,7 +239,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g7") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
@@ -263,7 +263,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = null;
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildControl>().SendGuildApply(System.Guid.NewGuid().ToString());
@@ -286,7 +286,7 @@ public class GuildTests
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g8") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1 };
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
@@ -318,7 +318,7 @@ public class GuildTests
 		long lnExp = Hero.Experience;
 		int nStr = Hero.StatStrength, nAgi = Hero.StatAgility, nSta = Hero.StatStamina, nInt = Hero.StatIntelligence, nStatPoint = Hero.StatPoint;
 		int nSent = m_town.Servers.Game.Received.Count;
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
@@ -364,7 +364,7 @@ public class GuildTests
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g9") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
 		GuildDonationEntry water = Config.instance.GuildDonationEntryList.Find(a => a.EntryId == 1);
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button0").GetComponent<Button>().onClick.Invoke();
@@ -404,7 +404,7 @@ public class GuildTests
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g10") { Name = "Knights", MasterName = Hero.Name, GuildMemberGrade = 1, GuildPoint = 100 };
 		GuildBuff might = Config.instance.GuildBuffList.Find(a => a.BuffId == 1);
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGuild/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
 			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button1").GetComponent<Button>().onClick.Invoke();

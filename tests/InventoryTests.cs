@@ -52,7 +52,7 @@ public class InventoryTests
 	public void SellingPartOfAStackKeepsTheRestAndTakesTheGold()
 	{
 		InventorySlot slot = PutInBag(26, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 5);
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Default/ButtonMenuInventory").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
 		try
 		{
 			Raise("OnSellHeroItem", 26, 2);
@@ -116,7 +116,7 @@ public class InventoryTests
 		Hero.ManualHpPotionId = 1;
 		int nPotions = Hero.GetInventoryItemCount(1);
 
-		GameObject.Find("Canvas").transform.Find("PanelMenuRight/ButtonPotion").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRight/ButtonPotion");
 
 		Assert.True(m_town.RunUntil(() => Hero.GetInventoryItemCount(1) == nPotions - 1, 200));
 		Assert.Contains("UseHPPotion", m_town.Servers.Game.Received);
@@ -127,7 +127,7 @@ public class InventoryTests
 	[Fact]
 	public void DepositingGoldMovesItToTheWarehouse()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuRightBottom1/Grid/ButtonMenuWarehouse").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRightBottom1/Grid/ButtonMenuWarehouse");
 		try
 		{
 			GameUI.SendWarehouseDepositGold(200, true);

@@ -65,7 +65,7 @@ public class MissionTests : IDisposable
 	// is pressed.
 	void PressEnter(int nPage, string sCard, string sInfo)
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuTraining").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuTraining");
 		Transform popup = GameObject.Find("PanelPopupTraining").transform;
 		popup.GetComponent<PopupTrainingControl>().DisplayMenuPage(nPage);
 		m_town.RunUntil(() => false, 3);

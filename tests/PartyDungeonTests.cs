@@ -42,7 +42,7 @@ public class PartyDungeonTests
 	// The dungeon popup's party page with the given dungeon's card chosen, once the server's party list shows.
 	Transform OpenPartyPage(string sDungeon, long lnListedParty)
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuDungeon").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 		Transform popup = Object.FindObjectOfType<PopupDungeonControl>().transform;
 		popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
 		Transform page = popup.Find("PopupBackground/Display2");
@@ -83,7 +83,7 @@ public class PartyDungeonTests
 		Hero.MainQuest = QuestPast(0);
 		try
 		{
-			GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuDungeon").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 			Transform popup = Object.FindObjectOfType<PopupDungeonControl>().transform;
 			popup.Find("PopupBackground/Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
 			Transform page = popup.Find("PopupBackground/Display3");

@@ -87,7 +87,7 @@ public class QuestTests
 	public void TheAssignmentPopupLoadsYesterdaysTasks()
 	{
 		TaskEntry task = Config.instance.TaskEntryList.Find(a => a.EntryId == (int)TaskEntryId.DailyQuest);
-		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuAssignment").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuAssignment");
 		m_town.RunUntil(() => task.ReceivedEntryId == 1, 100);
 		Press("PanelPopupAssignment", "PopupBackground/ButtonClose");
 
@@ -130,7 +130,7 @@ public class QuestTests
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		hero.DailyQuest = new DailyQuest(1, false, 0, 0) { CurrentRound = new DailyQuestRound(10, 0, 5, 5, 0, 0, 1, false) };
-		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu");
 		Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonComplete");
 		m_town.RunUntil(() => hero.DailyQuest.Completed, 100);
 		Press("PanelPopupQuest", "PopupBackground/ButtonClose");
@@ -174,7 +174,7 @@ public class QuestTests
 		hero.DailyQuest = new DailyQuest(1, false, 0, 0);
 		try
 		{
-			GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu");
 			Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonTotalComplete");
 			Assert.True(m_town.RunUntil(() => hero.Level == 3, 100));
 			Press("PanelPopupQuest", "PopupBackground/ButtonClose");

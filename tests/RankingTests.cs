@@ -32,7 +32,7 @@ public class RankingTests
 	[Fact]
 	public void TheBattlePowerBoardListsTheServersRankersAndTheHeroCheersOne()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuRanking/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRanking/Menu");
 		Transform bg = GameObject.Find("PanelPopupRanking").transform.Find("PopupBackground");
 		Transform cards = bg.Find("Section0/ScrollView/Viewport/Content");
 		try

@@ -221,7 +221,7 @@ public class RefineryTests
 			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
 		try
 		{
-			GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu");
 			Transform popup = GameObject.Find("PanelPopupUltimateRefinery").transform;
 			Assert.False(popup.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nWorkshop + "/ImageLock").gameObject.activeSelf);
 			popup.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nWorkshop).GetComponent<Button>().onClick.Invoke();
@@ -308,10 +308,10 @@ public class RefineryTests
 		try
 		{
 			// The bottom menu's ultimate refinery is for advanced heroes only; it opens on the compose workshop.
-			GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu");
 			Assert.Null(GameObject.Find("PanelPopupUltimateRefinery"));
 			Hero.CharacterId = 11;
-			GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu");
 			Transform compose = UnityEngine.Object.FindObjectOfType<PopupUltimateEnchantControl>().transform;
 			Transform rows = compose.Find("RightDisplay/Inventory/Mask/Board");
 
@@ -363,7 +363,7 @@ public class RefineryTests
 		try
 		{
 			// The ultimate refinery's second workshop, its enchant tab, the bag's list and the blade's row.
-			GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu");
 			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc1").GetComponent<Button>().onClick.Invoke();
 			Transform reinforce = UnityEngine.Object.FindObjectOfType<PopupUltimateReinforceControl>().transform;
 			reinforce.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;

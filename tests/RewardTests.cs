@@ -109,7 +109,7 @@ public class RewardTests
 	// The rewards popup at a tab, by its left menu's toggle (the prefab wires it to OnValueChangedLeftMenu).
 	PopupRewardControl OpenRewards(int nTab)
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuRewards").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
 		// The popup is ready once the loading mark is down (after the product list and the store's init).
 		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
 		PopupRewardControl popup = Object.FindObjectOfType<PopupRewardControl>();

@@ -22,7 +22,7 @@ public class SettingsTests
 
 	static Transform OpenConfig(int nMenu)
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu");
 		Transform bg = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
 		bg.Find("MenuList/Menu" + nMenu).GetComponent<Toggle>().isOn = true;
 		return bg.Find("Display" + nMenu);

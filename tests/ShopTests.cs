@@ -215,7 +215,7 @@ public class ShopTests
 		long lnPowder = Hero.MagicPowder;
 		Hero.SetDia(10);
 		Hero.MagicPowder = 30;
-		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuExchange").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuExchange");
 		Transform bg = GameObject.Find("PanelPopupDailyExchangeShop").transform.Find("PopupBackground");
 		Transform menu = bg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
 		try
@@ -263,7 +263,7 @@ public class ShopTests
 	{
 		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
 		Hero.SetDia(50);
-		GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuSelect").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuSelect");
 		m_town.RunUntil(() => false, 3);
 		Transform bg = GameObject.Find("PanelPopupGachaShop").transform;
 		Transform rows = bg.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
@@ -337,7 +337,7 @@ public class ShopTests
 	[Fact]
 	public void TheShopHubOpensTheVarietyStoreButNotTheLockedGacha()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Default/ButtonMenuMarket").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Default/ButtonMenuMarket");
 		Transform menu = GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu");
 		Assert.Equal("Variety", menu.Find("ButtonNpc0/Text").GetComponent<Text>().text);
 		Assert.Equal("Gacha", menu.Find("ButtonNpc3/Text").GetComponent<Text>().text);
@@ -360,7 +360,7 @@ public class ShopTests
 	[Fact]
 	public void ACouponCodeIsSentAndAnEmptyOneIsNot()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGameSetting/Menu");
 		Transform config = GameObject.Find("PanelPopupConfig").transform.Find("PopupBackground");
 		config.Find("MenuList/Menu0").GetComponent<Toggle>().isOn = true;
 		config.Find("Display0/Links/ButtonCoupon").GetComponent<Button>().onClick.Invoke();

@@ -36,7 +36,7 @@ public class SocialTests
 	[Fact]
 	public void TheFriendsPopupShowsTheServersFriendsAndAnAddedOne()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Grid/ButtonMenuFriends/Menu").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuFriends/Menu");
 		Transform popup = GameObject.Find("PanelPopupFriend/PopupBackground").transform;
 		try
 		{
@@ -60,7 +60,7 @@ public class SocialTests
 	[Fact]
 	public void TheMailboxShowsTheServersMail()
 	{
-		GameObject.Find("Canvas").transform.Find("PanelMenuRight/ImageSubMenu/ButtonMenuPost").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRight/ImageSubMenu/ButtonMenuPost");
 		try
 		{
 			PopupPostControl popup = Field<PopupPostControl>(GameUI, "m_popPostCtrl");
@@ -119,7 +119,7 @@ public class SocialTests
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		int nSent = m_town.Servers.Game.Received.Count;
-		GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/ButtonParty").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelCharacterInfo/ButtonParty");
 		try
 		{
 			PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
@@ -165,7 +165,7 @@ public class SocialTests
 			Assert.Contains("PartyInvitationAccept", m_town.Servers.Game.Received);
 			Assert.Equal(9, hero.MyParty.LeaderId);
 			Assert.Equal(3, hero.MyParty.MemberCount);
-			GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/ButtonParty").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelCharacterInfo/ButtonParty");
 			PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
 			string[] cards = { "9", "7", hero.CharacterAccountId.ToString() };
 			Assert.True(m_town.RunUntil(() => MemberCards(popup).Select(a => a.name).SequenceEqual(cards), 200));
@@ -173,7 +173,7 @@ public class SocialTests
 		finally
 		{
 			Config.instance.GameConfig.PartyInvitationPopupDisplayed = bPopup;
-			GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/ButtonParty").GetComponent<Button>().onClick.Invoke();
+			Town.PressHud("PanelCharacterInfo/ButtonParty");
 			GameUI.SendPartyExit();
 			m_town.RunUntil(() => hero.MyParty == null, 200);
 			GameUI.ClosePartyPopup();
@@ -187,7 +187,7 @@ public class SocialTests
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		int nSent = m_town.Servers.Game.Received.Count;
-		GameObject.Find("Canvas").transform.Find("PanelCharacterInfo/ButtonParty").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelCharacterInfo/ButtonParty");
 		PopupPartyControl popup = Field<PopupPartyControl>(GameUI, "m_popPartyCtrl");
 		Transform toggles = popup.transform.Find("PopupBackground/Toggles");
 		try
@@ -264,7 +264,7 @@ public class SocialTests
 	public void TheNoticePopupShowsTheNoticePage()
 	{
 		string sUrl = Config.instance.SystemSettingList["noticeListUrl"];
-		GameObject.Find("Canvas").transform.Find("PanelMenuRight/ImageSubMenu/ButtonMenuNotice").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuRight/ImageSubMenu/ButtonMenuNotice");
 
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupNotice") != null, 100));
 		Assert.Contains(Object.FindObjectsOfType<UniWebView>(), a => a.url == sUrl);

@@ -35,6 +35,12 @@ public class Town : IDisposable
 		return RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= nFrom; }, nFrames);
 	}
 
+	// Presses a button of the HUD (under "Canvas", at the path the code finds it).
+	public static void PressHud(string sPath)
+	{
+		GameObject.Find("Canvas").transform.Find(sPath).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
 	// Back from an instance: the town is loaded, its controller runs and the hero stands in it.
 	public bool BackInTown()
 	{

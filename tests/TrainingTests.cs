@@ -32,7 +32,7 @@ public class TrainingTests
 		int nVipLevel = Hero.VIPLevel;
 		Hero.OwnGold = 1000;
 		Hero.SetDia(50);
-		GameObject.Find("Canvas").transform.Find("PanelMenuLeftTop/Grid/ButtonMenuTraining").GetComponent<Button>().onClick.Invoke();
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuTraining");
 		Transform buttons = GameObject.Find("PanelPopupTraining").transform.Find("PopupBackground/Display0/ImageBottom/Buttons");
 		try
 		{
