@@ -264,8 +264,7 @@ public class DungeonTests
 		MainQuest quest = Hero.MainQuest;
 		int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
 		int nGold = Hero.OwnGold;
-		Hero.MainQuest = new MainQuest(1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		Hero.MainQuest = Town.MainQuest(1, false);
 		try
 		{
 			UI.OpenTrainingPopup(3);
@@ -331,8 +330,7 @@ public class DungeonTests
 	{
 		MainQuest quest = Hero.MainQuest;
 		MountTier mountTier = new MountTier(0, "", "A01_TXT_083", 0, 0, 0, 0, 0, 0, 0, 0, 0, false);
-		Hero.MainQuest = new MainQuest(2, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		Hero.MainQuest = Town.MainQuest(2, true);
 		if (Hero.MountTier == null)
 			Config.instance.MountTierList.Add(mountTier);
 		try

@@ -28,8 +28,7 @@ public class MissionTests : IDisposable
 		m_town = town;
 		lock (town.Servers.Game.Received)
 			m_nReceived = town.Servers.Game.Received.Count;
-		Hero.MainQuest = new MainQuest(2, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		Hero.MainQuest = Town.MainQuest(2, true);
 		if (Hero.MountTier == null)
 			Config.instance.MountTierList.Add(m_mountTier);
 	}

@@ -35,8 +35,7 @@ public class PartyDungeonTests
 	// A main quest past the party dungeons' required one.
 	static MainQuest QuestPast(int nMainQuestId)
 	{
-		return new MainQuest(nMainQuestId + 1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		return Town.MainQuest(nMainQuestId + 1, false);
 	}
 
 	// The dungeon popup's party page with the given dungeon's card chosen, once the server's party list shows.

@@ -37,8 +37,7 @@ public class PvpTests
 	// A main quest past the contents' required one.
 	static MainQuest QuestPast(int nMainQuestId)
 	{
-		return new MainQuest(nMainQuestId + 1, 1, false, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		return Town.MainQuest(nMainQuestId + 1, false);
 	}
 
 	// The training popup's card of that name: its picture asks for the content's info, whose reply opens the enter

@@ -105,8 +105,7 @@ public class QuestTests
 		Character hero = Config.instance.SelectedPlayCharacter;
 		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
 		int nCompleted = chapter.CompletedCount;
-		hero.MainQuest = new MainQuest(1, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 1, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		hero.MainQuest = Town.MainQuest(1, true, 1);
 		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == hero.ContinentId);
 		town.NpcList.Add(new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, 0, 0, 0, 0));
 		GameUI.OpenQuestRewardPopup("Guard");
@@ -211,8 +210,7 @@ public class QuestTests
 		Transform menu = GameObject.Find("Canvas").transform.Find("PanelMenuBottom/Default");
 		GameUI.UpdateMenuActivationByQuest(false);
 		Assert.False(menu.Find("ButtonMenuFly").gameObject.activeSelf);
-		hero.MainQuest = new MainQuest(1001, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		hero.MainQuest = Town.MainQuest(1001, true);
 		try
 		{
 			GameUI.UpdateMenuActivationByQuest();

@@ -217,8 +217,7 @@ public class RefineryTests
 		int nCharacterId = Hero.CharacterId;
 		MainQuest mainQuest = Hero.MainQuest;
 		Hero.CharacterId = 11;
-		Hero.MainQuest = new MainQuest(1000, 1, true, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, 1, 0, 0, 0, 0, 0, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+		Hero.MainQuest = Town.MainQuest(1000, true);
 		try
 		{
 			Town.PressHud("PanelMenuBottom/Grid/ButtonMenuUltimateRefinery/Menu");
