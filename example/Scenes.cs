@@ -69,8 +69,9 @@ public static class Scenes
 			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
 			GameUI gameUI = new GameObject("GameUI").AddComponent<GameUI>();
 			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path ends in "Toggle"), at the code's paths,
-			// with the argument the call passes: the quests' daily tab 1 (as GoToDailyQuest), the character's tab 0, and the
-			// achievements' and collection's own defaults.
+			// with the argument the call passes: the quests' daily tab 1 (as GoToDailyQuest), the character's tab 0, the
+			// achievements' and collection's own defaults, the dead panel's way to safety false (no tip kept, as the countdown's
+			// GoToTown()) and the PvP mode buttons their mode's id.
 			object[,] calls = {
 				{ "PanelMenuBottom/Toggle", "OnValueChangedBottomMenu", null },
 				{ "PanelMenuBottom/Grid/ButtonMenuFriends/Menu", "OpenFriendsPopup", null },
@@ -86,6 +87,7 @@ public static class Scenes
 				{ "PanelMenuBottom/Default/ButtonMenuInventory", "OpenInventoryPopup", null },
 				{ "PanelMenuBottom/Default/ButtonMenuMarket", "OpenMarketPopup", null },
 				{ "PanelMenuBottom/Default/ButtonMenuFly", "OnClickFlyingButton", null },
+				{ "PanelMenuBottom/Default/ButtonMenuPetRide", "TogglePetRideButton", null },
 				{ "PanelMenuLeftTop/Grid/ButtonMenuTraining", "OpenTrainingPopup", null },
 				{ "PanelMenuLeftTop/Grid/ButtonMenuDungeon", "OpenDungeonPopup", null },
 				{ "PanelMenuLeftTop/Grid/ButtonMenuServiceRelocation", "OpenServiceRelocationPopup", null },
@@ -105,10 +107,17 @@ public static class Scenes
 				{ "PanelMinimap/Image/LoadingUserToggle", "OnValueChangedUserLoadingToggle", null },
 				{ "PanelQuest/Toggle", "OnValueChangedQuest", null },
 				{ "PanelQuest/ImageQuest1", "DoQuest1", null },
+				{ "PanelChat/Button", "OpenChatPopup", null },
 				{ "PanelMenuRightTop/Grid/ButtonMenuQuests/Menu", "OpenQuestPopup", 1 },
 				{ "PanelMenuBottom/Grid/ButtonMenuCharacter/Menu", "OpenCharacterPopup", 0 },
 				{ "PanelMenuBottom/Grid/ButtonMenuAchieve/Menu", "OpenAchievePopup", 0 },
-				{ "PanelMenuBottom/Grid/ButtonMenuCollection/Menu", "OpenCollectionPopup", 2 } };
+				{ "PanelMenuBottom/Grid/ButtonMenuCollection/Menu", "OpenCollectionPopup", 2 },
+				{ "PanelDeadPopup/ButtonSafe", "GoToTown", false },
+				{ "PanelPvpMode/PvpModeList/PvpMode0/PvpButton0", "ChangePvpMode", 0 },
+				{ "PanelPvpMode/PvpModeList/PvpMode1/PvpButton1", "ChangePvpMode", 1 },
+				{ "PanelPvpMode/PvpModeList/PvpMode2/PvpButton2", "ChangePvpMode", 2 },
+				{ "PanelPvpMode/PvpModeList/PvpMode3/PvpButton3", "ChangePvpMode", 3 },
+				{ "PanelPvpMode/PvpModeList/PvpMode4/PvpButton4", "ChangePvpMode", 4 } };
 			for (int i = 0; i < calls.GetLength(0); i++)
 			{
 				Transform trnf = canvas.Find((string)calls[i, 0]);

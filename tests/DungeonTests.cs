@@ -382,8 +382,7 @@ public class DungeonTests
 			Assert.Equal("Ogre", dead.Find("Title/TextMon").GetComponent<Text>().text);
 			Assert.Equal("A07_BTN_097", dead.Find("ButtonSafe/Text").GetComponent<Text>().text);
 
-			// The dead panel's ButtonSafe (wired in the GameUI scene to GoToTown).
-			UI.GoToTown();
+			Touch(dead.Find("ButtonSafe"));
 			Assert.Null(Find("PanelDeadPopup"));
 		});
 		Assert.Equal(500, Hero.Hp);

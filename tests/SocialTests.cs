@@ -74,17 +74,31 @@ public class SocialTests
 		}
 	}
 
-	// Job 101: a chat line goes out as the Chat event and the server's Chat event lands in the chat history.
+	// Job 101: the HUD's chat bar opens the chat popup; a line sent from it to the world (open from total level 10) goes
+	// out as the Chat event and the server's Chat event lands in the chat history.
 	[Fact]
 	public void AChatLineGoesOutAndTheServersLineIsKept()
 	{
-		GameUI.SendSendingChatMessage(1, "hello all", new ClientCommon.PacketData.PDChatItem[0]);
-		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.ReceivedEvents.Contains("Chat"), 100));
+		int nLevel = Config.instance.SelectedPlayCharacter.Level;
+		Config.instance.SelectedPlayCharacter.Level = 10;
+		Town.PressHud("PanelChat/Button");
+		Transform popup = GameObject.Find("Canvas/PanelPopupChat/PopupBackground").transform;
+		try
+		{
+			popup.Find("InputChat").GetComponent<InputField>().text = "hello all";
+			popup.Find("ButtonSending").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.ReceivedEvents.Contains("Chat"), 100));
 
-		m_town.Servers.Game.Push("Chat", "{\"chatType\":1,\"senderAccountHeroId\":7,\"senderNicName\":\"Pal\",\"message\":\"hi Tester\",\"chatItemList\":[]}");
+			m_town.Servers.Game.Push("Chat", "{\"chatType\":1,\"senderAccountHeroId\":7,\"senderNicName\":\"Pal\",\"message\":\"hi Tester\",\"chatItemList\":[]}");
 
-		object controller = Field<object>(GameUI, "_controller");
-		Assert.True(m_town.RunUntil(() => Field<List<Chat>>(controller, "m_chatList").Exists(a => a.SenderNicName == "Pal" && a.Message == "hi Tester"), 100));
+			object controller = Field<object>(GameUI, "_controller");
+			Assert.True(m_town.RunUntil(() => Field<List<Chat>>(controller, "m_chatList").Exists(a => a.SenderNicName == "Pal" && a.Message == "hi Tester"), 100));
+		}
+		finally
+		{
+			popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Config.instance.SelectedPlayCharacter.Level = nLevel;
+		}
 	}
 
 	// Job 102: a whisper goes out as WhisperChat; the server's "not connected" answer (101) is shown to the player.
