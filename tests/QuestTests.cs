@@ -96,27 +96,40 @@ public class QuestTests
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
 	}
 
-	// Job 25: the hero hands in the last main quest of chapter 1 with the quest reward popup's button (its giver a town
-	// NPC, the start wiring the button to OnGetQuestReward); the chapter is done and its opening is announced (job 32's
-	// chapter part), which the player closes.
+	// Job 25: the last main quest of chapter 1 done, a tap on a town NPC that is not its giver opens nothing; a tap on its
+	// giver (of the two) opens the quest reward popup with that NPC's name, whose reward button (the start wiring it to
+	// OnGetQuestReward) hands the quest in: the chapter is done and its opening is announced (job 32's chapter part),
+	// which the player closes.
 	[Fact]
-	public void TheLastMainQuestOfTheChapterIsHandedIn()
+	public void TheLastMainQuestOfTheChapterIsHandedInAtItsNpc()
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
 		int nCompleted = chapter.CompletedCount;
-		hero.MainQuest = Town.MainQuest(1, true, 1);
 		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == hero.ContinentId);
-		town.NpcList.Add(new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, 0, 0, 0, 0));
-		GameUI.OpenQuestRewardPopup("Guard");
+		Npc[] npcs = { new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, 0, 0, 0, 0),
+			new Npc(7, "", "DATA_HERO_2", "", "DATA_HERO_2_DESC", town.ContinentId, 2, 0, 2, 0) };
+		town.NpcList.AddRange(npcs);
+		foreach (Npc npc in npcs)
+			InGameController.Inst.CreateNpc(npc);
+		hero.MainQuest = Town.MainQuest(1, true, 7);
+		GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
+		bool bOpenedAtOther = GameObject.Find("PanelPopupQuestReward") != null;
+		GameObject.Find("npc_0007").GetComponent<NPCControl>().OpenNpcPopup();
+		string sNpc = GameObject.Find("PanelPopupQuestReward").transform.Find("PopupBackground/ImageQuestResult/TextNpcScript").GetComponent<Text>().text;
 		Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
 		m_town.RunUntil(() => hero.MainQuest == null, 100);
-		town.NpcList.RemoveAt(town.NpcList.Count - 1);
+		foreach (Npc npc in npcs)
+			Object.Destroy(GameObject.Find("npc_" + npc.NpcId.ToString("0000")));
+		town.NpcList.RemoveRange(town.NpcList.Count - 2, 2);
 		bool bChapterAnnounced = GameObject.Find("ChapterOpenAlert") != null;
 		Press("ChapterOpenAlert", "Button");
 
+		Assert.False(bOpenedAtOther);
+		Assert.Equal("Acrobat", sNpc);
 		Assert.True(Sent("CompleteMainQuest"));
 		Assert.Null(hero.MainQuest);
+		Assert.Null(GameObject.Find("PanelPopupQuestReward"));
 		Assert.Equal(nCompleted + 1, chapter.CompletedCount);
 		Assert.Equal(1, hero.LastCompletedMainChapterId);
 		Assert.True(bChapterAnnounced);
