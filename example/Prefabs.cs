@@ -13,6 +13,7 @@ public static class Prefabs
 		Rewards();
 		Friends();
 		Party();
+		Guild();
 		Refinery();
 		Pets();
 		QuestReward();
@@ -53,6 +54,15 @@ public static class Prefabs
 		// InitToggle wires each child of Toggles by its index (my party, nearby parties, nearby users); ActivateDisplayToggle(0)
 		// after a join, a banish or a settings change turns tab 0 on, which must turn the shown tab off.
 		EngineHost.RegisterAsset<GameObject>("gui_party:PanelPopupParty", go => Tabs(go, "PopupBackground/Toggles", 3));
+	}
+
+
+	// The guild pages that PopupGuildControl.CreateGuild makes ("gui_guild:" + "GuildManagement" with a guild, else
+	// "NonGuildManagement"): their tabs, Toggle0-3 and Toggle0-2 (k_nDisplayCount), one group each; InitToggle wires them.
+	static void Guild()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_guild:GuildManagement", go => Tabs(go, "Toggles", 4));
+		EngineHost.RegisterAsset<GameObject>("gui_guild:NonGuildManagement", go => Tabs(go, "Toggles", 3));
 	}
 
 

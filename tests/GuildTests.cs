@@ -56,7 +56,6 @@ public class GuildTests
 		try
 		{
 			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
-			page.transform.Find("Toggles/Toggle0").GetComponent<Toggle>().onValueChanged.Invoke(true);
 			Transform display = ((Transform[])typeof(PopupNonGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page))[0];
 			display.Find("Display/ImageBg/InputField").GetComponent<InputField>().text = "Knights";
 			display.Find("ButtonEstablish").GetComponent<Button>().onClick.Invoke();
@@ -76,7 +75,8 @@ public class GuildTests
 		}
 	}
 
-	// Job 110: the guild list tab asks for the guilds and the page lists the server's guilds.
+	// Job 110: the guild list tab turns the shown establish tab off, asks for the guilds and the page lists the server's
+	// guilds.
 	[Fact]
 	public void TheGuildListShowsTheServersGuilds()
 	{
@@ -87,7 +87,8 @@ public class GuildTests
 		{
 			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
 			List<GuildCard> cards = (List<GuildCard>)typeof(PopupNonGuildManagementControl).GetField("m_guildCardList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
-			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().onValueChanged.Invoke(true);
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Assert.False(page.transform.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn);
 
 			Assert.True(m_town.RunUntil(() => cards.Count == 2, 200));
 			Assert.Contains("GuildRequestGuildList", m_town.Servers.Game.Received);
@@ -122,9 +123,9 @@ public class GuildTests
 		}
 	}
 
-	// Job 113: the member list tab of the guild management page fills the hero's guild with the server's members; the
-	// master picks a member, assigns a grade from the grade menu (the member's grade first, the others after) and
-	// the member takes it once the server accepts.
+	// Job 113: the member list tab of the guild management page turns the shown info tab off and fills the hero's guild
+	// with the server's members; the master picks a member, assigns a grade from the grade menu (the member's grade
+	// first, the others after) and the member takes it once the server accepts.
 	[Fact]
 	public void TheMasterLoadsTheMembersAndChangesAMembersGrade()
 	{
@@ -134,7 +135,8 @@ public class GuildTests
 		try
 		{
 			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
-			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().onValueChanged.Invoke(true);
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Assert.False(page.transform.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn);
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild.GuildMemberList.Count == 2, 200));
 			Assert.Contains("GuildRequestGuildMemberList", m_town.Servers.Game.Received);
@@ -195,7 +197,7 @@ public class GuildTests
 		try
 		{
 			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
-			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().onValueChanged.Invoke(true);
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 			Transform display = ((Transform[])typeof(PopupGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page))[1];
 			display.Find("ButtonApplicationList").GetComponent<Button>().onClick.Invoke();
 
