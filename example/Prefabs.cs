@@ -3,6 +3,7 @@
 // (EngineHost.RegisterAsset): as many children as the prefab would hold, under the names the code finds, a
 // ToggleGroup over each set of tabs that forms one, and the calls the prefab's inspector sets on its buttons and
 // toggles where nothing in the code wires them (EngineHost.Wire).
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -74,6 +75,8 @@ public static class Prefabs
 		{
 			// Its tabs: awaken, enchant, gem (Toggle0-2, ENCHANT .. ENCHANT_RUNE).
 			Tabs(go, "Toggles", 3);
+			// The enchant tab's gold and diamond choice (InitUltimateEnchant wires them); its reset turns both off.
+			Tabs(go, "LeftDisplay/Display1/Bottom", new[] { "ImageBotLeftBg", "ImageBotRightBg" }).allowSwitchOff = true;
 			// Each tab's list tabs, equipped and bag (Toggle0-1, CheckContain's 0 and 1); ActivateInventory turns both
 			// off before it turns one on, so the group lets them all be off.
 			for (int i = 0; i < 3; i++)
@@ -162,15 +165,21 @@ public static class Prefabs
 			new GameObject(sName + i).transform.SetParent(parent, false);
 	}
 
-	// One ToggleGroup (returned) over the tabs sName + 0 .. sName + (nCount-1) under sPath of the prefab; with a script,
-	// the inspector's call of its sMethod with the tab itself on each tab.
+	// The tabs sName + 0 .. sName + (nCount-1).
 	static ToggleGroup Tabs(GameObject prefab, string sPath, int nCount, string sName = "Toggle", MonoBehaviour script = null, string sMethod = null)
+	{
+		return Tabs(prefab, sPath, Enumerable.Range(0, nCount).Select(i => sName + i).ToArray(), script, sMethod);
+	}
+
+	// One ToggleGroup (returned) over the tabs asNames under sPath of the prefab; with a script, the inspector's call of
+	// its sMethod with the tab itself on each tab.
+	static ToggleGroup Tabs(GameObject prefab, string sPath, string[] asNames, MonoBehaviour script = null, string sMethod = null)
 	{
 		Transform toggles = prefab.transform.Find(sPath);
 		ToggleGroup group = toggles.gameObject.AddComponent<ToggleGroup>();
-		for (int i = 0; i < nCount; i++)
+		foreach (string sName in asNames)
 		{
-			Toggle toggle = toggles.Find(sName + i).GetComponent<Toggle>();
+			Toggle toggle = toggles.Find(sName).GetComponent<Toggle>();
 			toggle.group = group;
 			if (script != null)
 				EngineHost.Wire(toggle.onValueChanged, script, sMethod, toggle);

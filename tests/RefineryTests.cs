@@ -355,7 +355,7 @@ public class RefineryTests
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Gear, SlotItem = blade, Count = 1 });
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 49, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 25001, Owned = true }, Count = 2 });
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 50, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 31002, Owned = true }, Count = 2 });
-		int nOwnGold = Hero.OwnGold;
+		int nOwnGold = Hero.OwnGold, nDia = Hero.Dia;
 		long nGold = Hero.Gold;
 		Hero.OwnGold = 1000;
 		Hero.CharacterId = 11;
@@ -375,8 +375,21 @@ public class RefineryTests
 			m_town.RunUntil(() => false, 5);
 			Assert.False(Sent("UltimateGearEnchantResultSave"));
 
-			// A try paid in gold (the alert's apply accepts the bound gold and scroll), then its result saved.
-			enchant.Find("Bottom/ImageBotLeftBg").GetComponent<Toggle>().isOn = true;
+			// Diamonds chosen after gold turn gold off, and a try then asks the recipe's 5 diamonds alone: with 4 it opens
+			// the get-way popup for diamonds, whose first way charges them.
+			Toggle gold = enchant.Find("Bottom/ImageBotLeftBg").GetComponent<Toggle>();
+			gold.isOn = true;
+			enchant.Find("Bottom/ImageBotRightBg").GetComponent<Toggle>().isOn = true;
+			Assert.False(gold.isOn);
+			Hero.Dia = 4;
+			enchant.Find("ButtonTry").GetComponent<Button>().onClick.Invoke();
+			Transform getWay = GameObject.Find("PanelPopupGetWay").transform;
+			Assert.Equal(Config.instance.Dic["A26_BTN_002"], getWay.Find("PopupBackground/ScrollRect/Viewport/Content").GetChild(0).Find("Text").GetComponent<Text>().text);
+			getWay.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+
+			// A try paid in gold, chosen again with one tap (the alert's apply accepts the bound gold and scroll), then
+			// its result saved.
+			gold.isOn = true;
 			enchant.Find("ButtonTry").GetComponent<Button>().onClick.Invoke();
 			GameObject.Find("PanelPopupUltimateRefinery").transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
 			Assert.True(Sent("UltimateGearEnchant"));
@@ -415,6 +428,7 @@ public class RefineryTests
 			Hero.CharacterId = nCharacterId;
 			Hero.OwnGold = nOwnGold;
 			Hero.Gold = nGold;
+			Hero.Dia = nDia;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 48 && a.SlotNo <= 50);
 		}
 	}
