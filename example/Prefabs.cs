@@ -17,6 +17,7 @@ public static class Prefabs
 		Pets();
 		QuestReward();
 		CharacterPopup();
+		CharacterTabs();
 		Map();
 	}
 
@@ -125,6 +126,19 @@ public static class Prefabs
 			PopupCharacterPopupControl popup = go.GetComponent<PopupCharacterPopupControl>();
 			EngineHost.Wire(go.transform.Find("ImageInit/ButtonInit").GetComponent<Button>().onClick, popup, "OnInitiateStat", null);
 			EngineHost.Wire(go.transform.Find("ImageRcmdStat/ButtonApply").GetComponent<Button>().onClick, popup, "OnChangeState", null);
+		});
+	}
+
+
+	// The character popup ("gui_popupcharacter:PanelPopupCharacter", a path that also starts its sub-popup's): its tabs
+	// Toggle0-7 (InitString labels them, DisplayCharacterContents fills displays 0-7) are one group, each wired to
+	// OnValueChangedLeftLeftMenu with itself.
+	static void CharacterTabs()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacter", go =>
+		{
+			if (go.name == "PanelPopupCharacter")
+				Tabs(go, "PopupBackground/Toggles", 8, "Toggle", go.GetComponent<PopupCharacterControl>(), "OnValueChangedLeftLeftMenu");
 		});
 	}
 
