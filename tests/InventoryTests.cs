@@ -35,16 +35,34 @@ public class InventoryTests
 		return slot;
 	}
 
-	// Job 51: the bag's arrange button sends ArrangeInventory and the bag takes the server's order.
+	// Job 51: the HUD's bag button opens the bag tab; its arrange button sends ArrangeInventory and the bag takes the
+	// server's layout: the two potion stacks become the server's one stack of seven in slot 23, and the slots show it.
 	[Fact]
 	public void ArrangingTheBagTakesTheServersLayout()
 	{
+		PutInBag(2, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 3);
+		PutInBag(21, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 4);
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 23);
+		int nSent = m_town.Servers.Game.Received.Count;
+		Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
+		Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1");
+		try
+		{
+			// The bag builds its three pages of slots over frames (OnArrangeInventory does nothing while pages 1 and 2 are built).
+			m_town.RunUntil(() => false, 20);
+			bag.Find("Inventory/ButtonArrange").GetComponent<Button>().onClick.Invoke();
 
-		Raise("OnArrangeInventory", 1);
-
-		Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 23 && a.Count == 7 && a.SlotItemId == 1), 200));
-		Assert.Contains("ArrangeInventory", m_town.Servers.Game.Received);
+			Assert.True(m_town.Sent("ArrangeInventory", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 23 && a.Count == 7 && a.SlotItemId == 1), 200));
+			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 2 || a.SlotNo == 21);
+			Assert.Equal("7", bag.Find("ImageInventory/List/Grid1/InvenItem023/TextCount").GetComponent<Text>().text);
+			Assert.False(bag.Find("ImageInventory/List/Grid0/InvenItem002/TextCount").gameObject.activeSelf);
+			Assert.False(bag.Find("ImageInventory/List/Grid1/InvenItem021/TextCount").gameObject.activeSelf);
+		}
+		finally
+		{
+			bag.parent.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 
 	// Job 52: selling part of a stack leaves the rest and takes the server's gold.
