@@ -96,10 +96,10 @@ public class QuestTests
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
 	}
 
-	// Job 25: the last main quest of chapter 1 done, a tap on a town NPC that is not its giver opens nothing; a tap on its
-	// giver (of the two) opens the quest reward popup with that NPC's name, whose reward button (the start wiring it to
-	// OnGetQuestReward) hands the quest in: the chapter is done and its opening is announced (job 32's chapter part),
-	// which the player closes.
+	// Job 25: the last main quest of chapter 1 (a walk quest) done, a tap on a town NPC that is not its giver opens nothing; the
+	// HUD's quest panel (the start wiring it to DoQuest1) walks the hero to its giver (of the two), whose talk opens the quest
+	// reward popup with that NPC's name; its reward button (wired to OnGetQuestReward) hands the quest in: the chapter is done
+	// and its opening is announced (job 32's chapter part), which the player closes.
 	[Fact]
 	public void TheLastMainQuestOfTheChapterIsHandedInAtItsNpc()
 	{
@@ -107,15 +107,21 @@ public class QuestTests
 		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
 		int nCompleted = chapter.CompletedCount;
 		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == hero.ContinentId);
-		Npc[] npcs = { new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, 0, 0, 0, 0),
-			new Npc(7, "", "DATA_HERO_2", "", "DATA_HERO_2_DESC", town.ContinentId, 2, 0, 2, 0) };
+		Transform player = GameObject.Find("Player").transform;
+		Vector3 start = player.position, giver = start + new Vector3(20, 0, 0);
+		Npc[] npcs = { new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, start.x, start.y, start.z, 0),
+			new Npc(7, "", "DATA_HERO_2", "", "DATA_HERO_2_DESC", town.ContinentId, giver.x, giver.y, giver.z, 0) };
 		town.NpcList.AddRange(npcs);
 		foreach (Npc npc in npcs)
 			InGameController.Inst.CreateNpc(npc);
-		hero.MainQuest = Town.MainQuest(1, true, 7);
+		hero.MainQuest = Town.MainQuest(1, true, 7, QuestType.WalkOrFlight);
 		GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
 		bool bOpenedAtOther = GameObject.Find("PanelPopupQuestReward") != null;
-		GameObject.Find("npc_0007").GetComponent<NPCControl>().OpenNpcPopup();
+		// The boot ends on the frame the hero appears; his PlayerControl starts on the next.
+		m_town.RunUntil(() => false, 1);
+		Town.PressHud("PanelQuest/ImageQuest1");
+		bool bArrived = m_town.RunUntil(() => GameObject.Find("PanelPopupQuestReward") != null, 300);
+		float fLeft = Vector3.Distance(player.position, giver);
 		string sNpc = GameObject.Find("PanelPopupQuestReward").transform.Find("PopupBackground/ImageQuestResult/TextNpcScript").GetComponent<Text>().text;
 		Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
 		m_town.RunUntil(() => hero.MainQuest == null, 100);
@@ -126,6 +132,8 @@ public class QuestTests
 		Press("ChapterOpenAlert", "Button");
 
 		Assert.False(bOpenedAtOther);
+		Assert.True(bArrived);
+		Assert.Equal(3f, fLeft, 3);
 		Assert.Equal("Acrobat", sNpc);
 		Assert.True(Sent("CompleteMainQuest"));
 		Assert.Null(hero.MainQuest);
