@@ -117,8 +117,6 @@ public class QuestTests
 		hero.MainQuest = Town.MainQuest(1, true, 7, QuestType.WalkOrFlight);
 		GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
 		bool bOpenedAtOther = GameObject.Find("PanelPopupQuestReward") != null;
-		// The boot ends on the frame the hero appears; his PlayerControl starts on the next.
-		m_town.RunUntil(() => false, 1);
 		Town.PressHud("PanelQuest/ImageQuest1");
 		bool bArrived = m_town.RunUntil(() => GameObject.Find("PanelPopupQuestReward") != null, 300);
 		float fLeft = Vector3.Distance(player.position, giver);

@@ -17,6 +17,8 @@ public class Town : IDisposable
 	{
 		Servers = Program.Start(Path.Combine(AppContext.BaseDirectory, "testdata"), "Tester");
 		RunUntil(() => Player.InTown, 1500);
+		// The hero's PlayerControl starts on the frame after the one he appears in.
+		Program.RunFrame();
 		BootExceptions = EngineHost.Exceptions.Count;
 	}
 
