@@ -734,7 +734,7 @@ public partial class GameUI : MonoBehaviour
     }
 
     /// <summary>
-    /// sNpcName 은 "npc_0007" 또는 "npcHUD_0007": 그 NPC 가 메인 퀘스트 완료 NPC 이고 목표를 끝냈으면 퀘스트 보상(완료) 팝업을 연다.
+    /// sNpcName 은 "npc_0007" 또는 "npcHUD_0007": 그 NPC 가 메인 퀘스트 완료 NPC 이고 퀘스트를 완료할 수 있으면(PlayerControl.CompleteQuest) 퀘스트 보상(완료) 팝업을 연다.
     /// </summary>
     public void OnNpcDialogue(string sNpcName)
     {
@@ -743,7 +743,7 @@ public partial class GameUI : MonoBehaviour
             return;
 
         MainQuest mainQuest = Config.instance.SelectedPlayCharacter.MainQuest;
-        if (mainQuest == null || !mainQuest.ObjectiveCompleted || mainQuest.CompleteNpcId != nNpcId)
+        if (mainQuest == null || mainQuest.CompleteNpcId != nNpcId || !FindObjectOfType<PlayerControl>().CompleteQuest())
             return;
 
         OpenQuestRewardPopup(sNpcName);

@@ -1529,7 +1529,7 @@ public class PlayerControl : MonoBehaviour, IAnimationEventControl
         }
     }
 
-    private bool CompleteQuest()
+    public bool CompleteQuest()
     {
         if (m_character.MainQuest == null)
             return false;

@@ -96,10 +96,11 @@ public class QuestTests
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
 	}
 
-	// Job 25: the last main quest of chapter 1 (a walk quest) done, a tap on a town NPC that is not its giver opens nothing; the
-	// HUD's quest panel (the start wiring it to DoQuest1) walks the hero to its giver (of the two), whose talk opens the quest
-	// reward popup with that NPC's name; its reward button (wired to OnGetQuestReward) hands the quest in: the chapter is done
-	// and its opening is announced (job 32's chapter part), which the player closes.
+	// Job 25: the last main quest of chapter 1, a talk quest (ready to hand in while its objective is not done): a tap on a
+	// town NPC that is not its giver opens nothing; the HUD's quest panel (the start wiring it to DoQuest1) walks the hero
+	// to its giver (of the two), whose talk opens the quest reward popup with that NPC's name; its reward button (wired to
+	// OnGetQuestReward) hands the quest in: the chapter is done and its opening is announced (job 32's chapter part),
+	// which the player closes.
 	[Fact]
 	public void TheLastMainQuestOfTheChapterIsHandedInAtItsNpc()
 	{
@@ -114,7 +115,7 @@ public class QuestTests
 		town.NpcList.AddRange(npcs);
 		foreach (Npc npc in npcs)
 			InGameController.Inst.CreateNpc(npc);
-		hero.MainQuest = Town.MainQuest(1, true, 7, QuestType.WalkOrFlight);
+		hero.MainQuest = Town.MainQuest(1, false, 7);
 		GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
 		bool bOpenedAtOther = GameObject.Find("PanelPopupQuestReward") != null;
 		Town.PressHud("PanelQuest/ImageQuest1");

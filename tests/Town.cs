@@ -37,11 +37,11 @@ public class Town : IDisposable
 		return RunUntil(() => { lock (received) return received.LastIndexOf(sCommand) >= nFrom; }, nFrames);
 	}
 
-	// A main quest of the tests' data's texts in chapter 1, of the given type (QuestType), its objective done or not, handed in at the given NPC.
-	public static MainQuest MainQuest(int nMainQuestId, bool bObjectiveCompleted, int nCompleteNpcId = 0, int nType = QuestType.Talk)
+	// A main quest of the tests' data's texts in chapter 1, its objective done or not, handed in at the given NPC.
+	public static MainQuest MainQuest(int nMainQuestId, bool bObjectiveCompleted, int nCompleteNpcId = 0)
 	{
 		return new MainQuest(nMainQuestId, 1, bObjectiveCompleted, false, 0, "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1", "", "DATA_MAINQUEST_1",
-			0, nType, 0, 0, 0, 0, nCompleteNpcId, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
+			0, 1, 0, 0, 0, 0, nCompleteNpcId, "", "DATA_MAINQUEST_1", 10, 10, 0, 0, 0, 0, 1, 0, 0, 1, 0);
 	}
 
 	// Presses a button of the HUD (under "Canvas", at the path the code finds it).
