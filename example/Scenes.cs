@@ -17,6 +17,10 @@ public static class Scenes
 		{
 			GameObject goObject = new GameObject("Object");
 			new GameObject("Resources").transform.SetParent(goObject.transform);
+			// The new-hero screen's class models (Intro.Setting_Resouces) are showcases, not heroes in a world: no PlayerControl,
+			// no CPlayerObject (SwitchEquipment lights their gear itself).
+			for (int i = 1; i <= 3; i++)
+				EngineHost.Lacks(goObject.transform.Find("Resources/Characters/Player0" + i).gameObject, typeof(PlayerControl), typeof(CPlayerObject));
 			new GameObject("Main Camera").AddComponent<Camera>().transform.SetParent(goObject.transform);
 			Transform canvas = new GameObject("Canvas").AddComponent<Canvas>().transform;
 			// The panels are closed until the code opens them.

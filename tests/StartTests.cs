@@ -20,7 +20,8 @@ public class StartTests
 		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "CreateGuestUser");
 		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "CreateAccountHero" && r.Value.Contains("\"name\":\"Tester\""));
 		Assert.Equal(new[] { "Login", "ChangeHero", "MyAccountHeroInfo", "HeroLogin" }, m_town.Servers.Game.Received.GetRange(0, 4));
-		// The new-hero screen put each class's showcase gear (weapon 6, shield 7, armour 8-11) on its own slot's model.
-		Assert.DoesNotContain(EngineHost.Exceptions.GetRange(0, m_town.BootExceptions), e => e.TargetSite.DeclaringType == typeof(SwitchEquipment));
+		// No script threw on the way: the new-hero screen put each class's showcase gear (weapon 6, shield 7, armour 8-11)
+		// on its own slot's model, lit by the model's SwitchEquipment.
+		Assert.Empty(EngineHost.Exceptions.GetRange(0, m_town.BootExceptions));
 	}
 }
