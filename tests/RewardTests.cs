@@ -39,10 +39,8 @@ public class RewardTests
 			Assert.True(card.Find("ImageItems/Scroll View/Viewport/Content/item1/ImageCheck").gameObject.activeSelf);
 			Assert.False(Config.instance.Day30RewardEvent.Day30RewardList.Find(r => r.Day == 3).IsRewarded);
 
-			// The claim's result closes the popup; the diamond card's tab of a new one.
-			Assert.True(m_town.RunUntil(() => popup == null, 100));
-			popup = OpenRewards(7);
-			bg = popup.transform.Find("PopupBackground");
+			// The claim's result redraws the card; the diamond card's tab.
+			bg.Find("Toggles/Toggle7").GetComponent<Toggle>().isOn = true;
 			bg.Find("Displays/Display7/ImageReward/ButtonGetReward").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => Config.instance.Day30DiaRewardEvent.Day30DiaRewardList.Find(r => r.Day == 1).IsRewarded, 100));
 			Assert.Contains("Day30DiaRewardReceive", m_town.Servers.Game.Received);
@@ -109,6 +107,8 @@ public class RewardTests
 	// The rewards popup at a tab, by its left menu's toggle (the prefab wires it to OnValueChangedLeftMenu).
 	PopupRewardControl OpenRewards(int nTab)
 	{
+		// A popup closed by the test before is gone at the end of its frame, before the player's next tap.
+		Assert.True(m_town.RunUntil(() => Object.FindObjectOfType<PopupRewardControl>() == null, 100));
 		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
 		// The popup is ready once the loading mark is down (after the product list and the store's init).
 		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
