@@ -21,6 +21,12 @@ public class GuildTests
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
+	// The management page opens on its info tab, which asks for the guild's info; the player goes on once it shows.
+	void GuildInfoShown()
+	{
+		Assert.True(m_town.RunUntil(() => Hero.Guild.MemberCount == 12, 200));
+	}
+
 	// Job 114: the guild info page asks for the guild's info and the hero's guild takes the reply.
 	[Fact]
 	public void GuildInfoRefreshesTheHerosGuild()
@@ -65,6 +71,7 @@ public class GuildTests
 			Assert.Equal("Knights", Hero.Guild.Name);
 			Assert.Equal(Hero.CharacterAccountId, Hero.Guild.MasterId);
 			Assert.Equal(900, Hero.OwnGold);
+			GuildInfoShown();
 		}
 		finally
 		{
@@ -165,7 +172,8 @@ public class GuildTests
 		}
 	}
 
-	// Job 118: opening the guild shop page asks for its products and the hero's guild takes the reply's level and funds.
+	// Job 118: the management page's shop button opens the guild shop, which asks for its products; the hero's guild takes
+	// the reply's level and funds.
 	[Fact]
 	public void TheGuildShopLoadsTheGuildsFunds()
 	{
@@ -174,7 +182,8 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(40);
+			GuildInfoShown();
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button3").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild.Level == 4, 200));
 			Assert.Contains("GuildProductList", m_town.Servers.Game.Received);
@@ -235,7 +244,8 @@ public class GuildTests
 		}
 	}
 
-	// Job 119: the guild dungeon page asks for the dungeon list and shows it with the guild's funds.
+	// Job 119: the management page's dungeon button opens the guild dungeon page, which asks for the dungeon list and shows
+	// it with the guild's funds.
 	[Fact]
 	public void TheGuildDungeonPageListsTheDungeons()
 	{
@@ -244,7 +254,8 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
+			GuildInfoShown();
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button2").GetComponent<Button>().onClick.Invoke();
 			PopupGuildDungeonControl page = Object.FindObjectOfType<PopupGuildDungeonControl>();
 			Transform[] displays = (Transform[])typeof(PopupGuildDungeonControl).GetField("_displays", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
 
@@ -274,6 +285,7 @@ public class GuildTests
 			Assert.Contains("GuildApply", m_town.Servers.Game.Received);
 			Assert.Equal(4, Hero.Guild.GuildMemberGrade);
 			Assert.NotNull(Object.FindObjectOfType<PopupGuildManagementControl>());
+			GuildInfoShown();
 		}
 		finally
 		{
@@ -323,7 +335,8 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			Object.FindObjectOfType<PopupGuildControl>().OpenGuild(30);
+			GuildInfoShown();
+			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button2").GetComponent<Button>().onClick.Invoke();
 			PopupGuildDungeonControl page = Object.FindObjectOfType<PopupGuildDungeonControl>();
 			Transform[] displays = (Transform[])typeof(PopupGuildDungeonControl).GetField("_displays", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
 			Assert.True(m_town.RunUntil(() => displays[0] != null && GameObject.Find("GuildBossCard1") != null, 200));
@@ -369,6 +382,7 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
+			GuildInfoShown();
 			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button0").GetComponent<Button>().onClick.Invoke();
 			Transform entry = Object.FindObjectOfType<PopupGuildHouseManagementControl>().transform.Find("DisplayDonation/Entry1");
 			Assert.True(m_town.RunUntil(() => water.DonationCount == 1 && Hero.Guild.Water == 40, 200));
@@ -409,6 +423,7 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
+			GuildInfoShown();
 			Object.FindObjectOfType<PopupGuildManagementControl>().transform.Find("Toggles/Button1").GetComponent<Button>().onClick.Invoke();
 			Transform buffs = Object.FindObjectOfType<PopupGuildHouseManagementControl>().transform.Find("DisplayBuff");
 			Assert.True(m_town.RunUntil(() => might.Level == 1 && Hero.Guild.Water == 40, 200));
