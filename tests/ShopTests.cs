@@ -72,27 +72,34 @@ public class ShopTests
 		}
 	}
 
-	// Job 122: the luxury shop's limited goods load into their store, and buying one counts the sale and fills the bag.
+	// Job 122: the luxury shop's limited tab shows its store's limited goods; buying one counts the sale and fills the bag.
 	[Fact]
 	public void BuyingLimitedGoodsCountsTheSaleAndFillsTheBag()
 	{
-		Store store = Config.instance.StoreList.Find(a => a.StoreId == 902);
-		if (store == null)
-			Config.instance.StoreList.Add(store = new Store(902, "", "A21_TXT_059", 0));
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 96);
+		int nDia = Hero.Dia;
+		Hero.SetDia(100);
+		Town.PressHud("PanelMenuBottom/Default/ButtonMenuMarket");
+		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc1").GetComponent<Button>().onClick.Invoke();
+		Transform popup = GameObject.Find("PanelPopupLuxuryShop").transform;
+		try
+		{
+			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+			LimitedProduct product = Config.instance.StoreList[1].LimitedProductMasterList.Find(a => a.MasterId == 7).LimitedProductList.Find(a => a.ProductId == 70);
+			popup.Find("PopupBackground/Toggles/Toggle9").GetComponent<Toggle>().isOn = true;
+			popup.Find("PopupBackground/Displays/Display9/ImageItems/Scroll View/Viewport/Content/item70").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").GetComponent<Button>().onClick.Invoke();
 
-		UI.SendLimitedProductMasterInfo(1);
-
-		Assert.True(m_town.RunUntil(() => store.LimitedProductMasterList.Exists(a => a.MasterId == 7), 200));
-		LimitedProduct product = store.LimitedProductMasterList.Find(a => a.MasterId == 7).LimitedProductList.Find(a => a.ProductId == 70);
-
-		UI.SendBuyLimitedProduct(902, 7, 70);
-
-		Assert.True(m_town.RunUntil(() => product.SellCount == 1, 200));
-		Assert.True(Hero.InventoryList.Exists(a => a.SlotNo == 96 && a.SlotItemId == 21001));
-		Assert.Equal(40, Hero.Dia);
-		Assert.Contains("LimitedProductMasterInfo", m_town.Servers.Game.Received);
-		Assert.Contains("BuyLimitedProduct", m_town.Servers.Game.Received);
+			Assert.True(m_town.RunUntil(() => product.SellCount == 1, 200));
+			Assert.True(Hero.InventoryList.Exists(a => a.SlotNo == 96 && a.SlotItemId == 21001));
+			Assert.Equal(40, Hero.Dia);
+			Assert.Contains("BuyLimitedProduct", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Hero.SetDia(nDia);
+		}
 	}
 
 	// Job 124: buying back a sold item returns it to the bag and takes the server's gold.
