@@ -92,16 +92,30 @@ public class RewardTests
 		UI.SetLoading(false);
 	}
 
-	// Job 138: the lucky-bag event's info is fetched, then one of its rewards is claimed and counted.
+	// Job 138: the events popup asks for the lucky-bag event's info as it opens and shows its tab; of its two exchanges,
+	// the one that the hero's bags cover is offered, the other not; claiming the first counts it.
 	[Fact]
 	public void ALuckyBagRewardIsClaimedAndCounted()
 	{
-		UI.SendLuckybagEventInfo();
-		Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent != null && Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList.Count == 1, 100));
-		UI.SendLuckyBagEventRewardReceive(1);
+		Transform bg = OpenSpecialEvents();
+		Assert.True(bg.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn);
+		Transform rows = bg.Find("NewYear_Display/Background/Frame/Scroll View/Viewport/Content");
+		Assert.False(rows.Find("Item1/Description/Item/Buttons/Button_Receive").GetComponent<Button>().interactable);
+		Button claim = rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>();
+		Assert.True(claim.interactable);
+		claim.onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList[0].RewardCount == 1, 100));
 		Assert.Contains("LuckyBagEventRewardReceive", m_town.Servers.Game.Received);
-		UI.SetLoading(false);
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
+
+	// The events popup from the HUD's button, once its product list is in and its first tab shows (the loading mark is down).
+	Transform OpenSpecialEvents()
+	{
+		Assert.True(m_town.RunUntil(() => Object.FindObjectOfType<PopupSpecialEventControl>() == null, 100));
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuSpecialEvent");
+		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+		return Object.FindObjectOfType<PopupSpecialEventControl>().transform.Find("PopupBackground");
 	}
 
 	// The rewards popup at a tab, by its left menu's toggle (the prefab wires it to OnValueChangedLeftMenu).
@@ -213,7 +227,7 @@ public class RewardTests
 
 		// The popup prefab's seven day slots (prefabs are not written).
 		Config.instance.LoadBundleAsset<GameObject>("gui_newserver", "PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2/RewardPanel").GetChild(6);
-		UI.OpenNewServerEventPopup();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuNewServerEvent");
 		Transform display = GameObject.Find("PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2");
 		Transform days = display.Find("RewardPanel");
 		Assert.Equal(new[] { "1", "20", "3", "40", "5", "60", "7" }, days.Cast<Transform>().Select(a => a.Find("TextCount").GetComponent<Text>().text));
@@ -228,14 +242,18 @@ public class RewardTests
 		display.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 134: a hero-level reward is claimed; its gold and magic powder totals come from the reply.
+	// Job 134: a hero-level reward is claimed with its row's button on the rewards popup's hero level tab; its gold and
+	// magic powder totals come from the reply.
 	[Fact]
 	public void AHeroLevelRewardIsClaimedWithItsGoldAndPowder()
 	{
-		UI.SendHeroLevelGetReward(1);
+		PopupRewardControl popup = OpenRewards(3);
+		Transform bg = popup.transform.Find("PopupBackground");
+		bg.Find("Displays/Display3/ImageBackground/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.HeroLevelRewardList[0].ReceivedRewardNo == 1, 100));
 		Assert.Equal(1100, Config.instance.SelectedPlayCharacter.OwnGold);
 		Assert.Equal(15, Config.instance.SelectedPlayCharacter.MagicPowder);
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
 	// Job 142: on the new-server popup's super cashback event, the hero ranked first in the last final draw claims the
