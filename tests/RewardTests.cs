@@ -56,49 +56,69 @@ public class RewardTests
 		}
 	}
 
-	// Job 137: the first-charge event reward is claimed and marked received.
+	// Job 137: the events popup's first-charge tab, the first charge done, offers its two rewards; its claim button marks
+	// them received and shows them got.
 	[Fact]
 	public void TheFirstChargeRewardIsClaimedAndMarkedReceived()
 	{
-		UI.SendFirstChargeEventRewardReceive(1);
+		Transform bg = OpenSpecialEvents();
+		bg.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn = true;
+		Transform buttons = Shown(bg).Find("Background/Frame/Buttons");
+		Assert.False(buttons.Find("Button_Purchase").gameObject.activeSelf);
+		buttons.Find("Button_Receive").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived, 100));
 		Assert.Contains("FirstChargeEventRewardReceive", m_town.Servers.Game.Received);
+		Assert.True(buttons.Find("Button_Get").gameObject.activeSelf);
+		Assert.False(buttons.Find("Button_Receive").gameObject.activeSelf);
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 139: a dungeon-king clear-count reward is claimed and its item lands in the inventory.
+	// Job 139: the events popup's dungeon-king tab offers the reward of the clear count reached (none needed), not the one
+	// of five clears; its row's button claims it into the inventory.
 	[Fact]
 	public void ADungeonKingRewardIsClaimedIntoTheInventory()
 	{
-		UI.SendDungeonKingEventRewardReceive(1);
+		Transform bg = OpenSpecialEvents();
+		bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+		Transform rows = Shown(bg).Find("Background/Frame/Scroll View/Viewport/Content");
+		Assert.True(rows.Find("Item1/Description/Item/Buttons/Button_Fail").gameObject.activeSelf);
+		rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.InventoryList.Exists(s => s.SlotNo == 87 && s.Count == 3), 100));
 		Assert.Contains("DungeonKingEventRewardReceive", m_town.Servers.Game.Received);
+		Assert.True(m_town.RunUntil(() => rows.Find("Item0/Description/Item/Buttons/Button_Get").gameObject.activeSelf, 100));
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 140: the level-up packages 1, 2 and 3 each pay their diamonds and mark their entry rewarded.
+	// Job 140: the events popup's level-up package tabs 1, 5 and 6 each pay their first entry's diamonds with its row's
+	// button and mark it rewarded; the entries of level 99 stay out of reach.
 	[Fact]
 	public void LevelUpPackageRewardsPayDiamondsAndAreMarkedRewarded()
 	{
-		UI.SendLevelUpPackageEventRewardReceive(1);
-		Assert.True(m_town.RunUntil(() => Config.instance.LevelUpPackageEvent.LevelUpPackageEventEntryList[0].IsRewarded, 100));
-		Assert.Equal(210, Config.instance.SelectedPlayCharacter.Dia);
-		UI.SendLevelUpPackageEvent2RewardReceive(1);
-		Assert.True(m_town.RunUntil(() => Config.instance.LevelUpPackageEvent2.LevelUpPackageEvent2EntryList[0].IsRewarded, 100));
-		Assert.Equal(70, Config.instance.SelectedPlayCharacter.OwnDia);
-		UI.SendLevelUpPackageEvent3RewardReceive(1);
-		Assert.True(m_town.RunUntil(() => Config.instance.LevelUpPackageEvent3.LevelUpPackageEvent3EntryList[0].IsRewarded, 100));
+		Transform bg = OpenSpecialEvents();
+		System.Func<bool>[] rewarded = { () => Config.instance.LevelUpPackageEvent.LevelUpPackageEventEntryList[0].IsRewarded,
+			() => Config.instance.LevelUpPackageEvent2.LevelUpPackageEvent2EntryList[0].IsRewarded, () => Config.instance.LevelUpPackageEvent3.LevelUpPackageEvent3EntryList[0].IsRewarded };
+		int[] tabs = { 1, 5, 6 };
+		for (int i = 0; i < 3; i++)
+		{
+			bg.Find("Toggles/Toggle" + tabs[i]).GetComponent<Toggle>().isOn = true;
+			Transform rows = Shown(bg).Find("Background/Frame/Scroll View/Viewport/Content");
+			Assert.True(rows.Find("Item1/Description/Item/Buttons/Button_Fail").gameObject.activeSelf);
+			rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => rewarded[i]() && rows.Find("Item0/Description/Item/Buttons/Button_Get").gameObject.activeSelf, 100), "tab " + tabs[i]);
+		}
 		Assert.Equal(310, Config.instance.SelectedPlayCharacter.Dia);
+		Assert.Equal(70, Config.instance.SelectedPlayCharacter.OwnDia);
 		Assert.Contains("LevelUpPackageEvent3RewardReceive", m_town.Servers.Game.Received);
-		// The special-event popup, which is not open here, takes the loading mark down on its reply.
-		UI.SetLoading(false);
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 138: the events popup asks for the lucky-bag event's info as it opens and shows its tab; of its two exchanges,
+	// Job 138: the events popup asks for the lucky-bag event's info as it opens; on its lucky-bag tab, of the two exchanges,
 	// the one that the hero's bags cover is offered, the other not; claiming the first counts it.
 	[Fact]
 	public void ALuckyBagRewardIsClaimedAndCounted()
 	{
 		Transform bg = OpenSpecialEvents();
-		Assert.True(bg.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn);
+		bg.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
 		Transform rows = bg.Find("NewYear_Display/Background/Frame/Scroll View/Viewport/Content");
 		Assert.False(rows.Find("Item1/Description/Item/Buttons/Button_Receive").GetComponent<Button>().interactable);
 		Button claim = rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>();
@@ -107,6 +127,12 @@ public class RewardTests
 		Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList[0].RewardCount == 1, 100));
 		Assert.Contains("LuckyBagEventRewardReceive", m_town.Servers.Game.Received);
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+	}
+
+	// The display that the events popup shows (the three level-up package tabs' displays share one name).
+	static Transform Shown(Transform bg)
+	{
+		return bg.Cast<Transform>().First(a => a.name.EndsWith("Display") && a.gameObject.activeSelf);
 	}
 
 	// The events popup from the HUD's button, once its product list is in and its first tab shows (the loading mark is down).
