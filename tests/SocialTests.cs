@@ -101,16 +101,35 @@ public class SocialTests
 		}
 	}
 
-	// Job 102: a whisper goes out as WhisperChat; the server's "not connected" answer (101) is shown to the player.
+	// Job 102: on the chat popup the hero (at total level 25, whispers' least) picks the whisper target, names the player
+	// on its name popup and sends a line: it goes out as WhisperChat; the server's "not connected" answer (101) is shown.
 	[Fact]
 	public void AWhisperToAnAbsentPlayerIsAnsweredWithAnAlert()
 	{
-		GameUI.SendSendingWhisperMessage(7, "Pal", "psst", new ClientCommon.PacketData.PDChatItem[0]);
+		int nLevel = Config.instance.SelectedPlayCharacter.Level;
+		Config.instance.SelectedPlayCharacter.Level = 25;
+		Town.PressHud("PanelChat/Button");
+		Transform popup = GameObject.Find("Canvas/PanelPopupChat/PopupBackground").transform;
+		try
+		{
+			popup.Find("ButtonChatTarget").GetComponent<Button>().onClick.Invoke();
+			popup.Find("DropDown/Items/Item4").GetComponent<Toggle>().isOn = true;
+			Transform whisper = popup.parent.Find("PopupWhisper/PopupBackground");
+			whisper.Find("Display/InputNameField").GetComponent<InputField>().text = "Pal";
+			whisper.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+			popup.Find("InputChat").GetComponent<InputField>().text = "psst";
+			popup.Find("ButtonSending").GetComponent<Button>().onClick.Invoke();
 
-		Assert.True(m_town.RunUntil(() => GameObject.Find("ModalPanel/Panel/Question") != null
-			&& GameObject.Find("ModalPanel/Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A04_TXT_007"], 100));
-		Assert.Contains("WhisperChat", m_town.Servers.Game.Received);
-		GameObject.Find("ModalPanel/Panel/Button1").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => GameObject.Find("ModalPanel/Panel/Question") != null
+				&& GameObject.Find("ModalPanel/Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A04_TXT_007"], 100));
+			Assert.Contains("WhisperChat", m_town.Servers.Game.Received);
+			GameObject.Find("ModalPanel/Panel/Button1").GetComponent<Button>().OnPointerClick(null);
+		}
+		finally
+		{
+			popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Config.instance.SelectedPlayCharacter.Level = nLevel;
+		}
 	}
 
 	// The party popup's member cards that show.
@@ -188,7 +207,7 @@ public class SocialTests
 		{
 			Config.instance.GameConfig.PartyInvitationPopupDisplayed = bPopup;
 			Town.PressHud("PanelCharacterInfo/ButtonParty");
-			GameUI.SendPartyExit();
+			Field<Transform[]>(Field<PopupPartyControl>(GameUI, "m_popPartyCtrl"), "m_trnfDisplay")[0].Find("ButtonExit").GetComponent<Button>().onClick.Invoke();
 			m_town.RunUntil(() => hero.MyParty == null, 200);
 			GameUI.ClosePartyPopup();
 		}
@@ -252,7 +271,7 @@ public class SocialTests
 		Config.instance.SharingEventList.Add(new SharingEvent(3, 1, "join me", 5, 1, System.DateTime.Now.AddDays(-1), System.DateTime.Now.AddDays(1), "share"));
 		try
 		{
-			GameUI.OpenRewardsPopup(8);
+			Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
 			// The popup is ready once the loading mark is down; the tab's toggle is wired to the popup in its prefab.
 			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
 			Toggle toggle = GameObject.Find("PanelPopupReward/PopupBackground/Toggles/Toggle8").GetComponent<Toggle>();
