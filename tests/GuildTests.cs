@@ -27,16 +27,24 @@ public class GuildTests
 		Assert.True(m_town.RunUntil(() => Hero.Guild.MemberCount == 12, 200));
 	}
 
-	// Job 114: the guild info page asks for the guild's info and the hero's guild takes the reply.
+	// The info tab's disband / leave button (the master's or a member's, UpdateMyGuild), then its alert's apply.
+	static void PressBreak()
+	{
+		PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
+		((Transform[])typeof(PopupGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page))[0].Find("ButtonBreak").GetComponent<Button>().onClick.Invoke();
+		Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
+	}
+
+	// Job 114: the guild popup opens a member's management page on its info tab, which asks for the guild's info; the
+	// hero's guild takes the reply.
 	[Fact]
 	public void GuildInfoRefreshesTheHerosGuild()
 	{
 		Guild guild = Hero.Guild;
 		Hero.Guild = new Guild("g1");
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			UI.SendGuildInfo();
-
 			Assert.True(m_town.RunUntil(() => Hero.Guild.Name == "Knights", 200));
 			Assert.Contains("GuildInfo", m_town.Servers.Game.Received);
 			Assert.Equal(12, Hero.Guild.MemberCount);
@@ -44,6 +52,7 @@ public class GuildTests
 		}
 		finally
 		{
+			UI.OnCloseGuildPopup();
 			Hero.Guild = guild;
 		}
 	}
@@ -108,16 +117,20 @@ public class GuildTests
 		}
 	}
 
-	// Job 115: leaving from the guild management page sends GuildExit and the hero is left without a guild.
+	// Job 115: a member who is not the master (by name, as the page tells) leaves with the info tab's leave button and
+	// its alert's apply: GuildExit goes out and the hero is left without a guild, on the page for the guildless.
 	[Fact]
 	public void LeavingTheGuildClearsTheHerosGuild()
 	{
 		Guild guild = Hero.Guild;
+		string sName = Hero.Name;
+		Hero.Name = "Page";
 		Hero.Guild = new Guild("g2") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			Object.FindObjectOfType<PopupGuildControl>().SendGuildExit();
+			GuildInfoShown();
+			PressBreak();
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild == null, 200));
 			Assert.Contains("GuildExit", m_town.Servers.Game.Received);
@@ -127,6 +140,7 @@ public class GuildTests
 		{
 			UI.OnCloseGuildPopup();
 			Hero.Guild = guild;
+			Hero.Name = sName;
 		}
 	}
 
@@ -222,7 +236,8 @@ public class GuildTests
 		}
 	}
 
-	// Job 115: the master's disband starts the guild's disbanding countdown.
+	// Job 115: the master's disband (the info tab's same button, and its alert's apply) starts the guild's disbanding
+	// countdown.
 	[Fact]
 	public void DisbandingStartsTheCountdown()
 	{
@@ -231,7 +246,8 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			Object.FindObjectOfType<PopupGuildControl>().SendGuildDisband();
+			GuildInfoShown();
+			PressBreak();
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild.IsDisbanding, 200));
 			Assert.Contains("GuildDisband", m_town.Servers.Game.Received);
@@ -270,7 +286,8 @@ public class GuildTests
 		}
 	}
 
-	// Job 110: applying to a listed guild that takes members at once makes the hero a member and opens the guild's page.
+	// Job 110: applying (the guild list tab's application button) to a listed guild, picked by its card, that takes
+	// members at once makes the hero a member and opens the guild's page.
 	[Fact]
 	public void ApplyingToAnOpenGuildJoinsIt()
 	{
@@ -279,7 +296,14 @@ public class GuildTests
 		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
 		try
 		{
-			Object.FindObjectOfType<PopupGuildControl>().SendGuildApply(System.Guid.NewGuid().ToString());
+			PopupNonGuildManagementControl page = Object.FindObjectOfType<PopupNonGuildManagementControl>();
+			page.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Transform display = ((Transform[])typeof(PopupNonGuildManagementControl).GetField("m_trnfDisplay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page))[1];
+			Transform cards = display.Find("Display/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => cards.Find("3f2504e0-4f89-11d3-9a0c-0305e82c3402") != null, 200));
+			m_town.RunUntil(() => false, 3);
+			cards.Find("3f2504e0-4f89-11d3-9a0c-0305e82c3402").GetComponent<Button>().OnPointerClick(null);
+			display.Find("ButtonApplication").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.Guild != null, 200));
 			Assert.Contains("GuildApply", m_town.Servers.Game.Received);
