@@ -27,8 +27,9 @@ public class QuestTests
 			return m_town.Servers.Game.Received.Contains(sCommand);
 	}
 
-	// Job 30: on the rewards popup's activities tab (which its toggle opens, the prefab wiring it to OnValueChangedLeftMenu), with the
-	// daily quest's entry done (10 points), the first tier's row claims its reward with its button; the second (20) has none.
+	// Job 30: on the rewards popup (the HUD's rewards button), its activities tab (which its toggle opens, the prefab wiring it
+	// to OnValueChangedLeftMenu), with the daily quest's entry done (10 points), the first tier's row claims its reward with its
+	// button; the second (20) has none.
 	[Fact]
 	public void TheFirstDailyActivityRewardIsClaimedOnTheRewardsPopup()
 	{
@@ -39,8 +40,11 @@ public class QuestTests
 		int nQuest = quest.CurrentObjectCount, nTomb = tomb.CurrentObjectCount;
 		quest.CurrentObjectCount = quest.ObjectCount;
 		tomb.CurrentObjectCount = 0;
-		GameUI.OpenRewardsPopup(2);
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
+		// The popup is ready once the loading mark is down.
+		m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100);
 		Transform bg = GameObject.Find("PanelPopupReward").transform.Find("PopupBackground");
+		bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
 		Transform rows = null;
 		m_town.RunUntil(() => (rows = bg.Find("Displays/Display2/ImageRight/ImageAttr/Scroll View/Viewport/Content/ActivitiesReward1")) != null, 100);
 		rows = rows.parent;
@@ -60,7 +64,8 @@ public class QuestTests
 		Assert.Equal(5, hero.VIPPoint);
 	}
 
-	// Job 28: a hero at the advancement level takes the first advance quest, paying its gold, on the advance-quest popup.
+	// Job 28: a hero at the advancement level takes the first advance quest, paying its gold, on the advance-quest popup
+	// (the HUD's advance quest button).
 	[Fact]
 	public void AHeroAtTheAdvancementLevelTakesAnAdvanceQuest()
 	{
@@ -69,7 +74,7 @@ public class QuestTests
 		int nLevel = hero.Level;
 		hero.Level = Config.instance.GameConfig.HeroAdvanceActivationLevel;
 		hero.OwnGold = 1000;
-		GameUI.OpenAdvanceQuestPopup();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuAdvanceQuest");
 		m_town.RunUntil(() => GameObject.Find("Quest" + quest.AdvanceQuestId) != null, 10);
 		Press("PanelPopupAdvanceQuest", "Popup/QuestList/Viewport/Content/Quest" + quest.AdvanceQuestId + "/ButtonStart");
 		m_town.RunUntil(() => quest.Status == 1, 100);
@@ -161,13 +166,15 @@ public class QuestTests
 		Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 13).CurrentObjectCount);
 	}
 
-	// Job 27: the last suppression round, its monsters beaten, is completed on the quest popup's suppression page.
+	// Job 27: the last suppression round, its monsters beaten, is completed on the quest popup's suppression page (its
+	// Toggle2).
 	[Fact]
 	public void TheLastSuppressionRoundCompletesFromTheQuestPopup()
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		hero.SuppressionQuest = new SuppressionQuest(1, false) { CurrentRound = new SuppressionQuestRound(10, 0, 5, 5, 0) };
-		GameUI.OpenQuestPopup(2);
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu");
+		GameObject.Find("PanelPopupQuest/PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
 		Press("PanelPopupQuest", "PopupBackground/DisplaySuppression/ButtonComplete");
 		m_town.RunUntil(() => hero.SuppressionQuest.Completed, 100);
 		Press("PanelPopupQuest", "PopupBackground/ButtonClose");
