@@ -246,7 +246,8 @@ public class SocialTests
 		}
 	}
 
-	// Job 106: a pushed trade request opens the deal popup; accepting opens the deal window, cancelling closes it with the server's gold.
+	// Job 106: a pushed trade request opens the deal popup; accepting opens the deal window, whose close button cancels the
+	// trade and closes it with the server's gold.
 	[Fact]
 	public void AnAcceptedTradeIsCancelledWithTheServersGold()
 	{
@@ -255,7 +256,7 @@ public class SocialTests
 		GameObject.Find("PanelPopupDeal/PopupDealRequested/ButtonOk").GetComponent<Button>().OnPointerClick(null);
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal/PopupDealInventory") != null, 200));
 
-		GameUI.ClosePlayerTrading();
+		GameObject.Find("PanelPopupDeal/PopupDealInventory/ButtonClose").GetComponent<Button>().OnPointerClick(null);
 
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal") == null, 200));
 		Assert.Equal(new[] { "TradeAccept", "TradeCancel" }, m_town.Servers.Game.Received.Where(a => a.StartsWith("Trade")));
