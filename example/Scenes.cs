@@ -75,7 +75,8 @@ public static class Scenes
 			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path ends in "Toggle"), at the code's paths,
 			// with the argument the call passes: the quests' daily tab 1 (as GoToDailyQuest), the character's tab 0, the
 			// achievements' and collection's own defaults, the dead panel's way to safety false (no tip kept, as the countdown's
-			// GoToTown()) and the PvP mode buttons their mode's id.
+			// GoToTown()), the PvP mode buttons their mode's id and the skill panel's buttons their skill's index in the hero's
+			// list (UpdateSkillPopup shows skill i on ButtonSkill<i>).
 			object[,] calls = {
 				{ "PanelMenuBottom/Toggle", "OnValueChangedBottomMenu", null },
 				{ "PanelMenuBottom/Grid/ButtonMenuFriends/Menu", "OpenFriendsPopup", null },
@@ -121,23 +122,39 @@ public static class Scenes
 				{ "PanelPvpMode/PvpModeList/PvpMode1/PvpButton1", "ChangePvpMode", 1 },
 				{ "PanelPvpMode/PvpModeList/PvpMode2/PvpButton2", "ChangePvpMode", 2 },
 				{ "PanelPvpMode/PvpModeList/PvpMode3/PvpButton3", "ChangePvpMode", 3 },
-				{ "PanelPvpMode/PvpModeList/PvpMode4/PvpButton4", "ChangePvpMode", 4 } };
+				{ "PanelPvpMode/PvpModeList/PvpMode4/PvpButton4", "ChangePvpMode", 4 },
+				{ "PanelSkill/Background/ButtonSkill0", "ChangeSkill", 0 },
+				{ "PanelSkill/Background/ButtonSkill1", "ChangeSkill", 1 },
+				{ "PanelSkill/Background/ButtonSkill2", "ChangeSkill", 2 },
+				{ "PanelSkill/Background/ButtonSkill3", "ChangeSkill", 3 },
+				{ "PanelSkill/Background/ButtonSkill4", "ChangeSkill", 4 },
+				{ "PanelSkill/Background/ButtonSkill5", "ChangeSkill", 5 },
+				{ "PanelSkill/Background/ButtonSkill6", "ChangeSkill", 6 },
+				{ "PanelSkill/Background/ButtonSkill7", "ChangeSkill", 7 },
+				{ "PanelSkill/Background/ButtonSkill8", "ChangeSkill", 8 },
+				{ "PanelSkill/Background/ButtonSkill9", "ChangeSkill", 9 } };
 			for (int i = 0; i < calls.GetLength(0); i++)
 			{
 				Transform trnf = canvas.Find((string)calls[i, 0]);
 				EngineHost.Wire(((string)calls[i, 0]).EndsWith("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, (string)calls[i, 1], calls[i, 2]);
 			}
-			// The potion button's press and release, and a skill slot's release, come by its EventTrigger.
-			System.Action<string, EventTriggerType, string> trigger = (sPath, type, sMethod) =>
+			// The potion button's press and release, and a skill slot's press, drag and release, come by its EventTrigger: a
+			// slot's press and drag pass its slot (ButtonSkill<slot>, as UpdateHeroSkills finds it); the drag opens the skill
+			// panel for it, as the skill tutorial's copy of slot 1 does (OpenSkillTutorial).
+			System.Action<string, EventTriggerType, string, object> trigger = (sPath, type, sMethod, arg) =>
 			{
 				EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
-				EngineHost.Wire(entry.callback, gameUI, sMethod, null);
+				EngineHost.Wire(entry.callback, gameUI, sMethod, arg);
 				canvas.Find(sPath).GetComponent<EventTrigger>().triggers.Add(entry);
 			};
-			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerDown, "OnPotionPointerDown");
-			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerUp, "OnPotionPointerUp");
+			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerDown, "OnPotionPointerDown", null);
+			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerUp, "OnPotionPointerUp", null);
 			for (int i = 0; i < 4; i++)
-				trigger("PanelMenuRightBottom2/ButtonSkill" + i, EventTriggerType.PointerUp, "OnSkillPointerUp");
+			{
+				trigger("PanelMenuRightBottom2/ButtonSkill" + i, EventTriggerType.PointerDown, "OnSkillPointerDown", i);
+				trigger("PanelMenuRightBottom2/ButtonSkill" + i, EventTriggerType.Drag, "OpenSkillPopup", i);
+				trigger("PanelMenuRightBottom2/ButtonSkill" + i, EventTriggerType.PointerUp, "OnSkillPointerUp", null);
+			}
 		});
 		EngineHost.RegisterScene("Town", () =>
 		{

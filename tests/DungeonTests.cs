@@ -51,6 +51,13 @@ public class DungeonTests
 		return go == null ? null : go.transform;
 	}
 
+	// The HUD's training button, then the popup's tab (Toggle<page>) of that page.
+	static void OpenTraining(int nPage)
+	{
+		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuTraining");
+		Touch(Find("PanelPopupTraining").Find("PopupBackground/Toggles/Toggle" + nPage));
+	}
+
 	// What the code puts up (a popup the reply opens, say), once it shows.
 	Transform Shown(string sName)
 	{
@@ -267,7 +274,7 @@ public class DungeonTests
 		Hero.MainQuest = Town.MainQuest(1, false);
 		try
 		{
-			UI.OpenTrainingPopup(3);
+			OpenTraining(3);
 			Until(() => false, 3);
 			Touch(Find("PanelPopupTraining").Find("PopupBackground/Display3/Button"));
 
@@ -336,7 +343,7 @@ public class DungeonTests
 		try
 		{
 			Assert.True(Until(() => mission.IsEnterAdmitted, 100));
-			UI.OpenTrainingPopup(2);
+			OpenTraining(2);
 			Until(() => false, 3);
 			Touch(Find("Grid0/" + sCard).Find("ImagePrev"));
 			Assert.True(Sent(sInfo));
