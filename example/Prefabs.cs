@@ -21,6 +21,7 @@ public static class Prefabs
 		CharacterPopup();
 		CharacterTabs();
 		Map();
+		ItemInfo();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -168,6 +169,30 @@ public static class Prefabs
 			Tabs(go, "PopupBackground/Toggles", 2, "Toggle", popup, "OnValueChangedTab");
 			Tabs(go, "PopupBackground/Display1/ImageToggles/Toggles", 3, "ToggleMap", popup, "OnValueChangedToggleMap");
 		});
+	}
+
+
+	// The bag's item info (the character sub-popup "gui_popupcharacter:PanelPopupCharacterPopup"): its stepper's minus
+	// button (StepperMinus with the stepper's Text), the item's use and sell buttons (OnUseHeroItem, OnSellHeroItem) and the
+	// gear's disassemble button (OnDisassembleGear), which the code finds, shows and labels and wires none of; the warehouse's
+	// gold button (Warehouse/ButtonGoldManagement, DisplayGoldManagement), which InitString labels; and the hero's overhead
+	// auto-battle button ("gui_game:HUD", AutoBattle/HUDButton, HUDControl.OpenGameSettingPopup), which CreateHUD hides on
+	// other heroes.
+	static void ItemInfo()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
+		{
+			PopupCharacterPopupControl popup = go.GetComponent<PopupCharacterPopupControl>();
+			Transform info = go.transform.Find("EquipmentInfo");
+			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus").GetComponent<Button>().onClick, popup, "StepperMinus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
+			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonUse").GetComponent<Button>().onClick, popup, "OnUseHeroItem", null);
+			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonSell").GetComponent<Button>().onClick, popup, "OnSellHeroItem", null);
+			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonDisasmb").GetComponent<Button>().onClick, popup, "OnDisassembleGear", null);
+		});
+		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
+			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
+		EngineHost.RegisterAsset<GameObject>("gui_game:HUD", go =>
+			EngineHost.Wire(go.transform.Find("AutoBattle/HUDButton").GetComponent<Button>().onClick, go.GetComponent<HUDControl>(), "OpenGameSettingPopup", null));
 	}
 
 

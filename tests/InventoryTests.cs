@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,10 +19,24 @@ public class InventoryTests
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
-	// A popup's event reaches GameUI's handler for it (the popups' prefabs, which raise them, are not loaded).
-	static void Raise(string sHandler, params object[] args)
+	// Opens the bag by the HUD's bag button and taps the slot (on its page, Grid<slot / 20>, once built); returns the
+	// item's info popup.
+	PopupCharacterPopupControl TapBagSlot(int nSlotNo)
 	{
-		typeof(GameUI).GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(GameUI, args);
+		Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
+		Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1/ImageInventory/List/Grid" + nSlotNo / 20);
+		m_town.RunUntil(() => bag.Find("InvenItem" + (nSlotNo / 20 * 20 + 19).ToString("000")) != null, 60);
+		m_town.RunUntil(() => false, 1);
+		bag.Find("InvenItem" + nSlotNo.ToString("000")).GetComponent<Button>().OnPointerClick(null);
+		return Object.FindObjectOfType<PopupCharacterPopupControl>();
+	}
+
+	// The item info's button at the path under EquipmentInfo, pressed as it shows.
+	static void Press(PopupCharacterPopupControl info, string sPath)
+	{
+		Button button = info.transform.Find("EquipmentInfo/" + sPath).GetComponent<Button>();
+		Assert.True(button.gameObject.activeInHierarchy, sPath + " shows");
+		button.onClick.Invoke();
 	}
 
 	static InventorySlot PutInBag(int nSlotNo, int nSlotItemType, CItem item, int nCount)
@@ -65,15 +77,18 @@ public class InventoryTests
 		}
 	}
 
-	// Job 52: selling part of a stack leaves the rest and takes the server's gold.
+	// Job 52: the bag's stack of five, its info's stepper down to two and the sell button: the rest stays and the
+	// server's gold is taken.
 	[Fact]
 	public void SellingPartOfAStackKeepsTheRestAndTakesTheGold()
 	{
 		InventorySlot slot = PutInBag(26, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 5);
-		Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
+		PopupCharacterPopupControl info = TapBagSlot(26);
 		try
 		{
-			Raise("OnSellHeroItem", 26, 2);
+			for (int i = 0; i < 3; i++)
+				Press(info, "ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus");
+			Press(info, "ImageItemInfo/Buttons/ButtonSell");
 
 			Assert.True(m_town.RunUntil(() => slot.Count == 3, 200));
 			Assert.Contains("SellInventoryItem", m_town.Servers.Game.Received);
@@ -85,45 +100,64 @@ public class InventoryTests
 		}
 	}
 
-	// Job 53: appraising unidentified gear puts the identified gear in its slot.
+	// Job 53: the bag's unidentified gear and its info's appraise button put the identified gear in its slot.
 	[Fact]
 	public void IdentifyingGearRevealsIt()
 	{
 		InventorySlot slot = PutInBag(27, (int)InventoryItemType.Gear, new HeroGear() { AccountHeroGearId = Guid.Empty.ToString(), GearId = 101, Grade = 1, Identified = false }, 1);
+		try
+		{
+			Press(TapBagSlot(27), "ImageUndefinedItem/ButtonValuation");
 
-		GameUI.OnIdentifyGear(27);
-
-		Assert.True(m_town.RunUntil(() => ((HeroGear)slot.SlotItem).Identified, 200));
-		Assert.Contains("IdentifyGear", m_town.Servers.Game.Received);
-		Assert.Equal(12, ((HeroGear)slot.SlotItem).Strength);
+			Assert.True(m_town.RunUntil(() => ((HeroGear)slot.SlotItem).Identified, 200));
+			Assert.Contains("IdentifyGear", m_town.Servers.Game.Received);
+			Assert.Equal(12, ((HeroGear)slot.SlotItem).Strength);
+		}
+		finally
+		{
+			GameUI.OnCloseCharacterPopup();
+		}
 	}
 
-	// Job 54: disassembled gear leaves the bag and yields magic powder.
+	// Job 54: the bag's gear and its info's disassemble button (a grade-1 gear asks no confirmation): it leaves the bag
+	// and yields magic powder.
 	[Fact]
 	public void DisassemblingGearYieldsMagicPowder()
 	{
-		string sGearId = Guid.NewGuid().ToString();
-		PutInBag(28, (int)InventoryItemType.Gear, new HeroGear() { AccountHeroGearId = sGearId, GearId = 101, Grade = 1, Identified = true }, 1);
+		PutInBag(28, (int)InventoryItemType.Gear, new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Identified = true }, 1);
 		long lMagicPowder = Hero.MagicPowder;
+		try
+		{
+			Press(TapBagSlot(28), "ImageEquipmentInfo/Buttons/ButtonDisasmb");
 
-		Raise("OnDisassembleGear", sGearId, false);
-
-		Assert.True(m_town.RunUntil(() => Hero.MagicPowder == lMagicPowder + 30, 200));
-		Assert.Contains("DisassembleGear", m_town.Servers.Game.Received);
-		Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 28);
+			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == lMagicPowder + 30, 200));
+			Assert.Contains("DisassembleGear", m_town.Servers.Game.Received);
+			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 28);
+		}
+		finally
+		{
+			GameUI.OnCloseCharacterPopup();
+		}
 	}
 
-	// Job 55: using gold pockets from the bag spends them and takes the server's gold.
+	// Job 55: the bag's gold pockets and their info's use button (a pocket is used one at a time) spend one for the
+	// server's gold.
 	[Fact]
 	public void UsingGoldPocketsSpendsThemForGold()
 	{
 		InventorySlot slot = PutInBag(29, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 3);
+		try
+		{
+			Press(TapBagSlot(29), "ImageItemInfo/Buttons/ButtonUse");
 
-		Raise("OnUseHeroItem", 29, 2);
-
-		Assert.True(m_town.RunUntil(() => slot.Count == 1, 200));
-		Assert.Contains("UseGoldPocket", m_town.Servers.Game.Received);
-		Assert.Equal(1500, Hero.OwnGold);
+			Assert.True(m_town.RunUntil(() => slot.Count == 2, 200));
+			Assert.Contains("UseGoldPocket", m_town.Servers.Game.Received);
+			Assert.Equal(1500, Hero.OwnGold);
+		}
+		finally
+		{
+			GameUI.OnCloseCharacterPopup();
+		}
 	}
 
 	// Job 56: the HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
@@ -141,14 +175,22 @@ public class InventoryTests
 		Assert.Equal(450, Hero.Hp);
 	}
 
-	// Job 57: gold goes into the warehouse: the server's purse and warehouse amounts are taken.
+	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold and the store button: the
+	// server's purse and warehouse amounts are taken.
 	[Fact]
 	public void DepositingGoldMovesItToTheWarehouse()
 	{
 		Town.PressHud("PanelMenuRightBottom1/Grid/ButtonMenuWarehouse");
 		try
 		{
-			GameUI.SendWarehouseDepositGold(200, true);
+			Transform warehouse = GameObject.Find("PanelPopupWarehouse").transform;
+			warehouse.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick.Invoke();
+			Transform gold = warehouse.Find("PopupGoldManagement/PopupBackground");
+			gold.Find("GoldQuantity/ButtonInputGoldQuantity").GetComponent<Button>().onClick.Invoke();
+			foreach (string sKey in new[] { "2", "0", "0", "Ok" })
+				warehouse.Find("PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey).GetComponent<Button>().onClick.Invoke();
+			gold.Find("ImageGoldManagement/Toggles/ToggleBelongGold").GetComponent<Toggle>().isOn = true;
+			gold.Find("ButtonStorage").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.WarehouseOwnGold == 200, 200));
 			Assert.Contains("WarehouseDepositGold", m_town.Servers.Game.Received);
@@ -173,16 +215,25 @@ public class InventoryTests
 		Assert.Equal(nOwnGold - 100, Hero.OwnGold);
 	}
 
-	// Job 59: looting preferences are kept once the server accepts them.
+	// Job 59: the hero's overhead auto-battle button opens the game settings; the potion's looting toggle, switched, is
+	// kept once the server accepts it, the other choices as they were.
 	[Fact]
 	public void LootingPreferencesAreKeptOnceAccepted()
 	{
-		List<bool> loot = new List<bool> { false, true, true, true, true, true, false, true, true, false };
+		bool bPotion = Hero.IsLootPotion, bGold = Hero.IsLootGold;
+		Town.PressHud("PanelHUD/" + InGameController.Inst.PlayerId + "/AutoBattle/HUDButton");
+		Transform settings = GameObject.Find("PanelPopupGameSetting").transform;
+		try
+		{
+			settings.Find("PopupBackground/Looting/Toggle6").GetComponent<Toggle>().isOn = !bPotion;
 
-		GameUI.OnLootingBattleSetting(loot);
-
-		Assert.True(m_town.RunUntil(() => Hero.IsLootGearGrade2 && Hero.IsLootGold, 200));
-		Assert.Contains("LootingBattleSetting", m_town.Servers.Game.Received);
-		Assert.False(Hero.IsLootPotion);
+			Assert.True(m_town.RunUntil(() => Hero.IsLootPotion != bPotion, 200));
+			Assert.Contains("LootingBattleSetting", m_town.Servers.Game.Received);
+			Assert.Equal(bGold, Hero.IsLootGold);
+		}
+		finally
+		{
+			settings.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 }
