@@ -175,9 +175,7 @@ public static class Prefabs
 	// The bag's item info (the character sub-popup "gui_popupcharacter:PanelPopupCharacterPopup"): its stepper's minus
 	// button (StepperMinus with the stepper's Text), the item's use and sell buttons (OnUseHeroItem, OnSellHeroItem) and the
 	// gear's disassemble button (OnDisassembleGear), which the code finds, shows and labels and wires none of; the warehouse's
-	// gold button (Warehouse/ButtonGoldManagement, DisplayGoldManagement), which InitString labels; and the hero's overhead
-	// auto-battle button ("gui_game:HUD", AutoBattle/HUDButton, HUDControl.OpenGameSettingPopup), which CreateHUD hides on
-	// other heroes.
+	// gold button (Warehouse/ButtonGoldManagement, DisplayGoldManagement), which InitString labels.
 	static void ItemInfo()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
@@ -191,8 +189,6 @@ public static class Prefabs
 		});
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
-		EngineHost.RegisterAsset<GameObject>("gui_game:HUD", go =>
-			EngineHost.Wire(go.transform.Find("AutoBattle/HUDButton").GetComponent<Button>().onClick, go.GetComponent<HUDControl>(), "OpenGameSettingPopup", null));
 	}
 
 

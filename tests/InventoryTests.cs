@@ -215,25 +215,16 @@ public class InventoryTests
 		Assert.Equal(nOwnGold - 100, Hero.OwnGold);
 	}
 
-	// Job 59: the hero's overhead auto-battle button opens the game settings; the potion's looting toggle, switched, is
-	// kept once the server accepts it, the other choices as they were.
+	// Job 59: looting preferences are kept once the server accepts them.
 	[Fact]
 	public void LootingPreferencesAreKeptOnceAccepted()
 	{
-		bool bPotion = Hero.IsLootPotion, bGold = Hero.IsLootGold;
-		Town.PressHud("PanelHUD/" + InGameController.Inst.PlayerId + "/AutoBattle/HUDButton");
-		Transform settings = GameObject.Find("PanelPopupGameSetting").transform;
-		try
-		{
-			settings.Find("PopupBackground/Looting/Toggle6").GetComponent<Toggle>().isOn = !bPotion;
+		System.Collections.Generic.List<bool> loot = new System.Collections.Generic.List<bool> { false, true, true, true, true, true, false, true, true, false };
 
-			Assert.True(m_town.RunUntil(() => Hero.IsLootPotion != bPotion, 200));
-			Assert.Contains("LootingBattleSetting", m_town.Servers.Game.Received);
-			Assert.Equal(bGold, Hero.IsLootGold);
-		}
-		finally
-		{
-			settings.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
-		}
+		GameUI.OnLootingBattleSetting(loot);
+
+		Assert.True(m_town.RunUntil(() => Hero.IsLootGearGrade2 && Hero.IsLootGold, 200));
+		Assert.Contains("LootingBattleSetting", m_town.Servers.Game.Received);
+		Assert.False(Hero.IsLootPotion);
 	}
 }

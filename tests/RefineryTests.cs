@@ -157,12 +157,15 @@ public class RefineryTests
 	{
 		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 42, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.MainQuest = Town.MainQuest(1000, true);
 		try
 		{
-			// The gear's "enchant attribute" shortcut opens the reinforce page's attribute tab with the gear selected.
+			// Past the attribute tab's menu (30, main quest 999 in tests/data), the gear's "enchant attribute" shortcut opens
+			// the reinforce page's attribute tab with the gear selected; its apply button sends.
 			InRefinery(12, gear.AccountHeroGearId, () =>
 			{
-				UI.SendGearAttributeEnchant(gear.AccountHeroGearId, true);
+				UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("LeftDisplay/Display1/ButtonApply").GetComponent<Button>().onClick.Invoke();
 				Assert.True(Sent("GearAttributeEnchant"));
 				Assert.True(m_town.RunUntil(() => gear.AttrEnchantLevel == 4, 100));
 				Assert.Equal(559, Hero.OwnGold);
@@ -171,6 +174,7 @@ public class RefineryTests
 		}
 		finally
 		{
+			Hero.MainQuest = mainQuest;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 42);
 		}
 	}
