@@ -85,13 +85,27 @@ public class SettingsTests
 		account.parent.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 146: a shortage (here too little magic powder, as the skill level-up finds it) opens the get-way guide with
-	// its ways; a locked way is told in a toast, an open way leads to its screen (the bag, to disassemble) and closes
-	// the guide.
+	// Job 146: a shortage (here too little magic powder for the skill level-up on the character popup's skill tab)
+	// opens the get-way guide with its ways; a locked way is told in a toast, an open way leads to its screen (the bag,
+	// to disassemble) and closes the guide.
 	[Fact]
 	public void TheGetWayGuideListsItsWaysAndLeadsToAnOpenOne()
 	{
-		UI.OpenGetWayPopup(ShortageItem.MagicPowder);
+		Character hero = Config.instance.SelectedPlayCharacter;
+		AccountHeroSkill skill = hero.AccountHeroSkillList[0];
+		int nLevel = skill.Level, nDegree = skill.SkillDegree, nHeroLevel = skill.RequiredHeroLevel, nGold = skill.RequiredGold, nPowder = skill.RequiredMagicPowder, nRequiredDegree = skill.RequiredSkillDegree;
+		long lnPowder = hero.MagicPowder;
+		// The next level costs 10 powder (its degree not reached yet); the hero has none.
+		skill.Update(nLevel, 0, nHeroLevel, 0, 10, 1);
+		hero.MagicPowder = 0;
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuCharacter/Menu");
+		m_town.RunUntil(() => false, 3);
+		Transform bg = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground");
+		bg.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
+		m_town.RunUntil(() => false, 3);
+		bg.Find("Display3/ButtonSkillLevelUp").GetComponent<Button>().onClick.Invoke();
+		skill.Update(nLevel, nDegree, nHeroLevel, nGold, nPowder, nRequiredDegree);
+		hero.MagicPowder = lnPowder;
 		Transform ways = GameObject.Find("PanelPopupGetWay").transform.Find("PopupBackground/ScrollRect/Viewport/Content");
 		Assert.Equal(new[] { Config.instance.Dic["A26_BTN_004"], Config.instance.Dic["A26_BTN_006"] },
 			ways.Cast<Transform>().Where(a => a.gameObject.activeSelf).Select(a => a.Find("Text").GetComponent<Text>().text));

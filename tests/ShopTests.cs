@@ -32,17 +32,58 @@ public class ShopTests
 		return m_town.Sent(sCommand, nFrom, 200);
 	}
 
-	// Job 121: buying in the variety shop puts the goods in the bag and takes the server's gold.
+	// The bottom menu's shop hub, and its store button nNpc (0 variety, 1 luxury).
+	static void OpenStore(int nNpc)
+	{
+		Town.PressHud("PanelMenuBottom/Default/ButtonMenuMarket");
+		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nNpc).GetComponent<Button>().onClick.Invoke();
+	}
+
+	// The gacha shop by the HUD's selection box button, its first frames run.
+	void OpenGacha()
+	{
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuSelect");
+		m_town.RunUntil(() => false, 3);
+	}
+
+	// The loading screen that a popup shows until its goods come is off.
+	bool Loaded()
+	{
+		return m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100);
+	}
+
+	// The luxury store from the hub, once its goods have come.
+	Transform OpenLuxuryShop()
+	{
+		OpenStore(1);
+		Assert.True(Loaded());
+		return GameObject.Find("PanelPopupLuxuryShop").transform;
+	}
+
+	// Job 121: the variety shop opens on its default category's goods; a product picked there and bought with its info
+	// popup's button puts the goods in the bag and takes the server's gold.
 	[Fact]
 	public void BuyingInTheVarietyShopFillsTheBagAndTakesTheGold()
 	{
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 95);
+		OpenStore(0);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupVarietyShop") != null, 200));
+		Transform popup = GameObject.Find("PanelPopupVarietyShop").transform;
+		try
+		{
+			Transform rows = popup.Find("PopupBackground/Displays/Display1/ImageItems/Scroll View/Viewport/Content");
+			Assert.Equal(new[] { "item0", "item1" }, rows.Cast<Transform>().Select(a => a.name));
+			rows.Find("item0").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").GetComponent<Button>().onClick.Invoke();
 
-		UI.SendBuyProduct(0, 1, 4);
-
-		Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 95 && a.Count == 4 && a.SlotItemId == 21001), 200));
-		Assert.Contains("BuyProduct", m_town.Servers.Game.Received);
-		Assert.Equal(900, Hero.OwnGold);
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 95 && a.Count == 4 && a.SlotItemId == 21001), 200));
+			Assert.Contains("BuyProduct", m_town.Servers.Game.Received);
+			Assert.Equal(900, Hero.OwnGold);
+		}
+		finally
+		{
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 
 	// Job 122: the luxury shop builds its tabs from the luxury store (StoreList[1]); a product picked on a tab and
@@ -53,11 +94,9 @@ public class ShopTests
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 95);
 		int nDia = Hero.Dia;
 		Hero.SetDia(100);
-		UI.OpenLuxuryMarketPopup();
-		Transform popup = GameObject.Find("PanelPopupLuxuryShop").transform;
+		Transform popup = OpenLuxuryShop();
 		try
 		{
-			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
 			popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
 			popup.Find("PopupBackground/Displays/Display2/ImageItems/Scroll View/Viewport/Content/item0").GetComponent<Button>().onClick.Invoke();
 			popup.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").GetComponent<Button>().onClick.Invoke();
@@ -79,12 +118,9 @@ public class ShopTests
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 96);
 		int nDia = Hero.Dia;
 		Hero.SetDia(100);
-		Town.PressHud("PanelMenuBottom/Default/ButtonMenuMarket");
-		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc1").GetComponent<Button>().onClick.Invoke();
-		Transform popup = GameObject.Find("PanelPopupLuxuryShop").transform;
+		Transform popup = OpenLuxuryShop();
 		try
 		{
-			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
 			LimitedProduct product = Config.instance.StoreList[1].LimitedProductMasterList.Find(a => a.MasterId == 7).LimitedProductList.Find(a => a.ProductId == 70);
 			popup.Find("PopupBackground/Toggles/Toggle9").GetComponent<Toggle>().isOn = true;
 			popup.Find("PopupBackground/Displays/Display9/ImageItems/Scroll View/Viewport/Content/item70").GetComponent<Button>().onClick.Invoke();
@@ -102,17 +138,29 @@ public class ShopTests
 		}
 	}
 
-	// Job 124: buying back a sold item returns it to the bag and takes the server's gold.
+	// Job 124: the luxury shop's buy-back tab lists the sold items the server keeps; buying one back with its info
+	// popup's button returns it to the bag and takes the server's gold.
 	[Fact]
 	public void BuyingBackASoldItemReturnsItToTheBag()
 	{
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 97);
+		Transform popup = OpenLuxuryShop();
+		try
+		{
+			popup.Find("PopupBackground/Toggles/Toggle5").GetComponent<Toggle>().isOn = true;
+			Transform rows = popup.Find("PopupBackground/Displays/Display5/ImageItems/Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => rows.childCount == 2, 100));
+			rows.Find("item0").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").GetComponent<Button>().onClick.Invoke();
 
-		UI.SendBuyBackProductBuy(System.Guid.NewGuid());
-
-		Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 97 && a.Count == 2 && a.SlotItemId == 21001), 200));
-		Assert.Contains("BuybackProductBuy", m_town.Servers.Game.Received);
-		Assert.Equal(700, Hero.OwnGold);
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 97 && a.Count == 2 && a.SlotItemId == 21001), 200));
+			Assert.Contains("BuybackProductBuy", m_town.Servers.Game.Received);
+			Assert.Equal(700, Hero.OwnGold);
+		}
+		finally
+		{
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 
 	// Job 130: on the market a searched listing is bought, the sold own listing's proceeds are collected, the waiting
@@ -177,39 +225,59 @@ public class ShopTests
 		}
 	}
 
-	// Job 131: the package tab's list request builds the package products with their items.
+	// Job 131: the special event popup's package tab asks for the package list, which builds the package products
+	// with their items.
 	[Fact]
 	public void ThePackageListBuildsTheProductsWithTheirItems()
 	{
 		Config.instance.PackageProductList = null;
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuSpecialEvent");
+		Transform bg = GameObject.Find("PanelPopupSpecialEvent").transform.Find("PopupBackground");
+		try
+		{
+			Assert.True(Loaded());
+			bg.Find("Toggles/Toggle4").GetComponent<Toggle>().isOn = true;
 
-		UI.SendPackageProductList();
-
-		Assert.True(m_town.RunUntil(() => Config.instance.PackageProductList != null, 200));
-		PackageProduct package = Assert.Single(Config.instance.PackageProductList);
-		Assert.Equal(501, package.ProductId);
-		Assert.Equal(3, Assert.Single(package.PackageProductItemList).Count);
-		Assert.Contains("PackageProductList", m_town.Servers.Game.Received);
+			Assert.True(m_town.RunUntil(() => Config.instance.PackageProductList != null, 200));
+			PackageProduct package = Assert.Single(Config.instance.PackageProductList);
+			Assert.Equal(501, package.ProductId);
+			Assert.Equal(3, Assert.Single(package.PackageProductItemList).Count);
+			Assert.Contains("PackageProductList", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 
-	// Job 123: a diamond purchase the store leaves unpaid is reported as failed, never completed, and pays nothing.
+	// Job 123: the luxury shop's charge tab lists the diamond products; one bought and confirmed there that the store
+	// leaves unpaid is reported as failed, never completed, and pays nothing.
 	[Fact]
 	public void AnUnpaidDiamondPurchaseFailsAndPaysNothing()
 	{
-		if (!Config.instance.InAppProductList.Exists(a => a.InAppProductId == 7001))
-			Config.instance.InAppProductList.Add(new InAppProduct(7001, "dia_test_7001", "", 100, false, 0, 0));
 		int nDia = Hero.Dia;
+		Transform popup = OpenLuxuryShop();
+		try
+		{
+			popup.Find("PopupBackground/Toggles/Toggle8").GetComponent<Toggle>().isOn = true;
+			Transform rows = popup.Find("PopupBackground/Displays/Display8/ImageBottomBackground/ImageItems/Scroll View/Viewport/Content");
+			Assert.Equal(new[] { "item1", "item3" }, rows.Cast<Transform>().Select(a => a.name));
+			rows.Find("item1/Button").GetComponent<Button>().OnPointerClick(null);
+			popup.Find("PopupBuyDia/PopupBackground/ImageInnerDetail/ButtonOk").GetComponent<Button>().onClick.Invoke();
 
-		UI.SendPurchaseProductBegin(7001, 7001, 1);
-
-		Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("PurchaseProductFail"), 300));
-		Assert.Contains("PurchaseProductBegin", m_town.Servers.Game.Received);
-		Assert.Contains("StoreKitPurchase", m_town.Servers.Native.Received);
-		Assert.DoesNotContain("PurchaseProductComplete", m_town.Servers.Game.Received);
-		Assert.Equal(nDia, Hero.Dia);
-		Transform modal = ModalPanel.Instance().transform;
-		Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
-		ModalPanel.Instance().ClosePanel();
+			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Contains("PurchaseProductFail"), 300));
+			Assert.Contains("PurchaseProductBegin", m_town.Servers.Game.Received);
+			Assert.Contains("StoreKitPurchase", m_town.Servers.Native.Received);
+			Assert.DoesNotContain("PurchaseProductComplete", m_town.Servers.Game.Received);
+			Assert.Equal(nDia, Hero.Dia);
+			Transform modal = ModalPanel.Instance().transform;
+			Assert.True(m_town.RunUntil(() => modal.Find("Panel").gameObject.activeSelf && modal.Find("Panel/Question").GetComponent<Text>().text == Config.instance.Dic["A21_TXT_074"], 100));
+			ModalPanel.Instance().ClosePanel();
+		}
+		finally
+		{
+			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
 	}
 
 	// Job 126: the daily exchange shows its goods with the server's counts; too few diamonds is told in a toast and
@@ -270,8 +338,7 @@ public class ShopTests
 	{
 		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
 		Hero.SetDia(50);
-		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuSelect");
-		m_town.RunUntil(() => false, 3);
+		OpenGacha();
 		Transform bg = GameObject.Find("PanelPopupGachaShop").transform;
 		Transform rows = bg.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
 		try
@@ -312,7 +379,7 @@ public class ShopTests
 		PickPointExchangeProduct other = Config.instance.PickPointExchangeProductList.Find(a => a.ProductId == 802);
 		int nPickPoint = Hero.PickPoint;
 		Hero.PickPoint = 100;
-		UI.OpenGachaMarketPopup();
+		OpenGacha();
 		PopupGachaShopControl popup = Object.FindObjectOfType<PopupGachaShopControl>();
 		try
 		{
@@ -394,7 +461,7 @@ public class ShopTests
 		Hero.PickProductList.Add(new InventorySlot() { SlotNo = 5, SlotItemType = 2, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 2 });
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 83);
 		PlayerPrefs.SetInt("UserPickWarehouseAuto", 1);
-		UI.OpenGachaMarketPopup();
+		OpenGacha();
 		Transform bg = GameObject.Find("PanelPopupGachaShop").transform.Find("PopupBackground");
 		try
 		{
