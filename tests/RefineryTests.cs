@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 60-69: gear growth in the refinery, started from its popup and the GameUI wrappers its events call.
+// Jobs 60-69: gear growth in the refinery, opened from the HUD's bottom menu (jobs 60-62 and 65: by a gear's shortcut)
+// and driven by its pages' own buttons, toggles and lists.
 [Collection("Town")]
 public class RefineryTests
 {
@@ -128,20 +129,68 @@ public class RefineryTests
 	[Fact]
 	public void Job66_NormalEnchantingAnUltimateGearTakesTheServersGold()
 	{
-		// The reinforce page's ultimate-gear enchant event goes to this GameUI wrapper.
-		UI.SendUltimateGearNormalEnchant(Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), 0, true);
-		Assert.True(Sent("UltimateGearNormalEnchant"));
-		Assert.True(m_town.RunUntil(() => Hero.OwnGold == 533, 100));
-		Applied("ResponseUltimateGearNormalEnchant");
+		// An ultimate blade (the reply's gear), two shared legend blades of grade 4 and a legend blade of another hero.
+		HeroGear blade = Gear(44, 701, 5, 0);
+		blade.AccountHeroGearId = "5f0c6a52-7d3e-4b8e-9a41-000000000702";
+		HeroGear[] materials = { Gear(45, 602, 4, 0), Gear(46, 602, 4, 0), Gear(47, 601, 4, 0) };
+		int nGold = Hero.OwnGold;
+		Hero.OwnGold = 1000;
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.MainQuest = Town.MainQuest(1000, true);
+		try
+		{
+			// Past the reinforce page's menu (6), the HUD's refinery opens on it, at its enchant tab.
+			InRefinery(() => Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu"), () =>
+			{
+				PopupReinforceControl page = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>();
+				Transform enchant = page.transform.Find("LeftDisplay/Display0");
+				string[] asSent = null;
+				page.SendUltimateGearNormalEnchantEvent += (sTarget, sMaterial, nItemId, bUseOwn) => asSent = new[] { sTarget, sMaterial };
+				// The bag's list by its toggle, the blade by its row's tab; without a material the apply only says so.
+				page.transform.Find("RightDisplay/Toggles0/Toggle1").GetComponent<Toggle>().isOn = true;
+				page.transform.Find("RightDisplay/Inventory/Mask/Board").GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				enchant.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+				m_town.RunUntil(() => false, 5);
+				Assert.False(Sent("UltimateGearNormalEnchant"));
+
+				// The material slot opens the material popup with the shared legend blades; the second one's toggle and
+				// the popup's apply choose it, and the apply sends.
+				enchant.Find("ImageMidBg/Resource/ResourcesSlot/MaterialSlots/SlotGearMaterial").GetComponent<Button>().onClick.Invoke();
+				Transform popup = page.transform.Find("PopupSelectAdjuvant(Clone)/PopupBackground");
+				Transform rows = popup.Find("Scroll View/Viewport/Content");
+				Assert.Equal(2, rows.childCount);
+				rows.GetChild(1).Find("Toggle").GetComponent<Toggle>().isOn = true;
+				popup.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+				enchant.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
+				Assert.True(Sent("UltimateGearNormalEnchant"));
+				Assert.Equal(new[] { blade.AccountHeroGearId, materials[1].AccountHeroGearId }, asSent);
+				Assert.True(m_town.RunUntil(() => Hero.OwnGold == 533, 100));
+				Assert.Null(Hero.GetInventorySlot(46));
+				Assert.Equal(40, blade.DefaultStrength);
+				Applied("ResponseUltimateGearNormalEnchant");
+			});
+		}
+		finally
+		{
+			Hero.OwnGold = nGold;
+			Hero.MainQuest = mainQuest;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 44 && a.SlotNo <= 47);
+		}
 	}
 
 	// Opens the refinery at a page through the game's shortcut (tens: page + 1, units: tab + 1; the menu
 	// locks are not checked on this path), runs the body, and closes the popup with its close button.
 	void InRefinery(int nShortCut, string sGearId, Action body)
 	{
+		InRefinery(() => UI.ShortCutRefinery(nShortCut, sGearId), body);
+	}
+
+	// Opens the refinery as open does, runs the body, and closes the popup with its close button.
+	void InRefinery(Action open, Action body)
+	{
 		try
 		{
-			UI.ShortCutRefinery(nShortCut, sGearId);
+			open();
 			m_town.RunUntil(() => false, 3);
 			body();
 		}
@@ -182,36 +231,104 @@ public class RefineryTests
 	[Fact]
 	public void Job63_ComposingGearAppliesTheServersResult()
 	{
-		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
-		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 44, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		// Four training swords of one grade (enchant 3, 2, 1, 0: the list's order) and a training blade.
+		HeroGear[] swords = { Gear(44, 101, 1, 3), Gear(45, 101, 1, 2), Gear(46, 101, 1, 1), Gear(47, 101, 1, 0) };
+		Gear(48, 102, 1, 0);
+		long lnPowder = Hero.MagicPowder;
+		Hero.MagicPowder = 100;
 		try
 		{
-			// The gear's "compose" shortcut opens the compose tab with it as the main gear.
-			InRefinery(21, gear.AccountHeroGearId, () =>
+			// Below the reinforce page's menu (6), the HUD's refinery opens on the compose page.
+			InRefinery(() => Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu"), () =>
 			{
-				UI.SendComposeGear(gear.AccountHeroGearId, Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), true, 0);
+				PopupEnchantControl page = UnityEngine.Object.FindObjectOfType<PopupEnchantControl>();
+				Transform compose = page.transform.Find("LeftDisplay/Display0");
+				Transform rows = page.transform.Find("RightDisplay/Inventory/Mask/Board");
+				string[] asSent = null;
+				page.SendComposeGearEvent += (sMain, sSub1, sSub2, bUseOwn, nItemId) => asSent = new[] { sMain, sSub1, sSub2 };
+				// The main sword by its row's tab fills both material slots with the lowest swords; the second slot's
+				// delete and the list's second row choose the other material by hand; the apply sends.
+				rows.GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				compose.Find("SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.Invoke();
+				rows.GetChild(1).Find("Tab").GetComponent<Button>().onClick.Invoke();
+				compose.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
 				Assert.True(Sent("ComposeGear"));
+				Assert.Equal(new[] { swords[0].AccountHeroGearId, swords[3].AccountHeroGearId, swords[1].AccountHeroGearId }, asSent);
 				Assert.True(m_town.RunUntil(() => Hero.MagicPowder == 77, 100));
-				Assert.False(gear.Owned);
+				Assert.Equal(201, swords[0].GearId);
+				Assert.False(swords[0].Owned);
+				Assert.Null(Hero.GetInventorySlot(45));
+				Assert.Null(Hero.GetInventorySlot(47));
 				Applied("ResponseComposeGear");
 			});
 		}
 		finally
 		{
-			Hero.InventoryList.RemoveAll(a => a.SlotNo == 44);
+			Hero.MagicPowder = lnPowder;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 44 && a.SlotNo <= 48);
 		}
 	}
 
 	[Fact]
 	public void Job64_AFailedEnchantInheritanceStillTakesTheGold()
 	{
-		InRefinery(31, "", () =>
+		// Swords of enchant 3, 1 and 0 (the list's order) and blades of enchant 2, another hero's.
+		HeroGear[] gears = { Gear(44, 101, 1, 3), Gear(45, 101, 1, 1), Gear(46, 101, 1, 0), Gear(47, 102, 1, 2) };
+		int nGold = Hero.OwnGold;
+		Hero.OwnGold = 1000;
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.MainQuest = Town.MainQuest(1000, true);
+		try
 		{
-			UI.SendInheritGearEnchantLevel(Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), true, false);
-			Assert.True(Sent("InheritGearEnchantLevel"));
-			Assert.True(m_town.RunUntil(() => Hero.OwnGold == 571, 100));
-			Applied("ResponseInheritGearEnchantLevel");
-		});
+			// Past the inherit page's menu (18), the HUD's refinery opens on the reinforce page, whose inherit button
+			// opens the inherit page.
+			InRefinery(() =>
+			{
+				Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu");
+				UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("Toggles/Button1").GetComponent<Button>().onClick.Invoke();
+			}, () =>
+			{
+				// The sword of enchant 3 gives to the unenchanted one; the blades may give but not take.
+				Inherit(new[] { true, true, false, true }, 0, new[] { false, true, true, false }, 2, gears);
+				Assert.True(Sent("InheritGearEnchantLevel"));
+				Assert.True(m_town.RunUntil(() => Hero.OwnGold == 571, 100));
+				Assert.Equal(3, gears[0].EnchantLevel);
+				Assert.Equal(0, gears[2].EnchantLevel);
+				Applied("ResponseInheritGearEnchantLevel");
+			});
+		}
+		finally
+		{
+			Hero.OwnGold = nGold;
+			Hero.MainQuest = mainQuest;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 44 && a.SlotNo <= 47);
+		}
+	}
+
+	// An identified gear in the bag's slot nSlotNo.
+	HeroGear Gear(int nSlotNo, int nGearId, int nGrade, int nLevel)
+	{
+		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = nGearId, Grade = nGrade, EnchantLevel = nLevel, AwakeningLevel = nLevel, Owned = true, Identified = true };
+		Hero.InventoryList.Add(new InventorySlot() { SlotNo = nSlotNo, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		return gear;
+	}
+
+	// On the open inherit page: the bag's list by its toggle shows the rows abSources; the source by its row's tab
+	// (nSource) leaves the rows abGoals; the goal by its row's tab (nGoal), and the apply sends them.
+	void Inherit(bool[] abSources, int nSource, bool[] abGoals, int nGoal, HeroGear[] gears)
+	{
+		PopupInheritControl page = UnityEngine.Object.FindObjectOfType<PopupInheritControl>();
+		string[] asSent = null;
+		page.SendInheritGearEnchantLevelEvent += (sSource, sGoal, bUseOwn, bUseDia) => asSent = new[] { sSource, sGoal };
+		Transform rows = page.transform.Find("RightDisplay/Inventory/Mask/Board");
+		Func<bool[]> shown = () => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Range(0, abSources.Length), i => rows.GetChild(i).gameObject.activeSelf));
+		page.transform.Find("RightDisplay/Toggles0/Toggle1").GetComponent<Toggle>().isOn = true;
+		Assert.Equal(abSources, shown());
+		rows.GetChild(nSource).Find("Tab").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(abGoals, shown());
+		rows.GetChild(nGoal).Find("Tab").GetComponent<Button>().onClick.Invoke();
+		page.transform.Find("LeftDisplay/Display0/ButtonApply").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(new[] { gears[nSource].AccountHeroGearId, gears[nGoal].AccountHeroGearId }, asSent);
 	}
 
 	// As an advanced hero past the ultimate menus' main quest, opens the ultimate refinery, presses the front menu's
@@ -243,15 +360,27 @@ public class RefineryTests
 	[Fact]
 	public void Job64_TheUltimateInheritanceFromTheFrontMenuTakesTheGold()
 	{
-		InUltimateRefinery(2, bg =>
+		// Ultimate blades of awakening 3 and 1 (the list's order) and a sword of enchant 2.
+		HeroGear[] gears = { Gear(44, 701, 5, 3), Gear(45, 701, 5, 1), Gear(46, 101, 1, 2) };
+		int nGold = Hero.OwnGold;
+		Hero.OwnGold = 1000;
+		try
 		{
-			Assert.NotNull(bg.GetComponentInChildren<PopupInheritControl>());
-			// The inheritance page's enchant-level event goes to this GameUI wrapper; the reply returns to the page.
-			UI.SendInheritGearEnchantLevel(Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), true, false);
-			Assert.True(Sent("InheritGearEnchantLevel"));
-			Assert.True(m_town.RunUntil(() => Hero.OwnGold == 571, 100));
-			Applied("ResponseInheritGearEnchantLevel");
-		});
+			// The front menu's inherit workshop: an ultimate blade gives its awakening only to another ultimate one.
+			InUltimateRefinery(2, bg =>
+			{
+				Inherit(new[] { true, true, true }, 0, new[] { false, true, false }, 1, gears);
+				Assert.True(Sent("InheritGearEnchantLevel"));
+				Assert.True(m_town.RunUntil(() => Hero.OwnGold == 571, 100));
+				Assert.Equal(3, gears[0].AwakeningLevel);
+				Applied("ResponseInheritGearEnchantLevel");
+			});
+		}
+		finally
+		{
+			Hero.OwnGold = nGold;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 44 && a.SlotNo <= 46);
+		}
 	}
 
 	[Fact]
