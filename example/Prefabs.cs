@@ -22,6 +22,7 @@ public static class Prefabs
 		CharacterTabs();
 		Map();
 		ItemInfo();
+		NewServerEvent();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -189,6 +190,15 @@ public static class Prefabs
 		});
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
+	}
+
+
+	// The new-server event popup ("gui_newserver:PanelPopupNewServerEvent"): its reward slots under Display2/RewardPanel,
+	// which the code walks by index (child i is day i + 1; the ribbons label them in cycles of seven, InitString's i % 7):
+	// seven, one a day of the event's week.
+	static void NewServerEvent()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_newserver:PanelPopupNewServerEvent", go => Rows(go, "PopupBackground/Display2/RewardPanel", "Slot", 7));
 	}
 
 

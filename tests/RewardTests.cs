@@ -251,8 +251,6 @@ public class RewardTests
 		Assert.Equal(new System.DateTime(2026, 12, 18), Config.instance.NewServerEvent.NewServerEventEndDate);
 		Assert.True(GameObject.Find("Canvas").transform.Find("PanelMenuRightTop/Grid/ButtonMenuNewServerEvent").gameObject.activeSelf);
 
-		// The popup prefab's seven day slots (prefabs are not written).
-		Config.instance.LoadBundleAsset<GameObject>("gui_newserver", "PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2/RewardPanel").GetChild(6);
 		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuNewServerEvent");
 		Transform display = GameObject.Find("PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2");
 		Transform days = display.Find("RewardPanel");
