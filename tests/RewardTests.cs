@@ -231,12 +231,23 @@ public class RewardTests
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("OpenMarketReview") && GameObject.Find("PanelPopupAppraisal") == null, 100));
 	}
 
-	// Job 144: the offer wall of the luxury shop is opened on the platform.
+	// Job 144: the luxury shop's free-diamond tab lists the free-charge services, the first one picked; its button opens
+	// no offer wall for service 1 (its user id unset), and with service 2 picked it opens the offer wall on the platform.
 	[Fact]
 	public void TheOfferWallOpensOnThePlatform()
 	{
-		UI.OpenFyberOfferWall();
+		Town.OpenStore(1);
+		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+		Transform bg = GameObject.Find("PanelPopupLuxuryShop").transform.Find("PopupBackground");
+		bg.Find("Toggles/Toggle4").GetComponent<Toggle>().isOn = true;
+		Transform display = bg.Find("Displays/Display4");
+		display.Find("Button").GetComponent<Button>().onClick.Invoke();
+		m_town.RunUntil(() => false, 10);
+		Assert.DoesNotContain("FyberOfferWall", m_town.Servers.Native.Received);
+		display.Find("ToolList/Scroll View/List/Grid0/Sdk2").GetComponent<Toggle>().isOn = true;
+		display.Find("Button").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("FyberOfferWall"), 10));
+		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
 	// Job 141: entering the town on a server opened days ago activates the new-server event (day 1's reward comes with

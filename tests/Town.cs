@@ -50,6 +50,13 @@ public class Town : IDisposable
 		GameObject.Find("Canvas").transform.Find(sPath).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
+	// The bottom menu's shop hub, and its store button nNpc (0 variety, 1 luxury).
+	public static void OpenStore(int nNpc)
+	{
+		PressHud("PanelMenuBottom/Default/ButtonMenuMarket");
+		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nNpc).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
 	// Back from an instance: the town is loaded, its controller runs and the hero stands in it.
 	public bool BackInTown()
 	{
