@@ -32,13 +32,6 @@ public class ShopTests
 		return m_town.Sent(sCommand, nFrom, 200);
 	}
 
-	// The bottom menu's shop hub, and its store button nNpc (0 variety, 1 luxury).
-	static void OpenStore(int nNpc)
-	{
-		Town.PressHud("PanelMenuBottom/Default/ButtonMenuMarket");
-		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nNpc).GetComponent<Button>().onClick.Invoke();
-	}
-
 	// The gacha shop by the HUD's selection box button, its first frames run.
 	void OpenGacha()
 	{
@@ -55,7 +48,7 @@ public class ShopTests
 	// The luxury store from the hub, once its goods have come.
 	Transform OpenLuxuryShop()
 	{
-		OpenStore(1);
+		Town.OpenStore(1);
 		Assert.True(Loaded());
 		return GameObject.Find("PanelPopupLuxuryShop").transform;
 	}
@@ -66,7 +59,7 @@ public class ShopTests
 	public void BuyingInTheVarietyShopFillsTheBagAndTakesTheGold()
 	{
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 95);
-		OpenStore(0);
+		Town.OpenStore(0);
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupVarietyShop") != null, 200));
 		Transform popup = GameObject.Find("PanelPopupVarietyShop").transform;
 		try
