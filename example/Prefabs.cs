@@ -21,7 +21,7 @@ public static class Prefabs
 		CharacterPopup();
 		CharacterTabs();
 		Map();
-		ItemInfo();
+		Warehouse();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -130,9 +130,11 @@ public static class Prefabs
 	}
 
 
-	// The character sub-popup ("gui_popupcharacter:PanelPopupCharacterPopup"): the stat reset panel's reset button
-	// (ImageInit/ButtonInit, OnInitiateStat) and the suggested-stats panel's apply button (ImageRcmdStat/ButtonApply,
-	// OnChangeState); the code labels both and wires neither.
+	// The character sub-popup ("gui_popupcharacter:PanelPopupCharacterPopup"), which the code labels and wires none of:
+	// the stat reset panel's reset button (ImageInit/ButtonInit, OnInitiateStat), the suggested-stats panel's apply button
+	// (ImageRcmdStat/ButtonApply, OnChangeState), and the bag's item info: its stepper's minus button (StepperMinus with the
+	// stepper's Text), the item's use and sell buttons (OnUseHeroItem, OnSellHeroItem), the gear's put-on, take-off and
+	// disassemble buttons (ButtonWear, ButtonOff, ButtonDisasmb: OnPutOnGear, OnTakeOffGear, OnDisassembleGear).
 	static void CharacterPopup()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
@@ -140,6 +142,13 @@ public static class Prefabs
 			PopupCharacterPopupControl popup = go.GetComponent<PopupCharacterPopupControl>();
 			EngineHost.Wire(go.transform.Find("ImageInit/ButtonInit").GetComponent<Button>().onClick, popup, "OnInitiateStat", null);
 			EngineHost.Wire(go.transform.Find("ImageRcmdStat/ButtonApply").GetComponent<Button>().onClick, popup, "OnChangeState", null);
+			Transform info = go.transform.Find("EquipmentInfo");
+			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus").GetComponent<Button>().onClick, popup, "StepperMinus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
+			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonUse").GetComponent<Button>().onClick, popup, "OnUseHeroItem", null);
+			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonSell").GetComponent<Button>().onClick, popup, "OnSellHeroItem", null);
+			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonWear").GetComponent<Button>().onClick, popup, "OnPutOnGear", null);
+			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonOff").GetComponent<Button>().onClick, popup, "OnTakeOffGear", null);
+			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonDisasmb").GetComponent<Button>().onClick, popup, "OnDisassembleGear", null);
 		});
 	}
 
@@ -172,21 +181,10 @@ public static class Prefabs
 	}
 
 
-	// The bag's item info (the character sub-popup "gui_popupcharacter:PanelPopupCharacterPopup"): its stepper's minus
-	// button (StepperMinus with the stepper's Text), the item's use and sell buttons (OnUseHeroItem, OnSellHeroItem) and the
-	// gear's disassemble button (OnDisassembleGear), which the code finds, shows and labels and wires none of; the warehouse's
-	// gold button (Warehouse/ButtonGoldManagement, DisplayGoldManagement), which InitString labels.
-	static void ItemInfo()
+	// The warehouse ("gui_warehouse:PanelPopupWarehouse"): its gold button (Warehouse/ButtonGoldManagement,
+	// DisplayGoldManagement), which InitString labels and nothing wires.
+	static void Warehouse()
 	{
-		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
-		{
-			PopupCharacterPopupControl popup = go.GetComponent<PopupCharacterPopupControl>();
-			Transform info = go.transform.Find("EquipmentInfo");
-			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus").GetComponent<Button>().onClick, popup, "StepperMinus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
-			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonUse").GetComponent<Button>().onClick, popup, "OnUseHeroItem", null);
-			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonSell").GetComponent<Button>().onClick, popup, "OnSellHeroItem", null);
-			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonDisasmb").GetComponent<Button>().onClick, popup, "OnDisassembleGear", null);
-		});
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
 	}
