@@ -24,7 +24,8 @@ namespace UnityEngine.Events
 		}
 		static object Mapped(object o, Dictionary<Object, Object> map) { Object m; return o is Object && map.TryGetValue((Object)o, out m) ? m : o; }
 		internal void Remove(Delegate listener) { m_listeners.RemoveAll(d => d.Equals(listener)); }
-		// Invokes every listener present when the call starts, in the order added; an exception in one is reported
+		// Invokes every listener present when the call starts, in the order added, but for one whose target is a destroyed
+		// object (a destroyed script's method or lambda on itself), which Unity skips; an exception in one is reported
 		// (logged, and kept in EngineHost.Exceptions) and the others still run, as in Unity.
 		internal void Call(Action<Delegate> call)
 		{
@@ -32,6 +33,7 @@ namespace UnityEngine.Events
 				if (p.Key) EngineHost.Send(p.Key, p.Value.Key, p.Value.Value == null ? new object[0] : new object[] { p.Value.Value });
 			foreach (Delegate d in m_listeners.ToArray())
 			{
+				if (d.Target is Object && !(Object)d.Target) continue;
 				try { call(d); }
 				catch (Exception e) { EngineHost.Report(e); }
 			}
