@@ -22,6 +22,7 @@ public static class Prefabs
 		CharacterTabs();
 		Map();
 		ItemInfo();
+		Hud();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -189,6 +190,15 @@ public static class Prefabs
 		});
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
+	}
+
+
+	// The hero's overhead HUD ("gui_game:HUD"): its auto-battle button (AutoBattle/HUDButton) calls HUDControl's
+	// OpenGameSettingPopup, which the code names and hides on other heroes (GameUI.CreateHUD) and wires nowhere.
+	static void Hud()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_game:HUD", go =>
+			EngineHost.Wire(go.transform.Find("AutoBattle/HUDButton").GetComponent<Button>().onClick, go.GetComponent<HUDControl>(), "OpenGameSettingPopup", null));
 	}
 
 

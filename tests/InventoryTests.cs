@@ -215,16 +215,41 @@ public class InventoryTests
 		Assert.Equal(nOwnGold - 100, Hero.OwnGold);
 	}
 
-	// Job 59: looting preferences are kept once the server accepts them.
+	// Job 59: the HUD's auto toggle starts auto-battle, whose overhead button on the hero opens the game settings; the
+	// potion's looting toggle, switched, is kept once the server accepts it, the other choices as they were; the auto
+	// toggle stops auto-battle again.
 	[Fact]
 	public void LootingPreferencesAreKeptOnceAccepted()
 	{
-		System.Collections.Generic.List<bool> loot = new System.Collections.Generic.List<bool> { false, true, true, true, true, true, false, true, true, false };
+		// The screens that the last test closed go at the end of the frame, as the player sees them go.
+		m_town.RunUntil(() => false, 1);
+		bool bPotion = Hero.IsLootPotion, bGold = Hero.IsLootGold;
+		int nSent = m_town.Servers.Game.Received.Count;
+		Transform canvas = GameObject.Find("Canvas").transform;
+		Toggle auto = canvas.Find("PanelMenuRight/ToggleAuto").GetComponent<Toggle>();
+		auto.isOn = true;
+		try
+		{
+			string sOverhead = "PanelHUD/" + InGameController.Inst.PlayerId + "/AutoBattle";
+			Assert.True(canvas.Find(sOverhead).gameObject.activeInHierarchy, "the overhead auto-battle button shows");
+			Town.PressHud(sOverhead + "/HUDButton");
+			Transform settings = GameObject.Find("PanelPopupGameSetting").transform;
+			try
+			{
+				settings.Find("PopupBackground/Looting/Toggle6").GetComponent<Toggle>().isOn = !bPotion;
 
-		GameUI.OnLootingBattleSetting(loot);
-
-		Assert.True(m_town.RunUntil(() => Hero.IsLootGearGrade2 && Hero.IsLootGold, 200));
-		Assert.Contains("LootingBattleSetting", m_town.Servers.Game.Received);
-		Assert.False(Hero.IsLootPotion);
+				Assert.True(m_town.Sent("LootingBattleSetting", nSent));
+				Assert.True(m_town.RunUntil(() => Hero.IsLootPotion != bPotion, 200));
+				Assert.Equal(bGold, Hero.IsLootGold);
+			}
+			finally
+			{
+				settings.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			}
+		}
+		finally
+		{
+			auto.isOn = false;
+		}
 	}
 }
