@@ -23,6 +23,7 @@ public static class Prefabs
 		Map();
 		Warehouse();
 		NewServerEvent();
+		Hud();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -197,6 +198,15 @@ public static class Prefabs
 	static void NewServerEvent()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_newserver:PanelPopupNewServerEvent", go => Rows(go, "PopupBackground/Display2/RewardPanel", "Slot", 7));
+	}
+
+
+	// The hero's overhead HUD ("gui_game:HUD"): its auto-battle button (AutoBattle/HUDButton) calls HUDControl's
+	// OpenGameSettingPopup, which the code names and hides on other heroes (GameUI.CreateHUD) and wires nowhere.
+	static void Hud()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_game:HUD", go =>
+			EngineHost.Wire(go.transform.Find("AutoBattle/HUDButton").GetComponent<Button>().onClick, go.GetComponent<HUDControl>(), "OpenGameSettingPopup", null));
 	}
 
 
