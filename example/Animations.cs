@@ -26,6 +26,11 @@ public static class Animations
 			EngineHost.RegisterAsset<AnimatorOverrideController>("Animation/" + nId + "/HeroController_", o => o.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController));
 		}
 
+		// The popups' showcase heroes (Resources "Characters/Player<hero>", loaded as a GameObject or its Transform) carry
+		// neither PlayerControl nor CPlayerObject: SwitchEquipment dresses them by its own path.
+		EngineHost.RegisterAsset<GameObject>("Characters/Player", o => EngineHost.Lacks(o, typeof(PlayerControl), typeof(CPlayerObject)));
+		EngineHost.RegisterAsset<Transform>("Characters/Player", o => EngineHost.Lacks(o.gameObject, typeof(PlayerControl), typeof(CPlayerObject)));
+
 		// The monsters (bundle "monster", "mon_<character>"): a "Mob" that targeting finds, playing the monster controller.
 		RuntimeAnimatorController monster = new RuntimeAnimatorController { name = "MonsterController" }.AddState("idle", null, null, null);
 		for (int i = 0; i < 4; i++)
