@@ -220,10 +220,9 @@ public class DungeonTests
 		Clean("GoldDungeon", "DungeonUI");
 	}
 
-	// Job 79: the training popup's Abyss Tower page (the shortcut the game uses) and its challenge button load the
-	// floor above the hero's; the tower takes the challenge's reply, and its leave button brings the hero back.
-	[Fact]
-	public void Job79_TheAbyssTowerIsChallengedAndLeft()
+	// The training popup's Abyss Tower page (the shortcut the game uses) and its challenge button load the floor above
+	// the hero's; the tower takes the challenge's reply, the job plays there, and the leave button brings the hero back.
+	internal void AbyssTower(System.Action play)
 	{
 		UI.GotoInfiniteTop();
 		Assert.True(Sent("AbyssTowerInfo"));
@@ -233,13 +232,20 @@ public class DungeonTests
 
 		Assert.True(InInstance<AbyssTowerController>("AbyssTower_Floor_0" + (Hero.AbyssTowerFloor + 1)));
 		Assert.True(Sent("AbyssTowerChallenge"));
-		Assert.Equal(PlayerLocation.AbyssTower, Hero.InDungeonInfo.Location);
+		play();
 
 		Touch(Find("ButtonOut"));
 		Assert.True(Sent("AbyssTowerExit"));
 		Assert.True(BackInTown());
 		Assert.Null(Find("PanelPopupTraining"));
 		Clean("AbyssTower", "DungeonUI");
+	}
+
+	// Job 79: the Abyss Tower is challenged, the hero stands in it, and it is left.
+	[Fact]
+	public void Job79_TheAbyssTowerIsChallengedAndLeft()
+	{
+		AbyssTower(() => Assert.Equal(PlayerLocation.AbyssTower, Hero.InDungeonInfo.Location));
 	}
 
 	// Job 81: the training popup's actual training page and its enter button (time is left today); the reply sets the

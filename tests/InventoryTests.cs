@@ -4,7 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 51-59: the bag and its items, from the inventory popups and the HUD, against the stand-in game server.
+// Jobs 51-59: the bag and its items, from the inventory popups and the HUD (the money buff from an instance's screen),
+// against the stand-in game server.
 [Collection("Town")]
 public class InventoryTests
 {
@@ -202,17 +203,31 @@ public class InventoryTests
 		}
 	}
 
-	// Job 58: the gold buff is paid and put on the hero.
+	// Job 58: in an instance (the Abyss Tower), the screen's buff button opens the money buffs' popup at its first
+	// toggle, the gold buff; its apply button buys that one: the gold is paid and the gold buff's attributes are put on
+	// the hero, not the diamond buff's.
 	[Fact]
 	public void BuyingTheGoldBuffPaysAndAddsIt()
 	{
-		int nOwnGold = Hero.OwnGold;
+		new DungeonTests(m_town).AbyssTower(() =>
+		{
+			int nOwnGold = Hero.OwnGold;
+			Transform dungeon = Object.FindObjectOfType<DungeonUI>().transform;
+			Button buff = dungeon.Find("PanelBackground/ButtonBuff").GetComponent<Button>();
+			Assert.True(buff.gameObject.activeInHierarchy, "the buff button shows");
+			buff.onClick.Invoke();
+			Transform popup = dungeon.Find("PopupBPBuff/PopupBackground");
+			Assert.True(popup.gameObject.activeInHierarchy, "the buff popup shows");
+			Assert.True(popup.Find("Display/Toggles/Image0/Toggle").GetComponent<Toggle>().isOn);
+			popup.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
 
-		GameUI.SendMoneyBuffUse(1);
-
-		Assert.True(m_town.RunUntil(() => Hero.GoldBuffList.Count == 1, 200));
-		Assert.Contains("MoneyBuffUse", m_town.Servers.Game.Received);
-		Assert.Equal(nOwnGold - 100, Hero.OwnGold);
+			Assert.True(m_town.RunUntil(() => Hero.GoldBuffList.Count == 2, 200));
+			Assert.Contains("MoneyBuffUse", m_town.Servers.Game.Received);
+			Assert.Equal(nOwnGold - 100, Hero.OwnGold);
+			Assert.Equal(500, Hero.GoldBuffList.Find(a => a.AttrId == 5).Value);
+			Assert.Empty(Hero.DiaBuffList);
+			Assert.False(popup.gameObject.activeInHierarchy);
+		});
 	}
 
 	// Job 59: the HUD's auto toggle starts auto-battle, whose overhead button on the hero opens the game settings; the
