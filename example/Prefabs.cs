@@ -19,6 +19,7 @@ public static class Prefabs
 		Pets();
 		QuestReward();
 		CharacterPopup();
+		GearInfoRefinery();
 		CharacterTabs();
 		Map();
 		Warehouse();
@@ -151,6 +152,21 @@ public static class Prefabs
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonWear").GetComponent<Button>().onClick, popup, "OnPutOnGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonOff").GetComponent<Button>().onClick, popup, "OnTakeOffGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonDisasmb").GetComponent<Button>().onClick, popup, "OnDisassembleGear", null);
+		});
+	}
+
+
+	// The sub-popup's gear info: its enchant button (ImageEquipmentInfo/Buttons/ButtonEnch, A03_BTN_037) and its attribute
+	// option's button (TextOptionAttr/Button), which the code labels and shows by the gear and wires nowhere, call
+	// OnGoRefinery with the reinforce page's enchant tab (11, GameUI.OnGoRefinery's enchant of the bound weapon) and its
+	// attribute tab (12, what the refinery's own gear infos give the same button).
+	static void GearInfoRefinery()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
+		{
+			Transform info = go.transform.Find("EquipmentInfo");
+			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonEnch").GetComponent<Button>().onClick, go.GetComponent<PopupCharacterPopupControl>(), "OnGoRefinery", 11);
+			EngineHost.Wire(info.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionAttr/Button").GetComponent<Button>().onClick, go.GetComponent<PopupCharacterPopupControl>(), "OnGoRefinery", 12);
 		});
 	}
 
