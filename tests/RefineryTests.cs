@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 60-69: gear growth in the refinery, opened from the HUD's bottom menu (jobs 60-62 and 65: by a gear's shortcut)
+// Jobs 60-69: gear growth in the refinery, opened from the HUD's bottom menu (jobs 60 and 62: from a bag gear's info)
 // and driven by its pages' own buttons, toggles and lists.
 [Collection("Town")]
 public class RefineryTests
@@ -40,10 +40,13 @@ public class RefineryTests
 	{
 		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 43, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.MainQuest = Town.MainQuest(1000, true);
 		try
 		{
-			// The gear's "enchant" shortcut opens the reinforce page with the bag's gear selected; its apply button sends.
-			InRefinery(11, gear.AccountHeroGearId, () =>
+			// Past the reinforce page's menu (6), the gear info's enchant button opens the reinforce page with the bag's
+			// gear selected; its apply button sends.
+			InRefinery(43, "ImageEquipmentInfo/Buttons/ButtonEnch", () =>
 			{
 				Transform reinforce = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform;
 				// The bag's list shows the gear, with the selection mark on it.
@@ -58,6 +61,7 @@ public class RefineryTests
 		}
 		finally
 		{
+			Hero.MainQuest = mainQuest;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 43);
 		}
 	}
@@ -73,13 +77,21 @@ public class RefineryTests
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 52, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 15002, Owned = true }, Count = 2 });
 		int nGold = Hero.OwnGold;
 		Hero.OwnGold = 1000;
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.MainQuest = Town.MainQuest(1000, true);
 		try
 		{
-			// The sword's "rune" shortcut opens the reinforce page's rune tab with the sword selected and its runes shown;
-			// the second socket's toggle picks the life rune and the apply button sends.
-			InRefinery(13, sword.AccountHeroGearId, () =>
+			// Past the rune tab's menu (50), the HUD's refinery opens on the reinforce page; its rune tab by its toggle and
+			// the sword by its row in the worn list show the sword's runes; the second socket's toggle picks the life rune
+			// and the apply button sends.
+			InRefinery(() => Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu"), () =>
 			{
-				Transform rune = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("LeftDisplay/Display2");
+				Transform page = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform;
+				page.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+				Transform row = page.Find("RightDisplay/Equipped/Mask/Board").GetChild(0);
+				Assert.Equal(sword.ItemName, row.Find("Tab/TextName").GetComponent<Text>().text);
+				row.Find("Tab").GetComponent<Button>().onClick.Invoke();
+				Transform rune = page.Find("LeftDisplay/Display2");
 				Assert.Equal(Config.instance.FormatAttributeValue(5, 240), rune.Find("SlotTopCenter/RuneSockets/RuneSockets1/TextValue").GetComponent<Text>().text);
 				rune.Find("ImageMidBg/Sockets/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 				rune.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
@@ -94,6 +106,7 @@ public class RefineryTests
 		{
 			sword.HeroGearRuneList.Find(a => a.RuneId == 2).Value = 240;
 			Hero.OwnGold = nGold;
+			Hero.MainQuest = mainQuest;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 52);
 		}
 	}
@@ -105,10 +118,17 @@ public class RefineryTests
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 46, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 17001, Owned = true }, Count = 3 });
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 47, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 17002, Owned = true }, Count = 1 });
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
+		MainQuest mainQuest = Hero.MainQuest;
+		Hero.MainQuest = Town.MainQuest(1000, true);
 		try
 		{
-			// The making page (workshop 4) counts the pieces held; its apply button makes an orb.
-			InRefinery(44, "", () =>
+			// Past the making page's menu (19), the HUD's refinery opens on the reinforce page, whose making button opens
+			// the making page at its orb tab; it counts the pieces held and its apply button makes an orb.
+			InRefinery(() =>
+			{
+				Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu");
+				UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("Toggles/Button2").GetComponent<Button>().onClick.Invoke();
+			}, () =>
 			{
 				Transform making = UnityEngine.Object.FindObjectOfType<PopupMakingControl>().transform;
 				making.Find("LeftDisplay/Display3/ButtonApply").GetComponent<Button>().onClick.Invoke();
@@ -122,6 +142,7 @@ public class RefineryTests
 		}
 		finally
 		{
+			Hero.MainQuest = mainQuest;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo >= 46 && a.SlotNo <= 49);
 		}
 	}
@@ -178,11 +199,22 @@ public class RefineryTests
 		}
 	}
 
-	// Opens the refinery at a page through the game's shortcut (tens: page + 1, units: tab + 1; the menu
-	// locks are not checked on this path), runs the body, and closes the popup with its close button.
-	void InRefinery(int nShortCut, string sGearId, Action body)
+	// Opens the bag by the HUD's bag button, taps the gear's slot and, in the gear info it shows, the button sButton (under
+	// EquipmentInfo), which opens the refinery; runs the body, and closes the popup with its close button.
+	void InRefinery(int nSlotNo, string sButton, Action body)
 	{
-		InRefinery(() => UI.ShortCutRefinery(nShortCut, sGearId), body);
+		InRefinery(() =>
+		{
+			Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
+			// The bag's pages of twenty slots, Grid0-2, are built one after another.
+			Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1/ImageInventory/List/Grid" + nSlotNo / 20);
+			Transform slot = null;
+			m_town.RunUntil(() => (slot = bag.Find("InvenItem" + nSlotNo.ToString("000"))) != null, 30);
+			// Every fifth slot gets its listener a frame after it appears.
+			m_town.RunUntil(() => false, 1);
+			slot.GetComponent<Button>().OnPointerClick(null);
+			UnityEngine.Object.FindObjectOfType<PopupCharacterPopupControl>().transform.Find("EquipmentInfo/" + sButton).GetComponent<Button>().OnPointerClick(null);
+		}, body);
 	}
 
 	// Opens the refinery as open does, runs the body, and closes the popup with its close button.
@@ -210,9 +242,10 @@ public class RefineryTests
 		Hero.MainQuest = Town.MainQuest(1000, true);
 		try
 		{
-			// Past the attribute tab's menu (30, main quest 999 in tests/data), the gear's "enchant attribute" shortcut opens
-			// the reinforce page's attribute tab with the gear selected; its apply button sends.
-			InRefinery(12, gear.AccountHeroGearId, () =>
+			// Past the reinforce page's menu (6, main quest 999 in tests/data), the gear info's attribute option button (shown
+			// below grade 1's top attribute level, 4 in tests/data) opens the reinforce page's attribute tab with the gear
+			// selected; its apply button sends.
+			InRefinery(42, "ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionAttr/Button", () =>
 			{
 				UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("LeftDisplay/Display1/ButtonApply").GetComponent<Button>().onClick.Invoke();
 				Assert.True(Sent("GearAttributeEnchant"));
