@@ -20,26 +20,6 @@ public class InventoryTests
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
-	// Opens the bag by the HUD's bag button and taps the slot (on its page, Grid<slot / 20>, once built); returns the
-	// item's info popup.
-	PopupCharacterPopupControl TapBagSlot(int nSlotNo)
-	{
-		Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
-		Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1/ImageInventory/List/Grid" + nSlotNo / 20);
-		m_town.RunUntil(() => bag.Find("InvenItem" + (nSlotNo / 20 * 20 + 19).ToString("000")) != null, 60);
-		m_town.RunUntil(() => false, 1);
-		bag.Find("InvenItem" + nSlotNo.ToString("000")).GetComponent<Button>().OnPointerClick(null);
-		return Object.FindObjectOfType<PopupCharacterPopupControl>();
-	}
-
-	// The item info's button at the path under EquipmentInfo, pressed as it shows.
-	static void Press(PopupCharacterPopupControl info, string sPath)
-	{
-		Button button = info.transform.Find("EquipmentInfo/" + sPath).GetComponent<Button>();
-		Assert.True(button.gameObject.activeInHierarchy, sPath + " shows");
-		button.onClick.Invoke();
-	}
-
 	static InventorySlot PutInBag(int nSlotNo, int nSlotItemType, CItem item, int nCount)
 	{
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == nSlotNo);
@@ -84,12 +64,12 @@ public class InventoryTests
 	public void SellingPartOfAStackKeepsTheRestAndTakesTheGold()
 	{
 		InventorySlot slot = PutInBag(26, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 5);
-		PopupCharacterPopupControl info = TapBagSlot(26);
+		PopupCharacterPopupControl info = m_town.TapBagSlot(26);
 		try
 		{
 			for (int i = 0; i < 3; i++)
-				Press(info, "ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus");
-			Press(info, "ImageItemInfo/Buttons/ButtonSell");
+				Town.PressInfo(info, "ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus");
+			Town.PressInfo(info, "ImageItemInfo/Buttons/ButtonSell");
 
 			Assert.True(m_town.RunUntil(() => slot.Count == 3, 200));
 			Assert.Contains("SellInventoryItem", m_town.Servers.Game.Received);
@@ -108,7 +88,7 @@ public class InventoryTests
 		InventorySlot slot = PutInBag(27, (int)InventoryItemType.Gear, new HeroGear() { AccountHeroGearId = Guid.Empty.ToString(), GearId = 101, Grade = 1, Identified = false }, 1);
 		try
 		{
-			Press(TapBagSlot(27), "ImageUndefinedItem/ButtonValuation");
+			Town.PressInfo(m_town.TapBagSlot(27), "ImageUndefinedItem/ButtonValuation");
 
 			Assert.True(m_town.RunUntil(() => ((HeroGear)slot.SlotItem).Identified, 200));
 			Assert.Contains("IdentifyGear", m_town.Servers.Game.Received);
@@ -129,7 +109,7 @@ public class InventoryTests
 		long lMagicPowder = Hero.MagicPowder;
 		try
 		{
-			Press(TapBagSlot(28), "ImageEquipmentInfo/Buttons/ButtonDisasmb");
+			Town.PressInfo(m_town.TapBagSlot(28), "ImageEquipmentInfo/Buttons/ButtonDisasmb");
 
 			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == lMagicPowder + 30, 200));
 			Assert.Contains("DisassembleGear", m_town.Servers.Game.Received);
@@ -149,7 +129,7 @@ public class InventoryTests
 		InventorySlot slot = PutInBag(29, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 3);
 		try
 		{
-			Press(TapBagSlot(29), "ImageItemInfo/Buttons/ButtonUse");
+			Town.PressInfo(m_town.TapBagSlot(29), "ImageItemInfo/Buttons/ButtonUse");
 
 			Assert.True(m_town.RunUntil(() => slot.Count == 2, 200));
 			Assert.Contains("UseGoldPocket", m_town.Servers.Game.Received);

@@ -205,15 +205,7 @@ public class RefineryTests
 	{
 		InRefinery(() =>
 		{
-			Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
-			// The bag's pages of twenty slots, Grid0-2, are built one after another.
-			Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1/ImageInventory/List/Grid" + nSlotNo / 20);
-			Transform slot = null;
-			m_town.RunUntil(() => (slot = bag.Find("InvenItem" + nSlotNo.ToString("000"))) != null, 30);
-			// Every fifth slot gets its listener a frame after it appears.
-			m_town.RunUntil(() => false, 1);
-			slot.GetComponent<Button>().OnPointerClick(null);
-			UnityEngine.Object.FindObjectOfType<PopupCharacterPopupControl>().transform.Find("EquipmentInfo/" + sButton).GetComponent<Button>().OnPointerClick(null);
+			m_town.TapBagSlot(nSlotNo).transform.Find("EquipmentInfo/" + sButton).GetComponent<Button>().OnPointerClick(null);
 		}, body);
 	}
 

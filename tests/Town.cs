@@ -57,6 +57,26 @@ public class Town : IDisposable
 		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nNpc).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
+	// Opens the bag by the HUD's bag button and taps the slot (on its page, Grid<slot / 20>, once built: every fifth slot
+	// gets its listener a frame after it appears); returns the item's info popup.
+	public PopupCharacterPopupControl TapBagSlot(int nSlotNo)
+	{
+		PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
+		Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1/ImageInventory/List/Grid" + nSlotNo / 20);
+		RunUntil(() => bag.Find("InvenItem" + (nSlotNo / 20 * 20 + 19).ToString("000")) != null, 60);
+		RunUntil(() => false, 1);
+		bag.Find("InvenItem" + nSlotNo.ToString("000")).GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
+		return UnityEngine.Object.FindObjectOfType<PopupCharacterPopupControl>();
+	}
+
+	// The item info's button at the path under EquipmentInfo, pressed as it shows.
+	public static void PressInfo(PopupCharacterPopupControl info, string sPath)
+	{
+		UnityEngine.UI.Button button = info.transform.Find("EquipmentInfo/" + sPath).GetComponent<UnityEngine.UI.Button>();
+		Assert.True(button.gameObject.activeInHierarchy, sPath + " shows");
+		button.onClick.Invoke();
+	}
+
 	// Back from an instance: the town is loaded, its controller runs and the hero stands in it.
 	public bool BackInTown()
 	{
