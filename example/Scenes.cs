@@ -72,7 +72,7 @@ public static class Scenes
 			canvas2.Find("Toast Panel").gameObject.AddComponent<ToastControl>();
 			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
 			GameUI gameUI = new GameObject("GameUI").AddComponent<GameUI>();
-			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path ends in "Toggle"), at the code's paths,
+			// The scene inspector's calls on the HUD's buttons and toggles (a toggle's path names "Toggle"), at the code's paths,
 			// with the argument the call passes: the quests' daily tab 1 (as GoToDailyQuest), the character's tab 0, the
 			// achievements' and collection's own defaults, the dead panel's way to safety false (no tip kept, as the countdown's
 			// GoToTown()), the PvP mode buttons their mode's id and the skill panel's buttons their skill's index in the hero's
@@ -113,6 +113,12 @@ public static class Scenes
 				{ "PanelQuest/Toggle", "OnValueChangedQuest", null },
 				{ "PanelQuest/ImageQuest1", "DoQuest1", null },
 				{ "PanelChat/Button", "OpenChatPopup", null },
+				{ "PanelMenuRight/ToggleAuto", "OnValueChangedAutoPlay", null },
+				{ "PanelMenuRightTop/Grid/ButtonNewServerEvent", "OpenNewServerPopup", null },
+				{ "PanelWarning/Warnings/ButtonWarning1", "OpenWarningPopup", null },
+				{ "PanelWarning/Warnings/ButtonWarning2", "OpenWarningPopup", null },
+				{ "PanelWarning/Warnings/ButtonWarning3", "OpenWarningPopup", null },
+				{ "PanelWarning/Warnings/ButtonWarning5", "OpenWarningPopup", null },
 				{ "PanelMenuRightTop/Grid/ButtonMenuQuests/Menu", "OpenQuestPopup", 1 },
 				{ "PanelMenuBottom/Grid/ButtonMenuCharacter/Menu", "OpenCharacterPopup", 0 },
 				{ "PanelMenuBottom/Grid/ButtonMenuAchieve/Menu", "OpenAchievePopup", 0 },
@@ -136,7 +142,7 @@ public static class Scenes
 			for (int i = 0; i < calls.GetLength(0); i++)
 			{
 				Transform trnf = canvas.Find((string)calls[i, 0]);
-				EngineHost.Wire(((string)calls[i, 0]).EndsWith("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, (string)calls[i, 1], calls[i, 2]);
+				EngineHost.Wire(((string)calls[i, 0]).Contains("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, (string)calls[i, 1], calls[i, 2]);
 			}
 			// The potion button's press and release, and a skill slot's press, drag and release, come by its EventTrigger: a
 			// slot's press and drag pass its slot (ButtonSkill<slot>, as UpdateHeroSkills finds it); the drag opens the skill

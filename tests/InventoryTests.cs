@@ -230,6 +230,7 @@ public class InventoryTests
 		auto.isOn = true;
 		try
 		{
+			Assert.True(auto.transform.Find("Background/Image").gameObject.activeSelf, "the auto toggle lights (OnValueChangedAutoPlay)");
 			string sOverhead = "PanelHUD/" + InGameController.Inst.PlayerId + "/AutoBattle";
 			Assert.True(canvas.Find(sOverhead).gameObject.activeInHierarchy, "the overhead auto-battle button shows");
 			Town.PressHud(sOverhead + "/HUDButton");

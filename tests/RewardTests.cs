@@ -297,7 +297,7 @@ public class RewardTests
 	public void TheSuperCashbackBonusIsClaimedFromTheNewServerPopup()
 	{
 		SuperCashbackEventEntry entry = Config.instance.SuperCashbackEvent.SuperCashbackEventEntryList.Find(a => a.EntryId == 2);
-		UI.OpenNewServerPopup();
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonNewServerEvent");
 		Transform popup = GameObject.Find("PanelPopupNewServer").transform;
 		try
 		{

@@ -121,4 +121,21 @@ public class SettingsTests
 		character.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupCharacter") == null, 10));
 	}
+
+	// The HUD's warning buttons (the tap selects the button, whose last digit OpenWarningPopup reads) lead to their
+	// screens: 1 the character popup, 2 the potion market, 3 the bag, 5 the rewards.
+	[Fact]
+	public void TheWarningButtonsOpenTheirScreens()
+	{
+		string[] popups = { null, "PanelPopupCharacter", "PanelPopupVarietyShop", "PanelPopupCharacter", null, "PanelPopupReward" };
+		foreach (int i in new[] { 1, 2, 3, 5 })
+		{
+			string sButton = "PanelWarning/Warnings/ButtonWarning" + i;
+			UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(GameObject.Find("Canvas").transform.Find(sButton).gameObject);
+			Town.PressHud(sButton);
+			Assert.True(m_town.RunUntil(() => GameObject.Find(popups[i]) != null, 100), popups[i]);
+			GameObject.Find(popups[i]).transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => GameObject.Find(popups[i]) == null, 10));
+		}
+	}
 }
