@@ -19,7 +19,6 @@ public static class Prefabs
 		Pets();
 		QuestReward();
 		CharacterPopup();
-		GearInfoRefinery();
 		CharacterTabs();
 		Map();
 		Warehouse();
@@ -99,12 +98,9 @@ public static class Prefabs
 			Tabs(go, "Toggles", 2);
 			// The create tab's making list: a row for each gem that the data's create recipes make, as InitGemCreating
 			// indexes the rows straight into that list; one of them chosen at a time, all off as the tab opens.
-			Rows(go, "RightDisplay/MakingList/Slots", "Slot", new System.Collections.Generic.HashSet<int>(Config.instance.UltimateGemCreateRecipeList.ConvertAll(a => a.ItemId)).Count);
-			Transform slots = go.transform.Find("RightDisplay/MakingList/Slots");
-			ToggleGroup rows = slots.gameObject.AddComponent<ToggleGroup>();
-			rows.allowSwitchOff = true;
-			for (int i = 0; i < slots.childCount; i++)
-				slots.GetChild(i).Find("Tab").GetComponent<Toggle>().group = rows;
+			int nGems = Config.instance.UltimateGemCreateRecipeList.Select(a => a.ItemId).Distinct().Count();
+			Rows(go, "RightDisplay/MakingList/Slots", "Slot", nGems);
+			Tabs(go, "RightDisplay/MakingList/Slots", Enumerable.Range(0, nGems).Select(i => "Slot" + i + "/Tab").ToArray()).allowSwitchOff = true;
 		});
 	}
 
@@ -137,7 +133,10 @@ public static class Prefabs
 	// the stat reset panel's reset button (ImageInit/ButtonInit, OnInitiateStat), the suggested-stats panel's apply button
 	// (ImageRcmdStat/ButtonApply, OnChangeState), and the bag's item info: its stepper's minus button (StepperMinus with the
 	// stepper's Text), the item's use and sell buttons (OnUseHeroItem, OnSellHeroItem), the gear's put-on, take-off and
-	// disassemble buttons (ButtonWear, ButtonOff, ButtonDisasmb: OnPutOnGear, OnTakeOffGear, OnDisassembleGear).
+	// disassemble buttons (ButtonWear, ButtonOff, ButtonDisasmb: OnPutOnGear, OnTakeOffGear, OnDisassembleGear), and its
+	// enchant button (ImageEquipmentInfo/Buttons/ButtonEnch, A03_BTN_037) and attribute option's button (TextOptionAttr/Button),
+	// which the code labels and shows by the gear: OnGoRefinery with the reinforce page's enchant tab (11, GameUI.OnGoRefinery's
+	// enchant of the bound weapon) and its attribute tab (12, what the refinery's own gear infos give the same button).
 	static void CharacterPopup()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
@@ -152,21 +151,8 @@ public static class Prefabs
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonWear").GetComponent<Button>().onClick, popup, "OnPutOnGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonOff").GetComponent<Button>().onClick, popup, "OnTakeOffGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonDisasmb").GetComponent<Button>().onClick, popup, "OnDisassembleGear", null);
-		});
-	}
-
-
-	// The sub-popup's gear info: its enchant button (ImageEquipmentInfo/Buttons/ButtonEnch, A03_BTN_037) and its attribute
-	// option's button (TextOptionAttr/Button), which the code labels and shows by the gear and wires nowhere, call
-	// OnGoRefinery with the reinforce page's enchant tab (11, GameUI.OnGoRefinery's enchant of the bound weapon) and its
-	// attribute tab (12, what the refinery's own gear infos give the same button).
-	static void GearInfoRefinery()
-	{
-		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
-		{
-			Transform info = go.transform.Find("EquipmentInfo");
-			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonEnch").GetComponent<Button>().onClick, go.GetComponent<PopupCharacterPopupControl>(), "OnGoRefinery", 11);
-			EngineHost.Wire(info.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionAttr/Button").GetComponent<Button>().onClick, go.GetComponent<PopupCharacterPopupControl>(), "OnGoRefinery", 12);
+			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonEnch").GetComponent<Button>().onClick, popup, "OnGoRefinery", 11);
+			EngineHost.Wire(info.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionAttr/Button").GetComponent<Button>().onClick, popup, "OnGoRefinery", 12);
 		});
 	}
 
