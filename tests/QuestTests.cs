@@ -40,11 +40,7 @@ public class QuestTests
 		int nQuest = quest.CurrentObjectCount, nTomb = tomb.CurrentObjectCount;
 		quest.CurrentObjectCount = quest.ObjectCount;
 		tomb.CurrentObjectCount = 0;
-		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
-		// The popup is ready once the loading mark is down.
-		m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100);
-		Transform bg = GameObject.Find("PanelPopupReward").transform.Find("PopupBackground");
-		bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+		Transform bg = m_town.OpenRewards(2).transform.Find("PopupBackground");
 		Transform rows = null;
 		m_town.RunUntil(() => (rows = bg.Find("Displays/Display2/ImageRight/ImageAttr/Scroll View/Viewport/Content/ActivitiesReward1")) != null, 100);
 		rows = rows.parent;

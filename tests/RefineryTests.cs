@@ -124,11 +124,7 @@ public class RefineryTests
 		{
 			// Past the making page's menu (19), the HUD's refinery opens on the reinforce page, whose making button opens
 			// the making page at its orb tab; it counts the pieces held and its apply button makes an orb.
-			InRefinery(() =>
-			{
-				Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu");
-				UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("Toggles/Button2").GetComponent<Button>().onClick.Invoke();
-			}, () =>
+			InReinforcePage(2, () =>
 			{
 				Transform making = UnityEngine.Object.FindObjectOfType<PopupMakingControl>().transform;
 				making.Find("LeftDisplay/Display3/ButtonApply").GetComponent<Button>().onClick.Invoke();
@@ -206,6 +202,17 @@ public class RefineryTests
 		InRefinery(() =>
 		{
 			m_town.TapBagSlot(nSlotNo).transform.Find("EquipmentInfo/" + sButton).GetComponent<Button>().OnPointerClick(null);
+		}, body);
+	}
+
+	// Opens the refinery by the HUD's button on its reinforce page and presses the page's Toggles/Button<nButton> (1 inherit,
+	// 2 making), which opens that page; runs the body, and closes the popup with its close button.
+	void InReinforcePage(int nButton, Action body)
+	{
+		InRefinery(() =>
+		{
+			Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu");
+			UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("Toggles/Button" + nButton).GetComponent<Button>().onClick.Invoke();
 		}, body);
 	}
 
@@ -307,11 +314,7 @@ public class RefineryTests
 		{
 			// Past the inherit page's menu (18), the HUD's refinery opens on the reinforce page, whose inherit button
 			// opens the inherit page.
-			InRefinery(() =>
-			{
-				Town.PressHud("PanelMenuBottom/Grid/ButtonMenuRefinery/Menu");
-				UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform.Find("Toggles/Button1").GetComponent<Button>().onClick.Invoke();
-			}, () =>
+			InReinforcePage(1, () =>
 			{
 				// The sword of enchant 3 gives to the unenchanted one; the blades may give but not take.
 				Inherit(new[] { true, true, false, true }, 0, new[] { false, true, true, false }, 2, gears);

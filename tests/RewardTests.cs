@@ -24,7 +24,7 @@ public class RewardTests
 	[Fact]
 	public void ThirtyDayRewardsAreClaimedWithTheirTabsButtons()
 	{
-		PopupRewardControl popup = OpenRewards(1);
+		PopupRewardControl popup = m_town.OpenRewards(1);
 		Transform bg = popup.transform.Find("PopupBackground");
 		try
 		{
@@ -140,22 +140,8 @@ public class RewardTests
 	{
 		Assert.True(m_town.RunUntil(() => Object.FindObjectOfType<PopupSpecialEventControl>() == null, 100));
 		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuSpecialEvent");
-		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
+		Assert.True(m_town.Loaded());
 		return Object.FindObjectOfType<PopupSpecialEventControl>().transform.Find("PopupBackground");
-	}
-
-	// The rewards popup at a tab, by its left menu's toggle (the prefab wires it to OnValueChangedLeftMenu).
-	PopupRewardControl OpenRewards(int nTab)
-	{
-		// A popup closed by the test before is gone at the end of its frame, before the player's next tap.
-		Assert.True(m_town.RunUntil(() => Object.FindObjectOfType<PopupRewardControl>() == null, 100));
-		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
-		// The popup is ready once the loading mark is down (after the product list and the store's init).
-		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
-		PopupRewardControl popup = Object.FindObjectOfType<PopupRewardControl>();
-		Toggle toggle = popup.transform.Find("PopupBackground/Toggles/Toggle" + nTab).GetComponent<Toggle>();
-		toggle.isOn = true;
-		return popup;
 	}
 
 	// Job 136: the charge tab's four pages (continuous, daily and accumulated charge, accumulated consume) each
@@ -169,7 +155,7 @@ public class RewardTests
 		hero.DailyAccumulateChargeDia = hero.TotalPurchasedDia = hero.TotalConsumedDia = 10;
 		Config.instance.ContinuationChargeEntryList[0].IsRewarded = Config.instance.DailyChargeEntryList[0].IsRewarded = false;
 		Config.instance.AccumulateChargeEntryList[0].IsRewarded = Config.instance.AccumulateConsumeEntryList[0].IsRewarded = false;
-		PopupRewardControl popup = OpenRewards(0);
+		PopupRewardControl popup = m_town.OpenRewards(0);
 		string[] commands = { "ContinuationChargeRewardReceive", "DailyChargeRewardReceive", "AccumulateChargeRewardReceive", "AccumulateConsumeRewardReceive" };
 		for (int i = 0; i < 4; i++)
 		{
@@ -191,7 +177,7 @@ public class RewardTests
 	[Fact]
 	public void LoginRewardsAreClaimedFromTheRewardsPopup()
 	{
-		PopupRewardControl popup = OpenRewards(6);
+		PopupRewardControl popup = m_town.OpenRewards(6);
 		Transform bg = popup.transform.Find("PopupBackground");
 		Button access = bg.Find("Displays/Display6/ImageBackground/ButtonGetReward").GetComponent<Button>();
 		Assert.True(access.interactable);
@@ -236,9 +222,7 @@ public class RewardTests
 	[Fact]
 	public void TheOfferWallOpensOnThePlatform()
 	{
-		Town.OpenStore(1);
-		Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
-		Transform bg = GameObject.Find("PanelPopupLuxuryShop").transform.Find("PopupBackground");
+		Transform bg = m_town.OpenLuxuryShop().Find("PopupBackground");
 		bg.Find("Toggles/Toggle4").GetComponent<Toggle>().isOn = true;
 		Transform display = bg.Find("Displays/Display4");
 		display.Find("Button").GetComponent<Button>().onClick.Invoke();
@@ -282,7 +266,7 @@ public class RewardTests
 	[Fact]
 	public void AHeroLevelRewardIsClaimedWithItsGoldAndPowder()
 	{
-		PopupRewardControl popup = OpenRewards(3);
+		PopupRewardControl popup = m_town.OpenRewards(3);
 		Transform bg = popup.transform.Find("PopupBackground");
 		bg.Find("Displays/Display3/ImageBackground/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 		Assert.True(m_town.RunUntil(() => Config.instance.HeroLevelRewardList[0].ReceivedRewardNo == 1, 100));

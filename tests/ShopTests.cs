@@ -39,20 +39,6 @@ public class ShopTests
 		m_town.RunUntil(() => false, 3);
 	}
 
-	// The loading screen that a popup shows until its goods come is off.
-	bool Loaded()
-	{
-		return m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100);
-	}
-
-	// The luxury store from the hub, once its goods have come.
-	Transform OpenLuxuryShop()
-	{
-		Town.OpenStore(1);
-		Assert.True(Loaded());
-		return GameObject.Find("PanelPopupLuxuryShop").transform;
-	}
-
 	// Job 121: the variety shop opens on its default category's goods; a product picked there and bought with its info
 	// popup's button puts the goods in the bag and takes the server's gold.
 	[Fact]
@@ -87,7 +73,7 @@ public class ShopTests
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 95);
 		int nDia = Hero.Dia;
 		Hero.SetDia(100);
-		Transform popup = OpenLuxuryShop();
+		Transform popup = m_town.OpenLuxuryShop();
 		try
 		{
 			popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
@@ -111,7 +97,7 @@ public class ShopTests
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 96);
 		int nDia = Hero.Dia;
 		Hero.SetDia(100);
-		Transform popup = OpenLuxuryShop();
+		Transform popup = m_town.OpenLuxuryShop();
 		try
 		{
 			LimitedProduct product = Config.instance.StoreList[1].LimitedProductMasterList.Find(a => a.MasterId == 7).LimitedProductList.Find(a => a.ProductId == 70);
@@ -137,7 +123,7 @@ public class ShopTests
 	public void BuyingBackASoldItemReturnsItToTheBag()
 	{
 		Hero.InventoryList.RemoveAll(a => a.SlotNo == 97);
-		Transform popup = OpenLuxuryShop();
+		Transform popup = m_town.OpenLuxuryShop();
 		try
 		{
 			popup.Find("PopupBackground/Toggles/Toggle5").GetComponent<Toggle>().isOn = true;
@@ -228,7 +214,7 @@ public class ShopTests
 		Transform bg = GameObject.Find("PanelPopupSpecialEvent").transform.Find("PopupBackground");
 		try
 		{
-			Assert.True(Loaded());
+			Assert.True(m_town.Loaded());
 			bg.Find("Toggles/Toggle4").GetComponent<Toggle>().isOn = true;
 
 			Assert.True(m_town.RunUntil(() => Config.instance.PackageProductList != null, 200));
@@ -249,7 +235,7 @@ public class ShopTests
 	public void AnUnpaidDiamondPurchaseFailsAndPaysNothing()
 	{
 		int nDia = Hero.Dia;
-		Transform popup = OpenLuxuryShop();
+		Transform popup = m_town.OpenLuxuryShop();
 		try
 		{
 			popup.Find("PopupBackground/Toggles/Toggle8").GetComponent<Toggle>().isOn = true;

@@ -272,11 +272,7 @@ public class SocialTests
 		Config.instance.SharingEventList.Add(new SharingEvent(3, 1, "join me", 5, 1, System.DateTime.Now.AddDays(-1), System.DateTime.Now.AddDays(1), "share"));
 		try
 		{
-			Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
-			// The popup is ready once the loading mark is down; the tab's toggle is wired to the popup in its prefab.
-			Assert.True(m_town.RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100));
-			Toggle toggle = GameObject.Find("PanelPopupReward/PopupBackground/Toggles/Toggle8").GetComponent<Toggle>();
-			toggle.isOn = true;
+			m_town.OpenRewards(8);
 			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupReward/PopupBackground/Displays/Display8/PopupBackground/Button") != null, 200));
 			GameObject.Find("PanelPopupReward/PopupBackground/Displays/Display8/PopupBackground/Button").GetComponent<Button>().onClick.Invoke();
 

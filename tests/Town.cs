@@ -57,6 +57,33 @@ public class Town : IDisposable
 		GameObject.Find("PanelPopupShop").transform.Find("PopupBackground/ImageFrontMenu/ButtonNpc" + nNpc).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
+	// Runs frames until the loading mark (Canvas2/Loading) is down: a popup that asks the server first is ready.
+	public bool Loaded()
+	{
+		return RunUntil(() => !GameObject.Find("Canvas2").transform.Find("Loading").gameObject.activeSelf, 100);
+	}
+
+	// The luxury store from the hub, once its goods have come.
+	public Transform OpenLuxuryShop()
+	{
+		OpenStore(1);
+		Assert.True(Loaded());
+		return GameObject.Find("PanelPopupLuxuryShop").transform;
+	}
+
+	// The rewards popup at a tab, by its left menu's toggle (the prefab wires it to OnValueChangedLeftMenu).
+	public PopupRewardControl OpenRewards(int nTab)
+	{
+		// A popup closed by the test before is gone at the end of its frame, before the player's next tap.
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<PopupRewardControl>() == null, 100));
+		PressHud("PanelMenuRightTop/Grid/ButtonMenuRewards");
+		// The popup is ready once the loading mark is down (after the product list and the store's init).
+		Assert.True(Loaded());
+		PopupRewardControl popup = UnityEngine.Object.FindObjectOfType<PopupRewardControl>();
+		popup.transform.Find("PopupBackground/Toggles/Toggle" + nTab).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		return popup;
+	}
+
 	// Opens the bag by the HUD's bag button and taps the slot (on its page, Grid<slot / 20>, once built: every fifth slot
 	// gets its listener a frame after it appears); returns the item's info popup.
 	public PopupCharacterPopupControl TapBagSlot(int nSlotNo)
