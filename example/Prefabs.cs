@@ -173,12 +173,14 @@ public static class Prefabs
 	// The map popup ("gui_map:PanelPopupMap"): its tabs Toggle0-1 (whole map, local map), one group, each wired to
 	// OnValueChangedTab with itself (turning Toggle1 on builds the local map, DisplayContinentInfo); the local map's list
 	// tabs ToggleMap0-2 (NPC, monster, portal), one group (DisplayLocalInfo switches its allowSwitchOff), each wired to
-	// OnValueChangedToggleMap with itself.
+	// OnValueChangedToggleMap with itself; the world list's region buttons ButtonRegion0.., one a continent of the data
+	// (InitString labels button i with continent i, InitButtons has child i show it).
 	static void Map()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_map:PanelPopupMap", go =>
 		{
 			PopupMapControl popup = go.GetComponent<PopupMapControl>();
+			Rows(go, "PopupBackground/Display0/Scroll View/Viewport/Content", "ButtonRegion", Config.instance.ContinentList.Count);
 			Tabs(go, "PopupBackground/Toggles", 2, "Toggle", popup, "OnValueChangedTab");
 			Tabs(go, "PopupBackground/Display1/ImageToggles/Toggles", 3, "ToggleMap", popup, "OnValueChangedToggleMap");
 		});

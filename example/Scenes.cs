@@ -124,6 +124,7 @@ public static class Scenes
 				{ "PanelMenuBottom/Grid/ButtonMenuAchieve/Menu", "OpenAchievePopup", 0 },
 				{ "PanelMenuBottom/Grid/ButtonMenuCollection/Menu", "OpenCollectionPopup", 2 },
 				{ "PanelDeadPopup/ButtonSafe", "GoToTown", false },
+				{ "PanelMinimap/Image", "OpenMapPopup", false },
 				{ "PanelPvpMode/PvpModeList/PvpMode0/PvpButton0", "ChangePvpMode", 0 },
 				{ "PanelPvpMode/PvpModeList/PvpMode1/PvpButton1", "ChangePvpMode", 1 },
 				{ "PanelPvpMode/PvpModeList/PvpMode2/PvpButton2", "ChangePvpMode", 2 },

@@ -35,6 +35,7 @@ public class PopupMapControl : MonoBehaviour
         m_trnfImageMapItemPref = Config.instance.LoadBundleAsset<GameObject>("gui_map", "ImageMapItem").transform;
 
         InitString();
+        InitButtons();
     }
         
     private void InitButtons()
