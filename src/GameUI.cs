@@ -156,6 +156,23 @@ public partial class GameUI : MonoBehaviour
 		m_bClicked = true;
 	}
 
+	// 마을 석상 터치: 탭한 곳에서 MapObject 레이어를 찾아 석상 팝업을 연다
+	void Update()
+	{
+		if (m_bClicked && InGameController.Inst is TownController)
+		{
+			RaycastHit hit;
+			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, float.MaxValue, 1 << LayerMask.NameToLayer("MapObject")))
+			{
+				if (hit.collider.name == "ArenaStatue")
+					OpenStatuePopup(StatueType.ARENA);
+				else if (hit.collider.name == "GuildBattlefieldStatue")
+					OpenStatuePopup(StatueType.GUILD);
+			}
+		}
+		m_bClicked = false;
+	}
+
 	/// <summary>
 	/// Sets a description on every item of type 20, using a base count of 10 plus the VIP bonus
 	/// when a VIP level exists. For example, a VIP bonus of 5 gives 15.

@@ -269,6 +269,7 @@ public class TownController : InGameController
 
         //이제 MapObject 셋팅. 
         doll.layer = LayerMask.NameToLayer("MapObject");
+        doll.AddComponent<BoxCollider>();
     }
 
     /// <summary>
@@ -336,6 +337,7 @@ public class TownController : InGameController
 
         //MapObject.
         doll.layer = LayerMask.NameToLayer("MapObject");
+        doll.AddComponent<BoxCollider>();
     }
 
 }
