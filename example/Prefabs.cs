@@ -24,6 +24,11 @@ public static class Prefabs
 		Warehouse();
 		NewServerEvent();
 		Hud();
+		DungeonBuff();
+		Constellation();
+		CharacterBag();
+		Chat();
+		Deal();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -59,6 +64,9 @@ public static class Prefabs
 		// InitToggle wires each child of Toggles by its index (my party, nearby parties, nearby users); ActivateDisplayToggle(0)
 		// after a join, a banish or a settings change turns tab 0 on, which must turn the shown tab off.
 		EngineHost.RegisterAsset<GameObject>("gui_party:PanelPopupParty", go => Tabs(go, "PopupBackground/Toggles", 3));
+		// The apply popup (Display3): a dot a page of four applications (SetPartyApplicationList walks them by index), as many
+		// pages as the game config's received applications fill; a page change turns on "Toggle<page>" alone.
+		EngineHost.RegisterAsset<GameObject>("gui_party:Display3", go => Tabs(go, "ImageBg/Pages", (Config.instance.GameConfig.PartyRequestReceiveMaxCount + 3) / 4));
 	}
 
 
@@ -102,6 +110,10 @@ public static class Prefabs
 			Rows(go, "RightDisplay/MakingList/Slots", "Slot", nGems);
 			Tabs(go, "RightDisplay/MakingList/Slots", Enumerable.Range(0, nGems).Select(i => "Slot" + i + "/Tab").ToArray()).allowSwitchOff = true;
 		});
+
+		// The gem workshop's extract display: its bag's page dots, one a page of the five that m_arrInventoryPage holds; a
+		// page change turns on "Pages/Toggle<page>" alone.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:UltimateMakingDisplay0", go => Tabs(go, "Pages", 5));
 	}
 
 
@@ -111,12 +123,19 @@ public static class Prefabs
 		// The two tabs, pet (Toggle0/Display0) and bead (Toggle1/Display1): PopupPetControl's k_nDisplayCount.
 		EngineHost.RegisterAsset<GameObject>("gui_pet:PanelPopupPet", go => Tabs(go, "PopupBackground/Toggles", 2));
 		// The pet bag's pages of twenty slots (CreatePetInventory puts slot i on page i / 20), enough for the game
-		// config's bag.
+		// config's bag, and their dots (a page change turns on "Toggles/Toggle<page>" alone).
 		EngineHost.RegisterAsset<GameObject>("gui_pet:Display0", go =>
-			Rows(go, "PetInventory/Inventory/Viewport/Content", "Page", (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20));
-		// The bead sockets (UpdateBeadDisplay: child i is socket i + 1), as many as the game config's sockets.
+		{
+			Rows(go, "PetInventory/Inventory/Viewport/Content", "Page", (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20);
+			Tabs(go, "PetInventory/Inventory/Toggles", (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20);
+		});
+		// The bead sockets (UpdateBeadDisplay: child i is socket i + 1), as many as the game config's sockets, and the bead
+		// bag's page dots, a page of k_nBeadInvenPageSlotCount (20) of the game config's bead slots.
 		EngineHost.RegisterAsset<GameObject>("gui_pet:Display1", go =>
-			Rows(go, "LeftDisplay/BeadEquip", "Socket", Config.instance.GameConfig.BeadSocketCount));
+		{
+			Rows(go, "LeftDisplay/BeadEquip", "Socket", Config.instance.GameConfig.BeadSocketCount);
+			Tabs(go, "BeadInventory/Inventory/Toggles", (Config.instance.GameConfig.BeadInventorySlotCount + 19) / 20);
+		});
 	}
 
 
@@ -189,6 +208,7 @@ public static class Prefabs
 	// DisplayGoldManagement), which InitString labels and nothing wires.
 	static void Warehouse()
 	{
+		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go => { Tabs(go, "PopupBackground/Inventory/Pages", 5); Tabs(go, "PopupBackground/Warehouse/Pages", 5); });	// the two bags' page dots: five pages each (m_arrInventoryPage, m_arrWarehousePage)
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
 	}
@@ -200,6 +220,56 @@ public static class Prefabs
 	static void NewServerEvent()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_newserver:PanelPopupNewServerEvent", go => Rows(go, "PopupBackground/Display2/RewardPanel", "Slot", 7));
+	}
+
+
+	// An instance's money buff popup ("gui_indungeon:PopupBPBuff"): its gold and diamond choices (Image0/Toggle, Image1/Toggle)
+	// are one group: OpenBuffPopup turns the gold one on, and SendUseBuff buys the diamond buff while its toggle is on.
+	static void DungeonBuff()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_indungeon:PopupBPBuff", go => Tabs(go, "PopupBackground/Display/Toggles", new[] { "Image0/Toggle", "Image1/Toggle" }));
+	}
+
+
+	// The constellation's steps ("gui_popupcharacter:Steps"): Step1 .. Step<n>, n the most steps that a constellation of the
+	// data has (InitStepToggle finds "Step" + step for each of the shown one's steps), one group: a step that is not
+	// active turns the shown step back on, which must turn it off.
+	static void Constellation()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:Steps", go =>
+		{
+			int nSteps = Config.instance.ConstellationList.Select(a => a.ConstellationStepList.Count).DefaultIfEmpty().Max();
+			Tabs(go, "", Enumerable.Range(1, nSteps).Select(i => "Step" + i).ToArray());
+		});
+	}
+
+
+	// The character popup's bag display ("gui_popupcharacter:Display1"): its page dots, one a page of the five that
+	// m_arrPage holds; a page change turns on "Pages/Toggle<page>" alone.
+	static void CharacterBag()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:Display1", go => Tabs(go, "Pages", 5));
+	}
+
+
+	// The chat popup ("gui_chat:PanelPopupChat"): the page dots of its friend and bag displays, which CheckPageCount shows
+	// by index and a page change turns on by name ("CircleGroup/Toggle<page>") alone: five friends a page of the game
+	// config's friends, twenty items a page (CreateInventory(20)) of the game config's largest bag.
+	static void Chat()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_chat:PanelPopupChat", go =>
+		{
+			Tabs(go, "DisplayFriend/CircleGroup", (Config.instance.GameConfig.MaxFriendCount + 4) / 5);
+			Tabs(go, "DisplayInventory/CircleGroup", (Config.instance.GameConfig.InventorySlotMaxCount + 19) / 20);
+		});
+	}
+
+
+	// The deal's bag ("gui_deal:PopupDealInventory"): its page dots, one a page of the five that m_arrInventoryPage holds;
+	// a page change turns on "ImageRight/Pages/Toggle<page>" alone.
+	static void Deal()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_deal:PopupDealInventory", go => Tabs(go, "ImageRight/Pages", 5));
 	}
 
 

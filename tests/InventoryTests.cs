@@ -184,8 +184,9 @@ public class InventoryTests
 	}
 
 	// Job 58: in an instance (the Abyss Tower), the screen's buff button opens the money buffs' popup at its first
-	// toggle, the gold buff; its apply button buys that one: the gold is paid and the gold buff's attributes are put on
-	// the hero, not the diamond buff's.
+	// toggle, the gold buff; the diamond buff chosen turns it off, and the popup closed and reopened is at the gold buff
+	// alone, which its apply button buys: the gold is paid and the gold buff's attributes are put on the hero, not the
+	// diamond buff's.
 	[Fact]
 	public void BuyingTheGoldBuffPaysAndAddsIt()
 	{
@@ -198,7 +199,14 @@ public class InventoryTests
 			buff.onClick.Invoke();
 			Transform popup = dungeon.Find("PopupBPBuff/PopupBackground");
 			Assert.True(popup.gameObject.activeInHierarchy, "the buff popup shows");
-			Assert.True(popup.Find("Display/Toggles/Image0/Toggle").GetComponent<Toggle>().isOn);
+			Toggle gold = popup.Find("Display/Toggles/Image0/Toggle").GetComponent<Toggle>();
+			Toggle dia = popup.Find("Display/Toggles/Image1/Toggle").GetComponent<Toggle>();
+			Assert.True(gold.isOn);
+			dia.isOn = true;
+			Assert.False(gold.isOn);
+			popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+			buff.onClick.Invoke();
+			Assert.True(gold.isOn && !dia.isOn, "reopened at the gold buff alone");
 			popup.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.GoldBuffList.Count == 2, 200));
