@@ -24,6 +24,10 @@ public static class Prefabs
 		Warehouse();
 		NewServerEvent();
 		Hud();
+		MenuTabs();
+		Chat();
+		Shops();
+		RefineryPages();
 	}
 
 	// The rewards popup ("gui_reward:PanelPopupReward"): its tabs Toggle0-8, one a display (the menu switches displays
@@ -209,6 +213,78 @@ public static class Prefabs
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_game:HUD", go =>
 			EngineHost.Wire(go.transform.Find("AutoBattle/HUDButton").GetComponent<Button>().onClick, go.GetComponent<HUDControl>(), "OpenGameSettingPopup", null));
+	}
+
+
+	// The popups' menu tabs, each set one group; the code wires them (InitToggle/InitButton) and reads the one on.
+	static void MenuTabs()
+	{
+		// Achievement: current, total, trophy (InitString's Toggle0-2).
+		EngineHost.RegisterAsset<GameObject>("gui_achievement:PanelPopupAchieve", go => Tabs(go, "PopupBackground/Toggles", 3));
+		// Assignment: today, past (InitString's Toggle0-1); loaded from Resources (gui_assignment/...) while its bundle is missing.
+		EngineHost.RegisterAsset<GameObject>("gui_assignment", go => { if (go.name == "PanelPopupAssignment") Tabs(go, "PopupBackground/Toggles", 2); });
+		// Collection: its five tabs (m_trnfDisplay's five, InitString's Toggle0-4).
+		EngineHost.RegisterAsset<GameObject>("gui_collection:PanelPopupCollection", go => Tabs(go, "PopupBackground/Toggles", 5));
+		// Ranking: battle power, level, gold, honor, abyss tower (InitString's Toggle0-4).
+		EngineHost.RegisterAsset<GameObject>("gui_ranking:PanelPopupRanking", go => Tabs(go, "PopupBackground/Toggles", 5));
+		// Training: k_nDisplayCount's eight tabs.
+		EngineHost.RegisterAsset<GameObject>("gui_training:PanelPopupTraining", go => Tabs(go, "PopupBackground/Toggles", 8));
+		// Dungeon popup: InitButton's Toggle0-3.
+		EngineHost.RegisterAsset<GameObject>("gui_popupdungeon:PanelPopupDungeon", go => Tabs(go, "PopupBackground/Toggles", 4));
+		// The displays that popups make from their own prefabs: the character's stats (Display0, InitStringDisplay's
+		// Toggle0-2), the config's graphic quality (Display1, Toggle0-3: quality levels 0-3), the rewards' top tabs
+		// (Display0, InitDisplay0's Toggle0-3).
+		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:Display0", go => Tabs(go, "Toggles", 3));
+		EngineHost.RegisterAsset<GameObject>("gui_system:Display1", go => Tabs(go, "ImageGraphic/Toggles", 4));
+		EngineHost.RegisterAsset<GameObject>("gui_reward:Display0", go => Tabs(go, "ToggleTop", 4));
+	}
+
+
+	// The chat (InitToggle): its channel tabs (Toggle0-7, no Toggle5), and the friend (Toggle0-2) and item (Toggle0-1)
+	// lists' tabs, whose group the code turns all off as the list closes.
+	static void Chat()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_chat:PanelPopupChat", go =>
+		{
+			Tabs(go, "PopupBackground/Toggles", new[] { "Toggle0", "Toggle1", "Toggle2", "Toggle3", "Toggle4", "Toggle6", "Toggle7" });
+			Tabs(go, "DisplayFriend/Toggles", 3);
+			Tabs(go, "DisplayInventory/Toggles", 2);
+		});
+	}
+
+
+	// The exchange shop: buy, sell, log (k_nDisplayCount). The variety, luxury, gacha and daily exchange shops join the
+	// tabs they make to their Toggles' group themselves.
+	static void Shops()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_exchangeshop:PanelPopupExchangeShop", go => Tabs(go, "PopupBackground/Toggles", 3));
+	}
+
+
+	// The refinery's pages: their tabs (InitToggle's), and each display's bag tabs RightDisplay/Toggles<display>,
+	// equipped and bag (Toggle0-1), which ActivateInventory turns all off before it turns one on.
+	static void RefineryPages()
+	{
+		// Reinforce: k_nDisplayCount's three tabs and three bag tab pairs.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:ReinforcementRefinery", go => { Tabs(go, "Toggles", 3); BagTabs(go, 0, 1, 2); });
+		// Enchant: k_nDisplayCount's two tabs; display 0's bag tab is Toggles0's Toggle1 alone.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:EnchantRefinery", go => { Tabs(go, "Toggles", 2); BagTabs(go, 1); });
+		// Inherit and the ultimate refinery's inherit (both PopupInheritControl): one tab (its displays switch by buttons),
+		// k_nDisplayCount's three bag tab pairs.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:InheritRefinery", go => BagTabs(go, 0, 1, 2));
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:UltimateInheritRefinery", go => BagTabs(go, 0, 1, 2));
+		// Making: k_nDisplayCount's four tabs; displays 1 and 2 have a pair, 0 and 3 one bag tab each.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:MakingRefinery", go => { Tabs(go, "Toggles", 4); BagTabs(go, 1, 2); });
+		// Ultimate enchant: InitToggle's two tabs; its one display (k_nDisplayCount) has one bag tab.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:UltimateEnchantRefinery", go => Tabs(go, "Toggles", 2));
+		// The element choice (OpenElementPopup's Toggle0-4), which ApplyElementPopup turns all off.
+		EngineHost.RegisterAsset<GameObject>("gui_refinery:PopupSelectElement", go => Tabs(go, "PopupBackground/ImageBoard/Toggles", 5).allowSwitchOff = true);
+	}
+
+	static void BagTabs(GameObject page, params int[] anDisplays)
+	{
+		foreach (int i in anDisplays)
+			Tabs(page, "RightDisplay/Toggles" + i, 2).allowSwitchOff = true;
 	}
 
 

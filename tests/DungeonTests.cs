@@ -55,7 +55,10 @@ public class DungeonTests
 	static void OpenTraining(int nPage)
 	{
 		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuTraining");
-		Touch(Find("PanelPopupTraining").Find("PopupBackground/Toggles/Toggle" + nPage));
+		Transform tabs = Find("PanelPopupTraining").Find("PopupBackground/Toggles");
+		Touch(tabs.Find("Toggle" + nPage));
+		// One touch switches: the first tab, on as the popup opens, is off now.
+		Assert.Equal(nPage == 0, tabs.Find("Toggle0").GetComponent<Toggle>().isOn);
 	}
 
 	// What the code puts up (a popup the reply opens, say), once it shows.

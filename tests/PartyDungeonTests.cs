@@ -44,6 +44,7 @@ public class PartyDungeonTests
 		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 		Transform popup = Object.FindObjectOfType<PopupDungeonControl>().transform;
 		popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+		Assert.False(popup.Find("PopupBackground/Toggles/Toggle0").GetComponent<Toggle>().isOn);
 		Transform page = popup.Find("PopupBackground/Display2");
 		page.Find("Dungeon/Scroll View/List/" + sDungeon).GetComponent<Toggle>().isOn = true;
 		Assert.True(m_town.RunUntil(() => GameObject.Find("Party" + lnListedParty) != null, 200));

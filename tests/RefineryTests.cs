@@ -88,6 +88,7 @@ public class RefineryTests
 			{
 				Transform page = UnityEngine.Object.FindObjectOfType<PopupReinforceControl>().transform;
 				page.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+				Assert.False(page.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn);
 				Transform row = page.Find("RightDisplay/Equipped/Mask/Board").GetChild(0);
 				Assert.Equal(sword.ItemName, row.Find("Tab/TextName").GetComponent<Text>().text);
 				row.Find("Tab").GetComponent<Button>().onClick.Invoke();
@@ -165,6 +166,7 @@ public class RefineryTests
 				page.SendUltimateGearNormalEnchantEvent += (sTarget, sMaterial, nItemId, bUseOwn) => asSent = new[] { sTarget, sMaterial };
 				// The bag's list by its toggle, the blade by its row's tab; without a material the apply only says so.
 				page.transform.Find("RightDisplay/Toggles0/Toggle1").GetComponent<Toggle>().isOn = true;
+				Assert.False(page.transform.Find("RightDisplay/Toggles0/Toggle0").GetComponent<Toggle>().isOn);
 				page.transform.Find("RightDisplay/Inventory/Mask/Board").GetChild(0).Find("Tab").GetComponent<Button>().onClick.Invoke();
 				enchant.Find("ButtonApply").GetComponent<Button>().onClick.Invoke();
 				m_town.RunUntil(() => false, 5);
@@ -351,6 +353,7 @@ public class RefineryTests
 		Transform rows = page.transform.Find("RightDisplay/Inventory/Mask/Board");
 		Func<bool[]> shown = () => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Range(0, abSources.Length), i => rows.GetChild(i).gameObject.activeSelf));
 		page.transform.Find("RightDisplay/Toggles0/Toggle1").GetComponent<Toggle>().isOn = true;
+		Assert.False(page.transform.Find("RightDisplay/Toggles0/Toggle0").GetComponent<Toggle>().isOn);
 		Assert.Equal(abSources, shown());
 		rows.GetChild(nSource).Find("Tab").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(abGoals, shown());

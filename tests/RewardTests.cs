@@ -162,6 +162,8 @@ public class RewardTests
 			// The page toggles above the list are wired by InitDisplay0 to OnValueChangedTopMenu.
 			Toggle page = popup.transform.Find("PopupBackground/Displays/Display0/ToggleTop/Toggle" + i).GetComponent<Toggle>();
 			page.isOn = true;
+			if (i > 0)
+				Assert.False(page.transform.parent.Find("Toggle" + (i - 1)).GetComponent<Toggle>().isOn);
 			int nSent = m_town.Servers.Game.Received.Count;
 			popup.transform.Find("PopupBackground/Displays/Display0/ImageBottom" + i + "/ImageItems/Scroll View/Viewport/Content/List0/ButtonGetItem").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => m_town.Servers.Game.Received.Skip(nSent).Contains(commands[i]), 100), commands[i]);

@@ -169,6 +169,7 @@ public class ShopTests
 
 			// The sell page: the sold listing shows its receive button, the waiting one opens with a cancel button.
 			popup.Find("PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			Assert.False(popup.Find("PopupBackground/Toggles/Toggle0").GetComponent<Toggle>().isOn);
 			Transform board = popup.Find("PopupBackground/Display1/SellBoard/Viewport/Content");
 			// The bag's hundred slots are built over twenty frames; a reply that refreshes the bag waits for them.
 			Assert.True(m_town.RunUntil(() => board.Find("6f1c3a52-8d3e-4a51-9a3b-2f0c1d2e3f40/ImageDim/ButtonReceive") != null
