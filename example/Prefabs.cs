@@ -22,6 +22,7 @@ public static class Prefabs
 		CharacterTabs();
 		Map();
 		Warehouse();
+		Honor();
 		NewServerEvent();
 		Hud();
 	}
@@ -131,12 +132,17 @@ public static class Prefabs
 
 	// The character sub-popup ("gui_popupcharacter:PanelPopupCharacterPopup"), which the code labels and wires none of:
 	// the stat reset panel's reset button (ImageInit/ButtonInit, OnInitiateStat), the suggested-stats panel's apply button
-	// (ImageRcmdStat/ButtonApply, OnChangeState), and the bag's item info: its stepper's minus button (StepperMinus with the
-	// stepper's Text), the item's use and sell buttons (OnUseHeroItem, OnSellHeroItem), the gear's put-on, take-off and
+	// (ImageRcmdStat/ButtonApply, OnChangeState), and the bag's item info: its stepper's minus and plus buttons (StepperMinus,
+	// StepperPlus with the stepper's Text), the item's use, sell and split buttons (OnUseHeroItem, OnSellHeroItem,
+	// OnSplitHeroItem: ButtonDiv, shown for a stack of two or more), the gear's put-on, take-off and
 	// disassemble buttons (ButtonWear, ButtonOff, ButtonDisasmb: OnPutOnGear, OnTakeOffGear, OnDisassembleGear), and its
 	// enchant button (ImageEquipmentInfo/Buttons/ButtonEnch, A03_BTN_037) and attribute option's button (TextOptionAttr/Button),
 	// which the code labels and shows by the gear: OnGoRefinery with the reinforce page's enchant tab (11, GameUI.OnGoRefinery's
-	// enchant of the bound weapon) and its attribute tab (12, what the refinery's own gear infos give the same button).
+	// enchant of the bound weapon) and its attribute tab (12, what the refinery's own gear infos give the same button);
+	// the slot extension's extend and cancel buttons (ImageExtendSlot/ButtonExtend, ButtonCancel: OnExtendSlots,
+	// CloseExtendSlot), the disassemble confirmation's toggle (ImageBackground/Toggle, A03_TXT_043: OnChangeValueConfirm
+	// with itself, which DisassembleGearAfterConfirm reads) and the tradition result's close button (ImageResult/ButtonClose,
+	// A03_BTN_099: CloseTraditionResult).
 	static void CharacterPopup()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_popupcharacter:PanelPopupCharacterPopup", go =>
@@ -146,13 +152,20 @@ public static class Prefabs
 			EngineHost.Wire(go.transform.Find("ImageRcmdStat/ButtonApply").GetComponent<Button>().onClick, popup, "OnChangeState", null);
 			Transform info = go.transform.Find("EquipmentInfo");
 			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus").GetComponent<Button>().onClick, popup, "StepperMinus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
+			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonPlus").GetComponent<Button>().onClick, popup, "StepperPlus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
 			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonUse").GetComponent<Button>().onClick, popup, "OnUseHeroItem", null);
 			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonSell").GetComponent<Button>().onClick, popup, "OnSellHeroItem", null);
+			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonDiv").GetComponent<Button>().onClick, popup, "OnSplitHeroItem", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonWear").GetComponent<Button>().onClick, popup, "OnPutOnGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonOff").GetComponent<Button>().onClick, popup, "OnTakeOffGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonDisasmb").GetComponent<Button>().onClick, popup, "OnDisassembleGear", null);
 			EngineHost.Wire(info.Find("ImageEquipmentInfo/Buttons/ButtonEnch").GetComponent<Button>().onClick, popup, "OnGoRefinery", 11);
 			EngineHost.Wire(info.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionAttr/Button").GetComponent<Button>().onClick, popup, "OnGoRefinery", 12);
+			EngineHost.Wire(go.transform.Find("ImageExtendSlot/ButtonExtend").GetComponent<Button>().onClick, popup, "OnExtendSlots", null);
+			EngineHost.Wire(go.transform.Find("ImageExtendSlot/ButtonCancel").GetComponent<Button>().onClick, popup, "CloseExtendSlot", null);
+			Toggle confirm = go.transform.Find("ImageDisassembleConfirm/ImageBg/ImageBackground/Toggle").GetComponent<Toggle>();
+			EngineHost.Wire(confirm.onValueChanged, popup, "OnChangeValueConfirm", confirm);
+			EngineHost.Wire(go.transform.Find("ImageResult/ButtonClose").GetComponent<Button>().onClick, popup, "CloseTraditionResult", null);
 		});
 	}
 
@@ -186,11 +199,29 @@ public static class Prefabs
 
 
 	// The warehouse ("gui_warehouse:PanelPopupWarehouse"): its gold button (Warehouse/ButtonGoldManagement,
-	// DisplayGoldManagement), which InitString labels and nothing wires.
+	// DisplayGoldManagement) and its two arrange buttons (Warehouse/ButtonArrange, OnArrangeWarehouse; Inventory/ButtonArrange,
+	// OnArrangeInventory), which InitString labels and nothing wires.
 	static void Warehouse()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
-			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, go.GetComponent<PopupWarehouseControl>(), "DisplayGoldManagement", null));
+		{
+			PopupWarehouseControl popup = go.GetComponent<PopupWarehouseControl>();
+			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, popup, "DisplayGoldManagement", null);
+			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonArrange").GetComponent<Button>().onClick, popup, "OnArrangeWarehouse", null);
+			EngineHost.Wire(go.transform.Find("PopupBackground/Inventory/ButtonArrange").GetComponent<Button>().onClick, popup, "OnArrangeInventory", null);
+		});
+	}
+
+
+	// The honor popup ("gui_honor:PanelPopupHonor"): its caution's toggle (CautionPopup/ImageBackground/Toggle, which
+	// OpenCautionPopup shows and labels A03_TXT_043) calls OnChangeValueConfirm with itself; SendFameTrophyEnchant reads it.
+	static void Honor()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_honor:PanelPopupHonor", go =>
+		{
+			Toggle toggle = go.transform.Find("CautionPopup/ImageBackground/Toggle").GetComponent<Toggle>();
+			EngineHost.Wire(toggle.onValueChanged, go.GetComponent<PopupHonorControl>(), "OnChangeValueConfirm", toggle);
+		});
 	}
 
 

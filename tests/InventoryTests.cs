@@ -28,33 +28,44 @@ public class InventoryTests
 		return slot;
 	}
 
-	// Job 51: the HUD's bag button opens the bag tab; its arrange button sends ArrangeInventory and the bag takes the
-	// server's layout: the two potion stacks become the server's one stack of seven in slot 23, and the slots show it.
+	// Job 51: the bag's stack of six, its info's stepper down to one and up to two, and the split button: the server's
+	// new slot holds the two. A tap on the first locked slot and its extend button: the bag has one more slot, the
+	// server's diamonds kept. The bag's arrange button: the bag takes the server's layout, the two stacks its one of six.
 	[Fact]
-	public void ArrangingTheBagTakesTheServersLayout()
+	public void SplittingExtendingAndArrangingTheBagTakeTheServersLayout()
 	{
-		PutInBag(2, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 3);
-		PutInBag(21, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 4);
-		Hero.InventoryList.RemoveAll(a => a.SlotNo == 23);
-		int nSent = m_town.Servers.Game.Received.Count;
-		Town.PressHud("PanelMenuBottom/Default/ButtonMenuInventory");
-		Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1");
+		InventorySlot slot = PutInBag(23, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 6);
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 24 || a.SlotNo >= Hero.InventorySlotCount);
+		int nSent = m_town.Servers.Game.Received.Count, nSlots = Hero.InventorySlotCount, nDia = Hero.Dia;
+		Hero.SetDia(10);
 		try
 		{
-			// The bag builds its three pages of slots over frames (OnArrangeInventory does nothing while pages 1 and 2 are built).
-			m_town.RunUntil(() => false, 20);
-			bag.Find("Inventory/ButtonArrange").GetComponent<Button>().onClick.Invoke();
+			PopupCharacterPopupControl info = m_town.TapBagSlot(23);
+			for (int i = 0; i < 5; i++)
+				Town.PressInfo(info, "ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus");
+			Town.PressInfo(info, "ImageItemInfo/SellDiv/TextCount/Stepper/ButtonPlus");
+			Town.PressInfo(info, "ImageItemInfo/Buttons/ButtonDiv");
+			Assert.True(m_town.Sent("DivideInventoryItem", nSent));
+			Assert.True(m_town.RunUntil(() => slot.Count == 4 && Hero.InventoryList.Exists(a => a.SlotNo == 24 && a.Count == 2 && a.SlotItemId == 1), 200));
 
+			m_town.TapBagSlot(nSlots).transform.Find("ImageExtendSlot/ButtonExtend").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("ExtendInventorySlot", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.InventorySlotCount == nSlots + 1, 200));
+			Assert.Equal(5, Hero.Dia);
+
+			Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1");
+			bag.Find("Inventory/ButtonArrange").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.Sent("ArrangeInventory", nSent));
-			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 23 && a.Count == 7 && a.SlotItemId == 1), 200));
-			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 2 || a.SlotNo == 21);
-			Assert.Equal("7", bag.Find("ImageInventory/List/Grid1/InvenItem023/TextCount").GetComponent<Text>().text);
-			Assert.False(bag.Find("ImageInventory/List/Grid0/InvenItem002/TextCount").gameObject.activeSelf);
-			Assert.False(bag.Find("ImageInventory/List/Grid1/InvenItem021/TextCount").gameObject.activeSelf);
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 23 && a.Count == 6 && a.SlotItemId == 1), 200));
+			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 24);
+			Assert.Equal("6", bag.Find("ImageInventory/List/Grid1/InvenItem023/TextCount").GetComponent<Text>().text);
+			Assert.False(bag.Find("ImageInventory/List/Grid1/InvenItem024/TextCount").gameObject.activeSelf);
 		}
 		finally
 		{
-			bag.parent.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+			GameUI.OnCloseCharacterPopup();
+			Hero.InventorySlotCount = nSlots;
+			Hero.SetDia(nDia);
 		}
 	}
 
@@ -100,24 +111,31 @@ public class InventoryTests
 		}
 	}
 
-	// Job 54: the bag's gear and its info's disassemble button (a grade-1 gear asks no confirmation): it leaves the bag
-	// and yields magic powder.
+	// Job 54: the bag's enchanted gear and its info's disassemble button ask a confirmation; its toggle (ask no more) and
+	// confirm button: the gear leaves the bag, yields magic powder, and the game keeps the toggle's choice.
 	[Fact]
 	public void DisassemblingGearYieldsMagicPowder()
 	{
-		PutInBag(28, (int)InventoryItemType.Gear, new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Identified = true }, 1);
+		PutInBag(28, (int)InventoryItemType.Gear, new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, EnchantLevel = 1, Identified = true }, 1);
 		long lMagicPowder = Hero.MagicPowder;
 		try
 		{
-			Town.PressInfo(m_town.TapBagSlot(28), "ImageEquipmentInfo/Buttons/ButtonDisasmb");
+			PopupCharacterPopupControl info = m_town.TapBagSlot(28);
+			Town.PressInfo(info, "ImageEquipmentInfo/Buttons/ButtonDisasmb");
+			Transform confirm = info.transform.Find("ImageDisassembleConfirm/ImageBg");
+			Assert.True(confirm.gameObject.activeInHierarchy, "the confirmation shows");
+			confirm.Find("ImageBackground/Toggle").GetComponent<Toggle>().isOn = true;
+			confirm.Find("ButtonConfirm").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.MagicPowder == lMagicPowder + 30, 200));
 			Assert.Contains("DisassembleGear", m_town.Servers.Game.Received);
 			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 28);
+			Assert.True(GameUI.DisassembleCheck);
 		}
 		finally
 		{
 			GameUI.OnCloseCharacterPopup();
+			GameUI.DisassembleCheck = false;
 		}
 	}
 
@@ -157,10 +175,18 @@ public class InventoryTests
 	}
 
 	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold and the store button: the
-	// server's purse and warehouse amounts are taken.
+	// server's purse and warehouse amounts are taken. Its two arrange buttons, once both lists are built: the warehouse's
+	// two stacks and the bag take the server's layouts.
 	[Fact]
-	public void DepositingGoldMovesItToTheWarehouse()
+	public void DepositingGoldAndArrangingTakeTheServersWarehouse()
 	{
+		InventorySlot[] stored = Hero.WarehouseList.ToArray();
+		Hero.WarehouseList.Clear();
+		Hero.WarehouseList.Add(new InventorySlot() { SlotNo = 3, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 2 });
+		Hero.WarehouseList.Add(new InventorySlot() { SlotNo = 7, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 3 });
+		PutInBag(2, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 6);
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 23);
+		int nSent = m_town.Servers.Game.Received.Count;
 		Town.PressHud("PanelMenuRightBottom1/Grid/ButtonMenuWarehouse");
 		try
 		{
@@ -176,10 +202,25 @@ public class InventoryTests
 			Assert.True(m_town.RunUntil(() => Hero.WarehouseOwnGold == 200, 200));
 			Assert.Contains("WarehouseDepositGold", m_town.Servers.Game.Received);
 			Assert.Equal(800, Hero.OwnGold);
+
+			// The arrange buttons do nothing while the lists' pages are built (a row a frame, each page's last row wired a
+			// frame after it appears).
+			Transform bg = warehouse.Find("PopupBackground");
+			Assert.True(m_town.RunUntil(() => bg.Find("ImageWarehouse/List/Grid1/WarehouseItem047") != null && bg.Find("ImageInventory/List/Grid2/InvenItem059") != null, 100));
+			m_town.RunUntil(() => false, 1);
+			bg.Find("Warehouse/ButtonArrange").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("ArrangeWarehouse", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.WarehouseList.Count == 1 && Hero.WarehouseList[0].SlotNo == 0 && Hero.WarehouseList[0].Count == 5, 200));
+			bg.Find("Inventory/ButtonArrange").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("ArrangeInventory", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 23 && a.Count == 6), 200));
+			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 2);
 		}
 		finally
 		{
 			GameUI.CloseWarehousePopup();
+			Hero.WarehouseList.Clear();
+			Hero.WarehouseList.AddRange(stored);
 		}
 	}
 

@@ -123,19 +123,30 @@ public class SettingsTests
 	}
 
 	// The HUD's warning buttons (the tap selects the button, whose last digit OpenWarningPopup reads) lead to their
-	// screens: 1 the character popup, 2 the potion market, 3 the bag, 5 the rewards.
+	// screens: 1 the character popup, 2 the potion market, 3 the bag, 5 the rewards, 6 (a hero at the advancement level)
+	// the advance quests.
 	[Fact]
 	public void TheWarningButtonsOpenTheirScreens()
 	{
-		string[] popups = { null, "PanelPopupCharacter", "PanelPopupVarietyShop", "PanelPopupCharacter", null, "PanelPopupReward" };
-		foreach (int i in new[] { 1, 2, 3, 5 })
+		string[] popups = { null, "PanelPopupCharacter", "PanelPopupVarietyShop", "PanelPopupCharacter", null, "PanelPopupReward", "PanelPopupAdvanceQuest" };
+		Character hero = Config.instance.SelectedPlayCharacter;
+		int nLevel = hero.Level;
+		hero.Level = Config.instance.GameConfig.HeroAdvanceActivationLevel;
+		try
 		{
-			string sButton = "PanelWarning/Warnings/ButtonWarning" + i;
-			UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(GameObject.Find("Canvas").transform.Find(sButton).gameObject);
-			Town.PressHud(sButton);
-			Assert.True(m_town.RunUntil(() => GameObject.Find(popups[i]) != null, 100), popups[i]);
-			GameObject.Find(popups[i]).transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
-			Assert.True(m_town.RunUntil(() => GameObject.Find(popups[i]) == null, 10));
+			foreach (int i in new[] { 1, 2, 3, 5, 6 })
+			{
+				string sButton = "PanelWarning/Warnings/ButtonWarning" + i;
+				UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(GameObject.Find("Canvas").transform.Find(sButton).gameObject);
+				Town.PressHud(sButton);
+				Assert.True(m_town.RunUntil(() => GameObject.Find(popups[i]) != null, 100), popups[i]);
+				GameObject.Find(popups[i]).transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+				Assert.True(m_town.RunUntil(() => GameObject.Find(popups[i]) == null, 10));
+			}
+		}
+		finally
+		{
+			hero.Level = nLevel;
 		}
 	}
 }

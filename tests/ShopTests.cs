@@ -269,7 +269,8 @@ public class ShopTests
 		long lnPowder = Hero.MagicPowder;
 		Hero.SetDia(10);
 		Hero.MagicPowder = 30;
-		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuExchange");
+		// The bottom-right menu's exchange button (the top-right one calls the same OpenExchangePopup).
+		Town.PressHud("PanelMenuRightBottom1/Grid/ButtonMenuExchange");
 		Transform bg = GameObject.Find("PanelPopupDailyExchangeShop").transform.Find("PopupBackground");
 		Transform menu = bg.Find("Displays/Display0/ImageBackground/ImageExchangeMenu");
 		try
