@@ -224,13 +224,15 @@ public static class Prefabs
 
 	// The warehouse ("gui_warehouse:PanelPopupWarehouse"): its gold button (Warehouse/ButtonGoldManagement,
 	// DisplayGoldManagement) and its two arrange buttons (Warehouse/ButtonArrange, OnArrangeWarehouse; Inventory/ButtonArrange,
-	// OnArrangeInventory), which InitString labels and nothing wires.
+	// OnArrangeInventory), which InitString labels and nothing wires, and its two bags' page dots.
 	static void Warehouse()
 	{
-		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go => { Tabs(go, "PopupBackground/Inventory/Pages", 5); Tabs(go, "PopupBackground/Warehouse/Pages", 5); });	// the two bags' page dots: five pages each (m_arrInventoryPage, m_arrWarehousePage)
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
 		{
 			PopupWarehouseControl popup = go.GetComponent<PopupWarehouseControl>();
+			// The two bags' page dots: five pages each (m_arrInventoryPage, m_arrWarehousePage).
+			Tabs(go, "PopupBackground/Inventory/Pages", 5);
+			Tabs(go, "PopupBackground/Warehouse/Pages", 5);
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, popup, "DisplayGoldManagement", null);
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonArrange").GetComponent<Button>().onClick, popup, "OnArrangeWarehouse", null);
 			EngineHost.Wire(go.transform.Find("PopupBackground/Inventory/ButtonArrange").GetComponent<Button>().onClick, popup, "OnArrangeInventory", null);
