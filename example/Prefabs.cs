@@ -70,6 +70,10 @@ public static class Prefabs
 		// The apply popup (Display3): a dot a page of four applications (SetPartyApplicationList walks them by index), as many
 		// pages as the game config's received applications fill; a page change turns on "Toggle<page>" alone.
 		EngineHost.RegisterAsset<GameObject>("gui_party:Display3", go => Tabs(go, "ImageBg/Pages", (Config.instance.GameConfig.PartyRequestReceiveMaxCount + 3) / 4));
+		// The nearby parties (Display1) and nearby users (Display2): a dot a page of five cards, as many pages as the game
+		// config's nearby parties and users fill (SetPartyInstanceList, SetSurroundingUserList).
+		EngineHost.RegisterAsset<GameObject>("gui_party:Display1", go => Tabs(go, "ImageBg/Pages", (Config.instance.GameConfig.SurroundingPartyMaxCount + 4) / 5));
+		EngineHost.RegisterAsset<GameObject>("gui_party:Display2", go => Tabs(go, "ImageBg/Pages", (Config.instance.GameConfig.SurroundingUserMaxCount + 4) / 5));
 	}
 
 
@@ -289,6 +293,13 @@ public static class Prefabs
 		EngineHost.RegisterAsset<GameObject>("gui_training:PanelPopupTraining", go => Tabs(go, "PopupBackground/Toggles", 8));
 		// Dungeon popup: InitButton's Toggle0-3.
 		EngineHost.RegisterAsset<GameObject>("gui_popupdungeon:PanelPopupDungeon", go => Tabs(go, "PopupBackground/Toggles", 4));
+		// The dungeon popup's story popup: its difficulties Toggle1-3 (InitString_PopupStory), which the code turns all off
+		// before it turns one on.
+		EngineHost.RegisterAsset<GameObject>("gui_popupdungeon:PopupStory", go => Tabs(go, "Display0/Toggles", new[] { "Toggle1", "Toggle2", "Toggle3" }).allowSwitchOff = true);
+		// Config: its menu Menu0-3 (InitButton's four).
+		EngineHost.RegisterAsset<GameObject>("gui_system:PanelPopupConfig", go => Tabs(go, "PopupBackground/MenuList", 4, "Menu"));
+		// The achievement's trophies (Display4, InitTrophButton's TrophyImage1-6).
+		EngineHost.RegisterAsset<GameObject>("gui_achievement:Display4", go => Tabs(go, "Toggle", Enumerable.Range(1, 6).Select(i => "TrophyImage" + i).ToArray()));
 		// The displays that popups make from their own prefabs: the character's stats (Display0, InitStringDisplay's
 		// Toggle0-2), the config's graphic quality (Display1, Toggle0-3: quality levels 0-3), the rewards' top tabs
 		// (Display0, InitDisplay0's Toggle0-3).
@@ -320,6 +331,8 @@ public static class Prefabs
 	static void Shops()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_exchangeshop:PanelPopupExchangeShop", go => Tabs(go, "PopupBackground/Toggles", 3));
+		// The daily exchange's magic powder display: its top tabs (OnCreateDisplay's loop of four).
+		EngineHost.RegisterAsset<GameObject>("gui_shop:DailyExchange_Display1", go => Tabs(go, "ImageTopToggles", 4));
 	}
 
 

@@ -33,6 +33,7 @@ public class SettingsTests
 	public void DenyAndPushOptionsChangedInTheSettingsAreSavedOnTheServerAndTheHero()
 	{
 		Transform deny = OpenConfig(2);
+		Assert.False(deny.parent.Find("MenuList/Menu0").GetComponent<Toggle>().isOn);
 		deny.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 		Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.WhisperRefused, 100));
 		Assert.Contains("GamePreferencesSetting", m_town.Servers.Game.Received);
