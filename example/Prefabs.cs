@@ -246,10 +246,13 @@ public static class Prefabs
 
 	// The honor popup ("gui_honor:PanelPopupHonor"): its caution's toggle (CautionPopup/ImageBackground/Toggle, which
 	// OpenCautionPopup shows and labels A03_TXT_043) calls OnChangeValueConfirm with itself; SendFameTrophyEnchant reads it.
+	// Its trophies (Section4/Toggle, TrophyImg1-6 that OpenHonorTrophyDisplay wires) are one group: the enchant takes the
+	// one that is on.
 	static void Honor()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_honor:PanelPopupHonor", go =>
 		{
+			Tabs(go, "PopupBackground/Section4/Toggle", Enumerable.Range(1, 6).Select(i => "TrophyImg" + i).ToArray());
 			Toggle toggle = go.transform.Find("CautionPopup/ImageBackground/Toggle").GetComponent<Toggle>();
 			EngineHost.Wire(toggle.onValueChanged, go.GetComponent<PopupHonorControl>(), "OnChangeValueConfirm", toggle);
 		});
