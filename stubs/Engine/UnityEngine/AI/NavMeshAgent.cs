@@ -23,7 +23,8 @@ namespace UnityEngine.AI
 		public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
 		public Vector3 destination { get { return m_hasPath ? m_destination : transform.position; } set { SetDestination(value); } }
 		public Vector3 pathEndPosition { get { return destination; } }
-		public float remainingDistance { get { return m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; } }
+		// Stopped at its stopping distance (to the 1e-4 that Step allows), the agent reports a distance within it, as Unity's.
+		public float remainingDistance { get { float d = m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; return d - stoppingDistance <= 1e-4f ? Mathf.Min(d, stoppingDistance) : d; } }
 
 		public bool SetDestination(Vector3 target)
 		{
