@@ -18,6 +18,7 @@ public static class Prefabs
 		Refinery();
 		Pets();
 		QuestReward();
+		Talk();
 		CharacterPopup();
 		CharacterTabs();
 		Map();
@@ -126,6 +127,18 @@ public static class Prefabs
 	{
 		EngineHost.RegisterAsset<GameObject>("popup:PanelPopupQuestReward", go =>
 			EngineHost.Wire(go.transform.Find("PopupBackground/ButtonGetReward").GetComponent<Button>().onClick, go.GetComponent<PopupQuestRewardControl>(), "OnGetQuestReward", null));
+	}
+
+
+	// The talk popups ("popup:PanelPopupNpcTalk", the story's, and "popup:PanelPopupDungeonTalk", a dungeon's): their Next
+	// button (PopupBackground/ButtonNext), which GameUI.OpenNpcTalkPopup and OpenDungeonTalkPopup give only the button sound,
+	// shows the next line (OnNextScript), the last one closing the talk.
+	static void Talk()
+	{
+		EngineHost.RegisterAsset<GameObject>("popup:PanelPopupNpcTalk", go =>
+			EngineHost.Wire(go.transform.Find("PopupBackground/ButtonNext").GetComponent<Button>().onClick, go.GetComponent<PopupNpcTalkControl>(), "OnNextScript", null));
+		EngineHost.RegisterAsset<GameObject>("popup:PanelPopupDungeonTalk", go =>
+			EngineHost.Wire(go.transform.Find("PopupBackground/ButtonNext").GetComponent<Button>().onClick, go.GetComponent<PopupDungeonTalkControl>(), "OnNextScript", null));
 	}
 
 
