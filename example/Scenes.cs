@@ -69,6 +69,8 @@ public static class Scenes
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuPetRide").gameObject.SetActive(true);
 			canvas.Find("PanelCharacterInfo/ButtonPvp/Icon").gameObject.SetActive(true);
+			// The new-gear offer is closed until OpenGearPopup shows it (it offers nothing while the offer shows).
+			canvas2.Find("PanelGame/ImageEqmpt").gameObject.SetActive(false);
 			canvas2.Find("Toast Panel").gameObject.AddComponent<ToastControl>();
 			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
 			GameUI gameUI = new GameObject("GameUI").AddComponent<GameUI>();
