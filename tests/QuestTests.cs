@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -97,51 +98,126 @@ public class QuestTests
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
 	}
 
-	// Job 25: the last main quest of chapter 1, a talk quest (ready to hand in while its objective is not done): a tap on a
-	// town NPC that is not its giver opens nothing; the HUD's quest panel (the start wiring it to DoQuest1) walks the hero
-	// to its giver (of the two), whose talk opens the quest reward popup with that NPC's name; its reward button (wired to
-	// OnGetQuestReward) hands the quest in: the chapter is done and its opening is announced (job 32's chapter part),
-	// which the player closes.
-	[Fact]
-	public void TheLastMainQuestOfTheChapterIsHandedInAtItsNpc()
+	// The town's NPCs for a hand-in, in its list and scene: a guard (1) at the hero and the quest's giver (7) at the place given.
+	static Npc[] AddNpcs(Vector3 giver)
 	{
-		Character hero = Config.instance.SelectedPlayCharacter;
-		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
-		int nCompleted = chapter.CompletedCount;
-		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == hero.ContinentId);
-		Transform player = GameObject.Find("Player").transform;
-		Vector3 start = player.position, giver = start + new Vector3(20, 0, 0);
-		Npc[] npcs = { new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, start.x, start.y, start.z, 0),
+		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == Config.instance.SelectedPlayCharacter.ContinentId);
+		Vector3 hero = GameObject.Find("Player").transform.position;
+		Npc[] npcs = { new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, hero.x, hero.y, hero.z, 0),
 			new Npc(7, "", "DATA_HERO_2", "", "DATA_HERO_2_DESC", town.ContinentId, giver.x, giver.y, giver.z, 0) };
 		town.NpcList.AddRange(npcs);
 		foreach (Npc npc in npcs)
 			InGameController.Inst.CreateNpc(npc);
-		hero.MainQuest = Town.MainQuest(1, false, 7);
-		GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
-		bool bOpenedAtOther = GameObject.Find("PanelPopupQuestReward") != null;
-		Town.PressHud("PanelQuest/ImageQuest1");
-		bool bArrived = m_town.RunUntil(() => GameObject.Find("PanelPopupQuestReward") != null, 300);
-		float fLeft = Vector3.Distance(player.position, giver);
-		string sNpc = GameObject.Find("PanelPopupQuestReward").transform.Find("PopupBackground/ImageQuestResult/TextNpcScript").GetComponent<Text>().text;
-		Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
-		m_town.RunUntil(() => hero.MainQuest == null, 100);
-		foreach (Npc npc in npcs)
-			Object.Destroy(GameObject.Find("npc_" + npc.NpcId.ToString("0000")));
-		town.NpcList.RemoveRange(town.NpcList.Count - 2, 2);
-		bool bChapterAnnounced = GameObject.Find("ChapterOpenAlert") != null;
-		Press("ChapterOpenAlert", "Button");
+		return npcs;
+	}
 
-		Assert.False(bOpenedAtOther);
-		Assert.True(bArrived);
-		Assert.Equal(3f, fLeft, 3);
-		Assert.Equal("Acrobat", sNpc);
-		Assert.True(Sent("CompleteMainQuest"));
-		Assert.Null(hero.MainQuest);
-		Assert.Null(GameObject.Find("PanelPopupQuestReward"));
-		Assert.Equal(nCompleted + 1, chapter.CompletedCount);
-		Assert.Equal(1, hero.LastCompletedMainChapterId);
-		Assert.True(bChapterAnnounced);
-		Assert.Null(GameObject.Find("ChapterOpenAlert"));
+	static void RemoveNpcs(Npc[] npcs)
+	{
+		foreach (Npc npc in npcs)
+		{
+			Object.Destroy(GameObject.Find("npc_" + npc.NpcId.ToString("0000")));
+			Config.instance.ContinentList.Find(a => a.NpcList.Remove(npc));
+		}
+	}
+
+	// Job 25, then 23: a talk quest (ready to hand in while its objective is not done): a tap on a town NPC that is not its
+	// giver opens nothing; the HUD's quest panel (the start wiring it to DoQuest1) walks the hero from (2, 3) to its giver
+	// at (10, 11), whose hand-in opens by itself with that NPC's name; its reward button (wired to OnGetQuestReward) hands
+	// the quest in, and the reply's next quest of the chapter brings its talk (OpenTutorial, no tutorial for it), whose
+	// two lines (the NPC's, then the hero's) go by Next; the last Next closes the talk and gives the hero his movement back.
+	[Fact]
+	public void TheAutoQuestsHandInLeadsToTheNextQuestsTalk()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		MainQuest quest = hero.MainQuest;
+		Chapter chapter = Config.instance.ChapterList.Find(a => a.ChapterId == 1);
+		int nCompleted = chapter.CompletedCount;
+		Transform player = GameObject.Find("Player").transform;
+		Vector3 start = player.position;
+		player.position = new Vector3(2, 0, 3);
+		Npc[] npcs = AddNpcs(new Vector3(10, 0, 11));
+		hero.MainQuest = Town.MainQuest(1, false, 7);
+		try
+		{
+			GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
+			Assert.Null(GameObject.Find("PanelPopupQuestReward"));
+			Town.PressHud("PanelQuest/ImageQuest1");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupQuestReward") != null, 300));
+			Assert.Equal(3f, Vector3.Distance(player.position, new Vector3(10, 0, 11)), 3);
+			Assert.Equal("Acrobat", GameObject.Find("PanelPopupQuestReward").transform.Find("PopupBackground/ImageQuestResult/TextNpcScript").GetComponent<Text>().text);
+			Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupNpcTalk") != null, 100));
+			Assert.True(Sent("CompleteMainQuest"));
+			Assert.Equal(2, hero.MainQuestId);
+			Assert.Equal(nCompleted + 1, chapter.CompletedCount);
+			Assert.Null(GameObject.Find("PanelPopupQuestReward"));
+
+			Transform bg = GameObject.Find("PanelPopupNpcTalk").transform.Find("PopupBackground");
+			Button next = bg.Find("ButtonNext").GetComponent<Button>();
+			Assert.False(GameUI.IsMovable);
+			foreach (string[] line in new[] { new[] { "DATA_MAINQUEST_1", "Acrobat" }, new[] { "DATA_ADVANCEQUEST_1", hero.Name } })
+			{
+				Assert.True(m_town.RunUntil(() => next.interactable, 60));
+				Assert.Equal(Config.instance.Dic[line[0]], bg.Find("TextContents/Viewport/Text").GetComponent<Text>().text);
+				Assert.Equal(line[1], bg.Find("ImageTitle/Text").GetComponent<Text>().text);
+				next.OnPointerClick(null);
+			}
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupNpcTalk") == null, 10));
+			Assert.True(GameUI.IsMovable);
+		}
+		finally
+		{
+			RemoveNpcs(npcs);
+			hero.MainQuest = quest;
+			player.position = start;
+		}
+	}
+
+	// Job 33: the mount tutorial, by the same chain: the hand-in (a tap on the giver) whose reply names the quest after the
+	// flying menu's opens that menu's notice, then the tutorial (OpenTutorial); it opens the character popup on the flight
+	// tab, the player taps on, the tutorial enchants the mount and, once the reply has been applied to the popup, closes it
+	// and ends with the next quest's talk.
+	[Fact]
+	public void TheMountTutorialFollowsTheHandInBeforeIt()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		MainQuest quest = hero.MainQuest;
+		int nMountLevel = hero.MountLevel;
+		MountTier mountTier = new MountTier(hero.MountTierId, "", "A01_TXT_083", 100, 21001, 0, 10, 20, 100, 21001, 0, 10, false);
+		for (int nLevel = 1; nLevel <= 3; nLevel++)
+			mountTier.MountTierLevelList.Add(new MountTierLevel(hero.MountTierId, nLevel, 10, 10, 10, 10, 10, 10, 100, 1, 1, 1));
+		// The hero's tier, with its enchant material, ahead of the data's.
+		Config.instance.MountTierList.Insert(0, mountTier);
+		// The flying menu opens with quest 1 here, so the reply's next quest (2) is the mount tutorial's.
+		List<MenuActivation> menus = Config.instance.MenuActivationList;
+		int nFly = menus.FindIndex(a => a.ActivationNo == MenuActivation.kFlyingActivationNo);
+		MenuActivation fly = menus[nFly];
+		menus[nFly] = new MenuActivation(fly.ActivationNo, 1, fly.IconId, fly.MenuType, "", fly.DescriptionKey, fly.DisplayType, "", fly.TitleKey);
+		Npc[] npcs = AddNpcs(Vector3.zero);
+		hero.MainQuest = Town.MainQuest(1, false, 7);
+		int nExceptions = EngineHost.Exceptions.Count;
+		try
+		{
+			GameObject.Find("npc_0007").GetComponent<NPCControl>().OpenNpcPopup();
+			Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupTutorial") != null, 600));
+			GameObject.Find("PanelPopupTutorial/ButtonNext").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("EnchantMount", 0));
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupCharacter") == null && GameObject.Find("PanelPopupTutorial") == null, 100));
+			Assert.Equal(2, hero.MountLevel);
+			Assert.DoesNotContain(EngineHost.Exceptions.GetRange(nExceptions, EngineHost.Exceptions.Count - nExceptions), e => e.StackTrace.Contains("UpdateEnchantMount"));
+			Assert.NotNull(GameObject.Find("PanelPopupNpcTalk"));
+		}
+		finally
+		{
+			GameUI.ClearPopup();
+			RemoveNpcs(npcs);
+			menus[nFly] = fly;
+			hero.MainQuest = quest;
+			hero.MountLevel = nMountLevel;
+			Config.instance.MountTierList.Remove(mountTier);
+			GameUI.UpdateMenuActivationByQuest(false);
+		}
 	}
 
 	// Job 26: the last daily round, its monsters beaten, is completed on the quest popup's daily page; the hero takes the reward.
