@@ -233,7 +233,8 @@ public class InventoryTests
 	{
 		new DungeonTests(m_town).AbyssTower(() =>
 		{
-			int nOwnGold = Hero.OwnGold;
+			// The buff costs 100 gold: the hero has 1000, whatever the tests before left.
+			Hero.OwnGold = 1000;
 			Transform dungeon = Object.FindObjectOfType<DungeonUI>().transform;
 			Button buff = dungeon.Find("PanelBackground/ButtonBuff").GetComponent<Button>();
 			Assert.True(buff.gameObject.activeInHierarchy, "the buff button shows");
@@ -252,7 +253,7 @@ public class InventoryTests
 
 			Assert.True(m_town.RunUntil(() => Hero.GoldBuffList.Count == 2, 200));
 			Assert.Contains("MoneyBuffUse", m_town.Servers.Game.Received);
-			Assert.Equal(nOwnGold - 100, Hero.OwnGold);
+			Assert.Equal(900, Hero.OwnGold);
 			Assert.Equal(500, Hero.GoldBuffList.Find(a => a.AttrId == 5).Value);
 			Assert.Empty(Hero.DiaBuffList);
 			Assert.False(popup.gameObject.activeInHierarchy);
