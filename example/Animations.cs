@@ -10,8 +10,8 @@ public static class Animations
 	{
 		// Each hero's controller (Resources "Animation/<character>/HeroController_Default"), carried by its prefabs: the
 		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>" (also the town's
-		// statues), which carry no PlayerControl (the code tells the player's own hero by it); the mount and collector
-		// controllers override it.
+		// statues), which carry no PlayerControl (the code tells the player's own hero by it) nor CMonsterObject (targeting
+		// tells a hero from a monster by it); the mount and collector controllers override it.
 		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
 		{
 			int nId = nCharacterId;
@@ -21,7 +21,7 @@ public static class Animations
 			EngineHost.RegisterAsset<GameObject>("Avatar/Player1" + nId, o =>
 			{
 				Carry(o, Resources.Load<RuntimeAnimatorController>(sController));
-				EngineHost.Lacks(o, typeof(PlayerControl));
+				EngineHost.Lacks(o, typeof(PlayerControl), typeof(CMonsterObject));
 			});
 			EngineHost.RegisterAsset<AnimatorOverrideController>("Animation/" + nId + "/HeroController_", o => o.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController));
 		}

@@ -156,7 +156,7 @@ public partial class GameUI : MonoBehaviour
 		m_bClicked = true;
 	}
 
-	// 마을 석상 터치: 탭한 곳에서 MapObject 레이어를 찾아 석상 팝업을 연다
+	// 마을 터치: 탭한 곳에서 MapObject 레이어의 석상이면 석상 팝업을, User 레이어의 다른 유저면 대상 정보를 연다
 	void Update()
 	{
 		if (m_bClicked && InGameController.Inst is TownController)
@@ -169,6 +169,8 @@ public partial class GameUI : MonoBehaviour
 				else if (hit.collider.name == "GuildBattlefieldStatue")
 					OpenStatuePopup(StatueType.GUILD);
 			}
+			else if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, float.MaxValue, 1 << LayerMask.NameToLayer("User")))
+				OpenTargetPlayerInfo(hit.collider.GetComponent<CPlayerObject>().AccountHeroData);
 		}
 		m_bClicked = false;
 	}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -246,11 +247,39 @@ public class SocialTests
 		}
 	}
 
-	// Job 106: a pushed trade request opens the deal popup; accepting opens the deal window, whose close button cancels the
-	// trade and closes it with the server's gold.
+	// Job 106: two heroes come into town and the player taps Pal: the target frame shows him and its menu's trade button
+	// asks him to trade (the reply shows the request, whose cancel button cancels it). A pushed trade request opens the deal popup;
+	// accepting opens the deal window, whose close button cancels the trade and closes it with the server's gold.
 	[Fact]
 	public void AnAcceptedTradeIsCancelledWithTheServersGold()
 	{
+		string sHero = "{\"$type\":\"SEBHeroEnterEventBody\",\"accountHero\":{\"accountHeroId\":{0},\"heroId\":1,\"faceId\":1,\"name\":\"{1}\",\"level\":5,"
+			+ "\"hp\":500,\"mp\":100,\"maxHP\":500,\"maxMP\":100,\"moveSpeed\":5,\"position\":{\"x\":{2},\"y\":0,\"z\":2},\"equippedGears\":[],\"abnormalStateEffects\":[]}}";
+		m_town.Servers.Game.Push("OtherHeroEnter", sHero.Replace("{0}", "7").Replace("{1}", "Pal").Replace("{2}", "3"));
+		m_town.Servers.Game.Push("OtherHeroEnter", sHero.Replace("{0}", "8").Replace("{1}", "Rook").Replace("{2}", "-3"));
+		try
+		{
+			Assert.True(m_town.RunUntil(() => InGameController.Inst.heroManager.ContainsKey(7) && InGameController.Inst.heroManager.ContainsKey(8), 100));
+			PointerEventData pointer = new PointerEventData(EventSystem.current);
+			Input.mousePosition = Camera.main.WorldToScreenPoint(InGameController.Inst.heroManager[7].transform.position);
+			Object.FindObjectOfType<PanelTouch>().OnPointerDown(pointer);
+			Object.FindObjectOfType<PanelTouch>().OnPointerUp(pointer);
+			m_town.RunUntil(() => false, 1);
+			Assert.Equal("Pal", GameObject.Find("Canvas/PanelGame/TargetPlayer/TextName").GetComponent<Text>().text);
+			// The frame's own button that opens the menu is named nowhere in the code: the menu is opened as that button would.
+			GameUI.OpenTargetPlayerMenu();
+			GameObject.Find("Canvas/PanelGame/TargetPlayer/ImageMenu/ImageBg/ButtonTrade").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal/PopupDealRequest/ButtonCancel") != null, 100));
+			GameObject.Find("PanelPopupDeal/PopupDealRequest/ButtonCancel").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal") == null, 200));
+		}
+		finally
+		{
+			m_town.Servers.Game.Push("OtherHeroExit", "{\"$type\":\"SEBHeroExitEventBody\",\"accountHeroId\":7}");
+			m_town.Servers.Game.Push("OtherHeroExit", "{\"$type\":\"SEBHeroExitEventBody\",\"accountHeroId\":8}");
+			m_town.RunUntil(() => InGameController.Inst.heroDataManager.Count == 0, 100);
+		}
+
 		m_town.Servers.Game.Push("TradeBegin", "{\"name\":\"Pal\"}");
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal/PopupDealRequested/ButtonOk") != null, 100));
 		GameObject.Find("PanelPopupDeal/PopupDealRequested/ButtonOk").GetComponent<Button>().OnPointerClick(null);
@@ -259,7 +288,7 @@ public class SocialTests
 		GameObject.Find("PanelPopupDeal/PopupDealInventory/ButtonClose").GetComponent<Button>().OnPointerClick(null);
 
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal") == null, 200));
-		Assert.Equal(new[] { "TradeAccept", "TradeCancel" }, m_town.Servers.Game.Received.Where(a => a.StartsWith("Trade")));
+		Assert.Equal(new[] { "TradeBegin", "TradeCancel", "TradeAccept", "TradeCancel" }, m_town.Servers.Game.Received.Where(a => a.StartsWith("Trade")));
 		Assert.Equal(4321, Config.instance.SelectedPlayCharacter.Gold);
 	}
 
