@@ -71,6 +71,8 @@ public static class Scenes
 			canvas.Find("PanelCharacterInfo/ButtonPvp/Icon").gameObject.SetActive(true);
 			// The new-gear offer is closed until OpenGearPopup shows it (it offers nothing while the offer shows).
 			canvas2.Find("PanelGame/ImageEqmpt").gameObject.SetActive(false);
+			// So is the target player's frame until a tap on a hero opens it (OpenTargetPlayerInfo).
+			canvas.Find("PanelGame/TargetPlayer").gameObject.SetActive(false);
 			canvas2.Find("Toast Panel").gameObject.AddComponent<ToastControl>();
 			canvas2.Find("Loading").gameObject.AddComponent<LoadingControl>();
 			GameUI gameUI = new GameObject("GameUI").AddComponent<GameUI>();

@@ -265,6 +265,7 @@ public class SocialTests
 			Object.FindObjectOfType<PanelTouch>().OnPointerDown(pointer);
 			Object.FindObjectOfType<PanelTouch>().OnPointerUp(pointer);
 			m_town.RunUntil(() => false, 1);
+			Assert.True(GameObject.Find("Canvas/PanelGame/TargetPlayer").activeSelf, "the target frame shows");
 			Assert.Equal("Pal", GameObject.Find("Canvas/PanelGame/TargetPlayer/TextName").GetComponent<Text>().text);
 			// The frame's own button that opens the menu is named nowhere in the code: the menu is opened as that button would.
 			GameUI.OpenTargetPlayerMenu();
