@@ -241,7 +241,9 @@ public static class Prefabs
 
 	// The warehouse ("gui_warehouse:PanelPopupWarehouse"): its gold button (Warehouse/ButtonGoldManagement,
 	// DisplayGoldManagement) and its two arrange buttons (Warehouse/ButtonArrange, OnArrangeWarehouse; Inventory/ButtonArrange,
-	// OnArrangeInventory), which InitString labels and nothing wires, and its two bags' page dots.
+	// OnArrangeInventory), which InitString labels and nothing wires, and its two bags' page dots. The auto-insert button's two
+	// faces (Warehouse/ButtonAutoInsert/InsertOn, InsertOff), labelled alike and one shown at a time (AutoInsertOn/Off): the
+	// shown face switches to the other.
 	static void Warehouse()
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PanelPopupWarehouse", go =>
@@ -253,6 +255,8 @@ public static class Prefabs
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick, popup, "DisplayGoldManagement", null);
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonArrange").GetComponent<Button>().onClick, popup, "OnArrangeWarehouse", null);
 			EngineHost.Wire(go.transform.Find("PopupBackground/Inventory/ButtonArrange").GetComponent<Button>().onClick, popup, "OnArrangeInventory", null);
+			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonAutoInsert/InsertOn").GetComponent<Button>().onClick, popup, "AutoInsertOff", null);
+			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonAutoInsert/InsertOff").GetComponent<Button>().onClick, popup, "AutoInsertOn", null);
 		});
 	}
 

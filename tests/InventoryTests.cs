@@ -175,8 +175,8 @@ public class InventoryTests
 	}
 
 	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold and the store button: the
-	// server's purse and warehouse amounts are taken. Its two arrange buttons, once both lists are built: the warehouse's
-	// two stacks and the bag take the server's layouts.
+	// server's purse and warehouse amounts are taken; 150 by the get-back button likewise. Its two arrange buttons, once
+	// both lists are built: the warehouse's two stacks and the bag take the server's layouts.
 	[Fact]
 	public void DepositingGoldAndArrangingTakeTheServersWarehouse()
 	{
@@ -191,17 +191,26 @@ public class InventoryTests
 		try
 		{
 			Transform warehouse = GameObject.Find("PanelPopupWarehouse").transform;
-			warehouse.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick.Invoke();
+			Action<string[]> dial = keys =>
+			{
+				warehouse.Find("PopupBackground/Warehouse/ButtonGoldManagement").GetComponent<Button>().onClick.Invoke();
+				warehouse.Find("PopupGoldManagement/PopupBackground/GoldQuantity/ButtonInputGoldQuantity").GetComponent<Button>().onClick.Invoke();
+				foreach (string sKey in keys)
+					warehouse.Find("PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey).GetComponent<Button>().onClick.Invoke();
+			};
+			dial(new[] { "2", "0", "0", "Ok" });
 			Transform gold = warehouse.Find("PopupGoldManagement/PopupBackground");
-			gold.Find("GoldQuantity/ButtonInputGoldQuantity").GetComponent<Button>().onClick.Invoke();
-			foreach (string sKey in new[] { "2", "0", "0", "Ok" })
-				warehouse.Find("PopupGoldInput/PopupBackground/ImageDialNumberPlate/DialNumberList/Button" + sKey).GetComponent<Button>().onClick.Invoke();
 			gold.Find("ImageGoldManagement/Toggles/ToggleBelongGold").GetComponent<Toggle>().isOn = true;
 			gold.Find("ButtonStorage").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.WarehouseOwnGold == 200, 200));
 			Assert.Contains("WarehouseDepositGold", m_town.Servers.Game.Received);
 			Assert.Equal(800, Hero.OwnGold);
+			dial(new[] { "1", "5", "0", "Ok" });
+			gold.Find("ButtonGetBack").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("WarehouseWithdrawGold", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.WarehouseOwnGold == 50, 200));
+			Assert.Equal(950, Hero.OwnGold);
 
 			// The arrange buttons do nothing while the lists' pages are built (a row a frame, each page's last row wired a
 			// frame after it appears).
@@ -221,6 +230,65 @@ public class InventoryTests
 			GameUI.CloseWarehousePopup();
 			Hero.WarehouseList.Clear();
 			Hero.WarehouseList.AddRange(stored);
+		}
+	}
+
+	// Job 57's slots, the auto-insert on: a bag stack's tap puts it all in, the server's two warehouse stacks taken. The
+	// auto-insert off: a warehouse stack's tap opens its info, the stepper up to three and the take-out button: the
+	// stack keeps one, the server's two bag stacks taken. The first locked slot's tap and the extend button: one more
+	// slot, the server's diamonds kept.
+	[Fact]
+	public void TappingTheWarehousesSlotsMovesItemsAndExtendsIt()
+	{
+		InventorySlot[] stored = Hero.WarehouseList.ToArray();
+		Hero.WarehouseList.Clear();
+		Hero.WarehouseList.Add(new InventorySlot() { SlotNo = 0, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 1, Owned = true }, Count = 97 });
+		PutInBag(1, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 98);
+		PutInBag(2, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 6);
+		int nSent = m_town.Servers.Game.Received.Count, nSlots = Hero.WarehouseSlotCount, nDia = Hero.Dia;
+		Hero.SetDia(10);
+		Town.PressHud("PanelMenuRightBottom1/Grid/ButtonMenuWarehouse");
+		Transform warehouse = GameObject.Find("PanelPopupWarehouse").transform, bg = warehouse.Find("PopupBackground");
+		try
+		{
+			Assert.True(m_town.RunUntil(() => bg.Find("ImageWarehouse/List/Grid1/WarehouseItem047") != null && bg.Find("ImageInventory/List/Grid2/InvenItem059") != null, 100));
+			m_town.RunUntil(() => false, 1);
+			Assert.True(bg.Find("Warehouse/ButtonAutoInsert/InsertOn").gameObject.activeSelf);
+			bg.Find("ImageInventory/List/Grid0/InvenItem002").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.Sent("WarehouseDepositItem", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.WarehouseList.Exists(a => a.SlotNo == 1 && a.Count == 4), 200));
+			Assert.Equal(99, Hero.WarehouseList.Find(a => a.SlotNo == 0).Count);
+			Assert.DoesNotContain(Hero.InventoryList, a => a.SlotNo == 2);
+
+			bg.Find("Warehouse/ButtonAutoInsert/InsertOn").GetComponent<Button>().onClick.Invoke();
+			bg.Find("ImageWarehouse/List/Grid0/WarehouseItem001").GetComponent<Button>().OnPointerClick(null);
+			Transform info = warehouse.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo");
+			RepeatButton plus = info.Find("SellDiv/TextCount/Stepper/ButtonPlus").GetComponent<RepeatButton>();
+			for (int i = 0; i < 2; i++)
+			{
+				plus.OnPointerDown(null);
+				plus.OnPointerUp(null);
+			}
+			info.Find("Buttons/ButtonOut").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("WarehouseWithdrawItem", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 2 && a.Count == 2), 200));
+			Assert.Equal(1, Hero.WarehouseList.Find(a => a.SlotNo == 1).Count);
+			Assert.Equal(99, Hero.GetInventorySlot(1).Count);
+
+			bg.Find("ImageWarehouse/List/Grid" + nSlots / 24 + "/WarehouseItem" + nSlots.ToString("000")).GetComponent<Button>().OnPointerClick(null);
+			warehouse.Find("PopupExtendSlot/PopupBackground/ButtonExtend").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("ExtendWarehouseSlot", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.WarehouseSlotCount == nSlots + 1, 200));
+			Assert.Equal(5, Hero.Dia);
+		}
+		finally
+		{
+			bg.Find("Warehouse/ButtonAutoInsert/InsertOff").GetComponent<Button>().onClick.Invoke();
+			GameUI.CloseWarehousePopup();
+			Hero.WarehouseList.Clear();
+			Hero.WarehouseList.AddRange(stored);
+			Hero.WarehouseSlotCount = nSlots;
+			Hero.SetDia(nDia);
 		}
 	}
 
