@@ -54,6 +54,9 @@ public class InventoryTests
 			Assert.Equal(5, Hero.Dia);
 
 			Transform bag = GameObject.Find("PanelPopupCharacter").transform.Find("PopupBackground/Display1");
+			// The arrange button does nothing until the bag's first three pages are built (the last slot of page 2 done).
+			Assert.True(m_town.RunUntil(() => bag.Find("ImageInventory/List/Grid2/InvenItem059") != null, 100));
+			m_town.RunUntil(() => false, 1);
 			bag.Find("Inventory/ButtonArrange").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.Sent("ArrangeInventory", nSent));
 			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 23 && a.Count == 6 && a.SlotItemId == 1), 200));
