@@ -56,21 +56,54 @@ public class SocialTests
 		}
 	}
 
-	// Job 107: opening the mailbox asks for the mail list and the mailbox holds the server's mail.
+	// Job 107: opening the mailbox lists the server's two mails; tapping the gift reads it (MailInfo) with its item, the take
+	// button claims it (MailReceive) and its gold and item land with the hero; the popup that follows deletes it (MailDelete):
+	// the reader empties, the mailbox asks for its list again and tells of the deletion.
 	[Fact]
-	public void TheMailboxShowsTheServersMail()
+	public void AMailIsReadTakenAndDeleted()
 	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		int nGold = hero.OwnGold;
+		hero.OwnGold = 1000;
 		Town.PressHud("PanelMenuRight/ImageSubMenu/ButtonMenuPost");
+		Transform post = GameObject.Find("PanelPopupPost").transform;
 		try
 		{
-			PopupPostControl popup = Field<PopupPostControl>(GameUI, "m_popPostCtrl");
-			Assert.True(m_town.RunUntil(() => Field<List<PostMail>>(popup, "m_lMailList") != null
-				&& Field<List<PostMail>>(popup, "m_lMailList").Exists(a => a.sMailId == "3f2504e0-4f89-11d3-9a0c-0305e82c3301" && a.sTitle == "Hello"), 200));
-			Assert.Contains("MailList", m_town.Servers.Game.Received);
+			List<PostMail> mails = null;
+			Transform list = post.Find("PopupBackground/Display0/ImageView/List");
+			Assert.True(m_town.RunUntil(() => (mails = Field<List<PostMail>>(post.GetComponent<PopupPostControl>(), "m_lMailList")).Count == 2
+				&& list.childCount == 2, 200));
+			Assert.Equal(new[] { "Hello", "Gift" }, mails.Select(a => a.sTitle));
+
+			int nFrom = m_town.Servers.Game.Received.Count;
+			list.Find("Mail1/ImagePost").GetComponent<Toggle>().isOn = true;
+			Assert.True(m_town.Sent("MailInfo", nFrom));
+			Text sender = post.Find("PopupBackground/Display1/TextSender/Text1").GetComponent<Text>();
+			Assert.True(m_town.RunUntil(() => sender.text == "Santa", 100));
+			Assert.True(mails[1].bOpened);
+			Assert.Equal(14001, ((HeroItem)mails[1].lMailAttachments.Single().AttachItem).ItemId);
+
+			post.Find("PopupBackground/Button").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("MailReceive", nFrom));
+			Assert.True(m_town.RunUntil(() => mails[1].bReceived, 100));
+			Assert.Equal(1100, hero.OwnGold);
+			Assert.Equal(14001, hero.InventoryList.Find(a => a.SlotNo == 22).SlotItemId);
+
+			Transform ask = post.Find("Popup/PopupMessage");
+			Assert.True(ask.gameObject.activeSelf);
+			ask.Find("PopupBackground/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.Sent("MailDelete", nFrom));
+			Assert.True(m_town.Sent("MailList", m_town.Servers.Game.Received.LastIndexOf("MailDelete")));
+			Assert.True(m_town.RunUntil(() => string.IsNullOrEmpty(sender.text), 100));
+			// The deleted toast, queued after the take's toasts, shows: none of them is left for the next test's toasts to wait behind.
+			string sDeleted = Config.instance.Dic["A11_TXT_013"];
+			Assert.True(m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sDeleted), 200));
 		}
 		finally
 		{
-			GameUI.ClosePostPopup();
+			post.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			hero.OwnGold = nGold;
+			hero.InventoryList.RemoveAll(a => a.SlotNo == 22);
 		}
 	}
 
