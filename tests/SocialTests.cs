@@ -66,6 +66,9 @@ public class SocialTests
 		Character hero = Config.instance.SelectedPlayCharacter;
 		int nGold = hero.OwnGold;
 		hero.OwnGold = 1000;
+		// The town entry's own list request is answered (a frame after it is sent) before the mailbox asks again.
+		Assert.True(m_town.Sent("MailList", 0));
+		m_town.RunUntil(() => false, 2);
 		Town.PressHud("PanelMenuRight/ImageSubMenu/ButtonMenuPost");
 		Transform post = GameObject.Find("PanelPopupPost").transform;
 		try
