@@ -118,15 +118,30 @@ public class RewardTests
 	public void ALuckyBagRewardIsClaimedAndCounted()
 	{
 		Transform bg = OpenSpecialEvents();
-		bg.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
-		Transform rows = bg.Find("NewYear_Display/Background/Frame/Scroll View/Viewport/Content");
-		Assert.False(rows.Find("Item1/Description/Item/Buttons/Button_Receive").GetComponent<Button>().interactable);
-		Button claim = rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>();
-		Assert.True(claim.interactable);
-		claim.onClick.Invoke();
-		Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList[0].RewardCount == 1, 100));
-		Assert.Contains("LuckyBagEventRewardReceive", m_town.Servers.Game.Received);
-		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		// A lucky bag (the event's item, which the popup's opening asked for) in the bag, whatever the tests before left.
+		Character hero = Config.instance.SelectedPlayCharacter;
+		InventorySlot luckyBag = new InventorySlot() { SlotNo = 29, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = Config.instance.LuckyBagEvent.LuckyBagItemId, Owned = true }, Count = 1 };
+		InventorySlot slot29 = hero.InventoryList.Find(a => a.SlotNo == 29);
+		hero.InventoryList.Remove(slot29);
+		hero.InventoryList.Add(luckyBag);
+		try
+		{
+			bg.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
+			Transform rows = bg.Find("NewYear_Display/Background/Frame/Scroll View/Viewport/Content");
+			Assert.False(rows.Find("Item1/Description/Item/Buttons/Button_Receive").GetComponent<Button>().interactable);
+			Button claim = rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>();
+			Assert.True(claim.interactable);
+			claim.onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Config.instance.LuckyBagEvent.LuckyBagEventRewardEntryList[0].RewardCount == 1, 100));
+			Assert.Contains("LuckyBagEventRewardReceive", m_town.Servers.Game.Received);
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+		finally
+		{
+			hero.InventoryList.Remove(luckyBag);
+			if (slot29 != null)
+				hero.InventoryList.Add(slot29);
+		}
 	}
 
 	// The display that the events popup shows (the three level-up package tabs' displays share one name).
