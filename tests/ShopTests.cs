@@ -163,6 +163,13 @@ public class ShopTests
 			// Buying: a searched listing's row, then the item popup's purchase button.
 			Transform rows = popup.Find("PopupBackground/Display0/ScrollView/Viewport/Content");
 			Assert.True(m_town.RunUntil(() => rows.childCount == 2, 100));
+			// A gear listing's row asks for the gear's detail, shown in the gear popup, closed by its own button.
+			string sGear = Config.instance.GearList.Find(a => a.GearId == 101).Name + " +3";
+			Transform gearInfo = null;
+			rows.Find("7b1d2e3f-4a5b-4c6d-8e7f-9a0b1c2d3e4f").GetComponent<Button>().OnPointerClick(null);
+			Assert.True(m_town.RunUntil(() => (gearInfo = popup.Find("PopupInfo/ImageEquipmentInfo")) != null && gearInfo.gameObject.activeInHierarchy, 100));
+			Assert.Contains(sGear, gearInfo.Find("ItemName").GetComponent<Text>().text);
+			gearInfo.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 			rows.Find("3a9e6c1d-4b2f-4e8a-9c7d-5f6e7a8b9c0d").GetComponent<Button>().OnPointerClick(null);
 			popup.Find("PopupInfo/ImageItemInfo/ButtonSection/ButtonPurchase").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => Hero.InventoryList.Exists(a => a.SlotNo == 26 && a.SlotItemId == 21001), 100));
@@ -194,7 +201,17 @@ public class ShopTests
 			popup.Find("PopupCalculator/PopupBackground/NumberList/ButtonOk").GetComponent<Button>().onClick.Invoke();
 			popup.Find("PopupProduct/PopupBackground/ButtonSection/ButtonRegister").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => !Hero.InventoryList.Exists(a => a.SlotNo == 25), 300));
-			string[] sent = { "BuyMarketProduct", "ReceivedMarketProduct", "CancelMarketProduct", "AddMarketProduct" };
+
+			// The log tab turns the sell tab off and lists the server's trade logs, a row a log named by its product. It asks
+			// twice (its first build and its tab's case); the second reply's two logs show once both replies are in.
+			popup.Find("PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+			Assert.False(popup.Find("PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn);
+			Transform logs = null;
+			Assert.True(m_town.RunUntil(() => (logs = popup.Find("PopupBackground/Display2/ScrollView/Viewport/Content")) != null && logs.childCount == 2, 100));
+			Assert.Equal("Miser", logs.Find("1/TextBuyer").GetComponent<Text>().text);
+			Assert.Equal("300", logs.Find("1/ImagePriceBg/TextTotal").GetComponent<Text>().text);
+			Assert.Equal(sGear, logs.Find("2/TextName").GetComponent<Text>().text);
+			string[] sent = { "GearDetailMarketProduct", "BuyMarketProduct", "ReceivedMarketProduct", "CancelMarketProduct", "AddMarketProduct" };
 			Assert.Equal(sent, m_town.Servers.Game.Received.Skip(nSent).Where(c => sent.Contains(c)));
 		}
 		finally
