@@ -11,7 +11,8 @@ public static class Animations
 		// Each hero's controller (Resources "Animation/<character>/HeroController_Default"), carried by its prefabs: the
 		// player's own "Avatar/Player0<character>" and the other heroes' "Avatar/Player1<character>" (also the town's
 		// statues), which carry no PlayerControl (the code tells the player's own hero by it) nor CMonsterObject (targeting
-		// tells a hero from a monster by it); the mount and collector controllers override it.
+		// tells a hero from a monster by it) and carry the collider that a tap's ray hits (GameUI.Update); the mount and
+		// collector controllers override it.
 		for (int nCharacterId = 1; nCharacterId <= 3; nCharacterId++)
 		{
 			int nId = nCharacterId;
@@ -22,6 +23,7 @@ public static class Animations
 			{
 				Carry(o, Resources.Load<RuntimeAnimatorController>(sController));
 				EngineHost.Lacks(o, typeof(PlayerControl), typeof(CMonsterObject));
+				o.AddComponent<BoxCollider>();
 			});
 			EngineHost.RegisterAsset<AnimatorOverrideController>("Animation/" + nId + "/HeroController_", o => o.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(sController));
 		}

@@ -44,7 +44,6 @@ public partial class InGameController : ViewController
         // ever flips it to friendly, so any mode without a matching case leaves it hostile.
         user.tag = "Mob";
         user.layer = LayerMask.NameToLayer("Mob");
-        user.AddComponent<BoxCollider>();
 
         var playerObject = user.GetComponent<CPlayerObject>();
         playerObject.transform.Find("Skin").gameObject.SetActive(false);

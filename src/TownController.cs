@@ -269,7 +269,6 @@ public class TownController : InGameController
 
         //이제 MapObject 셋팅. 
         doll.layer = LayerMask.NameToLayer("MapObject");
-        doll.AddComponent<BoxCollider>();
     }
 
     /// <summary>
@@ -337,7 +336,6 @@ public class TownController : InGameController
 
         //MapObject.
         doll.layer = LayerMask.NameToLayer("MapObject");
-        doll.AddComponent<BoxCollider>();
     }
 
 }
