@@ -220,16 +220,34 @@ public class QuestTests
 		}
 	}
 
-	// Job 26: the last daily round, its monsters beaten, is completed on the quest popup's daily page; the hero takes the reward.
+	// Job 26: on the quest popup's daily page, a round not yet done has its star grade raised for gold and is completed
+	// for diamonds; the reply's next round, the last, its monsters beaten, is completed; the hero takes the reward.
 	[Fact]
 	public void TheLastDailyRoundCompletesFromTheQuestPopup()
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
-		hero.DailyQuest = new DailyQuest(1, false, 0, 0) { CurrentRound = new DailyQuestRound(10, 0, 5, 5, 0, 0, 1, false) };
+		int nDia = hero.Dia;
+		hero.DailyQuest = new DailyQuest(1, false, 0, 0) { CurrentRound = new DailyQuestRound(9, 0, 5, 0, 0, 0, 1, false) };
 		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu");
-		Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonComplete");
-		m_town.RunUntil(() => hero.DailyQuest.Completed, 100);
-		Press("PanelPopupQuest", "PopupBackground/ButtonClose");
+		try
+		{
+			Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonStarGradeUp");
+			Assert.True(m_town.RunUntil(() => hero.DailyQuest.CurrentRound.IsStarGradeUp, 100));
+			Assert.Equal(800, hero.OwnGold);
+			Assert.False(GameObject.Find("PanelPopupQuest").transform.Find("PopupBackground/DisplayDaily/ButtonStarGradeUp").gameObject.activeSelf);
+			Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonPayComplete");
+			Assert.True(m_town.RunUntil(() => hero.DailyQuest.CurrentRound.No == 10, 100));
+			Assert.Equal(80, hero.Dia);
+			Assert.Equal(2, hero.GetInventorySlot(66).Count);
+			Press("PanelPopupQuest", "PopupBackground/DisplayDaily/ButtonComplete");
+			m_town.RunUntil(() => hero.DailyQuest.Completed, 100);
+		}
+		finally
+		{
+			Press("PanelPopupQuest", "PopupBackground/ButtonClose");
+			hero.SetDia(nDia);
+			hero.InventoryList.RemoveAll(a => a.SlotNo == 65 || a.SlotNo == 66);
+		}
 
 		Assert.True(Sent("DailyQuestRoundComplete"));
 		Assert.True(hero.DailyQuest.Completed);
