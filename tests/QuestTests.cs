@@ -98,6 +98,55 @@ public class QuestTests
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
 	}
 
+	// Job 29: with the menus of yesterday's Ankou tomb and suppression quest open (a main quest past their 999), the
+	// assignments' past tab (its Toggle1) lists both; the tomb's row, ticked, is claimed for gold and the suppression
+	// quest's for diamonds, each by its button and the message's confirm; the claimed rows go.
+	[Fact]
+	public void YesterdaysTasksAreClaimedForGoldAndForDiamonds()
+	{
+		Character hero = Config.instance.SelectedPlayCharacter;
+		MainQuest quest = hero.MainQuest;
+		int nDia = hero.Dia, nOwnGold = hero.OwnGold;
+		long nExp = hero.Experience;
+		hero.SetDia(100);
+		List<TaskEntry> tasks = Config.instance.TaskEntryList.FindAll(a => a.EntryId == 3 || a.EntryId == 5);
+		tasks.ForEach(a => a.OpenDate = Config.instance.GameConfig.GetCurrentServerTime().Date.AddDays(-1));
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuAssignment");
+		Transform popup = GameObject.Find("PanelPopupAssignment").transform;
+		try
+		{
+			m_town.RunUntil(() => false, 10);
+			hero.MainQuest = Town.MainQuest(1000, false);
+			popup.Find("PopupBackground/Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
+			// The tab asks for yesterday's tasks again; its rows come with the reply.
+			m_town.RunUntil(() => false, 20);
+			Transform rows = popup.Find("PopupBackground/Display1/Display0/Scroll View/List");
+			Assert.Equal(2, rows.childCount);
+			rows.Find("3").GetComponent<Toggle>().isOn = true;
+			Press("PanelPopupAssignment", "PopupBackground/Display1/Buttons/Button0");
+			Press("PanelPopupAssignment", "SmallPopup/PopupMessage/PopupBackground/Buttons/Button0");
+			Assert.True(m_town.RunUntil(() => tasks[0].ReceivedEntryId == 1, 100));
+			Assert.Equal("5", rows.GetChild(0).name);
+			rows.Find("5").GetComponent<Toggle>().isOn = true;
+			Press("PanelPopupAssignment", "PopupBackground/Display1/Buttons/Button1");
+			Press("PanelPopupAssignment", "SmallPopup/PopupMessage/PopupBackground/Buttons/Button0");
+			Assert.True(m_town.RunUntil(() => tasks[1].ReceivedEntryId == 1, 100));
+			Assert.Equal(90, hero.Dia);
+			Assert.Equal(0, rows.childCount);
+		}
+		finally
+		{
+			hero.MainQuest = quest;
+			tasks.ForEach(a => { a.OpenDate = null; a.ReceivedEntryId = 0; });
+			Press("PanelPopupAssignment", "PopupBackground/ButtonClose");
+			hero.SetDia(nDia);
+			hero.OwnGold = nOwnGold;
+			hero.Experience = nExp;
+		}
+		Assert.True(Sent("LastTaskRewardGoldAccomplished"));
+		Assert.True(Sent("LastTaskRewardDiaAccomplished"));
+	}
+
 	// The town's NPCs for a hand-in, in its list and scene: a guard (1) at the hero and the quest's giver (7) at the place given.
 	static Npc[] AddNpcs(Vector3 giver)
 	{
