@@ -64,7 +64,6 @@ public static class Scenes
 			canvas.Find("PanelMenuActivation/MenuActivationAlert").gameObject.SetActive(false);
 			canvas.Find("PanelSkill").gameObject.SetActive(false);
 			canvas.Find("PanelDeadPopup").gameObject.SetActive(false);
-			canvas.Find("PanelPopupCollection").gameObject.SetActive(true);
 			canvas.Find("PanelTouch").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuPetRide").gameObject.SetActive(true);
