@@ -96,6 +96,7 @@ public class PvpTests
 		int nDia = Hero.Dia;
 		int nFame = Hero.FamePoint;
 		long lnExp = Hero.Experience;
+		int nRanking = Hero.FieldOfHonorRanking;
 		try
 		{
 			UI.GoToFieldOfHonor();
@@ -103,6 +104,18 @@ public class PvpTests
 			Transform page = (Transform)typeof(PopupTrainingControl).GetField("m_trnfFieldOfHonor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(training);
 			Assert.True(m_town.RunUntil(() => page.Find("Viewport/Content/Ranker2").gameObject.activeSelf, 200));
 			Assert.Equal("Rival", page.Find("Viewport/Content/Ranker2/TextName").GetComponent<Text>().text);
+
+			// The right arrow asks for the top rankers; the battle record menu lists the server's records.
+			ButtonAt(page, "ButtonRight").onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => page.Find("TopRanker/Ranker1/TextName").GetComponent<Text>().text == "Elder", 200));
+			Assert.False(page.Find("TopRanker/Ranker2").gameObject.activeSelf);
+			Assert.Equal(12, Hero.FieldOfHonorRanking);
+			ButtonAt(page, "MenuBox/ButtonMenu2").onClick.Invoke();
+			Transform records = GameObject.Find("PopupBattleRecord").transform.Find("Scroll View/Viewport/Content");
+			Assert.True(m_town.RunUntil(() => records.childCount == 2, 200));
+			Assert.True(records.GetChild(1).Find("ImageLose").gameObject.activeSelf);
+			Assert.Equal("Rival", records.GetChild(1).Find("TextName").GetComponent<Text>().text);
+			ButtonAt(records.parent.parent.parent, "PopupBackground/ButtonClose").onClick.Invoke();
 
 			ButtonAt(page, "Viewport/Content/Ranker2/ButtonChallenge").onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => SceneManager.GetActiveScene().name == "FieldOfHonor" && FieldOfHonorController.Inst != null
@@ -124,6 +137,7 @@ public class PvpTests
 				UI.OnCloseTrainingPopup();
 			Hero.Dia = nDia;
 			Hero.FamePoint = nFame;
+			Hero.FieldOfHonorRanking = nRanking;
 		}
 	}
 
