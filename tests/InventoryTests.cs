@@ -163,6 +163,7 @@ public class InventoryTests
 	}
 
 	// Job 56: the HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
+	// The game settings popup's potion slider sets the auto-potion rate (PotionAutoRateBattleSetting).
 	[Fact]
 	public void ThePotionButtonDrinksAPotion()
 	{
@@ -175,6 +176,30 @@ public class InventoryTests
 		Assert.True(m_town.RunUntil(() => Hero.GetInventoryItemCount(1) == nPotions - 1, 200));
 		Assert.Contains("UseHPPotion", m_town.Servers.Game.Received);
 		Assert.Equal(450, Hero.Hp);
+
+		// The auto-potion rate: the game settings popup (the hero's overhead auto-battle button) moves its slider.
+		float fRate = Hero.HpPotionAutoRate;
+		int nSent = m_town.Servers.Game.Received.Count;
+		Transform canvas = GameObject.Find("Canvas").transform;
+		Toggle auto = canvas.Find("PanelMenuRight/ToggleAuto").GetComponent<Toggle>();
+		auto.isOn = true;
+		Transform settings = null;
+		try
+		{
+			Town.PressHud("PanelHUD/" + InGameController.Inst.PlayerId + "/AutoBattle/HUDButton");
+			settings = GameObject.Find("PanelPopupGameSetting").transform;
+			settings.Find("PopupBackground/PotionRate/Slider").GetComponent<Slider>().value = fRate == 40 ? 60 : 40;
+			Assert.True(m_town.Sent("PotionAutoRateBattleSetting", nSent));
+			Assert.Equal(fRate == 40 ? 60 : 40, Hero.HpPotionAutoRate);
+			Assert.Equal((fRate == 40 ? 60 : 40) + "%", settings.Find("PopupBackground/PotionRate/TextValue").GetComponent<Text>().text);
+		}
+		finally
+		{
+			if (settings != null)
+				settings.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			auto.isOn = false;
+			Hero.HpPotionAutoRate = fRate;
+		}
 	}
 
 	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold and the store button: the
