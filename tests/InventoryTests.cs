@@ -162,6 +162,34 @@ public class InventoryTests
 		}
 	}
 
+	// Job 55: an exp ticket and a diamond pocket (other cases of the use switch) by the same use button: one of each is
+	// spent, the hero takes the server's exp, then its diamonds.
+	[Fact]
+	public void UsingAnExpTicketAndADiaPocketTakeTheServersExpAndDiamonds()
+	{
+		int nOwnDia = Hero.OwnDia;
+		InventorySlot ticket = PutInBag(13, (int)InventoryItemType.Item, new HeroItem() { ItemId = 23001, Owned = true }, 2);
+		InventorySlot pocket = PutInBag(14, (int)InventoryItemType.Item, new HeroItem() { ItemId = 24001, Owned = true }, 2);
+		try
+		{
+			Town.PressInfo(m_town.TapBagSlot(13), "ImageItemInfo/Buttons/ButtonUse");
+			Assert.True(m_town.RunUntil(() => ticket.Count == 1, 200));
+			Assert.Contains("UseExpTicket", m_town.Servers.Game.Received);
+			Assert.Equal(60, Hero.Experience);
+
+			Town.PressInfo(m_town.TapBagSlot(14), "ImageItemInfo/Buttons/ButtonUse");
+			Assert.True(m_town.RunUntil(() => pocket.Count == 1, 200));
+			Assert.Contains("UseOwnDiaPocket", m_town.Servers.Game.Received);
+			Assert.Equal(70, Hero.OwnDia);
+		}
+		finally
+		{
+			GameUI.OnCloseCharacterPopup();
+			Hero.OwnDia = nOwnDia;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 13 || a.SlotNo == 14);
+		}
+	}
+
 	// Job 56: the HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
 	[Fact]
 	public void ThePotionButtonDrinksAPotion()
