@@ -33,7 +33,7 @@ public class SocialTests
 	}
 
 	// Job 103: the friends popup shows the server's friends as cards; a friend added by name through the popup's add
-	// button shows as a new card.
+	// button shows as a new card, so does one ticked on the recommendation popup; the first card's delete empties its slot.
 	[Fact]
 	public void TheFriendsPopupShowsTheServersFriendsAndAnAddedOne()
 	{
@@ -49,7 +49,21 @@ public class SocialTests
 			add.Find("ButtonAdd").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => FriendCards(popup).SequenceEqual(new[] { "Pal", "Bard", "Squire" }), 200));
-			Assert.Equal(new[] { "FriendList", "FriendAddToName" }, m_town.Servers.Game.Received.Where(a => a.StartsWith("Friend")));
+
+			popup.Find("Buttons/ButtonRecommend").GetComponent<Button>().onClick.Invoke();
+			Transform rows = null;
+			Assert.True(m_town.RunUntil(() => (rows = popup.parent.Find("PopupRecommendFriend/PopupBackground/Display/Viewport/Content")) != null, 200));
+			Assert.Equal(new[] { "Rook", "Mage" }, rows.Cast<Transform>().Select(a => a.Find("TextName").GetComponent<Text>().text));
+			rows.GetChild(1).Find("Toggle").GetComponent<Toggle>().isOn = true;
+			rows.parent.parent.parent.Find("ButtonAdd").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => FriendCards(popup).SequenceEqual(new[] { "Pal", "Bard", "Squire", "Mage" }), 200));
+
+			popup.Find("Display/ScrollView/Viewport/Content").GetChild(0).GetChild(0).GetComponent<Button>().onClick.Invoke();
+			Field<Transform>(popup.parent.GetComponent<PopupFriendControl>(), "m_trnfFriendMenu").Find("ButtonMenuItem1").GetComponent<Button>().onClick.Invoke();
+			popup.parent.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => FriendCards(popup).SequenceEqual(new[] { "Bard", "Squire", "Mage" }), 200));
+			Assert.Equal(new[] { "FriendList", "FriendAddToName", "FriendRecommendList", "FriendAddRecommend", "FriendDelete" },
+				m_town.Servers.Game.Received.Where(a => a.StartsWith("Friend")));
 		}
 		finally
 		{
