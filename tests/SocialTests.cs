@@ -197,7 +197,8 @@ public class SocialTests
 	const string k_sMemberEnter = "{{\"member\":{{\"accountHeroId\":{0},\"heroId\":1,\"faceId\":1,\"name\":\"{1}\",\"level\":3,\"tradition\":0,\"battlePower\":10,\"locationId\":0,\"isSamePlace\":false,\"position\":{{\"x\":0,\"y\":0,\"z\":0}}}}}}";
 
 	// Job 104: from the party popup the hero creates a party (the hero its leader) and two players join: the popup
-	// shows the three members' cards; the leader banishes one from its card's menu and leaves the party.
+	// shows the three members' cards; the leader changes the loot distribution, accepts and rejects the waiting list's
+	// applications, banishes one member and hands the lead to the other from their cards' menu, and leaves the party.
 	[Fact]
 	public void TheHeroCreatesAPartyOfThreeBanishesAMemberAndLeaves()
 	{
@@ -216,14 +217,37 @@ public class SocialTests
 			string[] cards = { hero.CharacterAccountId.ToString(), "7", "11" };
 			Assert.True(m_town.RunUntil(() => hero.MyParty.MemberCount == 3 && MemberCards(popup).Select(a => a.name).SequenceEqual(cards), 200));
 
+			display.Find("DropMenu").GetComponent<Button>().onClick.Invoke();
+			display.Find("Template/Content/Item2").GetComponent<Toggle>().isOn = true;
+			Assert.True(m_town.RunUntil(() => hero.MyParty.DistributeType == 3, 200));
+
+			// The waiting list's two applications: the first is accepted, the second rejected, each from its own card.
+			display.Find("ImageBg/ButtonStandBy").GetComponent<Button>().onClick.Invoke();
+			Transform apps = null;
+			System.Func<IEnumerable<string>> AppCards = () => apps.Cast<Transform>().Where(a => a.gameObject.activeSelf)
+				.SelectMany(a => a.Cast<Transform>()).Where(a => a.gameObject.activeSelf).Select(a => a.name);
+			Assert.True(m_town.RunUntil(() => (apps = Field<Transform>(popup, "m_trnfApplyCardBg")) != null && AppCards().SequenceEqual(new[] { "21", "22" }), 200));
+			apps.GetChild(0).Find("21/Buttons/Button0").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => AppCards().SequenceEqual(new[] { "22" }), 200));
+			apps.GetChild(0).Find("22/Buttons/Button1").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => !AppCards().Any(), 200));
+			Field<Transform>(popup, "m_trnfApplyPopup").Find("ImageBg/ButtonClose").GetComponent<Button>().onClick.Invoke();
+
 			MemberCards(popup)[1].GetComponent<Button>().onClick.Invoke();
 			Field<Transform>(popup, "m_trnfMenuButtons").Find("Button4").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => hero.MyParty.MemberCount == 2 && MemberCards(popup).Count == 2, 200));
 			Assert.Null(hero.MyParty.GetPartyMember(7));
 
+			MemberCards(popup)[1].GetComponent<Button>().onClick.Invoke();
+			Field<Transform>(popup, "m_trnfMenuButtons").Find("Button3").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => hero.MyParty.LeaderId == 11 && MemberCards(popup).Select(a => a.Find("ImageFace/ImageBg/Ico_Leader").gameObject.activeSelf)
+				.SequenceEqual(new[] { false, true }), 200));
+			// The cards' routine hides the third card and ends in the two frames after the last card: the exit waits for it.
+			m_town.RunUntil(() => false, 2);
+
 			display.Find("ButtonExit").GetComponent<Button>().onClick.Invoke();
 			Assert.True(m_town.RunUntil(() => hero.MyParty == null, 200));
-			Assert.Equal(new[] { "PartyCreate", "PartyBanish", "PartyExit" }, m_town.Servers.Game.Received.Skip(nSent).Where(a => a.StartsWith("Party") && !a.StartsWith("PartySurrounding")));
+			Assert.Equal(new[] { "PartyCreate", "PartySettingsChange", "PartyApplicationList", "PartyAccept", "PartyReject", "PartyBanish", "PartyChangeMaster", "PartyExit" }, m_town.Servers.Game.Received.Skip(nSent).Where(a => a.StartsWith("Party") && !a.StartsWith("PartySurrounding")));
 		}
 		finally
 		{
