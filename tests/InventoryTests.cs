@@ -142,44 +142,19 @@ public class InventoryTests
 		}
 	}
 
-	// Job 55: the bag's gold pockets and their info's use button (a pocket is used one at a time) spend one for the
-	// server's gold.
+	// Job 55: the bag's gold pocket, exp ticket and diamond pocket (three cases of the use switch) by their info's use
+	// button, one at a time: one of each is spent, the hero takes the server's gold, exp and diamonds.
 	[Fact]
-	public void UsingGoldPocketsSpendsThemForGold()
-	{
-		InventorySlot slot = PutInBag(29, (int)InventoryItemType.Item, new HeroItem() { ItemId = 21001, Owned = true }, 3);
-		try
-		{
-			Town.PressInfo(m_town.TapBagSlot(29), "ImageItemInfo/Buttons/ButtonUse");
-
-			Assert.True(m_town.RunUntil(() => slot.Count == 2, 200));
-			Assert.Contains("UseGoldPocket", m_town.Servers.Game.Received);
-			Assert.Equal(1500, Hero.OwnGold);
-		}
-		finally
-		{
-			GameUI.OnCloseCharacterPopup();
-		}
-	}
-
-	// Job 55: an exp ticket and a diamond pocket (other cases of the use switch) by the same use button: one of each is
-	// spent, the hero takes the server's exp, then its diamonds.
-	[Fact]
-	public void UsingAnExpTicketAndADiaPocketTakeTheServersExpAndDiamonds()
+	public void UsingPocketsAndTicketsSpendsOneForTheServersGoldExpAndDiamonds()
 	{
 		int nOwnDia = Hero.OwnDia;
-		InventorySlot ticket = PutInBag(13, (int)InventoryItemType.Item, new HeroItem() { ItemId = 23001, Owned = true }, 2);
-		InventorySlot pocket = PutInBag(14, (int)InventoryItemType.Item, new HeroItem() { ItemId = 24001, Owned = true }, 2);
 		try
 		{
-			Town.PressInfo(m_town.TapBagSlot(13), "ImageItemInfo/Buttons/ButtonUse");
-			Assert.True(m_town.RunUntil(() => ticket.Count == 1, 200));
-			Assert.Contains("UseExpTicket", m_town.Servers.Game.Received);
+			Use(29, 21001, "UseGoldPocket");
+			Assert.Equal(1500, Hero.OwnGold);
+			Use(13, 23001, "UseExpTicket");
 			Assert.Equal(60, Hero.Experience);
-
-			Town.PressInfo(m_town.TapBagSlot(14), "ImageItemInfo/Buttons/ButtonUse");
-			Assert.True(m_town.RunUntil(() => pocket.Count == 1, 200));
-			Assert.Contains("UseOwnDiaPocket", m_town.Servers.Game.Received);
+			Use(14, 24001, "UseOwnDiaPocket");
 			Assert.Equal(70, Hero.OwnDia);
 		}
 		finally
@@ -188,6 +163,15 @@ public class InventoryTests
 			Hero.OwnDia = nOwnDia;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 13 || a.SlotNo == 14);
 		}
+	}
+
+	// A stack of three of the item in the bag slot, used by its info's use button: the command is sent, one is spent.
+	void Use(int nSlotNo, int nItemId, string sCommand)
+	{
+		InventorySlot slot = PutInBag(nSlotNo, (int)InventoryItemType.Item, new HeroItem() { ItemId = nItemId, Owned = true }, 3);
+		Town.PressInfo(m_town.TapBagSlot(nSlotNo), "ImageItemInfo/Buttons/ButtonUse");
+		Assert.True(m_town.RunUntil(() => slot.Count == 2, 200));
+		Assert.Contains(sCommand, m_town.Servers.Game.Received);
 	}
 
 	// Job 56: the HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
