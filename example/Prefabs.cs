@@ -135,8 +135,9 @@ public static class Prefabs
 		// config's bag, and their dots (a page change turns on "Toggles/Toggle<page>" alone).
 		EngineHost.RegisterAsset<GameObject>("gui_pet:Display0", go =>
 		{
-			Rows(go, "PetInventory/Inventory/Viewport/Content", "Page", (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20);
-			Tabs(go, "PetInventory/Inventory/Toggles", (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20);
+			int nPages = (Config.instance.GameConfig.PetInventorySlotCount + 19) / 20;
+			Rows(go, "PetInventory/Inventory/Viewport/Content", "Page", nPages);
+			Tabs(go, "PetInventory/Inventory/Toggles", nPages);
 		});
 		// The bead sockets (UpdateBeadDisplay: child i is socket i + 1), as many as the game config's sockets, and the bead
 		// bag's page dots, a page of k_nBeadInvenPageSlotCount (20) of the game config's bead slots.
@@ -190,8 +191,9 @@ public static class Prefabs
 			EngineHost.Wire(go.transform.Find("ImageInit/ButtonInit").GetComponent<Button>().onClick, popup, "OnInitiateStat", null);
 			EngineHost.Wire(go.transform.Find("ImageRcmdStat/ButtonApply").GetComponent<Button>().onClick, popup, "OnChangeState", null);
 			Transform info = go.transform.Find("EquipmentInfo");
-			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonMinus").GetComponent<Button>().onClick, popup, "StepperMinus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
-			EngineHost.Wire(info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/ButtonPlus").GetComponent<Button>().onClick, popup, "StepperPlus", info.Find("ImageItemInfo/SellDiv/TextCount/Stepper/Text").GetComponent<Text>());
+			Transform stepper = info.Find("ImageItemInfo/SellDiv/TextCount/Stepper");
+			EngineHost.Wire(stepper.Find("ButtonMinus").GetComponent<Button>().onClick, popup, "StepperMinus", stepper.Find("Text").GetComponent<Text>());
+			EngineHost.Wire(stepper.Find("ButtonPlus").GetComponent<Button>().onClick, popup, "StepperPlus", stepper.Find("Text").GetComponent<Text>());
 			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonUse").GetComponent<Button>().onClick, popup, "OnUseHeroItem", null);
 			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonSell").GetComponent<Button>().onClick, popup, "OnSellHeroItem", null);
 			EngineHost.Wire(info.Find("ImageItemInfo/Buttons/ButtonDiv").GetComponent<Button>().onClick, popup, "OnSplitHeroItem", null);

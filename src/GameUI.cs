@@ -161,15 +161,16 @@ public partial class GameUI : MonoBehaviour
 	{
 		if (m_bClicked && InGameController.Inst is TownController)
 		{
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
-			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, float.MaxValue, 1 << LayerMask.NameToLayer("MapObject")))
+			if (Physics.Raycast(ray, out hit, float.MaxValue, 1 << LayerMask.NameToLayer("MapObject")))
 			{
 				if (hit.collider.name == "ArenaStatue")
 					OpenStatuePopup(StatueType.ARENA);
 				else if (hit.collider.name == "GuildBattlefieldStatue")
 					OpenStatuePopup(StatueType.GUILD);
 			}
-			else if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, float.MaxValue, 1 << LayerMask.NameToLayer("User")))
+			else if (Physics.Raycast(ray, out hit, float.MaxValue, 1 << LayerMask.NameToLayer("User")))
 				OpenTargetPlayerInfo(hit.collider.GetComponent<CPlayerObject>().AccountHeroData);
 		}
 		m_bClicked = false;

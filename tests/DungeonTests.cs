@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -295,7 +294,7 @@ public class DungeonTests
 			m_town.Servers.Game.Push("GouthanMineMineralAdd", "{\"mineralInsts\":[{\"arrangeId\":1,\"instanceId\":501},{\"arrangeId\":2,\"instanceId\":502}]}");
 			Transform crater = Shown("Crater_0001_501");
 			Assert.True(Find("Crater_0002_502").GetChild(0).gameObject.activeSelf);
-			Tap(crater);
+			m_town.Tap(crater);
 			Assert.True(Sent("GouthanMineMiningStart"));
 			Assert.True(Sent("GouthanMineMiningComplete"));
 			Assert.True(Until(() => Config.instance.GameConfig.GouthanMineMiningCount == nCount - 1, 100));
@@ -314,19 +313,6 @@ public class DungeonTests
 			Config.instance.GameConfig.GouthanMineMiningCount = nCount;
 			Hero.OwnGold = nGold;
 		}
-	}
-
-	// The player's tap on the screen where the object shows: a press on the touch panel, the mouse down there this frame.
-	void Tap(Transform trnf)
-	{
-		PanelTouch panel = Object.FindObjectOfType<PanelTouch>();
-		PointerEventData pointer = new PointerEventData(EventSystem.current);
-		panel.OnPointerDown(pointer);
-		Input.mousePosition = Camera.main.WorldToScreenPoint(trnf.position);
-		Input.mouseButtonsDown = new[] { 0 };
-		Until(() => false, 1);
-		Input.mouseButtonsDown = new int[0];
-		panel.OnPointerUp(pointer);
 	}
 
 	// A monster of a wave, where the hero stands.

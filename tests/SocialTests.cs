@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -334,11 +333,7 @@ public class SocialTests
 		try
 		{
 			Assert.True(m_town.RunUntil(() => InGameController.Inst.heroManager.ContainsKey(7) && InGameController.Inst.heroManager.ContainsKey(8), 100));
-			PointerEventData pointer = new PointerEventData(EventSystem.current);
-			Input.mousePosition = Camera.main.WorldToScreenPoint(InGameController.Inst.heroManager[7].transform.position);
-			Object.FindObjectOfType<PanelTouch>().OnPointerDown(pointer);
-			Object.FindObjectOfType<PanelTouch>().OnPointerUp(pointer);
-			m_town.RunUntil(() => false, 1);
+			m_town.Tap(InGameController.Inst.heroManager[7].transform);
 			Assert.True(GameObject.Find("Canvas/PanelGame/TargetPlayer").activeSelf, "the target frame shows");
 			Assert.Equal("Pal", GameObject.Find("Canvas/PanelGame/TargetPlayer/TextName").GetComponent<Text>().text);
 			// The frame's own button that opens the menu is named nowhere in the code: the menu is opened as that button would.

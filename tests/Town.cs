@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using StandIn.Servers;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // One run of the game for the tests, as the start (example/) runs it: the stand-in servers with the tests'
@@ -102,6 +103,21 @@ public class Town : IDisposable
 		UnityEngine.UI.Button button = info.transform.Find("EquipmentInfo/" + sPath).GetComponent<UnityEngine.UI.Button>();
 		Assert.True(button.gameObject.activeInHierarchy, sPath + " shows");
 		button.onClick.Invoke();
+	}
+
+	// The player's tap on the screen where the object shows: a press on the touch panel, the mouse down there for a
+	// frame, the release (the panel's click), and the frame that reads the click.
+	public void Tap(Transform trnf)
+	{
+		PanelTouch panel = UnityEngine.Object.FindObjectOfType<PanelTouch>();
+		PointerEventData pointer = new PointerEventData(EventSystem.current);
+		panel.OnPointerDown(pointer);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(trnf.position);
+		Input.mouseButtonsDown = new[] { 0 };
+		RunUntil(() => false, 1);
+		Input.mouseButtonsDown = new int[0];
+		panel.OnPointerUp(pointer);
+		RunUntil(() => false, 1);
 	}
 
 	// Back from an instance: the town is loaded, its controller runs and the hero stands in it.
