@@ -23,6 +23,7 @@ public static class Prefabs
 		CharacterTabs();
 		Map();
 		Warehouse();
+		Quests();
 		Honor();
 		NewServerEvent();
 		Hud();
@@ -260,6 +261,18 @@ public static class Prefabs
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonAutoInsert/InsertOn").GetComponent<Button>().onClick, popup, "AutoInsertOff", null);
 			EngineHost.Wire(go.transform.Find("PopupBackground/Warehouse/ButtonAutoInsert/InsertOff").GetComponent<Button>().onClick, popup, "AutoInsertOn", null);
 		});
+		// Its gold popup ("gui_warehouse:PopupGoldManagement"): plain and bound gold (ToggleGold, ToggleBelongGold), which
+		// OnStoreGold and OnPullGold read as one choice, plain gold first: one group, plain gold on.
+		EngineHost.RegisterAsset<GameObject>("gui_warehouse:PopupGoldManagement", go =>
+			Tabs(go, "PopupBackground/ImageGoldManagement/Toggles", new[] { "ToggleGold", "ToggleBelongGold" }).transform.Find("ToggleGold").GetComponent<Toggle>().isOn = true);
+	}
+
+
+	// The quest popup ("gui_quests:PanelPopupQuest"): its daily and suppression tabs (Toggles/Toggle1, Toggle2, pages 1
+	// and 2 of PopupQuestControl) are one group.
+	static void Quests()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_quests:PanelPopupQuest", go => Tabs(go, "PopupBackground/Toggles", new[] { "Toggle1", "Toggle2" }));
 	}
 
 

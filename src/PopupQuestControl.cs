@@ -27,9 +27,9 @@ public class PopupQuestControl : MonoBehaviour
         m_trnfSuppression = m_trnfBg.Find("DisplaySuppression");
 
         Toggle toggleDaily = m_trnfBg.Find("Toggles/Toggle1").GetComponent<Toggle>();
-        toggleDaily.onValueChanged.AddListener((bool bOn) => { if (bOn) DisplaySetPage(k_nPageDaily); });
+        toggleDaily.onValueChanged.AddListener((bool bOn) => { if (bOn && m_nPage != k_nPageDaily) DisplaySetPage(k_nPageDaily); });
         Toggle toggleSuppression = m_trnfBg.Find("Toggles/Toggle2").GetComponent<Toggle>();
-        toggleSuppression.onValueChanged.AddListener((bool bOn) => { if (bOn) DisplaySetPage(k_nPageSuppression); });
+        toggleSuppression.onValueChanged.AddListener((bool bOn) => { if (bOn && m_nPage != k_nPageSuppression) DisplaySetPage(k_nPageSuppression); });
 
         m_trnfDaily.Find("ButtonStarGradeUp").GetComponent<Button>().onClick.AddListener(() => m_gameUI.SendDailyQuestRoundStarGradeUpgrade());
         m_trnfDaily.Find("ButtonComplete").GetComponent<Button>().onClick.AddListener(() => m_gameUI.SendDailyQuestRoundComplete());
@@ -44,6 +44,8 @@ public class PopupQuestControl : MonoBehaviour
     public void DisplaySetPage(int nType)
     {
         m_nPage = (nType == k_nPageSuppression) ? k_nPageSuppression : k_nPageDaily;
+        // 보여 주는 페이지의 탭을 켠다 (탭의 리스너는 이미 보여 주는 페이지를 다시 열지 않는다).
+        m_trnfBg.Find("Toggles/Toggle" + m_nPage).GetComponent<Toggle>().isOn = true;
 
         m_trnfDaily.gameObject.SetActive(m_nPage == k_nPageDaily);
         m_trnfSuppression.gameObject.SetActive(m_nPage == k_nPageSuppression);

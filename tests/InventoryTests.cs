@@ -214,9 +214,10 @@ public class InventoryTests
 		}
 	}
 
-	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold and the store button: the
-	// server's purse and warehouse amounts are taken; 150 by the get-back button likewise. Its two arrange buttons, once
-	// both lists are built: the warehouse's two stacks and the bag take the server's layouts.
+	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold by its tap (plain gold, on at
+	// first, goes off) and the store button: the server's purse and warehouse amounts are taken; 150 by the get-back button
+	// likewise. Its two arrange buttons, once both lists are built: the warehouse's two stacks and the bag take the
+	// server's layouts.
 	[Fact]
 	public void DepositingGoldAndArrangingTakeTheServersWarehouse()
 	{
@@ -240,7 +241,10 @@ public class InventoryTests
 			};
 			dial(new[] { "2", "0", "0", "Ok" });
 			Transform gold = warehouse.Find("PopupGoldManagement/PopupBackground");
-			gold.Find("ImageGoldManagement/Toggles/ToggleBelongGold").GetComponent<Toggle>().isOn = true;
+			Toggle plain = gold.Find("ImageGoldManagement/Toggles/ToggleGold").GetComponent<Toggle>();
+			Assert.True(plain.isOn);
+			gold.Find("ImageGoldManagement/Toggles/ToggleBelongGold").GetComponent<Toggle>().OnPointerClick(null);
+			Assert.False(plain.isOn);
 			gold.Find("ButtonStorage").GetComponent<Button>().onClick.Invoke();
 
 			Assert.True(m_town.RunUntil(() => Hero.WarehouseOwnGold == 200, 200));

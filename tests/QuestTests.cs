@@ -306,14 +306,17 @@ public class QuestTests
 	}
 
 	// Job 27: the last suppression round, its monsters beaten, is completed on the quest popup's suppression page (its
-	// Toggle2).
+	// Toggle2 tapped; the daily tab, on as the popup opens, goes off).
 	[Fact]
 	public void TheLastSuppressionRoundCompletesFromTheQuestPopup()
 	{
 		Character hero = Config.instance.SelectedPlayCharacter;
 		hero.SuppressionQuest = new SuppressionQuest(1, false) { CurrentRound = new SuppressionQuestRound(10, 0, 5, 5, 0) };
 		Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuQuests/Menu");
-		GameObject.Find("PanelPopupQuest/PopupBackground/Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+		Transform toggles = GameObject.Find("PanelPopupQuest/PopupBackground/Toggles").transform;
+		Assert.True(toggles.Find("Toggle1").GetComponent<Toggle>().isOn);
+		toggles.Find("Toggle2").GetComponent<Toggle>().OnPointerClick(null);
+		Assert.False(toggles.Find("Toggle1").GetComponent<Toggle>().isOn);
 		Press("PanelPopupQuest", "PopupBackground/DisplaySuppression/ButtonComplete");
 		m_town.RunUntil(() => hero.SuppressionQuest.Completed, 100);
 		Press("PanelPopupQuest", "PopupBackground/ButtonClose");
