@@ -63,6 +63,7 @@ public static class Scenes
 			canvas.Find("PanelMenuActivation").gameObject.SetActive(true);
 			canvas.Find("PanelMenuActivation/MenuActivationAlert").gameObject.SetActive(false);
 			canvas.Find("PanelSkill").gameObject.SetActive(false);
+			canvas.Find("PanelPotion").gameObject.SetActive(false);
 			canvas.Find("PanelDeadPopup").gameObject.SetActive(false);
 			canvas.Find("PanelTouch").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
@@ -124,6 +125,7 @@ public static class Scenes
 				{ "PanelWarning/Warnings/ButtonWarning3", "OpenWarningPopup", null },
 				{ "PanelWarning/Warnings/ButtonWarning5", "OpenWarningPopup", null },
 				{ "PanelWarning/Warnings/ButtonWarning6", "OpenWarningPopup", null },
+				{ "PanelGame/TargetPlayer/ImageFaceBg", "OpenTargetPlayerMenu", null },
 				{ "PanelGame/TargetPlayer/ImageMenu/ImageBg/ButtonCharInfo", "OpenPlayerCharacterInfo", null },
 				{ "PanelGame/TargetPlayer/ImageMenu/ImageBg/ButtonWhisper", "OpenPlayerWhisper", null },
 				{ "PanelGame/TargetPlayer/ImageMenu/ImageBg/ButtonInvite", "OpenPlayerInviteParty", null },
@@ -154,9 +156,10 @@ public static class Scenes
 				Transform trnf = canvas.Find((string)calls[i, 0]);
 				EngineHost.Wire(((string)calls[i, 0]).Contains("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, (string)calls[i, 1], calls[i, 2]);
 			}
-			// The potion button's press and release, and a skill slot's press, drag and release, come by its EventTrigger: a
+			// The potion button's press, drag and release, and a skill slot's press, drag and release, come by its EventTrigger: a
 			// slot's press and drag pass its slot (ButtonSkill<slot>, as UpdateHeroSkills finds it); the drag opens the skill
-			// panel for it, as the skill tutorial's copy of slot 1 does (OpenSkillTutorial).
+			// panel for it, as the skill tutorial's copy of slot 1 does (OpenSkillTutorial); the potion's drag opens the potion
+			// list with index 1 (a potion's tap sets the manual potion; 0 would only close it).
 			System.Action<string, EventTriggerType, string, object> trigger = (sPath, type, sMethod, arg) =>
 			{
 				EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
@@ -164,6 +167,7 @@ public static class Scenes
 				canvas.Find(sPath).GetComponent<EventTrigger>().triggers.Add(entry);
 			};
 			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerDown, "OnPotionPointerDown", null);
+			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.Drag, "OpenPotionPopup", 1);
 			trigger("PanelMenuRight/ButtonPotion", EventTriggerType.PointerUp, "OnPotionPointerUp", null);
 			for (int i = 0; i < 4; i++)
 			{

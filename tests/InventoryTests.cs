@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -175,11 +177,14 @@ public class InventoryTests
 	}
 
 	// Job 56: the HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
-	// The game settings popup's potion slider sets the auto-potion rate (PotionAutoRateBattleSetting).
+	// Held (pressed and dragged, the drag's calls filling the list once), it lists the bag's two potions; a tap on the
+	// second sets it (HpPotionSetting) and the button shows it. The game settings popup's potion slider sets the
+	// auto-potion rate (PotionAutoRateBattleSetting).
 	[Fact]
 	public void ThePotionButtonDrinksAPotion()
 	{
 		PutInBag(25, (int)InventoryItemType.Item, new HeroItem() { ItemId = 1, Owned = true }, 3);
+		int nManual = Hero.ManualHpPotionId;
 		Hero.ManualHpPotionId = 1;
 		int nPotions = Hero.GetInventoryItemCount(1);
 
@@ -194,10 +199,26 @@ public class InventoryTests
 		int nSent = m_town.Servers.Game.Received.Count;
 		Transform canvas = GameObject.Find("Canvas").transform;
 		Toggle auto = canvas.Find("PanelMenuRight/ToggleAuto").GetComponent<Toggle>();
-		auto.isOn = true;
 		Transform settings = null;
 		try
 		{
+			PutInBag(26, (int)InventoryItemType.Item, new HeroItem() { ItemId = 2, Owned = true }, 2);
+			EventTrigger button = canvas.Find("PanelMenuRight/ButtonPotion").GetComponent<EventTrigger>();
+			PointerEventData pointer = new PointerEventData(EventSystem.current);
+			button.OnPointerDown(pointer);
+			button.OnDrag(pointer);
+			button.OnDrag(pointer);
+			Transform list = canvas.Find("PanelPotion/Background/ScrollView/Viewport/Content");
+			Assert.Equal(new[] { "Potion1", "Potion2" }, Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).name));
+			list.Find("Potion2").GetComponent<Button>().OnPointerClick(null);
+			button.OnPointerUp(pointer);
+			Assert.True(m_town.Sent("HpPotionSetting", nSent));
+			Assert.True(m_town.RunUntil(() => Hero.ManualHpPotionId == 2, 100));
+			Assert.Equal("item_0002", canvas.Find("PanelMenuRight/ButtonPotion/ImagePotion").GetComponent<Image>().sprite.name);
+			Assert.Equal("2", canvas.Find("PanelMenuRight/ButtonPotion/TextCount").GetComponent<Text>().text);
+			Assert.False(canvas.Find("PanelPotion").gameObject.activeSelf);
+
+			auto.isOn = true;
 			Town.PressHud("PanelHUD/" + InGameController.Inst.PlayerId + "/AutoBattle/HUDButton");
 			settings = GameObject.Find("PanelPopupGameSetting").transform;
 			settings.Find("PopupBackground/PotionRate/Slider").GetComponent<Slider>().value = fRate == 40 ? 60 : 40;
@@ -211,6 +232,8 @@ public class InventoryTests
 				settings.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 			auto.isOn = false;
 			Hero.HpPotionAutoRate = fRate;
+			Hero.InventoryList.RemoveAll(a => a.SlotNo == 26);
+			Hero.ManualHpPotionId = nManual;
 		}
 	}
 

@@ -320,7 +320,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 106: two heroes come into town and the player taps Pal: the target frame shows him and its menu's trade button
+	// Job 106: two heroes come into town and the player taps Pal: the target frame shows him, a tap on its face opens its menu and the menu's trade button
 	// asks him to trade (the reply shows the request, whose cancel button cancels it). A pushed trade request opens the deal popup;
 	// accepting opens the deal window, whose close button cancels the trade and closes it with the server's gold.
 	[Fact]
@@ -336,8 +336,7 @@ public class SocialTests
 			m_town.Tap(InGameController.Inst.heroManager[7].transform);
 			Assert.True(GameObject.Find("Canvas/PanelGame/TargetPlayer").activeSelf, "the target frame shows");
 			Assert.Equal("Pal", GameObject.Find("Canvas/PanelGame/TargetPlayer/TextName").GetComponent<Text>().text);
-			// The frame's own button that opens the menu is named nowhere in the code: the menu is opened as that button would.
-			GameUI.OpenTargetPlayerMenu();
+			GameObject.Find("Canvas/PanelGame/TargetPlayer/ImageFaceBg").GetComponent<Button>().OnPointerClick(null);
 			GameObject.Find("Canvas/PanelGame/TargetPlayer/ImageMenu/ImageBg/ButtonTrade").GetComponent<Button>().OnPointerClick(null);
 			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupDeal/PopupDealRequest/ButtonCancel") != null, 100));
 			GameObject.Find("PanelPopupDeal/PopupDealRequest/ButtonCancel").GetComponent<Button>().OnPointerClick(null);
