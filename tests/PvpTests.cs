@@ -89,7 +89,7 @@ public class PvpTests
 	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
 
 	// Job 95: the Field of Honor page lists the matched rankers; challenging one loads the duel, the server's victory
-	// pays the fame, and the result's close button leaves for the town, where the page opens again.
+	// pays the fame, and the result's close button leaves for the town, where the page opens again with the wait.
 	[Fact]
 	public void ChallengingARankerInTheFieldOfHonorWinsFameAndReturnsToTown()
 	{
@@ -130,6 +130,15 @@ public class PvpTests
 			Assert.True(m_town.BackInTown());
 			Assert.True(Sent("FieldOfHonorExit"));
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<PopupTrainingControl>());
+
+			// The battle's wait shows on the page; its button (the data's 20 diamonds) removes it for the reply's diamonds.
+			Transform time = ((Transform)typeof(PopupTrainingControl).GetField("m_trnfFieldOfHonor", BindingFlags.Instance | BindingFlags.NonPublic)
+				.GetValue(UnityEngine.Object.FindObjectOfType<PopupTrainingControl>())).Find("ImageTime");
+			Assert.True(m_town.RunUntil(() => time.gameObject.activeInHierarchy, 200));
+			Assert.Equal("20", time.Find("Button/Text").GetComponent<Text>().text);
+			ButtonAt(time, "Button").onClick.Invoke();
+			Assert.True(Sent("FieldOfHonorWaitingTimeRemove"));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 70 && !time.gameObject.activeSelf, 100));
 		}
 		finally
 		{
