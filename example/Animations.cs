@@ -45,6 +45,19 @@ public static class Animations
 			go.AddComponent<CapsuleCollider>();
 			Carry(go, monster);
 		});
+
+		// The NPCs (bundle "npc", "npc_<id>"): their script (NPCControl), and the child trigger tagged "NpcTalk" that the hero's
+		// PlayerControl.OnTriggerEnter takes beside them: a box 4 units each way, the reach in which the quest's walk starts the
+		// talk (PlayerControl.FlightEndNpcTalk).
+		EngineHost.RegisterAsset<GameObject>("npc:npc_", go =>
+		{
+			go.AddComponent<NPCControl>();
+			GameObject talk = new GameObject("NpcTalk") { tag = "NpcTalk" };
+			talk.transform.SetParent(go.transform, false);
+			BoxCollider box = talk.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = new Vector3(8f, 8f, 8f);
+		});
 	}
 
 	// A hero's states: a trigger "attackN" plays "attack<N-1>" (CAttackState reads the index from the state's name), a

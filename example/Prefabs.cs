@@ -26,6 +26,7 @@ public static class Prefabs
 		Honor();
 		NewServerEvent();
 		Hud();
+		NpcHud();
 		DungeonBuff();
 		Constellation();
 		CharacterBag();
@@ -330,6 +331,14 @@ public static class Prefabs
 	{
 		EngineHost.RegisterAsset<GameObject>("gui_game:HUD", go =>
 			EngineHost.Wire(go.transform.Find("AutoBattle/HUDButton").GetComponent<Button>().onClick, go.GetComponent<HUDControl>(), "OpenGameSettingPopup", null));
+	}
+
+	// An NPC's name plate ("gui_game:NPCHUD", NPCControl's plate): its tap goes to its NPCHUDControl.OpenNpcPopup (the NPC's
+	// dialogue).
+	static void NpcHud()
+	{
+		EngineHost.RegisterAsset<GameObject>("gui_game:NPCHUD", go =>
+			EngineHost.Wire(go.GetComponent<Button>().onClick, go.GetComponent<NPCHUDControl>(), "OpenNpcPopup", null));
 	}
 
 

@@ -64,6 +64,8 @@ public static class Scenes
 			canvas.Find("PanelMenuActivation/MenuActivationAlert").gameObject.SetActive(false);
 			canvas.Find("PanelSkill").gameObject.SetActive(false);
 			canvas.Find("PanelDeadPopup").gameObject.SetActive(false);
+			// The action button's talk face shows only beside an NPC whose quest is ready (PlayerControl.OnTriggerEnter).
+			canvas.Find("PanelMenuRightBottom1/ButtonAction/Talk2").gameObject.SetActive(false);
 			canvas.Find("PanelTouch").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuFly").gameObject.SetActive(true);
 			canvas.Find("PanelMenuBottom/Default/ButtonMenuPetRide").gameObject.SetActive(true);

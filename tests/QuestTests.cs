@@ -160,6 +160,13 @@ public class QuestTests
 		return npcs;
 	}
 
+	// An NPC's name plate, which the NPC makes under the HUD as it starts.
+	Transform Plate(int nNpcId)
+	{
+		Assert.True(m_town.RunUntil(() => GameObject.Find("npcHUD_" + nNpcId.ToString("0000")) != null, 5));
+		return GameObject.Find("npcHUD_" + nNpcId.ToString("0000")).transform;
+	}
+
 	static void RemoveNpcs(Npc[] npcs)
 	{
 		foreach (Npc npc in npcs)
@@ -169,11 +176,13 @@ public class QuestTests
 		}
 	}
 
-	// Job 25, then 23: a talk quest (ready to hand in while its objective is not done): a tap on a town NPC that is not its
-	// giver opens nothing; the HUD's quest panel (the start wiring it to DoQuest1) walks the hero from (2, 3) to its giver
-	// at (10, 11), whose hand-in opens by itself with that NPC's name; its reward button (wired to OnGetQuestReward) hands
-	// the quest in, and the reply's next quest of the chapter brings its talk (OpenTutorial, no tutorial for it), whose
-	// two lines (the NPC's, then the hero's) go by Next; the last Next closes the talk and gives the hero his movement back.
+	// Job 25, then 23: a talk quest (ready to hand in while its objective is not done): the name plate of a town NPC that is
+	// not its giver shows his name and its tap opens nothing; beside the giver the action button turns to talk (Talk2), whose
+	// press opens the hand-in (closed again), and walking away turns it back; the HUD's quest panel (the start wiring it to
+	// DoQuest1) walks the hero from (2, 3) to its giver at (10, 11), whose hand-in opens by itself with that NPC's name; its
+	// reward button (wired to OnGetQuestReward) hands the quest in, and the reply's next quest of the chapter brings its talk
+	// (OpenTutorial, no tutorial for it), whose two lines (the NPC's, then the hero's) go by Next; the last Next closes the
+	// talk and gives the hero his movement back.
 	[Fact]
 	public void TheAutoQuestsHandInLeadsToTheNextQuestsTalk()
 	{
@@ -188,8 +197,17 @@ public class QuestTests
 		hero.MainQuest = Town.MainQuest(1, false, 7);
 		try
 		{
-			GameObject.Find("npc_0001").GetComponent<NPCControl>().OpenNpcPopup();
+			Transform guard = Plate(1), talk = GameObject.Find("Canvas").transform.Find("PanelMenuRightBottom1/ButtonAction/Talk2");
+			Assert.Equal("Guard", guard.Find("TextName").GetComponent<Text>().text);
+			guard.GetComponent<Button>().OnPointerClick(null);
 			Assert.Null(GameObject.Find("PanelPopupQuestReward"));
+			Assert.False(talk.gameObject.activeSelf);
+			player.position = new Vector3(9, 0, 10);
+			Assert.True(m_town.RunUntil(() => talk.gameObject.activeSelf, 5));
+			talk.GetComponent<Button>().OnPointerClick(null);
+			Press("PanelPopupQuestReward", "PopupBackground/ButtonClose");
+			player.position = new Vector3(2, 0, 3);
+			Assert.True(m_town.RunUntil(() => !talk.gameObject.activeSelf, 5));
 			Town.PressHud("PanelQuest/ImageQuest1");
 			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupQuestReward") != null, 300));
 			Assert.Equal(3f, Vector3.Distance(player.position, new Vector3(10, 0, 11)), 3);
@@ -222,10 +240,10 @@ public class QuestTests
 		}
 	}
 
-	// Job 33: the mount tutorial, by the same chain: the hand-in (a tap on the giver) whose reply names the quest after the
-	// flying menu's opens that menu's notice, then the tutorial (OpenTutorial); it opens the character popup on the flight
-	// tab, the player taps on, the tutorial enchants the mount and, once the reply has been applied to the popup, closes it
-	// and ends with the next quest's talk.
+	// Job 33: the mount tutorial, by the same chain: the hand-in (a tap on the giver's name plate) whose reply names the quest
+	// after the flying menu's opens that menu's notice, then the tutorial (OpenTutorial); it opens the character popup on the
+	// flight tab, the player taps on, the tutorial enchants the mount and, once the reply has been applied to the popup,
+	// closes it and ends with the next quest's talk.
 	[Fact]
 	public void TheMountTutorialFollowsTheHandInBeforeIt()
 	{
@@ -247,7 +265,7 @@ public class QuestTests
 		int nExceptions = EngineHost.Exceptions.Count;
 		try
 		{
-			GameObject.Find("npc_0007").GetComponent<NPCControl>().OpenNpcPopup();
+			Plate(7).GetComponent<Button>().OnPointerClick(null);
 			Press("PanelPopupQuestReward", "PopupBackground/ButtonGetReward");
 			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupTutorial") != null, 600));
 			GameObject.Find("PanelPopupTutorial/ButtonNext").GetComponent<Button>().onClick.Invoke();
