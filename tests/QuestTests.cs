@@ -147,33 +147,11 @@ public class QuestTests
 		Assert.True(Sent("LastTaskRewardDiaAccomplished"));
 	}
 
-	// The town's NPCs for a hand-in, in its list and scene: a guard (1) at the hero and the quest's giver (7) at the place given.
-	static Npc[] AddNpcs(Vector3 giver)
-	{
-		Continent town = Config.instance.ContinentList.Find(a => a.ContinentId == Config.instance.SelectedPlayCharacter.ContinentId);
-		Vector3 hero = GameObject.Find("Player").transform.position;
-		Npc[] npcs = { new Npc(1, "", "DATA_NPC_GUARD", "", "DATA_NPC_GUARD", town.ContinentId, hero.x, hero.y, hero.z, 0),
-			new Npc(7, "", "DATA_HERO_2", "", "DATA_HERO_2_DESC", town.ContinentId, giver.x, giver.y, giver.z, 0) };
-		town.NpcList.AddRange(npcs);
-		foreach (Npc npc in npcs)
-			InGameController.Inst.CreateNpc(npc);
-		return npcs;
-	}
-
 	// An NPC's name plate, which the NPC makes under the HUD as it starts.
 	Transform Plate(int nNpcId)
 	{
 		Assert.True(m_town.RunUntil(() => GameObject.Find("npcHUD_" + nNpcId.ToString("0000")) != null, 5));
 		return GameObject.Find("npcHUD_" + nNpcId.ToString("0000")).transform;
-	}
-
-	static void RemoveNpcs(Npc[] npcs)
-	{
-		foreach (Npc npc in npcs)
-		{
-			Object.Destroy(GameObject.Find("npc_" + npc.NpcId.ToString("0000")));
-			Config.instance.ContinentList.Find(a => a.NpcList.Remove(npc));
-		}
 	}
 
 	// Job 25, then 23: a talk quest (ready to hand in while its objective is not done): the name plate of a town NPC that is
@@ -193,7 +171,6 @@ public class QuestTests
 		Transform player = GameObject.Find("Player").transform;
 		Vector3 start = player.position;
 		player.position = new Vector3(2, 0, 3);
-		Npc[] npcs = AddNpcs(new Vector3(10, 0, 11));
 		hero.MainQuest = Town.MainQuest(1, false, 7);
 		try
 		{
@@ -234,7 +211,6 @@ public class QuestTests
 		}
 		finally
 		{
-			RemoveNpcs(npcs);
 			hero.MainQuest = quest;
 			player.position = start;
 		}
@@ -260,7 +236,6 @@ public class QuestTests
 		int nFly = menus.FindIndex(a => a.ActivationNo == MenuActivation.kFlyingActivationNo);
 		MenuActivation fly = menus[nFly];
 		menus[nFly] = new MenuActivation(fly.ActivationNo, 1, fly.IconId, fly.MenuType, "", fly.DescriptionKey, fly.DisplayType, "", fly.TitleKey);
-		Npc[] npcs = AddNpcs(Vector3.zero);
 		hero.MainQuest = Town.MainQuest(1, false, 7);
 		int nExceptions = EngineHost.Exceptions.Count;
 		try
@@ -278,7 +253,6 @@ public class QuestTests
 		finally
 		{
 			GameUI.ClearPopup();
-			RemoveNpcs(npcs);
 			menus[nFly] = fly;
 			hero.MainQuest = quest;
 			hero.MountLevel = nMountLevel;
