@@ -321,8 +321,9 @@ public class SocialTests
 	}
 
 	// Job 106: two heroes come into town and the player taps Pal: the target frame shows him, a tap on its face opens its
-	// menu and the menu's trade button asks him to trade (the reply shows the request, whose cancel button cancels it). A pushed trade request opens the deal popup;
-	// accepting opens the deal window, whose close button cancels the trade and closes it with the server's gold.
+	// menu and the menu's trade button asks him to trade (the reply shows the request, whose cancel button cancels it). A
+	// pushed trade request opens the deal popup; accepting opens the deal window, whose close button cancels the trade and
+	// closes it with the server's gold.
 	[Fact]
 	public void AnAcceptedTradeIsCancelledWithTheServersGold()
 	{
