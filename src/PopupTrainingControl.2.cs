@@ -33,6 +33,8 @@ public partial class PopupTrainingControl : MonoBehaviour
 		trnfDescription.Find("TextChallenge/TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A09_TXT_005"], Config.instance.FOH.FreePlayCount, Config.instance.FOH.FreeChallengeCount);
 		trnfDescription.Find("TextVIP/TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A09_TXT_007"], Config.instance.FOH.VipPlayCount, nValue); ;
 		m_trnfFieldOfHonor.Find("ImageTime").gameObject.SetActive(false);
+		m_trnfFieldOfHonor.Find("ImageTime/Button/Text").GetComponent<Text>().text = Config.instance.FOH.WaitingTimeResetUnOwnDia.ToString();
+		m_trnfFieldOfHonor.Find("ImageTime/Button").GetComponent<Button>().onClick.AddListener(() => FieldOfHonorWaitingTimeRemoveEvent());
 
 		Transform trnfMenu = m_trnfFieldOfHonor.Find("MenuBox");
 		trnfMenu.Find("ButtonMenu0/TextName").GetComponent<Text>().text = Config.instance.Dic["A09_BTN_003"];

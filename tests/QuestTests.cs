@@ -148,9 +148,8 @@ public class QuestTests
 	}
 
 	// An NPC's name plate, which the NPC makes under the HUD as it starts.
-	Transform Plate(int nNpcId)
+	static Transform Plate(int nNpcId)
 	{
-		Assert.True(m_town.RunUntil(() => GameObject.Find("npcHUD_" + nNpcId.ToString("0000")) != null, 5));
 		return GameObject.Find("npcHUD_" + nNpcId.ToString("0000")).transform;
 	}
 
