@@ -64,6 +64,9 @@ public static class Scenes
 			canvas.Find("PanelMenuActivation/MenuActivationAlert").gameObject.SetActive(false);
 			canvas.Find("PanelSkill").gameObject.SetActive(false);
 			canvas.Find("PanelPotion").gameObject.SetActive(false);
+			// The bottom menu's grid, its image and its backdrop are closed until its toggle opens them (OnValueChangedBottomMenu).
+			foreach (string sPath in new[] { "Background", "Image", "Grid" })
+				canvas.Find("PanelMenuBottom/" + sPath).gameObject.SetActive(false);
 			canvas.Find("PanelDeadPopup").gameObject.SetActive(false);
 			// The action button's talk face shows only beside an NPC whose quest is ready (PlayerControl.OnTriggerEnter).
 			canvas.Find("PanelMenuRightBottom1/ButtonAction/Talk2").gameObject.SetActive(false);
@@ -158,6 +161,9 @@ public static class Scenes
 				Transform trnf = canvas.Find((string)calls[i, 0]);
 				EngineHost.Wire(((string)calls[i, 0]).Contains("Toggle") ? (UnityEngine.Events.UnityEventBase)trnf.GetComponent<Toggle>().onValueChanged : trnf.GetComponent<Button>().onClick, gameUI, (string)calls[i, 1], calls[i, 2]);
 			}
+			// The bottom grid's backdrop, shown only while the grid is open: a tap on it turns the grid's toggle off (its isOn),
+			// whose listener closes the grid.
+			EngineHost.Wire(canvas.Find("PanelMenuBottom/Background").GetComponent<Button>().onClick, canvas.Find("PanelMenuBottom/Toggle").GetComponent<Toggle>(), "set_isOn", false);
 			// The potion button's press, drag and release, and a skill slot's press, drag and release, come by its EventTrigger: a
 			// slot's press and drag pass its slot (ButtonSkill<slot>, as UpdateHeroSkills finds it); the drag opens the skill
 			// panel for it, as the skill tutorial's copy of slot 1 does (OpenSkillTutorial); the potion's drag opens the potion

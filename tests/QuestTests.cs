@@ -320,7 +320,7 @@ public class QuestTests
 
 	// Job 32: a reward that levels the hero up (the daily quests' total reward, whose reply carries level 3) unlocks the
 	// skill of that level: its notice opens the bottom menu and flies its icon to the character button, shown at the end;
-	// the player closes the bottom menu.
+	// the player closes the bottom menu by a tap on its backdrop, and the joystick and the town buttons show again.
 	[Fact]
 	public void ALevelUpByRewardAnnouncesTheSkillItUnlocks()
 	{
@@ -347,6 +347,11 @@ public class QuestTests
 			Assert.True(bottomMenu.isOn);
 			Assert.True(m_town.RunUntil(() => !alert.gameObject.activeSelf, 300));
 			Assert.True(canvas.Find("PanelMenuBottom/Grid/ButtonMenuCharacter").gameObject.activeSelf);
+			// The tap closes the grid at once, before the notice's end clears the popups (which would close it too).
+			Town.PressHud("PanelMenuBottom/Background");
+			Assert.False(bottomMenu.isOn);
+			Assert.True(m_town.RunUntil(() => canvas.Find("PanelMenuBottom/Default").gameObject.activeSelf, 60));
+			Assert.True(canvas.Find("JoystickImg").gameObject.activeSelf);
 		}
 		finally
 		{
