@@ -33,7 +33,7 @@ public class ArabicSwitcher : MonoBehaviour
 
                     for (int j = i + 1; j < strSource.Length; ++j)
                     {
-                        if (strSource[j].CompareTo('<') == 0 && strSource.Length > j + 8)
+                        if (strSource[j].CompareTo('<') == 0 && strSource.Length >= j + 8)
                         {
                             string strEndTag = strSource.Substring(j, 8);
                             if (strEndTag.Contains("</color>"))
@@ -41,7 +41,8 @@ public class ArabicSwitcher : MonoBehaviour
                                 pStringList.Add(strSource.Substring(i, j + 7 - i + 1));
                                 // Resumes scanning just past "</color>": j + 7 is the closing '>',
                                 // and the loop's ++i then steps past that.
-                                tmpPointer = i = j + 7 + 1;
+                                tmpPointer = j + 7 + 1;
+                                i = j + 7;
 
                                 break;
                             }
@@ -166,9 +167,9 @@ public class ArabicSwitcher : MonoBehaviour
                 if(i- tmpPointer > 7)
                 {
 
-                    // Looks back 17 characters, enough to cover a full "<color=#RRGGBBAA>" tag,
-                    // and throws when i is below 16.
-                    string strTmp = sSource.Substring(i - 16, 17);
+                    // Looks back up to 17 characters, enough to cover a full "<color=#RRGGBBAA>" tag,
+                    // stopping at the start of the text.
+                    string strTmp = sSource.Substring(Mathf.Max(0, i - 16), Mathf.Min(17, i + 1));
                     if (strTmp.Contains("<color=#"))
                     {
                         if (i >= sSource.Length - 1)
