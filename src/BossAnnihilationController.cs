@@ -115,7 +115,7 @@ public class BossAnnihilationController : InGameController
 
         // The first monster whose instance type is not 81 is taken as the boss. If every monster
         // is type 81, the boss fields keep their earlier values.
-        for (int i = 0; i < body.monsters.Length; i++)
+        for (int i = 0; body.monsters != null && i < body.monsters.Length; i++)
         {
             if (body.monsters[i].instanceType != 81)
             {
