@@ -88,9 +88,9 @@ public class CCursedDockNpcControl : MonoBehaviour
 
                     m_fmoveTime = Time.time;
                 }
-                // Exact vector equality. The final stop triggers only if the agent lands exactly
-                // on the path end.
-                if (m_nav.pathEndPosition == transform.position)
+                // The final stop triggers once the agent is within its stopping distance of the
+                // path end.
+                if (!m_nav.pathPending && m_nav.remainingDistance <= m_nav.stoppingDistance)
                 {
                     CursedDockController.Inst.SendCursedDockNpcMoveEvent(transform.position, transform.eulerAngles.y);
                     StopMove();
