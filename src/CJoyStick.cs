@@ -153,13 +153,13 @@ public class CJoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	
 	/// <summary>
 	/// Among all touches, the last one within three ranges of the stick centre wins; otherwise
-	/// touch 0 is used. Input.GetTouch(0) needs at least one active touch.
+	/// touch 0 is used, or the mouse when no touch is active. Input.GetTouch(0) needs at least one active touch.
 	/// </summary>
 	public void SetTouchPosition()
 	{
 		Touch[] t = Input.touches;
 		Vector2 touchPos = new Vector2();
-		touchPos = Input.GetTouch(0).position;
+		touchPos = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
 		
 		for(int i = 0; i < Input.touchCount; i++)
 		{
