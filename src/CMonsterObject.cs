@@ -171,7 +171,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
     {
         for (int i = 0; i < AttackInfoQueue.Count; i++)
         {
-            for (int j = 0; j < AttackInfoQueue[i].HeroHitEventBody1.Count; j++)
+            for (int j = 0; AttackInfoQueue[i].m_bFirstAttackComplate == false && j < AttackInfoQueue[i].HeroHitEventBody1.Count; j++)
             {
                 m_inGameController.HandlePlayerHitResult(AttackInfoQueue[i].HeroHitEventBody1[j].m_body, AttackInfoQueue[i].HeroHitEventBody1[j].nAddDamage);
             }
@@ -604,14 +604,14 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
                 break;
             case Ownership.Target:
 
-                if (m_trnfOwner.CompareTag("Dead"))
+                if (m_trnfOwner != null && m_trnfOwner.CompareTag("Dead"))
                 {
                     Running = true;                    
                     m_nav.SetDestination(m_vc3OriginPos);
                 }
 
-                Vector3 vcTarget = new Vector3(m_trnfTarget.position.x, 0, m_trnfTarget.position.z);
                 Vector3 vcOrigin = new Vector3(transform.position.x, 0, transform.position.z);
+                Vector3 vcTarget = m_trnfTarget == null ? vcOrigin : new Vector3(m_trnfTarget.position.x, 0, m_trnfTarget.position.z);
                 // This is the squared distance on the ground plane, compared against squared
                 // ranges to avoid a square root.
                 float fDegree = (vcTarget - vcOrigin).sqrMagnitude;
@@ -1291,16 +1291,12 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 	public void SkillEffectEvent(int nIdx)
 	{
         MonsterSkill skillBase = m_monster.MonsterSkillList[nIdx];
-		// Projectile skills deliver damage from SkillProjectileCoroutine, so here they only drop
-		// their queue entry. Other skill types apply it right away.
+		// Projectile skills deliver damage from SkillProjectileCoroutine, so here they leave
+		// their queue entry for it. Other skill types apply it right away.
 		if(skillBase.SkillType != (int)MonsterSkillType.PROJECTILE)
 		{
 			SkillResultEvent();
 		}
-        else if(AttackInfoQueue.Count > 0)
-        {
-            AttackInfoQueue.RemoveAt(0);
-        }
 		Transform trnfEffect = ((InGame)(InGameController.Inst.ControlledView)).PlayMonsterSkillEffect(m_mob.MonsterCharacterId, nIdx + 1, transform.position, transform.rotation, 3.0f);
         if (trnfEffect != null)
         {
@@ -1321,10 +1317,6 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 		{
             SkillResultEvent();
 		}
-        else if(AttackInfoQueue.Count > 0)
-        {
-            AttackInfoQueue.RemoveAt(0);
-        }
         Transform trnfEffect = ((InGame)(InGameController.Inst.ControlledView)).PlayMonsterSkillEffect(
 			m_mob.MonsterCharacterId, nIdx + 1, m_trnfTarget.transform.position, m_trnfTarget.transform.rotation, 3.0f);
 
@@ -1503,19 +1495,18 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
                 ((InGame)(InGameController.Inst.ControlledView)).PlayMonsterBulletEffect(
                     m_mob.MonsterCharacterId, 1, transform.position,
                     transform.rotation, 3.0f);
-            if (trnfEff == null)
-            {
-                yield break;
-            }
             //구체 스크립트 불러오기.
-            projectile = trnfEff.GetComponent<CProjectileEffect>();
+            if (trnfEff != null)
+            {
+                projectile = trnfEff.GetComponent<CProjectileEffect>();
+            }
 
             //몬스터의 투사시작위치를 설정한다.
-            if (transform.Find("pos_bullet") != null)
+            if (projectile != null && transform.Find("pos_bullet") != null)
             {
                 projectile.transform.position = transform.Find("pos_bullet").position;
             }
-            else
+            else if (projectile != null)
             {
                 projectile.transform.position = transform.position;
             }
@@ -1524,7 +1515,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 
         if (trnfEff == null || projectile == null)
         {
-            yield break;
+            bLoadingEffect = false;
         }
 
         //몬스터가 사용하려는 기술을 찾아낸다.
@@ -1536,6 +1527,7 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 			yield break;
 		}
 
+		m_bBulletAttack = true;
 		RaycastHit hit = GetProjectileHit(skill.ProjectileRange);
 		if (hit.collider != null)
 		{
@@ -1546,11 +1538,14 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
 			if (m_trnfTarget.transform.Find("pos_damage") != null) 
 			{
 				hitPoint = m_trnfTarget.transform.Find("pos_damage").position;
-                projectile.transform.LookAt(hitPoint);
+                if (bLoadingEffect == true)
+                {
+                    projectile.transform.LookAt(hitPoint);
+                }
 			} 
            
             //(구체)(구체 Creat위치자신~타겟위치)거리/구체 이동거리 = 구체 타겟도달시간
-            float time = Vector3.Distance(projectile.transform.position, hitPoint) / CProjectileEffect.FixedSpeed;
+            float time = Vector3.Distance(bLoadingEffect == true ? projectile.transform.position : transform.position, hitPoint) / CProjectileEffect.FixedSpeed;
 
             //구체에 타겟위치와 타겟 도착시간 입력
             if (bLoadingEffect == true)
@@ -1584,6 +1579,11 @@ public class CMonsterObject : CObject, IMonsterAnimationEvent
                     m_monster.MonsterId, nSkillId, hitPoint, m_trnfTarget.transform.rotation, 3.0f);
             }
         }
+        else if (AttackInfoQueue.Count > 0)
+        {
+            AttackInfoQueue.RemoveAt(0);
+        }
+        m_bBulletAttack = false;
         yield return null;
     }
 
