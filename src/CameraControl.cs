@@ -24,6 +24,7 @@ public class CameraControl : MonoBehaviour
 	private ActionType m_actionState = ActionType.Idle;
 	
 	private Transform m_trnfTarget;
+	private Transform m_trnfFocusOrigin;
 	public Transform TargetTransform
 	{
 		set
@@ -383,13 +384,12 @@ public class CameraControl : MonoBehaviour
 	
 	public void FocusAction(Transform trnfFocus, float fFocusTime)
 	{
-		m_actionState = ActionType.Idle;
-		
-		if( m_actionState != ActionType.Idle ) return;
-		
 		m_bChanged = true;
 
-		// Stops any running sequence so a new focus replaces it.
+		// Stops any running sequence so a new focus replaces it; a stopped focus hands back its
+		// original target.
+		if( m_actionState == ActionType.Focus ) m_trnfTarget = m_trnfFocusOrigin;
+		else m_trnfFocusOrigin = m_trnfTarget;
 		StopAllCoroutines();
 		StartCoroutine(FocusSequence(trnfFocus, fFocusTime));
 	}
@@ -441,12 +441,10 @@ public class CameraControl : MonoBehaviour
 	
 	public void FocusAction(Transform trnfFocus)
 	{
-		m_actionState = ActionType.Idle;
-		
-		if( m_actionState != ActionType.Idle ) return;
-		
 		m_bChanged = true;
 
+		if( m_actionState == ActionType.Focus ) m_trnfTarget = m_trnfFocusOrigin;
+		else m_trnfFocusOrigin = m_trnfTarget;
 		StopAllCoroutines();
 		StartCoroutine(FocusSequence(trnfFocus));
 	}
@@ -501,11 +499,13 @@ public class CameraControl : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Starts even while another action runs; the stopped sequence leaves IsMovable and the target
-	/// as they were.
+	/// Starts even while another action runs; the stopped sequence leaves IsMovable as it was, and a
+	/// stopped focus hands back its original target.
 	/// </summary>
 	public void FocusAction(Transform trnfFocus, float fFocusTime, float fZoom, Vector3 offset)
 	{
+		if( m_actionState == ActionType.Focus ) m_trnfTarget = m_trnfFocusOrigin;
+		else m_trnfFocusOrigin = m_trnfTarget;
 		StopAllCoroutines();
 		StartCoroutine(FocusSequence(trnfFocus, fFocusTime, fZoom, offset));
 	}
