@@ -97,7 +97,10 @@ public class ChatControl : MonoBehaviour
         }
 
         //Filter
-        if (chat.ChatType == ChatType || ChatType == Constants.eChattingType.ALL)
+        if (chat.ChatType == ChatType || ChatType == Constants.eChattingType.ALL
+            || (ChatType == Constants.eChattingType.PARTY
+                && (chat.ChatType == Constants.eChattingType.FELLOWSHIP || chat.ChatType == Constants.eChattingType.FELLOWSHIPNOTICE
+                    || chat.ChatType == Constants.eChattingType.WHISPER || chat.ChatType == Constants.eChattingType.ITEM)))
         {
             CatchAndWrite(chat);
         }
@@ -571,7 +574,7 @@ public class ChatControl : MonoBehaviour
                 }
 
                 // 남은 문자열을 에코.
-                string sRestStr = sChat.Substring(0, sChat.Length - sSubStr.Length - 1);
+                string sRestStr = sChat.Substring(0, sChat.Length - sSubStr.Length - (bExistEmpty ? 1 : 0));
                 Color32 colorTemp = m_trnfChatMember.GetComponent<Text>().color;
 
                 //새 출력라인 만들고
@@ -1585,7 +1588,7 @@ public class ChatControl : MonoBehaviour
     /// </summary>
     private void CreateUndefinedPopup()
     {
-        // The undefined-item popup is created only once per component; later calls reuse the
+        // The undefined-item popup is created once until it is closed; later calls reuse the
         // instance found under Canvas2.
         if (m_bCreateUndefinedPopup == true)
             return;
@@ -1688,6 +1691,7 @@ public class ChatControl : MonoBehaviour
     {
         Transform trnfPopup = m_trnfCanvas2.Find("PopupUndefined");
         Destroy(trnfPopup.gameObject);
+        m_bCreateUndefinedPopup = false;
     }
 
     /// <summary>
