@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Sharing event record holding its content, reward limit, target level and active period.
 /// </summary>
-public class SharingEvent : MonoBehaviour
+public class SharingEvent
 {
     public SharingEvent(int eventId, int contentType, string content, int rewardLimitCount, int targetLevel, DateTime startTime, DateTime endTime, string imageName)
     {
