@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Because this class derives from MonoBehaviour, Unity will not run this constructor through
-/// AddComponent.
+/// An achievement trophy, open once the hero's achievement reaches RequiredAchieveId; it holds
+/// its switches.
 /// </summary>
-public class AchieveTrophy : MonoBehaviour
+public class AchieveTrophy
 {
 	public List<AchieveTrophySwitch> TrophySwitchList = new List<AchieveTrophySwitch>();
 

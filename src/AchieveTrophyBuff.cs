@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A trophy's stat bonus: Value is added to the attribute AttrId.
 /// </summary>
-public  class AchieveTrophyBuff : MonoBehaviour
+public  class AchieveTrophyBuff
 {
     /// <summary>
     /// 업적 트로피 버프

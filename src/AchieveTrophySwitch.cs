@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A switch of a trophy that holds the selectable entries; IsActive is set from server data.
 /// </summary>
-public class AchieveTrophySwitch : MonoBehaviour
+public class AchieveTrophySwitch
 {
     public List<AchieveTrophySwitchEntry> SwitchEntryList = new List<AchieveTrophySwitchEntry>();
 

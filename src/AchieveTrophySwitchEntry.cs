@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// One entry of a trophy switch, unlocked at RequiredAchievePoint.
 /// </summary>
-public class AchieveTrophySwitchEntry : MonoBehaviour
+public class AchieveTrophySwitchEntry
 {
     public List<AchieveTrophySwitchEntryBuff> SwitchEntryBuffList = new List<AchieveTrophySwitchEntryBuff>();
 

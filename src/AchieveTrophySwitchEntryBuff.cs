@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A stat bonus of a single switch entry, located by the three ids trophy, switch and entry.
 /// </summary>
-public class AchieveTrophySwitchEntryBuff : MonoBehaviour
+public class AchieveTrophySwitchEntryBuff
 {
 	/// <summary>
     /// 업적 트로피 절환 엔트리 버프

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shop master entry holding the image file name for a group of costume products.
 /// </summary>
-public class CostumeProductMaster : MonoBehaviour
+public class CostumeProductMaster
 {
 	public CostumeProductMaster(int masterId, string imgFileName)
 	{

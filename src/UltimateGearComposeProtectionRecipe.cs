@@ -1,10 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// This is a MonoBehaviour, yet it is built with a constructor; Unity expects such components to be
-/// added with AddComponent.
+/// A protection item recipe of the ultimate gear compose, chosen by the fail rate it covers.
 /// </summary>
-public class UltimateGearComposeProtectionRecipe : MonoBehaviour
+public class UltimateGearComposeProtectionRecipe
 {
 	public UltimateGearComposeProtectionRecipe(int failRate, int protectionItemId, int protectionItemCount)
 	{
