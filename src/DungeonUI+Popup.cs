@@ -527,7 +527,7 @@ public partial class DungeonUI : UnityEngine.MonoBehaviour
             trnfItemList.Find("Item4").gameObject.SetActive(false);
         }
 
-        StartCoroutine(PopupTimer(m_trnfBattleFieldResultPopup, BattlefieldType.GUILD));
+        StartCoroutine(PopupTimer(m_trnfBattleFieldResultPopup, isGuild ? BattlefieldType.GUILD : BattlefieldType.JOB));
         m_trnfBattleFieldResultPopup.gameObject.SetActive(true);
     }
 
