@@ -156,7 +156,7 @@ public partial class DungeonUI : MonoBehaviour
 
         List<HeroGear> listHeroGear = new List<HeroGear>();
 
-        for (int i = 0; i < heroGearExs.Length; i++)
+        for (int i = 0; heroGearExs != null && i < heroGearExs.Length; i++)
         {
             listHeroGear.Add(new HeroGear(heroGearExs[i]));
         }
