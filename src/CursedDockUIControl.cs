@@ -205,10 +205,7 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
                 item = tmpItem;
             }
 
-            if (item != null)
-            {
-                itemList.Add(item);
-            }
+            itemList.Add(item);
         }
         #endregion
 
@@ -332,8 +329,8 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
         );
         #endregion
         #region 클리어 보상 리스트(기어,줄 조각)
-        // Assumes exactly 4 pick entries and that itemList lines up with them by index; fewer
-        // entries, or a skipped item, breaks the lookups below.
+        // Assumes exactly 4 pick entries; itemList lines up with them by index, holding null for
+        // an item missing from ItemList.
         for (int i = 0; i < 4; i++)
         {
             Transform tr = trnfDungeonWin.Find("Toggles/Toggle" + i + "/Toggle/ImageItem");
@@ -351,8 +348,11 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
             {
                 Item item = Config.instance.ItemList.Find(a => a.ItemId == ebBody.pickEntries[i].itemId);
                 tr.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + ebBody.pickEntries[i].itemId);
-                tr.Find("Text").GetComponent<Text>().text = item.Name;
-                tr.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00"));
+                if (item != null)
+                {
+                    tr.Find("Text").GetComponent<Text>().text = item.Name;
+                    tr.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00"));
+                }
 
                 m_dungeonUI.OffImageItemOption(tr);
             }

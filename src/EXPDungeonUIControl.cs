@@ -170,10 +170,9 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
 				var recvItem = Config.instance.ItemList.Find(match => match.ItemId == clearEventBody.pickEntries[index].itemId); 
 				item = recvItem;   
 			}
-			// An item id missing from ItemList gives null and is skipped, so items can end up
-			// shorter than pickEntries.
-			if (item != null)   
-				items.Add(item); 
+			// An item id missing from ItemList gives null, which is kept so that items stays
+			// aligned with pickEntries by index.
+			items.Add(item); 
 		}
 
 		((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear", false);
@@ -285,9 +284,8 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
 		);
 
 
-		// Assumes at least four pick entries and that items lines up with pickEntries by index; an
-		// entry whose item lookup returned null is left out of items, which would shift every
-		// later card against its entry.
+		// Assumes at least four pick entries; items lines up with pickEntries by index, holding
+		// null for an entry whose item lookup failed.
 		for (int i = 0; i < 4; ++i)
 		{
 			var trnfItemStone = trnfDungeonWinBackGround.Find("Toggles/Toggle" + i + "/Toggle/ImageItem");
@@ -305,8 +303,11 @@ public class EXPDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
 			{
 				var recvItem = Config.instance.ItemList.Find(a => a.ItemId == clearEventBody.pickEntries[i].itemId);
 				trnfItemStone.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + clearEventBody.pickEntries[i].itemId);
-				trnfItemStone.Find("Text").GetComponent<Text>().text = recvItem.Name;
-				trnfItemStone.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + recvItem.Grade.ToString("00"));
+				if (recvItem != null)
+				{
+					trnfItemStone.Find("Text").GetComponent<Text>().text = recvItem.Name;
+					trnfItemStone.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + recvItem.Grade.ToString("00"));
+				}
 				m_dungeonUI.OffImageItemOption(trnfItemStone);
 			}
 

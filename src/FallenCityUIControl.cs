@@ -172,8 +172,7 @@ public class FallenCityUIControl : MonoBehaviour, IDungeonUI, IDungeonKilledMons
             else
                 item = Config.instance.ItemList.Find(match => match.ItemId == body.pickEntries[i].itemId);
 
-            if (item != null)
-                items.Add(item);
+            items.Add(item);
         }
 
         // From here on, exit requests send exit instead of abandon.
@@ -282,8 +281,11 @@ public class FallenCityUIControl : MonoBehaviour, IDungeonUI, IDungeonKilledMons
             {
                 Item item = Config.instance.ItemList.Find(a => a.ItemId == body.pickEntries[i].itemId);
                 src.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + body.pickEntries[i].itemId);
-                src.Find("Text").GetComponent<Text>().text = item.Name;
-                src.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00"));
+                if (item != null)
+                {
+                    src.Find("Text").GetComponent<Text>().text = item.Name;
+                    src.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("00"));
+                }
                 m_dungeonUI.OffImageItemOption(src);
             }
 

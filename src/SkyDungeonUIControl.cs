@@ -115,8 +115,8 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 
 		DateTime RewardEndTime = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(nRewardLimitTime);
 
-		// Entries that resolve to no gear or item are skipped, so items can end up shorter than
-		// pickEntries.
+		// An entry that resolves to no item is kept as null, so items stays aligned with
+		// pickEntries by index.
 		for (int pickIndex = 0; pickIndex < clearEventBody.pickEntries.Length; pickIndex++)
 		{
 			object item = null;
@@ -130,8 +130,7 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 				item = tmp;
 			}
 
-			if (item != null)
-				items.Add(item);
+			items.Add(item);
 		}
 
 		((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
@@ -248,7 +247,7 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 
 			if (clearEventBody.pickEntries[dropCard].type == ValuableType.vtINVENITEM_GEAR)
 			{
-				// Reads items by slot index, which assumes no earlier entry was skipped.
+				// Reads items by slot index, as items holds one entry per pick entry.
 				var gear = items[dropCard] as HeroGear;
 				trnfCard.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
 				trnfCard.Find("Text").GetComponent<Text>().text = gear.ItemName;
@@ -259,8 +258,11 @@ public class SkyDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateChang
 			{
 				Item itemTemp = Config.instance.ItemList.Find(a => a.ItemId == clearEventBody.pickEntries[dropCard].itemId);
 				trnfCard.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + clearEventBody.pickEntries[dropCard].itemId);
-				trnfCard.Find("Text").GetComponent<Text>().text = itemTemp.Name;
-				trnfCard.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + itemTemp.Grade.ToString("00"));
+				if (itemTemp != null)
+				{
+					trnfCard.Find("Text").GetComponent<Text>().text = itemTemp.Name;
+					trnfCard.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + itemTemp.Grade.ToString("00"));
+				}
 				m_dungeonUI.OffImageItemOption(trnfCard);
 			}
 
