@@ -88,42 +88,40 @@ public class EnterDungeonHandler : PhotonOperationHandler
 				}
 				// A reply dated today adds to this dungeon's daily count. Any other date resets
 				// all counts.
-				if (body.date == serverDate.Date)
-				{
-					for (int i = 0; i < Config.instance.ContinentList.Count; i++)
-					{
-						for (int j = 0; j < Config.instance.ContinentList[i].StoryDungeonList.Count; j++)
-						{
-							if (Config.instance.ContinentList[i].StoryDungeonList[j].StoryDungeonId == Config.instance.SelectedPlayCharacter.StoryDungeonId)
-							{
-								dungeon = Config.instance.ContinentList[i].StoryDungeonList[j];
-								// The count is only updated once the main quest is past the one
-								// the dungeon requires.
-								if (Config.instance.SelectedPlayCharacter.MainQuestId > dungeon.RequiredMainQuestId)
-								{
-									dungeon.UpdateStoryDungeonCount();
-								}
-								break;
-							}
-						}
-						if (dungeon != null)
-						{
-							break;
-						}
-					}
-				}
-				else
+				if (body.date != serverDate.Date)
 				{
 					Config.instance.ResetDungeonCounts();
 				}
+				for (int i = 0; i < Config.instance.ContinentList.Count; i++)
+				{
+					for (int j = 0; j < Config.instance.ContinentList[i].StoryDungeonList.Count; j++)
+					{
+						if (Config.instance.ContinentList[i].StoryDungeonList[j].StoryDungeonId == Config.instance.SelectedPlayCharacter.StoryDungeonId)
+						{
+							dungeon = Config.instance.ContinentList[i].StoryDungeonList[j];
+							// The count is only updated once the main quest is past the one
+							// the dungeon requires.
+							if (body.date == serverDate.Date && Config.instance.SelectedPlayCharacter.MainQuestId > dungeon.RequiredMainQuestId)
+							{
+								dungeon.UpdateStoryDungeonCount();
+							}
+							break;
+						}
+					}
+					if (dungeon != null)
+					{
+						break;
+					}
+				}
 				dungeonController.ReceiveEnterPlayer(body.myAccountHero, null, body.monsters, null);
                 // The flags below only apply outside the first five tutorial-quest dungeons. When
-                // the date was not today, dungeon is null and this block throws.
+                // a dungeon or difficulty is not found, it counts as never cleared.
                 if (Config.instance.SelectedPlayCharacter.MainQuest == null || Config.instance.SelectedPlayCharacter.MainQuest.TargetContinentId != -1 || Config.instance.SelectedPlayCharacter.StoryDungeonId > 5)
                 {
                     // The name bIsFirstPlay stands for true when a best time exists, meaning the
                     // dungeon was cleared before.
-                    bool bIsFirstPlay = dungeon.StoryDungeonDifficultyList.Find((StoryDungeonDifficulty diff) => diff.Difficulty == Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonDifficultyLevel).BestPlayTime > 0;
+                    StoryDungeonDifficulty difficulty = dungeon != null ? dungeon.StoryDungeonDifficultyList.Find((StoryDungeonDifficulty diff) => diff.Difficulty == Config.instance.SelectedPlayCharacter.InDungeonInfo.DungeonDifficultyLevel) : null;
+                    bool bIsFirstPlay = difficulty != null && difficulty.BestPlayTime > 0;
                     PlayerControl playerCtrl = dungeonController.FindPlayer().GetComponent<PlayerControl>();
 
                     // A retry or an earlier clear returns early. Teleport follows the auto battle
