@@ -867,7 +867,7 @@ public class EnterTownHandler : PhotonOperationHandler
 
 				// The start date and the cycle arithmetic below are applied only when the server
 				// sends a Day30 start date.
-				if (heroLoginResponseBody.day30StartDate != null)
+				if (Config.instance.Day30RewardEvent != null && heroLoginResponseBody.day30StartDate != null)
 				{
 					Config.instance.Day30RewardEvent.StartDate = heroLoginResponseBody.day30StartDate;
 					Config.instance.Day30RewardEvent.EndDate = heroLoginResponseBody.day30EndDate;
