@@ -121,8 +121,8 @@ public class GUITween : MonoBehaviour
 
             _timeScale = ignoreTimeScale ? 1 : Time.timeScale;
 
-            // Time advances with Time.timeScale, so a time scale of 0 holds the tween still.
-            _time += Time.timeScale * _invert * Time.deltaTime;
+            // Time advances with Time.timeScale unless ignoreTimeScale is set; otherwise a time scale of 0 holds the tween still.
+            _time += _timeScale * _invert * Time.unscaledDeltaTime;
 
             // 시간이 멎으면, 지정한 시간을 넘기면
             if (_time > duration || _time < 0)

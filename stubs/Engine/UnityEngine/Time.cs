@@ -5,6 +5,7 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		public static int frameCount { get; private set; }
@@ -14,10 +15,11 @@ namespace UnityEngine
 		internal static void Advance(float step)
 		{
 			frameCount++;
+			unscaledDeltaTime = step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += step;
 		}
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f; }
 	}
 }
