@@ -69,7 +69,7 @@ public class GUITweenAttribute
             case EasingType.InQuad:
                 return TweenFunctions.EaseQuadIn(0, 1, percentage, duration);
             case EasingType.OutQuad:
-                return TweenFunctions.EaseQuadInOut(0, 1, percentage, duration);
+                return TweenFunctions.EaseQuadOut(0, 1, percentage, duration);
             case EasingType.InAndOutQuad:
                 return TweenFunctions.EaseQuadInOut(0, 1, percentage, duration);
             case EasingType.Custom:
