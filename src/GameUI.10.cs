@@ -396,7 +396,10 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdateUnEquipPet(int nInventorySlotId)
     {
-        m_popPetCtrl.UpdateUnEquipPet(nInventorySlotId);
+        if (m_popPetCtrl != null)
+        {
+            m_popPetCtrl.UpdateUnEquipPet(nInventorySlotId);
+        }
 
         DisplayBattlePower();
         SetBattlePower();
@@ -431,7 +434,10 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdateUnParticipatePet()
     {
-        m_popPetCtrl.UpdateUnParticipatePet();
+        if (m_popPetCtrl != null)
+        {
+            m_popPetCtrl.UpdateUnParticipatePet();
+        }
 
         DisplayBattlePower();
         SetBattlePower();
@@ -467,7 +473,10 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdateLevelUpPet(int nLevel)
     {
-        m_popPetCtrl.UpdateLevelUpPet(nLevel);
+        if (m_popPetCtrl != null)
+        {
+            m_popPetCtrl.UpdateLevelUpPet(nLevel);
+        }
 
         DisplayBattlePower();
         SetBattlePower();
@@ -503,7 +512,10 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdateBeadEquip(int nSocketId)
     {
-        m_popPetCtrl.UpdateBeadEquip(nSocketId);
+        if (m_popPetCtrl != null)
+        {
+            m_popPetCtrl.UpdateBeadEquip(nSocketId);
+        }
 
         // Bead changes only redraw power and HP while the character has a pet.
         if (Config.instance.SelectedPlayCharacter.HeroPet != null)
@@ -523,7 +535,10 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdateBeadUnEquip(int nSlotNo)
     {
-        m_popPetCtrl.UpdateBeadUnEquip(nSlotNo);
+        if (m_popPetCtrl != null)
+        {
+            m_popPetCtrl.UpdateBeadUnEquip(nSlotNo);
+        }
 
         if (Config.instance.SelectedPlayCharacter.HeroPet != null)
         {
@@ -567,7 +582,10 @@ public partial class GameUI : MonoBehaviour
 
     public void UpdateBeadEnchant(int nExp, int nLevel)
     {
-        m_popPetCtrl.UpdateBeadEnchant(nExp, nLevel);
+        if (m_popPetCtrl != null)
+        {
+            m_popPetCtrl.UpdateBeadEnchant(nExp, nLevel);
+        }
 
         if (Config.instance.SelectedPlayCharacter.HeroPet != null)
         {
