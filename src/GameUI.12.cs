@@ -696,9 +696,7 @@ public partial class GameUI : MonoBehaviour
         MenuActivation menuActivation = Config.instance.MenuActivationList.Find(a => a.ActivationNo == 19);
         if(menuActivation == null || !menuActivation.IsMenuActivated)
         {
-            // If menuActivation is null, this format call throws, so entry 19 is expected to
-            // exist.
-            DisplayToastMessage(string.Format(Config.instance.Dic["A05_TXT_201"], menuActivation.RequiredMainQuestId)); //메인 퀘스트 ?에 도달하면 개방됩니다.
+            DisplayToastMessage(string.Format(Config.instance.Dic["A05_TXT_201"], menuActivation?.RequiredMainQuestId)); //메인 퀘스트 ?에 도달하면 개방됩니다.
             return;
         }
 

@@ -46,7 +46,7 @@ public partial class GameUI : MonoBehaviour
 				menuActivation = Config.instance.MenuActivationList.Find(a => a.ActivationNo == 5);
 				if (menuActivation == null || menuActivation.IsMenuActivated == false)
 				{
-					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation.RequiredMainQuestId),
+					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation?.RequiredMainQuestId),
 											   0, ToastPosition.Center);
 					return;
 				}
@@ -65,7 +65,7 @@ public partial class GameUI : MonoBehaviour
 				menuActivation = Config.instance.MenuActivationList.Find(a => a.ActivationNo == 34);
 				if (menuActivation == null || menuActivation.IsMenuActivated == false)
 				{
-					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation.RequiredMainQuestId),
+					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation?.RequiredMainQuestId),
 											   0, ToastPosition.Center);
 					return;
 				}
@@ -77,7 +77,7 @@ public partial class GameUI : MonoBehaviour
 				menuActivation = Config.instance.MenuActivationList.Find(a => a.ActivationNo == 35);
 				if (menuActivation == null || menuActivation.IsMenuActivated == false)
 				{
-					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation.RequiredMainQuestId),
+					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation?.RequiredMainQuestId),
 											   0, ToastPosition.Center);
 					return;
 				}
@@ -89,7 +89,7 @@ public partial class GameUI : MonoBehaviour
 				menuActivation = Config.instance.MenuActivationList.Find(a => a.ActivationNo == 43);
 				if (menuActivation == null || menuActivation.IsMenuActivated == false)
 				{
-					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation.RequiredMainQuestId),
+					DisplayToastMessage(string.Format(Config.instance.Dic["A03_TXT_388"], menuActivation?.RequiredMainQuestId),
 											   0, ToastPosition.Center);
 					return;
 				}
