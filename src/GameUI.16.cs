@@ -518,11 +518,13 @@ public partial class GameUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs the guild popup to be open. Unlike the checked updates, this one has no null guard.
+    /// Null-checked because the server reply may arrive after the guild popup has closed.
     /// </summary>
     public void UpdateGuildExit()
     {
-        m_popGuildCtrl.UpdateGuildExit();
+        if (m_popGuildCtrl != null) {
+            m_popGuildCtrl.UpdateGuildExit();
+        }
         // Leaving a guild changes the player's guild shown on the HUD.
         UpdatePlayerHUD();
     }
