@@ -7,6 +7,8 @@ using ClientCommon.PacketData;
 using System.Collections.Generic;
 
 public partial class GameUI : MonoBehaviour {
+    private Coroutine m_coForcedJoinPartyWait;
+
     public void openVIPPopupAlert()
     {
         GameObject popupAlert = Config.instance.LoadBundleAsset<GameObject>("gui_vip", "PopupAlert");
@@ -194,7 +196,11 @@ public partial class GameUI : MonoBehaviour {
         // Cleared before the coroutine starts so a flag left true from earlier cannot let it enter
         // at once.
         m_bForcedJoin = false;
-        StartCoroutine(ForcedJoinParty(nDungeonType, nInstanceId));
+        if (m_coForcedJoinPartyWait != null)
+        {
+            StopCoroutine(m_coForcedJoinPartyWait);
+        }
+        m_coForcedJoinPartyWait = StartCoroutine(ForcedJoinParty(nDungeonType, nInstanceId));
     }
 
     public void SetForcedJoinPartyDungeon(bool bSet)
