@@ -322,11 +322,11 @@ public partial class GameUI : MonoBehaviour
         {
             // Routing uses the m_nShop value left by the last SendLimitedProductMasterInfo or
             // SendBuyProduct call.
-            if(m_nShop == 0)
+            if(m_nShop == 0 && m_popVarietyShopCtrl != null)
             {
                 m_popVarietyShopCtrl.UpdateBuyLimitedProduct(productId);
             }
-            else if(m_nShop == 1)
+            else if(m_nShop == 1 && m_popLuxuryShopCtrl != null)
             {
                 m_popLuxuryShopCtrl.UpdateBuyLimitedProduct(productId);
             }
