@@ -577,6 +577,7 @@ public partial class GameUI : MonoBehaviour
             // setting the marks; the menu mark then lights even if only the item draw has become
             // free.
             yield return new WaitForSeconds(freeItemPickDuration < freePetPickDuration ? freeItemPickDuration : freePetPickDuration);
+            isPetPickFree = freePetPickDuration <= freeItemPickDuration;
         }
 
         _isShowingNotice[Convert.ToInt32(ContentsNotice.Pet)] = isPetPickFree;
@@ -592,10 +593,12 @@ public partial class GameUI : MonoBehaviour
         long nTotalGold = Config.instance.SelectedPlayCharacter.OwnGold + Config.instance.SelectedPlayCharacter.Gold;
 
         List<EquippedHeroGear> equippedGearList = Config.instance.SelectedPlayCharacter.EquippedHeroGearList;
-        // Rechecks every 10 seconds for as long as the coroutine runs; m_bEnchantable was cleared
-        // once before the loop.
+        // Rechecks every 10 seconds for as long as the coroutine runs; m_bEnchantable is cleared
+        // at the start of each pass.
         while (true)
         {
+            m_bEnchantable = false;
+            nTotalGold = Config.instance.SelectedPlayCharacter.OwnGold + Config.instance.SelectedPlayCharacter.Gold;
             // Stops at the first equipped piece that can be enchanted; each failed check waits one
             // frame before trying the next piece, so a full pass can take several frames.
             for (int i = 0; i < equippedGearList.Count; i++)
