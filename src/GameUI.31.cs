@@ -503,6 +503,9 @@ public partial class GameUI : MonoBehaviour
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
 
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
+
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
                             return (a.SlotId == (int)GearSlot.Armor);
@@ -520,6 +523,9 @@ public partial class GameUI : MonoBehaviour
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
 
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
+
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
                             return (a.SlotId == (int)GearSlot.Glove);
@@ -536,6 +542,9 @@ public partial class GameUI : MonoBehaviour
                     {
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
+
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
 
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
@@ -575,6 +584,9 @@ public partial class GameUI : MonoBehaviour
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
 
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
+
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
                             return (a.SlotId == (int)GearSlot.Ring1);
@@ -590,6 +602,9 @@ public partial class GameUI : MonoBehaviour
                     {
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
+
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
 
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
@@ -607,6 +622,9 @@ public partial class GameUI : MonoBehaviour
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
 
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
+
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
                             return (a.SlotId == (int)GearSlot.WatchLeft);
@@ -622,6 +640,9 @@ public partial class GameUI : MonoBehaviour
                     {
                         bShow = true;
                         deadTipHighLevelEntry.IsDiaplayed = true;
+
+                        m_trnfPanelDead.Find("Image2/Text0").GetComponent<Text>().text = string.Format(deadTipHighLevelEntry.Name, heroLevelDeadTipHighLevelEntrylList[i].Value);
+                        ToggleDeadTipHighLevelSlot(true);
 
                         EquippedHeroGear equippedHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find(delegate (EquippedHeroGear a)
                         {
