@@ -142,7 +142,7 @@ public partial class GameUI : MonoBehaviour
 
 	public void UpdateAnkouTombReceiveAdditionalReward()
 	{
-		if(m_DungeonUI != null)
+		if(m_DungeonUI != null && m_DungeonUI.transform.Find("PanelResult") != null)
 			Destroy(m_DungeonUI.transform.Find("PanelResult").gameObject);
 		else
 			Destroy(canvas.transform.Find("PanelResult").gameObject);
@@ -177,7 +177,7 @@ public partial class GameUI : MonoBehaviour
 
 	public void UpdateTradeShipReceiveAdditionalReward()
 	{
-		if(m_DungeonUI != null)
+		if(m_DungeonUI != null && m_DungeonUI.transform.Find("PanelResult") != null)
 			Destroy(m_DungeonUI.transform.Find("PanelResult").gameObject);
 		else
 			Destroy(canvas.transform.Find("PanelResult").gameObject);
