@@ -179,14 +179,15 @@ public partial class GameUIController
             // Uses m_nLoginCount stored at send time; a second send before this response arrives
             // replaces it, and the wrong entry gets marked.
             Config.instance.AccumulateLoginRewardList.Find(a => a.LoginCount == m_nLoginCount).ReceivedLoginCount =  m_nLoginCount;
+            int nGearIndex = 0;
 			for (int i = 0; i < response.changedInventorySlots.Length; i++) {
                 InventorySlot tempInventorySlot = Config.instance.SelectedPlayCharacter.InventoryList.Find(a => a.SlotNo == response.changedInventorySlots[i].slotNo);
                 int getCnt = 0;
                 // 아이템 정보갱신
                 if (response.changedInventorySlots[i].inventoryItemType == 1) {
                     // 장비 정보 갱신
-                    for (int j = 0; j < response.accountHeroGears.Length; j++) {
-                        HeroGear heroGear = MakeHeroGear(response.accountHeroGears[j]);
+                    if (nGearIndex < response.accountHeroGears.Length) {
+                        HeroGear heroGear = MakeHeroGear(response.accountHeroGears[nGearIndex++]);
                         Config.instance.SelectedPlayCharacter.InventoryList.Add(new InventorySlot() {
                             SlotNo = response.changedInventorySlots[i].slotNo,
                             SlotItemType = 1,
