@@ -130,7 +130,7 @@ public partial class GameUIController
         // Every former guildmate is marked as a PvP enemy before Guild is set to null, because the
         // loop reads GuildMemberList from the guild being left. Swapping the order would read a
         // null guild.
-        for (int i = 0; i < Config.instance.SelectedPlayCharacter.Guild.GuildMemberList.Count; i++)
+        for (int i = 0; Config.instance.SelectedPlayCharacter.Guild.GuildMemberList != null && i < Config.instance.SelectedPlayCharacter.Guild.GuildMemberList.Count; i++)
         {
             InGameController.Inst.ChangePvpEnemy(Config.instance.SelectedPlayCharacter.Guild.GuildMemberList[i].AccountHeroId, true);
         }
