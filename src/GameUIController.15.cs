@@ -326,8 +326,8 @@ public partial class GameUIController
 														accountHero.tradition, accountHero.gold, accountHero.owndGold,
 														Config.instance.SelectedPlayCharacter.InventorySlotCount,
 														accountHero.hp, accountHero.mp,
-														Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"), 
-														Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"), 
+														Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"), 
+														Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"), 
 														accountHero.strength, accountHero.stamina, accountHero.agility, accountHero.intelligence,
 														accountHero.maxHP, accountHero.maxMP, accountHero.hpRecovery, accountHero.mpRecovery,
 														accountHero.physicalOffense, accountHero.magicalOffense, accountHero.physicalDefense, accountHero.magicalDefense,
@@ -619,11 +619,10 @@ public partial class GameUIController
 				if (null == gear) {
 					// Gear not supplied in gearList must already sit in the inventory under
 					// another slot (a move). Find returns null when no slot holds that gear id,
-					// and reading SlotItem then throws. The cast assumes every inventory slot
-					// holds a HeroGear, so a countable item anywhere in the list would fail the
-					// cast.
+					// and reading SlotItem then throws. Slots that do not hold a HeroGear are
+					// skipped by the search.
 					gear = (HeroGear)Config.instance.SelectedPlayCharacter.InventoryList.Find (delegate(InventorySlot il) {
-						return ((HeroGear)il.SlotItem).AccountHeroGearId == slot.eq_accountHeroGearId.ToString ();
+						return il.SlotItem is HeroGear && ((HeroGear)il.SlotItem).AccountHeroGearId == slot.eq_accountHeroGearId.ToString ();
 					}).SlotItem;
 				} else {
 					// A toast appears only for gear that came from gearList, meaning newly gained

@@ -367,7 +367,7 @@ public partial class InGameController : ViewController
         Config.instance.SelectedPlayCharacter.Update(accountHero.accountHeroId, accountHero.heroId, accountHero.faceId, accountHero.name, accountHero.level,
             accountHero.exp, accountHero.achievePoint, accountHero.famePoint, accountHero.tradition, accountHero.gold, accountHero.owndGold,
             Config.instance.SelectedPlayCharacter.InventorySlotCount, accountHero.hp, accountHero.mp,
-            Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"), Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"),
+            Config.instance.SelectedPlayCharacter.HpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"), Config.instance.SelectedPlayCharacter.MpUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"),
             accountHero.strength, accountHero.stamina, accountHero.agility, accountHero.intelligence, accountHero.maxHP, accountHero.maxMP,
             accountHero.hpRecovery, accountHero.mpRecovery, accountHero.physicalOffense, accountHero.magicalOffense, accountHero.physicalDefense,
             accountHero.magicalDefense, accountHero.accuracy, accountHero.dodge, accountHero.critical, accountHero.block, accountHero.attackSpeed,
