@@ -724,8 +724,10 @@ public partial class GameUIController
 	/// <param name="entryID">보상 요청할 EntryID</param>
 	public void SendAccumulateConsumeRewardReceive(int entryID)
 	{
-		// Unlike the charge claims, there is no pending-entry guard here. A second send overwrites
-		// _accumulateConsumeEntry, and the first response then marks the later entry.
+		// As with the charge claims, only one accumulate-consume claim may be in flight at a time.
+		if(_accumulateConsumeEntry != null)
+			return;
+
 		AccumulateConsumeRewardReceiveCommandBody body = new AccumulateConsumeRewardReceiveCommandBody();
 
 		_accumulateConsumeEntry = Config.instance.AccumulateConsumeEntryList.Find(match => match.EntryId == entryID);
