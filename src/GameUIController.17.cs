@@ -486,6 +486,9 @@ public partial class GameUIController
 				// is no current round. Otherwise the next round is count + 1; 2 done of 5 gives
 				// round 3.
 				if (Config.instance.GameConfig.DailyQuestRoundCount == response.lastTaskEntries[i].count) {
+					if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null) {
+						Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = new DailyQuest(0, false, 0, 0);
+					}
 					Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound = null;
 				} else {
 					if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null) {
@@ -502,6 +505,9 @@ public partial class GameUIController
 				break;
 			case (int)TaskEntryId.SuppressionQuest:
 				if (Config.instance.GameConfig.SuppressionQuestRoundCount == response.lastTaskEntries[i].count) {
+					if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null) {
+						Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate = new SuppressionQuest(0, false);
+					}
 					Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate.CurrentRound = null;
 				} else {
 					if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null) {
