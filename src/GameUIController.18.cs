@@ -202,19 +202,22 @@ public partial class GameUIController {
         else if (slot.inventoryItemType == (int)INVENTORY_ITEM_TYPE.CostumeHeroGear)
         {
             // The new costume gear slot reuses the HeroGear object of an existing costume slot
-            // with the same account gear id. Find returns null when none exists, and reading
-            // SlotItem on it then throws.
+            // with the same account gear id. When none exists, no slot is added.
             buyCount = slot.cm_count;
-            Config.instance.SelectedPlayCharacter.InventoryList.Add(new InventorySlot()
+            InventorySlot gearSlot = Config.instance.SelectedPlayCharacter.InventoryList.Find(delegate (InventorySlot a)
             {
-                Count = slot.cm_count,
-                SlotNo = slot.slotNo,
-                SlotItemType = slot.inventoryItemType,
-                SlotItem = Config.instance.SelectedPlayCharacter.InventoryList.Find(delegate (InventorySlot a)
-                {
-                    return a.SlotItemType == (int)INVENTORY_ITEM_TYPE.CostumeHeroGear && ((HeroGear)a.SlotItem).AccountHeroGearId == slot.eq_accountHeroGearId.ToString();
-                }).SlotItem as HeroGear
+                return a.SlotItemType == (int)INVENTORY_ITEM_TYPE.CostumeHeroGear && ((HeroGear)a.SlotItem).AccountHeroGearId == slot.eq_accountHeroGearId.ToString();
             });
+            if (gearSlot != null)
+            {
+                Config.instance.SelectedPlayCharacter.InventoryList.Add(new InventorySlot()
+                {
+                    Count = slot.cm_count,
+                    SlotNo = slot.slotNo,
+                    SlotItemType = slot.inventoryItemType,
+                    SlotItem = gearSlot.SlotItem as HeroGear
+                });
+            }
         }
         else
         {
