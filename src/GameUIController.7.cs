@@ -288,6 +288,10 @@ public partial class GameUIController
 				InventorySlot newslot = new InventorySlot{ SlotNo = product.addedPickWarehouseSlot.slotNo, SlotItemType = (int)Enums.PickWarehouseItemType.Gear, SlotItem = hg, Count = 1 };
 				Config.instance.SelectedPlayCharacter.PickProductList.Add(newslot);
 			}
+			else if (cSlot != null)
+			{
+				cSlot.Count = product.addedPickWarehouseSlot.cm_count;
+			}
 			else
 			{
 				Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = product.addedPickWarehouseSlot.slotNo
@@ -334,6 +338,9 @@ public partial class GameUIController
 				else
 				{
 					InventorySlot slot = Config.instance.SelectedPlayCharacter.PickProductList.Find(a => a.SlotNo == product.addedPickWarehouseSlots[i].slotNo);
+					if (slot != null)
+						slot.Count = product.addedPickWarehouseSlots[i].cm_count;
+					else
 					Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = product.addedPickWarehouseSlots[i].slotNo
 																								, SlotItemType = product.addedPickWarehouseSlots[i].pickWarehouseItemType
 																								, SlotItem = new HeroItem{ ItemId = product.addedPickWarehouseSlots[i].cm_itemId, Owned = product.addedPickWarehouseSlots[i].cm_owned }
