@@ -172,9 +172,11 @@ public partial class GameUIController
             }
             else if ((int)changedSlots[index].inventoryItemType == 2)
             {
-                // The slot found here is not removed before the new one is added. If the slot
-                // number already exists locally, the list ends up with two entries for it.
+                // The slot found here is removed before the new one is added, so each slot
+                // number appears in the list once.
                 var temp = Config.instance.SelectedPlayCharacter.InventoryList.Find(slot => slot.SlotNo == changedSlots[index].slotNo);
+                if (temp != null)
+                    Config.instance.SelectedPlayCharacter.InventoryList.Remove(temp);
                 HeroItem heroItem = new HeroItem();
                 heroItem.ItemId = changedSlots[index].cm_itemId;
                 heroItem.Owned = changedSlots[index].cm_owned;
