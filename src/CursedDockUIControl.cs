@@ -390,8 +390,8 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
     }
 
     /// <summary>
-    /// Shows the fail popup, then presses its confirm button at once, so exit is sent right away;
-    /// the timed auto-exit below is a second route to the same event.
+    /// Shows the fail popup; exit is sent when its confirm button is pressed or, failing that, by
+    /// the timed auto-exit below.
     /// </summary>
     public void DisplayDungeonFail(object eventBody)
     {
@@ -416,6 +416,7 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
         trnfDungeonLose.Find("Button").GetComponent<Button>().onClick.AddListener(
             () =>
             {
+                StopAllCoroutines();
                 CursedDockExitEvent();
             }
         );
@@ -429,8 +430,6 @@ public class CursedDockUIControl : MonoBehaviour, IDungeonUI, IDungeonMonsterCou
         DateTime endTime = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(nTime);
 
         StartCoroutine(m_dungeonUI.ITimeDungeonLoseExitCount(endTime, CursedDockExitEvent));
-
-        trnfDungeonLose.Find("Button").GetComponent<Button>().onClick.Invoke();
     }
 
     public void UpdateDungeonMonsterCount(int nMonsterCount)

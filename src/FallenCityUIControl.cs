@@ -327,9 +327,7 @@ public class FallenCityUIControl : MonoBehaviour, IDungeonUI, IDungeonKilledMons
         m_dungeonUI.CreateRewardText(DungeonUI.RewardType.EXP, 0, trnfDungeonLose.Find("RewardList"));
         m_dungeonUI.CreateRewardText(DungeonUI.RewardType.OWNGOLD, 0, trnfDungeonLose.Find("RewardList"));
         m_dungeonUI.InitResultDisplay();
-        trnfDungeonLose.Find("Button").GetComponent<Button>().onClick.AddListener(FallenCityController.Inst.SendFallenCityExit);
-        // Invoking the button right away sends exit immediately after the lose screen is built.
-        trnfDungeonLose.Find("Button").GetComponent<Button>().onClick.Invoke();
+        trnfDungeonLose.Find("Button").GetComponent<Button>().onClick.AddListener(() => { StopAllCoroutines(); FallenCityController.Inst.SendFallenCityExit(); });
     }
 
     /// <summary>

@@ -206,6 +206,7 @@ public class GoldDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount
         background.Find("Button").GetComponent<Button>().onClick.RemoveAllListeners();
         background.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
         {
+            StopAllCoroutines();
             GoldDungeonExitEvent();
         });
 
@@ -215,10 +216,6 @@ public class GoldDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonWaveCount
         DateTime loseExit = Config.instance.GameConfig.GetCurrentServerTime().AddSeconds(loseExitTime);
 
         StartCoroutine(m_dungeonUI.ITimeDungeonLoseExitCount(loseExit, GoldDungeonExitEvent));
-
-        // Invoking the button sends the exit event immediately, so the countdown above is a
-        // fallback.
-        background.Find("Button").GetComponent<Button>().onClick.Invoke();
     }
 
     public void UpdateDungeonAbandon(object responseBody)
