@@ -239,7 +239,7 @@ public class GouthanMineController : InGameController
         {
             foreach (var item in CraterCollectingDic)
             {
-                if (m_lnDigMineral == item.Value)
+                if (m_lnDigMineral == item.Value && HeroManager.ContainsKey(item.Key))
                     HeroManager[item.Key].IsCollecting = false;
             }
         }
