@@ -24,8 +24,9 @@ public partial class InGameController : ViewController
 
         // First pass only counts targets, so the array on line 44 is sized exactly. Ids that are
         // not in the managers are skipped in both passes, so the second pass never writes past the
-        // array. The attacker's own id is counted here, though, and skipped on line 125, so in
-        // that case the last slot stays null.
+        // array. The attacker's own id is skipped in both passes as well.
+        Transform firstMonster = null;
+        Transform firstHero = null;
         int nTargetsCount = 0;
         for (int i = 0; i < lnMonstersInstanceIds.Length; i++)
         {
@@ -34,6 +35,8 @@ public partial class InGameController : ViewController
                 continue;
             }
             CMonsterObject target = MonsterManager[lnMonstersInstanceIds[i]];
+            if (firstMonster == null)
+                firstMonster = target.transform;
             nTargetsCount++;
         }
         for (int i = 0; i < nAccountIds.Length; i++)
@@ -42,6 +45,10 @@ public partial class InGameController : ViewController
             {
                 continue;
             }
+            if (firstHero == null)
+                firstHero = heroManager[nAccountIds[i]].transform;
+            if (nAttackerId == nAccountIds[i])
+                continue;
             nTargetsCount++;
         }
         // With no live targets the method returns before the attacker lookup. An unknown
@@ -53,10 +60,10 @@ public partial class InGameController : ViewController
 
         float fX = 0.0f, fZ = 0.0f;
         HeroSkill skill = null;
-        // Knockback is on by default. It stays on only when nAttackNo is 0, or when the skill's
-        // abnormal state has id 3. Any other skill zeroes the offset and sends the targets'
-        // current positions.
-        bool bKnock = true;
+        // Knockback is on only when the skill's abnormal state has id 3. A basic attack
+        // (nAttackNo 0) has no skill and no push distance, so like any other skill it sends the
+        // targets' current positions.
+        bool bKnock = nAttackNo != 0;
         if (nAttackNo != 0)
         {
             skill = Config.instance.HeroSkillList.Find(match => match.HeroSkillId == nAttackNo);
@@ -85,14 +92,14 @@ public partial class InGameController : ViewController
             PDMonsterHitTarget hitTrarget = new PDMonsterHitTarget();
 
             Monster monster = Config.instance.MonsterList.Find(match => match.MonsterId == Targetobj.MobData.MonsterId);
-            // Bosses are never pushed. For them fX and fZ keep whatever the previous target left,
-            // or 0.0 if no earlier target set them. The same carry-over applies to
-            // knockback-immune monsters, which are reset to 0 below.
+            // Bosses are never pushed, so the offset starts at 0 for every target.
+            // Knockback-immune monsters are also reset to 0 below.
+            fX = fZ = 0.0f;
             if (bKnock && !Targetobj.isBoss)
             {
                 // With a caster-anchored skill each target is pushed straight away from the
                 // attacker. In every other case targets are pushed away from the first listed
-                // monster. The first monster therefore looks at itself, and its forward direction
+                // monster present locally. That monster therefore looks at itself, and its forward direction
                 // is left as it was.
                 if (skill != null && skill.AnchorType == SkillAnchorType.Caster)
                 {
@@ -115,7 +122,7 @@ public partial class InGameController : ViewController
                 else
                 {
                     if (!monster.KnockBackImmune)
-                        Targetobj.transform.LookAt(MonsterManager[lnMonstersInstanceIds[0]].transform);
+                        Targetobj.transform.LookAt(firstMonster);
 
                     Vector3 knockvector = Targetobj.transform.forward * -1.0f;
                     Vector3 targetVector = knockvector.normalized * skill.AbnormalState.Value1;
@@ -177,9 +184,9 @@ public partial class InGameController : ViewController
                 }
                 else
                 {
-                    // Non-caster anchor: heroes are pushed away from the first listed hero, the
-                    // same way monsters use the first monster.
-                    Targetobj.transform.LookAt(heroManager[nAccountIds[0]].transform);
+                    // Non-caster anchor: heroes are pushed away from the first listed hero present
+                    // locally, the same way monsters use the first monster.
+                    Targetobj.transform.LookAt(firstHero);
                     Vector3 knockvector = Targetobj.transform.forward * -1.0f;
                     Vector3 targetVector = knockvector.normalized * skill.AbnormalState.Value1;
                     fX = targetVector.x;
