@@ -56,15 +56,16 @@ public partial class InGameController : ViewController
 
                         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Arena || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.TeamBattleField || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.GuildBattleField)
                         {
-                            // The killer is looked up without a ContainsKey check, so this throws
-                            // if the killing hero is not loaded in HeroManager.
-                            CPlayerObject killPlayerObject = HeroManager[killer.accountHeroId];
-                            killPlayerObject.ContinuousKillCount += 1;
+                            // The killer is only counted when the killing hero is loaded in
+                            // HeroManager.
+                            CPlayerObject killPlayerObject = HeroManager.ContainsKey(killer.accountHeroId) ? HeroManager[killer.accountHeroId] : null;
+                            if (killPlayerObject != null)
+                                killPlayerObject.ContinuousKillCount += 1;
 
                             // The streak message fires at every tenth consecutive kill, e.g.
                             // counts 10, 20 and 30 announce, 11 to 19 do not. The killer's count
                             // grows and the victim's count resets to zero on the same death.
-                            if (killPlayerObject.ContinuousKillCount % 10 == 0)
+                            if (killPlayerObject != null && killPlayerObject.ContinuousKillCount % 10 == 0)
                             {
                                 var systemMessageData = Config.instance.SystemMessageList.Find(id => id.MessageId == 39);
                                 if (systemMessageData != null)
@@ -178,10 +179,11 @@ public partial class InGameController : ViewController
                         var killer = body.killer as ClientCommon.PacketData.PDHeroKiller;
                         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.Arena || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.TeamBattleField || Config.instance.SelectedPlayCharacter.InDungeonInfo.Location == PlayerLocation.GuildBattleField)
                         {
-                            CPlayerObject killPlayerObject = HeroManager[killer.accountHeroId];
-                            killPlayerObject.ContinuousKillCount += 1;
+                            CPlayerObject killPlayerObject = HeroManager.ContainsKey(killer.accountHeroId) ? HeroManager[killer.accountHeroId] : null;
+                            if (killPlayerObject != null)
+                                killPlayerObject.ContinuousKillCount += 1;
 
-                            if (killPlayerObject.ContinuousKillCount % 10 == 0)
+                            if (killPlayerObject != null && killPlayerObject.ContinuousKillCount % 10 == 0)
                             {
                                 var systemMessageData = Config.instance.SystemMessageList.Find(id => id.MessageId == 39);
                                 if (systemMessageData != null)
@@ -427,9 +429,9 @@ public partial class InGameController : ViewController
             HeroManager[nHeroAccountId].RefreshMoveSpeed();
         }
 
-        // In GouthanMine the weapon and shield stay hidden after any gear change. HeroManager is
-        // indexed here without a ContainsKey check.
-        if (Location == PlayerLocation.GouthanMine)
+        // In GouthanMine the weapon and shield stay hidden after any gear change of a spawned
+        // hero.
+        if (Location == PlayerLocation.GouthanMine && HeroManager.ContainsKey(nHeroAccountId))
         {
             HeroManager[nHeroAccountId].GetComponent<SwitchEquipment>().SetVisibleWeapon(false);
             HeroManager[nHeroAccountId].GetComponent<SwitchEquipment>().SetVisibleShield(false);
@@ -469,7 +471,7 @@ public partial class InGameController : ViewController
             }
         }
 
-        if (Location == PlayerLocation.GouthanMine)
+        if (Location == PlayerLocation.GouthanMine && HeroManager.ContainsKey(nHeroAccountId))
         {
             HeroManager[nHeroAccountId].GetComponent<SwitchEquipment>().SetVisibleWeapon(false);
             HeroManager[nHeroAccountId].GetComponent<SwitchEquipment>().SetVisibleShield(false);
