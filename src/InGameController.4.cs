@@ -273,7 +273,6 @@ public partial class InGameController : ViewController
             if (body.hitResult.attacker is PD.PDHeroAttacker)
             {
                 int skillInstanceId = body.hitResult.skillInstanceId;
-                if (HeroManager.ContainsKey(body.accountHeroId))
                 {
                     PD.PDHeroAttacker attacker = (body.hitResult.attacker as PD.PDHeroAttacker);
                     HeroSkill skill = Config.instance.HeroSkillList.Find(a => a.HeroSkillId == body.hitResult.skillId);
@@ -286,11 +285,15 @@ public partial class InGameController : ViewController
                             HandlePlayerHitResult(body);
                         }
                     }
-                    else
+                    else if (HeroManager.ContainsKey(attacker.accountHeroId))
                     {
                         // Hits from non-melee hero skills are queued on the attacker and handled
                         // by that object's own code, not here.
                         HeroManager[attacker.accountHeroId].SkillReceivedPlayerBodyList.Add(body);
+                    }
+                    else
+                    {
+                        HandlePlayerHitResult(body);
                     }
                 }
             }

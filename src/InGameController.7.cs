@@ -82,15 +82,16 @@ public partial class InGameController : ViewController
                                 if(body.hitResult.attacker.type == AttackerType.MONSTER)
                                 {
                                     PDMonsterAttacker monsterAttacker = (PDMonsterAttacker)body.hitResult.attacker;
-                                    // The attacker is looked up with the indexer, so this depends
-                                    // on the attacking monster or hero still being registered in
-                                    // its manager.
+                                    // The attacking monster is looked up with the indexer, so this
+                                    // depends on it still being registered in its manager. A hero
+                                    // attacker with no scene object here is not faced.
                                     playerObject.transform.LookAt(MonsterManager[monsterAttacker.monsterInstanceId].transform);
                                 }
                                 else
                                 {
                                     PDHeroAttacker attacker = body.hitResult.attacker as PDHeroAttacker;
-                                    playerObject.transform.LookAt(HeroManager[attacker.accountHeroId].transform);
+                                    if (HeroManager.ContainsKey(attacker.accountHeroId))
+                                        playerObject.transform.LookAt(HeroManager[attacker.accountHeroId].transform);
                                 }
                                 // Pending animation triggers are cleared first so a queued
                                 // animation does not run over the knockback.
