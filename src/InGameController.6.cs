@@ -42,9 +42,8 @@ public partial class InGameController : ViewController
         }
         else
         {
-            // FindPlayer() is dereferenced here before the null check on the next test, so this
-            // branch requires the local player to exist already.
-            if (!heroStatus.CanCreateUser(FindPlayer().transform.position))
+            // The local player must exist before its position is used for the range checks.
+            if (FindPlayer() == null || !heroStatus.CanCreateUser(FindPlayer().transform.position))
                 return false;
 
             Vector3 vHeroPosition = new Vector3(heroStatus.Position.x, heroStatus.Position.y, heroStatus.Position.z);
@@ -116,6 +115,9 @@ public partial class InGameController : ViewController
 
         if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location != PlayerLocation.Region)
 		{
+			if (MonsterManager.ContainsKey(createMob.InstanceId))
+				return false;
+
 			GameObject shower = (GameObject)GameObject.Instantiate(obj, new Vector3(createMob.Position.x, createMob.Position.y, createMob.Position.z), Quaternion.Euler(0f, monster.rotationY, 0f));
 			shower.name = createMob.InstanceId.ToString();
 
