@@ -305,9 +305,10 @@ public partial class InGameController : ViewController
 					continue;
 
 				// Distance is measured on the XZ plane only, so height differences such as flight
-				// never cull a hero. The reference is the local player's transform, not the
-				// position passed in.
-				Vector3 p1 = new Vector3(FindPlayer().transform.position.x, 0,FindPlayer().transform.position.z);
+				// never cull a hero. The reference is the local player's transform, or the
+				// position passed in when the local player is not found.
+				Vector3 origin = player != null ? player.transform.position : position;
+				Vector3 p1 = new Vector3(origin.x, 0,origin.z);
 				Vector3 p2 = new Vector3(item.Value.Position.x, 0,item.Value.Position.z);
 
 				float sqr = Vector3.SqrMagnitude(p1 - p2);
