@@ -359,14 +359,17 @@ public partial class Intro : View
 			else if (_controller.SelectedServer != null)
 			{
 				// The saved server is mapped to its group, then to its region. If either lookup
-				// finds nothing, groupData or regionData is null and the next lines throw.
+				// finds nothing, no region is preselected.
 				GameServerGroup groupData = _controller.GameServerGroupList.Find((GameServerGroup a) => a.GroupId == _controller.SelectedServer.GroupId);
-				GameServerRegion regionData = _controller.GameServerRegionList.Find((GameServerRegion a) => a.RegionId == groupData.RegionId);
+				GameServerRegion regionData = (groupData != null) ? _controller.GameServerRegionList.Find((GameServerRegion a) => a.RegionId == groupData.RegionId) : null;
 				// Setting isOn false before true forces onValueChanged to fire even when the
 				// toggle was already on, so the server group list for the remembered region is
 				// rebuilt every time the popup opens.
-				ui_Content.Find("RegionGroup:" + regionData.RegionId).GetComponent<Toggle>().isOn = false;
-				ui_Content.Find("RegionGroup:" + regionData.RegionId).GetComponent<Toggle>().isOn = true;
+				if (regionData != null)
+				{
+					ui_Content.Find("RegionGroup:" + regionData.RegionId).GetComponent<Toggle>().isOn = false;
+					ui_Content.Find("RegionGroup:" + regionData.RegionId).GetComponent<Toggle>().isOn = true;
+				}
 			}
 			return;
 		}
