@@ -18,6 +18,8 @@ public class IntroCharacterRotation : MonoBehaviour
 
     void OnMouseUp()
     {
+        if (dragging)
+            speed = avgSpeed;
         dragging = false;
     }
 
