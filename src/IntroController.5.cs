@@ -197,13 +197,14 @@ public partial class IntroController : ViewController
     }
 
     /// <summary>
-    /// OnHealthCheckServerNACommand_Finished is never subscribed here, so its loading-close and
-    /// retry path does not run from this call.
+    /// OnHealthCheckServerNACommand_Finished handles the result, closing loading and showing the
+    /// retry prompt when the server reports a failure.
     /// </summary>
     public void HealthCheckServer()
     {
         Debug.Log("HealthCheckServer");
         HealthCheckServerNACommand command = new HealthCheckServerNACommand();
+        command.Finished += OnHealthCheckServerNACommand_Finished;
         command.serverId = SelectedServer.GameServerId;
         command.Run();
     }
