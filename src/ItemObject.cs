@@ -214,6 +214,7 @@ public class ItemObject : MonoBehaviour {
         {
             m_inGame.PushObjectInPool( GoldPartObjectKey, m_goldList[i].gameObject );
         }        
+        m_goldList.Clear();
         m_inGame.PushObjectInPool( this.transform.name, this.gameObject );
         OnItemAcquired = null;
 
