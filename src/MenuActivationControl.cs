@@ -256,7 +256,6 @@ public class MenuActivationControl : MonoBehaviour
         {
             MenuActivation menuActivation = Config.instance.MenuActivationList[i];
 
-            string buttonPath = m_dicMenutypePath[menuActivation.MenuType] + "Grid/" + m_dicIconIdPath[menuActivation.IconId].canvasPath;
             RectTransform targetIcon = FindIconRectTransform(menuActivation.IconId, menuActivation.MenuType);
 
 
@@ -400,7 +399,8 @@ public class MenuActivationControl : MonoBehaviour
         {
             // Raised only when a completion listener is attached and the queue is empty; skill
             // notices clear popups but skip the completion callback.
-            PopupClearEvent();
+            if (PopupClearEvent != null)
+                PopupClearEvent();
             if(!m_bSkillOpen)
                 OnMenuActivationComplete();
         }
@@ -408,7 +408,7 @@ public class MenuActivationControl : MonoBehaviour
 
     private void OpenIconParent(int menuType)
     {
-        Transform trnfParent = m_trnfCanvas.Find(m_dicMenutypePath[menuType] + "Toggle");
+        Transform trnfParent = m_dicMenutypePath.ContainsKey(menuType) ? m_trnfCanvas.Find(m_dicMenutypePath[menuType] + "Toggle") : null;
         if (trnfParent != null)
         {
             trnfParent.GetComponent<Toggle>().isOn = true;
