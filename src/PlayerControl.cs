@@ -1753,7 +1753,8 @@ public class PlayerControl : MonoBehaviour, IAnimationEventControl
             if (m_bIsDead || m_bAutoMove == false || (m_character.AutoQuest && CompleteQuest()))
                 break;
 
-            m_trnfTarget = GameObject.Find(m_playerObject.m_nAttackerId.ToString()).transform;
+            GameObject attacker = GameObject.Find(m_playerObject.m_nAttackerId.ToString());
+            m_trnfTarget = attacker != null ? attacker.transform : null;
             if (m_trnfTarget != null)
             {
                 m_character.AutomovePosition = m_trnfTarget.position;
