@@ -149,8 +149,7 @@ public partial class PopupDungeonControl : MonoBehaviour
         // 버튼 초기화
         InitButton();
 
-        // Started once here rather than in OnEnable, so the party-list refresh coroutine is not
-        // restarted each time the popup is shown. Unity stops a coroutine when its GameObject is
+        // Started here and restarted in OnEnable. Unity stops a coroutine when its GameObject is
         // deactivated, so after the popup is hidden and shown again this handle may no longer be
         // running.
         m_RefreshPartyList = StartCoroutine(RefreshPartyList());
@@ -164,6 +163,9 @@ public partial class PopupDungeonControl : MonoBehaviour
         // Every time the popup is shown, it is forced back to the first tab (Toggle0). The notice
         // update and the continent page reset that follow then run against that tab.
         m_trnfToggle.Find("Toggle0").GetComponent<Toggle>().isOn = true;
+        if (m_RefreshPartyList != null)
+            StopCoroutine(m_RefreshPartyList);
+        m_RefreshPartyList = StartCoroutine(RefreshPartyList());
         // UI에 쓰이는 String 초기화
         UpdateDungeonNotice();
 
