@@ -179,12 +179,12 @@ public partial class PopupCharacterControl : MonoBehaviour
         Transform trnfContent = m_trnfBg.Find("Display5/ImageCondition/Scroll View/Viewport/Content");
         int nChildCount = trnfContent.childCount;
 
-        // The count is taken once and child 0 is destroyed each pass; Destroy is deferred to the
-        // end of the frame, so GetChild(0) returns the same object every pass and the children
-        // stay in the hierarchy until then.
+        // The count is taken once and child i is destroyed each pass; Destroy is deferred to the
+        // end of the frame, so the indexes stay stable and the children stay in the hierarchy
+        // until then.
         for (int i = 0; i < nChildCount; i++)
         {
-            Destroy(trnfContent.GetChild(0).gameObject);
+            Destroy(trnfContent.GetChild(i).gameObject);
         }
     }
     
