@@ -322,8 +322,8 @@ public class PopupCharacterPopupControl : MonoBehaviour
         int nStatPoint = Config.instance.SelectedPlayCharacter.StatPoint;
         DefaultCharacter defaultCharacter = Config.instance.DefaultCharacterList.Find(a => a.CharacterId == Config.instance.SelectedPlayCharacter.CharacterId);
         // Heroes 1 and 2 split into strength, agility and stamina. Hero 3 splits into
-        // intelligence, agility and stamina. Any other id leaves the four fields as they were from
-        // the previous call.
+        // intelligence, agility and stamina. Any other id leaves all four fields at 0.
+        nStrength = nAgility = nStemina = nIntelligence = 0;
         switch(Config.instance.SelectedPlayCharacter.ParentHeroId)
         {
             case 1:
@@ -1250,10 +1250,10 @@ public class PopupCharacterPopupControl : MonoBehaviour
             trnfOption.Find("TextOpt0").gameObject.SetActive(false);
         }
 
-        // Rows TextOpt1 to TextOpt3 are reset before refilling. Each positive stat below claims
+        // Every TextOptN row from TextOpt1 up is reset before refilling. Each positive stat below claims
         // the next row number, so the prefab needs one TextOptN row per positive stat the gear can
         // carry.
-        for (int nI = 0; nI < 3; nI++)
+        for (int nI = 0; trnfOption.Find("TextOpt" + (nI + 1)) != null; nI++)
         {
             trnfOption.Find("TextOpt" + (nI + 1)).gameObject.SetActive(false);
         }
