@@ -1098,6 +1098,14 @@ public class PopupChatControl : MonoBehaviour {
 			Debug.Log("m_sPreText : " + m_sPreText);
 			m_sItemNameList.RemoveAt( nBanIndex );
 			m_chatItemList.RemoveAt( nBanIndex );
+			if ( Config.instance.Language == "ar" )
+			{
+				for ( int k = nBanIndex; k < m_sItemNameList.Count; k++ )
+				{
+					m_sPreText = m_sPreText.Replace( "<#" + (k + 1) + ">", "<#" + k + ">" );
+					m_sItemNameList[k] = "<#" + k + ">";
+				}
+			}
 			m_inputField.text = m_sPreText;
 		}
 		else
@@ -1500,12 +1508,18 @@ public class PopupChatControl : MonoBehaviour {
 			}
 			// The party panel uses only page 0. m_nPartyCardCount is taken once, when the panel is
 			// first built, and is 0 without a party, so MyParty is not read then.
+			int nMember = 0;
 			for ( int i = 0; i < m_nPartyCardCount; i++ )
 			{
-				if ( i < Config.instance.SelectedPlayCharacter.MyParty.MemberCount )
+				while ( nMember < Config.instance.SelectedPlayCharacter.MyParty.MemberCount && Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[nMember].AccountHeroId == Config.instance.SelectedPlayCharacter.CharacterAccountId )
 				{
-					AssemblePartyMemberCard( trnfContentParty.GetChild(0).GetChild(i), Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[i] );
+					nMember++;
+				}
+				if ( nMember < Config.instance.SelectedPlayCharacter.MyParty.MemberCount )
+				{
+					AssemblePartyMemberCard( trnfContentParty.GetChild(0).GetChild(i), Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[nMember] );
 					trnfContentParty.GetChild(0).GetChild(i).gameObject.SetActive(true);
+					nMember++;
 				}
 				else
 				{
@@ -1645,7 +1659,7 @@ public class PopupChatControl : MonoBehaviour {
 			objInvenItem.GetComponent<Button>().onClick.AddListener( 
 				() => {
 					HeroGear heroGear = m_equippedGearList[tmpIndex];
-					if ( m_inputField.text.Length + heroGear.ChatLinkName.Length > m_inputField.characterLimit )
+					if ( m_inputField.text.Length + EncapsulateItemName( heroGear, 1 ).Length > m_inputField.characterLimit )
 					{
 						return;
 					}
@@ -1692,7 +1706,7 @@ public class PopupChatControl : MonoBehaviour {
 					if ( m_invenSlotList[tmpIndex].SlotItemType == 1 )
 					{
 						var heroGear = (m_invenSlotList[tmpIndex].SlotItem as HeroGear);
-						if ( m_inputField.text.Length + heroGear.ChatLinkName.Length > m_inputField.characterLimit )
+						if ( m_inputField.text.Length + EncapsulateItemName( heroGear, 1 ).Length > m_inputField.characterLimit )
 						{
 							return;
 						}
@@ -1700,7 +1714,7 @@ public class PopupChatControl : MonoBehaviour {
 					else
 					{
 						var heroItem = (m_invenSlotList[tmpIndex].SlotItem as HeroItem);
-						if ( m_inputField.text.Length + heroItem.Item.Name.Length > m_inputField.characterLimit )
+						if ( m_inputField.text.Length + EncapsulateItemName( heroItem, 2 ).Length > m_inputField.characterLimit )
 						{
 							return;
 						}
@@ -2009,15 +2023,17 @@ public class PopupChatControl : MonoBehaviour {
 		case 2:
 			if ( Config.instance.SelectedPlayCharacter.MyParty != null )
 			{
+				int nCardCount = 0;
 				for ( int i = 0; i < Config.instance.SelectedPlayCharacter.MyParty.MemberCount; i++ )
 				{
 					// No card is created for the player's own entry.
 					if ( Config.instance.SelectedPlayCharacter.MyParty.PartyMemberList[i].AccountHeroId != Config.instance.SelectedPlayCharacter.CharacterAccountId )
 					{
 						CreateNameCard( m_trnfPartyContent.GetChild( 0 ) );
+						nCardCount++;
 					}
 				}
-				m_nPartyCardCount = Config.instance.SelectedPlayCharacter.MyParty.MemberCount;
+				m_nPartyCardCount = nCardCount;
 			}
 			else
 			{
@@ -3441,7 +3457,7 @@ public class PopupChatControl : MonoBehaviour {
 		{
 			CreateAdvertisementChat( chat );
 		}
-		else if ( m_nChatFilterIndex == 0 || (byte)m_nChatFilterIndex == chat.ChatType )
+		else if ( m_nChatFilterIndex == 0 || (byte)m_nChatFilterIndex == chat.ChatType || ( m_nChatFilterIndex == 7 && ( chat.ChatType == 2 || chat.ChatType == 3 || chat.ChatType == 4 || chat.ChatType == 6 ) ) )
 		{
 			CatchAndWrite( chat );
 
