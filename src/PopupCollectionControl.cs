@@ -643,7 +643,7 @@ public class PopupCollectionControl : MonoBehaviour
 	{
 		m_trnfDisplay[0].Find("ImageCenterBackground/ImageTitle").gameObject.SetActive(true);
 		m_trnfDisplay[0].Find("ImageCenterBackground/Image").gameObject.SetActive(true);
-		m_trnfDisplay[0].Find("ImageCenterBackground/ButtonActived").gameObject.SetActive(true);
+		m_trnfDisplay[0].Find("ImageCenterBackground/ButtonActived").gameObject.SetActive(false);
 		m_trnfDisplay[0].Find("ImageCenterBackground/ButtonActive").gameObject.SetActive(true);
 		m_trnfDisplay[0].Find("ImageCenterBackground/Notice").gameObject.SetActive(false);
 	}
@@ -663,7 +663,8 @@ public class PopupCollectionControl : MonoBehaviour
 		});
 		
 		m_trnfDisplay[0].Find("ImageCenterBackground/ButtonActive").GetComponent<Button>().onClick.AddListener(delegate {
-			SendCostumeCollectionApplyEvent(Config.instance.SelectedPlayCharacter.CostumeCollectionId, bCostumeCollectionFinish); 
+			int nCollectionId = Config.instance.SelectedPlayCharacter.CostumeCollectionId;
+			SendCostumeCollectionApplyEvent(nCollectionId, Config.instance.CostumeCollectionEntryList.FindAll(a=>a.CostumeCollectionId == nCollectionId).TrueForAll(a=>a.isComplete));
 		});
 
 		Button helpButton = m_trnfDisplay[0].Find("ImageCenterBackground/ButtonHelp").GetComponent<Button>();
