@@ -508,10 +508,11 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
 
         // A date in the buy response that differs from the stored exchangedTime marks a new day:
         // every daily count is set to 0 and all rows are redrawn before the bought product's row
-        // is updated.
+        // is updated. The magic powder counts share exchangedTime, so they are set to 0 too.
         if (localDataTime != exchangedTime)
         {
             ResetDailyExchangedCount();
+            ResetMagicPowderExchangedCount();
             exchangedTime = localDataTime;
             OnRefreshDisplay0Items();
         }
@@ -561,13 +562,14 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
         Transform trnfParent = m_trnfBg.Find("Displays/Display1/DisplayBottom" + nBottomNum + "/Scroll View/Viewport/Content");
         DateTime localDataTime = DateTime.Parse(date);
 
-        // This shares exchangedTime with the daily exchange. A day change seen here resets only
-        // the magic powder counts, and the next daily exchange buy then sees a matching date and
-        // does not reset its own counts.
+        // This shares exchangedTime with the daily exchange, so a day change seen here resets
+        // the daily exchange counts and redraws their rows as well as the magic powder counts.
         if (localDataTime != exchangedTime)
         {
             ResetMagicPowderExchangedCount();
+            ResetDailyExchangedCount();
             exchangedTime = localDataTime;
+            OnRefreshDisplay0Items();
         }
 
         MagicPowderExchangeProduct foundProduct = Config.instance.MagicPowderExchangeProductList.Find((a => a.ProductId == productId));
