@@ -2683,7 +2683,7 @@ public class PopupDealControl : MonoBehaviour
 		stepperMinusButton.onClick.RemoveAllListeners ();
 
 		trnfItemInfo.Find ("SellDiv/TextCount/Stepper/Text").GetComponent<Text> ().alignment = TextAnchor.MiddleCenter;
-		trnfItemInfo.Find ("SellDiv/TextCount/Stepper/Text").GetComponent<Text> ().text = nCount.ToString ();
+		trnfItemInfo.Find ("SellDiv/TextCount/Stepper/Text").GetComponent<Text> ().text = m_nItemCount.ToString ();
 	}
 	
 
