@@ -10,6 +10,7 @@ public class PopupDetailControl : MonoBehaviour
     private AccountHero m_accountHero;
     private Transform m_trnfCharacterBox;
     private Transform m_trnfTextOpt;
+    private Transform m_trnfModel;
 
     public delegate void SendFriendAddDelegate(int nAccountHeroId, int nType, string sName);
     public event SendFriendAddDelegate SendFriendAddEvent;
@@ -117,6 +118,28 @@ public class PopupDetailControl : MonoBehaviour
             if (trnfSlot.Find("TextTier") != null)
             {
                 trnfSlot.Find("TextTier").gameObject.SetActive(false);
+            }
+            Button buttonSlot = trnfSlot.GetComponent<Button>();
+            if (buttonSlot != null)
+            {
+                buttonSlot.onClick.RemoveAllListeners();
+                buttonSlot.interactable = false;
+            }
+            if (trnfSlot.Find("ImageGear") != null)
+            {
+                trnfSlot.Find("ImageGear").gameObject.SetActive(false);
+            }
+            if (trnfSlot.Find("ImageBless") != null)
+            {
+                trnfSlot.Find("ImageBless").gameObject.SetActive(false);
+            }
+            if (trnfSlot.Find("TextValue") != null)
+            {
+                trnfSlot.Find("TextValue").gameObject.SetActive(false);
+            }
+            if (trnfSlot.Find("ImageOwn") != null)
+            {
+                trnfSlot.Find("ImageOwn").gameObject.SetActive(false);
             }
         }
 
@@ -237,7 +260,12 @@ public class PopupDetailControl : MonoBehaviour
         // Prefabs are named after the parent hero id with two digits, so an id of 3 loads
         // Characters/Player03; every job that shares a parent shares one model.
         Transform prefab = Resources.Load<Transform>("Characters/Player" + Config.instance.GetParentHeroId(nCharacterId).ToString("D2"));
+        if (m_trnfModel != null)
+        {
+            Destroy(m_trnfModel.gameObject);
+        }
         Transform selectCharacter = Transform.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        m_trnfModel = selectCharacter;
         selectCharacter.transform.SetParent(m_trnfCharacterBox);
         selectCharacter.localEulerAngles = rotation;
         selectCharacter.localPosition = position;
@@ -808,6 +836,10 @@ public class PopupDetailControl : MonoBehaviour
                     }
                 }
             }
+            for (int i = listRune.Count; trnf.Find("TextP" + i) != null; i++)
+            {
+                trnf.Find("TextP" + i).gameObject.SetActive(false);
+            }
         }
         else
         {
@@ -1246,6 +1278,7 @@ public class PopupDetailControl : MonoBehaviour
         // The icon is forced to 130 x 131 so that every gear icon fills the slot the same way,
         // whatever the source sprite's size.
         trnfGearSlot.Find("ImageGear").GetComponent<RectTransform>().sizeDelta = new Vector2(130, 131);
+        trnfGearSlot.Find("ImageGear").gameObject.SetActive(true);
         if (GetIsBlessed(heroGear))
         {
             trnfGearSlot.Find("ImageBless").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
