@@ -34,7 +34,11 @@ public partial class PopupDungeonControl : MonoBehaviour {
         } else {
             // When the extra entries also reach the limit, the dungeon card is greyed and marked
             // cleared, and the count turns red.
-            Transform trnfDungeon = this.m_ParentStoryDungeon.Find("Grid" + ((this.m_nStoryDungeonId % 5)/5) + "/Card" + this.m_nStoryDungeonId);
+            Transform trnfDungeon = null;
+            for (int i = 0; i < this.m_ParentStoryDungeon.childCount; i++) {
+                trnfDungeon = this.m_ParentStoryDungeon.Find("Grid" + i + "/Card" + this.m_nStoryDungeonId);
+                if (trnfDungeon != null) { break; }
+            }
             trnfDungeon.Find("ImagePanel").gameObject.SetActive(true);
             trnfDungeon.Find("ImageClear").gameObject.SetActive(true);
             this.m_trnfPopupStory.Find("Display0/ImageLimit/TextValue").GetComponent<Text>().text = "<color=#FF0000FF>" + string.Format(Config.instance.Dic["A07_TXT_004"], (storyDungeon.PlayCount - 3), Config.instance.GameConfig.StoryDungeonEnterCount) + "</color>";
@@ -358,6 +362,7 @@ public partial class PopupDungeonControl : MonoBehaviour {
         this.InstantiateRewardList(this.m_ParentDailyPopup, expDungeonDifficulty.ExpDungeonAvailableRewardList);
 
         // The handler uses the playCount captured from this response.
+        this.m_trnfPopupDaily.Find("Buttons/Button0").GetComponent<Button>().onClick.RemoveAllListeners();
         this.m_trnfPopupDaily.Find("Buttons/Button0").GetComponent<Button>().onClick.AddListener(()=>{
             OnClickEnterExpDungeon(expDungeonInfoResponseBody.playCount);
         });

@@ -89,6 +89,7 @@ public partial class PopupDungeonControl : MonoBehaviour
 		this.InstantiateRewardList(this.m_ParentDailyPopup, goldDungeonDifficulty.GoldDungeonAvailableRewardList);
 		// The enter button receives the playCount from this response, so the click acts on the
 		// count that was shown.
+		this.m_trnfPopupDaily.Find("Buttons/Button0").GetComponent<Button>().onClick.RemoveAllListeners();
 		this.m_trnfPopupDaily.Find("Buttons/Button0").GetComponent<Button>().onClick.AddListener(delegate ()
 		{
 			this.OnClickEnterGoldDungeon(goldDungeonInfoResponseBody.playCount);
