@@ -116,10 +116,10 @@ public partial class PopupDungeonControl : MonoBehaviour
             .GetComponent<Toggle>().isOn = true;
 
         var contentRect = m_ParentStoryContinent.GetComponent<RectTransform>();
-        // Each page is 1440 wide and the multiplication happens before the integer division.
-        // Continent 7 gives -1440*6 = -8640, then /5 = -1728. That is not one whole page step
+        // Each page is 1440 wide and the integer division happens before the multiplication.
+        // Continent 7 gives (7-1)/5 = 1, then -1440*1 = -1440. That is one whole page step
         // (-1440) per grid of five.
-        contentRect.anchoredPosition = new Vector2(-1440 * (continetId - 1)/5, 0);
+        contentRect.anchoredPosition = new Vector2(-1440 * ((continetId - 1)/5), 0);
 
         // This is cleared after the move so the jump to the last cleared continent happens only
         // once. Without it, every later call would snap the map back again.
