@@ -3295,9 +3295,19 @@ public class PopupEnchantControl : MonoBehaviour
                 trnfLeftDisplay.Find("TextOptionRare/Button").GetComponent<Button>().onClick.RemoveAllListeners();
                 trnfLeftDisplay.Find("TextOptionRare/Button").GetComponent<Button>().onClick.AddListener(() =>
                     {
+                        HeroGear prevSelectedGear = m_selectedGear;
                         m_selectedGear = heroGear;
                         ShortCutTranscend(true);
-                        ActivateTabEvent();
+                        if (m_nDisplayIndex != 1)
+                        {
+                            // The grade-raise display did not open, so the compose selection is kept.
+                            m_selectedGear = prevSelectedGear;
+                            m_bIsDirect = false;
+                        }
+                        else
+                        {
+                            ActivateTabEvent();
+                        }
                         CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
                     });
                 InsertSoundEvent(trnfLeftDisplay.Find("TextOptionRare/Button"), 1);

@@ -774,9 +774,19 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
                 trnfRefinery.Find("TextOptionRare/Button").GetComponent<Button>().onClick.RemoveAllListeners();
                 trnfRefinery.Find("TextOptionRare/Button").GetComponent<Button>().onClick.AddListener(() =>
                 {
+                    HeroGear prevSelectedGear = m_selectedGear;
                     m_selectedGear = heroGear;
                     ShortCutTranscend(true);
-                    ActivateTabEvent();
+                    if (m_nDisplayIndex != 1)
+                    {
+                        // The grade-raise display did not open, so the compose selection is kept.
+                        m_selectedGear = prevSelectedGear;
+                        m_bIsDirect = false;
+                    }
+                    else
+                    {
+                        ActivateTabEvent();
+                    }
                     CloseGearPopup(m_trnfRefinery.Find("PopupInfo"));
                 });
                 InsertSoundEvent(trnfRefinery.Find("TextOptionRare/Button"), 1);
