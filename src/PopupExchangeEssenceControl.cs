@@ -807,6 +807,14 @@ public class PopupExchangeEssenceControl : MonoBehaviour
 
                 EssenceExchangeRound essenceExchangeRound = cont.GetCurrentEssenceExchangeRound();
 
+                if (essenceExchangeRound == null)
+                {
+                    trnfCont.Find("Image/TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A19_TXT_044"], 0, cont.EssenceExchangeRoundList.Count)
+                    + " (" + string.Format(Config.instance.Dic["A19_TXT_045"] + ")", 0, cont.EssenceExchangeRoundList[0].EssenceExchangeRoundEntryList.Count);
+                    trnfCont.Find("ImageRedIcon").GetComponent<Image>().enabled = false;
+                    continue;
+                }
+
                 trnfCont.Find("Image/TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A19_TXT_044"], essenceExchangeRound.Round, cont.EssenceExchangeRoundList.Count)
                 + " (" + string.Format(Config.instance.Dic["A19_TXT_045"] + ")", GetActiveMonsterEssence(cont.ContinentId, essenceExchangeRound), essenceExchangeRound.EssenceExchangeRoundEntryList.Count);
 
