@@ -23,6 +23,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         
         // Item Section
         section = section.Find("ItemSection");
+        section.Find("Item/TextLevel").gameObject.SetActive(false);
         // Any type other than Item, including Undefined, is handled as gear, so the cast below
         // throws InvalidCastException unless the caller passed a HeroGear.
         switch (m_productType)
@@ -74,7 +75,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                 }
 
                 //Text name
-                section.Find("TextName").GetComponent<Text>().text = heroGear.ItemName;
+                if (heroGear.Identified)
+                    section.Find("TextName").GetComponent<Text>().text = heroGear.ItemName;
 
                 //Text job
                 if (heroGear.CheckCharacterType)
