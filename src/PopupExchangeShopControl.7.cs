@@ -423,6 +423,9 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 		rc.localScale = Vector3.one;
 		rc.offsetMin = Vector2.zero;
 		rc.offsetMax = Vector2.zero;
+		// The currency toggles' authored places, before a single-currency listing moves one.
+		m_vToggleDiaOrigin = rc.Find("PopupBackground/WealthSection/ToggleDia").GetComponent<RectTransform>().anchoredPosition3D;
+		m_vToggleGoldOrigin = rc.Find("PopupBackground/WealthSection/ToggleGold").GetComponent<RectTransform>().anchoredPosition3D;
 		m_bCreateProductPopup = true;
 	}
 

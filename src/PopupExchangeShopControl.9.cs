@@ -5,6 +5,8 @@ using ClientCommon.PacketData;
 
 public partial class PopupExchangeShopControl : MonoBehaviour
 {
+    private Vector3 m_vToggleDiaOrigin;
+    private Vector3 m_vToggleGoldOrigin;
     /// <summary>
     /// Fills the shared product popup for read-only viewing of a market listing. Quantity, currency
     /// toggles and price input are all locked, and only the close and cancel actions stay live. The
@@ -192,6 +194,12 @@ public partial class PopupExchangeShopControl : MonoBehaviour
         // A payment type of 1 shows diamonds and 2 shows gold. When the listing's currency matches
         // MoneyType, the other toggle is hidden and the remaining one is moved to x = 0 to centre
         // it. Otherwise both stay visible, with only the listing's currency checked.
+        RectTransform rectDiaOrigin = productPopup.Find ("WealthSection/ToggleDia").GetComponent<RectTransform>();
+        RectTransform rectGoldOrigin = productPopup.Find ("WealthSection/ToggleGold").GetComponent<RectTransform>();
+        rectDiaOrigin.anchoredPosition3D = m_vToggleDiaOrigin;
+        rectGoldOrigin.anchoredPosition3D = m_vToggleGoldOrigin;
+        rectDiaOrigin.gameObject.SetActive(true);
+        rectGoldOrigin.gameObject.SetActive(true);
         switch(marketProduct.paymentMoneyType)
         {
             case 1:
@@ -311,10 +319,9 @@ public partial class PopupExchangeShopControl : MonoBehaviour
     private void MaximizeGold()
     {
         long maxMoney = Config.instance.SelectedPlayCharacter.Gold;
-        // The cast to int keeps only the low 32 bits of the long Gold balance, so a balance above
-        // int.MaxValue turns into a wrapped, possibly negative quantity. The label then shows that
-        // wrapped number, not the real balance.
-        m_nQuantity = (int)maxMoney;
+        // The long Gold balance is capped at int.MaxValue before the cast, so the quantity
+        // never wraps.
+        m_nQuantity = (int)System.Math.Min(maxMoney, (long)int.MaxValue);
         base.transform.Find ("PopupGoldSell/PopupBackground/QuantitySection/TextValue").GetComponent<Text>().text = m_nQuantity.ToString("#,###,##0");
     }
     
