@@ -553,6 +553,7 @@ public class PopupFriendControl : MonoBehaviour {
     private void CreateNameCard(int nCardIndex) {
         RectTransform rtrnfCard = Instantiate(m_objFriendCard).GetComponent<RectTransform>();
         rtrnfCard.transform.SetParent(m_trnfPageList[nCardIndex / 5]);
+        rtrnfCard.transform.SetSiblingIndex(nCardIndex % 5);
         rtrnfCard.name = "NameCard" + nCardIndex;
         rtrnfCard.anchoredPosition3D = Vector3.zero;
         rtrnfCard.rotation = Quaternion.Euler(Vector3.zero);
@@ -668,7 +669,10 @@ public class PopupFriendControl : MonoBehaviour {
         if (nNameCardCount > m_nNameCardCount) {
             for (int i = 0; i < nNameCardCount - m_nNameCardCount; i++) {
                 // Appends cards after the existing ones, so the index-to-slot mapping is kept.
-                CreateNameCard(m_nNameCardCount + i);
+                // A card is only created when its page exists in the prefab.
+                if (m_trnfPageList.Count > (m_nNameCardCount + i) / 5) {
+                    CreateNameCard(m_nNameCardCount + i);
+                }
             }
 
             m_nNameCardCount = nNameCardCount;
@@ -1047,8 +1051,13 @@ public class PopupFriendControl : MonoBehaviour {
             // A copy of the loop variable is captured so each listener reads its own row's entry.
             int tmpIndex = i;
 
-            // Assumes the new list is at least as long as the existing row count. Rows beyond the
-            // new list are not hidden here.
+            // Rows beyond the new list are hidden and lose their listeners.
+            trnfParent.GetChild(i).gameObject.SetActive(i < m_recommendFriendList.Count);
+            if (i >= m_recommendFriendList.Count) {
+                trnfParent.GetChild(i).Find("Toggle").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
+                continue;
+            }
+
             AssembleRecommendFriend(trnfParent.GetChild(i), i);
 
             trnfParent.GetChild(i).Find("Toggle").GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
@@ -1089,7 +1098,7 @@ public class PopupFriendControl : MonoBehaviour {
         }
 
         // Rows are never destroyed, so this is the high-water mark of rows created.
-        m_nRecommendFriendSlotCount = m_recommendFriendList.Count;
+        m_nRecommendFriendSlotCount = Math.Max(m_nRecommendFriendSlotCount, m_recommendFriendList.Count);
     }
     private void AssembleRecommendFriend(Transform trnf, int nIndex) {
         trnf.Find("TextJob").GetComponent<Text>().text = Config.instance.DefaultCharacterList.Find((character) => { return character.CharacterId == m_recommendFriendList[nIndex].CharacterId; }).Name;
