@@ -1911,6 +1911,10 @@ public class PopupCharacterPopupControl : MonoBehaviour
             List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll(a => a.GearType == heroGear.GearType);
             trnfContent.Find("ImageSplit3").gameObject.SetActive(true);
             trnfPierce.gameObject.SetActive(true);
+            for (int i = listRune.Count; trnfPierce.Find("TextP" + i) != null; i++)
+            {
+                trnfPierce.Find("TextP" + i).gameObject.SetActive(false);
+            }
             for (int i = 0; i < listRune.Count; i++)
             {
                 Transform trnfRunOpt = trnfPierce.Find("TextP" + i);

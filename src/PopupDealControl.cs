@@ -2337,9 +2337,9 @@ public class PopupDealControl : MonoBehaviour
 			MakeTextOptRare(trnfOptionRare, 30, heroGear.OptMagicalDefenseAmp, "FFFFFF", "FFFFFF");
 		}
 
-		// Rows are added after TextNo, so fewer than 3 children means at most one rare option row,
-		// and the "none" label is shown.
-		if (trnfOptionRare.childCount < 3) 
+		// Rows are added after TextNo, so fewer than 2 children means no rare option row, and the
+		// "none" label is shown.
+		if (trnfOptionRare.childCount < 2) 
 		{
 			trnfOptionRare.Find ("TextNo").gameObject.SetActive (true);
 		}
@@ -2409,6 +2409,10 @@ public class PopupDealControl : MonoBehaviour
 			trnfOptionContent.Find("ImageSplit3").gameObject.SetActive(true);
 			trnfOptionPiercing.gameObject.SetActive(true);
 		
+			for( int i=listRune.Count; trnfOptionPiercing.Find("TextP" + i) != null; ++i )
+			{
+				trnfOptionPiercing.Find("TextP" + i).gameObject.SetActive(false);
+			}
 			// There is one row per rune defined for the gear type, named TextP0 upward. The prefab
 			// must have as many rows as that list.
 			for( int i=0; i<listRune.Count; ++i )

@@ -3069,6 +3069,10 @@ public class PopupEnchantControl : MonoBehaviour
             trnfLeftDisplay.Find("ImageSplit3").gameObject.SetActive(true);
             trnfRune.gameObject.SetActive(true);
 
+            for (int i = listRune.Count; trnfRune.Find("TextP" + i) != null; i++)
+            {
+                trnfRune.Find("TextP" + i).gameObject.SetActive(false);
+            }
             for (int i = 0; i < listRune.Count; ++i)
             {
                 Transform trnfDetail = trnfRune.Find("TextP" + i);

@@ -481,6 +481,10 @@ public partial class PopupExchangeShopControl : MonoBehaviour
                 List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
 				transform2.Find("ImageSplit3").gameObject.SetActive(true);
 				transform11.gameObject.SetActive(true);
+				for (int l = listRune.Count; transform11.Find("TextP" + l) != null; l++)
+				{
+					transform11.Find("TextP" + l).gameObject.SetActive(false);
+				}
 				for (int l = 0; l < listRune.Count; l++)
 				{
 					Transform transform12 = transform11.Find("TextP" + l);

@@ -201,7 +201,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
         // Base-stat rows are hidden up front and re-shown one by one, so only stats above zero
         // appear.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; EquipmentInfoOption.Find("TextOpt" + (i + 1)) != null; i++)
         {
             EquipmentInfoOption.Find("TextOpt" + (i + 1)).gameObject.SetActive(false);
         }
@@ -744,7 +744,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
         if (heroGear.OptMagicalDefenseAmp > 0)
             MakeTextOptRare(ImageEquipmentOptionsOptionRare, 30, heroGear.OptMagicalDefenseAmp, "FFFFFF", "FFFFFF");
 
-        if (ImageEquipmentOptionsOptionRare.childCount < 3)
+        if (ImageEquipmentOptionsOptionRare.childCount < 2)
         {
             ImageEquipmentOptionsOptionRare.Find("TextNo").gameObject.SetActive(true);
         }
@@ -831,6 +831,10 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
             SubpanelEquipmentOption.Find("ImageSplit3").gameObject.SetActive(true);
             ImageEquipmentOptionsOptionPiercing.gameObject.SetActive(true);
+            for (int i = 0; ImageEquipmentOptionsOptionPiercing.Find("TextP" + i) != null; i++)
+            {
+                ImageEquipmentOptionsOptionPiercing.Find("TextP" + i).gameObject.SetActive(false);
+            }
             // One row, TextP0, TextP1 and so on, is filled for each rune defined for this gear
             // type, in the order the rune table lists them. Row i must exist for every index up to
             // the rune count.

@@ -1424,9 +1424,9 @@ public class PopupGrowthControl : MonoBehaviour {
 			MakeTextOptRare(trnfTextOptRare, 30, heroGear.OptMagicalDefenseAmp);
 		}
 		
-		// The count includes the kept "TextNo" child. Fewer than 3 children means at most one
-		// option row was added this time. In that case the "none" label is shown again.
-		if(trnfTextOptRare.childCount < 3) trnfTextOptRare.Find("TextNo").gameObject.SetActive(true);
+		// The count includes the kept "TextNo" child. Fewer than 2 children means no option row
+		// was added this time. In that case the "none" label is shown again.
+		if(trnfTextOptRare.childCount < 2) trnfTextOptRare.Find("TextNo").gameObject.SetActive(true);
 		
 		// 장비의 속성강화정보
 		Transform trnfParent = m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
@@ -1493,6 +1493,9 @@ public class PopupGrowthControl : MonoBehaviour {
 			trnfParent.Find("ImageSplit3").gameObject.SetActive(true);
 			trnfTextOptPier.gameObject.SetActive(true);
 			
+			for(int i = listRune.Count; trnfTextOptPier.Find("TextP" + i) != null; ++i) {
+				trnfTextOptPier.Find("TextP" + i).gameObject.SetActive(false);
+			}
 			// Row TextP index follows the rune order of the gear type. Each gear type needs no
 			// more runes than there are TextP rows.
 			for(int i = 0; i < listRune.Count; ++i) {

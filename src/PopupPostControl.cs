@@ -777,9 +777,9 @@ public class PopupPostControl : MonoBehaviour
             trnfOption.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], textRedColor, string.Format(Config.instance.Dic["A03_TXT_059"], heroGear.RequiredHeroLevel));
         }
 
-        // Only the TextOpt1 to TextOpt3 labels are reset. count continues past 3 when more stats
+        // Every TextOptN label from TextOpt1 up is reset. count continues past 3 when more stats
         // are positive, so the popup prefab needs at least that many TextOpt children.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; trnfOption.Find("TextOpt" + (i + 1)) != null; i++)
         {
             trnfOption.Find("TextOpt" + (i + 1)).gameObject.SetActive(false);
         }
@@ -1172,6 +1172,10 @@ public class PopupPostControl : MonoBehaviour
             trnfListContent.Find("ImageSplit3").gameObject.SetActive(true);
             trnfListRune.gameObject.SetActive(true);
 
+            for (int i = listRune.Count; trnfListRune.Find("TextP" + i) != null; i++)
+            {
+                trnfListRune.Find("TextP" + i).gameObject.SetActive(false);
+            }
             for (int i = 0; i < listRune.Count; i++)
             {
                 // One TextP child must exist for each rune defined for this gear type.

@@ -180,9 +180,9 @@ public partial class PopupRewardControl : MonoBehaviour {
 			}
 		}
 		transform4 = transform.Find("TextOption");
-		// TextOpt1 to TextOpt3 are reset before the base stats are placed. num2 is the 1-based
-		// name suffix of the next free row.
-		for (int i = 0; i < 3; i++)
+		// Every TextOptN row from TextOpt1 up is reset before the base stats are placed. num2 is
+		// the 1-based name suffix of the next free row.
+		for (int i = 0; transform4.Find("TextOpt" + (i + 1)) != null; i++)
 		{
 			transform4.Find("TextOpt" + (i + 1)).gameObject.SetActive(false);
 		}
@@ -857,6 +857,10 @@ public partial class PopupRewardControl : MonoBehaviour {
 			List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
 			transform7.Find("ImageSplit3").gameObject.SetActive(true);
 			transform10.gameObject.SetActive(true);
+			for (int i = listRune.Count; transform10.Find("TextP" + i) != null; i++)
+			{
+				transform10.Find("TextP" + i).gameObject.SetActive(false);
+			}
 			// Socket rows come from the gear type's rune list, one TextP row per entry in list
 			// order. The rune the hero actually has is matched to each socket by RuneId.
 			for (int i = 0; i < listRune.Count; i++)

@@ -1643,9 +1643,9 @@ public class PopupWarehouseControl : MonoBehaviour
 		
 		trnfOptionCnd			= trnfEquipment.Find("TextOption");
 			
-		// TextOpt1–3 are hidden first so rows from a previously shown gear do not remain. Rows are
-		// then filled in order from nOptCnt = 1.
-		for (int i = 0; i < 3; i++)
+		// Every TextOptN row from TextOpt1 up is hidden first so rows from a previously shown gear
+		// do not remain. Rows are then filled in order from nOptCnt = 1.
+		for (int i = 0; trnfOptionCnd.Find("TextOpt" + (i + 1)) != null; i++)
 		{
 			trnfOptionCnd.Find("TextOpt" + (i + 1)).gameObject.SetActive(false);
 		}
@@ -2064,9 +2064,9 @@ public class PopupWarehouseControl : MonoBehaviour
 		if (heroGear.OptMagicalDefenseAmp >0)		MakeTextOptRare(trnfRareOpt, (int)GearAttrType.MAGICAL_DEFENSE_AMP, heroGear.OptMagicalDefenseAmp);
 		
 
-		// The "none" text shows while the container holds fewer than 3 children in total, counting
+		// The "none" text shows while the container holds fewer than 2 children in total, counting
 		// "TextNo".
-		if (trnfRareOpt.childCount < 3)				trnfRareOpt.Find("TextNo").gameObject.SetActive(true);
+		if (trnfRareOpt.childCount < 2)				trnfRareOpt.Find("TextNo").gameObject.SetActive(true);
 
 		Transform				trnfRandomOpt			= m_trnfEqmtInfo.Find("EquipmentInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
 		Transform				trnfRandomAttr			= trnfRandomOpt.Find("TextOptionAttr");
@@ -2139,6 +2139,10 @@ public class PopupWarehouseControl : MonoBehaviour
 			trnfRandomOpt.Find("ImageSplit3").gameObject.SetActive(true);
 			trnfRuneOpt.gameObject.SetActive(true);
 			
+			for (int i = listRune.Count; trnfRuneOpt.Find("TextP" + i) != null; i++)
+			{
+				trnfRuneOpt.Find("TextP" + i).gameObject.SetActive(false);
+			}
 			for (int i = 0; i < listRune.Count; i++)
 			{
 				Transform				trnfRuneClone			= trnfRuneOpt.Find("TextP" + i);
