@@ -149,12 +149,17 @@ public partial class PopupGachaShopControl : MonoBehaviour
 		// show list[i], and the list needs at least as many entries as there are children.
 		for (int i = 0; i < content.childCount; i++)
 		{
-			// When points are short, the lock image is shown and the button disabled. Nothing in
-			// this method turns them back on.
+			// When points are short, the lock image is shown and the button disabled. Otherwise
+			// the lock image is hidden and the button enabled.
 			if (list[i].PickPoint > _character.PickPoint)
 			{
 				content.Find(string.Concat("item", list[i].ProductId, "/ButtonGetItem/Image")).gameObject.SetActive(true);
 				content.Find(string.Concat("item", list[i].ProductId, "/ButtonGetItem")).GetComponent<Button>().interactable = false;
+			}
+			else
+			{
+				content.Find(string.Concat("item", list[i].ProductId, "/ButtonGetItem/Image")).gameObject.SetActive(false);
+				content.Find(string.Concat("item", list[i].ProductId, "/ButtonGetItem")).GetComponent<Button>().interactable = true;
 			}
 			// This shows the exchanges left. A limit of 5 with 2 already used shows 3.
 			content.Find(string.Concat("item", list[i].ProductId, "/ButtonGetItem/ImagePossibleCnt/Text")).GetComponent<Text>().text = string.Format(Config.instance.Dic["A21_TXT_055"], list[i].LimitCount - list[i].ExchangedCount);
