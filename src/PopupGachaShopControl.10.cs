@@ -46,8 +46,8 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 				});
 				panelItem.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_shop", (accountHeroGearEx.Grade == 4) ? "frm_gachacard_03" : "frm_gachacard_01");
 				panelItem.Find("Effect").gameObject.SetActive(accountHeroGearEx.Grade == 4);
-				// The ImageEquipment listener is added without clearing, so on a reused card
-				// earlier gear detail handlers stay attached as well.
+				// The ImageEquipment listener is cleared too, so a reused card opens only this gear.
+				panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
 				panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(delegate {
 					OpenGachaHeroGearInfo(accountHeroGearEx);
 				});
@@ -117,6 +117,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 					StartCoroutine(TurnOverCard(panelItem, false));
 				});
 				panelItem.Find("Effect").gameObject.SetActive(false);
+				panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
 				panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(delegate {
 					OpenGachaHeroItemInfo(heroItem, itemCount);
 				});

@@ -369,6 +369,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 
                 imageButton.Find("Item").gameObject.SetActive(false);
                 imageButton.Find("Item/ImageEquipment").gameObject.SetActive(true);
+                imageButton.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
                 imageButton.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(delegate () {
                     DisplayHeroPet(inventory, PetInfoType.Gacha);
                 });
@@ -443,6 +444,7 @@ public partial class PopupGachaShopControl : MonoBehaviour {
                 });
 
                 panelItem.Find("Effect").gameObject.SetActive((heroItem.Item.Grade == 4) ? true : false);
+                panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.RemoveAllListeners();
                 panelItem.Find("Item/ImageEquipment").GetComponent<Button>().onClick.AddListener(delegate ()
                 {
                     OpenGachaHeroItemInfo(heroItem, itemCount);
