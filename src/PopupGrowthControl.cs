@@ -1915,7 +1915,7 @@ public class PopupGrowthControl : MonoBehaviour {
 		heroGear.BlessAgility			= (int)SetAttrValue( setGear.GearId, 3, (setGearAttrList.Find(a=>a.AttrId == 2 && a.Type == 3) != null ? 2 : 0 ) );
 		heroGear.BlessIntelligence		= (int)SetAttrValue( setGear.GearId, 3, (setGearAttrList.Find(a=>a.AttrId == 3 && a.Type == 3) != null ? 3 : 0 ) );
 		heroGear.BlessStamina			= (int)SetAttrValue( setGear.GearId, 3, (setGearAttrList.Find(a=>a.AttrId == 4 && a.Type == 3) != null ? 4 : 0 ) );
-		heroGear.BlessCritical			= (int)SetAttrValue( setGear.GearId, 3, (setGearAttrList.Find(a=>a.AttrId == 5 && a.Type == 3) != null ? 5 : 0 ) );
+		heroGear.BlessCritical			= (int)SetAttrValue( setGear.GearId, 3, (setGearAttrList.Find(a=>a.AttrId == 13 && a.Type == 3) != null ? 13 : 0 ) );
 		
 		heroGear.AttrEnchantLevel		= 0;
 

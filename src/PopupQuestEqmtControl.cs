@@ -666,7 +666,7 @@ public class PopupQuestEqmtControl : MonoBehaviour
 			BlessAgility = SetAttrValue( 3, 2, heroGear ),	
 			BlessIntelligence = SetAttrValue( 3, 3, heroGear ),
 			BlessStamina = SetAttrValue( 3, 4 , heroGear ),
-			BlessCritical = SetAttrValue( 3, 5, heroGear  ),
+			BlessCritical = SetAttrValue( 3, 13, heroGear  ),
 			AttrEnchantLevel = 0  
 		};
 		
