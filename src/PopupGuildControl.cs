@@ -286,11 +286,13 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         // Must be set before CreateGuild, which uses it to pick the asset name.
         m_nGuildIndex = nTopindex;
         
-        CreateGuild();
+        if (nTopindex != 0)
+        {
+            CreateGuild();
+        }
         switch (nTopindex)
         {
-            // Top index 0 still goes through CreateGuild, with an empty asset name, and then only
-            // shows a toast.
+            // Top index 0 has no page, so nothing is built and it only shows a toast.
             case 0:
                 ToastingEvent(Config.instance.Dic["A02_TXT_061"], 1, ToastPosition.Center);
             break;
@@ -357,7 +359,10 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         m_popGuildHouseManagementCtrl = null;
         m_popGuildDungeonCtrl = null;
         m_popGuildShopCtrl = null;
-        UnityEngine.Object.Destroy(m_trnfGuild.gameObject);
+        if (m_trnfGuild != null)
+        {
+            UnityEngine.Object.Destroy(m_trnfGuild.gameObject);
+        }
         m_trnfGuild = null;
     }
     
@@ -1948,7 +1953,7 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
     //! 예외처리
     public void GuildException()
     {
-        // Shows the notice and then removes the current page. m_trnfGuild must exist.
+        // Shows the notice and then removes the current page, if one exists.
         OpenNoticePopup(Config.instance.Dic["A27_TXT_104"]);
         DestroyGuild();
     }
