@@ -52,10 +52,10 @@ public class PopupGuildDungeonControl : MonoBehaviour {
   private IEnumerator UpdateGuildDungeonInfoTimer() {
     var curTime = Config.instance.GameConfig.GetCurrentServerTime();
 
-    // Midnight of the current day plus (8 - DayOfWeek) days always lands on a Monday 00:00, two to
-    // eight days ahead. Sunday (0) adds 8, Monday (1) adds 7, Wednesday (3) adds 5, Saturday (6)
+    // Midnight of the current day plus ((7 - DayOfWeek) % 7 + 1) days always lands on a Monday 00:00, one to
+    // seven days ahead. Sunday (0) adds 1, Monday (1) adds 7, Wednesday (3) adds 5, Saturday (6)
     // adds 2.
-    var endTime = new DateTime(curTime.Year, curTime.Month, curTime.Day, 0, 0, 0).AddDays(8 - Convert.ToInt32(curTime.DayOfWeek));
+    var endTime = new DateTime(curTime.Year, curTime.Month, curTime.Day, 0, 0, 0).AddDays((7 - Convert.ToInt32(curTime.DayOfWeek)) % 7 + 1);
 
     var display = _displays[0];
     var delay = new WaitForSeconds(1f);
