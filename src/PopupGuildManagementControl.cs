@@ -634,11 +634,11 @@ public class PopupGuildManagementControl : MonoBehaviour
         m_trnfGuildMemberSelectImage.gameObject.SetActive(true);
 
         // The menu is parented to the card only so its position is computed relative to it. It is
-        // then moved back under the content; SetParent keeps the world position by default, so the
-        // menu stays where it was placed.
+        // then moved back under the display, out of the content's cards; SetParent keeps the world
+        // position by default, so the menu stays where it was placed.
         m_trnfGuildMemberMenu.SetParent(trnfSelected);
         m_guildControl.SetMenuPosition(m_trnfGuildMemberMenu, m_guildControl.CheckOverMenu(m_trnfGuildMemberContent, m_trnfGuildMemberMenu, trnfSelected));
-        m_trnfGuildMemberMenu.SetParent(m_trnfGuildMemberContent);
+        m_trnfGuildMemberMenu.SetParent(m_trnfDisplay[1].Find("Display"));
 
         // The selected member is looked up from the list by the parsed id, not from the card
         // itself.
@@ -924,7 +924,7 @@ public class PopupGuildManagementControl : MonoBehaviour
 
         m_trnfGuildListMenuBg.SetParent(trnfSelected);
         m_guildControl.SetMenuPosition(m_trnfGuildListMenuBg, m_guildControl.CheckOverMenu(m_trnfGuildListContent, m_trnfGuildListMenuBg, trnfSelected));
-        m_trnfGuildListMenuBg.SetParent(m_trnfGuildListContent);
+        m_trnfGuildListMenuBg.SetParent(m_trnfDisplay[2].Find("Display"));
 
         m_selectedGuildCard = m_guildCardList.Find(gc => gc.GuildId == SelectedGuildId);
         OpenGuildMenu();

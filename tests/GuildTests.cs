@@ -168,8 +168,8 @@ public class GuildTests
 			Assert.True(m_town.RunUntil(() => cards.Find("9") != null, 100));
 			m_town.RunUntil(() => false, 3);
 			cards.Find("9").GetComponent<Button>().OnPointerClick(null);
-			// The member menu opens on the picked card (under the list's content).
-			cards.Find("ImageMenuBg/ButtonAssign").GetComponent<Button>().onClick.Invoke();
+			// The member menu opens on the picked card (under the list's display, beside its viewport).
+			cards.parent.parent.Find("ImageMenuBg/ButtonAssign").GetComponent<Button>().onClick.Invoke();
 			Transform popup = Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupMemberManagement/PopupBackground");
 			Transform grades = popup.Find("Display/Position");
 			Assert.Equal(new[] { "Member", "Master", "Officer" }, grades.Cast<Transform>().Select(a => a.Find("Text").GetComponent<Text>().text));
