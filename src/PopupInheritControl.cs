@@ -597,7 +597,8 @@ public class PopupInheritControl : MonoBehaviour {
                     // Each carried rune is capped at the goal's per-rune MaxValue for its gear id,
                     // grade and rune id. Worked example: a 35 rune onto a goal capped at 30
                     // previews as 30.
-                    float maxValue = Config.instance.GearRuneEnchantSettingList.Find(a => a.GearId == m_previewGear.GearId && a.Grade == m_previewGear.Grade && a.RuneId == m_selectedGear.HeroGearRuneList[i].RuneId).MaxValue;
+                    GearRuneEnchantSetting runeSetting = Config.instance.GearRuneEnchantSettingList.Find(a => a.GearId == m_previewGear.GearId && a.Grade == m_previewGear.Grade && a.RuneId == m_selectedGear.HeroGearRuneList[i].RuneId);
+                    float maxValue = runeSetting != null ? runeSetting.MaxValue : m_selectedGear.HeroGearRuneList[i].Value;
                     if (m_selectedGear.HeroGearRuneList[i].Value > maxValue)
                     {
                         m_previewGear.HeroGearRuneList.Add(
