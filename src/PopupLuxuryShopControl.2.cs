@@ -124,7 +124,9 @@ public partial class PopupLuxuryShopControl : MonoBehaviour
 
 				// For category 4 the free-currency display stands alone, so the charge display and
 				// the base transform are hidden instead of building the item list.
-				if(nSelIdx == 4 && storeCategory != null && storeCategory.CategoryId == 4)
+				if(nSelIdx == 4 && storeCategory != null && storeCategory.CategoryId == 4 &&
+					Config.instance.SystemSettingList.ContainsKey("tapjoyVirtualCurrencyYn") &&
+					Config.instance.SystemSettingList["tapjoyVirtualCurrencyYn"].ToLower().CompareTo("y") == 0)
 				{
 					if(m_trnfChargeDisplay != null)
 						m_trnfChargeDisplay.gameObject.SetActive(false);
