@@ -34,6 +34,20 @@ public partial class PopupLuxuryShopControl : MonoBehaviour
             #region PopupBlueDiaShopNew
             // Rows are named "item" + ProductId, and every later lookup depends on that name. Two
             // products with the same id would make Find return the first row for both.
+            bool staleRows = limitedProductMaster == null || content.childCount != limitedProductMaster.LimitedProductList.Count;
+            for (int i = 0; !staleRows && i < content.childCount; i++)
+            {
+                staleRows = content.GetChild(i).name != "item" + limitedProductMaster.LimitedProductList[i].ProductId;
+            }
+            if (staleRows)
+            {
+                while (content.childCount > 0)
+                {
+                    Transform child = content.GetChild(0);
+                    child.SetParent(null);
+                    Destroy(child.gameObject);
+                }
+            }
             if (content.childCount == 0 && limitedProductMaster != null)
             {
                 for (int i = 0; i < limitedProductMaster.LimitedProductList.Count; i++)
@@ -57,8 +71,8 @@ public partial class PopupLuxuryShopControl : MonoBehaviour
                 }
             }
             // Child index i is matched to LimitedProductList[i], so the content must hold exactly
-            // the rows built above, in list order. If limitedProductMaster is null while rows
-            // exist, or the list has shrunk since the rows were built, this loop throws.
+            // the rows built above, in list order. Rows left from a closed or different offer are
+            // removed before this loop runs.
             for (int i = 0; i < content.childCount; i++)
             {
                 LimitedProduct data = limitedProductMaster.LimitedProductList[i];
@@ -195,8 +209,7 @@ public partial class PopupLuxuryShopControl : MonoBehaviour
                 }
                 // Equipment rows reuse the same "item" + i naming, with i counting from 0 again. A
                 // product and an equipment product at the same index produce two rows with the
-                // same name, and the Find calls below return the first match, which may be the
-                // product row and not the one just built.
+                // same name, so the calls below work on the row just built, not on a name lookup.
                 for (int i = 0, icount = storeCategory.EquipmentProductList.Count; i < icount; i++)
                 {
                     EquipmentProduct data = storeCategory.EquipmentProductList[i];
@@ -217,31 +230,31 @@ public partial class PopupLuxuryShopControl : MonoBehaviour
                         Sprite equipmentSprite = null;
                         // Equipment rows get an empty name and a null sprite, and always use the
                         // grade 01 frame, with the owned mark hidden.
-                        content.Find("item" + i + "/TextName").GetComponent<Text>().text = equipmentName;
-                        content.Find("item" + i + "/ImageEquipment").GetComponent<Image>().sprite = equipmentSprite;
+                        item.Find("TextName").GetComponent<Text>().text = equipmentName;
+                        item.Find("ImageEquipment").GetComponent<Image>().sprite = equipmentSprite;
 
-                        content.Find("item" + i).GetComponent<Button>().onClick.RemoveAllListeners();
-                        content.Find("item" + i).GetComponent<Button>().onClick.AddListener(() =>
+                        item.GetComponent<Button>().onClick.RemoveAllListeners();
+                        item.GetComponent<Button>().onClick.AddListener(() =>
                         {
                             this.DisplayShopItemInfo(data);
                         });
-                        content.Find("item" + i).GetComponent<Button>().onClick.AddListener(() =>
+                        item.GetComponent<Button>().onClick.AddListener(() =>
                         {
                             this.OnPlaySound("BTN");
                         });
 
-                        content.Find("item" + i + "/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + 1.ToString("D2"));
-                        content.Find("item" + i + "/ImageBelong").gameObject.SetActive(false);
+                        item.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + 1.ToString("D2"));
+                        item.Find("ImageBelong").gameObject.SetActive(false);
 
                         if (storeCategory.PaymentMoneyType == 1)
                         {
-                            content.Find("item" + i + "/ImageNeedDia").gameObject.SetActive(true);
-                            content.Find("item" + i + "/ImageNeedDia/Text").GetComponent<Text>().text = data.Price.ToString("#,##0");
+                            item.Find("ImageNeedDia").gameObject.SetActive(true);
+                            item.Find("ImageNeedDia/Text").GetComponent<Text>().text = data.Price.ToString("#,##0");
                         }
                         else if (storeCategory.PaymentMoneyType == 2)
                         {
-                            content.Find("item" + i + "/ImageNeedOwnDia").gameObject.SetActive(true);
-                            content.Find("item" + i + "/ImageNeedOwnDia/Text").GetComponent<Text>().text = data.Price.ToString("#,##0");
+                            item.Find("ImageNeedOwnDia").gameObject.SetActive(true);
+                            item.Find("ImageNeedOwnDia/Text").GetComponent<Text>().text = data.Price.ToString("#,##0");
                         }
                     }
                 }

@@ -330,6 +330,17 @@ public class PopupVarietyShopControl : MonoBehaviour
 
         if (nDisplayNum == 0)   // 한정판매 
         {
+            // Rows left from a closed or different offer are removed, so the list is built anew.
+            bool bStaleRows = limitedProductMaster == null || trnfContent.childCount != limitedProductMaster.LimitedProductList.Count;
+            for (int i = 0; !bStaleRows && i < trnfContent.childCount; i++)
+                bStaleRows = trnfContent.GetChild(i).name != "item" + limitedProductMaster.LimitedProductList[i].ProductId;
+            while (bStaleRows && trnfContent.childCount > 0)
+            {
+                Transform trnfChild = trnfContent.GetChild(0);
+                trnfChild.SetParent(null);
+                Destroy(trnfChild.gameObject);
+            }
+
             // 한정판매 목록이 없으면 만들어줌
             if (trnfContent.childCount == 0)
             {
