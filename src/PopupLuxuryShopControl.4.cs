@@ -279,10 +279,10 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
                         textOption.Find("TextOpt0").gameObject.SetActive(false);
                     }
 
-                    // Hide rows 1 to 3 before filling them, so rows left over from a previously
+                    // Hide every row from 1 upward before filling them, so rows left over from a previously
                     // shown gear don't stay visible. Row 0 is handled above by the skill-degree
                     // branch.
-                    for (int nth = 0; nth < 3; ++nth) {
+                    for (int nth = 0; textOption.Find("TextOpt" + (nth + 1)) != null; ++nth) {
                         textOption.Find("TextOpt" + (nth + 1)).gameObject.SetActive(false);
                     }
 
@@ -670,6 +670,11 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
                     viewportContent.Find("ImageSplit3").gameObject.SetActive(true);
                     textRune.gameObject.SetActive(true);
 
+
+                    for (int i = 0; textRune.Find("TextP" + i) != null; i++)
+                    {
+                        textRune.Find("TextP" + i).gameObject.SetActive(false);
+                    }
 
                     for (int i = 0; i < listRune.Count; i++)
                     {
