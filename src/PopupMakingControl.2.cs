@@ -38,7 +38,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 		});
 		InsertSoundEvent(trnfDisplay2.Find("SlotTopCenter"), 1);
 				
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 6; i++)
 		{
 			int tmpIndex = i;
 
@@ -597,6 +597,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 		{
 			if (i < m_equippedGearList.Count)
 			{
+				trnfBoard.GetChild(i).gameObject.SetActive(true);
 				AssembleGearSlot(trnfBoard.GetChild(i).Find("Slot"), m_equippedGearList[i]);
 				AssembleGearTab(trnfBoard.GetChild(i).Find("Tab"), m_equippedGearList[i]);
 			}
@@ -620,6 +621,7 @@ public partial class PopupMakingControl : MonoBehaviour {
 		{	
 			if (i < m_invenGearList.Count)
 			{
+				trnfBoard.GetChild(i).gameObject.SetActive(true);
 				AssembleGearSlot(trnfBoard.GetChild(i).Find("Slot"), m_invenGearList[i]);
 				AssembleGearTab(trnfBoard.GetChild(i).Find("Tab"), m_invenGearList[i]);
 			}
