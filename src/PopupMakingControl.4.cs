@@ -456,6 +456,10 @@ public partial class PopupMakingControl : MonoBehaviour
 			trnfContentsVertical.Find ("ImageSplit3").gameObject.SetActive (true);
 			trnfSection.gameObject.SetActive (true);
 
+			for (int i = listRune.Count; trnfSection.Find ("TextP" + i) != null; i++) {
+				trnfSection.Find ("TextP" + i).gameObject.SetActive (false);
+			}
+
 			// Each rune slot defined for this gear type gets a TextP row. The scene must hold as
 			// many TextP children as the largest rune list.
 			for (int i = 0; i < listRune.Count; i++) {				
@@ -642,10 +646,14 @@ public partial class PopupMakingControl : MonoBehaviour
 				}
 			);
             
-			// Gem rows are looked up by name as TextP0, TextP1, and so on. These rows are never
-			// hidden here, so rows left over from an earlier gear stay as they were.
+			// Gem rows are looked up by name as TextP0, TextP1, and so on. Rows past the current
+			// gem count are hidden, so rows left over from an earlier gear do not show.
+			for (int i = listUltimate.Count; trnfJemol.Find ("TextP" + i) != null; i++) {
+				trnfJemol.Find ("TextP" + i).gameObject.SetActive (false);
+			}
 			for (int i = 0; i < listUltimate.Count; i++) {
 				Transform trnfT = trnfJemol.Find ("TextP" + i);
+				trnfT.gameObject.SetActive (true);
 				trnfT.GetComponent<Text> ().text =  Config.instance.GetAttrName (listUltimate [i].AttrId);
 				trnfT.Find ("Text").GetComponent<Text> ().text = Config.instance.FormatAttributeValue (listUltimate [i].AttrId, heroGear.GetGemOption(listUltimate [i].AttrId));
 				trnfT.Find ("TextMax").GetComponent<Text> ().text = string.Format (Config.instance.Dic ["A03_TXT_398"], Config.instance.FormatAttributeValue (listUltimate [i].AttrId, listUltimate [i].AttrMaxValue));
