@@ -174,7 +174,7 @@ public partial class PopupMakingControl : MonoBehaviour {
             // Starts at int.MaxValue so the first recipe count found always replaces it.
             m_nRuneMakeMinCost = int.MaxValue;
             for (int i = 0; i < Config.instance.RecipeList.Count; i++) {
-                int n = Config.instance.RecipeList.Find(r => r.RecipeType == 2).Count;
+                int n = Config.instance.RecipeList[i].RecipeType == 2 ? Config.instance.RecipeList[i].Count : int.MaxValue;
                 if (m_nRuneMakeMinCost > n) {
                     m_nRuneMakeMinCost = n;
                 }
@@ -185,7 +185,7 @@ public partial class PopupMakingControl : MonoBehaviour {
             trnfRunePopup = m_trnfRefinery.Find("PopupSelectArmorRune/PopupBackground");
             m_nRuneMakeMinCost = int.MaxValue;
             for (int i = 0; i < Config.instance.RecipeList.Count; i++) {
-                int n = Config.instance.RecipeList.Find(r => r.RecipeType == 2).Count;
+                int n = Config.instance.RecipeList[i].RecipeType == 2 ? Config.instance.RecipeList[i].Count : int.MaxValue;
                 if (m_nRuneMakeMinCost > n) {
                     m_nRuneMakeMinCost = n;
                 }
@@ -202,10 +202,10 @@ public partial class PopupMakingControl : MonoBehaviour {
         InsertSoundEvent(trnfRunePopup.Find("ButtonApply"), 2);
         
         // Index i runs 1..5 for item ids but toggles are named Toggle0..Toggle4, hence the i - 1.
-        // A type is dimmed when the owned plus unowned total is at or below the minimum cost, so
-        // an exact match still counts as too few.
+        // A type is dimmed when the owned plus unowned total is below the minimum cost, so an
+        // exact match is enough.
         for (int i = 1; i < 6; i++) {
-            if (CatchOwnedResourceCount(nRuneGearType + i) + CatchUnownedResourceCount(nRuneGearType + i) <= m_nRuneMakeMinCost) {
+            if (CatchOwnedResourceCount(nRuneGearType + i) + CatchUnownedResourceCount(nRuneGearType + i) < m_nRuneMakeMinCost) {
                 trnfToggles.Find("Toggle" + (i - 1)).GetComponent<Toggle>().interactable = false;
                 trnfToggles.Find("Toggle" + (i - 1) + "/ImageDim").gameObject.SetActive(true);
             }
