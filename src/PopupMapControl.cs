@@ -339,8 +339,11 @@ public class PopupMapControl : MonoBehaviour
         if (Config.instance.SelectedPlayCharacter.VIPLevel < vipTeleportEnabled.VipLevel)
         {
             Vector3 destination = new Vector3(continent.StartXPosition, continent.StartYPosition, continent.StartZPosition);
-            m_playerControl.StopAuto(false);
-            m_playerControl.AutoMoveTarget(continent.ContinentId, destination, 3.0f, false);
+            if (m_playerControl != null)
+            {
+                m_playerControl.StopAuto(false);
+                m_playerControl.AutoMoveTarget(continent.ContinentId, destination, 3.0f, false);
+            }
             RequestClosePopup();
             return;
         }
