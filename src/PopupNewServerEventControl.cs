@@ -85,7 +85,7 @@ public class PopupNewServerEventControl : MonoBehaviour {
 
 		// First marks every day up to today as missed; the loops below then overwrite received
 		// days and today, so this order matters.
-		for(int i = 0; i < RewardDay; i++){
+		for(int i = 0; i < RewardDay && i < count; i++){
 			RewardPanel.GetChild(i).Find("Check2").gameObject.SetActive(true);
 			RewardPanel.GetChild(i).Find("Check2").SetAsLastSibling();
 		}
@@ -102,7 +102,7 @@ public class PopupNewServerEventControl : MonoBehaviour {
 		// Today is claimable unless it is the last received day, which assumes received days are
 		// added in day order. RewardDay above the slot count skips this block and would make the
 		// later GetChild(RewardDay-1) calls fail.
-		if(RewardDay <= count && (Config.instance.NewServerEvent.NewServerEventRewardReceiveDays.Count == 0 || RewardDay != Config.instance.NewServerEvent.NewServerEventRewardReceiveDays[Config.instance.NewServerEvent.NewServerEventRewardReceiveDays.Count-1])){
+		if(RewardDay > 0 && RewardDay <= count && (Config.instance.NewServerEvent.NewServerEventRewardReceiveDays.Count == 0 || RewardDay != Config.instance.NewServerEvent.NewServerEventRewardReceiveDays[Config.instance.NewServerEvent.NewServerEventRewardReceiveDays.Count-1])){
 			RewardPanel.GetChild(RewardDay-1).Find("Check1").gameObject.SetActive(false);
 			RewardPanel.GetChild(RewardDay-1).Find("Check2").gameObject.SetActive(false);
 			RewardPanel.GetChild(RewardDay-1).Find("Check3").gameObject.SetActive(true);
