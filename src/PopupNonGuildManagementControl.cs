@@ -511,7 +511,7 @@ public class PopupNonGuildManagementControl : MonoBehaviour
         // 메뉴 Bg의 위치를 보정함.
         m_trnfGuildListMenuBg.SetParent(trnfCard);
         m_guildControl.SetMenuPosition(m_trnfGuildListMenuBg, m_guildControl.CheckOverMenu(m_trnfGuildListContent, m_trnfGuildListMenuBg, trnfCard));
-        m_trnfGuildListMenuBg.SetParent(m_trnfGuildListContent);
+        m_trnfGuildListMenuBg.SetParent(m_trnfGuildListContent.parent);
 
         // List.Find returns default(GuildCard) when no entry matches. The nullable then holds a
         // value, not null.
@@ -568,6 +568,10 @@ public class PopupNonGuildManagementControl : MonoBehaviour
             return;
         }
 
+        if (m_objGuildInfoDisplay == null)
+        {
+            m_objGuildInfoDisplay = Config.instance.LoadBundleAsset<GameObject>("gui_guild", "DisplayMyGuild");
+        }
         m_trnfGuildInfoDisplay = Instantiate(m_objGuildInfoDisplay).GetComponent<RectTransform>();
         m_trnfGuildInfoDisplay.SetParent(transform);
         m_trnfGuildInfoDisplay.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
