@@ -805,9 +805,9 @@ public class PopupPartyControl : MonoBehaviour
         for (int i = 0; i < m_myParty.MemberCount; i++)
         {
             Transform trnfCard;
-            // While there are fewer card objects than members, every pass makes a new card.
+            // A new card is made only when no card object exists at index i.
             // Otherwise card i is reused and shown again.
-            if (m_trnfMemberCardBg.childCount < m_myParty.MemberCount)
+            if (m_trnfMemberCardBg.childCount <= i)
             {
                 trnfCard = CreatePartyMemberCard(m_trnfMemberCardBg).transform;
                 AssemblePartyMemberCard(trnfCard, m_myParty.PartyMemberList[i]);
