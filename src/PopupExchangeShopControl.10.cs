@@ -586,7 +586,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			KeyValuePair<Attribute, float> iter = mapAttrIter.Current;
 			// The current slot is hidden first; it is shown again only if a positive value fills
 			// it.
-			optionSection.Find("TextOption" + nIndex).gameObject.SetActive(false);
+			if (nIndex < nBasicOptionSectionCount)
+				optionSection.Find("TextOption" + nIndex).gameObject.SetActive(false);
 
 			// UI가 부족시 버리자...
 			if (nIndex >= nBasicOptionSectionCount)
@@ -656,7 +657,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 		while (mapAttrIter.MoveNext())
 		{
 			KeyValuePair<Attribute, float> iter = mapAttrIter.Current;
-			transfOptionSection.Find("TextOption" + nIndex).gameObject.SetActive(false);
+			if (nIndex < nBasicOptionSectionCount)
+				transfOptionSection.Find("TextOption" + nIndex).gameObject.SetActive(false);
 
 			// UI가 부족시 버리자...
 			if (nIndex >= nBasicOptionSectionCount)

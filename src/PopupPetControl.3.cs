@@ -467,9 +467,9 @@ public partial class PopupPetControl : MonoBehaviour {
         {
             KeyValuePair<Attribute, float> i = enumerator.Current;
 
-            // Each row is hidden before the bound check, so once every row is used, the next
-            // attribute looks up TextOption with an index equal to the row count.
-            trnfOption.Find("TextOption" + nOption).gameObject.SetActive(false);
+            // Each row is hidden before the bound check; once every row is used, no row is
+            // looked up.
+            if (nOption < nOptionCount) trnfOption.Find("TextOption" + nOption).gameObject.SetActive(false);
             
             if (nOption >= nOptionCount)
             {
@@ -561,7 +561,7 @@ public partial class PopupPetControl : MonoBehaviour {
         {
             KeyValuePair<Attribute, float> i = enumerator_2.Current;
 
-            trnfOption2.Find("TextOption" + nOption).gameObject.SetActive(false);
+            if (nOption < nOptionCount_2) trnfOption2.Find("TextOption" + nOption).gameObject.SetActive(false);
 
             if (nOption >= nOptionCount_2)
             {
