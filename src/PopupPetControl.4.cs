@@ -429,6 +429,7 @@ public partial class PopupPetControl : MonoBehaviour {
 		if (Config.instance.SelectedPlayCharacter.PetInventorySlotList.Count >= Config.instance.GameConfig.PetInventorySlotCount)
 		{
 			ToastingEvent(Config.instance.Dic["A31_TXT_065"], 0, ToastPosition.Center);
+			return;
 		}
 
 		// The slot id is kept for UpdateUnEquipPet, because the server reply only brings the
