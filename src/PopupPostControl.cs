@@ -1102,9 +1102,9 @@ public class PopupPostControl : MonoBehaviour
         }
 
 
-        // The heading keeps TextNo plus one other child. Fewer than 3 means at most one rare line
-        // was added before this point; 2 means no rare line at all.
-        if (trnfListRareOpt.childCount < 3)
+        // The heading keeps only TextNo after cleanup. Fewer than 2 children means no rare line
+        // was added before this point.
+        if (trnfListRareOpt.childCount < 2)
         {
             trnfListRareOpt.Find("TextNo").gameObject.SetActive(true);
         }
