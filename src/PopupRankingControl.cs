@@ -1315,6 +1315,7 @@ public class PopupRankingControl : MonoBehaviour
             Config.instance.TraditionList.Find(tradition => tradition.TraditionId == Config.instance.SelectedPlayCharacter.Tradition).TrainingRewardExp.ToString("#,###,##0")),
             1, ToastPosition.Center);
         SelectRankingCard(m_nSelectedRankingIndex, _oldSelectCard);
+        UpdateAccountHeroCheerCount(cheerCount);
 
         PlaySound("CHEER");
     }
