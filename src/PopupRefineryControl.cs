@@ -380,6 +380,12 @@ public class PopupRefineryControl : MonoBehaviour
         m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text = Config.instance.Dic["A05_NAME_006"];
         m_trnfBg.Find("ImageFrontMenu").gameObject.SetActive(false);
 
+        if (m_nRefineryIndex != -1)
+        {
+            Destroy(m_trnfRefinery.gameObject);
+        }
+        m_nRefineryIndex = 3;
+
         CreateMakingRefinery();
         m_popMakingCtrl.EntryAction(Enchantable);
         m_popMakingCtrl.ShortCutMarble();
@@ -409,6 +415,11 @@ public class PopupRefineryControl : MonoBehaviour
             case 3:
                 if (IsMenuActivateEvent(19)) DestroyMakingRefinery();
                 break;
+        }
+
+        if (m_trnfRefinery == null)
+        {
+            m_nRefineryIndex = -1;
         }
     }
 
