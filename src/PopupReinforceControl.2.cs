@@ -25,7 +25,7 @@ public partial class PopupReinforceControl : MonoBehaviour
         trnfRight.Find("Toggles0/Toggle1/Label").GetComponent<Text>().text = Config.instance.Dic["A05_BTN_010"];
 
         // SlotTopCenter may be absent from this display. The reset to the empty frame runs only
-        // when it exists. The click binding further down looks it up without this check.
+        // when it exists, and so does the click binding further down.
         if (trnfLeft.Find("SlotTopCenter") != null)
         {
             Transform trnfSlotTopCenter = trnfLeft.Find("SlotTopCenter");
@@ -93,15 +93,18 @@ public partial class PopupReinforceControl : MonoBehaviour
             }
 
         });
-        trnfLeft.Find("SlotTopCenter").GetComponent<Button>().onClick.RemoveAllListeners();
-        trnfLeft.Find("SlotTopCenter").GetComponent<Button>().onClick.AddListener(delegate
+        if (trnfLeft.Find("SlotTopCenter") != null)
         {
-            if (m_selectedGear != null)
+            trnfLeft.Find("SlotTopCenter").GetComponent<Button>().onClick.RemoveAllListeners();
+            trnfLeft.Find("SlotTopCenter").GetComponent<Button>().onClick.AddListener(delegate
             {
-                OpenAdjuvantInsertPopup();
+                if (m_selectedGear != null)
+                {
+                    OpenAdjuvantInsertPopup();
+                }
             }
+            );
         }
-        );
 
         InsertSoundEvent(trnfLeft.Find("SlotTopLeft"), 1);
         InsertSoundEvent(trnfLeft.Find("SlotTopRight"), 1);
@@ -421,7 +424,7 @@ public partial class PopupReinforceControl : MonoBehaviour
             if (Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItemType == (int)ITEM_TYPE.GEAR)
             {
                 // Gear that is not identified is left out of the inventory list here. RefreshGear
-                // does not apply this filter.
+                // applies the same filter.
                 if (((HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItem).Identified == true)
                 {
                     m_invenGearList.Add((HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItem);
@@ -571,11 +574,12 @@ public partial class PopupReinforceControl : MonoBehaviour
 
         // 인벤토리에 있는 아이템
         m_invenGearList.Clear();
-        // Inventory gear here is not filtered by Identified, so the refreshed list can differ from
-        // the one FindGear built.
+        // Inventory gear here is filtered by Identified, so the refreshed list matches the one
+        // FindGear built.
         for (int i = 0; i < Config.instance.SelectedPlayCharacter.InventoryList.Count; i++)
         {
-            if (Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItemType == (int)ITEM_TYPE.GEAR)
+            if (Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItemType == (int)ITEM_TYPE.GEAR
+                && ((HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItem).Identified == true)
             {
                 m_invenGearList.Add((HeroGear)Config.instance.SelectedPlayCharacter.InventoryList[i].SlotItem);
             }
