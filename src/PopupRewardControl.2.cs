@@ -792,8 +792,8 @@ public partial class PopupRewardControl : MonoBehaviour {
 			this.MakeTextOptRare(transform6, 30, heroGear.OptMagicalDefenseAmp, "FFFFFF", "FFFFFF");
 		}
 		// The kept first child counts toward childCount. So the "none" line shows only when fewer
-		// than three children exist after the rare rows were added.
-		if (transform6.childCount < 3)
+		// than two children exist after the rare rows were added.
+		if (transform6.childCount < 2)
 		{
 			transform6.Find("TextNo").gameObject.SetActive(true);
 		}
