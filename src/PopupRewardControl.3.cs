@@ -346,7 +346,7 @@ public partial class PopupRewardControl : MonoBehaviour
             obj = GameObject.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_reward", "Display" + nDisplayNum));
         }
 
-        Transform trnfImage = GameObject.Instantiate<Transform>(obj.transform);
+        Transform trnfImage = obj.transform;
         trnfImage.SetParent(trnf);
         // The copy is renamed so the Init methods can find it by the path "Displays/Display" plus
         // the number.
