@@ -61,17 +61,17 @@ public partial class PopupRewardControl : MonoBehaviour
                     // heroItem and dailyActiveRewardItem are declared inside the loop body, so
                     // each closure below captures its own pair rather than a shared variable.
                     HeroItem heroItem = SetHeroItem(dailyActiveRewardItem.ItemId, true);
-                    // Each pass of j clears item0's listeners and adds new ones. After the loop,
-                    // item0 shows only the last entry of DailyActiveRewardItemList. An empty item
+                    // Each pass of j clears the listeners of slot "item" + j and adds new ones, so
+                    // each slot shows its own entry of DailyActiveRewardItemList. An empty item
                     // list leaves item0 with whatever listeners its prefab had.
-                    TodayActivityPointUI.Find("item0").GetComponent<Button>().onClick.RemoveAllListeners();
+                    TodayActivityPointUI.Find("item" + j).GetComponent<Button>().onClick.RemoveAllListeners();
                     
-                    TodayActivityPointUI.Find("item0").GetComponent<Button>().onClick.AddListener(() =>
+                    TodayActivityPointUI.Find("item" + j).GetComponent<Button>().onClick.AddListener(() =>
                     {
                         OnPlaySound("BTN");
                     });
                     
-                    TodayActivityPointUI.Find("item0").GetComponent<Button>().onClick.AddListener(() =>
+                    TodayActivityPointUI.Find("item" + j).GetComponent<Button>().onClick.AddListener(() =>
                     {
                         DisplayHeroItem(heroItem, dailyActiveRewardItem.Count, true);
                     });
