@@ -37,7 +37,7 @@ public partial class PopupRewardControl : MonoBehaviour
 		m_trnfBg.Find ("Displays/Display1/ImageTopBanner/TextBannerTitle1").GetComponent<Text> ().text = Config.instance.Dic["A20_TXT_022"];
 		// *일 째
 		m_trnfBg.Find ("Displays/Display1/ImageTopBanner/TextDay").GetComponent<Text> ().text = Config.instance.Dic["A20_TXT_023"] + ' ' +
-			string.Format(Config.instance.Dic["A20_TXT_024"], Config.instance.Day30RewardEvent.StartDate == null ? "0" : ((Config.instance.Day30RewardEvent.EndDate.Value.Date - Config.instance.GameConfig.GetCurrentServerTime().Date).TotalDays+1).ToString());
+			string.Format(Config.instance.Dic["A20_TXT_024"], Config.instance.Day30RewardEvent.StartDate == null ? "0" : ((Config.instance.GameConfig.GetCurrentServerTime().Date - Config.instance.Day30RewardEvent.StartDate.Value.Date).TotalDays+1).ToString());
 		// 오늘의 보상 타이틀 텍스트
 		m_trnfBg.Find ("Displays/Display1/ImageReward/ImageTitle/Text").GetComponent<Text> ().text = Config.instance.Dic["A20_TXT_025"];
 		m_trnfBg.Find ("Displays/Display1/ImageReward/ButtonCharge/Text").GetComponent<Text> ().text = Config.instance.PurchaseProductList.Find (match => match.Type == 2).PriceString; // 차징버튼 안에 텍스트
