@@ -534,7 +534,7 @@ public partial class PopupRewardControl : MonoBehaviour {
 
             BlessStamina = (int)SetAttrValue(setGear.GearId, (int)GearAttr.GearAttrType.GRADE, findGearAttr.Find(a => a.AttrId == (int)Hero.HeroAttribute.STAMINA && a.Type == (short)GearAttr.GearAttrType.GRADE) != null ? (int)Hero.HeroAttribute.STAMINA : (int)GearAttr.GearAttrType.HARD_CODED),
 
-            BlessCritical = (int)SetAttrValue(setGear.GearId, (int)GearAttr.GearAttrType.GRADE, findGearAttr.Find(a => a.AttrId == (int)Hero.HeroAttribute.MAX_HP && a.Type == (short)GearAttr.GearAttrType.GRADE) != null ? (int)Hero.HeroAttribute.MAX_HP : (int)GearAttr.GearAttrType.HARD_CODED),
+            BlessCritical = (int)SetAttrValue(setGear.GearId, (int)GearAttr.GearAttrType.GRADE, findGearAttr.Find(a => a.AttrId == (int)Hero.HeroAttribute.CRITICAL && a.Type == (short)GearAttr.GearAttrType.GRADE) != null ? (int)Hero.HeroAttribute.CRITICAL : (int)GearAttr.GearAttrType.HARD_CODED),
 
             AttrEnchantLevel = 0,
         };
