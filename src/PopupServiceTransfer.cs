@@ -327,6 +327,7 @@ public class PopupServiceTransfer : MonoBehaviour
 
     void OpenPopupChangeEmailAddress()
     {
+        isResend = false;
         isChange = true;
 
         // isChange is set before the input panel opens, so the later OK in the check panel sends
@@ -390,7 +391,10 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else
             {
-                intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
                 Util.LogError(res.Trace());
             }
             return;
@@ -454,19 +458,31 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else if (res.result == 102)
             {
-                intro.Alert("이미 신청된 유저", Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage("이미 신청된 유저", 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert("이미 신청된 유저", Config.instance.Dic["A01_BTN_019"]);
             }
             else if (res.result == 103)
             {
-                intro.Alert("서비스 이전이 이미 완료", Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage("서비스 이전이 이미 완료", 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert("서비스 이전이 이미 완료", Config.instance.Dic["A01_BTN_019"]);
             }
             else if (res.result == 104)
             {
-                intro.Alert("게스트 유저", Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage("게스트 유저", 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert("게스트 유저", Config.instance.Dic["A01_BTN_019"]);
             }
             else
             {
-                intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
                 Util.LogError(res.Trace());
             }
             return;
@@ -479,6 +495,11 @@ public class PopupServiceTransfer : MonoBehaviour
                 // After the user acknowledges, the info request runs again so the view shows the
                 // new unverified state.
                 intro.Alert(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+            }
+            else if (m_gameUI != null)
+            {
+                m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), 0, ToastPosition.Center);
+                SendServiceRelocationStartInfo();
             }
         }
     }
@@ -526,7 +547,10 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else
             {
-                intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
                 Util.LogError(res.Trace());
             }
             // Set again so that pressing OK once more repeats the resend and does not fall through
@@ -541,6 +565,11 @@ public class PopupServiceTransfer : MonoBehaviour
             if (intro != null)
             {
                 intro.Alert(string.Format(Config.instance.Dic["A02_TXT_193"], strEmailAddress), Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+            }
+            else if (m_gameUI != null)
+            {
+                m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_193"], strEmailAddress), 0, ToastPosition.Center);
+                SendServiceRelocationStartInfo();
             }
         }
     }
@@ -591,7 +620,13 @@ public class PopupServiceTransfer : MonoBehaviour
             {
                 // Result 102 on change refreshes from the server, which then shows its own current
                 // state.
-                intro.Alert("서비스 이전이 이미 완료되었습니다.", Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+                if (intro != null)
+                    intro.Alert("서비스 이전이 이미 완료되었습니다.", Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+                else if (m_gameUI != null)
+                {
+                    m_gameUI.DisplayToastMessage("서비스 이전이 이미 완료되었습니다.", 0, ToastPosition.Center);
+                    SendServiceRelocationStartInfo();
+                }
             }
             else if (res.result == 103)
             {
@@ -602,7 +637,10 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else
             {
-                intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
                 Util.LogError(res.Trace());
             }
             // Set again so a retry from the input panel still sends a change and not a new
@@ -617,6 +655,11 @@ public class PopupServiceTransfer : MonoBehaviour
             if (intro != null)
             {
                 intro.Alert(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+            }
+            else if (m_gameUI != null)
+            {
+                m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), 0, ToastPosition.Center);
+                SendServiceRelocationStartInfo();
             }
         }
     }
@@ -655,11 +698,20 @@ public class PopupServiceTransfer : MonoBehaviour
             // Result 101 re-queries info so the display catches up with the server.
             if (res.result == 101)
             {
-                intro.Alert("서비스 이전이 이미 완료되었습니다.", Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+                if (intro != null)
+                    intro.Alert("서비스 이전이 이미 완료되었습니다.", Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
+                else if (m_gameUI != null)
+                {
+                    m_gameUI.DisplayToastMessage("서비스 이전이 이미 완료되었습니다.", 0, ToastPosition.Center);
+                    SendServiceRelocationStartInfo();
+                }
             }
             else
             {
-                intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                if (m_gameUI != null)
+                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
+                else if (intro != null)
+                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
                 Util.LogError(res.Trace());
             }
             return;
