@@ -919,8 +919,11 @@ public class EnterTownHandler : PhotonOperationHandler
 					}
 				}
 
-				Config.instance.FirstChargeEvent.FirstChargeEventAccomplished = heroLoginResponseBody.firstChargeEventAccomplished;
-				Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived = heroLoginResponseBody.firstChargeEventRewardReceived;
+				if (Config.instance.FirstChargeEvent != null)
+				{
+					Config.instance.FirstChargeEvent.FirstChargeEventAccomplished = heroLoginResponseBody.firstChargeEventAccomplished;
+					Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived = heroLoginResponseBody.firstChargeEventRewardReceived;
+				}
 
 				// Every continent's round list is cleared first. Only continents in the reply then
 				// get a current round and entry state.

@@ -490,7 +490,7 @@ public partial class GameUI : MonoBehaviour
         bool hasPackageContents = false;
         
         // Checks if First Charge rewards are not received but the conditions are already reached.
-        if (Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived == false &&
+        if (Config.instance.FirstChargeEvent != null && Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived == false &&
             Config.instance.FirstChargeEvent.FirstChargeEventAccomplished == true)
         {
             hasPackageContents = true;
@@ -516,7 +516,7 @@ public partial class GameUI : MonoBehaviour
         }
 
         // Checks if Dungeon King rewards are not received but the conditions are already reached.
-        for (int i = 0; i < Config.instance.DungeonKingEvent.DungeonKingEventEntryList.Count; ++i)
+        for (int i = 0; Config.instance.DungeonKingEvent != null && i < Config.instance.DungeonKingEvent.DungeonKingEventEntryList.Count; ++i)
         {
             DungeonKingEventEntry entry = Config.instance.DungeonKingEvent.DungeonKingEventEntryList.Find
             (

@@ -2213,7 +2213,7 @@ public class PopupSpecialEventControl : MonoBehaviour
             toggles.Find("Toggle" + count.ToString() + "/ContentsNoticeMark").gameObject.SetActive(false);
         }
 
-        if (!Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived)
+        if (Config.instance.FirstChargeEvent != null && !Config.instance.FirstChargeEvent.FirstChargeEventRewardReceived)
         {
             toggles.Find("Toggle0/ContentsNoticeMark").gameObject.SetActive(true);
         }
@@ -2265,7 +2265,7 @@ public class PopupSpecialEventControl : MonoBehaviour
             }
         }
 
-        for (int count = 0; count < Config.instance.DungeonKingEvent.DungeonKingEventEntryList.Count; count++)
+        for (int count = 0; Config.instance.DungeonKingEvent != null && count < Config.instance.DungeonKingEvent.DungeonKingEventEntryList.Count; count++)
         {
             DungeonKingEventEntry entry = Config.instance.DungeonKingEvent.DungeonKingEventEntryList.Find(match => match.EntryId == count + 1);
 
