@@ -962,7 +962,7 @@ public partial class GameUI : MonoBehaviour
 
     public void SendEssenceExchangeNextRound(int nContinentId)
     {
-        if (Config.instance.ContinentList[nContinentId].GetCurrentEssenceExchangeRound().RequiredGold <= Config.instance.SelectedPlayCharacter.TotalGold)
+        if (Config.instance.ContinentList.Find(a => a.ContinentId == nContinentId).GetCurrentEssenceExchangeRound().RequiredGold <= Config.instance.SelectedPlayCharacter.TotalGold)
         {
             _controller.SendEssenceExchangeNextRound(nContinentId);
         }

@@ -250,7 +250,7 @@ public partial class PopupTrainingControl : MonoBehaviour
 			_panelFieldBossBottom.Find("RightButton").GetComponent<Button>().onClick.RemoveAllListeners();
 			_panelFieldBossBottom.Find("RightButton").GetComponent<Button>().onClick.AddListener(() =>
 			{
-				if (_currentFieldBossPage < _fieldBossPageCount)
+				if (6 * (_currentFieldBossPage + 1) < _bossCount)
 				{
 					ChangeBossListPage(++_currentFieldBossPage);
 					_panelFieldBossBottom.Find("BossList/" + (6 * _currentFieldBossPage + 1)).GetComponent<Toggle>().isOn = true;
@@ -269,8 +269,8 @@ public partial class PopupTrainingControl : MonoBehaviour
 	{
 		Toggle firstCard = null;
 		// Integer division happens before the rounding, so this is a floor: 12 bosses give 2 and
-		// 13 give 2. The right button allows moving while the page is below this value, so the
-		// page index can reach it.
+		// 13 give 2. The right button checks the boss count instead, so the page index stays on
+		// pages that have cards.
 		_fieldBossPageCount = Mathf.CeilToInt(_bossCount / 6);
 		_currentFieldBossPage = 0;
 		int i = 0;
@@ -479,9 +479,9 @@ public partial class PopupTrainingControl : MonoBehaviour
 		}
 
 		// 이동 가능한 지역의 조건인 메인 챕터를 플레이 안 한 경우.
-		if (Config.instance.SelectedPlayCharacter.LastCompletedMainChapterId < Config.instance.ContinentList[continentId].EnterRequiredMainChapterId)
+		if (Config.instance.SelectedPlayCharacter.LastCompletedMainChapterId < continent.EnterRequiredMainChapterId)
 		{
-			m_GameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_050"], Config.instance.ContinentList[continentId].EnterRequiredMainChapterId)
+			m_GameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_050"], continent.EnterRequiredMainChapterId)
 										 , 0, ToastPosition.Top);
 			return;
 		}
