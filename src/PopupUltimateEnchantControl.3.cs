@@ -264,7 +264,10 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
                 if (m_nInventoryIndex == 0)//equip
                 {
                     m_nInventoryIndex = 1;
+                    m_nowGearList = m_invenGearList;
+                    m_trnfNowBoard = m_trnfRightDisplay.Find("Inventory/Mask/Board").GetComponent<RectTransform>();
                     FirstFilterGear();
+                    return;
                 }
                 else//inven
                 {
@@ -459,8 +462,8 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
                 var idx0 = i;
                 tempSubGear2 = null;
                 InsertComposeGear(trnfContents.GetChild(idx0), idx0);
-                transform.Find("LeftDisplay/Display0/SlotBotLeft/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
-                transform.Find("LeftDisplay/Display0/SlotBotLeft/ButtonDelete").GetComponent<Button>().onClick.AddListener(() => OnCancelSlot(1));
+                transform.Find("LeftDisplay/Display0/SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.RemoveAllListeners();
+                transform.Find("LeftDisplay/Display0/SlotBotRight/ButtonDelete").GetComponent<Button>().onClick.AddListener(() => OnCancelSlot(2));
                 break;
             }
         }
