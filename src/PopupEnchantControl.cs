@@ -2019,7 +2019,7 @@ public class PopupEnchantControl : MonoBehaviour
         {
             if (m_nInventoryIndex == nIndex)
             {
-                OnChangeLeftToggleValue(m_nInventoryIndex);
+                OnChangeInventoryToggleValue(m_nInventoryIndex);
             }
             else
             {

@@ -25,7 +25,7 @@ public partial class PopupReinforceControl : MonoBehaviour {
 			base.transform.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn = true;
 		}else{
 			if(m_nInventoryIndex == nInven){
-				OnChangeLeftToggleValue(m_nInventoryIndex, false);
+				OnChangeLeftToggleValue(m_nDisplayIndex, false);
 			}else{
 				this.m_nInventoryIndex = nInven;
 				m_trnfRightDisplay.Find("Toggles0/Toggle" + nInven).GetComponent<Toggle>().isOn = true;
@@ -49,7 +49,7 @@ public partial class PopupReinforceControl : MonoBehaviour {
 			base.transform.Find("Toggles/Toggle1").GetComponent<Toggle>().isOn = true;
 		}else{
 			if(m_nInventoryIndex == nInven){
-				OnChangeLeftToggleValue(m_nInventoryIndex, false);
+				OnChangeLeftToggleValue(m_nDisplayIndex, false);
 			}else{
 				this.m_nInventoryIndex = nInven;
 				m_trnfRightDisplay.Find("Toggles1/Toggle" + nInven).GetComponent<Toggle>().isOn = true;
@@ -72,7 +72,7 @@ public partial class PopupReinforceControl : MonoBehaviour {
 			base.transform.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
 		}else{
 			if(m_nInventoryIndex == nInven){
-				OnChangeLeftToggleValue(m_nInventoryIndex, false);
+				OnChangeLeftToggleValue(m_nDisplayIndex, false);
 			}else{
 				this.m_nInventoryIndex = nInven;
 				// Unlike the other tabs, the rune tab's inventory toggles sit under "Toggles", not

@@ -360,7 +360,7 @@ public class PopupUltimateMakingControl : MonoBehaviour
 		// already has slots keeps them.
 		if (trnfJamList.childCount <= 0)
 		{
-			GameObject objInvenItem = Config.instance.LoadBundleAsset<GameObject>("gui_equipment", "InvenItem");
+			GameObject objInvenItem = Config.instance.LoadBundleAsset<GameObject>("gui_equipments", "InvenItem");
 
 			for (int i = 0; i < 10; i++)
 			{
@@ -1368,8 +1368,8 @@ public class PopupUltimateMakingControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Always fills m_trnfDisplay[0], whatever display is current. Gold cost is zero here because
-	/// ActivateTabEvent reset it, and the success rate is fixed at 100.
+	/// Fills the current display. Gold cost and piece counts come from the selected gem's recipe,
+	/// and the success rate is fixed at 100.
 	/// </summary>
 	void ActivateCreating()
 	{
@@ -1378,26 +1378,33 @@ public class PopupUltimateMakingControl : MonoBehaviour
 		m_nOwnWealth = Config.instance.SelectedPlayCharacter.OwnGold;
 		m_nUnownWealth = Config.instance.SelectedPlayCharacter.Gold;
 
+		UltimateGemCreateRecipe recipe = Config.instance.UltimateGemCreateRecipeList.Find(gem => gem.ItemId == m_selectedItem.ItemId);
+		m_nRequireWealth = recipe.RequiredGold;
+		m_nRequireResourceCount1 = recipe.RequiredCount;
+		m_nResourceId1 = recipe.UltimateGemPieceId;
+		m_nOwnResourceCount1 = CatchOwnedResourceCount(recipe.UltimateGemPieceId);
+		m_nUnownResourceCount1 = CatchUnownedResourceCount(recipe.UltimateGemPieceId);
+
 		//set top center
-		Transform trnf = m_trnfDisplay[0].Find("SlotTopCenter");
+		Transform trnf = m_trnfDisplay[m_nDisplayIndex].Find("SlotTopCenter");
 		trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + m_selectedItem.ItemId);
 		trnf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + Config.instance.ItemList.Find(a => a.ItemId == m_selectedItem.ItemId).Grade.ToString("D2"));
 		trnf.Find("ImageItem").gameObject.SetActive(true);
 		trnf.Find("ImageArrow").gameObject.SetActive(false);
 
 		//set mid center
-		trnf = m_trnfDisplay[0].Find("ImageMidBg");
+		trnf = m_trnfDisplay[m_nDisplayIndex].Find("ImageMidBg");
 		trnf.Find("TextDescription").gameObject.SetActive(false);
 		trnf.Find("Resource").gameObject.SetActive(true);
 
-		trnf = m_trnfDisplay[0].Find("ImageMidBg/Resource");
+		trnf = m_trnfDisplay[m_nDisplayIndex].Find("ImageMidBg/Resource");
 
 		//set wealth 
-		trnf = m_trnfDisplay[0].Find("ImageBotLeftBg");
+		trnf = m_trnfDisplay[m_nDisplayIndex].Find("ImageBotLeftBg");
 		trnf.Find("TextValue").GetComponent<Text>().text = m_nRequireWealth.ToString("###,###,##0");
 		ChangeTextColorTroughCompare(m_nOwnWealth + m_nUnownWealth, m_nRequireWealth, trnf.Find("TextValue").GetComponent<Text>());
 
-		trnf = m_trnfDisplay[0].Find("ImageBotRightBg");
+		trnf = m_trnfDisplay[m_nDisplayIndex].Find("ImageBotRightBg");
 		trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_133"], (nSuccessRate).ToString());
 	}
 
@@ -2861,7 +2868,7 @@ public class PopupUltimateMakingControl : MonoBehaviour
 		{
 			if (m_nInventoryIndex == num)
 			{
-				OnChangeLeftToggleValue(m_nInventoryIndex);
+				OnChangeInventoryToggleValue(m_nInventoryIndex);
 			}
 			else
 			{

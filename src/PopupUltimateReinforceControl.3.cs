@@ -168,7 +168,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour {
 		if(m_nDisplayIndex == ENCHANT_RUNE) {
 			if (m_nInventoryIndex == index) {
 				Debug.Log("1111111111");
-				OnChangeLeftToggleValue(m_nInventoryIndex, false);
+				OnChangeLeftToggleValue(m_nDisplayIndex, false);
 			} else {
 				Debug.Log("1111111111");
 				m_nInventoryIndex = index;
@@ -193,7 +193,7 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour {
 		// group.
 		if(m_nDisplayIndex == ENCHANT_ELEMENT) {
 			if (m_nInventoryIndex == index) {
-				OnChangeLeftToggleValue(m_nInventoryIndex, false);
+				OnChangeLeftToggleValue(m_nDisplayIndex, false);
 			} else {
 				m_nInventoryIndex = index;
 				m_trnfRightDisplay.Find("Toggles1/Toggle"+index).GetComponent<Toggle>().isOn = true;
