@@ -437,8 +437,13 @@ public class PopupUltimateRefineryControl : MonoBehaviour
 
         m_trnfBg.Find("ImageFrontMenu").gameObject.SetActive(false);
         
-        // This builds the making workshop directly, without setting m_nRefineryIndex, so
-        // DestroyRefinery acts on whatever index was stored before.
+        // Any open workshop is torn down first, and the index is set to the making workshop so
+        // DestroyRefinery later runs the matching teardown.
+        if(m_trnfRefinery != null)
+        {
+            DestroyRefinery();
+        }
+        m_nRefineryIndex = 2;
         CreateMakingRefinery();
         m_popUltimateMakingCtrl.EntryAction(Enchantable);
         m_popUltimateMakingCtrl.ShortCutMarble();
@@ -943,14 +948,18 @@ public class PopupUltimateRefineryControl : MonoBehaviour
         switch(m_nRefineryIndex)
         {
             case 0: // 합성 제련
-                m_popUltimateReinforceCtrl.transform.Find("Toggles/Toggle0/ContentsNoticeMark").gameObject.SetActive(Enchantable);
+                m_popUltimateEnchantCtrl.transform.Find("Toggles/Toggle0/ContentsNoticeMark").gameObject.SetActive(Enchantable);
                 break;
 
             case 1:
-                m_popUltimateEnchantCtrl.transform.Find("Toggles/Button0/ContentsNoticeMark").gameObject.SetActive(Enchantable);
+                m_popUltimateReinforceCtrl.transform.Find("Toggles/Button0/ContentsNoticeMark").gameObject.SetActive(Enchantable);
                 break;
 
             case 2:
+                // Index 2 is the inheritance workshop from the front menu, or the making workshop
+                // from a shortcut; only the making one carries this mark.
+                if (m_popUltimateMakingCtrl != null)
+                    m_popUltimateMakingCtrl.transform.Find("Toggles/Button0/ContentsNoticeMark").gameObject.SetActive(Enchantable);
                 break;
         
             case 3:
