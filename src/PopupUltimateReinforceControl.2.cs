@@ -258,10 +258,10 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
 				}
 			}
 			this.ActivateTabEvent();
-			// Compensates for earlier hidden rows to pick the visible row; the divisor uses
-			// m_nSelectedItemIndex itself. Example: board height 1000, row height 100, row y -450
+			// Reads the position of the selected row itself; the divisor uses
+			// m_nSelectedItemIndex too. Example: board height 1000, row height 100, row y -450
 			// gives 1 - 450/900 = 0.5.
-			rectTransform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - Mathf.Abs(rectTransform.GetChild(this.m_nSelectedItemIndex - num3).GetComponent<RectTransform>().anchoredPosition.y) / (rectTransform.GetComponent<RectTransform>().rect.height - rectTransform.GetChild(this.m_nSelectedItemIndex).GetComponent<RectTransform>().rect.height);
+			rectTransform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - Mathf.Abs(rectTransform.GetChild(this.m_nSelectedItemIndex).GetComponent<RectTransform>().anchoredPosition.y) / (rectTransform.GetComponent<RectTransform>().rect.height - rectTransform.GetChild(this.m_nSelectedItemIndex).GetComponent<RectTransform>().rect.height);
 			this.m_bIsDirect = false;
 		}
 	}
