@@ -469,6 +469,10 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
             trnfSectionTransPiercing.gameObject.SetActive(true);
             // There is one socket row, TextPi, for each rune defined for this gear type. Row i
             // matches the rune at index i of that list.
+            for (int i = listRune.Count; trnfSectionTransPiercing.Find("TextP" + i) != null; i++)
+            {
+                trnfSectionTransPiercing.Find("TextP" + i).gameObject.SetActive(false);
+            }
             for (int i = 0; i < listRune.Count; i++)
             {
                 Transform trnfSocket = trnfSectionTransPiercing.Find("TextP" + i);
