@@ -471,10 +471,9 @@ public class PopupVarietyShopControl : MonoBehaviour
                     if (product == null)
                         continue;
                     if (product.StartTime.CompareTo(curTime) > 0)
-                    {
-                        if (product.EndTime.CompareTo(curTime) < 0)
-                            continue;
-                    }
+                        continue;
+                    if (product.EndTime.CompareTo(curTime) < 0)
+                        continue;
 
                     Transform trnfItem = Instantiate(
                         Config.instance.LoadBundleAsset<GameObject>("gui_shop", "ItemVariety").transform);
