@@ -146,9 +146,9 @@ public class PopupVipControl : MonoBehaviour
         if(Config.instance.SelectedPlayCharacter.VIPLevel < 12)
         {
             VIPLevel first = Config.instance.VIPLevelList.Find(delegate(VIPLevel a) { return a.VipLevel == Config.instance.SelectedPlayCharacter.VIPLevel + 1; });
-            // Unlike Display0, this line passes the next tier's full required total into
-            // A23_TXT_003, not the remaining difference.
-            trnfDis3.Find ("ImageTop/ImageVipGauge/ImageVipExplain/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A23_TXT_003"], first.RequiredTotalVipPoint) 
+            // As in Display0, this line passes the next tier's required total minus the current
+            // points into A23_TXT_003.
+            trnfDis3.Find ("ImageTop/ImageVipGauge/ImageVipExplain/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A23_TXT_003"], first.RequiredTotalVipPoint - Config.instance.SelectedPlayCharacter.VIPPoint) 
                                                                                                       + string.Format(Config.instance.Dic["A23_TXT_004"], Config.instance.SelectedPlayCharacter.VIPLevel + 1);
             trnfDis3.Find ("ImageTop/ImageVipGauge/ImageGaugeBg/Text").GetComponent<Text> ().text = string.Format(Config.instance.Dic ["A23_TXT_002"], Config.instance.SelectedPlayCharacter.VIPPoint, first.RequiredTotalVipPoint);
             // The fill is the same fraction as in Display0, for example 300 / 1000 gives 0.3.
@@ -969,12 +969,12 @@ public class PopupVipControl : MonoBehaviour
 		while (enumerator.MoveNext()) 
 		{
 			KeyValuePair<Attribute, float> temp = enumerator.Current;
-			// The row at the current write position is hidden before it is checked. A value of 0
-			// or less leaves it hidden, and the next positive value is written into that same row.
-			baseOption.Find ("TextOption" + nCount).gameObject.SetActive (false);
 			// Once every row is filled, any further attributes are dropped.
 			if (nCount >= nTotalCount)
 				break;
+			// The row at the current write position is hidden before it is checked. A value of 0
+			// or less leaves it hidden, and the next positive value is written into that same row.
+			baseOption.Find ("TextOption" + nCount).gameObject.SetActive (false);
 			if (temp.Value > 0)
 			{
 				if (temp.Key == Attribute.HpAmp) 
@@ -1020,9 +1020,9 @@ public class PopupVipControl : MonoBehaviour
 		while (enumerator.MoveNext()) 
 		{
 			KeyValuePair<Attribute, float> temp = enumerator.Current;
-			optOption.Find ("TextOption" + nCount).gameObject.SetActive (false);
 			if (nCount >= nTotalCount)
 				break;
+			optOption.Find ("TextOption" + nCount).gameObject.SetActive (false);
 			if (temp.Value > 0)
 			{
 				// Every amp attribute uses the percent format. All others are shown as grouped
