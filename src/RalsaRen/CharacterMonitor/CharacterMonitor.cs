@@ -775,15 +775,15 @@ namespace RalsaRen.CharacterMonitor
             trnfLeftBottomPanelSetAnchorTypePanel.Find("ButtonSelf").GetComponent<Button>().onClick.RemoveAllListeners();
             trnfLeftBottomPanelSetAnchorTypePanel.Find("ButtonSelf").GetComponent<Button>().onClick.AddListener(delegate ()
             {
-                // Both buttons sit on the anchor-type panel but set areaType, which selects the
-                // shape drawn in OnDrawGizmos.
-                areaType = 1;
+                // Both buttons sit on the anchor-type panel and set anchorType, which selects the
+                // center used in OnDrawGizmos.
+                anchorType = 1;
             });
 
             trnfLeftBottomPanelSetAnchorTypePanel.Find("ButtonTarget").GetComponent<Button>().onClick.RemoveAllListeners();
             trnfLeftBottomPanelSetAnchorTypePanel.Find("ButtonTarget").GetComponent<Button>().onClick.AddListener(delegate ()
             {
-                areaType = 2;
+                anchorType = 2;
             });
 
 
