@@ -1988,9 +1988,9 @@ namespace RalsaRen.CharacterMonitor
 
             for (int i = 0; i < gameData.constellationCycleBuffs.Length; i++)
             {
-                int nConstellationId = gameData.constellationStepEntries[i].constellationId;
-                int nStep = gameData.constellationStepEntries[i].step;
-                int nCycle = gameData.constellationStepEntries[i].cycle;
+                int nConstellationId = gameData.constellationCycleBuffs[i].constellationId;
+                int nStep = gameData.constellationCycleBuffs[i].step;
+                int nCycle = gameData.constellationCycleBuffs[i].cycle;
                 Constellation constellation = Config.instance.ConstellationList.Find(a => a.ConstellationId == nConstellationId);
                 ConstellationStep constellationStep = constellation.ConstellationStepList.Find(step => step.Step == nStep);
                 ConstellationCycle constellationCycle = constellationStep.ConstellationCycleList.Find(cycle => cycle.Cycle == nCycle);
