@@ -6,16 +6,16 @@ public class SecretChamberView : InGame {
 	public override IViewController Controller {
 		get { return _controller as SecretChamberController; }
 		protected set { 
-			// The setter casts to SecretDarknessController, so a plain SecretChamberController
-			// assigned here becomes null.
-			_controller = value as SecretDarknessController;
+			// The setter casts to SecretChamberController, so any chamber controller
+			// (including derived ones) assigned here is kept.
+			_controller = value as SecretChamberController;
 		}
 	}
 
 	public override void Awake ()
 	{
-		// The base chamber scene runs with a SecretDarknessController.
-		Controller = new SecretDarknessController(this);
+		// The base chamber scene runs with a SecretChamberController.
+		Controller = new SecretChamberController(this);
 	}
 		
 	protected override void Start () {
