@@ -22,9 +22,8 @@ public class SellInventoryItemHandler : PhotonOperationHandler
 	{
 		UnityEngine.Debug.Log("SellInventoryItemHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
-		// The body is decoded before the return code is checked, so a failure reply without
-		// parameter 0x02 throws here.
-		SellInventoryItemResponseBody body = Body.DeserializeRaw<SellInventoryItemResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		// The body is decoded only on success, as a failure reply may carry no parameter 0x02.
+		SellInventoryItemResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<SellInventoryItemResponseBody>((byte[])response.Parameters[(byte)0x02]) : default(SellInventoryItemResponseBody);
 		
 		if(response.ReturnCode == 0)
 		{

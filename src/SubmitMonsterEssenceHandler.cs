@@ -22,8 +22,8 @@ public class SubmitMonsterEssenceHandler : PhotonOperationHandler
 	{
 		UnityEngine.Debug.Log("SubmitMonsterEssence::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 				
-		// Decoded before the code check, so failure replies must also hold parameter 0x02.
-		SubmitMonsterEssenceResponseBody body = Body.DeserializeRaw<SubmitMonsterEssenceResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		// Decoded only on success, as a failure reply may carry no parameter 0x02.
+		SubmitMonsterEssenceResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<SubmitMonsterEssenceResponseBody>((byte[])response.Parameters[(byte)0x02]) : default(SubmitMonsterEssenceResponseBody);
 		if(response.ReturnCode == 0)
 		{
 			_controller.ResponseSubmitMonsterEssence(body);
