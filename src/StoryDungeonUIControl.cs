@@ -269,16 +269,16 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
             // Partial Fisher-Yates draw over slots 0..3: each pass removes the chosen index from
             // the pool, so reward i lands in a distinct random toggle slot and no slot is filled
             // twice.
+            if (i >= items.Count)
+                break;
             int nRandomNum = UnityEngine.Random.Range(0, AddRandomNum.Count);
             int nRandom = AddRandomNum[nRandomNum];
             AddRandomNum.RemoveAt(nRandomNum);
 
             Transform trnfSlot = trnfDungeonWin.Find("Toggles/Toggle" + nRandom + "/Toggle/ImageItem");
-            // Reads pickEntries[i] and items[i] by the same index i, which holds only while every
-            // entry produced a non-null item; a goods entry missing from ItemList is skipped when
-            // items is built and shifts every later index. Four iterations also require at least
-            // four pick entries.
-            if (body.pickEntries[i].type == 1)
+            // Reads items[i] only; a goods entry missing from ItemList is skipped when items is
+            // built, so the loop stops once every built item has a slot.
+            if (items[i] is HeroGear)
             {
                 HeroGear gear = (items[i] as HeroGear);
                 trnfSlot.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId); ;
@@ -288,8 +288,8 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
             }
             else
             {
-                Item goods = Config.instance.ItemList.Find(match => match.ItemId == body.pickEntries[i].itemId);
-                trnfSlot.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + body.pickEntries[i].itemId);
+                Item goods = items[i] as Item;
+                trnfSlot.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + goods.ItemId);
                 trnfSlot.Find("Text").GetComponent<Text>().text = goods.Name;
                 trnfSlot.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + goods.Grade.ToString("00"));
                 m_dungeonUI.OffImageItemOption(trnfSlot);
