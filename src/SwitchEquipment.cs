@@ -435,6 +435,7 @@ public class SwitchEquipment : MonoBehaviour
                     RemoveEquipment((int)GearSlotId.Head);
 
                     m_objHead.SetActive(false);
+                    GameObject.Destroy(m_objHat);
                     // Hats and suits load from Resources "Costume/<hero id>/<gear id>", not from
                     // the equip bundle.
                     m_objHat = Resources.Load("Costume/" + m_nCharIdx + "/" + nGearId) as GameObject;
@@ -469,6 +470,7 @@ public class SwitchEquipment : MonoBehaviour
                     m_objBody.SetActive(false);
                     m_objArm.SetActive(false);
                     m_objFoot.SetActive(false);
+                    GameObject.Destroy(m_objWear);
                     m_objWear = Resources.Load("Costume/" + m_nCharIdx + "/" + nGearId) as GameObject;
 
                     if (m_objWear == null)
@@ -1592,6 +1594,12 @@ public class SwitchEquipment : MonoBehaviour
                 return;
         }
 
+        if (FindPart(nPart) != null)
+        {
+            RemoveEquipment(nPart);
+            m_partList.Remove(FindPart(nPart));
+        }
+
         m_partList.Add(new CPartVO(nPart, nGearId, nEnchantLevel));
 
         int nWeaponId = 0;
@@ -1697,6 +1705,12 @@ public class SwitchEquipment : MonoBehaviour
             {
                 nWeaponId = (int)eWeaponIdx.Weapon3;
             }
+        }
+
+        if (FindPart(nPart) != null)
+        {
+            RemoveEquipment(nPart);
+            m_partList.Remove(FindPart(nPart));
         }
 
         m_partList.Add(new CPartVO(nPart, nGearId, nEnchantLevel));
