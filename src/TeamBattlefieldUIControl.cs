@@ -245,15 +245,15 @@ public class TeamBattlefieldUIControl : MonoBehaviour, IDungeonUI, IDungeonStart
         m_bIsFinish = true;
 
         // The abandon reply carries no team total or rank, so the last values seen in
-        // UpdateBattleFieldMember are used. m_myData stays null until a member list containing
-        // this player has arrived.
+        // UpdateBattleFieldMember are used; the team comes from m_nMyTeamNo, set at DungeonStart,
+        // as m_myData stays null until a member list containing this player has arrived.
         TeamBattleFieldResult trbi = new TeamBattleFieldResult(m_nMyTeamNo == 1 ? totalPointTeam1 : totalPointTeam2,
                                                                                         abandonInfo.point,
                                                                                         m_nMyRanking,
                                                                                         abandonInfo.rewardExp,
                                                                                         abandonInfo.rewardAchievePoint,
                                                                                         abandonInfo.rewardMagicPowder,
-                                                                                        m_myData.TeamNo == 1 ? Config.instance.Dic["A28_TXT_156"] : Config.instance.Dic["A28_TXT_157"]);
+                                                                                        m_nMyTeamNo == 1 ? Config.instance.Dic["A28_TXT_156"] : Config.instance.Dic["A28_TXT_157"]);
 
         m_dungeonUI.OpenTeamBattleFieldResult(trbi);
     }
