@@ -274,9 +274,9 @@ public class TradeShipUIControl : MonoBehaviour, IDungeonUI, IDungeonStart, IDun
 		{
 		case 0:
 			// The prefix increment updates the counter and shows the new value in one step. The
-			// step's RequiredMonsterCount is the target. This throws if no step has been resolved
-			// yet.
-			m_trnfMonsterCount.Find("Value").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_057"], ++m_nKilledMonster, m_tradeShipStep.RequiredMonsterCount);
+			// step's RequiredMonsterCount is the target. The target is 0 if no step has been
+			// resolved yet.
+			m_trnfMonsterCount.Find("Value").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_057"], ++m_nKilledMonster, m_tradeShipStep != null ? m_tradeShipStep.RequiredMonsterCount : 0);
 			break;
 		case 1:
 			// Task objects always count toward a target of 1.
