@@ -106,7 +106,10 @@ public class WebViewController
 	public void OnDestroy()
 	{
 		webViewList.RemoveAt(webViewList.Count-1);
-		GameObject.Destroy(webView.gameObject);
+		if(webView.gameObject.GetComponents<UniWebView>().Length > 1)
+			GameObject.Destroy(webView);
+		else
+			GameObject.Destroy(webView.gameObject);
 		if(webViewList.Count > 0)
 			webView = webViewList[webViewList.Count-1];
 		else if(closeAction != null)
