@@ -129,9 +129,18 @@ public class DungeonTests
 		Assert.True(Sent("StoryDungeonInfo"));
 		Transform popup = Shown("PopupStory");
 		Assert.True(Until(() => popup.Find("PopupBackground/ImageTitle/Text").GetComponent<Text>().text == "Old cellar", 100));
-		Touch(popup.Find("Buttons/Button1"));
-
-		Assert.True(InInstance<DungeonController>("StoryDungeon_02_01"));
+		// A play reply dated before the server's today (the counts reset) still completes the enter.
+		System.DateTime serverTime = Config.instance.GameConfig.ServerTime;
+		Config.instance.GameConfig.ServerTime = serverTime.AddDays(1);
+		try
+		{
+			Touch(popup.Find("Buttons/Button1"));
+			Assert.True(InInstance<DungeonController>("StoryDungeon_02_01"));
+		}
+		finally
+		{
+			Config.instance.GameConfig.ServerTime = serverTime;
+		}
 		Assert.True(Sent("StoryDungeonPlay"));
 		Assert.Equal(PlayerLocation.Dungeon, Hero.InDungeonInfo.Location);
 		Assert.Equal(1, Hero.InDungeonInfo.DungeonId);
@@ -159,7 +168,7 @@ public class DungeonTests
 		Assert.True(Until(() => Find("PanelPopupDungeon") != null, 30));
 		Touch(Find("PanelPopupDungeon").Find("PopupBackground/ButtonClose"));
 		Assert.Equal(0, Hero.SucceededStoryDungeonId);
-		Clean("DungeonController", "DungeonUI", "StoryDungeon");
+		Clean("DungeonController", "DungeonUI", "StoryDungeon", "EnterDungeonHandler");
 	}
 
 	// Jobs 77 and 86 (pick all): the daily page's EXP card and enter button; the dungeon is cleared, the hero takes
