@@ -96,6 +96,25 @@ public class QuestTests
 		Assert.True(Sent("LastTaskInfo"));
 		Assert.Equal(1, task.ReceivedEntryId);
 		Assert.Equal(4, Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound.No);
+
+		// With yesterday's three rounds all the rounds there are and no daily quest of yesterday held, the reply leaves
+		// one with no current round.
+		DailyQuest lastDate = Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate;
+		int nRoundCount = Config.instance.GameConfig.DailyQuestRoundCount;
+		try
+		{
+			Config.instance.GameConfig.DailyQuestRoundCount = 3;
+			Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = null;
+			Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuAssignment");
+			Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate != null, 100));
+			Assert.Null(Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound);
+		}
+		finally
+		{
+			Press("PanelPopupAssignment", "PopupBackground/ButtonClose");
+			Config.instance.GameConfig.DailyQuestRoundCount = nRoundCount;
+			Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = lastDate;
+		}
 	}
 
 	// Job 29: with the menus of yesterday's Ankou tomb and suppression quest open (a main quest past their 999), the
