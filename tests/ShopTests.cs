@@ -349,10 +349,13 @@ public class ShopTests
 			Assert.DoesNotContain("PickProduct", m_town.Servers.Game.Received.Skip(nReceived));
 
 			Hero.SetDia(1000);
+			// Slots 10 and 11 already hold the stackable item that the draws put there.
+			Hero.PickProductList.AddRange(new[] { 10, 11 }.Select(n => new InventorySlot { SlotNo = n, SlotItemType = 2, SlotItem = new HeroItem { ItemId = 21001 }, Count = 1 }));
 			rows.Find("item1/ButtonPick").GetComponent<Button>().onClick.Invoke();
 			bg.Find("PopupGachaDetail/Background/Button1").GetComponent<Button>().onClick.Invoke();
 			Assert.True(Sent("PickProduct", nReceived));
 			Assert.True(m_town.RunUntil(() => Hero.Dia == 900 && Hero.PickProductList.Exists(a => a.SlotNo == 10 && a.SlotItemId == 21001), 200));
+			Assert.Single(Hero.PickProductList, a => a.SlotNo == 10);
 			Transform box = GameObject.Find("Gacha_PopupItemBox").transform;
 			Assert.Equal(Config.instance.ItemList.Find(a => a.ItemId == 21001).Name, box.Find("ImageItem/Item/Text2").GetComponent<Text>().text);
 
