@@ -303,6 +303,8 @@ public class DungeonTests
 			m_town.Servers.Game.Push("GouthanMineMineralAdd", "{\"mineralInsts\":[{\"arrangeId\":1,\"instanceId\":501},{\"arrangeId\":2,\"instanceId\":502}]}");
 			Transform crater = Shown("Crater_0001_501");
 			Assert.True(Find("Crater_0002_502").GetChild(0).gameObject.activeSelf);
+			// A hero not loaded here (out of sight) digs the same mineral; the hero's own mining still completes.
+			m_town.Servers.Game.Push("GouthanMineMiningStart", "{\"accountHeroId\":999,\"mineralInstanceId\":501}");
 			m_town.Tap(crater);
 			Assert.True(Sent("GouthanMineMiningStart"));
 			Assert.True(Sent("GouthanMineMiningComplete"));
