@@ -276,6 +276,24 @@ public class RewardTests
 		Assert.False(days.GetChild(1).GetComponent<Button>().interactable);
 		Assert.True(days.GetChild(1).Find("Check1").gameObject.activeSelf);
 		display.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+
+		// With no start date yet no day is claimable, and the popup still builds.
+		System.DateTime? start = Config.instance.NewServerEvent.NewServerEventStartDate;
+		Config.instance.NewServerEvent.NewServerEventStartDate = null;
+		try
+		{
+			m_town.RunUntil(() => GameObject.Find("PanelPopupNewServerEvent") == null, 10);
+			int nExceptions = EngineHost.Exceptions.Count;
+			Town.PressHud("PanelMenuRightTop/Grid/ButtonMenuNewServerEvent");
+			display = GameObject.Find("PanelPopupNewServerEvent").transform.Find("PopupBackground/Display2");
+			Assert.Equal(nExceptions, EngineHost.Exceptions.Count);
+			Assert.DoesNotContain(true, display.Find("RewardPanel").Cast<Transform>().Select(a => a.GetComponent<Button>().interactable));
+			display.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+		finally
+		{
+			Config.instance.NewServerEvent.NewServerEventStartDate = start;
+		}
 	}
 
 	// Job 134: a hero-level reward is claimed with its row's button on the rewards popup's hero level tab; its gold and
