@@ -74,19 +74,28 @@ public class RewardTests
 	}
 
 	// Job 139: the events popup's dungeon-king tab offers the reward of the clear count reached (none needed), not the one
-	// of five clears; its row's button claims it into the inventory.
+	// of five clears; its row's button claims it into the inventory. The server sent no first-charge event this time.
 	[Fact]
 	public void ADungeonKingRewardIsClaimedIntoTheInventory()
 	{
-		Transform bg = OpenSpecialEvents();
-		bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
-		Transform rows = Shown(bg).Find("Background/Frame/Scroll View/Viewport/Content");
-		Assert.True(rows.Find("Item1/Description/Item/Buttons/Button_Fail").gameObject.activeSelf);
-		rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>().onClick.Invoke();
-		Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.InventoryList.Exists(s => s.SlotNo == 87 && s.Count == 3), 100));
-		Assert.Contains("DungeonKingEventRewardReceive", m_town.Servers.Game.Received);
-		Assert.True(m_town.RunUntil(() => rows.Find("Item0/Description/Item/Buttons/Button_Get").gameObject.activeSelf, 100));
-		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		FirstChargeEvent firstCharge = Config.instance.FirstChargeEvent;
+		Config.instance.FirstChargeEvent = null;
+		try
+		{
+			Transform bg = OpenSpecialEvents();
+			bg.Find("Toggles/Toggle2").GetComponent<Toggle>().isOn = true;
+			Transform rows = Shown(bg).Find("Background/Frame/Scroll View/Viewport/Content");
+			Assert.True(rows.Find("Item1/Description/Item/Buttons/Button_Fail").gameObject.activeSelf);
+			rows.Find("Item0/Description/Item/Buttons/Button_Receive").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => Config.instance.SelectedPlayCharacter.InventoryList.Exists(s => s.SlotNo == 87 && s.Count == 3), 100));
+			Assert.Contains("DungeonKingEventRewardReceive", m_town.Servers.Game.Received);
+			Assert.True(m_town.RunUntil(() => rows.Find("Item0/Description/Item/Buttons/Button_Get").gameObject.activeSelf, 100));
+			bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+		finally
+		{
+			Config.instance.FirstChargeEvent = firstCharge;
+		}
 	}
 
 	// Job 140: the events popup's level-up package tabs 1, 5 and 6 each pay their first entry's diamonds with its row's
