@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 7-12, from the town: select the last played hero and enter (7), change the server and come back (8), link a guest
-// account (9), withdraw and start again as a new guest (10), the relocation application (11), the silent re-login
-// after a lost connection and the duplicate-login kick (12). The account has two heroes, the second last played.
+// From the town: select the last played hero and enter, change the server and come back, link a guest
+// account, withdraw and start again as a new guest, the relocation application, the silent re-login
+// after a lost connection and the duplicate-login kick. The account has two heroes, the second last played.
 [Collection("Town")]
 public class AccountTests
 {
@@ -96,7 +96,7 @@ public class AccountTests
 		Assert.Equal("Town", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
-	// Jobs 7 and 8: back in the lobby through the server change, the last played hero is selected and enters.
+	// Back in the lobby through the server change, the last played hero is selected and enters.
 	[Fact]
 	public void ThePlayerChangesTheServerAndEntersTheTownAgain()
 	{

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 75-86: the solo instances, each entered by its page's enter button from the town, played as far as the
+// The solo instances, each entered by its page's enter button from the town, played as far as the
 // job goes, and left the game's own way back to the town (the next test starts there).
 [Collection("Town")]
 public class DungeonTests
@@ -116,11 +116,11 @@ public class DungeonTests
 		+ "\"accountHero\":{\"accountHeroId\":1,\"heroId\":1,\"level\":1,\"exp\":40,\"hp\":500,\"maxHP\":500,\"position\":{\"x\":0,\"y\":0,\"z\":0},"
 		+ "\"equippedGears\":[],\"abnormalStateEffects\":[],\"equippedGearExs\":[]}";
 
-	// Jobs 75 and 86 (pick one): the dungeon popup's story page, a continent and its first dungeon, the enter button;
+	// Picking one: the dungeon popup's story page, a continent and its first dungeon, the enter button;
 	// the dungeon's boss comes and falls, the hero picks one reward card, leaves the result and goes out to the town,
 	// where the dungeon popup opens again at the cleared dungeon.
 	[Fact]
-	public void Job75_AStoryDungeonIsEnteredClearedAndLeftWithOneRewardPicked()
+	public void AStoryDungeonIsEnteredClearedAndLeftWithOneRewardPicked()
 	{
 		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
 		Until(() => false, 3);
@@ -171,10 +171,10 @@ public class DungeonTests
 		Clean("DungeonController", "DungeonUI", "StoryDungeon", "EnterDungeonHandler");
 	}
 
-	// Jobs 77 and 86 (pick all): the daily page's EXP card and enter button; the dungeon is cleared, the hero takes
+	// Picking all: the daily page's EXP card and enter button; the dungeon is cleared, the hero takes
 	// every reward card at once and goes out to the town.
 	[Fact]
-	public void Job77_TheExpDungeonIsClearedAndLeftWithAllRewardsPicked()
+	public void TheExpDungeonIsClearedAndLeftWithAllRewardsPicked()
 	{
 		int nPlayCount = Config.instance.ExpDungeonList[0].PlayCount;
 		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
@@ -205,10 +205,10 @@ public class DungeonTests
 		Clean("ExpDungeon", "DungeonUI");
 	}
 
-	// Job 78: the daily page's gold card and enter button; the hero gives the dungeon up (leave, then confirm) and
+	// The daily page's gold card and enter button; the hero gives the dungeon up (leave, then confirm) and
 	// the server's exit brings it back to the town.
 	[Fact]
-	public void Job78_TheGoldDungeonIsEnteredAndAbandoned()
+	public void TheGoldDungeonIsEnteredAndAbandoned()
 	{
 		int nPlayCount = Config.instance.GoldDungeonList[0].PlayCount;
 		Town.PressHud("PanelMenuLeftTop/Grid/ButtonMenuDungeon");
@@ -252,17 +252,17 @@ public class DungeonTests
 		Clean("AbyssTower", "DungeonUI");
 	}
 
-	// Job 79: the Abyss Tower is challenged, the hero stands in it, and it is left.
+	// The Abyss Tower is challenged, the hero stands in it, and it is left.
 	[Fact]
-	public void Job79_TheAbyssTowerIsChallengedAndLeft()
+	public void TheAbyssTowerIsChallengedAndLeft()
 	{
 		AbyssTower(() => Assert.Equal(PlayerLocation.AbyssTower, Hero.InDungeonInfo.Location));
 	}
 
-	// Job 81: the training popup's actual training page and its enter button (time is left today); the reply sets the
+	// The training popup's actual training page and its enter button (time is left today); the reply sets the
 	// turn and the time left, the leave button's reply takes the time used and brings the hero back.
 	[Fact]
-	public void Job81_ActualTrainingIsEnteredAndLeft()
+	public void ActualTrainingIsEnteredAndLeft()
 	{
 		UI.GoToActualTraining();
 		Until(() => false, 3);
@@ -280,10 +280,10 @@ public class DungeonTests
 		Clean("ActualTraining", "DungeonUI");
 	}
 
-	// Job 85: a hero past the mine's quest opens the training popup's mine page; its button loads the mine, which takes
+	// A hero past the mine's quest opens the training popup's mine page; its button loads the mine, which takes
 	// the enter reply; the server adds minerals, the hero taps one and mines it; the leave button's reply brings him back.
 	[Fact]
-	public void Job85_GouthanMineIsEnteredMinedAndLeft()
+	public void GouthanMineIsEnteredMinedAndLeft()
 	{
 		MainQuest quest = Hero.MainQuest;
 		int nCount = Config.instance.GameConfig.GouthanMineMiningCount;
@@ -372,10 +372,10 @@ public class DungeonTests
 		}
 	}
 
-	// Job 82: the Ankou Tomb open now is entered; its first wave comes and a monster of it kills the hero; the dead panel
+	// The Ankou Tomb open now is entered; its first wave comes and a monster of it kills the hero; the dead panel
 	// names the killer and offers the instance's choices, and its way to safety gives the tomb up, back to the town.
 	[Fact]
-	public void Job82_TheAnkouTombIsEnteredAndGivenUpByTheHerosDeath()
+	public void TheAnkouTombIsEnteredAndGivenUpByTheHerosDeath()
 	{
 		FlightMission<AnkouTombController>(Config.instance.AnkouTomb, "AnkouTomb", "AnkouTombInfo", "AnkouTomb", "AnkouTombEnter", "AnkouTombAbandon", () =>
 		{
@@ -403,18 +403,18 @@ public class DungeonTests
 		Clean("AnkouTomb", "DungeonUI");
 	}
 
-	// Job 83: the Boss Annihilation open now is entered and left.
+	// The Boss Annihilation open now is entered and left.
 	[Fact]
-	public void Job83_TheBossAnnihilationIsEnteredAndLeft()
+	public void TheBossAnnihilationIsEnteredAndLeft()
 	{
 		FlightMission<BossAnnihilationController>(Config.instance.BossAnnihilation, "BossAnnihilation", "BossAnnihilationInfo", "BossAnnihilation", "BossAnnihilationEnter", "BossAnnihilationExit");
 		Clean("BossAnnihilation", "DungeonUI");
 	}
 
-	// Job 84: the Trade Ship open now is entered; its first step starts (the wave-start event, which the client reads as a
+	// The Trade Ship open now is entered; its first step starts (the wave-start event, which the client reads as a
 	// step start) and clears that step's obstacle; the ship is left by giving it up.
 	[Fact]
-	public void Job84_TheTradeShipIsEnteredItsStepStartsAndItIsAbandoned()
+	public void TheTradeShipIsEnteredItsStepStartsAndItIsAbandoned()
 	{
 		FlightMission<TradeShipController>(Config.instance.TradeShip, "TradeShip", "TradeShipInfo", "TradeShip", "TradeShipEnter", "TradeShipAbandon", () =>
 		{

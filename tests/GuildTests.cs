@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 110-119: the guild, from the guild popup as the player uses it, against the stand-in game server.
+// The guild, from the guild popup as the player uses it, against the stand-in game server.
 [Collection("Town")]
 public class GuildTests
 {
@@ -35,7 +35,7 @@ public class GuildTests
 		Object.FindObjectOfType<PopupGuildControl>().transform.Find("PopupAlert/PopupBackground/ButtonApply").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 114: the guild popup opens a member's management page on its info tab, which asks for the guild's info; the
+	// The guild popup opens a member's management page on its info tab, which asks for the guild's info; the
 	// hero's guild takes the reply.
 	[Fact]
 	public void GuildInfoRefreshesTheHerosGuild()
@@ -57,7 +57,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 111: the guild popup's establish page sends the typed name; the hero becomes the new guild's master and pays.
+	// The guild popup's establish page sends the typed name; the hero becomes the new guild's master and pays.
 	[Fact]
 	public void CreatingAGuildMakesTheHeroItsMaster()
 	{
@@ -91,7 +91,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 110: the guild list tab turns the shown establish tab off, asks for the guilds and the page lists the server's
+	// The guild list tab turns the shown establish tab off, asks for the guilds and the page lists the server's
 	// guilds.
 	[Fact]
 	public void TheGuildListShowsTheServersGuilds()
@@ -117,7 +117,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 115: a member who is not the master (by name, as the page tells) leaves with the info tab's leave button and
+	// A member who is not the master (by name, as the page tells) leaves with the info tab's leave button and
 	// its alert's apply: GuildExit goes out and the hero is left without a guild, on the page for the guildless.
 	[Fact]
 	public void LeavingTheGuildClearsTheHerosGuild()
@@ -144,7 +144,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 113: the member list tab of the guild management page turns the shown info tab off and fills the hero's guild
+	// The member list tab of the guild management page turns the shown info tab off and fills the hero's guild
 	// with the server's members; the master picks a member, assigns a grade from the grade menu (the member's grade
 	// first, the others after) and the member takes it once the server accepts.
 	[Fact]
@@ -186,7 +186,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 118: the management page's shop button opens the guild shop, which asks for its products; the hero's guild takes
+	// The management page's shop button opens the guild shop, which asks for its products; the hero's guild takes
 	// the reply's level and funds.
 	[Fact]
 	public void TheGuildShopLoadsTheGuildsFunds()
@@ -210,7 +210,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 112: the master opens the applications from the member tab and the server's applicants are listed.
+	// The master opens the applications from the member tab and the server's applicants are listed.
 	[Fact]
 	public void TheMasterSeesTheApplications()
 	{
@@ -236,7 +236,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 115: the master's disband (the info tab's same button, and its alert's apply) starts the guild's disbanding
+	// The master's disband (the info tab's same button, and its alert's apply) starts the guild's disbanding
 	// countdown.
 	[Fact]
 	public void DisbandingStartsTheCountdown()
@@ -260,7 +260,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 119: the management page's dungeon button opens the guild dungeon page, which asks for the dungeon list and shows
+	// The management page's dungeon button opens the guild dungeon page, which asks for the dungeon list and shows
 	// it with the guild's funds.
 	[Fact]
 	public void TheGuildDungeonPageListsTheDungeons()
@@ -286,7 +286,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 110: applying (the guild list tab's application button) to a listed guild, picked by its card, that takes
+	// Applying (the guild list tab's application button) to a listed guild, picked by its card, that takes
 	// members at once makes the hero a member and opens the guild's page.
 	[Fact]
 	public void ApplyingToAnOpenGuildJoinsIt()
@@ -318,7 +318,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 114: the master writes a new notice on the info page; once the server takes it the edit buttons go back to idle.
+	// The master writes a new notice on the info page; once the server takes it the edit buttons go back to idle.
 	[Fact]
 	public void TheMasterRegistersANewNotice()
 	{
@@ -345,7 +345,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 119: the guild dungeon page's boss card shows the boss and its entrance loads the dungeon, which sends its
+	// The guild dungeon page's boss card shows the boss and its entrance loads the dungeon, which sends its
 	// enter; the server's clear pays the guild points and the result's button leaves for the town.
 	[Fact]
 	public void ClearingAGuildDungeonPaysGuildPointsAndReturnsToTown()
@@ -395,7 +395,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 116: the management page's donation button opens the guild house; a donation of nothing is not sent, and
+	// The management page's donation button opens the guild house; a donation of nothing is not sent, and
 	// three waters of life counted on the calculator are.
 	[Fact]
 	public void DonatingWaterOfLifeRaisesTheGuildsPoints()
@@ -436,7 +436,7 @@ public class GuildTests
 		}
 	}
 
-	// Job 117: the management page's buff button opens the guild buffs; the first buff is levelled up with the guild's
+	// The management page's buff button opens the guild buffs; the first buff is levelled up with the guild's
 	// water and gold, then received for the guild's points.
 	[Fact]
 	public void TheGuildBuffIsLevelledUpAndReceived()

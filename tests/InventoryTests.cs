@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 51-59: the bag and its items, from the inventory popups and the HUD (the money buff from an instance's screen),
+// The bag and its items, from the inventory popups and the HUD (the money buff from an instance's screen),
 // against the stand-in game server.
 [Collection("Town")]
 public class InventoryTests
@@ -30,7 +30,7 @@ public class InventoryTests
 		return slot;
 	}
 
-	// Job 51: the bag's stack of six, its info's stepper down to one and up to two, and the split button: the server's
+	// The bag's stack of six, its info's stepper down to one and up to two, and the split button: the server's
 	// new slot holds the two. A tap on the first locked slot and its extend button: the bag has one more slot, the
 	// server's diamonds kept. The bag's arrange button: the bag takes the server's layout, the two stacks its one of six.
 	[Fact]
@@ -74,7 +74,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 52: the bag's stack of five, its info's stepper down to two and the sell button: the rest stays and the
+	// The bag's stack of five, its info's stepper down to two and the sell button: the rest stays and the
 	// server's gold is taken.
 	[Fact]
 	public void SellingPartOfAStackKeepsTheRestAndTakesTheGold()
@@ -97,7 +97,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 53: the bag's unidentified gear and its info's appraise button put the identified gear in its slot.
+	// The bag's unidentified gear and its info's appraise button put the identified gear in its slot.
 	[Fact]
 	public void IdentifyingGearRevealsIt()
 	{
@@ -116,7 +116,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 54: the bag's enchanted gear and its info's disassemble button ask a confirmation; its toggle (ask no more) and
+	// The bag's enchanted gear and its info's disassemble button ask a confirmation; its toggle (ask no more) and
 	// confirm button: the gear leaves the bag, yields magic powder, and the game keeps the toggle's choice.
 	[Fact]
 	public void DisassemblingGearYieldsMagicPowder()
@@ -144,7 +144,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 55: the bag's gold pocket, exp ticket and diamond pocket (three cases of the use switch) by their info's use
+	// The bag's gold pocket, exp ticket and diamond pocket (three cases of the use switch) by their info's use
 	// button, one at a time: one of each is spent, the hero takes the server's gold, exp and diamonds.
 	[Fact]
 	public void UsingPocketsAndTicketsSpendsOneForTheServersGoldExpAndDiamonds()
@@ -176,7 +176,7 @@ public class InventoryTests
 		Assert.Contains(sCommand, m_town.Servers.Game.Received);
 	}
 
-	// Job 56: the HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
+	// The HUD potion button drinks the set manual potion: one less in the bag, the hero's HP from the reply.
 	// Held (pressed and dragged, the drag's calls filling the list once), it lists the bag's two potions; a tap on the
 	// second sets it (HpPotionSetting) and the button shows it. The game settings popup's potion slider sets the
 	// auto-potion rate (PotionAutoRateBattleSetting).
@@ -237,7 +237,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 57: the warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold by its tap (plain gold, on at
+	// The warehouse's gold button, the amount by the dial (2, 0, 0, OK), bound gold by its tap (plain gold, on at
 	// first, goes off) and the store button: the server's purse and warehouse amounts are taken; 150 by the get-back button
 	// likewise. Its two arrange buttons, once both lists are built: the warehouse's two stacks and the bag take the
 	// server's layouts.
@@ -300,7 +300,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 57's slots, the auto-insert on: a bag stack's tap puts it all in, the server's two warehouse stacks taken. The
+	// The warehouse's slots, the auto-insert on: a bag stack's tap puts it all in, the server's two warehouse stacks taken. The
 	// auto-insert off: a warehouse stack's tap opens its info, the stepper up to three and the take-out button: the
 	// stack keeps one, the server's two bag stacks taken. The first locked slot's tap and the extend button: one more
 	// slot, the server's diamonds kept.
@@ -359,7 +359,7 @@ public class InventoryTests
 		}
 	}
 
-	// Job 58: in an instance (the Abyss Tower), the screen's buff button opens the money buffs' popup at its first
+	// In an instance (the Abyss Tower), the screen's buff button opens the money buffs' popup at its first
 	// toggle, the gold buff; the diamond buff chosen turns it off, and the popup closed and reopened is at the gold buff
 	// alone, which its apply button buys: the gold is paid and the gold buff's attributes are put on the hero, not the
 	// diamond buff's.
@@ -395,7 +395,7 @@ public class InventoryTests
 		});
 	}
 
-	// Job 59: the HUD's auto toggle starts auto-battle, whose overhead button on the hero opens the game settings; the
+	// The HUD's auto toggle starts auto-battle, whose overhead button on the hero opens the game settings; the
 	// potion's looting toggle, switched, is kept once the server accepts it, the other choices as they were; the auto
 	// toggle stops auto-battle again.
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 82-84, 92, 93, 97, 98: the flight missions of the training popup (timed instances, arenas, battlefields).
+// The flight missions of the training popup (timed instances, arenas, battlefields).
 // Each mission's game data has two schedules, the first open now (11:00 for two hours; the server clock is near
 // 12:00). The mission notice sets the mission's admission conditions and remaining time from it, and the enter
 // popup's button then takes the hero in. Loading the mission's scene is not these tests' part: the scene change is
@@ -92,7 +92,7 @@ public class MissionTests : IDisposable
 
 	// A flight instance's entry from the town: admitted, the hero is teleported into its scene.
 	[Fact]
-	public void Job82_TheAnkouTombOpenNowIsEntered()
+	public void TheAnkouTombOpenNowIsEntered()
 	{
 		AnkouTomb mission = Config.instance.AnkouTomb;
 		AssertAdmitted(mission, () => mission.RemainingTimeToNext);
@@ -103,7 +103,7 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void Job83_TheBossAnnihilationOpenNowIsEntered()
+	public void TheBossAnnihilationOpenNowIsEntered()
 	{
 		BossAnnihilation mission = Config.instance.BossAnnihilation;
 		AssertAdmitted(mission, () => mission.RemainingTimeToNext);
@@ -112,7 +112,7 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void Job84_TheTradeShipOpenNowIsEntered()
+	public void TheTradeShipOpenNowIsEntered()
 	{
 		TradeShip mission = Config.instance.TradeShip;
 		AssertAdmitted(mission, () => mission.RemainingTimeToNext);
@@ -121,7 +121,7 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void Job92_TheArenaOpenNowIsEntered()
+	public void TheArenaOpenNowIsEntered()
 	{
 		Arena mission = Config.instance.Arena;
 		AssertAdmitted(mission, () => mission.RemainingTimeToNext);
@@ -130,7 +130,7 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void Job93_TheTournamentTrialOpenNowIsEntered()
+	public void TheTournamentTrialOpenNowIsEntered()
 	{
 		TournamentArenaTrial mission = Config.instance.TournamentArenaTrial;
 		AssertAdmitted(mission, () => mission.RemainingTimeToNext);
@@ -140,7 +140,7 @@ public class MissionTests : IDisposable
 
 	// A battlefield's entry closes the training popup and loads the battlefield.
 	[Fact]
-	public void Job97_TheTeamBattlefieldOpenNowIsEntered()
+	public void TheTeamBattlefieldOpenNowIsEntered()
 	{
 		TeamBattlefield mission = Config.instance.TeamBattlefield;
 		AssertAdmitted(mission, () => mission.RemainingTimeToNext);
@@ -150,7 +150,7 @@ public class MissionTests : IDisposable
 
 	// The guild battlefield also needs a guild.
 	[Fact]
-	public void Job98_TheGuildBattlefieldOpenNowIsEnteredWithAGuild()
+	public void TheGuildBattlefieldOpenNowIsEnteredWithAGuild()
 	{
 		GuildBattlefield mission = Config.instance.GuildBattlefield;
 		Hero.Guild = new Guild("guild-1");

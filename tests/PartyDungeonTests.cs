@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 87-91: the party dungeons, from the dungeon popup's party pages as the player uses them, against the stand-in game server.
+// The party dungeons, from the dungeon popup's party pages as the player uses them, against the stand-in game server.
 [Collection("Town")]
 public class PartyDungeonTests
 {
@@ -71,7 +71,7 @@ public class PartyDungeonTests
 
 	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
 
-	// Job 91: the sky dungeon page lists the parties, the hero creates one and starts it; the dungeon's scene sends
+	// The sky dungeon page lists the parties, the hero creates one and starts it; the dungeon's scene sends
 	// its start, the reply sets the hero's FP, and abandoning from the dungeon panel brings the hero back to town.
 	[Fact]
 	public void ASkyDungeonPartyIsCreatedStartedAndAbandoned()
@@ -113,7 +113,7 @@ public class PartyDungeonTests
 		}
 	}
 
-	// Job 88: the Cursed Dock card lists the parties; the hero's new party starts the dock, whose scene sends its start;
+	// The Cursed Dock card lists the parties; the hero's new party starts the dock, whose scene sends its start;
 	// at the play start the escort moves (the leader reports its moves) and abandoning brings the hero back to town.
 	[Fact]
 	public void TheCursedDockStartsItsEscortAndAbandoningReturnsToTown()
@@ -145,7 +145,7 @@ public class PartyDungeonTests
 		}
 	}
 
-	// Job 89: the Fallen City card lists the parties; the hero's new party starts the city, whose scene sends its start
+	// The Fallen City card lists the parties; the hero's new party starts the city, whose scene sends its start
 	// and takes the monsters of the reply; at the play start they appear and the barriers drop; abandoning returns to town.
 	[Fact]
 	public void TheFallenCityStartsWithTheRepliedMonstersAndAbandoningReturnsToTown()
@@ -178,7 +178,7 @@ public class PartyDungeonTests
 		}
 	}
 
-	// Job 90: the Secret Chamber card lists the parties; the hero's new party starts the first floor, whose room sends
+	// The Secret Chamber card lists the parties; the hero's new party starts the first floor, whose room sends
 	// its start and its portal exit; at the play start its portals open, and walking into one enters the floor it leads
 	// to, whose room sends its portal exit and shows its monster; abandoning there returns to town.
 	[Fact]
@@ -224,7 +224,7 @@ public class PartyDungeonTests
 		}
 	}
 
-	// Job 87: the party page's join button joins the first listed party with room (the first is full) and the member
+	// The party page's join button joins the first listed party with room (the first is full) and the member
 	// readies up; made leader by the server, the hero banishes one member from its card and hands the lead to the other,
 	// then leaves, which loads the town again.
 	[Fact]

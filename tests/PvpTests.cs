@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 92-98: PvP and the battlefields, from the training popup's pages as the player uses them, against the stand-in game server.
+// PvP and the battlefields, from the training popup's pages as the player uses them, against the stand-in game server.
 [Collection("Town")]
 public class PvpTests
 {
@@ -88,7 +88,7 @@ public class PvpTests
 
 	// The hero stands in the town again: its scene is the active one and the hero's object is in it.
 
-	// Job 95: the Field of Honor page lists the matched rankers; challenging one loads the duel, the server's victory
+	// The Field of Honor page lists the matched rankers; challenging one loads the duel, the server's victory
 	// pays the fame, and the result's close button leaves for the town, where the page opens again with the wait.
 	[Fact]
 	public void ChallengingARankerInTheFieldOfHonorWinsFameAndReturnsToTown()
@@ -150,7 +150,7 @@ public class PvpTests
 		}
 	}
 
-	// Job 92: the arena's card and enter popup fly the hero to the arena, whose scene sends its enter; the reply's hero
+	// The arena's card and enter popup fly the hero to the arena, whose scene sends its enter; the reply's hero
 	// sets the FP, and leaving before the fight starts brings the hero back to town.
 	[Fact]
 	public void TheArenaIsEnteredFromItsCardAndLeavingReturnsToTown()
@@ -171,7 +171,7 @@ public class PvpTests
 		});
 	}
 
-	// Job 93: the tournament's card and enter popup fly the hero to the trial round, whose scene sends its enter; the
+	// The tournament's card and enter popup fly the hero to the trial round, whose scene sends its enter; the
 	// reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
 	[Fact]
 	public void TheTournamentTrialIsEnteredFromItsCardAndLeavingReturnsToTown()
@@ -191,7 +191,7 @@ public class PvpTests
 		});
 	}
 
-	// Job 94: a trial round that ends within the cut-off shows the result's button to the final; the final's scene sends
+	// A trial round that ends within the cut-off shows the result's button to the final; the final's scene sends
 	// its enter, the reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
 	[Fact]
 	public void AQualifyingTrialLeadsToTheFinalAndLeavingReturnsToTown()
@@ -216,7 +216,7 @@ public class PvpTests
 		});
 	}
 
-	// Job 97: the battlefield page's team card and enter popup load the team battlefield, whose scene sends its enter;
+	// The battlefield page's team card and enter popup load the team battlefield, whose scene sends its enter;
 	// the reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
 	[Fact]
 	public void TheTeamBattlefieldIsEnteredFromItsCardAndLeavingReturnsToTown()
@@ -236,7 +236,7 @@ public class PvpTests
 		});
 	}
 
-	// Job 98: the battlefield page's guild card and enter popup load the guild battlefield for a guild member, whose scene
+	// The battlefield page's guild card and enter popup load the guild battlefield for a guild member, whose scene
 	// sends its enter; the reply's hero sets the FP, and leaving before the fight starts brings the hero back to town.
 	[Fact]
 	public void TheGuildBattlefieldIsEnteredFromItsCardAndLeavingReturnsToTown()

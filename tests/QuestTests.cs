@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 25-33: quests, tasks and guidance, started from the town's popups and HUD as the player does.
+// Quests, tasks and guidance, started from the town's popups and HUD as the player does.
 [Collection("Town")]
 public class QuestTests
 {
@@ -28,7 +28,7 @@ public class QuestTests
 			return m_town.Servers.Game.Received.Contains(sCommand);
 	}
 
-	// Job 30: on the rewards popup (the HUD's rewards button), its activities tab (which its toggle opens, the prefab wiring it
+	// On the rewards popup (the HUD's rewards button), its activities tab (which its toggle opens, the prefab wiring it
 	// to OnValueChangedLeftMenu), with the daily quest's entry done (10 points), the first tier's row claims its reward with its
 	// button; the second (20) has none.
 	[Fact]
@@ -61,7 +61,7 @@ public class QuestTests
 		Assert.Equal(5, hero.VIPPoint);
 	}
 
-	// Job 28: a hero at the advancement level takes the first advance quest, paying its gold, on the advance-quest popup
+	// A hero at the advancement level takes the first advance quest, paying its gold, on the advance-quest popup
 	// (the HUD's advance quest button).
 	[Fact]
 	public void AHeroAtTheAdvancementLevelTakesAnAdvanceQuest()
@@ -83,7 +83,7 @@ public class QuestTests
 		Assert.Equal(900, hero.OwnGold);
 	}
 
-	// Job 29: opening the assignments asks for yesterday's tasks; the reply marks the daily-quest task rewarded
+	// Opening the assignments asks for yesterday's tasks; the reply marks the daily-quest task rewarded
 	// and leaves yesterday's daily quest at the round after the three done.
 	[Fact]
 	public void TheAssignmentPopupLoadsYesterdaysTasks()
@@ -117,7 +117,7 @@ public class QuestTests
 		}
 	}
 
-	// Job 29: with the menus of yesterday's Ankou tomb and suppression quest open (a main quest past their 999), the
+	// With the menus of yesterday's Ankou tomb and suppression quest open (a main quest past their 999), the
 	// assignments' past tab (its Toggle1) lists both; the tomb's row, ticked, is claimed for gold and the suppression
 	// quest's for diamonds, each by its button and the message's confirm; the claimed rows go.
 	[Fact]
@@ -172,7 +172,7 @@ public class QuestTests
 		return GameObject.Find("npcHUD_" + nNpcId.ToString("0000")).transform;
 	}
 
-	// Job 25, then 23: a talk quest (ready to hand in while its objective is not done): the name plate of a town NPC that is
+	// A talk quest (ready to hand in while its objective is not done): the name plate of a town NPC that is
 	// not its giver shows his name and its tap opens nothing; beside the giver the action button turns to talk (Talk2), whose
 	// press opens the hand-in (closed again), and walking away turns it back; the HUD's quest panel (the start wiring it to
 	// DoQuest1) walks the hero from (2, 3) to its giver at (10, 11), whose hand-in opens by itself with that NPC's name; its
@@ -234,7 +234,7 @@ public class QuestTests
 		}
 	}
 
-	// Job 33: the mount tutorial, by the same chain: the hand-in (a tap on the giver's name plate) whose reply names the quest
+	// The mount tutorial, by the same chain: the hand-in (a tap on the giver's name plate) whose reply names the quest
 	// after the flying menu's opens that menu's notice, then the tutorial (OpenTutorial); it opens the character popup on the
 	// flight tab, the player taps on, the tutorial enchants the mount and, once the reply has been applied to the popup,
 	// closes it and ends with the next quest's talk.
@@ -279,7 +279,7 @@ public class QuestTests
 		}
 	}
 
-	// Job 26: on the quest popup's daily page, a round not yet done has its star grade raised for gold and is completed
+	// On the quest popup's daily page, a round not yet done has its star grade raised for gold and is completed
 	// for diamonds; the reply's next round, the last, its monsters beaten, is completed; the hero takes the reward.
 	[Fact]
 	public void TheLastDailyRoundCompletesFromTheQuestPopup()
@@ -315,7 +315,7 @@ public class QuestTests
 		Assert.Equal(1, Config.instance.DailyActiveEntryList.Find(a => a.ObjectType == 13).CurrentObjectCount);
 	}
 
-	// Job 27: the last suppression round, its monsters beaten, is completed on the quest popup's suppression page (its
+	// The last suppression round, its monsters beaten, is completed on the quest popup's suppression page (its
 	// Toggle2 tapped; the daily tab, on as the popup opens, goes off).
 	[Fact]
 	public void TheLastSuppressionRoundCompletesFromTheQuestPopup()
@@ -337,7 +337,7 @@ public class QuestTests
 		Assert.Equal(50, hero.OwnDia);
 	}
 
-	// Job 32: a reward that levels the hero up (the daily quests' total reward, whose reply carries level 3) unlocks the
+	// A reward that levels the hero up (the daily quests' total reward, whose reply carries level 3) unlocks the
 	// skill of that level: its notice opens the bottom menu and flies its icon to the character button, shown at the end;
 	// the player closes the bottom menu by a tap on its backdrop, and the joystick and the town buttons show again.
 	[Fact]
@@ -384,7 +384,7 @@ public class QuestTests
 		}
 	}
 
-	// Job 32: past the main quests that unlock flying (menu 32) and pet riding (35), the menu refresh shows the bottom
+	// Past the main quests that unlock flying (menu 32) and pet riding (35), the menu refresh shows the bottom
 	// menu's fly and pet-ride buttons, which stay hidden while they are locked.
 	[Fact]
 	public void PassingTheirQuestShowsTheFlyAndPetRideButtons()

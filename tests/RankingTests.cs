@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 100: the rankings, from the ranking popup as the player uses it, against the stand-in game server.
+// The rankings, from the ranking popup as the player uses it, against the stand-in game server.
 [Collection("Town")]
 public class RankingTests
 {
@@ -27,7 +27,7 @@ public class RankingTests
 		return m_town.Sent(sCommand, m_nReceived, 200);
 	}
 
-	// Job 100: the ranking popup opens on the battle-power board with the server's rankers; each other board by its own
+	// The ranking popup opens on the battle-power board with the server's rankers; each other board by its own
 	// tab, and battle power again, turns the previous tab off and lists that board's rankers and values from the server.
 	// The player picks the second ranker and cheers: the cheer goes to that ranker, the hero counts it and a toast shows
 	// its experience.

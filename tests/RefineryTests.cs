@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 60-69: gear growth in the refinery, opened from the HUD's bottom menu (jobs 60 and 62: from a bag gear's info)
+// Gear growth in the refinery, opened from the HUD's bottom menu (or from a bag gear's info)
 // and driven by its pages' own buttons, toggles and lists.
 [Collection("Town")]
 public class RefineryTests
@@ -36,7 +36,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job60_EnchantingAGearFromTheBagTakesTheServersGold()
+	public void EnchantingAGearFromTheBagTakesTheServersGold()
 	{
 		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 43, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
@@ -67,7 +67,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job61_EnchantingARuneOfTheEquippedSwordTakesItsStones()
+	public void EnchantingARuneOfTheEquippedSwordTakesItsStones()
 	{
 		// The sword equipped at login (tests/data: AccountHeroPacketInfo) keeps its grade, socket and runes.
 		HeroGear sword = Assert.Single(Hero.EquippedHeroGearList, a => a.HeroGear.GearId == 111).HeroGear;
@@ -113,7 +113,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job65_MakingAnOrbUsesThePiecesInTheBag()
+	public void MakingAnOrbUsesThePiecesInTheBag()
 	{
 		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 46, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 17001, Owned = true }, Count = 3 });
@@ -145,7 +145,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job66_NormalEnchantingAnUltimateGearTakesTheServersGold()
+	public void NormalEnchantingAnUltimateGearTakesTheServersGold()
 	{
 		// An ultimate blade (the reply's gear), two shared legend blades of grade 4 and a legend blade of another hero.
 		HeroGear blade = Gear(44, 701, 5, 0);
@@ -235,7 +235,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job62_EnchantingAGearAttributeRaisesItsLevel()
+	public void EnchantingAGearAttributeRaisesItsLevel()
 	{
 		HeroGear gear = new HeroGear() { AccountHeroGearId = Guid.NewGuid().ToString(), GearId = 101, Grade = 1, Owned = true, Identified = true };
 		Hero.InventoryList.Add(new InventorySlot() { SlotNo = 42, SlotItemType = (int)InventoryItemType.Gear, SlotItem = gear, Count = 1 });
@@ -263,7 +263,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job63_ComposingGearAppliesTheServersResult()
+	public void ComposingGearAppliesTheServersResult()
 	{
 		// Four training swords of one grade (enchant 3, 2, 1, 0: the list's order) and a training blade.
 		HeroGear[] swords = { Gear(44, 101, 1, 3), Gear(45, 101, 1, 2), Gear(46, 101, 1, 1), Gear(47, 101, 1, 0) };
@@ -304,7 +304,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job64_AFailedEnchantInheritanceStillTakesTheGold()
+	public void AFailedEnchantInheritanceStillTakesTheGold()
 	{
 		// Swords of enchant 3, 1 and 0 (the list's order) and blades of enchant 2, another hero's.
 		HeroGear[] gears = { Gear(44, 101, 1, 3), Gear(45, 101, 1, 1), Gear(46, 101, 1, 0), Gear(47, 102, 1, 2) };
@@ -389,7 +389,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job64_TheUltimateInheritanceFromTheFrontMenuTakesTheGold()
+	public void TheUltimateInheritanceFromTheFrontMenuTakesTheGold()
 	{
 		// Ultimate blades of awakening 3 and 1 (the list's order) and a sword of enchant 2.
 		HeroGear[] gears = { Gear(44, 701, 5, 3), Gear(45, 701, 5, 1), Gear(46, 101, 1, 2) };
@@ -415,7 +415,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job69_TheGemWorkshopExtractsAGemAndMakesTheChosenOne()
+	public void TheGemWorkshopExtractsAGemAndMakesTheChosenOne()
 	{
 		InventorySlot gem = new InventorySlot() { SlotNo = 48, SlotItemType = (int)InventoryItemType.Item, SlotItem = new HeroItem() { ItemId = 31001, Owned = true }, Count = 1 };
 		Hero.InventoryList.Add(gem);
@@ -457,7 +457,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job67_ComposingThreeLegendGearsMakesTheUltimateOne()
+	public void ComposingThreeLegendGearsMakesTheUltimateOne()
 	{
 		int nCharacterId = Hero.CharacterId;
 		long lnPowder = Hero.MagicPowder;
@@ -512,7 +512,7 @@ public class RefineryTests
 	}
 
 	[Fact]
-	public void Job68_AnUltimateEnchantIsSavedAndTheChosenGemEnchantsTheBlade()
+	public void AnUltimateEnchantIsSavedAndTheChosenGemEnchantsTheBlade()
 	{
 		int nCharacterId = Hero.CharacterId;
 		HeroGear blade = new HeroGear() { AccountHeroGearId = "5f0c6a52-7d3e-4b8e-9a41-000000000701", GearId = 701, Grade = 5, Owned = false, Identified = true };

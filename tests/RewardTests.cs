@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 133-144: rewards, events and promotions, claimed from the town against the stand-ins.
+// Rewards, events and promotions, claimed from the town against the stand-ins.
 [Collection("Town")]
 public class RewardTests
 {
@@ -19,7 +19,7 @@ public class RewardTests
 		get { return GameObject.Find("GameUI").GetComponent<GameUI>(); }
 	}
 
-	// Job 135: with both 30-day cards running (the normal one since yesterday, its day 1 received; the diamond one
+	// With both 30-day cards running (the normal one since yesterday, its day 1 received; the diamond one
 	// since today), their tabs show; each tab's claim button takes today's reward and checks its day.
 	[Fact]
 	public void ThirtyDayRewardsAreClaimedWithTheirTabsButtons()
@@ -56,7 +56,7 @@ public class RewardTests
 		}
 	}
 
-	// Job 137: the events popup's first-charge tab, the first charge done, offers its two rewards; its claim button marks
+	// The events popup's first-charge tab, the first charge done, offers its two rewards; its claim button marks
 	// them received and shows them got.
 	[Fact]
 	public void TheFirstChargeRewardIsClaimedAndMarkedReceived()
@@ -73,7 +73,7 @@ public class RewardTests
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 139: the events popup's dungeon-king tab offers the reward of the clear count reached (none needed), not the one
+	// The events popup's dungeon-king tab offers the reward of the clear count reached (none needed), not the one
 	// of five clears; its row's button claims it into the inventory. The server sent no first-charge event this time.
 	[Fact]
 	public void ADungeonKingRewardIsClaimedIntoTheInventory()
@@ -98,7 +98,7 @@ public class RewardTests
 		}
 	}
 
-	// Job 140: the events popup's level-up package tabs 1, 5 and 6 each pay their first entry's diamonds with its row's
+	// The events popup's level-up package tabs 1, 5 and 6 each pay their first entry's diamonds with its row's
 	// button and mark it rewarded; the entries of level 99 stay out of reach.
 	[Fact]
 	public void LevelUpPackageRewardsPayDiamondsAndAreMarkedRewarded()
@@ -121,7 +121,7 @@ public class RewardTests
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 138: the events popup asks for the lucky-bag event's info as it opens; on its lucky-bag tab, of the two exchanges,
+	// The events popup asks for the lucky-bag event's info as it opens; on its lucky-bag tab, of the two exchanges,
 	// the one that the hero's bags cover is offered, the other not; claiming the first counts it.
 	[Fact]
 	public void ALuckyBagRewardIsClaimedAndCounted()
@@ -168,7 +168,7 @@ public class RewardTests
 		return Object.FindObjectOfType<PopupSpecialEventControl>().transform.Find("PopupBackground");
 	}
 
-	// Job 136: the charge tab's four pages (continuous, daily and accumulated charge, accumulated consume) each
+	// The charge tab's four pages (continuous, daily and accumulated charge, accumulated consume) each
 	// claim their first reward with its own button.
 	[Fact]
 	public void ChargeAndConsumeRewardsAreClaimedWithTheirButtons()
@@ -197,7 +197,7 @@ public class RewardTests
 		popup.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 133: the daily access, accumulated login and continuous login rewards are claimed with their tabs' buttons:
+	// The daily access, accumulated login and continuous login rewards are claimed with their tabs' buttons:
 	// after 33 minutes played the daily access roulette takes the 10- and 30-minute rewards, and on the second day in a
 	// row the continuous login roulette takes both days' rewards.
 	[Fact]
@@ -230,7 +230,7 @@ public class RewardTests
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 143: the rating popup sends the player's rating, keeps it per account, and a top rating leads to the store review.
+	// The rating popup sends the player's rating, keeps it per account, and a top rating leads to the store review.
 	[Fact]
 	public void ATopRatingIsRegisteredAndLeadsToTheStoreReview()
 	{
@@ -243,7 +243,7 @@ public class RewardTests
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("OpenMarketReview") && GameObject.Find("PanelPopupAppraisal") == null, 100));
 	}
 
-	// Job 144: the luxury shop's free-diamond tab lists the free-charge services, the first one picked; its button opens
+	// The luxury shop's free-diamond tab lists the free-charge services, the first one picked; its button opens
 	// no offer wall for service 1 (its user id unset), and with service 2 picked it opens the offer wall on the platform.
 	[Fact]
 	public void TheOfferWallOpensOnThePlatform()
@@ -260,7 +260,7 @@ public class RewardTests
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 141: entering the town on a server opened days ago activates the new-server event (day 1's reward comes with
+	// Entering the town on a server opened days ago activates the new-server event (day 1's reward comes with
 	// it) and shows its button; its popup shows the seven days' rewards with today (day 2) claimable, and claiming it
 	// marks the day received.
 	[Fact]
@@ -305,7 +305,7 @@ public class RewardTests
 		}
 	}
 
-	// Job 134: a hero-level reward is claimed with its row's button on the rewards popup's hero level tab; its gold and
+	// A hero-level reward is claimed with its row's button on the rewards popup's hero level tab; its gold and
 	// magic powder totals come from the reply.
 	[Fact]
 	public void AHeroLevelRewardIsClaimedWithItsGoldAndPowder()
@@ -319,7 +319,7 @@ public class RewardTests
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 142: on the new-server popup's super cashback event, the hero ranked first in the last final draw claims the
+	// On the new-server popup's super cashback event, the hero ranked first in the last final draw claims the
 	// cashback bonus with the claim button, offered while the bonus is not yet received.
 	[Fact]
 	public void TheSuperCashbackBonusIsClaimedFromTheNewServerPopup()

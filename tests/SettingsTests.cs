@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 145-149: settings, help and support, from the town's menus against the stand-ins.
+// Settings, help and support, from the town's menus against the stand-ins.
 [Collection("Town")]
 public class SettingsTests
 {
@@ -28,7 +28,7 @@ public class SettingsTests
 		return bg.Find("Display" + nMenu);
 	}
 
-	// Job 145: a deny option and the push alarms, changed in the settings popup, go to the server and onto the hero.
+	// A deny option and the push alarms, changed in the settings popup, go to the server and onto the hero.
 	[Fact]
 	public void DenyAndPushOptionsChangedInTheSettingsAreSavedOnTheServerAndTheHero()
 	{
@@ -48,7 +48,7 @@ public class SettingsTests
 		bg.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 147: the homepage link of the settings popup closes it and opens the homepage in a web view.
+	// The homepage link of the settings popup closes it and opens the homepage in a web view.
 	[Fact]
 	public void TheHomepageLinkOpensTheHomepageInAWebView()
 	{
@@ -62,7 +62,7 @@ public class SettingsTests
 		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupWebview") == null, 10));
 	}
 
-	// Job 148: the achievements button asks the platform to show the achievements.
+	// The achievements button asks the platform to show the achievements.
 	[Fact]
 	public void TheAchievementsButtonShowsThePlatformAchievements()
 	{
@@ -70,7 +70,7 @@ public class SettingsTests
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Native.Received.Contains("ShowAchievement"), 10));
 	}
 
-	// Job 149: the settings popup's quit button tells the platform that the player logs out, and quits. The quit is
+	// The settings popup's quit button tells the platform that the player logs out, and quits. The quit is
 	// only the engine's flag, which the start's frame loop obeys; the tests' shared run goes on.
 	[Fact]
 	public void TheQuitButtonLogsOutAndQuits()
@@ -86,7 +86,7 @@ public class SettingsTests
 		account.parent.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 146: a shortage (here too little magic powder for the skill level-up on the character popup's skill tab)
+	// A shortage (here too little magic powder for the skill level-up on the character popup's skill tab)
 	// opens the get-way guide with its ways; a locked way is told in a toast, an open way leads to its screen (the bag,
 	// to disassemble) and closes the guide.
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 120-132: shops and economy, bought from the town against the stand-in game server.
+// Shops and economy, bought from the town against the stand-in game server.
 [Collection("Town")]
 public class ShopTests
 {
@@ -39,7 +39,7 @@ public class ShopTests
 		m_town.RunUntil(() => false, 3);
 	}
 
-	// Job 121: the variety shop opens on its default category's goods; a product picked there and bought with its info
+	// The variety shop opens on its default category's goods; a product picked there and bought with its info
 	// popup's button puts the goods in the bag and takes the server's gold.
 	[Fact]
 	public void BuyingInTheVarietyShopFillsTheBagAndTakesTheGold()
@@ -65,7 +65,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 122: the luxury shop builds its tabs from the luxury store (StoreList[1]); a product picked on a tab and
+	// The luxury shop builds its tabs from the luxury store (StoreList[1]); a product picked on a tab and
 	// bought with its info popup's button fills the bag.
 	[Fact]
 	public void BuyingOnALuxuryShopTabFillsTheBag()
@@ -90,7 +90,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 122: the luxury shop's limited tab shows its store's limited goods; buying one counts the sale and fills the bag.
+	// The luxury shop's limited tab shows its store's limited goods; buying one counts the sale and fills the bag.
 	[Fact]
 	public void BuyingLimitedGoodsCountsTheSaleAndFillsTheBag()
 	{
@@ -117,7 +117,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 124: the luxury shop's buy-back tab lists the sold items the server keeps; buying one back with its info
+	// The luxury shop's buy-back tab lists the sold items the server keeps; buying one back with its info
 	// popup's button returns it to the bag and takes the server's gold.
 	[Fact]
 	public void BuyingBackASoldItemReturnsItToTheBag()
@@ -142,7 +142,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 130: on the market a searched listing is bought, the sold own listing's proceeds are collected, the waiting
+	// On the market a searched listing is bought, the sold own listing's proceeds are collected, the waiting
 	// one is cancelled, and an item from the bag is put up for sale, each with the popup's own buttons.
 	[Fact]
 	public void TradingOnTheMarketBuysCollectsCancelsAndLists()
@@ -222,7 +222,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 131: the special event popup's package tab asks for the package list, which builds the package products
+	// The special event popup's package tab asks for the package list, which builds the package products
 	// with their items.
 	[Fact]
 	public void ThePackageListBuildsTheProductsWithTheirItems()
@@ -247,7 +247,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 123: the luxury shop's charge tab lists the diamond products; one bought and confirmed there that the store
+	// The luxury shop's charge tab lists the diamond products; one bought and confirmed there that the store
 	// leaves unpaid is reported as failed, never completed, and pays nothing.
 	[Fact]
 	public void AnUnpaidDiamondPurchaseFailsAndPaysNothing()
@@ -277,7 +277,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 126: the daily exchange shows its goods with the server's counts; too few diamonds is told in a toast and
+	// The daily exchange shows its goods with the server's counts; too few diamonds is told in a toast and
 	// nothing is sent; an exchange takes the server's diamonds and experience, which levels the hero up (the level,
 	// its HUD text and the level-up effect); the magic-powder tab exchanges powder for an item in the bag.
 	[Fact]
@@ -328,7 +328,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 127: the gacha shop lists its draws; with too few diamonds a single draw opens the get-way popup and sends
+	// The gacha shop lists its draws; with too few diamonds a single draw opens the get-way popup and sends
 	// nothing; a single draw takes the server's diamonds and puts the drawn item in the pick warehouse and on the
 	// card; the result box's ten draw puts ten more there.
 	[Fact]
@@ -371,7 +371,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 129: the pick-point exchange tab asks for this period's exchange counts when it opens; a product at its limit
+	// The pick-point exchange tab asks for this period's exchange counts when it opens; a product at its limit
 	// is refused on the spot, and buying another adds to its count within the period.
 	[Fact]
 	public void ThePickPointTabKnowsItsCountsAndRefusesAProductAtItsLimit()
@@ -407,7 +407,7 @@ public class ShopTests
 		}
 	}
 
-	// Job 120: the bottom menu's shop opens the hub with the four stores; the locked gacha keeps it open, the variety
+	// The bottom menu's shop opens the hub with the four stores; the locked gacha keeps it open, the variety
 	// store asks for its goods, opens on the answer and closes the hub.
 	[Fact]
 	public void TheShopHubOpensTheVarietyStoreButNotTheLockedGacha()
@@ -430,7 +430,7 @@ public class ShopTests
 		GameObject.Find("PanelPopupVarietyShop").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Job 132: the settings popup's coupon link opens the coupon popup; an empty code is refused there, a typed one
+	// The settings popup's coupon link opens the coupon popup; an empty code is refused there, a typed one
 	// goes to the server and the popup closes.
 	[Fact]
 	public void ACouponCodeIsSentAndAnEmptyOneIsNot()
@@ -453,7 +453,7 @@ public class ShopTests
 		Assert.Equal(1, m_town.Servers.Game.Received.FindAll(c => c == "CouponUse").Count);
 	}
 
-	// Job 128: on the gacha popup's warehouse tab, with withdrawing on touch, a touched item goes to the bag; arranging
+	// On the gacha popup's warehouse tab, with withdrawing on touch, a touched item goes to the bag; arranging
 	// packs what is left to the front.
 	[Fact]
 	public void TheGachaWarehouseHandsOutAnItemAndArrangesTheRest()

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 101-109: chat, whispers, friends, party, trade, mail, notices and invite links, against the stand-in servers.
+// Chat, whispers, friends, party, trade, mail, notices and invite links, against the stand-in servers.
 [Collection("Town")]
 public class SocialTests
 {
@@ -31,7 +31,7 @@ public class SocialTests
 			.Where(a => a.gameObject.activeSelf).Select(a => a.Find("ImageFace/ImageFrame/TextName").GetComponent<Text>().text);
 	}
 
-	// Job 103: the friends popup shows the server's friends as cards; a friend added by name through the popup's add
+	// The friends popup shows the server's friends as cards; a friend added by name through the popup's add
 	// button shows as a new card, so does one ticked on the recommendation popup; the first card's delete empties its slot.
 	[Fact]
 	public void TheFriendsPopupShowsTheServersFriendsAndAnAddedOne()
@@ -70,7 +70,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 107: opening the mailbox lists the server's two mails; tapping the gift reads it (MailInfo) with its item, the take
+	// Opening the mailbox lists the server's two mails; tapping the gift reads it (MailInfo) with its item, the take
 	// button claims it (MailReceive) and its gold and item land with the hero; the popup that follows deletes it (MailDelete):
 	// the reader empties, the mailbox asks for its list again and tells of the deletion.
 	[Fact]
@@ -124,7 +124,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 101: the HUD's chat bar opens the chat popup; a line sent from it to the world (open from total level 10) goes
+	// The HUD's chat bar opens the chat popup; a line sent from it to the world (open from total level 10) goes
 	// out as the Chat event and the server's Chat event lands in the chat history.
 	[Fact]
 	public void AChatLineGoesOutAndTheServersLineIsKept()
@@ -151,7 +151,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 102: on the chat popup the hero (at total level 25, whispers' least) picks the whisper target, names the player
+	// On the chat popup the hero (at total level 25, whispers' least) picks the whisper target, names the player
 	// on its name popup and sends a line: it goes out as WhisperChat; the server's "not connected" answer (101) is shown.
 	[Fact]
 	public void AWhisperToAnAbsentPlayerIsAnsweredWithAnAlert()
@@ -195,7 +195,7 @@ public class SocialTests
 
 	const string k_sMemberEnter = "{{\"member\":{{\"accountHeroId\":{0},\"heroId\":1,\"faceId\":1,\"name\":\"{1}\",\"level\":3,\"tradition\":0,\"battlePower\":10,\"locationId\":0,\"isSamePlace\":false,\"position\":{{\"x\":0,\"y\":0,\"z\":0}}}}}}";
 
-	// Job 104: from the party popup the hero creates a party (the hero its leader) and two players join: the popup
+	// From the party popup the hero creates a party (the hero its leader) and two players join: the popup
 	// shows the three members' cards; the leader changes the loot distribution, accepts and rejects the waiting list's
 	// applications, banishes one member and hands the lead to the other from their cards' menu, and leaves the party.
 	[Fact]
@@ -254,7 +254,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 105: a pushed party invitation shows the invitation alert; accepting it joins the server's party of three, whose
+	// A pushed party invitation shows the invitation alert; accepting it joins the server's party of three, whose
 	// members' cards the party popup shows (it asks for the party on opening).
 	[Fact]
 	public void AcceptingAnInvitationJoinsTheParty()
@@ -287,7 +287,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 105, applying: on the nearby parties tab (its own toggle) the hero picks a party's card and applies; the accepted
+	// Applying to a party: on the nearby parties tab (its own toggle) the hero picks a party's card and applies; the accepted
 	// application turns the my-party tab back on, which asks for the party (PartyMyParty) and shows its three members.
 	[Fact]
 	public void ApplyingToANearbyPartyShowsTheJoinedParty()
@@ -320,7 +320,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 106: two heroes come into town and the player taps Pal: the target frame shows him, a tap on its face opens its
+	// Two heroes come into town and the player taps Pal: the target frame shows him, a tap on its face opens its
 	// menu and the menu's trade button asks him to trade (the reply shows the request, whose cancel button cancels it). A
 	// pushed trade request opens the deal popup; accepting opens the deal window, whose close button cancels the trade and
 	// closes it with the server's gold.
@@ -362,7 +362,7 @@ public class SocialTests
 		Assert.Equal(4321, Config.instance.SelectedPlayCharacter.Gold);
 	}
 
-	// Job 109: the invite tab of the rewards popup makes the sharing event's dynamic link through the native layer.
+	// The invite tab of the rewards popup makes the sharing event's dynamic link through the native layer.
 	[Fact]
 	public void TheInviteTabMakesTheDynamicLink()
 	{
@@ -388,7 +388,7 @@ public class SocialTests
 		}
 	}
 
-	// Job 108: the notice popup shows the notice list page from the settings in a web view; closing it tears the web view down.
+	// The notice popup shows the notice list page from the settings in a web view; closing it tears the web view down.
 	[Fact]
 	public void TheNoticePopupShowsTheNoticePage()
 	{

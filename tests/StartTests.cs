@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-7: from the app's start through the Intro screens (permission, language, terms, guest login, server
+// From the app's start through the Intro screens (permission, language, terms, guest login, server
 // pick, game-server login, a new hero) to the town, as the start (example/) runs it, against the stand-ins.
 [Collection("Town")]
 public class StartTests

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 74-96: the training popup's idle training, sweeps and rankings, from the town's training and dungeon menus.
+// The training popup's idle training, sweeps and rankings, from the town's training and dungeon menus.
 [Collection("Town")]
 public class TrainingTests
 {
@@ -27,7 +27,7 @@ public class TrainingTests
 	}
 
 	[Fact]
-	public void Job74_IdleTrainingIsClaimedOnceEachAtOneTwoAndFourTimes()
+	public void IdleTrainingIsClaimedOnceEachAtOneTwoAndFourTimes()
 	{
 		int nVipLevel = Hero.VIPLevel;
 		Hero.OwnGold = 1000;
@@ -72,7 +72,7 @@ public class TrainingTests
 	}
 
 	[Fact]
-	public void Job76_SweepingAClearedStoryDungeonCountsThePlayAndPays()
+	public void SweepingAClearedStoryDungeonCountsThePlayAndPays()
 	{
 		StoryDungeon den = Config.instance.ContinentList.Find(a => a.ContinentId == 2).StoryDungeonList.Find(a => a.StoryDungeonId == 1);
 		int nPlayCount = den.PlayCount;
@@ -102,7 +102,7 @@ public class TrainingTests
 	}
 
 	[Fact]
-	public void Job80_TheAbyssTowerIsSweptOnceADay()
+	public void TheAbyssTowerIsSweptOnceADay()
 	{
 		int nFloor = Hero.AbyssTowerFloor, nSweeps = Hero.AbyssTowerSweepCount;
 		Hero.AbyssTowerFloor = 3;
@@ -138,7 +138,7 @@ public class TrainingTests
 	}
 
 	[Fact]
-	public void Job96_TheFieldOfHonorRankingRewardIsTakenFromItsPopup()
+	public void TheFieldOfHonorRankingRewardIsTakenFromItsPopup()
 	{
 		int nLevel = Hero.Level;
 		Hero.Level = 1;
