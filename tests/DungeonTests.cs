@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The solo instances, each entered by its page's enter button from the town, played as far as the
-// job goes, and left the game's own way back to the town (the next test starts there).
+// test goes, and left the game's own way back to the town (the next test starts there).
 [Collection("Town")]
 public class DungeonTests
 {
@@ -232,7 +232,7 @@ public class DungeonTests
 	}
 
 	// The training popup's Abyss Tower page (the shortcut the game uses) and its challenge button load the floor above
-	// the hero's; the tower takes the challenge's reply, the job plays there, and the leave button brings the hero back.
+	// the hero's; the tower takes the challenge's reply, the test plays there, and the leave button brings the hero back.
 	internal void AbyssTower(System.Action play)
 	{
 		UI.GotoInfiniteTop();
@@ -336,7 +336,7 @@ public class DungeonTests
 
 	// A flight mission taken from the training popup's timed page (its card, then its enter popup's button) by a hero
 	// past the missions' main quest and with a mount, while the mission's first schedule is open (the mission notice
-	// admits it); the scene loads and its controller sends its own enter command; what the job plays there ends with the
+	// admits it); the scene loads and its controller sends its own enter command; what the test plays there ends with the
 	// way out (by default the leave button), which goes back.
 	void FlightMission<T>(IFlightMission mission, string sCard, string sInfo, string sScene, string sEnter, string sLeave,
 		System.Action play = null) where T : InGameController
