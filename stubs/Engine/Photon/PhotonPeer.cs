@@ -19,7 +19,7 @@ namespace ExitGames.Client.Photon
 
 		readonly IPhotonPeerListener m_listener;
 		readonly Queue<object> m_incoming = new Queue<object>();
-		readonly Queue<object> m_outgoing = new Queue<object>();
+		readonly Queue<OperationRequest> m_outgoing = new Queue<OperationRequest>();
 		readonly Stopwatch m_clock = Stopwatch.StartNew();
 		TcpClient m_client;
 		NetworkStream m_stream;
@@ -164,7 +164,7 @@ namespace ExitGames.Client.Photon
 					while (true)
 					{
 						OperationRequest request;
-						lock (m_outgoing) { if (m_outgoing.Count == 0) break; request = (OperationRequest)m_outgoing.Dequeue(); }
+						lock (m_outgoing) { if (m_outgoing.Count == 0) break; request = m_outgoing.Dequeue(); }
 						Await();
 						PhotonWire.Write(stream, PhotonWire.Request, request);
 					}
