@@ -451,31 +451,31 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         // A value of 0 means no helper item is selected. In that case the protection slot keeps
         // whatever the toggle-off path last wrote.
         if (TempAssistantItemId == 0) return;
-        // Despite its name, this accumulates the success rate of each non-null gear's tier recipe;
+        // This accumulates the success rate of each non-null gear's tier recipe;
         // the fail value is derived from it further down.
-        int failrate = 0;
+        int totalSuccessRate = 0;
         if (null != m_selectedGear)
         {
-            failrate += Config.instance.UltimateGearComposeRecipeList.Find(gear => gear.Tier == m_selectedGear.Tier).SuccessRate;
+            totalSuccessRate += Config.instance.UltimateGearComposeRecipeList.Find(gear => gear.Tier == m_selectedGear.Tier).SuccessRate;
         }
         if (null != m_subGear1)
         {
-            failrate += Config.instance.UltimateGearComposeRecipeList.Find(gear => gear.Tier == m_subGear1.Tier).SuccessRate;
+            totalSuccessRate += Config.instance.UltimateGearComposeRecipeList.Find(gear => gear.Tier == m_subGear1.Tier).SuccessRate;
         }
         if (null != m_subGear2)
         {
-            failrate += Config.instance.UltimateGearComposeRecipeList.Find(gear => gear.Tier == m_subGear2.Tier).SuccessRate;
+            totalSuccessRate += Config.instance.UltimateGearComposeRecipeList.Find(gear => gear.Tier == m_subGear2.Tier).SuccessRate;
         }
 
         Item item = Config.instance.ItemList.Find(i => i.ItemId == TempAssistantItemId);
 
         // 축복 스크롤 텍스트 
-        m_trnfDisplay[m_nDisplayIndex].Find("ImageBotRightBg/TextAddValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_027"], (failrate * item.Value1 * 1e-06f).ToString());
+        m_trnfDisplay[m_nDisplayIndex].Find("ImageBotRightBg/TextAddValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_027"], (totalSuccessRate * item.Value1 * 1e-06f).ToString());
 
         // Rates are in hundredths of a percent, so 10000 means 100%. The helper item scales the
         // summed rate by Value1/10000: with a summed rate of 6000 and Value1 of 2000, the bonus is
         // 1200 and the fail value is 10000 - 6000 - 1200 = 2800.
-        float failValue = 10000 - failrate - failrate * item.Value1 * 0.0001f;
+        float failValue = 10000 - totalSuccessRate - totalSuccessRate * item.Value1 * 0.0001f;
         if (failValue < 0f)
         {
             failValue = 0f;
@@ -501,14 +501,14 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         m_trnfDisplay[m_nDisplayIndex].Find("SlotComposeProtectionItem/Toggle/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_501"], Config.instance.Dic[equipItem.NameKey]);
 
         // 성공률과 보유 수량
-        if ((failrate + failrate * item.Value1 * 0.0001f) < 10000f)
+        if ((totalSuccessRate + totalSuccessRate * item.Value1 * 0.0001f) < 10000f)
         {
             SuccessRateExcess = false;
             m_trnfDisplay[m_nDisplayIndex].Find("SlotComposeProtectionItem/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_500"],
             Config.instance.SelectedPlayCharacter.GetItemCount(findProtection.ProtectionItemId), findProtection.ProtectionItemCount);
         }
         else
-            if ((failrate + failrate * item.Value1 * 0.0001f) >= 10000f)
+            if ((totalSuccessRate + totalSuccessRate * item.Value1 * 0.0001f) >= 10000f)
         {
             SuccessRateExcess = true;
             m_trnfDisplay[m_nDisplayIndex].Find("SlotComposeProtectionItem/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_500"],
