@@ -268,10 +268,10 @@ public class PopupPostControl : MonoBehaviour
 
 		// The remaining seconds are split into day, hour, minute and second parts. For example,
 		// 90061 seconds shows as 1, 1, 1, 1.
-		TimeSpan motherFucker = TimeSpan.FromSeconds( mail.nRemainTime );
+		TimeSpan remainTime = TimeSpan.FromSeconds( mail.nRemainTime );
 		trnfMail.Find( "ImagePost/ImageLine0/Text" ).GetComponent< Text >().text = Config.instance.Dic[ "A11_TXT_014" ] + " " + mail.sTitle;
 		trnfMail.Find( "ImagePost/ImageLine1/Text" ).GetComponent< Text >().text =
-			string.Format( Config.instance.Dic[ "A11_TXT_015" ], motherFucker.Days, motherFucker.Hours, motherFucker.Minutes, motherFucker.Seconds );
+			string.Format( Config.instance.Dic[ "A11_TXT_015" ], remainTime.Days, remainTime.Hours, remainTime.Minutes, remainTime.Seconds );
 
 		if( mail.bOpened == true )
 		{
