@@ -46,7 +46,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
     if (this.blessChackCount != 3)
       slotMidCenter.Find("ImageEffect").gameObject.SetActive(false);
     // Integer division drops the fraction for display: 3550 shows as 35.
-    rateBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], (object) (totalSuccessRate / 100));
+    rateBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_071"], totalSuccessRate / 100);
     this.SuccessRate = totalSuccessRate;
     Transform wealthBg = this.m_trnfDisplay[0].Find("ImageBotLeftBg");
     wealthBg.Find("TextValue").GetComponent<Text>().text = this.m_nRequireWealth.ToString("###,###,##0");
@@ -69,19 +69,19 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
     }
     Item protectionItem = Config.instance.ItemList.Find((Predicate<Item>) (item => item.ItemId == protectionRecipe.ProtectionItemId));
     this.m_gameUI.ProtectionItemName = Config.instance.Dic[protectionItem.NameKey];
-    this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + (object) protectionRecipe.ProtectionItemId);
+    this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + protectionRecipe.ProtectionItemId);
     this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Text").GetComponent<Text>().text = Config.instance.Dic[protectionItem.NameKey];
-    this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Toggle/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_501"], (object) Config.instance.Dic[protectionItem.NameKey]);
+    this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Toggle/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_501"], Config.instance.Dic[protectionItem.NameKey]);
     // At 10000 or more the label shows 0 protection items required.
     if (this.SuccessRate < 10000)
     {
       this.SuccessRateExcess = false;
-      this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_500"], (object) Config.instance.SelectedPlayCharacter.GetItemCount(protectionRecipe.ProtectionItemId), (object) protectionRecipe.ProtectionItemCount);
+      this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_500"], Config.instance.SelectedPlayCharacter.GetItemCount(protectionRecipe.ProtectionItemId), protectionRecipe.ProtectionItemCount);
     }
     else if (this.SuccessRate >= 10000)
     {
       this.SuccessRateExcess = true;
-      this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_500"], (object) Config.instance.SelectedPlayCharacter.GetItemCount(protectionRecipe.ProtectionItemId), (object) 0);
+      this.m_trnfDisplay[this.m_nDisplayIndex].Find("SlotComposeProtectionItem/Label").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_500"], Config.instance.SelectedPlayCharacter.GetItemCount(protectionRecipe.ProtectionItemId), 0);
     }
     // Availability is judged against the recipe's full protection count, whatever the success
     // rate.
@@ -139,28 +139,28 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
     slotTopRight.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + recipe.Grade.ToString("D2"));
     slotTopRight.Find("ImageEffect").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + recipe.Grade.ToString("D2"));
     Transform textUpBP = this.m_trnfDisplay[1].Find("TextUpBP");
-    textUpBP.GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_079"], (object) this.m_selectedGear.BattlePoint.ToString("#,###,##0"));
+    textUpBP.GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_079"], this.m_selectedGear.BattlePoint.ToString("#,###,##0"));
     textUpBP.gameObject.SetActive(true);
     Transform midBg = this.m_trnfDisplay[1].Find("ImageMidBg");
     midBg.Find("TextDescription").gameObject.SetActive(false);
     midBg.Find("Resource").gameObject.SetActive(true);
     Transform resource = this.m_trnfDisplay[1].Find("ImageMidBg/Resource");
     if (resourceCount1 < this.m_nRequireResourceCount1)
-      resource.Find("SlotLeft/TextCount").GetComponent<Text>().text = this.CoverColorToString(8, string.Format(Config.instance.Dic["A05_TXT_082"], (object) resourceCount1, (object) this.m_nRequireResourceCount1));
+      resource.Find("SlotLeft/TextCount").GetComponent<Text>().text = this.CoverColorToString(8, string.Format(Config.instance.Dic["A05_TXT_082"], resourceCount1, this.m_nRequireResourceCount1));
     else
-      resource.Find("SlotLeft/TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_082"], (object) resourceCount1, (object) this.m_nRequireResourceCount1);
+      resource.Find("SlotLeft/TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_082"], resourceCount1, this.m_nRequireResourceCount1);
     this.AssembleResourceSlot(resource.Find("SlotRight"), resourceCount2, recipe.JewelCount, Config.instance.ItemList.Find((Predicate<Item>) (item => item.ItemId == recipe.JewelId)).Name, recipe.JewelId);
     Transform wealthBg = this.m_trnfDisplay[1].Find("ImageBotLeftBg");
     wealthBg.Find("TextValue").GetComponent<Text>().text = this.m_nRequireWealth.ToString("###,###,##0");
     this.ChangeTextColorTroughCompare(this.m_nOwnWealth + this.m_nUnownWealth, this.m_nRequireWealth, wealthBg.Find("TextValue").GetComponent<Text>());
     Transform rateBg = this.m_trnfDisplay[1].Find("ImageBotRightBg");
-    rateBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_077"], (object) successRate.ToString());
+    rateBg.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_077"], successRate.ToString());
     // The VIP bonus text is appended only for VIP level 1 and above. The bonus is also stored in
     // hundredths and truncated when shown.
     if (Config.instance.SelectedPlayCharacter.VIPLevel <= 0)
       return;
     int vipSuccessRate = Config.instance.SelectedPlayCharacter.GetMyVIPLevel().AdditionalEnchantSuccessRate / 100;
-    rateBg.Find("TextValue").GetComponent<Text>().text += this.CoverColorToString(6, string.Format(Config.instance.Dic["A05_TXT_078"], (object) vipSuccessRate));
+    rateBg.Find("TextValue").GetComponent<Text>().text += this.CoverColorToString(6, string.Format(Config.instance.Dic["A05_TXT_078"], vipSuccessRate));
   }
 
   private void UseOwnedItem()
@@ -191,19 +191,19 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
       if (total > (long) this.m_nRequireResourceCount1 && this.m_nRequireResourceCount1 > this.m_nOwnResourceCount1)
       {
         alertCode = 1;
-        Debug.Log((object) "Shortage Own Resource1");
+        Debug.Log("Shortage Own Resource1");
       }
       total = (long) this.m_nOwnResourceCount2 + (long) this.m_nUnownResourceCount2;
       if (total > (long) this.m_nRequireResourceCount2 && this.m_nRequireResourceCount2 > this.m_nOwnResourceCount2)
       {
         alertCode = 1;
-        Debug.Log((object) "Shortage Own Resource2");
+        Debug.Log("Shortage Own Resource2");
       }
       total = this.m_nOwnWealth + this.m_nUnownWealth;
       if (total > this.m_nRequireWealth && this.m_nRequireWealth > this.m_nOwnWealth)
       {
         alertCode = 1;
-        Debug.Log((object) "Shortage Own Wealth");
+        Debug.Log("Shortage Own Wealth");
       }
       if (alertCode != 0)
         this.m_nAlertCodeList.Add(alertCode);
@@ -308,7 +308,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
   public void ShortCutCompose(string sAccountHeroGearId)
   {
     int index = this.CheckContain(sAccountHeroGearId, true);
-    Debug.Log((object) ("m_selectedGear.gearName : " + this.m_selectedGear.ItemName));
+    Debug.Log("m_selectedGear.gearName : " + this.m_selectedGear.ItemName);
     // CheckContain returns 1 only for gear found in the inventory. Equipped gear and an unknown id
     // both return 0 and stop here.
     if (index != 1)
@@ -323,7 +323,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
     }
     else
     {
-      Debug.Log((object) ("m_selectedGear.gearName : " + this.m_selectedGear.ItemName));
+      Debug.Log("m_selectedGear.gearName : " + this.m_selectedGear.ItemName);
       this.transform.Find("Toggles/Toggle0").GetComponent<Toggle>().isOn = true;
     }
   }
@@ -343,7 +343,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
       else
       {
         this.m_nInventoryIndex = index;
-        this.m_trnfRightDisplay.Find("Toggles1/Toggle" + (object) index).GetComponent<Toggle>().isOn = true;
+        this.m_trnfRightDisplay.Find("Toggles1/Toggle" + index).GetComponent<Toggle>().isOn = true;
       }
     }
     else
@@ -554,10 +554,10 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
 
   private void AssembleGearSlot(Transform trnf, HeroGear gear)
   {
-    trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + (object) gear.GearId);
+    trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
     trnf.Find("ImageItem").gameObject.SetActive(true);
     trnf.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + gear.Grade.ToString("D2"));
-    trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], (object) gear.EnchantAwakeningLevel);
+    trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], gear.EnchantAwakeningLevel);
     // The level text is hidden first and shown again below only for awakening level above 0.
     trnf.Find("TextValue").gameObject.SetActive(false);
     if (this.GetIsBlessed(gear))
@@ -574,7 +574,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
     if (gear.EnchantAwakeningLevel > 0)
     {
       trnf.Find("TextValue").gameObject.SetActive(true);
-      trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], (object) gear.EnchantAwakeningLevel);
+      trnf.Find("TextValue").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_131"], gear.EnchantAwakeningLevel);
     }
     else
       trnf.Find("TextValue").gameObject.SetActive(false);
@@ -594,8 +594,8 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
         trnf.Find("TextNoElement").gameObject.SetActive(false);
         trnf.Find("ImageElement").gameObject.SetActive(true);
         trnf.Find("TextElement").gameObject.SetActive(true);
-        trnf.Find("ImageElement").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + (object) gear.ElementalId);
-        trnf.Find("TextElement").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_041"], (object) gear.ElementalName, (object) gear.AttrEnchantLevel);
+        trnf.Find("ImageElement").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + gear.ElementalId);
+        trnf.Find("TextElement").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_041"], gear.ElementalName, gear.AttrEnchantLevel);
       }
       else
       {
@@ -616,7 +616,7 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
 
   private void AssembleItemSlot(Transform trnf, HeroItem item)
   {
-    trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + (object) item.ItemId);
+    trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
     trnf.Find("ImageItem").gameObject.SetActive(true);
     if (item.Owned)
       trnf.Find("ImageLock").gameObject.SetActive(true);
@@ -626,13 +626,13 @@ public partial class PopupUltimateEnchantControl : MonoBehaviour
 
   private void AssembleResourceSlot(Transform trnf, int nResourceCount, int nRequireCount, string sName, int nItemId)
   {
-    trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + (object) nItemId);
+    trnf.Find("ImageItem").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + nItemId);
     trnf.Find("TextName").GetComponent<Text>().text = sName;
     if (nResourceCount < nRequireCount)
       trnf.Find("TextCount").GetComponent<Text>().color = (Color) this.GetColor32(8);
     else
       trnf.Find("TextCount").GetComponent<Text>().color = (Color) this.GetColor32(1);
-    trnf.Find("TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_101"], (object) nResourceCount, (object) nRequireCount);
+    trnf.Find("TextCount").GetComponent<Text>().text = string.Format(Config.instance.Dic["A05_TXT_101"], nResourceCount, nRequireCount);
     // Listeners are cleared so repeated assembly does not stack popups.
     trnf.GetComponent<Button>().onClick.RemoveAllListeners();
     trnf.GetComponent<Button>().onClick.AddListener((UnityAction) (() => this.OpenItemPopup(Config.instance.ItemList.Find((Predicate<Item>) (item => item.ItemId == nItemId)))));
