@@ -34,7 +34,7 @@ public class AbyssTowerChallengeHandler : PhotonOperationHandler
             var controller = (this.Controller as AbyssTowerController);
             // The reply body arrives as a raw byte array under parameter key 2. The event handlers
             // read key 1 instead.
-            var body = Body.DeserializeRaw<AbyssTowerChallengeResponseBody>((byte[])response.Parameters[(byte)2]);
+            var body = Body.DeserializeRaw<AbyssTowerChallengeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             controller.ReceiveAbyssTowerChallenge(body);
         }
     }
@@ -74,7 +74,7 @@ public class AbyssTowerClearEventHandler : PhotonEventHandler
         var controller = this.Controller as AbyssTowerController;
         if (controller != null)
         {
-            var body = Body.DeserializeRaw<SEBAbyssTowerClearEventBody>((byte[])eventData.Parameters[(byte)1]);
+            var body = Body.DeserializeRaw<SEBAbyssTowerClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveAbyssTowerClearEvent(body);
         }
 
@@ -111,7 +111,7 @@ public class AbyssTowerExitHandler : PhotonOperationHandler
         if (response.ReturnCode == 0)
         {
             var controller = (this.Controller as AbyssTowerController);
-            var body = Body.DeserializeRaw<AbyssTowerExitResponseBody>((byte[])response.Parameters[(byte)2]);
+            var body = Body.DeserializeRaw<AbyssTowerExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             controller.ReceiveAbyssTowerExit(body);
         }
     }
@@ -151,7 +151,7 @@ public class AbyssTowerFailEventHandler : PhotonEventHandler
         var controller = this.Controller as AbyssTowerController;
         if (controller != null)
         {
-            var body = Body.DeserializeRaw<SEBAbyssTowerFailEventBody>((byte[])eventData.Parameters[(byte)1]);
+            var body = Body.DeserializeRaw<SEBAbyssTowerFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveAbyssTowerFailEvent(body);
         }
     }
@@ -191,7 +191,7 @@ public class AbyssTowerStartEventHandler : PhotonEventHandler
         var controller = this.Controller as AbyssTowerController;
         if (controller != null)
         {
-            var body = Body.DeserializeRaw<SEBAbyssTowerStartEventBody>((byte[])eventData.Parameters[(byte)1]);
+            var body = Body.DeserializeRaw<SEBAbyssTowerStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveAbyssTowerStartEvent(body);
         }
     }

@@ -32,7 +32,7 @@ public class AchieveAccomplishedEventHandler : PhotonEventHandler
 
         // The body is decoded without checking the parameter, so every event of this code must
         // carry it.
-        SEBAchieveAccomplishedEventBody body = Body.DeserializeRaw<SEBAchieveAccomplishedEventBody>((byte[])eventData.Parameters[1]);
+        SEBAchieveAccomplishedEventBody body = Body.DeserializeRaw<SEBAchieveAccomplishedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         this._controller.EventAchieveAccomplishedEventHandler(body);
 
     }

@@ -36,7 +36,7 @@ public class ActualTrainingDateChange : PhotonEventHandler
         var controller = this.Controller as ActualTrainingController;
         if (controller != null)
         {
-            var body = Body.DeserializeRaw<SEBActualTrainingDateChangeEventBody>((byte[])eventData.Parameters[(byte)1]);
+            var body = Body.DeserializeRaw<SEBActualTrainingDateChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveActualTrainingDateChangeEvent(body);
         }
     }
@@ -72,7 +72,7 @@ public class ActualTrainingEnterHandler : PhotonOperationHandler
         if (response.ReturnCode == 0)
         {
             var controller = (this.Controller as ActualTrainingController);
-            var body = Body.DeserializeRaw<ActualTrainingEnterResponseBody>((byte[])response.Parameters[(byte)2]);
+            var body = Body.DeserializeRaw<ActualTrainingEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             controller.ReceiveAcutalTrainingEnter(body);
         }
     }
@@ -112,7 +112,7 @@ public class ActualTrainingExitEventHandler : PhotonEventHandler
         var controller = this.Controller as ActualTrainingController;
         if (controller != null)
         {
-            var body = Body.DeserializeRaw<SEBActualTrainingExitEventBody>((byte[])eventData.Parameters[(byte)1]);
+            var body = Body.DeserializeRaw<SEBActualTrainingExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveActualTrainingExitEvent(body);
         }
     }
@@ -148,7 +148,7 @@ public class ActualTrainingExitHandler : PhotonOperationHandler
         if (response.ReturnCode == 0)
         {
             var controller = (this.Controller as ActualTrainingController);
-            var body = Body.DeserializeRaw<ActualTrainingExitResponseBody>((byte[])response.Parameters[(byte)2]);
+            var body = Body.DeserializeRaw<ActualTrainingExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             controller.ReceiveActualTrainingExit(body);
         }
     }

@@ -31,7 +31,7 @@ public class ArenaStatueChangeEventHandler : PhotonEventHandler
         if( controller != null )
         {
             // The statue body is parameter 1 and is used only when the owner is a TownController.
-            var body = Body.DeserializeRaw<SEBArenaStatueChangeEventBody>( ( byte[] )eventData.Parameters[ 1 ] );
+            var body = Body.DeserializeRaw<SEBArenaStatueChangeEventBody>( ( byte[] )eventData.Parameters[ ( byte )ParameterCode.EventBody ] );
             controller.ReceiveArenaStatueChange( body );
         }
     }

@@ -38,7 +38,7 @@ public class BossAnnihilationStartEventHandler : PhotonEventHandler
 		BossAnnihilationController bossAnnihilationController = this._controller;
 		if (bossAnnihilationController != null)
 		{
-			SEBBossAnnihilationStartEventBody body = ClientCommon.Body.DeserializeRaw<SEBBossAnnihilationStartEventBody>((byte[])eventData.Parameters[1]);
+			SEBBossAnnihilationStartEventBody body = ClientCommon.Body.DeserializeRaw<SEBBossAnnihilationStartEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			bossAnnihilationController.ReceiveBossAnnihilationStartEvent(body);
 		}
 	}

@@ -37,7 +37,7 @@ public class BossAnnihilationSummonedEventHandler : PhotonEventHandler
 		{
 			// Parameter 1 has to hold a raw byte array, or the cast throws before the controller
 			// is called.
-			SEBBossAnnihilationSummonedEventBody body = ClientCommon.Body.DeserializeRaw<SEBBossAnnihilationSummonedEventBody>((byte[])eventData.Parameters[1]);
+			SEBBossAnnihilationSummonedEventBody body = ClientCommon.Body.DeserializeRaw<SEBBossAnnihilationSummonedEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			bossAnnihilationController.ReceiveBossAnnihilationSummonedEvent(body);
 		}
 	}

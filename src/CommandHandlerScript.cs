@@ -26,7 +26,7 @@ public class CommandHandlerScript : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// A successful reply carries the instant-revival body at parameter key 2 as raw bytes.
-			ClientCommon.CommandBody.InstantRevivalResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.InstantRevivalResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.InstantRevivalResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.InstantRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		}
 	}
 }

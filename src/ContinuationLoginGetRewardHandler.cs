@@ -30,7 +30,7 @@ public class ContinuationLoginGetRewardHandler : PhotonOperationHandler
 		Debug.Log("continuationLoginGetReward::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is read from parameter 2 before the return code is checked, so that parameter
 		// must be present as a byte array even on failure.
-		ContinuationLoginGetRewardResponseBody continuationLoginGetRewardResponseBody = Body.DeserializeRaw<ContinuationLoginGetRewardResponseBody>((byte[])response.Parameters[2]);
+		ContinuationLoginGetRewardResponseBody continuationLoginGetRewardResponseBody = Body.DeserializeRaw<ContinuationLoginGetRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseContinuationLoginGetReward(continuationLoginGetRewardResponseBody, response.ReturnCode);

@@ -35,7 +35,7 @@ public class CounterAttackTraceTargetSettingHandler : PhotonOperationHandler
         {
             // On a zero return code the body is read from parameter 2. Any other code is only
             // logged.
-            CounterAttackTraceTargetSettingResponseBody responseBody = Body.DeserializeRaw<CounterAttackTraceTargetSettingResponseBody>( (byte[])response.Parameters[2] );
+            CounterAttackTraceTargetSettingResponseBody responseBody = Body.DeserializeRaw<CounterAttackTraceTargetSettingResponseBody>( (byte[])response.Parameters[(byte)ParameterCode.Body] );
 
             _controller.ReceiveCounterAttackTraceSetting( responseBody );
         }   // if

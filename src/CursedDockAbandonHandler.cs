@@ -21,7 +21,7 @@ public class CursedDockAbandonHandler : PhotonOperationHandler
     public override void OnHandleResponse(OperationResponse response)
     {
         // The response body is read from parameter 2; a null body is ignored without any error.
-        byte[] bodyBin = (byte[])response.Parameters[2];
+        byte[] bodyBin = (byte[])response.Parameters[(byte)ParameterCode.Body];
         if (bodyBin != null)
         {
             CursedDockController controller = this.Controller as CursedDockController;

@@ -33,7 +33,7 @@ public class CursedDockBattleStartEventHandler : PhotonEventHandler
         // If the handler is bound to a different controller type, the event is dropped.
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBCursedDockBattleStartEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockBattleStartEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockBattleStartEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockBattleStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveCursedDockBattleStart(body);
         }

@@ -34,7 +34,7 @@ public class CursedDockClearEventHandler : PhotonEventHandler
 
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBCursedDockClearEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockClearEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockClearEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // A clear that is stamped with a day other than today's server date resets the daily
             // dungeon counts before this clear is counted.
             if (body.date != serverTime.Date)

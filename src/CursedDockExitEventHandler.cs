@@ -35,7 +35,7 @@ public class CursedDockExitEventHandler : PhotonEventHandler
 
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBCursedDockExitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockExitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             // Continent 0 means the town. Other ids are padded to two digits, so 3 becomes
             // "Region_03" and 12 becomes "Region_12".

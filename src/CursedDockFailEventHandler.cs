@@ -34,7 +34,7 @@ public class CursedDockFailEventHandler : PhotonEventHandler
 
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBCursedDockFailEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockFailEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockFailEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveCursedDockFailEvent(body);
         }

@@ -32,7 +32,7 @@ public class CursedDockNpcHitEventHandler : PhotonEventHandler
 
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBCursedDockNpcHitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockNpcHitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockNpcHitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockNpcHitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveNpcDamageEvent(body);
         }

@@ -36,7 +36,7 @@ public class CursedDockNpcMoveEventHandler : PhotonEventHandler
 
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBCursedDockNpcMoveEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockNpcMoveEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBCursedDockNpcMoveEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockNpcMoveEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
             controller.ReceiveCursedDockNpcMove(body);
         }

@@ -32,9 +32,9 @@ public class CursedDockPlayStartEventHandler : PhotonEventHandler
         if (controller != null)
         {
             // The start body is optional; start-up goes ahead whether or not it is present.
-            if ((byte[])eventData.Parameters[1] != null)
+            if ((byte[])eventData.Parameters[(byte)ParameterCode.EventBody] != null)
             {
-                ClientCommon.ServerEventBody.SEBCursedDockPlayStartEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockPlayStartEventBody>((byte[])eventData.Parameters[1]);
+                ClientCommon.ServerEventBody.SEBCursedDockPlayStartEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBCursedDockPlayStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             }
             ((InGame)controller.ControlledView).gameUI.DungeonStart();
 

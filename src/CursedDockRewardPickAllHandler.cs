@@ -28,7 +28,7 @@ public class CursedDockRewardPickAllHandler : PhotonOperationHandler
         {
             // The body is in parameter 2 and holds the changed inventory slots, the dia amount and
             // the reward gears.
-            ClientCommon.CommandBody.CursedDockRewardPickAllResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockRewardPickAllResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.CursedDockRewardPickAllResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockRewardPickAllResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             (_controller.ControlledView as InGame).gameUI.ResponseRewardPickAll(body.changedInventorySlots, body.dia, body.rewardGears);
         }

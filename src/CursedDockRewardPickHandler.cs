@@ -27,7 +27,7 @@ public class CursedDockRewardPickHandler : PhotonOperationHandler
         if (response.ReturnCode == (short)ReturnCode.Success) //정상인 경우만 처리 한다.
         {
             // This is only read on success, because failed responses may not carry a body.
-            ClientCommon.CommandBody.CursedDockRewardPickResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockRewardPickResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.CursedDockRewardPickResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.CursedDockRewardPickResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             (_controller.ControlledView as InGame).gameUI.ResponseRewardPick(body.changedInventorySlots, body.dia, body.pickedPickEntryId, body.rewardGear);
         }

@@ -30,7 +30,7 @@ public class DailyActiveGetRewardHandler : PhotonOperationHandler
 		Debug.Log("heroLevelGetReward::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Parameter 2 is cast and deserialized before the return code is checked, so it must hold
 		// a byte array on failure too.
-		DailyActiveGetRewardResponseBody dailyActiveGetRewardResponseBody = Body.DeserializeRaw<DailyActiveGetRewardResponseBody>((byte[])response.Parameters[2]);
+		DailyActiveGetRewardResponseBody dailyActiveGetRewardResponseBody = Body.DeserializeRaw<DailyActiveGetRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseDailyActiveGetReward(dailyActiveGetRewardResponseBody, response.ReturnCode);
