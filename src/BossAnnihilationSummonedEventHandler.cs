@@ -32,7 +32,7 @@ public class BossAnnihilationSummonedEventHandler : PhotonEventHandler
 		// Reads the controller from the base field, so a handler whose base holds another
 		// controller type ignores the event.
 		BossAnnihilationController bossAnnihilationController = this.Controller as BossAnnihilationController;
-        Debug.Log((object)("BossAnnihilationSummonedEventHandler :: " + eventData.Code));
+        Debug.Log("BossAnnihilationSummonedEventHandler :: " + eventData.Code);
         if (bossAnnihilationController != null)
 		{
 			// Parameter 1 has to hold a raw byte array, or the cast throws before the controller
