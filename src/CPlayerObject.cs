@@ -988,12 +988,12 @@ public class CPlayerObject : CObject, IAnimationEffectEventControl, IAnimationEv
 
                 // Abnormal state 4 shows its effect two units above the feet and 17 shows it at
                 // the feet. Any other id of type 4 requests "mflyff_debuff_0" at the world origin.
-                if (abnormalState.AbnormalStateId == 4)
+                if (abnormalState.AbnormalStateId == (int)CONTROL_ABNORMAL_STATE_TYPE.STUN)
                 {
                     triggerName = 4;
                     vecPos = transform.position + (Vector3.up * 2);
                 }
-                else if (abnormalState.AbnormalStateId == 17)
+                else if (abnormalState.AbnormalStateId == (int)CONTROL_ABNORMAL_STATE_TYPE.SAND_OF_TIME)
                 {
                     triggerName = 8;
                     vecPos = transform.position;
