@@ -340,8 +340,8 @@ public class ArenaUIControl : MonoBehaviour, IDungeonUI, IDungeonStart, IDungeon
         m_endTime = m_startTime.AddSeconds(Config.instance.Arena.LimitTime);
         // Equals LimitTime less the time between the two server-time reads; shown as mm:ss in the
         // label, e.g. 300 gives "05:00".
-        double hero_sTime = (m_endTime - Config.instance.GameConfig.GetCurrentServerTime()).TotalSeconds;
-        m_trnfTime.Find("ImageClock/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_039"], TimeSpan.FromSeconds(hero_sTime).Minutes.ToString("00"), TimeSpan.FromSeconds(hero_sTime).Seconds.ToString("00"));
+        double dRemainedTime = (m_endTime - Config.instance.GameConfig.GetCurrentServerTime()).TotalSeconds;
+        m_trnfTime.Find("ImageClock/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A28_TXT_039"], TimeSpan.FromSeconds(dRemainedTime).Minutes.ToString("00"), TimeSpan.FromSeconds(dRemainedTime).Seconds.ToString("00"));
         StartCoroutine(m_dungeonUI.ITimeLimit(m_endTime, -1, true));
 	}
 
