@@ -29,30 +29,30 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			Transform transform = base.transform.Find("PopupInfo");
 			// Content of the scrolling options panel, which holds the comparison, rare, element,
 			// rune, bless, awakening and gem blocks.
-			Transform transform2 = base.transform.Find("PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
-			Transform transform3 = base.transform.Find("PopupInfo/ImageEquipmentInfo");
+			Transform trnfOptionsContent = base.transform.Find("PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
+			Transform trnfEquipmentInfo = base.transform.Find("PopupInfo/ImageEquipmentInfo");
 			int num = 1;
 			Dictionary<Attribute, float> dic = new Dictionary<Attribute, float>();
-			transform3.Find("ItemName").GetComponent<Text>().text = heroGear.ItemName;
+			trnfEquipmentInfo.Find("ItemName").GetComponent<Text>().text = heroGear.ItemName;
 
-			Transform transform4 = transform3.Find("Sections/ItemSection");
+			Transform trnfItemSection = trnfEquipmentInfo.Find("Sections/ItemSection");
 			// Frame and option sprites are keyed by grade as two zero-padded digits, so grade 3
 			// loads "grd_03".
-			transform4.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroGear.Grade.ToString("D2"));
-			transform4.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + heroGear.GearId.ToString());
-            SetTierTextColor(transform4.Find("Item/TextCount"), heroGear);
+			trnfItemSection.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + heroGear.Grade.ToString("D2"));
+			trnfItemSection.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + heroGear.GearId.ToString());
+            SetTierTextColor(trnfItemSection.Find("Item/TextCount"), heroGear);
 			if(GetIsBlessed(heroGear))
 			{
-				transform4.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
-				transform4.Find("Item/ImageOption").gameObject.SetActive(true);
+				trnfItemSection.Find("Item/ImageOption").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + heroGear.Grade.ToString("D2"));
+				trnfItemSection.Find("Item/ImageOption").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform4.Find("Item/ImageOption").gameObject.SetActive(false);
+				trnfItemSection.Find("Item/ImageOption").gameObject.SetActive(false);
 			}
-			transform4.Find("Item/ImageEquipment").gameObject.SetActive(true);
-			transform4.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
-			transform4.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
+			trnfItemSection.Find("Item/ImageEquipment").gameObject.SetActive(true);
+			trnfItemSection.Find("Item/ImageBelong").gameObject.SetActive(heroGear.Owned);
+			trnfItemSection.Find("TextBattlePower/Text").GetComponent<Text>().text = heroGear.BattlePoint.ToString();
 			// The static gear definition is looked up by id only to choose the tier text format.
 			// If no definition is found, TextTier keeps whatever text it already had.
 			Gear gear = Config.instance.GearList.Find((Gear id) => id.GearId == heroGear.GearId);
@@ -60,11 +60,11 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			{
 				if (gear.IsUltimateGear)
 				{
-					transform4.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_448"], heroGear.ItemColor, heroGear.GradeName);
+					trnfItemSection.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_448"], heroGear.ItemColor, heroGear.GradeName);
 				}
 				else
 				{
-					transform4.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_051"], heroGear.ItemColor, heroGear.Tier, heroGear.GradeName);
+					trnfItemSection.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_051"], heroGear.ItemColor, heroGear.Tier, heroGear.GradeName);
 				}
 			}
 			// Gear type codes are grouped by hundreds, and the 100 to 199 group gets the one- or
@@ -72,52 +72,52 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// 205 hides them.
 			if (heroGear.GearType / 100 == 1)
 			{
-				transform4.Find("TextHand").GetComponent<Text>().text = ((!heroGear.TwoHand) ? Config.instance.Dic["A03_TXT_205"] : Config.instance.Dic["A03_TXT_206"]);
-				transform4.Find("TextWeapon").GetComponent<Text>().text = heroGear.GearTypeName;
-				transform4.Find("TextHand").gameObject.SetActive(true);
-				transform4.Find("TextWeapon").gameObject.SetActive(true);
-				transform4.Find("Image").gameObject.SetActive(true);
+				trnfItemSection.Find("TextHand").GetComponent<Text>().text = ((!heroGear.TwoHand) ? Config.instance.Dic["A03_TXT_205"] : Config.instance.Dic["A03_TXT_206"]);
+				trnfItemSection.Find("TextWeapon").GetComponent<Text>().text = heroGear.GearTypeName;
+				trnfItemSection.Find("TextHand").gameObject.SetActive(true);
+				trnfItemSection.Find("TextWeapon").gameObject.SetActive(true);
+				trnfItemSection.Find("Image").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform4.Find("TextHand").gameObject.SetActive(false);
-				transform4.Find("TextWeapon").gameObject.SetActive(false);
-				transform4.Find("Image").gameObject.SetActive(false);
+				trnfItemSection.Find("TextHand").gameObject.SetActive(false);
+				trnfItemSection.Find("TextWeapon").gameObject.SetActive(false);
+				trnfItemSection.Find("Image").gameObject.SetActive(false);
 			}
 			// The lock frame is shown when the selected hero cannot equip this item.
-			transform4.Find("Item/ImageLockFrame").gameObject.SetActive(!heroGear.GetGearEquipable());
+			trnfItemSection.Find("Item/ImageLockFrame").gameObject.SetActive(!heroGear.GetGearEquipable());
 
-			Transform transform5 = transform3.Find("Sections/QualificationSection");
+			Transform trnfQualificationSection = trnfEquipmentInfo.Find("Sections/QualificationSection");
 			if (heroGear.CheckCharacterType)
 			{
-				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(6);
-				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(6);
+				trnfQualificationSection.Find("TextJob").GetComponent<Text>().color = GetColor32(6);
+				trnfQualificationSection.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(6);
 			}
 			else
 			{
-				transform5.Find("TextJob").GetComponent<Text>().color = GetColor32(8);
-				transform5.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(8);
+				trnfQualificationSection.Find("TextJob").GetComponent<Text>().color = GetColor32(8);
+				trnfQualificationSection.Find("TextJob/Text").GetComponent<Text>().color = GetColor32(8);
 			}
-			transform5.Find("TextJob/Text").GetComponent<Text>().text = heroGear.CharacterName;
+			trnfQualificationSection.Find("TextJob/Text").GetComponent<Text>().text = heroGear.CharacterName;
 			if (heroGear.RequiredHeroLevel > Config.instance.SelectedPlayCharacter.TotalLevel)
 			{
-				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(8);
-				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
+				trnfQualificationSection.Find("TextLvl").GetComponent<Text>().color = GetColor32(8);
+				trnfQualificationSection.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(8);
 			}
 			else
 			{
-				transform5.Find("TextLvl").GetComponent<Text>().color = GetColor32(6);
-				transform5.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(6);
+				trnfQualificationSection.Find("TextLvl").GetComponent<Text>().color = GetColor32(6);
+				trnfQualificationSection.Find("TextLvl/Text").GetComponent<Text>().color = GetColor32(6);
 			}
-			transform5.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
+			trnfQualificationSection.Find("TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_187"], heroGear.RequiredHeroLevel.ToString());
 
 			// From here on, num counts the stat requirements already placed. Only two slots exist,
 			// TextStat1 and TextStat2, so the first nonzero requirement takes slot 1 and the next
 			// takes slot 2. Both slots are hidden first so an item with fewer requirements does
 			// not keep rows from the last one.
 			num = 0;
-			transform5.Find("TextStat1").gameObject.SetActive(false);
-			transform5.Find("TextStat2").gameObject.SetActive(false);
+			trnfQualificationSection.Find("TextStat1").gameObject.SetActive(false);
+			trnfQualificationSection.Find("TextStat2").gameObject.SetActive(false);
 			if (heroGear.RequiredStrength > 0)
 			{
 				// The colour argument is a hex string passed into the format text. White means the
@@ -132,15 +132,15 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				{
 					// The arguments to GetAttrName, 1 to 4, are the attribute ids for strength,
 					// agility, intelligence and stamina in the order they are checked here.
-					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(1));
-					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStrength);
-					transform5.Find("TextStat1").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(1));
+					trnfQualificationSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStrength);
+					trnfQualificationSection.Find("TextStat1").gameObject.SetActive(true);
 				}
 				else
 				{
-					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(1));
-					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStrength);
-					transform5.Find("TextStat2").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg, Config.instance.GetAttrName(1));
+					trnfQualificationSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg, heroGear.RequiredStrength);
+					trnfQualificationSection.Find("TextStat2").gameObject.SetActive(true);
 				}
 				num++;
 			}
@@ -153,15 +153,15 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				}
 				if (num == 0)
 				{
-					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(2));
-					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredAgility);
-					transform5.Find("TextStat1").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(2));
+					trnfQualificationSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredAgility);
+					trnfQualificationSection.Find("TextStat1").gameObject.SetActive(true);
 				}
 				else
 				{
-					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(2));
-					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredAgility);
-					transform5.Find("TextStat2").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg2, Config.instance.GetAttrName(2));
+					trnfQualificationSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg2, heroGear.RequiredAgility);
+					trnfQualificationSection.Find("TextStat2").gameObject.SetActive(true);
 				}
 				num++;
 			}
@@ -174,15 +174,15 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				}
 				if (num == 0)
 				{
-					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg3, Config.instance.GetAttrName(3));
-					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg3, heroGear.RequiredIntelligence);
-					transform5.Find("TextStat1").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg3, Config.instance.GetAttrName(3));
+					trnfQualificationSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg3, heroGear.RequiredIntelligence);
+					trnfQualificationSection.Find("TextStat1").gameObject.SetActive(true);
 				}
 				else
 				{
-					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg3, Config.instance.GetAttrName(3));
-					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg3, heroGear.RequiredIntelligence);
-					transform5.Find("TextStat2").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg3, Config.instance.GetAttrName(3));
+					trnfQualificationSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg3, heroGear.RequiredIntelligence);
+					trnfQualificationSection.Find("TextStat2").gameObject.SetActive(true);
 				}
 				num++;
 			}
@@ -198,19 +198,19 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				}
 				if (num == 0)
 				{
-					transform5.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg4, Config.instance.GetAttrName(4));
-					transform5.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg4, heroGear.RequiredStamina);
-					transform5.Find("TextStat1").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg4, Config.instance.GetAttrName(4));
+					trnfQualificationSection.Find("TextStat1/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg4, heroGear.RequiredStamina);
+					trnfQualificationSection.Find("TextStat1").gameObject.SetActive(true);
 				}
 				else
 				{
-					transform5.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg4, Config.instance.GetAttrName(4));
-					transform5.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg4, heroGear.RequiredStamina);
-					transform5.Find("TextStat2").gameObject.SetActive(true);
+					trnfQualificationSection.Find("TextStat2").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_278"], arg4, Config.instance.GetAttrName(4));
+					trnfQualificationSection.Find("TextStat2/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], arg4, heroGear.RequiredStamina);
+					trnfQualificationSection.Find("TextStat2").gameObject.SetActive(true);
 				}
 			}
 
-			Transform transform6 = transform3.Find("Sections/OptionSection");
+			Transform trnfOptionSection = trnfEquipmentInfo.Find("Sections/OptionSection");
 			// Base stat rows are numbered from TextOpt1, because TextOpt0 is kept for the skill
 			// degree row.
 			num = 1;
@@ -241,25 +241,25 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// MaxSkillDegree is nonzero for this grade.
 			if (heroGear.EquippedSlotId == 6)
 			{
-				Transform transform7 = transform6.Find("TextOpt0");
-				transform7.gameObject.SetActive(true);
+				Transform trnfSkillDegree = trnfOptionSection.Find("TextOpt0");
+				trnfSkillDegree.gameObject.SetActive(true);
 				int skillDegreeStep = heroGear.GetSkillDegreeStep();
-				transform7.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_389"], skillDegreeStep);
+				trnfSkillDegree.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_389"], skillDegreeStep);
 				float num2 = (float)heroGear.SkillDegree * 1f / (float)heroGear.GetGearGrade().MaxSkillDegree;
-				Slider component = transform7.Find("Slider").GetComponent<Slider>();
+				Slider component = trnfSkillDegree.Find("Slider").GetComponent<Slider>();
 				component.value = num2;
 				component.transform.Find("Text").GetComponent<Text>().text = (num2 * 100f).ToString("0") + "%";
 			}
 			else
 			{
-				transform6.Find("TextOpt0").gameObject.SetActive(false);
+				trnfOptionSection.Find("TextOpt0").gameObject.SetActive(false);
 			}
 			// All three stat rows are hidden first. The loop below then shows only the positive
 			// values, and at most three of them (TextOpt1 to TextOpt3), stopping at the first
 			// three in dictionary order.
 			for (int i = 1; i < 4; i++)
 			{
-				transform6.Find("TextOpt" + i).gameObject.SetActive(false);
+				trnfOptionSection.Find("TextOpt" + i).gameObject.SetActive(false);
 			}
 			using (Dictionary<Attribute, float>.Enumerator enumerator = dic.GetEnumerator())
 			{
@@ -268,8 +268,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 					KeyValuePair<Attribute, float> keyValuePair = enumerator.Current;
 					if (keyValuePair.Value > 0f)
 					{
-						AssembleInfoOpt(transform6.Find("TextOpt" + num), (int)keyValuePair.Key, keyValuePair.Value);
-						transform6.Find("TextOpt" + num).gameObject.SetActive(true);
+						AssembleInfoOpt(trnfOptionSection.Find("TextOpt" + num), (int)keyValuePair.Key, keyValuePair.Value);
+						trnfOptionSection.Find("TextOpt" + num).gameObject.SetActive(true);
 						num++;
 						if (num >= 4)
 						{
@@ -282,17 +282,17 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// directly, with no null check, unlike the lookup above.
 			if (heroGear.Gear.IsUltimateGear)
 			{
-				transform6.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"] + " " + string.Format(Config.instance.Dic["A03_TXT_496"], heroGear.GetUltimateNormalEnchantRate());
+				trnfOptionSection.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"] + " " + string.Format(Config.instance.Dic["A03_TXT_496"], heroGear.GetUltimateNormalEnchantRate());
 			}
 			else
 			{
-				transform6.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"];
+				trnfOptionSection.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"];
 			}
 
-			Transform transform8 = transform3.Find("Sections/DisassembleSection");
+			Transform trnfDisassembleSection = trnfEquipmentInfo.Find("Sections/DisassembleSection");
 			// The custom format groups thousands and still prints "0" when the count is zero, for
 			// example 1234567 becomes "1,234,567".
-			transform8.Find("TextDisassemble/Text").GetComponent<Text>().text = heroGear.MagicPowderCount.ToString("#,###,##0");
+			trnfDisassembleSection.Find("TextDisassemble/Text").GetComponent<Text>().text = heroGear.MagicPowderCount.ToString("#,###,##0");
 			// The comparison is against whatever the selected hero wears in the same slot. If that
 			// slot is empty, the whole change block and its divider are hidden.
 			HeroGear heroGear2 = null;
@@ -345,21 +345,21 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 						{
 							// CreateInfoOpt adds rows under the given parent, so these blocks grow
 							// with each call. Whether old rows are cleared is left to that method.
-							CreateInfoOpt(transform2.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 6);
+							CreateInfoOpt(trnfOptionsContent.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 6);
 						}
 						else if (keyValuePair2.Value < 0f)
 						{
-							CreateInfoOpt(transform2.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 8);
+							CreateInfoOpt(trnfOptionsContent.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 8);
 						}
 					}
 				}
-				transform2.Find("TextOptionChange").gameObject.SetActive(true);
-				transform2.Find("ImageSplit1").gameObject.SetActive(true);
+				trnfOptionsContent.Find("TextOptionChange").gameObject.SetActive(true);
+				trnfOptionsContent.Find("ImageSplit1").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform2.Find("TextOptionChange").gameObject.SetActive(false);
-				transform2.Find("ImageSplit1").gameObject.SetActive(false);
+				trnfOptionsContent.Find("TextOptionChange").gameObject.SetActive(false);
+				trnfOptionsContent.Find("ImageSplit1").gameObject.SetActive(false);
 			}
 			// Only items above grade 1 get rare options. At grade 1 or with no positive rare
 			// option, the "none" label is shown instead.
@@ -402,93 +402,93 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 						KeyValuePair<Attribute, float> keyValuePair3 = enumerator3.Current;
 						if (keyValuePair3.Value > 0f)
 						{
-							CreateInfoOpt(transform2.Find("TextOptionRare"), (int)keyValuePair3.Key, keyValuePair3.Value);
+							CreateInfoOpt(trnfOptionsContent.Find("TextOptionRare"), (int)keyValuePair3.Key, keyValuePair3.Value);
 							num3++;
 						}
 					}
 				}
 				if (num3 > 0)
 				{
-					transform2.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
+					trnfOptionsContent.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
 				}
 				else
 				{
-					transform2.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
+					trnfOptionsContent.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
 				}
 			}
 			else
 			{
-				transform2.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
+				trnfOptionsContent.Find("TextOptionRare/TextNo").gameObject.SetActive(true);
 			}
 
-			Transform transform9 = transform2.Find("TextOptionElement");
+			Transform trnfOptionElement = trnfOptionsContent.Find("TextOptionElement");
 			// The element enchant header shows the current level against the maximum for this
 			// grade, for example "3/10". The grade row is assumed to exist. At most two attribute
 			// rows are available, and extra entries in the list are not shown.
 			if (heroGear.attrEnchantEnabled)
 			{
 				int num4 = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
-				transform9.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, num4);
-				transform9.gameObject.SetActive(true);
-				transform2.Find("ImageSplit2").gameObject.SetActive(true);
+				trnfOptionElement.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, num4);
+				trnfOptionElement.gameObject.SetActive(true);
+				trnfOptionsContent.Find("ImageSplit2").gameObject.SetActive(true);
 				if (heroGear.AttrEnchantLevel == 0)
 				{
-					transform9.Find("TextNo").gameObject.SetActive(true);
+					trnfOptionElement.Find("TextNo").gameObject.SetActive(true);
 					for (int j = 0; j < 2; j++)
 					{
-						transform9.Find("TextAttr" + j).gameObject.SetActive(false);
+						trnfOptionElement.Find("TextAttr" + j).gameObject.SetActive(false);
 					}
 				}
 				else
 				{
-					transform9.Find("TextNo").gameObject.SetActive(false);
+					trnfOptionElement.Find("TextNo").gameObject.SetActive(false);
 					List<GearAttrEnchantLevelAttr> gearAttrEnchantLevelAttrList = heroGear.GetGearAttrEnchantLevelAttrList();
 					for (int k = 0; k < 2; k++)
 					{
 						if (k < gearAttrEnchantLevelAttrList.Count)
 						{
-							Transform transform10 = transform9.Find("TextAttr" + k);
-							transform10.gameObject.SetActive(true);
-							transform10.GetComponent<Text>().text = Config.instance.GetAttrName(gearAttrEnchantLevelAttrList[k].AttrId);
+							Transform trnfAttr = trnfOptionElement.Find("TextAttr" + k);
+							trnfAttr.gameObject.SetActive(true);
+							trnfAttr.GetComponent<Text>().text = Config.instance.GetAttrName(gearAttrEnchantLevelAttrList[k].AttrId);
 							// The element icon is chosen by the last two digits of the gear type's
 							// enchant material item id, so an id ending in 07 loads "elem_7".
-							transform10.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + Config.instance.GearTypeList.Find((GearType a) => a.GearTypeId == heroGear.GearType).AttrEnchantMaterialItemId % 100);
-							transform10.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(gearAttrEnchantLevelAttrList[k].AttrId, gearAttrEnchantLevelAttrList[k].Value));
+							trnfAttr.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "elem_" + Config.instance.GearTypeList.Find((GearType a) => a.GearTypeId == heroGear.GearType).AttrEnchantMaterialItemId % 100);
+							trnfAttr.Find("Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_207"], Config.instance.FormatAttributeValue(gearAttrEnchantLevelAttrList[k].AttrId, gearAttrEnchantLevelAttrList[k].Value));
 						}
 						else
 						{
-							transform9.Find("TextAttr" + k).gameObject.SetActive(false);
+							trnfOptionElement.Find("TextAttr" + k).gameObject.SetActive(false);
 						}
 					}
 				}
 			}
 			else
 			{
-				transform9.gameObject.SetActive(false);
-				transform2.Find("ImageSplit2").gameObject.SetActive(false);
+				trnfOptionElement.gameObject.SetActive(false);
+				trnfOptionsContent.Find("ImageSplit2").gameObject.SetActive(false);
 			}
 
-			Transform transform11 = transform2.Find("TextOptionPiercing");
+			Transform trnfOptionPiercing = trnfOptionsContent.Find("TextOptionPiercing");
 			Grade gearGrade = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade);
 			// The rune block appears only when both the item and its grade allow rune enchanting.
 			// The socket rows TextP0 and onward are indexed by the rune list for this gear type,
 			// so the prefab needs at least that many rows.
 			if (heroGear.RuneEnchantEnabled && gearGrade.RuneEnchantEnabled)
 			{
-				transform11.gameObject.SetActive(true);
-				transform2.Find("ImageSplit3").gameObject.SetActive(true);
-                transform11.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
+				trnfOptionPiercing.gameObject.SetActive(true);
+				trnfOptionsContent.Find("ImageSplit3").gameObject.SetActive(true);
+                trnfOptionPiercing.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_401"];
                 List<GearTypeRune> listRune = Config.instance.GearTypeRuneList.FindAll((GearTypeRune a) => a.GearType == heroGear.GearType);
-				transform2.Find("ImageSplit3").gameObject.SetActive(true);
-				transform11.gameObject.SetActive(true);
-				for (int l = listRune.Count; transform11.Find("TextP" + l) != null; l++)
+				trnfOptionsContent.Find("ImageSplit3").gameObject.SetActive(true);
+				trnfOptionPiercing.gameObject.SetActive(true);
+				for (int l = listRune.Count; trnfOptionPiercing.Find("TextP" + l) != null; l++)
 				{
-					transform11.Find("TextP" + l).gameObject.SetActive(false);
+					trnfOptionPiercing.Find("TextP" + l).gameObject.SetActive(false);
 				}
 				for (int l = 0; l < listRune.Count; l++)
 				{
-					Transform transform12 = transform11.Find("TextP" + l);
-					transform12.gameObject.SetActive(true);
+					Transform trnfRune = trnfOptionPiercing.Find("TextP" + l);
+					trnfRune.gameObject.SetActive(true);
 					HeroGearRune heroGearRune = heroGear.HeroGearRuneList.Find((HeroGearRune a) => a.RuneId == listRune[l].RuneId);
 					// A socketed rune shows its rolled value. An empty socket shows the rune
 					// definition's attribute with the value "0". In both cases, a missing setting
@@ -496,50 +496,50 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 					// A05_TXT_236.
 					if (heroGearRune != null)
 					{
-						transform12.GetComponent<Text>().text = Config.instance.GetAttrName(heroGearRune.AttrId);
+						trnfRune.GetComponent<Text>().text = Config.instance.GetAttrName(heroGearRune.AttrId);
 						GearRune gearRune = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == heroGearRune.RuneId);
-						transform12.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune.MaterialItemId % 100);
-						transform12.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(heroGearRune.AttrId, heroGearRune.Value);
+						trnfRune.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune.MaterialItemId % 100);
+						trnfRune.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(heroGearRune.AttrId, heroGearRune.Value);
 						GearRuneEnchantSetting gearRuneEnchantSetting = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && a.Grade == heroGear.Grade && a.RuneId == heroGearRune.RuneId);
 						if (gearRuneEnchantSetting != null)
 						{
-							transform12.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(heroGearRune.AttrId, gearRuneEnchantSetting.MaxValue));
+							trnfRune.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(heroGearRune.AttrId, gearRuneEnchantSetting.MaxValue));
 							if (gearRuneEnchantSetting.MaxValue <= 0f)
 							{
-								transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+								trnfRune.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 							}
 						}
 						else
 						{
-							transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+							trnfRune.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 						}
 					}
 					else
 					{
 						GearRune gearRune2 = Config.instance.GearRuneList.Find((GearRune a) => a.RuneId == listRune[l].RuneId);
-						transform12.GetComponent<Text>().text = Config.instance.GetAttrName(gearRune2.AttrId);
-						transform12.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune2.MaterialItemId % 100);
-						transform12.Find("Text").GetComponent<Text>().text = "0";
+						trnfRune.GetComponent<Text>().text = Config.instance.GetAttrName(gearRune2.AttrId);
+						trnfRune.Find("Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "socket_" + gearRune2.MaterialItemId % 100);
+						trnfRune.Find("Text").GetComponent<Text>().text = "0";
 						GearRuneEnchantSetting gearRuneEnchantSetting2 = Config.instance.GearRuneEnchantSettingList.Find((GearRuneEnchantSetting a) => a.GearId == heroGear.GearId && (int)a.Grade == (int)heroGear.Grade && a.RuneId == listRune[l].RuneId);
 						if (gearRuneEnchantSetting2 != null)
 						{
-							transform12.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(gearRune2.AttrId, gearRuneEnchantSetting2.MaxValue));
+							trnfRune.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(gearRune2.AttrId, gearRuneEnchantSetting2.MaxValue));
 							if (gearRuneEnchantSetting2.MaxValue <= 0f)
 							{
-								transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+								trnfRune.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 							}
 						}
 						else
 						{
-							transform12.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
+							trnfRune.Find("TextMax").GetComponent<Text>().text = Config.instance.Dic["A05_TXT_236"];
 						}
 					}
 				}
 			}
 			else
 			{
-				transform11.gameObject.SetActive(false);
-				transform2.Find("ImageSplit3").gameObject.SetActive(false);
+				trnfOptionPiercing.gameObject.SetActive(false);
+				trnfOptionsContent.Find("ImageSplit3").gameObject.SetActive(false);
 			}
 
 			// Bless values are collected every time but listed only when the item counts as
@@ -559,42 +559,42 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 						KeyValuePair<Attribute, float> keyValuePair4 = enumerator4.Current;
 						if (keyValuePair4.Value > 0f)
 						{
-							AssembleInfoOpt(transform2.Find("TextOptionBless/TextBless"), (int)keyValuePair4.Key, keyValuePair4.Value);
+							AssembleInfoOpt(trnfOptionsContent.Find("TextOptionBless/TextBless"), (int)keyValuePair4.Key, keyValuePair4.Value);
 						}
 					}
 				}
-				transform2.Find("TextOptionBless").gameObject.SetActive(true);
-				transform2.Find("ImageSplit4").gameObject.SetActive(true);
+				trnfOptionsContent.Find("TextOptionBless").gameObject.SetActive(true);
+				trnfOptionsContent.Find("ImageSplit4").gameObject.SetActive(true);
 			}
 			else
 			{
-				transform2.Find("TextOptionBless").gameObject.SetActive(false);
-				transform2.Find("ImageSplit4").gameObject.SetActive(false);
+				trnfOptionsContent.Find("TextOptionBless").gameObject.SetActive(false);
+				trnfOptionsContent.Find("ImageSplit4").gameObject.SetActive(false);
 			}
-			Transform transform13 = transform2.Find("TextOptionUltimate");
+			Transform trnfOptionUltimate = trnfOptionsContent.Find("TextOptionUltimate");
 			// Awakening rows come from entries of type 4 that match this gear and its current
 			// awakening level. Gem rows further down use type 5. Both lists are sorted by
 			// attribute id so the rows keep a stable order.
 			List<UltimateAwakeLevelAttr> list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
 			if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0)
 			{
-				transform13.gameObject.SetActive(false);
-				transform2.Find("ImageSplit5").gameObject.SetActive(false);
+				trnfOptionUltimate.gameObject.SetActive(false);
+				trnfOptionsContent.Find("ImageSplit5").gameObject.SetActive(false);
 			}
 			else
 			{
-				transform13.gameObject.SetActive(true);
-				transform2.Find("ImageSplit5").gameObject.SetActive(true);
-				transform13.Find("Button").gameObject.SetActive(false);
+				trnfOptionUltimate.gameObject.SetActive(true);
+				trnfOptionsContent.Find("ImageSplit5").gameObject.SetActive(true);
+				trnfOptionUltimate.Find("Button").gameObject.SetActive(false);
 				if (heroGear.AwakeningLevel > 0)
 				{
 					// At awakening level 0 the level prefix is left off and only the section title
 					// is shown.
-					transform13.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_449"], heroGear.AwakeningLevel) + Config.instance.Dic["A03_TXT_450"];
+					trnfOptionUltimate.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_449"], heroGear.AwakeningLevel) + Config.instance.Dic["A03_TXT_450"];
 				}
 				else
 				{
-					transform13.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_450"];
+					trnfOptionUltimate.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_450"];
 				}
 				list2.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
 				{
@@ -612,13 +612,13 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				// The children are then reused by index, so the first children must be the
 				// attribute rows, and there must be at least as many children as list entries,
 				// because GetChild throws when the index is out of range.
-				for (int m = 0; m < transform13.childCount; m++)
+				for (int m = 0; m < trnfOptionUltimate.childCount; m++)
 				{
-					transform13.GetChild(m).gameObject.SetActive(false);
+					trnfOptionUltimate.GetChild(m).gameObject.SetActive(false);
 				}
 				for (int n = 0; n < list2.Count; n++)
 				{
-					Transform child = transform13.GetChild(n);
+					Transform child = trnfOptionUltimate.GetChild(n);
 					if (!(child == null))
 					{
 						child.gameObject.SetActive(true);
@@ -632,25 +632,25 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				}
 			}
 
-			Transform transform14 = transform2.Find("TextOptionGem");
+			Transform trnfOptionGem = trnfOptionsContent.Find("TextOptionGem");
 			list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
 			if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0)
 			{
-				transform14.gameObject.SetActive(false);
-				transform2.Find("ImageSplit6").gameObject.SetActive(false);
+				trnfOptionGem.gameObject.SetActive(false);
+				trnfOptionsContent.Find("ImageSplit6").gameObject.SetActive(false);
 			}
 			else
 			{
-				transform14.gameObject.SetActive(true);
-				transform2.Find("ImageSplit6").gameObject.SetActive(true);
-				transform14.Find("Button").gameObject.SetActive(false);
+				trnfOptionGem.gameObject.SetActive(true);
+				trnfOptionsContent.Find("ImageSplit6").gameObject.SetActive(true);
+				trnfOptionGem.Find("Button").gameObject.SetActive(false);
 				if (heroGear.AwakeningLevel > 0)
 				{
-					transform14.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_449"], heroGear.AwakeningLevel) + Config.instance.Dic["A03_TXT_451"];
+					trnfOptionGem.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_449"], heroGear.AwakeningLevel) + Config.instance.Dic["A03_TXT_451"];
 				}
 				else
 				{
-					transform14.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_451"];
+					trnfOptionGem.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_451"];
 				}
 				list2.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
 				{
@@ -668,10 +668,10 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				// keep their prefab state.
 				for (int num5 = 0; num5 < list2.Count; num5++)
 				{
-					Transform transform15 = transform14.Find("TextP" + num5);
-					transform15.GetComponent<Text>().text = Config.instance.GetAttrName(list2[num5].AttrId);
-					transform15.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[num5].AttrId, heroGear.GetGemOption(list2[num5].AttrId));
-					transform15.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[num5].AttrId, list2[num5].AttrMaxValue));
+					Transform trnfGem = trnfOptionGem.Find("TextP" + num5);
+					trnfGem.GetComponent<Text>().text = Config.instance.GetAttrName(list2[num5].AttrId);
+					trnfGem.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[num5].AttrId, heroGear.GetGemOption(list2[num5].AttrId));
+					trnfGem.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[num5].AttrId, list2[num5].AttrMaxValue));
 				}
 			}
 			
@@ -681,11 +681,11 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			base.transform.Find("PopupInfo/ImageEquipmentInfo").gameObject.SetActive(true);
 			// Listeners are removed before adding, because the popup is reused and each open would
 			// otherwise stack one more close callback.
-			transform3.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-			transform3.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
+			trnfEquipmentInfo.Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
+			trnfEquipmentInfo.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate
 			{
 				CloseGearPopup();
 			});
-			InsertSoundEvent(transform3.Find("ButtonClose"), 1);
+			InsertSoundEvent(trnfEquipmentInfo.Find("ButtonClose"), 1);
 		}
 	}
