@@ -245,10 +245,10 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				trnfSkillDegree.gameObject.SetActive(true);
 				int skillDegreeStep = heroGear.GetSkillDegreeStep();
 				trnfSkillDegree.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_389"], skillDegreeStep);
-				float num2 = (float)heroGear.SkillDegree * 1f / (float)heroGear.GetGearGrade().MaxSkillDegree;
+				float skillDegreeRate = (float)heroGear.SkillDegree * 1f / (float)heroGear.GetGearGrade().MaxSkillDegree;
 				Slider component = trnfSkillDegree.Find("Slider").GetComponent<Slider>();
-				component.value = num2;
-				component.transform.Find("Text").GetComponent<Text>().text = (num2 * 100f).ToString("0") + "%";
+				component.value = skillDegreeRate;
+				component.transform.Find("Text").GetComponent<Text>().text = (skillDegreeRate * 100f).ToString("0") + "%";
 			}
 			else
 			{
@@ -295,12 +295,12 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			trnfDisassembleSection.Find("TextDisassemble/Text").GetComponent<Text>().text = heroGear.MagicPowderCount.ToString("#,###,##0");
 			// The comparison is against whatever the selected hero wears in the same slot. If that
 			// slot is empty, the whole change block and its divider are hidden.
-			HeroGear heroGear2 = null;
+			HeroGear wornHeroGear = null;
 			if (Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear eg) => eg.SlotId == heroGear.EquippedSlotId) != null)
 			{
-				heroGear2 = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear eg) => eg.SlotId == heroGear.EquippedSlotId).HeroGear;
+				wornHeroGear = Config.instance.SelectedPlayCharacter.EquippedHeroGearList.Find((EquippedHeroGear eg) => eg.SlotId == heroGear.EquippedSlotId).HeroGear;
 			}
-			if (heroGear2 != null)
+			if (wornHeroGear != null)
 			{
 				// Deltas use the Total values, which is this item against the worn one, with the
 				// positive side favouring this item. The amp values are fractions and are
@@ -308,34 +308,34 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				// differences are skipped. Positive and negative differences are passed with the
 				// style arguments 6 and 8 so gains and losses look different.
 				dic.Clear();
-				dic.Add(Attribute.Strength, (float)(heroGear.TotalStrength - heroGear2.TotalStrength));
-				dic.Add(Attribute.Agility, (float)(heroGear.TotalAgility - heroGear2.TotalAgility));
-				dic.Add(Attribute.Intelligence, (float)(heroGear.TotalIntelligence - heroGear2.TotalIntelligence));
-				dic.Add(Attribute.Stamina, (float)(heroGear.TotalStamina - heroGear2.TotalStamina));
-				dic.Add(Attribute.MaxHp, heroGear.TotalMaxHp - heroGear2.TotalMaxHp);
-				dic.Add(Attribute.MaxMp, heroGear.TotalMaxMp - heroGear2.TotalMaxMp);
-				dic.Add(Attribute.PhysicalOffense, heroGear.TotalPhysicalOffense - heroGear2.TotalPhysicalOffense);
-				dic.Add(Attribute.MagicalOffense, heroGear.TotalMagicalOffense - heroGear2.TotalMagicalOffense);
-				dic.Add(Attribute.PhysicalDefense, heroGear.TotalPhysicalDefense - heroGear2.TotalPhysicalDefense);
-				dic.Add(Attribute.MagicalDefense, heroGear.TotalMagicalDefense - heroGear2.TotalMagicalDefense);
-				dic.Add(Attribute.Accuracy, heroGear.TotalAccuracy - heroGear2.TotalAccuracy);
-				dic.Add(Attribute.Dodge, heroGear.TotalDodge - heroGear2.TotalDodge);
-				dic.Add(Attribute.Critical, heroGear.TotalCritical - heroGear2.TotalCritical);
-				dic.Add(Attribute.Block, heroGear.TotalBlock - heroGear2.TotalBlock);
-				dic.Add(Attribute.AttackSpeed, heroGear.TotalAttackSpeed - heroGear2.TotalAttackSpeed);
-				dic.Add(Attribute.MoveSpeed, heroGear.TotalMoveSpeed - heroGear2.TotalMoveSpeed);
-				dic.Add(Attribute.PhysicalOffenseAmp, (heroGear.TotalPhysicalOffenseAmp - heroGear2.TotalPhysicalOffenseAmp) * 10000f);
-				dic.Add(Attribute.MagicalOffenseAmp, (heroGear.TotalMagicalOffenseAmp - heroGear2.TotalMagicalOffenseAmp) * 10000f);
-				dic.Add(Attribute.HpAmp, (heroGear.TotalHpAmp - heroGear2.TotalHpAmp) * 10000f);
-				dic.Add(Attribute.MpAmp, (heroGear.TotalMpAmp - heroGear2.TotalMpAmp) * 10000f);
-				dic.Add(Attribute.HpPerSecond, (float)(heroGear.TotalHpPerSecond - heroGear2.TotalHpPerSecond));
-				dic.Add(Attribute.MpPerSecond, (float)(heroGear.TotalMpPerSecond - heroGear2.TotalMpPerSecond));
-				dic.Add(Attribute.HpPerHit, (float)(heroGear.TotalHpPerHit - heroGear2.TotalHpPerHit));
-				dic.Add(Attribute.MpPerHit, (float)(heroGear.TotalMpPerHit - heroGear2.TotalMpPerHit));
-				dic.Add(Attribute.AddDamage, (float)(heroGear.TotalAddDamage - heroGear2.TotalAddDamage));
-				dic.Add(Attribute.DamageReduction, (float)(heroGear.TotalDamageReduction - heroGear2.TotalDamageReduction));
-				dic.Add(Attribute.DamageReflex, (float)(heroGear.TotalOptDamageReflex - heroGear2.TotalOptDamageReflex));
-				dic.Add(Attribute.AllStat, (float)(heroGear.TotalAllStat - heroGear2.TotalAllStat));
+				dic.Add(Attribute.Strength, (float)(heroGear.TotalStrength - wornHeroGear.TotalStrength));
+				dic.Add(Attribute.Agility, (float)(heroGear.TotalAgility - wornHeroGear.TotalAgility));
+				dic.Add(Attribute.Intelligence, (float)(heroGear.TotalIntelligence - wornHeroGear.TotalIntelligence));
+				dic.Add(Attribute.Stamina, (float)(heroGear.TotalStamina - wornHeroGear.TotalStamina));
+				dic.Add(Attribute.MaxHp, heroGear.TotalMaxHp - wornHeroGear.TotalMaxHp);
+				dic.Add(Attribute.MaxMp, heroGear.TotalMaxMp - wornHeroGear.TotalMaxMp);
+				dic.Add(Attribute.PhysicalOffense, heroGear.TotalPhysicalOffense - wornHeroGear.TotalPhysicalOffense);
+				dic.Add(Attribute.MagicalOffense, heroGear.TotalMagicalOffense - wornHeroGear.TotalMagicalOffense);
+				dic.Add(Attribute.PhysicalDefense, heroGear.TotalPhysicalDefense - wornHeroGear.TotalPhysicalDefense);
+				dic.Add(Attribute.MagicalDefense, heroGear.TotalMagicalDefense - wornHeroGear.TotalMagicalDefense);
+				dic.Add(Attribute.Accuracy, heroGear.TotalAccuracy - wornHeroGear.TotalAccuracy);
+				dic.Add(Attribute.Dodge, heroGear.TotalDodge - wornHeroGear.TotalDodge);
+				dic.Add(Attribute.Critical, heroGear.TotalCritical - wornHeroGear.TotalCritical);
+				dic.Add(Attribute.Block, heroGear.TotalBlock - wornHeroGear.TotalBlock);
+				dic.Add(Attribute.AttackSpeed, heroGear.TotalAttackSpeed - wornHeroGear.TotalAttackSpeed);
+				dic.Add(Attribute.MoveSpeed, heroGear.TotalMoveSpeed - wornHeroGear.TotalMoveSpeed);
+				dic.Add(Attribute.PhysicalOffenseAmp, (heroGear.TotalPhysicalOffenseAmp - wornHeroGear.TotalPhysicalOffenseAmp) * 10000f);
+				dic.Add(Attribute.MagicalOffenseAmp, (heroGear.TotalMagicalOffenseAmp - wornHeroGear.TotalMagicalOffenseAmp) * 10000f);
+				dic.Add(Attribute.HpAmp, (heroGear.TotalHpAmp - wornHeroGear.TotalHpAmp) * 10000f);
+				dic.Add(Attribute.MpAmp, (heroGear.TotalMpAmp - wornHeroGear.TotalMpAmp) * 10000f);
+				dic.Add(Attribute.HpPerSecond, (float)(heroGear.TotalHpPerSecond - wornHeroGear.TotalHpPerSecond));
+				dic.Add(Attribute.MpPerSecond, (float)(heroGear.TotalMpPerSecond - wornHeroGear.TotalMpPerSecond));
+				dic.Add(Attribute.HpPerHit, (float)(heroGear.TotalHpPerHit - wornHeroGear.TotalHpPerHit));
+				dic.Add(Attribute.MpPerHit, (float)(heroGear.TotalMpPerHit - wornHeroGear.TotalMpPerHit));
+				dic.Add(Attribute.AddDamage, (float)(heroGear.TotalAddDamage - wornHeroGear.TotalAddDamage));
+				dic.Add(Attribute.DamageReduction, (float)(heroGear.TotalDamageReduction - wornHeroGear.TotalDamageReduction));
+				dic.Add(Attribute.DamageReflex, (float)(heroGear.TotalOptDamageReflex - wornHeroGear.TotalOptDamageReflex));
+				dic.Add(Attribute.AllStat, (float)(heroGear.TotalAllStat - wornHeroGear.TotalAllStat));
 				using (Dictionary<Attribute, float>.Enumerator enumerator2 = dic.GetEnumerator())
 				{
 					while (enumerator2.MoveNext())
@@ -365,7 +365,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// option, the "none" label is shown instead.
 			if ((int)heroGear.Grade > 1)
 			{
-				int num3 = 0;
+				int rareOptionCount = 0;
 				dic.Clear();
 				dic.Add(Attribute.Strength, (float)heroGear.OptStrength);
 				dic.Add(Attribute.Agility, (float)heroGear.OptAgility);
@@ -403,11 +403,11 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 						if (keyValuePair3.Value > 0f)
 						{
 							CreateInfoOpt(trnfOptionsContent.Find("TextOptionRare"), (int)keyValuePair3.Key, keyValuePair3.Value);
-							num3++;
+							rareOptionCount++;
 						}
 					}
 				}
-				if (num3 > 0)
+				if (rareOptionCount > 0)
 				{
 					trnfOptionsContent.Find("TextOptionRare/TextNo").gameObject.SetActive(false);
 				}
@@ -427,8 +427,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// rows are available, and extra entries in the list are not shown.
 			if (heroGear.attrEnchantEnabled)
 			{
-				int num4 = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
-				trnfOptionElement.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, num4);
+				int maxAttrEnchantLevel = Config.instance.GradeList.Find((Grade a) => a.GradeId == heroGear.Grade).MaxGearAttrEnchantLevel;
+				trnfOptionElement.GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_138"], heroGear.AttrEnchantLevel, maxAttrEnchantLevel);
 				trnfOptionElement.gameObject.SetActive(true);
 				trnfOptionsContent.Find("ImageSplit2").gameObject.SetActive(true);
 				if (heroGear.AttrEnchantLevel == 0)
@@ -575,8 +575,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			// Awakening rows come from entries of type 4 that match this gear and its current
 			// awakening level. Gem rows further down use type 5. Both lists are sorted by
 			// attribute id so the rows keep a stable order.
-			List<UltimateAwakeLevelAttr> list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
-			if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0)
+			List<UltimateAwakeLevelAttr> awakeLevelAttrList = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 4);
+			if (!heroGear.Gear.IsUltimateGear || awakeLevelAttrList == null || awakeLevelAttrList.Count == 0)
 			{
 				trnfOptionUltimate.gameObject.SetActive(false);
 				trnfOptionsContent.Find("ImageSplit5").gameObject.SetActive(false);
@@ -596,7 +596,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				{
 					trnfOptionUltimate.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_450"];
 				}
-				list2.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
+				awakeLevelAttrList.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
 				{
 					if (a.AttrId > b.AttrId)
 					{
@@ -616,25 +616,25 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				{
 					trnfOptionUltimate.GetChild(m).gameObject.SetActive(false);
 				}
-				for (int n = 0; n < list2.Count; n++)
+				for (int n = 0; n < awakeLevelAttrList.Count; n++)
 				{
 					Transform child = trnfOptionUltimate.GetChild(n);
 					if (!(child == null))
 					{
 						child.gameObject.SetActive(true);
-						child.GetComponent<Text>().text = Config.instance.GetAttrName(list2[n].AttrId);
+						child.GetComponent<Text>().text = Config.instance.GetAttrName(awakeLevelAttrList[n].AttrId);
 						// This text is set and then overwritten on the next line with the
 						// formatted value.
-						child.Find("Text").GetComponent<Text>().text = Config.instance.GetAttrName(list2[n].AttrId);
-						child.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[n].AttrId, heroGear.GetUltimateOption(list2[n].AttrId));
-						child.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[n].AttrId, list2[n].AttrMaxValue));
+						child.Find("Text").GetComponent<Text>().text = Config.instance.GetAttrName(awakeLevelAttrList[n].AttrId);
+						child.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(awakeLevelAttrList[n].AttrId, heroGear.GetUltimateOption(awakeLevelAttrList[n].AttrId));
+						child.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(awakeLevelAttrList[n].AttrId, awakeLevelAttrList[n].AttrMaxValue));
 					}
 				}
 			}
 
 			Transform trnfOptionGem = trnfOptionsContent.Find("TextOptionGem");
-			list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
-			if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0)
+			awakeLevelAttrList = Config.instance.UltimateAwakeLevelAttrList.FindAll((UltimateAwakeLevelAttr level) => level.GearId == heroGear.GearId && level.AwakeLevel == heroGear.AwakeningLevel && level.Type == 5);
+			if (!heroGear.Gear.IsUltimateGear || awakeLevelAttrList == null || awakeLevelAttrList.Count == 0)
 			{
 				trnfOptionGem.gameObject.SetActive(false);
 				trnfOptionsContent.Find("ImageSplit6").gameObject.SetActive(false);
@@ -652,7 +652,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				{
 					trnfOptionGem.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_451"];
 				}
-				list2.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
+				awakeLevelAttrList.Sort(delegate(UltimateAwakeLevelAttr a, UltimateAwakeLevelAttr b)
 				{
 					if (a.AttrId > b.AttrId)
 					{
@@ -666,12 +666,12 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				});
 				// Gem rows are found by name and never deactivated here, so rows past the list
 				// keep their prefab state.
-				for (int num5 = 0; num5 < list2.Count; num5++)
+				for (int num5 = 0; num5 < awakeLevelAttrList.Count; num5++)
 				{
 					Transform trnfGem = trnfOptionGem.Find("TextP" + num5);
-					trnfGem.GetComponent<Text>().text = Config.instance.GetAttrName(list2[num5].AttrId);
-					trnfGem.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[num5].AttrId, heroGear.GetGemOption(list2[num5].AttrId));
-					trnfGem.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[num5].AttrId, list2[num5].AttrMaxValue));
+					trnfGem.GetComponent<Text>().text = Config.instance.GetAttrName(awakeLevelAttrList[num5].AttrId);
+					trnfGem.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(awakeLevelAttrList[num5].AttrId, heroGear.GetGemOption(awakeLevelAttrList[num5].AttrId));
+					trnfGem.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(awakeLevelAttrList[num5].AttrId, awakeLevelAttrList[num5].AttrMaxValue));
 				}
 			}
 			
