@@ -87,16 +87,16 @@ public class PopupAchieveControl : MonoBehaviour
 		UpdateUserWealth();
 		
 		//	현재업적 페이지 출력
-		((Toggle)m_trnfToggle.Find("Toggle0").GetComponent<Toggle>()).isOn = true;
+		m_trnfToggle.Find("Toggle0").GetComponent<Toggle>().isOn = true;
 	}
 	
 	void InitString()
 	{
-		((Text)m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>()).text 			= Config.instance.Dic["A13_NAME_001"];
+		m_trnfBg.Find("ImageTitle/Text").GetComponent<Text>().text 			= Config.instance.Dic["A13_NAME_001"];
 		
-		((Text)m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>()).text 		= Config.instance.Dic["A13_BTN_001"];
-		((Text)m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>()).text 		= Config.instance.Dic["A13_BTN_002"];
-		((Text)m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>()).text 		= Config.instance.Dic["A13_TXT_051"];
+		m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>().text 		= Config.instance.Dic["A13_BTN_001"];
+		m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>().text 		= Config.instance.Dic["A13_BTN_002"];
+		m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>().text 		= Config.instance.Dic["A13_TXT_051"];
 	}
 	
 	//	변수 데이터 초기화
@@ -120,9 +120,9 @@ public class PopupAchieveControl : MonoBehaviour
 	//	버튼 명령(리스너) 등록
 	void InitButton()
 	{
-		m_trnfToggle.Find("Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {		OnValueChangedMenuToggle( ((Toggle)m_trnfToggle.Find("Toggle0").GetComponent<Toggle>()) );		});
-		m_trnfToggle.Find("Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {		OnValueChangedMenuToggle( ((Toggle)m_trnfToggle.Find("Toggle1").GetComponent<Toggle>()) );		});
-		m_trnfToggle.Find("Toggle2").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {		OnValueChangedMenuToggle( ((Toggle)m_trnfToggle.Find("Toggle2").GetComponent<Toggle>()) );		});
+		m_trnfToggle.Find("Toggle0").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {		OnValueChangedMenuToggle( m_trnfToggle.Find("Toggle0").GetComponent<Toggle>() );		});
+		m_trnfToggle.Find("Toggle1").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {		OnValueChangedMenuToggle( m_trnfToggle.Find("Toggle1").GetComponent<Toggle>() );		});
+		m_trnfToggle.Find("Toggle2").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {		OnValueChangedMenuToggle( m_trnfToggle.Find("Toggle2").GetComponent<Toggle>() );		});
 		
 		AchieveTrophy currentTrophy = null;
 		
@@ -137,27 +137,27 @@ public class PopupAchieveControl : MonoBehaviour
 		// The notice mark shows only when all three hold: the current trophy is unlocked by rank,
 		// free upgrades remain, and not every trophy is complete.
 		if( currentTrophy.RequiredAchieveId <= Config.instance.SelectedPlayCharacter.AchieveId && Config.instance.GameConfig.AchieveTrophyFreeEnchantCount > Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy && Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId < Config.instance.AchieveTrophyList.Count ){
-			((Transform)m_trnfToggle.Find("Toggle2/ContentsNoticeMark")).gameObject.SetActive(true);	
+			m_trnfToggle.Find("Toggle2/ContentsNoticeMark").gameObject.SetActive(true);	
 		} else {
-			((Transform)m_trnfToggle.Find("Toggle2/ContentsNoticeMark")).gameObject.SetActive(false);	
+			m_trnfToggle.Find("Toggle2/ContentsNoticeMark").gameObject.SetActive(false);	
 		}
 		
 		// The trophy tab stays locked until the character's rank reaches trophy 1's requirement.
 		if (Config.instance.SelectedPlayCharacter.AchieveId < Config.instance.AchieveTrophyList.Find( a => a.TrophyId == 1 ).RequiredAchieveId){
-			((Toggle)m_trnfToggle.Find("Toggle2").GetComponent<Toggle>()).interactable = false;	
+			m_trnfToggle.Find("Toggle2").GetComponent<Toggle>().interactable = false;	
 		}else{
-			((Toggle)m_trnfToggle.Find("Toggle2").GetComponent<Toggle>()).interactable = true;	
+			m_trnfToggle.Find("Toggle2").GetComponent<Toggle>().interactable = true;	
 		}
 	}
 	
 	//	현재업적 추가화면 초기화
 	void InitCurrentAchieve()
 	{
-		((Text)m_trnfCurrentAchieve.Find("Button/Text").GetComponent<Text>()).text 				= Config.instance.Dic["A13_BTN_003"];
+		m_trnfCurrentAchieve.Find("Button/Text").GetComponent<Text>().text 				= Config.instance.Dic["A13_BTN_003"];
 		
-		((Text)m_trnfCurrentAchieve.Find("ImageLeft/TextTitle").GetComponent<Text>()).text 		= Config.instance.Dic["A13_TXT_001"];
-		((Text)m_trnfCurrentAchieve.Find("ImageGauge/Text").GetComponent<Text>()).text 			= Config.instance.Dic["A13_TXT_010"];
-		((Text)m_trnfCurrentAchieve.Find("ImageCenter/TextTitle").GetComponent<Text>()).text 	= Config.instance.Dic["A13_TXT_008"];
+		m_trnfCurrentAchieve.Find("ImageLeft/TextTitle").GetComponent<Text>().text 		= Config.instance.Dic["A13_TXT_001"];
+		m_trnfCurrentAchieve.Find("ImageGauge/Text").GetComponent<Text>().text 			= Config.instance.Dic["A13_TXT_010"];
+		m_trnfCurrentAchieve.Find("ImageCenter/TextTitle").GetComponent<Text>().text 	= Config.instance.Dic["A13_TXT_008"];
 		
 		m_trnfCurrentAchieve.Find("Button").GetComponent<Button>().onClick.AddListener(() => {
 			GainAchievement();
@@ -380,11 +380,11 @@ public class PopupAchieveControl : MonoBehaviour
 			
 			AchieveMaster achievemaster 			= Config.instance.AchieveMasterList[ i ];
 			
-			((Image)RT_TotalAchievement.Find("Icon").GetComponent<Image>()).sprite 						= Config.instance.LoadBundleAsset< Sprite >(	"gui_achievement", "img_ach_" + achievemaster.AchieveMasterId.ToString("00") );
+			RT_TotalAchievement.Find("Icon").GetComponent<Image>().sprite 						= Config.instance.LoadBundleAsset< Sprite >(	"gui_achievement", "img_ach_" + achievemaster.AchieveMasterId.ToString("00") );
 			
-			((Text)RT_TotalAchievement.Find("Image/Text").GetComponent<Text>()).text 					= achievemaster.Name;
+			RT_TotalAchievement.Find("Image/Text").GetComponent<Text>().text 					= achievemaster.Name;
 			
-			((Toggle)RT_TotalAchievement.GetComponent<Toggle>()).group 									= m_trnfTotalAchieveMain.Find("Scroll View/List").GetComponent<ToggleGroup>();
+			RT_TotalAchievement.GetComponent<Toggle>().group 									= m_trnfTotalAchieveMain.Find("Scroll View/List").GetComponent<ToggleGroup>();
 			
 			// Copy of i so that each listener captures its own index, not the final loop value.
 			int Idx 																					= i;
@@ -398,7 +398,7 @@ public class PopupAchieveControl : MonoBehaviour
 						// Destroy takes effect at the end of the frame, so childCount stays the
 						// same during this loop and every old row is reached.
 						for( int j = 0; j < m_trnfTotalAchieveSub.Find("Scroll View/List").childCount; ++j ) {
-							Destroy( ((Transform)m_trnfTotalAchieveSub.Find("Scroll View/List").GetChild( j )).gameObject );
+							Destroy( m_trnfTotalAchieveSub.Find("Scroll View/List").GetChild( j ).gameObject );
 						}
 					}
 					
@@ -425,26 +425,26 @@ public class PopupAchieveControl : MonoBehaviour
 		RT_SubAchievement.localEulerAngles 		= new Vector3( 0, 0, 0 );
 		
 		//	달성 여부 스트링 셋팅
-		((Text)RT_SubAchievement.Find("ImageClear/Text").GetComponent<Text>()).text		= Config.instance.Dic["A13_TXT_043"];
-		((Text)RT_SubAchievement.Find("ImageNotYet/Text").GetComponent<Text>()).text	= Config.instance.Dic["A13_TXT_044"];
+		RT_SubAchievement.Find("ImageClear/Text").GetComponent<Text>().text		= Config.instance.Dic["A13_TXT_043"];
+		RT_SubAchievement.Find("ImageNotYet/Text").GetComponent<Text>().text	= Config.instance.Dic["A13_TXT_044"];
 		
 		// Only descriptions containing {0} are formatted, so descriptions without it are shown as
 		// they are.
 		if( myAccountHeroAchieveEntryList.Description.Contains("{0}") ) {
-			((Text)RT_SubAchievement.Find("Text").GetComponent<Text>()).text			= string.Format( myAccountHeroAchieveEntryList.Description, myAccountHeroAchieveEntryList.Value.ToString("n0") );
+			RT_SubAchievement.Find("Text").GetComponent<Text>().text			= string.Format( myAccountHeroAchieveEntryList.Description, myAccountHeroAchieveEntryList.Value.ToString("n0") );
 		} else {
-			((Text)RT_SubAchievement.Find("Text").GetComponent<Text>()).text			= myAccountHeroAchieveEntryList.Description;
+			RT_SubAchievement.Find("Text").GetComponent<Text>().text			= myAccountHeroAchieveEntryList.Description;
 		}
 		
-		((Text)RT_SubAchievement.Find("ImageTitle/Text").GetComponent<Text>()).text		= myAccountHeroAchieveEntryList.Title;
+		RT_SubAchievement.Find("ImageTitle/Text").GetComponent<Text>().text		= myAccountHeroAchieveEntryList.Title;
 		
-		((Text)RT_SubAchievement.Find("ImageDia/Text").GetComponent<Text>()).text		= myAccountHeroAchieveEntryList.OwnDia.ToString("n0");
-		((Text)RT_SubAchievement.Find("ImageMedal/Text").GetComponent<Text>()).text		= myAccountHeroAchieveEntryList.AchievePoint.ToString("n0");
+		RT_SubAchievement.Find("ImageDia/Text").GetComponent<Text>().text		= myAccountHeroAchieveEntryList.OwnDia.ToString("n0");
+		RT_SubAchievement.Find("ImageMedal/Text").GetComponent<Text>().text		= myAccountHeroAchieveEntryList.AchievePoint.ToString("n0");
 		
 		//	업적 달성 유무
 		if( myAccountHeroAchieveEntryList.Completed == true ) {			
-			((Text)RT_SubAchievement.Find("ImageGauge/Text").GetComponent<Text>()).text	= string.Format( Config.instance.Dic["A13_TXT_045"], myAccountHeroAchieveEntryList.Count.ToString("n0"), myAccountHeroAchieveEntryList.Count.ToString("n0") );
-			((Image)RT_SubAchievement.Find("ImageGauge/Image").GetComponent<Image>()).fillAmount = 1.0f;
+			RT_SubAchievement.Find("ImageGauge/Text").GetComponent<Text>().text	= string.Format( Config.instance.Dic["A13_TXT_045"], myAccountHeroAchieveEntryList.Count.ToString("n0"), myAccountHeroAchieveEntryList.Count.ToString("n0") );
+			RT_SubAchievement.Find("ImageGauge/Image").GetComponent<Image>().fillAmount = 1.0f;
 
 			//	업적 완료 마크 처리
 			RT_SubAchievement.Find("ImageClear").gameObject.SetActive(true);
@@ -453,8 +453,8 @@ public class PopupAchieveControl : MonoBehaviour
 			//	달성하지 못했을때
 			//	서브업적별 유저가 달성한 %를 알아냄
 			long value = GetSubAchieveValueByType( (UserAchieveType)myAccountHeroAchieveEntryList.Type );
-			((Text)RT_SubAchievement.Find("ImageGauge/Text").GetComponent<Text>()).text						= string.Format( Config.instance.Dic["A13_TXT_045"], value.ToString("n0"), myAccountHeroAchieveEntryList.Count.ToString("n0") );
-			((Image)RT_SubAchievement.Find("ImageGauge/Image").GetComponent<Image>()).fillAmount			= ((float)value / (float)myAccountHeroAchieveEntryList.Count);
+			RT_SubAchievement.Find("ImageGauge/Text").GetComponent<Text>().text						= string.Format( Config.instance.Dic["A13_TXT_045"], value.ToString("n0"), myAccountHeroAchieveEntryList.Count.ToString("n0") );
+			RT_SubAchievement.Find("ImageGauge/Image").GetComponent<Image>().fillAmount			= ((float)value / (float)myAccountHeroAchieveEntryList.Count);
 			
 			//	업적 완료 마크 없앰
 			RT_SubAchievement.Find("ImageClear").gameObject.SetActive(false);
@@ -484,19 +484,19 @@ public class PopupAchieveControl : MonoBehaviour
 			if(achieve.AchieveId > 5){
 				RT_AchieveTitle.Find("ImageTitle/Icon0").gameObject.SetActive(true);
 				RT_AchieveTitle.Find("ImageTitle/Icon1").gameObject.SetActive(true);
-				((Image)RT_AchieveTitle.Find("ImageTitle/Icon0").GetComponent<Image>()).sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + achieve.AchieveId.ToString("00") );
-				((Image)RT_AchieveTitle.Find("ImageTitle/Icon1").GetComponent<Image>()).sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + achieve.AchieveId.ToString("00") );
+				RT_AchieveTitle.Find("ImageTitle/Icon0").GetComponent<Image>().sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + achieve.AchieveId.ToString("00") );
+				RT_AchieveTitle.Find("ImageTitle/Icon1").GetComponent<Image>().sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + achieve.AchieveId.ToString("00") );
 			}else {
 				RT_AchieveTitle.Find("ImageTitle/Icon0").gameObject.SetActive(false);
 				RT_AchieveTitle.Find("ImageTitle/Icon1").gameObject.SetActive(false);
 			}
 
-			((Text)RT_AchieveTitle.Find("ImageTitle/TextValue").GetComponent<Text>()).text			= achieve.Title; 
+			RT_AchieveTitle.Find("ImageTitle/TextValue").GetComponent<Text>().text			= achieve.Title; 
 			RT_AchieveTitle.Find("ImageTitle/TextValue").GetComponent<Gradient>().StartColor = ChangeTextColor(achieve.AchieveId, true );
 			RT_AchieveTitle.Find("ImageTitle/TextValue").GetComponent<Gradient>().EndColor   = ChangeTextColor(achieve.AchieveId, false);
 
 			//	props
-			m_trnfMainAchieveParent = ((Transform)RT_AchieveTitle.Find("List") );
+			m_trnfMainAchieveParent = RT_AchieveTitle.Find("List");
 			for( int j = 0; j < achieve.AchieveBuffList.Count; ++j ) {
 				InstantiateAchieveProps( achieve.AchieveBuffList[j].Name, achieve.AchieveBuffList[j].Value, achieve.AchieveBuffList[j].AttrId);
 			}
@@ -522,9 +522,9 @@ public class PopupAchieveControl : MonoBehaviour
 		RT_AchieveProps.localScale 			= new Vector3( 1, 1, 1 );
 		RT_AchieveProps.localEulerAngles 	= new Vector3( 0, 0, 0 );
 		
-		((Text)RT_AchieveProps.Find("Name").GetComponent<Text>()).text = name;
+		RT_AchieveProps.Find("Name").GetComponent<Text>().text = name;
 		
-		((Text)RT_AchieveProps.Find("Value").GetComponent<Text>()).text = Config.instance.FormatAttributeValue( attrid, value );
+		RT_AchieveProps.Find("Value").GetComponent<Text>().text = Config.instance.FormatAttributeValue( attrid, value );
 	}
 	
 	//	Display 출력
@@ -552,7 +552,7 @@ public class PopupAchieveControl : MonoBehaviour
 				InitTotalAchieve();
 
 				//	업적 제일 첫번째 강제 한번 클릭
-				((Toggle)m_trnfTotalAchieveMain.Find("Scroll View/List/MainAchieve0").GetComponent<Toggle>()).isOn = true;
+				m_trnfTotalAchieveMain.Find("Scroll View/List/MainAchieve0").GetComponent<Toggle>().isOn = true;
 				
 				break;
 			case 2:	//	업적 트로피
@@ -563,7 +563,7 @@ public class PopupAchieveControl : MonoBehaviour
 				break;
 		}
 		//	유저 정보는 제일 위로 올림
-		((Transform)m_trnfBg.Find("ImageUserInfo")).SetAsLastSibling();	
+		m_trnfBg.Find("ImageUserInfo").SetAsLastSibling();	
 	}
 	
 	/// <summary>
@@ -573,7 +573,7 @@ public class PopupAchieveControl : MonoBehaviour
 	public void InitTrophyDisplay(){
 		
 		// 트로피 표시판에 추가 효과 버튼과 리스너를 등록한다.
-		((Text)m_trnfBg.Find("Display4/Button/Text").GetComponent<Text>()).text   		 = Config.instance.Dic["A13_TXT_055"];
+		m_trnfBg.Find("Display4/Button/Text").GetComponent<Text>().text   		 = Config.instance.Dic["A13_TXT_055"];
 		// Listeners are cleared first so that calling this again does not stack duplicate
 		// handlers.
 		m_trnfBg.Find("Display4/Button").GetComponent<Button>().onClick.RemoveAllListeners();
@@ -582,8 +582,8 @@ public class PopupAchieveControl : MonoBehaviour
 		});
 			
 		// 트로피 Enchant Button에 text를 추가하고 리스너를 등록한다.
-		((Text)m_trnfBg.Find("Display5/ResourceTitle/Text").GetComponent<Text>()).text   		= Config.instance.Dic["A13_TXT_052"];
-		((Text)m_trnfBg.Find("Display5/EnchantButton/Text").GetComponent<Text>()).text  		= Config.instance.Dic["A13_TXT_054"];
+		m_trnfBg.Find("Display5/ResourceTitle/Text").GetComponent<Text>().text   		= Config.instance.Dic["A13_TXT_052"];
+		m_trnfBg.Find("Display5/EnchantButton/Text").GetComponent<Text>().text  		= Config.instance.Dic["A13_TXT_054"];
 		m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().onClick.RemoveAllListeners();
 		m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().onClick.AddListener(() => {
 			SendAchieveTrophyEnchant();
@@ -603,9 +603,9 @@ public class PopupAchieveControl : MonoBehaviour
 			changedSwitchId = Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[currentTrophyId].AchieveTrophySwitchId;
 			changedEntryId = Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[currentTrophyId].AchieveTrophySwitchEntryId;
 			currentAchieveTrophy = Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Find( a => a.AchieveTrophyId == Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId);
-			((Toggle)m_trnfBg.Find("Display4/Toggle/TrophyImage"+changedTrophyId).GetComponent<Toggle>()).isOn = true;
+			m_trnfBg.Find("Display4/Toggle/TrophyImage"+changedTrophyId).GetComponent<Toggle>().isOn = true;
 		}else{
-			((Toggle)m_trnfBg.Find("Display4/Toggle/TrophyImage1").GetComponent<Toggle>()).isOn = true;
+			m_trnfBg.Find("Display4/Toggle/TrophyImage1").GetComponent<Toggle>().isOn = true;
 		}
 	}
 	
@@ -619,7 +619,7 @@ public class PopupAchieveControl : MonoBehaviour
 		m_trnfBg.Find("Display4/BackgroundAdditionalBuff").gameObject.SetActive(bOpen);
 		
 		//버튼 문구 변경
-		((Text)m_trnfBg.Find("Display4/Button/Text").GetComponent<Text>()).text	= Config.instance.Dic["A13_TXT_055"];
+		m_trnfBg.Find("Display4/Button/Text").GetComponent<Text>().text	= Config.instance.Dic["A13_TXT_055"];
 		
 		//부가효과 보기 팝업의 닫기 버튼 리스너 등록
 		m_trnfBg.Find("Display4/BackgroundAdditionalBuff/ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
@@ -628,8 +628,8 @@ public class PopupAchieveControl : MonoBehaviour
 		});
 		
 		//부가효과 보기 팝업의 제목 문구를 변경한다.
-		((Text)m_trnfBg.Find("Display4/BackgroundAdditionalBuff/ListTitle/TextTitle").GetComponent<Text>()).text			 = Config.instance.Dic["A13_TXT_055"];
-		((Text)m_trnfBg.Find("Display4/BackgroundAdditionalBuff/ListOption/TextTitleCurrent").GetComponent<Text>()).text   = Config.instance.Dic["A13_TXT_056"];
+		m_trnfBg.Find("Display4/BackgroundAdditionalBuff/ListTitle/TextTitle").GetComponent<Text>().text			 = Config.instance.Dic["A13_TXT_055"];
+		m_trnfBg.Find("Display4/BackgroundAdditionalBuff/ListOption/TextTitleCurrent").GetComponent<Text>().text   = Config.instance.Dic["A13_TXT_056"];
 		
 		if ( bOpen == true) 
 		{
@@ -684,7 +684,7 @@ public class PopupAchieveControl : MonoBehaviour
 						textCurrentOption.gameObject.SetActive(true);
 					}
 					
-					((Text)textCurrentOption.GetComponent<Text>()).text   = string.Format( Config.instance.Dic["A13_TXT_058"], 
+					textCurrentOption.GetComponent<Text>().text   = string.Format( Config.instance.Dic["A13_TXT_058"], 
 																							Config.instance.AttrList.Find(id => id.AttrId == achieveTrophyBuff[i].AttrId).Name ,
 																							Config.instance.FormatAttributeValue(achieveTrophyBuff[i].AttrId, achieveTrophyBuff[i].Value));
 					textCurrentOption.SetAsLastSibling();
@@ -718,11 +718,11 @@ public class PopupAchieveControl : MonoBehaviour
 			{
 				if(Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId == -1)
 				{
-					((Text)additilnalOptionList.Find("TextTitleNext").GetComponent<Text>()).text   = string.Format( Config.instance.Dic["A13_TXT_057"], 1 );
+					additilnalOptionList.Find("TextTitleNext").GetComponent<Text>().text   = string.Format( Config.instance.Dic["A13_TXT_057"], 1 );
 				}
 				else
 				{
-					((Text)additilnalOptionList.Find("TextTitleNext").GetComponent<Text>()).text   = string.Format( Config.instance.Dic["A13_TXT_057"], Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId+1 );
+					additilnalOptionList.Find("TextTitleNext").GetComponent<Text>().text   = string.Format( Config.instance.Dic["A13_TXT_057"], Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId+1 );
 				}
 							
 				for (int i = 0; i < nextAchieveTrophyBuff.Count; ++i)
@@ -748,7 +748,7 @@ public class PopupAchieveControl : MonoBehaviour
 						textNextOption.gameObject.SetActive(true);
 					}
 					
-					((Text)textNextOption.GetComponent<Text>()).text   = string.Format( Config.instance.Dic["A13_TXT_058"], 
+					textNextOption.GetComponent<Text>().text   = string.Format( Config.instance.Dic["A13_TXT_058"], 
 																						Config.instance.AttrList.Find(id => id.AttrId == nextAchieveTrophyBuff[i].AttrId).Name ,
 																						Config.instance.FormatAttributeValue(nextAchieveTrophyBuff[i].AttrId, nextAchieveTrophyBuff[i].Value));
 					textNextOption.SetAsLastSibling();
@@ -756,7 +756,7 @@ public class PopupAchieveControl : MonoBehaviour
 			}
 			else
 			{
-				((Text)additilnalOptionList.Find("TextTitleNext").GetComponent<Text>()).text   = string.Empty;
+				additilnalOptionList.Find("TextTitleNext").GetComponent<Text>().text   = string.Empty;
 			}
 		}
 	}
@@ -780,7 +780,7 @@ public class PopupAchieveControl : MonoBehaviour
 
 		//	토글 인덱스를 찾아냄
 		for( int i = 1; i <= child.childCount; ++i ) {
-			if( ((Toggle)child.Find("TrophyImage"+i).GetComponent<Toggle>()).isOn ) {
+			if( child.Find("TrophyImage"+i).GetComponent<Toggle>().isOn ) {
 				nToggleIdx = i;					   
 			}
 		}
@@ -876,12 +876,12 @@ public class PopupAchieveControl : MonoBehaviour
 	public void InitTrophButton() {
 		Transform m_trnfTrophyToggle 		= m_trnfBg.Find("Display4/Toggle");
 			
-		m_trnfTrophyToggle.Find("TrophyImage1").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( ((Toggle)m_trnfTrophyToggle.Find("TrophyImage1").GetComponent<Toggle>()) );				});
-		m_trnfTrophyToggle.Find("TrophyImage2").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( ((Toggle)m_trnfTrophyToggle.Find("TrophyImage2").GetComponent<Toggle>()) );				});
-		m_trnfTrophyToggle.Find("TrophyImage3").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( ((Toggle)m_trnfTrophyToggle.Find("TrophyImage3").GetComponent<Toggle>()) );				});
-		m_trnfTrophyToggle.Find("TrophyImage4").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( ((Toggle)m_trnfTrophyToggle.Find("TrophyImage4").GetComponent<Toggle>()) );				});
-		m_trnfTrophyToggle.Find("TrophyImage5").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( ((Toggle)m_trnfTrophyToggle.Find("TrophyImage5").GetComponent<Toggle>()) );				});
-		m_trnfTrophyToggle.Find("TrophyImage6").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( ((Toggle)m_trnfTrophyToggle.Find("TrophyImage6").GetComponent<Toggle>()) );				});
+		m_trnfTrophyToggle.Find("TrophyImage1").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( m_trnfTrophyToggle.Find("TrophyImage1").GetComponent<Toggle>() );				});
+		m_trnfTrophyToggle.Find("TrophyImage2").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( m_trnfTrophyToggle.Find("TrophyImage2").GetComponent<Toggle>() );				});
+		m_trnfTrophyToggle.Find("TrophyImage3").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( m_trnfTrophyToggle.Find("TrophyImage3").GetComponent<Toggle>() );				});
+		m_trnfTrophyToggle.Find("TrophyImage4").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( m_trnfTrophyToggle.Find("TrophyImage4").GetComponent<Toggle>() );				});
+		m_trnfTrophyToggle.Find("TrophyImage5").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( m_trnfTrophyToggle.Find("TrophyImage5").GetComponent<Toggle>() );				});
+		m_trnfTrophyToggle.Find("TrophyImage6").GetComponent<Toggle>().onValueChanged.AddListener(( value ) => {					OnValueChangedTrophyToggle( m_trnfTrophyToggle.Find("TrophyImage6").GetComponent<Toggle>() );				});
 	}
 	
 	//	업적 Switch On/Off	
@@ -899,9 +899,9 @@ public class PopupAchieveControl : MonoBehaviour
 			// Trophies already completed cannot be upgraded further, so the button is disabled for
 			// them.
 			if(nSelIdx <= Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId){
-				((Button)m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>()).interactable = false;
+				m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().interactable = false;
 			}else{
-				((Button)m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>()).interactable = true;	
+				m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().interactable = true;	
 			}
 			
 			ActivateAchieveTrophy achieveTrophyEnchant = Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Find(a => a.AchieveTrophyId == nSelIdx);
@@ -927,14 +927,14 @@ public class PopupAchieveControl : MonoBehaviour
 	/// </summary>
 	public void UpdateTrophyImageCoroutine(int num, int switchId, int entryId){
 	
-		((Image)m_trnfBg.Find("Display5/Panel/Trophy/TrophyImg").GetComponent<Image>()).sprite 						= Config.instance.LoadBundleAsset< Sprite >(	"gui_achievement", "btn_achtrophy_" + num.ToString("00") );
+		m_trnfBg.Find("Display5/Panel/Trophy/TrophyImg").GetComponent<Image>().sprite 						= Config.instance.LoadBundleAsset< Sprite >(	"gui_achievement", "btn_achtrophy_" + num.ToString("00") );
 		
 		
 		// The trophy-tab notice mark tracks only whether free upgrades remain.
 		if(Config.instance.GameConfig.AchieveTrophyFreeEnchantCount > Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy){
-			((Transform)m_trnfToggle.Find("Toggle2/ContentsNoticeMark")).gameObject.SetActive(true);
+			m_trnfToggle.Find("Toggle2/ContentsNoticeMark").gameObject.SetActive(true);
 		}else{
-			((Transform)m_trnfToggle.Find("Toggle2/ContentsNoticeMark")).gameObject.SetActive(false);
+			m_trnfToggle.Find("Toggle2/ContentsNoticeMark").gameObject.SetActive(false);
 		}
 		
 		Transform m_trnfTrophyToggle 		= m_trnfBg.Find("Display4/Toggle");
@@ -955,11 +955,11 @@ public class PopupAchieveControl : MonoBehaviour
 			
 			for(int childIdx = 1; childIdx <= m_trnfTrophyToggle.childCount; childIdx++){
 				if(Config.instance.SelectedPlayCharacter.AchieveId >= Config.instance.AchieveTrophyList.Find( a => a.TrophyId == 1).RequiredAchieveId && childIdx == 1){
-					((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(false);
-					((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = true;
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(false);
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = true;
 				}else{
-					((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(true);
-					((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = false;	
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(true);
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = false;	
 				}
 			}
 		}else{
@@ -967,8 +967,8 @@ public class PopupAchieveControl : MonoBehaviour
 			// Active trophies are expected in id order: entry childIdx-1 belongs to toggle
 			// childIdx.
 			for(int childIdx = 1; childIdx <= Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Count; childIdx++){
-				((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(false);
-				((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = true;
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(false);
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = true;
 				achieveTrophyTemp1				= Config.instance.AchieveTrophyList.Find( a => a.TrophyId == Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[childIdx-1].AchieveTrophyId);
 				achieveTrophyTemp2				= achieveTrophyTemp1.TrophySwitchList.Find(a => a.SwitchId == Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[childIdx-1].AchieveTrophySwitchId);
 				nMaximumSwitch					= achieveTrophyTemp1.TrophySwitchList.Count;
@@ -982,15 +982,15 @@ public class PopupAchieveControl : MonoBehaviour
 					int entryIdx							= Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[childIdx-1].AchieveTrophySwitchEntryId; 
 					AchieveTrophySwitch lastAchieveTrophyTemp2	= lastAchieveTrophyTemp1.TrophySwitchList.Find(a => a.SwitchId == switchIdx);
 					if(switchIdx == lastAchieveTrophyTemp1.TrophySwitchList.Count && entryIdx == lastAchieveTrophyTemp2.SwitchEntryList.Count){
-						((Button)m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>()).interactable = false;	
+						m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().interactable = false;	
 					}
 				}
 			}
 			
 			// Toggles beyond the number of active trophies are dimmed and disabled.
 			for(int childIdx = (Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Count+1); childIdx <= m_trnfTrophyToggle.childCount; childIdx++){
-				((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(true);
-				((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = false;
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(true);
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = false;
 			}
 		}
 		
@@ -1022,12 +1022,12 @@ public class PopupAchieveControl : MonoBehaviour
 			//버튼엔트리 프로그래스바(원)
 			if(entryId == 0){
 				m_trnfDisplay.Find("Slider").gameObject.GetComponent<Slider>().value 		= 0;
-				((Text)m_trnfDisplay.Find("Slider/Text").GetComponent<Text>()).text							= "0%";
+				m_trnfDisplay.Find("Slider/Text").GetComponent<Text>().text							= "0%";
 			}else{
 				// ProgressPercentage is on a 10000 scale. For example, 2500 gives slider 0.25 and
 				// the text "25%".
 				m_trnfDisplay.Find("Slider").gameObject.GetComponent<Slider>().value 		= achieveTrophyTemp2.SwitchEntryList.Find(a => a.EntryId == entryId).ProgressPercentage / 10000f;
-				((Text)m_trnfDisplay.Find("Slider/Text").GetComponent<Text>()).text						= (achieveTrophyTemp2.SwitchEntryList.Find(a => a.EntryId == entryId).ProgressPercentage / 100).ToString() + "%";
+				m_trnfDisplay.Find("Slider/Text").GetComponent<Text>().text						= (achieveTrophyTemp2.SwitchEntryList.Find(a => a.EntryId == entryId).ProgressPercentage / 100).ToString() + "%";
 			}
 			
 			//첫번째 Switch, Entry일 경우
@@ -1038,13 +1038,13 @@ public class PopupAchieveControl : MonoBehaviour
 					m_lTempOptionId.Add(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					m_lTempOption.Add(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].Value);
 					//해당 항목 부가효과 이름 출력
-					((Text)m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>()).text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
+					m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>().text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					
 					//현재 누적 강화치 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>()).text									= "0";
+					m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>().text									= "0";
 					
 					//적용된 부가효과 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>()).text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);
+					m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>().text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);
 					
 					if(m_lTempOption[i-1] == 0){
 						m_trnfDisplay.Find("Option/Image"+i+"/Image").gameObject.SetActive(false);	
@@ -1058,14 +1058,14 @@ public class PopupAchieveControl : MonoBehaviour
 				
 				for(int i = 1; i <= achieveTrophySwitchEntry.SwitchEntryBuffList.Count; i++){
 					//해당 항목 부가효과 이름 출력
-					((Text)m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>()).text								= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
+					m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>().text								= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					
 					//현재 누적 강화치 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>()).text						= Config.instance.FormatAttributeValue(
+					m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>().text						= Config.instance.FormatAttributeValue(
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId,
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].Value);
 					//적용된 부가효과 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>()).text					= " ";
+					m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>().text					= " ";
 					m_trnfDisplay.Find("Option/Image"+i+"/Image").gameObject.SetActive(false);	
 				}
 			}else {
@@ -1089,14 +1089,14 @@ public class PopupAchieveControl : MonoBehaviour
 				
 				for(int i = 1; i <= achieveTrophySwitchEntry.SwitchEntryBuffList.Count; i++){
 					//해당 항목 부가효과 이름 출력
-					((Text)m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>()).text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
+					m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>().text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					
 					//현재 누적 강화치 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>()).text									= Config.instance.FormatAttributeValue(
+					m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>().text									= Config.instance.FormatAttributeValue(
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId,
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].Value);											
 					//적용된 부가효과 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>()).text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);											
+					m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>().text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);											
 					// A gain of 0 hides the up-arrow image.
 					if(m_lTempOption[i-1] == 0){
 						m_trnfDisplay.Find("Option/Image"+i+"/Image").gameObject.SetActive(false);	
@@ -1130,16 +1130,16 @@ public class PopupAchieveControl : MonoBehaviour
 				
 				// When fully upgraded, both cost texts are blanked.
 				if(nTemp == nMaximumEntry && switchId == nMaximumSwitch){
-					((Text)m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>()).text																= " ";
-					((Text)m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>()).text																= " ";					
+					m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>().text																= " ";
+					m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>().text																= " ";					
 				}else{
-					((Text)m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>()).text																	= achieveTrophyTemp2.SwitchEntryList.Find( a => a.EntryId == nTemp+1).RequiredAchievePoint.ToString("n0");	
-					((Text)m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>()).text																	= (nTotalEnchantTrophy*Config.instance.GameConfig.AchieveTrophyEnchantDia).ToString();																														
+					m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>().text																	= achieveTrophyTemp2.SwitchEntryList.Find( a => a.EntryId == nTemp+1).RequiredAchievePoint.ToString("n0");	
+					m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>().text																	= (nTotalEnchantTrophy*Config.instance.GameConfig.AchieveTrophyEnchantDia).ToString();																														
 				}
 				
 				//무료 강화가 남아 있으면 사용한 무료강화 횟수 표시
 				if(nFreeTotalEnchantTrophy >0){
-					((Text)m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>()).text														= string.Format( Config.instance.Dic["A13_TXT_053"], Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy, Config.instance.GameConfig.AchieveTrophyFreeEnchantCount);
+					m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>().text														= string.Format( Config.instance.Dic["A13_TXT_053"], Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy, Config.instance.GameConfig.AchieveTrophyFreeEnchantCount);
 				}
 			}
 			
@@ -1165,7 +1165,7 @@ public class PopupAchieveControl : MonoBehaviour
 		// After 1 second, a full slider drops back to 0%. A slider that is not full is left alone.
 		yield return new WaitForSeconds(1.0f);
 		if(m_trnfDisplay.Find("Slider").gameObject.GetComponent<Slider>().value == 1){
-			((Text)m_trnfDisplay.Find("Slider/Text").GetComponent<Text>()).text												= "0%";
+			m_trnfDisplay.Find("Slider/Text").GetComponent<Text>().text												= "0%";
 			m_trnfDisplay.Find("Slider").gameObject.GetComponent<Slider>().value 								= 0.0f;
 		}
 	}
@@ -1174,7 +1174,7 @@ public class PopupAchieveControl : MonoBehaviour
 	public void UpdateTrophyImage(int num, int switchId, int entryId){
 		
 		Debug.Log( "trophyId ::: "+(num+1).ToString()+" ::: switchId ::: "+switchId+" ::: entryId ::: "+entryId);
-		((Image)m_trnfBg.Find("Display5/Panel/Trophy/TrophyImg").GetComponent<Image>()).sprite 						= Config.instance.LoadBundleAsset< Sprite >(	"gui_achievement", "btn_achtrophy_" + num.ToString("00") );
+		m_trnfBg.Find("Display5/Panel/Trophy/TrophyImg").GetComponent<Image>().sprite 						= Config.instance.LoadBundleAsset< Sprite >(	"gui_achievement", "btn_achtrophy_" + num.ToString("00") );
 		
 		Transform m_trnfTrophyToggle 		= m_trnfBg.Find("Display4/Toggle");
 		Transform m_trnfDisplay				= m_trnfBg.Find("Display5/Panel");
@@ -1191,18 +1191,18 @@ public class PopupAchieveControl : MonoBehaviour
 			
 			for(int childIdx = 1; childIdx <= m_trnfTrophyToggle.childCount; childIdx++){
 				if(Config.instance.SelectedPlayCharacter.AchieveId >= Config.instance.AchieveTrophyList.Find( a => a.TrophyId == 1).RequiredAchieveId && childIdx == 1){
-					((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(false);
-					((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = true;
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(false);
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = true;
 				}else{
-					((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(true);
-					((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = false;	
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(true);
+					m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = false;	
 				}
 			}
 		}else{
 			
 			for(int childIdx = 1; childIdx <= Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Count; childIdx++){
-				((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(false);
-				((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = true;
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(false);
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = true;
 				achieveTrophyTemp1				= Config.instance.AchieveTrophyList.Find( a => a.TrophyId == Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[childIdx-1].AchieveTrophyId);
 				achieveTrophyTemp2				= achieveTrophyTemp1.TrophySwitchList.Find(a => a.SwitchId == Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[childIdx-1].AchieveTrophySwitchId);
 				nMaximumSwitch					= achieveTrophyTemp1.TrophySwitchList.Count;
@@ -1215,14 +1215,14 @@ public class PopupAchieveControl : MonoBehaviour
 					int entryIdx							= Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy[childIdx-1].AchieveTrophySwitchEntryId; 
 					AchieveTrophySwitch lastAchieveTrophyTemp2	= lastAchieveTrophyTemp1.TrophySwitchList.Find(a => a.SwitchId == switchIdx);
 					if(switchIdx == lastAchieveTrophyTemp1.TrophySwitchList.Count && entryIdx == lastAchieveTrophyTemp2.SwitchEntryList.Count){
-						((Button)m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>()).interactable = false;	
+						m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().interactable = false;	
 					}
 				}
 			}
 			
 			for(int childIdx = (Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Count+1); childIdx <= m_trnfTrophyToggle.childCount; childIdx++){
-				((Transform)m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim")).gameObject.SetActive(true);
-				((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>()).enabled = false;
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx+"/dim").gameObject.SetActive(true);
+				m_trnfTrophyToggle.Find("TrophyImage"+childIdx).GetComponent<Toggle>().enabled = false;
 			}
 		}
 		
@@ -1250,9 +1250,9 @@ public class PopupAchieveControl : MonoBehaviour
 			
 			//버튼엔트리 프로그래스바(원)
 			if(entryId == 0 || entryId == nMaximumEntry && switchId != nMaximumSwitch){
-				((Text)m_trnfDisplay.Find("Slider/Text").GetComponent<Text>()).text																				= "0%";
+				m_trnfDisplay.Find("Slider/Text").GetComponent<Text>().text																				= "0%";
 			}else{
-				((Text)m_trnfDisplay.Find("Slider/Text").GetComponent<Text>()).text																				= (achieveTrophyTemp2.SwitchEntryList.Find(a => a.EntryId == entryId).ProgressPercentage / 100).ToString() + "%";
+				m_trnfDisplay.Find("Slider/Text").GetComponent<Text>().text																				= (achieveTrophyTemp2.SwitchEntryList.Find(a => a.EntryId == entryId).ProgressPercentage / 100).ToString() + "%";
 			}
 			
 			//첫번째 Switch, Entry일 경우
@@ -1263,13 +1263,13 @@ public class PopupAchieveControl : MonoBehaviour
 					m_lTempOptionId.Add(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					m_lTempOption.Add(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].Value);
 					//해당 항목 부가효과 이름 출력
-					((Text)m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>()).text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
+					m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>().text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					
 					//현재 누적 강화치 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>()).text									= "0";
+					m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>().text									= "0";
 					
 					//적용된 부가효과 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>()).text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);
+					m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>().text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);
 					if(m_lTempOption[i-1] == 0){
 						m_trnfDisplay.Find("Option/Image"+i+"/Image").gameObject.SetActive(false);	
 					}else{
@@ -1282,14 +1282,14 @@ public class PopupAchieveControl : MonoBehaviour
 				
 				for(int i = 1; i <= achieveTrophySwitchEntry.SwitchEntryBuffList.Count; i++){
 					//해당 항목 부가효과 이름 출력
-					((Text)m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>()).text								= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
+					m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>().text								= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					
 					//현재 누적 강화치 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>()).text						= Config.instance.FormatAttributeValue(
+					m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>().text						= Config.instance.FormatAttributeValue(
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId,
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].Value);
 					//적용된 부가효과 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>()).text					= " ";
+					m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>().text					= " ";
 					m_trnfDisplay.Find("Option/Image"+i+"/Image").gameObject.SetActive(false);	
 				}
 			}else {
@@ -1310,14 +1310,14 @@ public class PopupAchieveControl : MonoBehaviour
 				
 				for(int i = 1; i <= achieveTrophySwitchEntry.SwitchEntryBuffList.Count; i++){
 					//해당 항목 부가효과 이름 출력
-					((Text)m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>()).text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
+					m_trnfDisplay.Find("Option/option"+i).GetComponent<Text>().text											= Config.instance.GetAttrName(achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId);
 					
 					//현재 누적 강화치 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>()).text									= Config.instance.FormatAttributeValue(
+					m_trnfDisplay.Find("Option/Image"+i+"/Text").GetComponent<Text>().text									= Config.instance.FormatAttributeValue(
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].AttrId,
 																														  achieveTrophySwitchEntry.SwitchEntryBuffList[i-1].Value);											
 					//적용된 부가효과 표시
-					((Text)m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>()).text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);										
+					m_trnfDisplay.Find("Option/Image"+i+"/EntryBuff").GetComponent<Text>().text								= Config.instance.FormatAttributeValue(m_lTempOptionId[i-1], m_lTempOption[i-1]);										
 					if(m_lTempOption[i-1] == 0){
 						m_trnfDisplay.Find("Option/Image"+i+"/Image").gameObject.SetActive(false);	
 					}else{
@@ -1350,16 +1350,16 @@ public class PopupAchieveControl : MonoBehaviour
 				int nTotalEnchantTrophy						= Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy - Config.instance.GameConfig.AchieveTrophyFreeEnchantCount	+ 1;
 				
 				if(nTemp == nMaximumEntry && switchId == nMaximumSwitch){
-					((Text)m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>()).text																= " ";
-					((Text)m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>()).text																= " ";					
+					m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>().text																= " ";
+					m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>().text																= " ";					
 				}else{
-					((Text)m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>()).text																	= achieveTrophyTemp2.SwitchEntryList.Find( a => a.EntryId == nTemp+1).RequiredAchievePoint.ToString("n0");	
-					((Text)m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>()).text																	= (nTotalEnchantTrophy*Config.instance.GameConfig.AchieveTrophyEnchantDia).ToString();															
+					m_trnfBg.Find("Display5/Resource1/Text").GetComponent<Text>().text																	= achieveTrophyTemp2.SwitchEntryList.Find( a => a.EntryId == nTemp+1).RequiredAchievePoint.ToString("n0");	
+					m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>().text																	= (nTotalEnchantTrophy*Config.instance.GameConfig.AchieveTrophyEnchantDia).ToString();															
 				}
 				
 				//무료 강화가 남아 있으면 사용한 무료강화 횟수 표시
 				if(nFreeTotalEnchantTrophy >0){
-					((Text)m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>()).text														= string.Format( Config.instance.Dic["A13_TXT_053"], Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy, Config.instance.GameConfig.AchieveTrophyFreeEnchantCount);
+					m_trnfBg.Find("Display5/Resource2/Text").GetComponent<Text>().text														= string.Format( Config.instance.Dic["A13_TXT_053"], Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy, Config.instance.GameConfig.AchieveTrophyFreeEnchantCount);
 				}			
 			}
 			/* 슬라이더바 UI 갱신 끝*/
@@ -1385,23 +1385,23 @@ public class PopupAchieveControl : MonoBehaviour
 			// Switch objects are zero-based, so switch id n is shown by Switch(n-1).
 			m_trnfBg.Find("Display5/Panel/Trophy/Switch"+(switchId-1)).gameObject.SetActive(true);	
 			m_trnfBg.Find("Display5/Panel/Slider").gameObject.GetComponent<Slider>().value 									= 1;
-			((Text)m_trnfBg.Find("Display5/Panel/Slider/Text").GetComponent<Text>()).text													= "100%";
-			((Button)m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>()).interactable 											= false;	
+			m_trnfBg.Find("Display5/Panel/Slider/Text").GetComponent<Text>().text													= "100%";
+			m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().interactable 											= false;	
 		}else if(trophyId < Config.instance.AchieveTrophyList.Count && Config.instance.SelectedPlayCharacter.AchieveId >= nextAchieveTrophy.RequiredAchieveId){
 			//새로운 트로피 순서와 화살표 이동, 새로운 트로피 토글 아이콘 활성화 처리
 			Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Add(new ActivateAchieveTrophy(trophyId+1, 1, 0));
 			m_trnfBg.Find("Display4/Toggle/TrophyImage"+(trophyId+1)+"/dim").gameObject.SetActive(false);
-			((Toggle)m_trnfBg.Find("Display4/Toggle/TrophyImage"+(trophyId+1)).GetComponent<Toggle>()).enabled 								= true;
+			m_trnfBg.Find("Display4/Toggle/TrophyImage"+(trophyId+1)).GetComponent<Toggle>().enabled 								= true;
 			m_trnfBg.Find("Display5/Panel/Slider").gameObject.GetComponent<Slider>().value 								= 1;
-			((Text)m_trnfBg.Find("Display5/Panel/Slider/Text").GetComponent<Text>()).text												= "100%";
+			m_trnfBg.Find("Display5/Panel/Slider/Text").GetComponent<Text>().text												= "100%";
 			m_trnfBg.Find("Display5/Panel/Trophy/Switch5").gameObject.SetActive(true);	
 			//시간 지연 후 다음 트로피 패널 토글
 			yield return new WaitForSeconds(1.0f);
-			((Toggle)m_trnfBg.Find("Display4/Toggle/TrophyImage"+(trophyId+1)).GetComponent<Toggle>()).isOn = true;
+			m_trnfBg.Find("Display4/Toggle/TrophyImage"+(trophyId+1)).GetComponent<Toggle>().isOn = true;
 		}else if(Config.instance.SelectedPlayCharacter.AchieveId < nextAchieveTrophy.RequiredAchieveId){
-			((Button)m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>()).interactable 											= false;
+			m_trnfBg.Find("Display5/EnchantButton").GetComponent<Button>().interactable 											= false;
 			m_trnfBg.Find("Display5/Panel/Slider").gameObject.GetComponent<Slider>().value 								= 1;
-			((Text)m_trnfBg.Find("Display5/Panel/Slider/Text").GetComponent<Text>()).text												= "100%";
+			m_trnfBg.Find("Display5/Panel/Slider/Text").GetComponent<Text>().text												= "100%";
 			m_trnfBg.Find("Display5/Panel/Trophy/Switch5").gameObject.SetActive(true);	
 		}
 	}
@@ -1465,7 +1465,7 @@ public class PopupAchieveControl : MonoBehaviour
 	//	업적 서브 미션 리스트 Instantiate Coroutine
 	IEnumerator InstantiateAchieveMissionList( AchieveMaster achMaster ) {
 		//	초기화
-		((Scrollbar)m_trnfTotalAchieveSub.Find("ScrollBar").GetComponent<Scrollbar>()).value	= 1;
+		m_trnfTotalAchieveSub.Find("ScrollBar").GetComponent<Scrollbar>().value	= 1;
 		for( int i = 0; i < achMaster.AccountHeroAchieveEntryList.Count; ++i ) {
 			InstantiateAchieveMission( achMaster.AccountHeroAchieveEntryList[i] );
 			yield return null;
@@ -1499,13 +1499,13 @@ public class PopupAchieveControl : MonoBehaviour
 						m_trnfAchieveTrophySub.gameObject.SetActive(false);
 					}
 					
-					((Text)m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>()).text							= "<color=#6D3C1EFF>" + Config.instance.Dic["A13_BTN_001"] + "</color>";
-					((Text)m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>()).text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_002"] + "</color>";
-					((Text)m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>()).text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_TXT_051"] + "</color>";
+					m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>().text							= "<color=#6D3C1EFF>" + Config.instance.Dic["A13_BTN_001"] + "</color>";
+					m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>().text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_002"] + "</color>";
+					m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>().text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_TXT_051"] + "</color>";
 					
-					((Outline)m_trnfToggle.Find("Toggle0/Label").GetComponent<Outline>()).enabled				= true;
-					((Outline)m_trnfToggle.Find("Toggle1/Label").GetComponent<Outline>()).enabled				= false;
-					((Outline)m_trnfToggle.Find("Toggle2/Label").GetComponent<Outline>()).enabled				= false;
+					m_trnfToggle.Find("Toggle0/Label").GetComponent<Outline>().enabled				= true;
+					m_trnfToggle.Find("Toggle1/Label").GetComponent<Outline>().enabled				= false;
+					m_trnfToggle.Find("Toggle2/Label").GetComponent<Outline>().enabled				= false;
 					
 					// Builds the panels on first visit. Later visits only show them and refresh
 					// the data.
@@ -1534,14 +1534,14 @@ public class PopupAchieveControl : MonoBehaviour
 						m_trnfAchieveTrophySub.gameObject.SetActive(false);
 					}
 					
-					((Text)m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>()).text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_001"] + "</color>";
-					((Text)m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>()).text							= "<color=#6D3C1EFF>" + Config.instance.Dic["A13_BTN_002"] + "</color>";
-					((Text)m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>()).text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_TXT_051"] + "</color>";
+					m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>().text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_001"] + "</color>";
+					m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>().text							= "<color=#6D3C1EFF>" + Config.instance.Dic["A13_BTN_002"] + "</color>";
+					m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>().text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_TXT_051"] + "</color>";
 					
 
-					((Outline)m_trnfToggle.Find("Toggle0/Label").GetComponent<Outline>()).enabled				= false;
-					((Outline)m_trnfToggle.Find("Toggle1/Label").GetComponent<Outline>()).enabled				= true;
-					((Outline)m_trnfToggle.Find("Toggle2/Label").GetComponent<Outline>()).enabled				= false;
+					m_trnfToggle.Find("Toggle0/Label").GetComponent<Outline>().enabled				= false;
+					m_trnfToggle.Find("Toggle1/Label").GetComponent<Outline>().enabled				= true;
+					m_trnfToggle.Find("Toggle2/Label").GetComponent<Outline>().enabled				= false;
 					
 					if( m_trnfTotalAchieveMain == null || m_trnfTotalAchieveSub == null ) {
 						InstantiateMenu();
@@ -1566,13 +1566,13 @@ public class PopupAchieveControl : MonoBehaviour
 					if(m_trnfAchieveList != null) {
 						m_trnfAchieveList.gameObject.SetActive(false);
 					}
-					((Text)m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>()).text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_001"] + "</color>";
-					((Text)m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>()).text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_002"] + "</color>";
-					((Text)m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>()).text							= "<color=#6D3C1EFF>" + Config.instance.Dic["A13_TXT_051"] + "</color>";
+					m_trnfToggle.Find("Toggle0/Label").GetComponent<Text>().text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_001"] + "</color>";
+					m_trnfToggle.Find("Toggle1/Label").GetComponent<Text>().text							= "<color=#DBA771FF>" + Config.instance.Dic["A13_BTN_002"] + "</color>";
+					m_trnfToggle.Find("Toggle2/Label").GetComponent<Text>().text							= "<color=#6D3C1EFF>" + Config.instance.Dic["A13_TXT_051"] + "</color>";
 					
-					((Outline)m_trnfToggle.Find("Toggle0/Label").GetComponent<Outline>()).enabled				= false;
-					((Outline)m_trnfToggle.Find("Toggle1/Label").GetComponent<Outline>()).enabled				= false;
-					((Outline)m_trnfToggle.Find("Toggle2/Label").GetComponent<Outline>()).enabled				= true;
+					m_trnfToggle.Find("Toggle0/Label").GetComponent<Outline>().enabled				= false;
+					m_trnfToggle.Find("Toggle1/Label").GetComponent<Outline>().enabled				= false;
+					m_trnfToggle.Find("Toggle2/Label").GetComponent<Outline>().enabled				= true;
 					
 					if( m_trnfAchieveTrophyMain == null || m_trnfAchieveTrophySub == null ) {
 						InstantiateMenu();
@@ -1609,7 +1609,7 @@ public class PopupAchieveControl : MonoBehaviour
 		// Unlocks the trophy tab once the new rank reaches trophy 1's requirement. Nothing here
 		// locks it again.
 		if(Config.instance.SelectedPlayCharacter.AchieveId >= Config.instance.AchieveTrophyList.Find( t => t.TrophyId == 1).RequiredAchieveId){
-			((Toggle)m_trnfToggle.Find("Toggle2").GetComponent<Toggle>()).interactable = true;
+			m_trnfToggle.Find("Toggle2").GetComponent<Toggle>().interactable = true;
 		}
 		
 		if(Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy == null || Config.instance.SelectedPlayCharacter.ActivateAchieveTrophy.Count <= 0){
@@ -1619,9 +1619,9 @@ public class PopupAchieveControl : MonoBehaviour
 		}
 		
 		if( currentTrophy.RequiredAchieveId <= Config.instance.SelectedPlayCharacter.AchieveId && Config.instance.GameConfig.AchieveTrophyFreeEnchantCount > Config.instance.SelectedPlayCharacter.TotalEnchantCountAchieveTrophy ){
-			((Transform)m_trnfToggle.Find("Toggle2/ContentsNoticeMark")).gameObject.SetActive(true);	
+			m_trnfToggle.Find("Toggle2/ContentsNoticeMark").gameObject.SetActive(true);	
 		} else {
-			((Transform)m_trnfToggle.Find("Toggle2/ContentsNoticeMark")).gameObject.SetActive(false);	
+			m_trnfToggle.Find("Toggle2/ContentsNoticeMark").gameObject.SetActive(false);	
 		}
 		
 		// A new trophy is added only if one is already active and more trophies remain.
@@ -1646,12 +1646,12 @@ public class PopupAchieveControl : MonoBehaviour
 				if(m_trnfBg.Find("Display4") !=null) {
 					Transform m_trnfTrophyToggle 	= m_trnfBg.Find("Display4/Toggle");
 					for(int i = 1; i<(lastAchieveTrophy.AchieveTrophyId+1); i++){
-						((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+i).GetComponent<Toggle>()).isOn = false;
+						m_trnfTrophyToggle.Find("TrophyImage"+i).GetComponent<Toggle>().isOn = false;
 					}
 							
-					((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+(lastAchieveTrophy.AchieveTrophyId+1)).GetComponent<Toggle>()).isOn = true;											
+					m_trnfTrophyToggle.Find("TrophyImage"+(lastAchieveTrophy.AchieveTrophyId+1)).GetComponent<Toggle>().isOn = true;											
 					m_trnfTrophyToggle.Find("TrophyImage"+(lastAchieveTrophy.AchieveTrophyId+1)+"/dim").gameObject.SetActive(false);
-					((Toggle)m_trnfTrophyToggle.Find("TrophyImage"+(lastAchieveTrophy.AchieveTrophyId+1)).GetComponent<Toggle>()).enabled 					= true;
+					m_trnfTrophyToggle.Find("TrophyImage"+(lastAchieveTrophy.AchieveTrophyId+1)).GetComponent<Toggle>().enabled 					= true;
 				}
 			}
 		}	
@@ -1695,7 +1695,7 @@ public class PopupAchieveControl : MonoBehaviour
 		// are hidden.
 		if(m_nNextAchieveId!=1) {
 			m_trnfCurrentAchieve.Find("ImageLeft/Text/TextValue").gameObject.SetActive(true);
-			((Text)m_trnfCurrentAchieve.Find("ImageLeft/Text/TextValue").GetComponent<Text>()).text						= Config.instance.SelectedPlayCharacter.AchieveTitle;
+			m_trnfCurrentAchieve.Find("ImageLeft/Text/TextValue").GetComponent<Text>().text						= Config.instance.SelectedPlayCharacter.AchieveTitle;
 			m_trnfCurrentAchieve.Find("ImageLeft/Text/TextValue").GetComponent<Gradient>().StartColor 			= ChangeTextColor(Config.instance.SelectedPlayCharacter.AchieveId, true);
 			m_trnfCurrentAchieve.Find("ImageLeft/Text/TextValue").GetComponent<Gradient>().EndColor   			= ChangeTextColor(Config.instance.SelectedPlayCharacter.AchieveId, false);
 			
@@ -1703,8 +1703,8 @@ public class PopupAchieveControl : MonoBehaviour
 			if(Config.instance.SelectedPlayCharacter.AchieveId > 5){
 				m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon0").gameObject.SetActive(true);
 				m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon1").gameObject.SetActive(true);
-				((Image)m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon0").GetComponent<Image>()).sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + Config.instance.SelectedPlayCharacter.AchieveId.ToString("00") );
-				((Image)m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon1").GetComponent<Image>()).sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + Config.instance.SelectedPlayCharacter.AchieveId.ToString("00") );
+				m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon0").GetComponent<Image>().sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + Config.instance.SelectedPlayCharacter.AchieveId.ToString("00") );
+				m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon1").GetComponent<Image>().sprite		= Config.instance.LoadBundleAsset< Sprite >("gui_achievement", "ico_achpatten_" + Config.instance.SelectedPlayCharacter.AchieveId.ToString("00") );
 			}else{
 				m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon0").gameObject.SetActive(false);
 				m_trnfCurrentAchieve.Find("ImageLeft/Text/Icon1").gameObject.SetActive(false);
@@ -1723,12 +1723,12 @@ public class PopupAchieveControl : MonoBehaviour
 			m_trnfCurrentAchieve.Find("ImageCenter").gameObject.SetActive(true);
 			m_trnfCurrentAchieve.Find("ImageGauge").gameObject.SetActive(true);
 			m_trnfCurrentAchieve.Find("Button").gameObject.SetActive(true);
-			((Text)m_trnfCurrentAchieve.Find("ImageCenter/Text/TextValue").GetComponent<Text>()).text 					= nextAchievement.Title;
+			m_trnfCurrentAchieve.Find("ImageCenter/Text/TextValue").GetComponent<Text>().text 					= nextAchievement.Title;
 			m_trnfCurrentAchieve.Find("ImageCenter/Text/TextValue").GetComponent<Gradient>().StartColor			= ChangeTextColor(m_nNextAchieveId, true);
 			m_trnfCurrentAchieve.Find("ImageCenter/Text/TextValue").GetComponent<Gradient>().EndColor   		= ChangeTextColor(m_nNextAchieveId, false);
 			
-			((Image)m_trnfCurrentAchieve.Find("ImageGauge/Image").GetComponent<Image>()).fillAmount 					= (float)Config.instance.SelectedPlayCharacter.AchievePoint / (float)nextAchievement.Point;
-			((Text)m_trnfCurrentAchieve.Find("ImageGauge/Image/Text").GetComponent<Text>()).text						= string.Format( Config.instance.Dic["A13_TXT_009"], Config.instance.SelectedPlayCharacter.AchievePoint.ToString("n0"), nextAchievement.Point.ToString("n0"));
+			m_trnfCurrentAchieve.Find("ImageGauge/Image").GetComponent<Image>().fillAmount 					= (float)Config.instance.SelectedPlayCharacter.AchievePoint / (float)nextAchievement.Point;
+			m_trnfCurrentAchieve.Find("ImageGauge/Image/Text").GetComponent<Text>().text						= string.Format( Config.instance.Dic["A13_TXT_009"], Config.instance.SelectedPlayCharacter.AchievePoint.ToString("n0"), nextAchievement.Point.ToString("n0"));
 		} else {
 			m_trnfCurrentAchieve.Find("ImageCenter").gameObject.SetActive(false);
 			m_trnfCurrentAchieve.Find("ImageGauge").gameObject.SetActive(false);
@@ -1738,12 +1738,12 @@ public class PopupAchieveControl : MonoBehaviour
 	
 	//	유저 정보 갱신
 	void UpdateUserWealth() {
-		((Text)m_trnfBg.Find("ImageUserInfo/ImageDia/Text").GetComponent<Text>()).text			= Config.instance.SelectedPlayCharacter.OwnDia.ToString("n0");
-		((Text)m_trnfBg.Find("ImageUserInfo/ImageMedal/Text").GetComponent<Text>()).text		= Config.instance.SelectedPlayCharacter.AchievePoint.ToString("n0");
+		m_trnfBg.Find("ImageUserInfo/ImageDia/Text").GetComponent<Text>().text			= Config.instance.SelectedPlayCharacter.OwnDia.ToString("n0");
+		m_trnfBg.Find("ImageUserInfo/ImageMedal/Text").GetComponent<Text>().text		= Config.instance.SelectedPlayCharacter.AchievePoint.ToString("n0");
 	}
 	
 	//	외부에서 메뉴 페이지 강제로 넘기기
 	public void DisplayMenuPage( int PageNum ) {
-		((Toggle)m_trnfToggle.Find("Toggle" + PageNum).GetComponent<Toggle>()).isOn 			= true;
+		m_trnfToggle.Find("Toggle" + PageNum).GetComponent<Toggle>().isOn 			= true;
 	}
 }
