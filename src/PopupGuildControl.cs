@@ -208,7 +208,7 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
     //! 문자열 초기화
     private void InitString()
     {
-        ((UnityEngine.UI.Text)m_trnfBg.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_NAME_001"];
+        m_trnfBg.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_NAME_001"];
 
         // Index 0 has no page. Index 1 is left blank here and filled per open, because it switches
         // between the guild and non-guild management assets.
@@ -333,7 +333,7 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
             break;
         }
 
-        ((UnityEngine.UI.Image)m_trnfBg.GetComponent<UnityEngine.UI.Image>()).enabled = true;
+        m_trnfBg.GetComponent<UnityEngine.UI.Image>().enabled = true;
     }
 
     //! 길드 생성
@@ -403,10 +403,10 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.Transform trnfAlert = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<UnityEngine.GameObject>("gui_guild", "PopupAlert"))).transform;
         trnfAlert.name = "PopupAlert";
         trnfAlert.SetParent(transform);
-        ((UnityEngine.RectTransform)trnfAlert.GetComponent<UnityEngine.RectTransform>()).anchoredPosition3D = UnityEngine.Vector3.zero;
-        ((UnityEngine.RectTransform)trnfAlert.GetComponent<UnityEngine.RectTransform>()).localScale = UnityEngine.Vector3.one;
-        ((UnityEngine.RectTransform)trnfAlert.GetComponent<UnityEngine.RectTransform>()).offsetMin = UnityEngine.Vector2.zero;
-        ((UnityEngine.RectTransform)trnfAlert.GetComponent<UnityEngine.RectTransform>()).offsetMax = UnityEngine.Vector2.zero;
+        trnfAlert.GetComponent<UnityEngine.RectTransform>().anchoredPosition3D = UnityEngine.Vector3.zero;
+        trnfAlert.GetComponent<UnityEngine.RectTransform>().localScale = UnityEngine.Vector3.one;
+        trnfAlert.GetComponent<UnityEngine.RectTransform>().offsetMin = UnityEngine.Vector2.zero;
+        trnfAlert.GetComponent<UnityEngine.RectTransform>().offsetMax = UnityEngine.Vector2.zero;
         // Drawn last, so the alert covers the page and the other popups.
         trnfAlert.SetAsLastSibling();
     }
@@ -415,9 +415,9 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
     private void InitAlertPopup()
     {
         UnityEngine.Transform trnfSubpopupAlert = transform.Find("PopupAlert/PopupBackground");
-        ((UnityEngine.UI.Text)trnfSubpopupAlert.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_NAME_015"];
-        ((UnityEngine.UI.Text)trnfSubpopupAlert.Find("ButtonApply/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_061"];
-        ((UnityEngine.UI.Text)trnfSubpopupAlert.Find("ButtonCancel/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_062"];
+        trnfSubpopupAlert.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_NAME_015"];
+        trnfSubpopupAlert.Find("ButtonApply/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_061"];
+        trnfSubpopupAlert.Find("ButtonCancel/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_062"];
         InsertSoundEvent(trnfSubpopupAlert.Find("ButtonClose"), 1);
         InsertSoundEvent(trnfSubpopupAlert.Find("ButtonCancel"), 1);
         InsertSoundEvent(trnfSubpopupAlert.Find("ButtonApply"), 1);
@@ -434,17 +434,17 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         }
 
         UnityEngine.Transform trnfSubpopupAlert = transform.Find("PopupAlert/PopupBackground");
-        ((UnityEngine.UI.Text)trnfSubpopupAlert.Find("Display/Text").GetComponent<UnityEngine.UI.Text>()).text = sDisplayText;
-        ((UnityEngine.UI.Button)trnfSubpopupAlert.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupAlert.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupAlert.Find("Display/Text").GetComponent<UnityEngine.UI.Text>().text = sDisplayText;
+        trnfSubpopupAlert.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupAlert.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseAlertPopup();
         });
-        ((UnityEngine.UI.Button)trnfSubpopupAlert.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupAlert.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupAlert.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupAlert.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseAlertPopup();
         });
-        ((UnityEngine.UI.Button)trnfSubpopupAlert.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupAlert.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(callBack);
+        trnfSubpopupAlert.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupAlert.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(callBack);
         trnfSubpopupAlert.parent.gameObject.SetActive(true);
     }
 
@@ -471,18 +471,18 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.Transform trnfSubpopupInput = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<UnityEngine.GameObject>("gui_guild", "PopupNotice"))).transform;
         trnfSubpopupInput.name = "PopupNotice";
         trnfSubpopupInput.SetParent(transform);
-        ((UnityEngine.RectTransform)trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>()).anchoredPosition3D = UnityEngine.Vector3.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>()).localScale = UnityEngine.Vector3.one;
-        ((UnityEngine.RectTransform)trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>()).offsetMin = UnityEngine.Vector2.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>()).offsetMax = UnityEngine.Vector2.zero;
+        trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>().anchoredPosition3D = UnityEngine.Vector3.zero;
+        trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>().localScale = UnityEngine.Vector3.one;
+        trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>().offsetMin = UnityEngine.Vector2.zero;
+        trnfSubpopupInput.GetComponent<UnityEngine.RectTransform>().offsetMax = UnityEngine.Vector2.zero;
     }
 
     //! 공지 팝업 초기화
     private void InitNoticePopup()
     {
         UnityEngine.Transform trnfSubpopupNotice = transform.Find("PopupNotice/PopupBackground");
-        ((UnityEngine.UI.Text)trnfSubpopupNotice.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_NAME_007"];
-        ((UnityEngine.UI.Text)trnfSubpopupNotice.Find("ButtonConfirm/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_043"];
+        trnfSubpopupNotice.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_NAME_007"];
+        trnfSubpopupNotice.Find("ButtonConfirm/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_043"];
     }
 
     //! 공지 팝업 열기
@@ -496,14 +496,14 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         }
 
         UnityEngine.Transform trnfSubpopupNotice = transform.Find("PopupNotice/PopupBackground");
-        ((UnityEngine.UI.Text)trnfSubpopupNotice.Find("ButtonConfirm/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_049"];
-        ((UnityEngine.UI.Text)trnfSubpopupNotice.Find("Display/Text").GetComponent<UnityEngine.UI.Text>()).text = sDisplayText;
-        ((UnityEngine.UI.Button)trnfSubpopupNotice.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupNotice.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupNotice.Find("ButtonConfirm/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_049"];
+        trnfSubpopupNotice.Find("Display/Text").GetComponent<UnityEngine.UI.Text>().text = sDisplayText;
+        trnfSubpopupNotice.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupNotice.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseNoticePopup();
         });
-        ((UnityEngine.UI.Button)trnfSubpopupNotice.Find("ButtonConfirm").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupNotice.Find("ButtonConfirm").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupNotice.Find("ButtonConfirm").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupNotice.Find("ButtonConfirm").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseNoticePopup();
         });
         // Sound triggers are re-added on every open. InsertSoundEvent clears existing triggers
@@ -533,25 +533,25 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.Transform trnfSubpopupSearch = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<UnityEngine.GameObject>("gui_guild", "PopupSearch"))).transform;
         trnfSubpopupSearch.name = "PopupSearch";
         trnfSubpopupSearch.SetParent(transform);
-        ((UnityEngine.RectTransform)trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>()).anchoredPosition3D = UnityEngine.Vector3.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>()).localScale = UnityEngine.Vector3.one;
-        ((UnityEngine.RectTransform)trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>()).offsetMin = UnityEngine.Vector2.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>()).offsetMax = UnityEngine.Vector2.zero;
+        trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>().anchoredPosition3D = UnityEngine.Vector3.zero;
+        trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>().localScale = UnityEngine.Vector3.one;
+        trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>().offsetMin = UnityEngine.Vector2.zero;
+        trnfSubpopupSearch.GetComponent<UnityEngine.RectTransform>().offsetMax = UnityEngine.Vector2.zero;
     }
 
     //! 검색 팝업 초기화
     private void InitSearchPopup()
     {
         UnityEngine.Transform trnfSubpopupSearch = transform.Find("PopupSearch/PopupBackground");
-        ((UnityEngine.UI.Text)trnfSubpopupSearch.Find("ButtonApply/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_048"];
+        trnfSubpopupSearch.Find("ButtonApply/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_048"];
 
-        m_searchInputField = ((UnityEngine.UI.InputField)trnfSubpopupSearch.Find("Display/Text/InputField").GetComponent<UnityEngine.UI.InputField>());
+        m_searchInputField = trnfSubpopupSearch.Find("Display/Text/InputField").GetComponent<UnityEngine.UI.InputField>();
 
         // m_textGuildName is never assigned in this class, so it is passed as it stands.
         ArabicSwitcher.SetDummyText(m_textGuildName, m_searchInputField);
 
-        ((UnityEngine.UI.Button)trnfSubpopupSearch.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupSearch.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupSearch.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupSearch.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseSearchPopup();
         });
     }
@@ -567,11 +567,11 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         }
 
         UnityEngine.Transform trnfSubpopupSearch = transform.Find("PopupSearch/PopupBackground");
-        ((UnityEngine.UI.Text)trnfSubpopupSearch.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>()).text = sTitleName;
-        ((UnityEngine.UI.Text)trnfSubpopupSearch.Find("Display/Text").GetComponent<UnityEngine.UI.Text>()).text = sDisplayText;
+        trnfSubpopupSearch.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>().text = sTitleName;
+        trnfSubpopupSearch.Find("Display/Text").GetComponent<UnityEngine.UI.Text>().text = sDisplayText;
 
-        ((UnityEngine.UI.Button)trnfSubpopupSearch.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupSearch.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupSearch.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupSearch.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             applyAction(m_searchInputField.text);
             CloseSearchPopup();
         });
@@ -605,27 +605,27 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.Transform trnfSubpopupCalculator = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<UnityEngine.GameObject>("gui_guild", "PopupCalculator"))).transform;
         trnfSubpopupCalculator.name = "PopupCalculator";
         trnfSubpopupCalculator.SetParent(transform);
-        ((UnityEngine.RectTransform)trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>()).anchoredPosition3D = UnityEngine.Vector3.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>()).localScale = UnityEngine.Vector3.one;
-        ((UnityEngine.RectTransform)trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>()).offsetMin = UnityEngine.Vector2.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>()).offsetMax = UnityEngine.Vector2.zero;
+        trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>().anchoredPosition3D = UnityEngine.Vector3.zero;
+        trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>().localScale = UnityEngine.Vector3.one;
+        trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>().offsetMin = UnityEngine.Vector2.zero;
+        trnfSubpopupCalculator.GetComponent<UnityEngine.RectTransform>().offsetMax = UnityEngine.Vector2.zero;
     }
 
     //! 숫자 계산기 팝업 초기화
     private void InitCalculatorPopup()
     {
         UnityEngine.Transform trnfCalculatorNumberList = transform.Find("PopupCalculator/PopupBackground/NumberList");
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button1/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_046"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button2/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_047"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button3/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_048"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button4/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_049"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button5/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_050"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button6/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_051"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button7/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_052"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button8/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_053"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button9/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_054"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("Button0/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_055"];
-        ((UnityEngine.UI.Text)trnfCalculatorNumberList.Find("ButtonOk/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_BTN_056"];
+        trnfCalculatorNumberList.Find("Button1/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_046"];
+        trnfCalculatorNumberList.Find("Button2/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_047"];
+        trnfCalculatorNumberList.Find("Button3/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_048"];
+        trnfCalculatorNumberList.Find("Button4/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_049"];
+        trnfCalculatorNumberList.Find("Button5/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_050"];
+        trnfCalculatorNumberList.Find("Button6/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_051"];
+        trnfCalculatorNumberList.Find("Button7/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_052"];
+        trnfCalculatorNumberList.Find("Button8/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_053"];
+        trnfCalculatorNumberList.Find("Button9/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_054"];
+        trnfCalculatorNumberList.Find("Button0/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_055"];
+        trnfCalculatorNumberList.Find("ButtonOk/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_BTN_056"];
     }
 
     //! 숫자 계산기 팝업 열기
@@ -641,7 +641,7 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.UI.Text textNumber = (UnityEngine.UI.Text)transform.Find("PopupCalculator/PopupBackground/ImageQuantity/Text").GetComponent<UnityEngine.UI.Text>();
         UnityEngine.Transform trnfSubpopupCalculator = transform.Find("PopupCalculator/PopupBackground");
         UnityEngine.Transform trnfNumberList = trnfSubpopupCalculator.Find("NumberList");
-        ((UnityEngine.UI.Text)trnfSubpopupCalculator.Find("TextTitle").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A24_TXT_037"];
+        trnfSubpopupCalculator.Find("TextTitle").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A24_TXT_037"];
         m_nCalculatorValue = 0;
         textNumber.text = m_nCalculatorValue.ToString();
 
@@ -650,26 +650,26 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         for (int nNumberIndex = 0; nNumberIndex <= 9; nNumberIndex++)
         {
             int tmpIndex = nNumberIndex;
-            ((UnityEngine.UI.Button)trnfNumberList.Find("Button" + tmpIndex).GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-            ((UnityEngine.UI.Button)trnfNumberList.Find("Button" + tmpIndex).GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+            trnfNumberList.Find("Button" + tmpIndex).GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+            trnfNumberList.Find("Button" + tmpIndex).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
                 InputNumber(textNumber, tmpIndex);
             });
             InsertSoundEvent(trnfNumberList.Find("Button" + tmpIndex), 1);
         }
-        ((UnityEngine.UI.Button)trnfNumberList.Find("ButtonDel").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfNumberList.Find("ButtonDel").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfNumberList.Find("ButtonDel").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfNumberList.Find("ButtonDel").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             InputDelete(textNumber);
         });
-        ((UnityEngine.UI.Button)trnfNumberList.Find("ButtonOk").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfNumberList.Find("ButtonOk").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfNumberList.Find("ButtonOk").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfNumberList.Find("ButtonOk").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             // Order matters: the display text is parsed into m_nCalculatorValue before it is
             // applied, and the popup is then hidden.
             InputOK(textNumber);
             AdaptCalculatorNumber(nSetValueIndex);
             CloseCalculatorPopup();
         });
-        ((UnityEngine.UI.Button)transform.Find("PopupCalculator/PopupBackground/ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)transform.Find("PopupCalculator/PopupBackground/ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        transform.Find("PopupCalculator/PopupBackground/ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        transform.Find("PopupCalculator/PopupBackground/ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseCalculatorPopup();
         });
         InsertSoundEvent(trnfNumberList.Find("ButtonDel"), 1);
@@ -747,10 +747,10 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.Transform trnfSubpopupMemberManagement = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Config.instance.LoadBundleAsset<UnityEngine.GameObject>("gui_guild", "PopupMemberManagement"))).transform;
         trnfSubpopupMemberManagement.name = "PopupMemberManagement";
         trnfSubpopupMemberManagement.SetParent(transform);
-        ((UnityEngine.RectTransform)trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>()).anchoredPosition3D = UnityEngine.Vector3.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>()).localScale = UnityEngine.Vector3.one;
-        ((UnityEngine.RectTransform)trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>()).offsetMin = UnityEngine.Vector2.zero;
-        ((UnityEngine.RectTransform)trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>()).offsetMax = UnityEngine.Vector2.zero;
+        trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>().anchoredPosition3D = UnityEngine.Vector3.zero;
+        trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>().localScale = UnityEngine.Vector3.one;
+        trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>().offsetMin = UnityEngine.Vector2.zero;
+        trnfSubpopupMemberManagement.GetComponent<UnityEngine.RectTransform>().offsetMax = UnityEngine.Vector2.zero;
 
         InitMemberManagementPopup();
         m_bCreateMemberManagement = true;
@@ -761,20 +761,20 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
     {
         UnityEngine.Transform trnfSubpopupMemberManagement = transform.Find("PopupMemberManagement/PopupBackground");
 
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_NAME_008"];
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("ButtonApply/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_041"];
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("ButtonCancel/Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_BTN_042"];
+        trnfSubpopupMemberManagement.Find("ImageTitle/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_NAME_008"];
+        trnfSubpopupMemberManagement.Find("ButtonApply/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_041"];
+        trnfSubpopupMemberManagement.Find("ButtonCancel/Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_BTN_042"];
         UnityEngine.Transform trnfPosition = trnfSubpopupMemberManagement.Find("Display/TextSelectClass/Position");
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("Display/TextClass").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_TXT_083"];
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("Display/TextSelectClass").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_TXT_084"];
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("Display/TextAuthority").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.Dic["A27_TXT_085"];
+        trnfSubpopupMemberManagement.Find("Display/TextClass").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_TXT_083"];
+        trnfSubpopupMemberManagement.Find("Display/TextSelectClass").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_TXT_084"];
+        trnfSubpopupMemberManagement.Find("Display/TextAuthority").GetComponent<UnityEngine.UI.Text>().text = Config.instance.Dic["A27_TXT_085"];
 
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupMemberManagement.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupMemberManagement.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseMemberManagementPopup();
         });
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupMemberManagement.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupMemberManagement.Find("ButtonCancel").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             CloseMemberManagementPopup();
         });
     }
@@ -792,13 +792,13 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
 
         UnityEngine.Transform trnfSubpopupMemberManagement = transform.Find("PopupMemberManagement/PopupBackground");
 
-        ((UnityEngine.UI.Text)trnfSubpopupMemberManagement.Find("Display/TextClass/TextValue").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.GuildMemberGradeList.Find(gm => gm.MemberGrade == nGrade).Name;
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("Display/ButtonPosition").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
+        trnfSubpopupMemberManagement.Find("Display/TextClass/TextValue").GetComponent<UnityEngine.UI.Text>().text = Config.instance.GuildMemberGradeList.Find(gm => gm.MemberGrade == nGrade).Name;
+        trnfSubpopupMemberManagement.Find("Display/ButtonPosition").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
         trnfSubpopupMemberManagement.Find("Display/ButtonPosition").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             OpenPositionMenu();
         });
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-        ((UnityEngine.UI.Button)trnfSubpopupMemberManagement.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate {
+        trnfSubpopupMemberManagement.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        trnfSubpopupMemberManagement.Find("ButtonApply").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate {
             // A guild that is disbanding refuses grade changes with a toast and keeps the popup
             // open.
             if (Config.instance.SelectedPlayCharacter.Guild.IsDisbanding)
@@ -841,7 +841,7 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
         UnityEngine.Transform trnfPosition = transform.Find("PopupMemberManagement/PopupBackground/Display/Position");
         UnityEngine.Transform trnfPositionButton = transform.Find("PopupMemberManagement/PopupBackground/Display/ButtonPosition");
         int i = 0;
-        ((UnityEngine.UI.Text)trnfPositionButton.Find("Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.GuildMemberGradeList.Find(gm => gm.MemberGrade == nGrade).Name;
+        trnfPositionButton.Find("Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.GuildMemberGradeList.Find(gm => gm.MemberGrade == nGrade).Name;
 
         // Each entry rebuilds the menu from its own grade, so the chosen grade always becomes the
         // first entry.
@@ -852,10 +852,10 @@ public class PopupGuildControl : UnityEngine.MonoBehaviour
             {
                 nButtonIndex -= 3; //c_nNumberOfAuthorityAlteration
             }
-            ((UnityEngine.UI.Text)trnfPosition.GetChild(i).Find("Text").GetComponent<UnityEngine.UI.Text>()).text = Config.instance.GuildMemberGradeList.Find(gm => gm.MemberGrade == nButtonIndex).Name;
+            trnfPosition.GetChild(i).Find("Text").GetComponent<UnityEngine.UI.Text>().text = Config.instance.GuildMemberGradeList.Find(gm => gm.MemberGrade == nButtonIndex).Name;
 
-            ((UnityEngine.UI.Button)trnfPosition.GetChild(i).GetComponent<UnityEngine.UI.Button>()).onClick.RemoveAllListeners();
-            ((UnityEngine.UI.Button)trnfPosition.GetChild(i).GetComponent<UnityEngine.UI.Button>()).onClick.AddListener(delegate ()
+            trnfPosition.GetChild(i).GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+            trnfPosition.GetChild(i).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate ()
             {
                 SetPositionButton(nButtonIndex);
                 SetAuthority(nButtonIndex);
