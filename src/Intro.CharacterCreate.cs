@@ -11,9 +11,9 @@ public partial class Intro : View
 {
 	private void SetServerList(int nGroupId)
 	{
-		Transform transform = ui_Server_Panel.Find("Background/ServerList/Content");
-		Transform transform2 = ui_Server_Panel.Find("Background/RecomendServer/Content");
-		GameObject gameObject = Config.instance.LoadBundleAsset<GameObject>("gui_intro", "ServerItem");
+		Transform trnfServerListContent = ui_Server_Panel.Find("Background/ServerList/Content");
+		Transform trnfRecommendServerContent = ui_Server_Panel.Find("Background/RecomendServer/Content");
+		GameObject goServerItemPrefab = Config.instance.LoadBundleAsset<GameObject>("gui_intro", "ServerItem");
 		List<Server> list = this._controller.ServerList.FindAll((Server item) => item.GroupId == nGroupId);
 		List<Server> serverList = list.FindAll((Server a) => a.Recommendable == true);
 		GameServerGroup gameServerGroup = this._controller.GameServerGroupList.Find((GameServerGroup a) => a.GroupId == nGroupId);
@@ -47,22 +47,22 @@ public partial class Intro : View
 				serverList.Sort((Server server1, Server server2) => { return server1.CurrentUserCount.CompareTo(server2.CurrentUserCount); });
 			}
 
-			GameObject gameObject2;
+			GameObject goServerItem;
 			for (int i = 0; i < serverList.Count; i++)
 			{
 				// Rows are looked up by name and reused, so reopening the panel does not duplicate
 				// items; rows for servers no longer listed stay as they were.
-				if (transform2.Find("ServerItem:" + serverList[i].VirtualGameServerId) == null)
+				if (trnfRecommendServerContent.Find("ServerItem:" + serverList[i].VirtualGameServerId) == null)
 				{
-					gameObject2 = Instantiate<GameObject>(gameObject);
+					goServerItem = Instantiate<GameObject>(goServerItemPrefab);
 				}
 				else
 				{
-					gameObject2 = transform2.Find("ServerItem:" + serverList[i].VirtualGameServerId).gameObject;
-					gameObject2.SetActive(true);
+					goServerItem = trnfRecommendServerContent.Find("ServerItem:" + serverList[i].VirtualGameServerId).gameObject;
+					goServerItem.SetActive(true);
 				}
-				RectTransform component = gameObject2.GetComponent<RectTransform>();
-				component.SetParent(transform2);
+				RectTransform component = goServerItem.GetComponent<RectTransform>();
+				component.SetParent(trnfRecommendServerContent);
 				component.anchoredPosition3D = Vector3.zero;
 				component.localScale = Vector3.one;
 				component.transform.Find("ServerTitle").GetComponent<Text>().text = string.Format(Config.instance.Dic["A01_TXT_069"], serverList[i].DisplayNo);
@@ -91,15 +91,15 @@ public partial class Intro : View
 				// The name must be set before any click, since Server_Select parses the id back
 				// out of it.
 				component.name = "ServerItem:" + serverList[i].VirtualGameServerId;
-				Button component2 = component.transform.Find("Button").GetComponent<Button>();
+				Button buttonSelect = component.transform.Find("Button").GetComponent<Button>();
 				// Listeners are cleared first because reused rows would otherwise stack handlers
 				// and select twice per click.
-				component2.onClick.RemoveAllListeners();
-				component2.onClick.AddListener(() =>
+				buttonSelect.onClick.RemoveAllListeners();
+				buttonSelect.onClick.AddListener(() =>
 				{
 					Sound_Button_Play();
 				});
-				component2.onClick.AddListener(() =>
+				buttonSelect.onClick.AddListener(() =>
 				{
 					Server_Select();
 				});
@@ -107,11 +107,11 @@ public partial class Intro : View
 				// Servers under maintenance or with state code 4 are shown but cannot be picked.
 				if (serverList[i].IsMaintenance || serverList[i].StateCode == 4)
 				{
-					component2.interactable = false;
+					buttonSelect.interactable = false;
 				}
 				else
 				{
-					component2.interactable = true;
+					buttonSelect.interactable = true;
 				}
 
 				component.transform.Find("tagPK").gameObject.SetActive(serverList[i].PKEnabled);
@@ -156,24 +156,24 @@ public partial class Intro : View
 				}
 
 				component.name = "ServerItem:" + lastGroupGameServer.VirtualGameServerId;
-				Button component2 = component.transform.Find("Button").GetComponent<Button>();
-				component2.onClick.RemoveAllListeners();
-				component2.onClick.AddListener(() =>
+				Button buttonSelect = component.transform.Find("Button").GetComponent<Button>();
+				buttonSelect.onClick.RemoveAllListeners();
+				buttonSelect.onClick.AddListener(() =>
 				{
 					Sound_Button_Play();
 				});
-				component2.onClick.AddListener(() =>
+				buttonSelect.onClick.AddListener(() =>
 				{
 					Server_Select();
 				});
 
 				if (lastGroupGameServer.IsMaintenance || lastGroupGameServer.StateCode == 4)
 				{
-					component2.interactable = false;
+					buttonSelect.interactable = false;
 				}
 				else
 				{
-					component2.interactable = true;
+					buttonSelect.interactable = true;
 				}
 
 				component.transform.Find("tagPK").gameObject.SetActive(lastGroupGameServer.PKEnabled);
@@ -185,17 +185,17 @@ public partial class Intro : View
 			// The full list is shown in DisplayNo order from the sort above.
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (transform.Find("ServerItem:" + list[i].VirtualGameServerId) == null)
+				if (trnfServerListContent.Find("ServerItem:" + list[i].VirtualGameServerId) == null)
 				{
-					gameObject2 = Instantiate<GameObject>(gameObject);
+					goServerItem = Instantiate<GameObject>(goServerItemPrefab);
 				}
 				else
 				{
-					gameObject2 = transform.Find("ServerItem:" + list[i].VirtualGameServerId).gameObject;
-					gameObject2.SetActive(true);
+					goServerItem = trnfServerListContent.Find("ServerItem:" + list[i].VirtualGameServerId).gameObject;
+					goServerItem.SetActive(true);
 				}
-				RectTransform component = gameObject2.GetComponent<RectTransform>();
-				component.SetParent(transform);
+				RectTransform component = goServerItem.GetComponent<RectTransform>();
+				component.SetParent(trnfServerListContent);
 				component.anchoredPosition3D = Vector3.zero;
 				component.localScale = Vector3.one;
 				component.transform.Find("ServerTitle").GetComponent<Text>().text = string.Format(Config.instance.Dic["A01_TXT_069"], list[i].DisplayNo);
@@ -219,24 +219,24 @@ public partial class Intro : View
 				}
 
 				component.name = "ServerItem:" + list[i].VirtualGameServerId;
-				Button component2 = component.transform.Find("Button").GetComponent<Button>();
-				component2.onClick.RemoveAllListeners();
-				component2.onClick.AddListener(() =>
+				Button buttonSelect = component.transform.Find("Button").GetComponent<Button>();
+				buttonSelect.onClick.RemoveAllListeners();
+				buttonSelect.onClick.AddListener(() =>
 				{
 					Sound_Button_Play();
 				});
-				component2.onClick.AddListener(() =>
+				buttonSelect.onClick.AddListener(() =>
 				{
 					Server_Select();
 				});
 
 				if (list[i].IsMaintenance || list[i].StateCode == 4)
 				{
-					component2.interactable = false;
+					buttonSelect.interactable = false;
 				}
 				else
 				{
-					component2.interactable = true;
+					buttonSelect.interactable = true;
 				}
 
 				component.transform.Find("tagPK").gameObject.SetActive(list[i].PKEnabled);
