@@ -24,50 +24,50 @@ public partial class PopupGachaShopControl : MonoBehaviour
 			_panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo").gameObject.SetActive(false);
 			_panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem").gameObject.SetActive(true);
 			_panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem/ButtonValuation").gameObject.SetActive(false);
-			Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
+			Transform trnfUndefinedItem = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
 			// gear is read here and in the lines below before the null check further down, so a
 			// GearId that is not in GearList fails at this point.
-			transform.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], gear.Name);
-			Transform transform2 = transform.Find("Item");
-			transform2.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
-			transform2.Find("ImageBelong").gameObject.SetActive(true);
+			trnfUndefinedItem.Find("ItemName").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_273"], gear.Name);
+			Transform trnfItem = trnfUndefinedItem.Find("Item");
+			trnfItem.Find("ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
+			trnfItem.Find("ImageBelong").gameObject.SetActive(true);
 			// The frame is always the grade 01 frame for gear here, whatever the gear's own grade.
-			transform2.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
+			trnfItem.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_01");
 			if (gear != null)
 			{
 				if (gear.IsUltimateGear)
 				{
 					// Ultimate gear shows the name of grade 5 instead of a numeric tier.
-					Grade grade2 = Config.instance.GradeList.Find((Grade id) => id.GradeId == 5);
-					transform2.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_447"], grade2.Name);
+					Grade ultimateGrade = Config.instance.GradeList.Find((Grade id) => id.GradeId == 5);
+					trnfItem.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_447"], ultimateGrade.Name);
 				}
 				else
 				{
-					transform2.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], gear.Tier);
+					trnfItem.Find("TextTier").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_183"], gear.Tier);
 				}
 			}
 			// GearType values below 200 are treated as weapons, which get the one-hand or two-hand
 			// label and the weapon type. Other values hide those rows.
 			if (gear.GearType < 200)
 			{
-				transform2.Find("TextHand").gameObject.SetActive(true);
-				transform2.Find("Image").gameObject.SetActive(true);
-				transform2.Find("TextWeapon").gameObject.SetActive(true);
+				trnfItem.Find("TextHand").gameObject.SetActive(true);
+				trnfItem.Find("Image").gameObject.SetActive(true);
+				trnfItem.Find("TextWeapon").gameObject.SetActive(true);
 				if (gear.TwoHand)
 				{
-					transform2.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
+					trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_206"];
 				}
 				else
 				{
-					transform2.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
+					trnfItem.Find("TextHand").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_205"];
 				}
-				transform2.Find("TextWeapon").GetComponent<Text>().text = gear.GearTypeName;
+				trnfItem.Find("TextWeapon").GetComponent<Text>().text = gear.GearTypeName;
 			}
 			else
 			{
-				transform2.Find("TextHand").gameObject.SetActive(false);
-				transform2.Find("Image").gameObject.SetActive(false);
-				transform2.Find("TextWeapon").gameObject.SetActive(false);
+				trnfItem.Find("TextHand").gameObject.SetActive(false);
+				trnfItem.Find("Image").gameObject.SetActive(false);
+				trnfItem.Find("TextWeapon").gameObject.SetActive(false);
 			}
 		}
 		else if (product.Type == 2)
@@ -81,44 +81,44 @@ public partial class PopupGachaShopControl : MonoBehaviour
 			// exchange rewards.
 			_panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo").GetComponent<LayoutElement>().preferredHeight = 520f;
 			_panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").gameObject.SetActive(false);
-			Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
+			Transform trnfItemInfo = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
 			Item item = Config.instance.ItemList.Find((Item a) => a.ItemId == product.ItemId);
-			transform.Find("ItemName").GetComponent<Text>().text = item.Name;
-			transform.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
+			trnfItemInfo.Find("ItemName").GetComponent<Text>().text = item.Name;
+			trnfItemInfo.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + item.ItemId);
 			// The frame sprite name uses a two digit grade, so grade 3 becomes "grd_03".
-			transform.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("D2"));
+			trnfItemInfo.Find("Item/ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + item.Grade.ToString("D2"));
 			// A count of zero or less hides the stack number.
 			if (product.ItemCount > 0)
 			{
-				transform.Find("Item/TextCount").gameObject.SetActive(true);
-				transform.Find("Item/TextCount").GetComponent<Text>().text = product.ItemCount.ToString();
+				trnfItemInfo.Find("Item/TextCount").gameObject.SetActive(true);
+				trnfItemInfo.Find("Item/TextCount").GetComponent<Text>().text = product.ItemCount.ToString();
 			}
 			else
 			{
-				transform.Find("Item/TextCount").gameObject.SetActive(false);
+				trnfItemInfo.Find("Item/TextCount").gameObject.SetActive(false);
 			}
-			transform.Find("Item/TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
-			transform.Find("Item/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
-			transform.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_028"], item.CsRequiredHeroLevel);
-			transform.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().text = "1";
+			trnfItemInfo.Find("Item/TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
+			trnfItemInfo.Find("Item/TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
+			trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A02_TXT_028"], item.CsRequiredHeroLevel);
+			trnfItemInfo.Find("SellDiv/TextCount/Stepper/Text").GetComponent<Text>().text = "1";
 			int? csRequiredHeroLevel = item.CsRequiredHeroLevel;
 			// The level text turns red only when a required level exists and the character's total
 			// level is below it. A null requirement always takes the normal branch.
 			if (csRequiredHeroLevel.HasValue && _character.TotalLevel < csRequiredHeroLevel.GetValueOrDefault())
 			{
 				string colorCode = "FF0000";
-				transform.Find("Item/TextLvl").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], colorCode, Config.instance.Dic["A03_TXT_186"]);
-				transform.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], colorCode, string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel));
+				trnfItemInfo.Find("Item/TextLvl").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], colorCode, Config.instance.Dic["A03_TXT_186"]);
+				trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_211"], colorCode, string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel));
 			}
 			else
 			{
-				transform.Find("Item/TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
-				transform.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel);
+				trnfItemInfo.Find("Item/TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
+				trnfItemInfo.Find("Item/TextLvl/Text").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_059"], item.CsRequiredHeroLevel);
 			}
 			_panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo/TextDescription").GetComponent<Text>().text = item.Description;
-			transform.Find("Item/TextType").GetComponent<Text>().text = item.ItemTypeName;
-			transform.Find("SellDiv").gameObject.SetActive(false);
-			transform.Find("Item/ImageBelong").gameObject.SetActive(true);
+			trnfItemInfo.Find("Item/TextType").GetComponent<Text>().text = item.ItemTypeName;
+			trnfItemInfo.Find("SellDiv").gameObject.SetActive(false);
+			trnfItemInfo.Find("Item/ImageBelong").gameObject.SetActive(true);
 		}
 	}
 
