@@ -183,22 +183,22 @@ public partial class PopupDungeonControl : MonoBehaviour
 			case PopupDungeonControl.DungeonType.CursedDock:
 			{
 				dungeonParty = Config.instance.CursedDock.CursedDockDungeonParty.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-				PDAccountHero pDAccountHero = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
-				pDAccountHero.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
+				PDAccountHero member = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
+				member.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
 				break;
 			}
 			case PopupDungeonControl.DungeonType.FallenCity:
 			{
 				dungeonParty = Config.instance.FallenCity.DungeonPartyList.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-				PDAccountHero pDAccountHero2 = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
-				pDAccountHero2.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
+				PDAccountHero member = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
+				member.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
 				break;
 			}
 			case PopupDungeonControl.DungeonType.SecretChamber:
 			{
 				dungeonParty = Config.instance.SecretChamber.DungeonPartyList.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-				PDAccountHero pDAccountHero3 = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
-				pDAccountHero3.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
+				PDAccountHero member = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
+				member.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
 				break;
 			}
 			default:
@@ -218,8 +218,8 @@ public partial class PopupDungeonControl : MonoBehaviour
 		else
 		{
 			DungeonParty dungeonParty2 = this.m_SkyDungeon.DungeonPartyList.Find((DungeonParty a) => a.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-			PDAccountHero pDAccountHero4 = dungeonParty2.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
-			pDAccountHero4.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
+			PDAccountHero member = dungeonParty2.MemberList.Find((PDAccountHero a) => a.accountHeroId == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId);
+			member.partyDungeonReady = Config.instance.SelectedPlayCharacter.partyDungeonReady;
 			if (Config.instance.SelectedPlayCharacter.partyDungeonReady)
 			{
 				this.m_trnfSkyDungeon.Find("Party/Buttons/Button0/Text").GetComponent<Text>().text = Config.instance.Dic["A07_BTN_079"];
@@ -233,7 +233,7 @@ public partial class PopupDungeonControl : MonoBehaviour
 
 	public void UpdatePartyDungeonMemberChangeReady(int id, bool isready)
 	{
-		string text = string.Empty;
+		string sceneName = string.Empty;
 		// The id is an accountHeroId, and the row with that name shows or hides its ready marker.
 		this.m_ParentMemberList.Find(id + "/Ready").gameObject.SetActive(isready);
 		if (this.m_SkyDungeon == null)
@@ -244,25 +244,25 @@ public partial class PopupDungeonControl : MonoBehaviour
 			case PopupDungeonControl.DungeonType.CursedDock:
 			{
 				dungeonParty = Config.instance.CursedDock.CursedDockDungeonParty.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-				PDAccountHero pDAccountHero = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
-				pDAccountHero.partyDungeonReady = isready;
-				text = "CursedDock";
+				PDAccountHero member = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
+				member.partyDungeonReady = isready;
+				sceneName = "CursedDock";
 				break;
 			}
 			case PopupDungeonControl.DungeonType.FallenCity:
 			{
 				dungeonParty = Config.instance.FallenCity.DungeonPartyList.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-				PDAccountHero pDAccountHero2 = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
-				pDAccountHero2.partyDungeonReady = isready;
-				text = Config.instance.FallenCity.SceneName;
+				PDAccountHero member = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
+				member.partyDungeonReady = isready;
+				sceneName = Config.instance.FallenCity.SceneName;
 				break;
 			}
 			case PopupDungeonControl.DungeonType.SecretChamber:
 			{
 				dungeonParty = Config.instance.SecretChamber.DungeonPartyList.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-				PDAccountHero pDAccountHero3 = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
-				pDAccountHero3.partyDungeonReady = isready;
-				text = Config.instance.SecretChamber.SecretChamberFloorList[0].SceneName;
+				PDAccountHero member = dungeonParty.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
+				member.partyDungeonReady = isready;
+				sceneName = Config.instance.SecretChamber.SecretChamberFloorList[0].SceneName;
 				break;
 			}
 			default:
@@ -273,47 +273,47 @@ public partial class PopupDungeonControl : MonoBehaviour
 			// state is never required.
 			if (this.m_bGetAutoStart && this.m_ParentMemberList.childCount == 5)
 			{
-				int num = 0;
+				int readyCount = 0;
 				for (int i = 1; i < 5; i++)
 				{
 					if (this.m_ParentMemberList.GetChild(i).Find("Ready").gameObject.activeSelf)
 					{
-						num++;
+						readyCount++;
 					}
 				}
 				// Only the client whose hero id matches the name of the first row starts the
 				// scene. Every other member receives the same event but does not load, so the load
 				// happens once, on the leader's client.
-				if (num == 4 && this.m_ParentMemberList.GetChild(0).name == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId.ToString())
+				if (readyCount == 4 && this.m_ParentMemberList.GetChild(0).name == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId.ToString())
 				{
-					this.m_GameUI.StartCoroutine("LoadScene", text);
+					this.m_GameUI.StartCoroutine("LoadScene", sceneName);
 				}
 			}
 		}
 		else
 		{
 			DungeonParty dungeonParty2 = this.m_SkyDungeon.DungeonPartyList.Find((DungeonParty DungeonParty) => DungeonParty.InstanceId == Config.instance.SelectedPlayCharacter.InDungeonInfo.PartyInstanceId);
-			PDAccountHero pDAccountHero4 = dungeonParty2.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
-			pDAccountHero4.partyDungeonReady = isready;
-			text = this.m_SkyDungeon.SceneName;
+			PDAccountHero member = dungeonParty2.MemberList.Find((PDAccountHero a) => a.accountHeroId == id);
+			member.partyDungeonReady = isready;
+			sceneName = this.m_SkyDungeon.SceneName;
 			// Same five-row rule as the non-sky branch: four visible ready markers on children 1
 			// to 4, and the local hero must be the first row.
 			if (this.m_bGetAutoStart && this.m_ParentMemberList.childCount == 5)
 			{
-				int num2 = 0;
+				int readyCount = 0;
 				for (int j = 1; j < 5; j++)
 				{
 					if (this.m_ParentMemberList.GetChild(j).Find("Ready").gameObject.activeSelf)
 					{
-						num2++;
+						readyCount++;
 					}
 				}
 				// SkyDungeonId is set before LoadScene starts, so it already holds this dungeon's
 				// id when the coroutine begins.
-				if (num2 == 4 && this.m_ParentMemberList.GetChild(0).name == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId.ToString())
+				if (readyCount == 4 && this.m_ParentMemberList.GetChild(0).name == Config.instance.SelectedPlayCharacter.MyAccountHero.AccountHeroId.ToString())
 				{
 					Config.instance.SelectedPlayCharacter.SkyDungeonId = this.m_SkyDungeon.DungeonId;
-					this.m_GameUI.StartCoroutine("LoadScene", text);
+					this.m_GameUI.StartCoroutine("LoadScene", sceneName);
 				}
 			}
 		}
