@@ -36,13 +36,11 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 						// awakening 2 gives "+5". A sum of 0 drops the suffix.
 						if (marketProductLog.eq_GearEnchantLevel + marketProductLog.eq_GearAwakeningLevel > 0)
 						{
-							string text = "{0} {1} +{2}";
-							trnfLog.Find("TextName").GetComponent<Text>().text = string.Format(text, Config.instance.Dic["A24_TXT_050"], Config.instance.GearList.Find((Gear gear) => gear.GearId == marketProductLog.eq_GearId).Name, marketProductLog.eq_GearEnchantLevel + marketProductLog.eq_GearAwakeningLevel);
+							trnfLog.Find("TextName").GetComponent<Text>().text = string.Format("{0} {1} +{2}", Config.instance.Dic["A24_TXT_050"], Config.instance.GearList.Find((Gear gear) => gear.GearId == marketProductLog.eq_GearId).Name, marketProductLog.eq_GearEnchantLevel + marketProductLog.eq_GearAwakeningLevel);
 						}
 						else
 						{
-							string text2 = "{0} {1}";
-							trnfLog.Find("TextName").GetComponent<Text>().text = string.Format(text2, Config.instance.Dic["A24_TXT_050"], Config.instance.GearList.Find((Gear gear) => gear.GearId == marketProductLog.eq_GearId).Name);
+							trnfLog.Find("TextName").GetComponent<Text>().text = string.Format("{0} {1}", Config.instance.Dic["A24_TXT_050"], Config.instance.GearList.Find((Gear gear) => gear.GearId == marketProductLog.eq_GearId).Name);
 						}
 						trnfLog.Find("ImageItemBg/ImageEffect").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "opt_" + marketProductLog.eq_GearGrade.ToString("D2"));
 						trnfLog.Find("ImageItemBg/ImageEffect").gameObject.SetActive(true);
@@ -51,8 +49,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 					{
 						if (marketProductLog.eq_GearEnchantLevel + marketProductLog.eq_GearAwakeningLevel > 0)
 						{
-							string text3 = "{0} +{1}";
-							trnfLog.Find("TextName").GetComponent<Text>().text = string.Format(text3, Config.instance.GearList.Find((Gear gear) => gear.GearId == marketProductLog.eq_GearId).Name, marketProductLog.eq_GearEnchantLevel + marketProductLog.eq_GearAwakeningLevel);
+							trnfLog.Find("TextName").GetComponent<Text>().text = string.Format("{0} +{1}", Config.instance.GearList.Find((Gear gear) => gear.GearId == marketProductLog.eq_GearId).Name, marketProductLog.eq_GearEnchantLevel + marketProductLog.eq_GearAwakeningLevel);
 						}
 						else
 						{
