@@ -61,30 +61,30 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 				// Gear names are split on spaces and spread over Text3, Text2 and Text1; word 0
 				// only reaches the card when the gear is blessed, and names with fewer than 3 or
 				// more than 6 words leave Text1 and Text2 empty.
-				string[] array = accountHeroGearEx.ItemName.Split(new char[]{' '});
+				string[] gearNameWords = accountHeroGearEx.ItemName.Split(new char[]{' '});
 				const string format = "<color=#{0}>{1}</color>";
 				if (accountHeroGearEx.IsBlessed) {
 					// Only a closing tag is appended here, so word 0 is expected to carry its own
 					// opening color tag.
-					panelItem.Find("Item/Text3").GetComponent<Text>().text = array [0] + "</color>";
+					panelItem.Find("Item/Text3").GetComponent<Text>().text = gearNameWords [0] + "</color>";
 				}
-				switch (array.Length) {
+				switch (gearNameWords.Length) {
 				case 3:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [1]);
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [1]);
 					break;
 				case 4:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [1]);
-					panelItem.Find("Item/Text1").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [2]);
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [1]);
+					panelItem.Find("Item/Text1").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [2]);
 					break;
 				case 5:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [1]);
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [1]);
 					// Five words: words 1 go on Text2 and words 2 and 3 share Text1, each wrapped
 					// in the item color separately.
-					panelItem.Find("Item/Text1").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [2]) + " " + string.Format(format, accountHeroGearEx.ItemColor, array [3]);
+					panelItem.Find("Item/Text1").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [2]) + " " + string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [3]);
 					break;
 				case 6:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [1]) + " " + string.Format(format, accountHeroGearEx.ItemColor, array [2]);
-					panelItem.Find("Item/Text1").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, array [3]) + " " + string.Format(format, accountHeroGearEx.ItemColor, array [4]);
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [1]) + " " + string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [2]);
+					panelItem.Find("Item/Text1").GetComponent<Text>().text = string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [3]) + " " + string.Format(format, accountHeroGearEx.ItemColor, gearNameWords [4]);
 					break;
 				}
 				// The option badge shows whenever any bless stat is positive; the sprite is picked
@@ -122,26 +122,26 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 					OpenGachaHeroItemInfo(heroItem, itemCount);
 				});
 				panelItem.Find("Item/ImageEquipment").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + _pickWarehouseList [i].cm_itemId);
-				string[] array2 = heroItem.Item.Name.Split(new char[]{' '});
+				string[] itemNameWords = heroItem.Item.Name.Split(new char[]{' '});
 				// Item names up to three words stay on one line in Text2; four or five words split
 				// so Text3 takes the first part and Text2 the last two words.
-				switch (array2.Length) {
+				switch (itemNameWords.Length) {
 				case 1:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = array2 [0];
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = itemNameWords [0];
 					break;
 				case 2:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = array2 [0] + " " + array2 [1];
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = itemNameWords [0] + " " + itemNameWords [1];
 					break;
 				case 3:
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = array2 [0] + " " + array2 [1] + " " + array2 [2];
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = itemNameWords [0] + " " + itemNameWords [1] + " " + itemNameWords [2];
 					break;
 				case 4:
-					panelItem.Find("Item/Text3").GetComponent<Text>().text = array2 [0] + " " + array2 [1];
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = array2 [2] + " " + array2 [3];
+					panelItem.Find("Item/Text3").GetComponent<Text>().text = itemNameWords [0] + " " + itemNameWords [1];
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = itemNameWords [2] + " " + itemNameWords [3];
 					break;
 				case 5:
-					panelItem.Find("Item/Text3").GetComponent<Text>().text = array2 [0] + " " + array2 [1] + " " + array2 [2];
-					panelItem.Find("Item/Text2").GetComponent<Text>().text = array2 [3] + " " + array2 [4];
+					panelItem.Find("Item/Text3").GetComponent<Text>().text = itemNameWords [0] + " " + itemNameWords [1] + " " + itemNameWords [2];
+					panelItem.Find("Item/Text2").GetComponent<Text>().text = itemNameWords [3] + " " + itemNameWords [4];
 					break;
 				}
 				// The count label is only turned on, never off, so a reused card keeps it visible
