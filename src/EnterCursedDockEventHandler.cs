@@ -32,7 +32,7 @@ public class EnterCursedDockEventHandler : PhotonEventHandler
         CursedDockController controller = this.Controller as CursedDockController;
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBHeroEnterEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // Only the hero data is passed on; the rest of the body is not used here.
             controller.ReceiveEnterUser(body.accountHero);
         }

@@ -34,7 +34,7 @@ public class EnterDungeonEventHandler : PhotonEventHandler
 		if (dungeonController != null)
 		{
 			// The hero data comes from parameter 1 as raw bytes.
-			SEBHeroEnterEventBody body = ClientCommon.Body.DeserializeRaw<SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
+			SEBHeroEnterEventBody body = ClientCommon.Body.DeserializeRaw<SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			dungeonController.ReceiveEnterUser(body.accountHero);
 		}
 	}

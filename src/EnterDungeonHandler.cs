@@ -28,7 +28,7 @@ public class EnterDungeonHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("EnterDungeonHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         DungeonController dungeonController = this.Controller as DungeonController;
 		// A missing body means entry failed, and the player goes back to the previous scene.
-		if ((byte[])response.Parameters[2] != null)
+		if ((byte[])response.Parameters[(byte)ParameterCode.Body] != null)
 		{
 			// Server time now is the stored server time plus the real time passed since it was
 			// stored. It is used to tell whether the reply's date is today.
@@ -37,7 +37,7 @@ public class EnterDungeonHandler : PhotonOperationHandler
 			DateTime serverDate = dateTime + elapsed;
 			if (dungeonController != null)
 			{
-				ClientCommon.CommandBody.StoryDungeonPlayResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StoryDungeonPlayResponseBody>((byte[])response.Parameters[2]);
+				ClientCommon.CommandBody.StoryDungeonPlayResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.StoryDungeonPlayResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 				StoryDungeon dungeon = null;
 				PDInventorySlot inven = body.changedInventorySlot;
 				if (inven != null)

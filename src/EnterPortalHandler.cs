@@ -28,11 +28,11 @@ public class EnterPortalHandler : PhotonOperationHandler
 
         // A null parameter 2 means no body was sent, and the hero is entered from local data with
         // no statues.
-        if ( response.Parameters[2] != null )
+        if ( response.Parameters[(byte)ParameterCode.Body] != null )
         {
             if( controller != null )
             {
-                EnterPortalResponseBody responseBody = Body.DeserializeRaw<EnterPortalResponseBody>((byte[])response.Parameters[2]);
+                EnterPortalResponseBody responseBody = Body.DeserializeRaw<EnterPortalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
                 controller.CreateArenaStatue( responseBody.arenaStatue );
                 controller.CreateGuildBattlefieldStatue( responseBody.guildBattlefieldStatue );
                 controller.ReceiveEnterPlayer( responseBody.myAccountHero, responseBody.accountHeroes );

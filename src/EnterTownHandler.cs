@@ -25,14 +25,14 @@ public class EnterTownHandler : PhotonOperationHandler
 
 		// Parameter 2 carries the serialized login body. Without it nothing in the client is
 		// updated.
-		if (response.Parameters[2] != null)
+		if (response.Parameters[(byte)ParameterCode.Body] != null)
 		{
 			if (_controller != null)
 			{
 				// Body.DeserializeRaw turns the raw bytes of parameter 2 into the login body that
 				// every step below reads from.
 				HeroLoginResponseBody heroLoginResponseBody =
-					Body.DeserializeRaw<HeroLoginResponseBody>((byte[]) response.Parameters[2]);
+					Body.DeserializeRaw<HeroLoginResponseBody>((byte[]) response.Parameters[(byte)ParameterCode.Body]);
 
 				((InGame)_controller.ControlledView).gameUI.ClearToastQueue(ToastPosition.Center);
 

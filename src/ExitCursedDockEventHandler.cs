@@ -32,7 +32,7 @@ public class ExitCursedDockEventHandler : PhotonEventHandler
         CursedDockController controller = this.Controller as CursedDockController;
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBHeroExitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBHeroExitEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             controller.ReceiveExitUser(body.accountHeroId);
         }
     }

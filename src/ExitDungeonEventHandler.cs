@@ -34,7 +34,7 @@ public class ExitDungeonEventHandler : PhotonEventHandler
 		if (dungeonController != null)
 		{
 			// Only the account hero id is passed on.
-			SEBHeroExitEventBody body = ClientCommon.Body.DeserializeRaw<SEBHeroExitEventBody>((byte[])eventData.Parameters[1]);
+			SEBHeroExitEventBody body = ClientCommon.Body.DeserializeRaw<SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			dungeonController.ReceiveExitUser(body.accountHeroId);
 		}
 	}

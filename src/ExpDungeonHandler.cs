@@ -29,7 +29,7 @@ public class EnterExpDungeonEventHandler : PhotonEventHandler
         Debug.Log("EnterExpDungeonEventHandler :: " + eventData.Code);
         ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
-            ClientCommon.ServerEventBody.SEBHeroEnterEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBHeroEnterEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroEnterEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             dc.ReceiveEnterUser(body.accountHero);
         }
 
@@ -115,7 +115,7 @@ public class ExitExpDungeonEventHandler : PhotonEventHandler
         ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null)
         {
-            ClientCommon.ServerEventBody.SEBHeroExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBHeroExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBHeroExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             dc.ReceiveExitUser(body.accountHeroId);
         }
     }
@@ -164,7 +164,7 @@ public class ExpDungeonBossBattleStartEventHandler : PhotonEventHandler
         ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null)
         {                        
-            ClientCommon.ServerEventBody.SEBExpDungeonWaveStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonWaveStartEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBExpDungeonWaveStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonWaveStartEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             ((InGame)dc.ControlledView).gameUI.DungeonStart();
             dc.ReceiveMonstersAddEvent(body.wave, body.monsters);
         }
@@ -193,7 +193,7 @@ public class ExpDungeonClearEventHandler : PhotonEventHandler
         Debug.Log("StoryDungeonClearEventHandler :: " + eventData.Code);
         ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
-            ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 
 
 
@@ -232,7 +232,7 @@ public class ExpDungeonExitEventHandler : PhotonEventHandler
         Debug.Log("StoryDungeonExitEventHandler :: " + eventData.Code);
         ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
-            ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             dc.ReceiveExitDungeonEvent(body);
         }
 
@@ -261,7 +261,7 @@ public class ExpDungeonFailEventHandler : PhotonEventHandler
         Debug.Log("StoryDungeonFailEventHandler :: " + eventData.Code);
         ExpDungeonController dc = this.Controller as ExpDungeonController;
         if (dc != null) {
-            ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBExpDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             dc.ReceiveFailDungeonEvent( body );
         }
 

@@ -27,7 +27,7 @@ public class FallenCityAbandonHandler : PhotonOperationHandler
         // Failed replies are only logged, so the player stays in the dungeon.
         if (response.ReturnCode == (short)ReturnCode.Success) //정상인 경우만 처리 한다.
         {
-            ClientCommon.CommandBody.FallenCityAbandonResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityAbandonResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.FallenCityAbandonResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             _controller.ReceiveFallenCityAbandonCommand(body);
         }

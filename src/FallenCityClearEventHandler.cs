@@ -34,7 +34,7 @@ public class FallenCityClearEventHandler : PhotonEventHandler
 
         if (controller != null)
         {
-            ClientCommon.ServerEventBody.SEBFallenCityClearEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityClearEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBFallenCityClearEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             // If the clear's date is not today's server date, the daily counts are reset before
             // this play is counted.
             if (body.date != serverTime.Date)

@@ -26,7 +26,7 @@ public class FallenCityCreateHandler : PhotonOperationHandler
     {
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            ClientCommon.CommandBody.FallenCityCreateResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityCreateResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.FallenCityCreateResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityCreateResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             _controller.ResponseFallenCityCreate(body, response.ReturnCode);
         }

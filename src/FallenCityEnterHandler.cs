@@ -26,7 +26,7 @@ public class FallenCityEnterHandler : PhotonOperationHandler
         Debug.Log("FallenCityEnterHandler : " + response.ReturnCode + " : " + response.DebugMessage);
         if (response.ReturnCode == (short)ReturnCode.Success)
         {
-            ClientCommon.CommandBody.FallenCityEnterResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityEnterResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.FallenCityEnterResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
             _controller.ResponseFallenCityEnter(body, response.ReturnCode);
         }

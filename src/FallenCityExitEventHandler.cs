@@ -17,7 +17,7 @@ public class FallenCityExitEventHandler : PhotonEventHandler
         FallenCityController controller = this.Controller as FallenCityController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBFallenCityExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityExitEventBody>(rawBody);
             // Continent 0 means the town; any other id gets a two-digit zero-padded suffix, so 3
             // gives "Region_03" and 12 gives "Region_12".

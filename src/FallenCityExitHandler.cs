@@ -21,7 +21,7 @@ public class FallenCityExitHandler : PhotonOperationHandler
         // the code, so it must check for null.
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.FallenCityExitResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityExitResponseBody>(rawBody);
             _controller.ResponseFallenCityExit(body, response.ReturnCode);
         }

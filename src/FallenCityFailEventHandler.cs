@@ -18,7 +18,7 @@ public class FallenCityFailEventHandler : PhotonEventHandler
         FallenCityController controller = this.Controller as FallenCityController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBFallenCityFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityFailEventBody>(rawBody);
             controller.ReceiveFallenCityFailEvent(body);
         }

@@ -19,7 +19,7 @@ public class FallenCityListHandler : PhotonOperationHandler
     {
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.FallenCityListResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityListResponseBody>(rawBody);
             _controller.ResponseFallenCityList(body, response.ReturnCode);
         }

@@ -19,7 +19,7 @@ public class FallenCityPlayStartEventHandler : PhotonEventHandler
         FallenCityController controller = this.Controller as FallenCityController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBFallenCityPlayStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityPlayStartEventBody>(rawBody);
             controller.ReceiveFallenCityPlayStart();
         }

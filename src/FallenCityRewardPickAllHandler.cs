@@ -24,7 +24,7 @@ public class FallenCityRewardPickAllHandler : PhotonOperationHandler
         // failure.
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.FallenCityRewardPickAllResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityRewardPickAllResponseBody>(rawBody);
             
             (_controller.ControlledView as InGame).gameUI.ResponseRewardPickAll(body.changedInventorySlots, body.dia, body.rewardGears);

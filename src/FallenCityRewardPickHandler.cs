@@ -24,7 +24,7 @@ public class FallenCityRewardPickHandler : PhotonOperationHandler
         // failure.
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.FallenCityRewardPickResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.FallenCityRewardPickResponseBody>(rawBody);
             
             (_controller.ControlledView as InGame).gameUI.ResponseRewardPick(body.changedInventorySlots, body.dia, body.pickedPickEntryId, body.rewardGear);

@@ -28,7 +28,7 @@ public class FallenCityStartEventHandler : PhotonEventHandler
 
         if (_controller != null)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)1];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBFallenCityStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityStartEventBody>(rawBody);
 
             // The list is cleared before the location check, so a repeated event while already

@@ -28,7 +28,7 @@ public class FallenCityStartHandler : PhotonOperationHandler
         byte[] rawBody = null;
         // Unlike the other handlers this one does not test the return code; it goes on whenever
         // parameter 2 holds a body.
-        rawBody = (byte[])response.Parameters[(byte)2];
+        rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
 
         if (rawBody != null)
         {

@@ -32,7 +32,7 @@ using ExitGames.Client.Photon;
             {
                 // The result body is parameter 1, and it is handed on only when the owner is a
                 // FieldOfHonorController.
-                var body = Body.DeserializeRaw<SEBFieldOfHonorVictoryEventBody>( ( byte[] )eventData.Parameters[1] );
+                var body = Body.DeserializeRaw<SEBFieldOfHonorVictoryEventBody>( ( byte[] )eventData.Parameters[(byte)ParameterCode.EventBody] );
                 controller.ReceiveFieldOfHonorVictoryEvent( body );
             }
         }

@@ -36,7 +36,7 @@ public class GameNoticeEventHandler : PhotonEventHandler
 
         // Event bodies are read from parameter key 1, not from ParameterCode.Body as operation
         // replies are.
-        ClientCommon.ServerEventBody.SEBGameNoticeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGameNoticeEventBody>((byte[])eventData.Parameters[(byte)1]);
+        ClientCommon.ServerEventBody.SEBGameNoticeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGameNoticeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         _controller.EventGameNotice(body);
     }
 }

@@ -146,7 +146,7 @@ public class UserLoginDuplicatedEventHandler : PhotonEventHandler
     {
         // The event body sits under parameter key 1; it is parsed but not passed on, yet a missing
         // key throws before the controller is told.
-        var body = ClientCommon.Body.DeserializeRaw<SEBUserLoginDuplicatedEventBody>((byte[])eventData.Parameters[(byte)1]);
+        var body = ClientCommon.Body.DeserializeRaw<SEBUserLoginDuplicatedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         // Called with no arguments; the controller decides how to react to the duplicate login.
         _controller.EventLoginDuplicatedEvent();
     }
@@ -188,7 +188,7 @@ public class UserVipLevelChangedHandler : PhotonEventHandler
         {
             // The parsed body is kept only in a local, so nothing outside this method sees the new
             // VIP level.
-            var vipbody = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBUserVipLevelChangedEventBody>((byte[])eventData.Parameters[(byte)1]);
+            var vipbody = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBUserVipLevelChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         }
     }
 }

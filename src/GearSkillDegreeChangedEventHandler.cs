@@ -34,7 +34,7 @@ public class GearSkillDegreeChangedEventHandler : PhotonEventHandler
     {
         // Reads the body from event parameter key 1 and forwards it with no null check on the
         // controller.
-        ClientCommon.ServerEventBody.SEBGearSkillDegreeChangedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGearSkillDegreeChangedEventBody>((byte[])eventData.Parameters[(byte)1]);
+        ClientCommon.ServerEventBody.SEBGearSkillDegreeChangedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGearSkillDegreeChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         _controller.EventGearSkillDegreeChangedEvent(body);
     }
 }

@@ -36,7 +36,7 @@ public class GuildApplicationAcceptedEventHandler : PhotonEventHandler
         // The controller may be null here, so the event is skipped without even decoding the body.
         if(_controller != null)
         {
-            ClientCommon.ServerEventBody.SEBGuildApplicationAcceptedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildApplicationAcceptedEventBody>((byte[])eventData.Parameters[(byte)1]);
+            ClientCommon.ServerEventBody.SEBGuildApplicationAcceptedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildApplicationAcceptedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ResponseGuildApplicationAcceptEvent(body);
         }
     }

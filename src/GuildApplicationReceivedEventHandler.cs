@@ -36,7 +36,7 @@ public class GuildApplicationReceivedEventHandler : PhotonEventHandler
         // If the controller is null, the event is ignored and its body is left undecoded.
         if(_controller != null)
         {
-            ClientCommon.ServerEventBody.SEBGuildApplicationReceivedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildApplicationReceivedEventBody>((byte[])eventData.Parameters[(byte)1]);
+            ClientCommon.ServerEventBody.SEBGuildApplicationReceivedEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBGuildApplicationReceivedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             _controller.ResponseGuildApplicationReceivedEvent(body);
         }
     }
