@@ -510,7 +510,7 @@ public partial class GameUI : MonoBehaviour
 
     public void SetContinent()
     {
-        ((Text)m_trnfPanelMinimap.Find("Image/Text").GetComponent<Text>()).text = GetPlayerLocationName();
+        m_trnfPanelMinimap.Find("Image/Text").GetComponent<Text>().text = GetPlayerLocationName();
     }
 
     /// <summary>

@@ -89,8 +89,8 @@ public partial class GameUI : MonoBehaviour
         ToggleMainCamera(false);
 
         // Illustrated Popup
-        var panelPopupIllustrated = GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_illustrated", "PanelPopupIllustrated"));
-        var rectTransform = panelPopupIllustrated.transform.GetComponent<RectTransform>()as RectTransform;
+        var panelPopupIllustrated = GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_illustrated", "PanelPopupIllustrated"));
+        var rectTransform = panelPopupIllustrated.transform.GetComponent<RectTransform>();
         rectTransform.name = "PanelPopupIllustrated";
         rectTransform.SetParent(m_trnfCanvas);
         // The panel is reset to a full-stretch layout under the canvas. Zero offsets make it fill
@@ -101,12 +101,12 @@ public partial class GameUI : MonoBehaviour
         rectTransform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         rectTransform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
-        m_popIllustratedCtrl = rectTransform.GetComponent<PopupIllustratedControl>() as PopupIllustratedControl;
+        m_popIllustratedCtrl = rectTransform.GetComponent<PopupIllustratedControl>();
         // This subscription is paired with the removal in CloseIllustratedPopup. Both must change
         // together, or submits would be sent twice or not at all.
         m_popIllustratedCtrl.SendSubmitMonsterEssenseEvent += new PopupIllustratedControl.SendSubmitMonsterEssenseDelegate(SendSubmitMonsterEssence);
 
-        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>() as Button;
+        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         // Listeners already on the prefab button are cleared first. The click then only plays the
         // sound and closes the window.
         btnPopupClose.onClick.RemoveAllListeners();
@@ -187,8 +187,8 @@ public partial class GameUI : MonoBehaviour
         ToggleMainCamera(false);
 
         // Exchange Essence Popup
-        var panelPopupExchangeEssence = GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_illustrated", "PanelPopupExchangeEssence"));
-        var rectTransform = panelPopupExchangeEssence.transform.GetComponent<RectTransform>() as RectTransform;
+        var panelPopupExchangeEssence = GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_illustrated", "PanelPopupExchangeEssence"));
+        var rectTransform = panelPopupExchangeEssence.transform.GetComponent<RectTransform>();
         rectTransform.name = "PanelPopupExchangeEssence";
         rectTransform.SetParent(m_trnfCanvas);
         rectTransform.anchoredPosition3D = new Vector3(0.0f, 0.0f, 0.0f);
@@ -197,9 +197,9 @@ public partial class GameUI : MonoBehaviour
         rectTransform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         rectTransform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
-        m_popExchangeEssenceCtrl = rectTransform.GetComponent<PopupExchangeEssenceControl>() as PopupExchangeEssenceControl;
+        m_popExchangeEssenceCtrl = rectTransform.GetComponent<PopupExchangeEssenceControl>();
 
-        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>() as Button;
+        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         btnPopupClose.onClick.RemoveAllListeners();
         btnPopupClose.onClick.AddListener(PlayButtonSound);
         btnPopupClose.onClick.AddListener(OnCloseExchangeEssencePopup);
@@ -256,8 +256,8 @@ public partial class GameUI : MonoBehaviour
         ToggleMainCamera(false);
 
         // Pet Popup
-        var panelPopupPet = GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_pet", "PanelPopupPet"));
-        var rectTransform = panelPopupPet.transform.GetComponent<RectTransform>() as RectTransform;
+        var panelPopupPet = GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_pet", "PanelPopupPet"));
+        var rectTransform = panelPopupPet.transform.GetComponent<RectTransform>();
         rectTransform.name = "PanelPopupPet";
         rectTransform.SetParent(m_trnfCanvas);
         rectTransform.anchoredPosition3D = new Vector3(0.0f, 0.0f, 0.0f);
@@ -297,7 +297,7 @@ public partial class GameUI : MonoBehaviour
         // remove it.
         m_popPetCtrl.OpenPetCollectionEvent += OpenPetCollectionPopupFromPetPopup;
 
-        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>() as Button;
+        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         btnPopupClose.onClick.RemoveAllListeners();
         btnPopupClose.onClick.AddListener(PlayButtonSound);
         btnPopupClose.onClick.AddListener(OnClosePetPopup);
@@ -667,8 +667,8 @@ public partial class GameUI : MonoBehaviour
         ToggleMainCamera(false);
 
         // Instantiate Quest Popup Prefab
-        var popupQuest = GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_quests", "PanelPopupQuest"));
-        var rectTransform = popupQuest.transform.GetComponent<RectTransform>() as RectTransform;
+        var popupQuest = GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_quests", "PanelPopupQuest"));
+        var rectTransform = popupQuest.transform.GetComponent<RectTransform>();
         rectTransform.name = "PanelPopupQuest";
         rectTransform.SetParent(m_trnfCanvas);
         rectTransform.anchoredPosition3D = new Vector3(0.0f, 0.0f, 0.0f);
@@ -681,7 +681,7 @@ public partial class GameUI : MonoBehaviour
 
         m_popQuestCtrl = rectTransform.GetComponent<PopupQuestControl>();
 
-        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>() as Button;
+        var btnPopupClose = rectTransform.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         btnPopupClose.onClick.RemoveAllListeners();
         btnPopupClose.onClick.AddListener(PlayButtonSound);
         btnPopupClose.onClick.AddListener(OnCloseQuestPopup);
@@ -802,8 +802,8 @@ public partial class GameUI : MonoBehaviour
         IsMovable = false;
 
         // Instantiate NpcTalkPopup
-        var panelPopupNpcTalk = GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("popup", "PanelPopupNpcTalk"));
-        var rectTransform = panelPopupNpcTalk.transform.GetComponent<RectTransform>() as RectTransform;
+        var panelPopupNpcTalk = GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("popup", "PanelPopupNpcTalk"));
+        var rectTransform = panelPopupNpcTalk.transform.GetComponent<RectTransform>();
         rectTransform.name = "PanelPopupNpcTalk";
         rectTransform.SetParent(m_trnfCanvas);
         rectTransform.anchoredPosition3D = new Vector3(0.0f, 0.0f, 0.0f);
@@ -814,7 +814,7 @@ public partial class GameUI : MonoBehaviour
 
         m_popNpcTalkCtrl = rectTransform.GetComponent<PopupNpcTalkControl>();
 
-        var btnPopupNext = rectTransform.transform.Find("PopupBackground/ButtonNext").GetComponent<Button>() as Button;
+        var btnPopupNext = rectTransform.transform.Find("PopupBackground/ButtonNext").GetComponent<Button>();
         // The prefab's Next listeners are cleared, and only the button sound is added here.
         btnPopupNext.onClick.RemoveAllListeners();
         btnPopupNext.onClick.AddListener(PlayButtonSound);

@@ -74,7 +74,7 @@ public partial class GameUI : MonoBehaviour
         // on.
         ToggleMainCamera(false);
         // Instantiate Prefab
-        GameObject clone = UnityEngine.GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_honor", "PanelPopupHonor"));
+        GameObject clone = UnityEngine.GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_honor", "PanelPopupHonor"));
         RectTransform trfRoot = clone.transform.GetComponent<RectTransform>();
 
         // Attatch To Parent
@@ -216,7 +216,7 @@ public partial class GameUI : MonoBehaviour
 
         ToggleMainCamera(false);
         // Instantiate Prefab
-        GameObject clone = UnityEngine.GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_ranking", "PanelPopupRanking"));
+        GameObject clone = UnityEngine.GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_ranking", "PanelPopupRanking"));
         RectTransform trfRoot = clone.transform.GetComponent<RectTransform>();
 
         // Attatch To Parent
@@ -402,7 +402,7 @@ public partial class GameUI : MonoBehaviour
 
         ToggleMainCamera(false);
         // Instantiate Prefab
-        GameObject clone = UnityEngine.GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_friend", "PanelPopupFriend"));
+        GameObject clone = UnityEngine.GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_friend", "PanelPopupFriend"));
         RectTransform trfRoot = clone.transform.GetComponent<RectTransform>();
 
         // Attatch To Parent
@@ -579,7 +579,7 @@ public partial class GameUI : MonoBehaviour
 
         ToggleMainCamera(false);
         // Instantiate Prefab
-        GameObject clone = UnityEngine.GameObject.Instantiate((GameObject)Config.instance.LoadBundleAsset<GameObject>("gui_collection", "PanelPopupCollection"));
+        GameObject clone = UnityEngine.GameObject.Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_collection", "PanelPopupCollection"));
         RectTransform trfRoot = clone.transform.GetComponent<RectTransform>();
 
         // Attatch To Parent

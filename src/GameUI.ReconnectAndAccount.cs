@@ -58,7 +58,7 @@ public partial class GameUI : MonoBehaviour {
             && Config.instance.SelectedPlayCharacter.CompleteAchieveTrophyId < Config.instance.AchieveTrophyList.Count)
             bCheckAchieve = true;
 
-        ((Transform)m_trnfPanelMenuBottom.Find("Grid/ButtonMenuAchieve/Menu/ContentsNoticeMark")).gameObject.SetActive(bCheckAchieve);
+        m_trnfPanelMenuBottom.Find("Grid/ButtonMenuAchieve/Menu/ContentsNoticeMark").gameObject.SetActive(bCheckAchieve);
         _isShowingNotice[System.Convert.ToInt32(ContentsNotice.Achieve)] = bCheckAchieve;
     }
 
@@ -67,7 +67,7 @@ public partial class GameUI : MonoBehaviour {
      */
     public void NoticePartyTransition(bool bTransition)
     {
-        ((Transform)m_trnfPanelCharacterInfo.Find("ButtonParty/ContentsNoticeMark")).gameObject.SetActive(bTransition);
+        m_trnfPanelCharacterInfo.Find("ButtonParty/ContentsNoticeMark").gameObject.SetActive(bTransition);
     }
 
     /*
@@ -75,8 +75,8 @@ public partial class GameUI : MonoBehaviour {
     */
     public void NoticeProductSold(bool bTransition)
     {
-        ((Transform)m_trnfPanelMenuRightBottom1.Find("Grid/ButtonMenuExchange/ContentsNoticeMark")).gameObject.SetActive(bTransition);
-        ((Transform)m_trnfPanelMenuRightTop.Find("Grid/ButtonMenuExchange/ContentsNoticeMark")).gameObject.SetActive(bTransition);
+        m_trnfPanelMenuRightBottom1.Find("Grid/ButtonMenuExchange/ContentsNoticeMark").gameObject.SetActive(bTransition);
+        m_trnfPanelMenuRightTop.Find("Grid/ButtonMenuExchange/ContentsNoticeMark").gameObject.SetActive(bTransition);
     }
 
     #endregion

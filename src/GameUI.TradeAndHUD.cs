@@ -62,7 +62,7 @@ public partial class GameUI : MonoBehaviour {
         }
 
         Debug.Log("OpenPlayerTrading");
-        GameObject go = Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_deal", "PanelPopupDeal")) as GameObject;
+        GameObject go = Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_deal", "PanelPopupDeal"));
         RectTransform rt = go.transform.GetComponent<RectTransform>();
         rt.name = "PanelPopupDeal";
         rt.SetParent(m_trnfCanvas);

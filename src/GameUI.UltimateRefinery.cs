@@ -85,7 +85,7 @@ public partial class GameUI : MonoBehaviour
 
         SetBackground(trnfCanvas);
 
-        Button btnClose = (Button) trnfCanvas.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
+        Button btnClose = trnfCanvas.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         btnClose.onClick.RemoveAllListeners();
         btnClose.onClick.AddListener(PlayButtonSound);
 
@@ -93,7 +93,7 @@ public partial class GameUI : MonoBehaviour
 
         PopupClear += OnCloseUltimateRefineryPopup;
 
-        Button btnRefinery = (Button)trnfCanvas.transform.Find("PopupBackground/ButtonRefinery").GetComponent<Button>();
+        Button btnRefinery = trnfCanvas.transform.Find("PopupBackground/ButtonRefinery").GetComponent<Button>();
         btnRefinery.onClick.RemoveAllListeners();
         btnRefinery.onClick.AddListener(PlayButtonSound);
         btnRefinery.onClick.AddListener(DirectOpenRefineryPopup);
@@ -236,7 +236,7 @@ public partial class GameUI : MonoBehaviour
 
         m_popAdvanceQuest.DisplayToastMessage += DisplayToastMessage;
 
-        Button btnClose = (Button)trnfCanvas.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
+        Button btnClose = trnfCanvas.transform.Find("PopupBackground/ButtonClose").GetComponent<Button>();
         btnClose.onClick.RemoveAllListeners();
         btnClose.onClick.AddListener(PlayButtonSound);
         btnClose.onClick.AddListener(OnCloseAdvanceQuestPopup);
