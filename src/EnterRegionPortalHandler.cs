@@ -30,7 +30,7 @@ public class EnterRegionPortalHandler : PhotonOperationHandler
             {
                 if (regionController != null)
                 {
-                    EnterPortalResponseBody enterPortalResponse = Body.DeserializeRaw<EnterPortalResponseBody>(bodyRaw) as EnterPortalResponseBody;
+                    EnterPortalResponseBody enterPortalResponse = Body.DeserializeRaw<EnterPortalResponseBody>(bodyRaw);
                     regionController.ReceiveEnterPlayer(enterPortalResponse.myAccountHero, enterPortalResponse.accountHeroes, enterPortalResponse.monsters, enterPortalResponse.dropObjects);
                 }
             }

@@ -269,7 +269,7 @@ public class FallenCityUIControl : MonoBehaviour, IDungeonUI, IDungeonKilledMons
             int toggleIndex = i;
             Transform src = trnfDungeonWin.Find("Toggles/Toggle" + i + "/Toggle/ImageItem");
 
-            if (body.pickEntries[i].type == (int)1)
+            if (body.pickEntries[i].type == 1)
             {
                 HeroGear gear = items[i] as HeroGear;
                 src.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "eqmt_" + gear.GearId);
