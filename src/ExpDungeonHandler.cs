@@ -14,7 +14,7 @@ public class EnterExpDungeonEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
     public override int? SubCode
@@ -47,7 +47,7 @@ public class EnterExpDungeonHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
 
@@ -99,7 +99,7 @@ public class ExitExpDungeonEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
     public override int? SubCode
@@ -128,7 +128,7 @@ public class ExitExpDungeonHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
 
@@ -149,7 +149,7 @@ public class ExpDungeonBossBattleStartEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
     public override int? SubCode
@@ -178,7 +178,7 @@ public class ExpDungeonClearEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
     public override int? SubCode
@@ -217,7 +217,7 @@ public class ExpDungeonExitEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
     public override int? SubCode
@@ -246,7 +246,7 @@ public class ExpDungeonFailEventHandler : PhotonEventHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
     public override int? SubCode
@@ -279,7 +279,7 @@ public class SetMonsterExpDungeonOwnershipHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
 
@@ -317,7 +317,7 @@ public class ExpDungeonClearRewardPickHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
 
@@ -360,7 +360,7 @@ public class ExpDungeonClearRewardPickAllHandler : PhotonOperationHandler
     {
         get
         {
-            return (byte)0;
+            return 0;
         }
     }
 
