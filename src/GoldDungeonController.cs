@@ -27,7 +27,7 @@ public class GoldDungeonController : InGameController
     private int m_nMonsterCount;
     private int m_nCurrentWave;
 
-    public GoldDungeonController(View controlledView, byte subOperationCode = (byte)1) :
+    public GoldDungeonController(View controlledView, byte subOperationCode = 1) :
         base(controlledView, subOperationCode)
     {
         _view = (GoldDungeonView)controlledView;
