@@ -89,7 +89,7 @@ using UnityEngine;
                 return;
             }
 
-            GameObject obj = ( Object )Resources.Load( "Avatar/Player1" + Config.instance.GetParentHeroId( accountHero.HeroId ) ) as GameObject;
+            GameObject obj = Resources.Load( "Avatar/Player1" + Config.instance.GetParentHeroId( accountHero.HeroId ) ) as GameObject;
             GameObject ap = Object.Instantiate( obj, AdjustDestinationPoint( new Vector3( UserStartingPosition.x, UserStartingPosition.y, UserStartingPosition.z ), accountHero.IsFlying ), Quaternion.Euler( 0, accountHero.RotationY, 0 ) );
             _view.gameUI.SendLog( "FieldOfHonor", 20 );
             _view.gameUI.SetLoadingProgressValue( 64.0f / 100 );
