@@ -643,12 +643,12 @@ public partial class GameUIController
     {
         Config.instance.HeroAdvanceQuestList.Find(quest => quest.AdvanceQuestId == m_nAdvanceQuestId).Status = 1;
         // All currencies are replaced with the server totals from the reply.
-        Config.instance.SelectedPlayCharacter.SetDia((int)response.dia);
+        Config.instance.SelectedPlayCharacter.SetDia(response.dia);
 
 
         Config.instance.SelectedPlayCharacter.Gold = response.gold;
         Config.instance.SelectedPlayCharacter.MagicPowder = response.magicPowder;
-        Config.instance.SelectedPlayCharacter.OwnDia = (int)response.ownDia;
+        Config.instance.SelectedPlayCharacter.OwnDia = response.ownDia;
         Config.instance.SelectedPlayCharacter.OwnGold = response.ownGold;
         Config.instance.SelectedPlayCharacter.Heart = response.heart;
         Config.instance.SelectedPlayCharacter.BeadPowder = response.beadPowder;
@@ -771,11 +771,11 @@ public partial class GameUIController
     }
     public void ResponseBuyBackProductBuy(BuybackProductBuyResponseBody response)
     {
-        Config.instance.SelectedPlayCharacter.SetDia((int)response.dia);
+        Config.instance.SelectedPlayCharacter.SetDia(response.dia);
         Config.instance.SelectedPlayCharacter.MagicPowder = response.magicPowder;
-        Config.instance.SelectedPlayCharacter.OwnGold = (int)response.ownGold;
-        Config.instance.SelectedPlayCharacter.OwnDia = (int)response.ownDia;
-        Config.instance.SelectedPlayCharacter.Gold = (int)response.gold;
+        Config.instance.SelectedPlayCharacter.OwnGold = response.ownGold;
+        Config.instance.SelectedPlayCharacter.OwnDia = response.ownDia;
+        Config.instance.SelectedPlayCharacter.Gold = response.gold;
         PDInventorySlot [] changedSlots;
         changedSlots = response.changedInventorySlots; //변경된 슬롯
         // The popup list is cleared on every buyback reply. It then holds only the slots from this
