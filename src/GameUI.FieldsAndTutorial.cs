@@ -150,7 +150,7 @@ public partial class GameUI : MonoBehaviour
 	private Coroutine					m_enumIntv;
 	private System.Collections.IEnumerator	m_coroutine;
 	private System.Collections.IEnumerator	m_coroutineMarble;
-	private System.Collections.IEnumerator	m_coroutine1;
+	private System.Collections.IEnumerator	m_coroutineServerLogin;
 	private System.Collections.IEnumerator	m_AutoReconnectCoroutine;
 
 	// 상태

@@ -285,9 +285,9 @@ public partial class GameUI : MonoBehaviour {
         {
             StopCoroutine(m_AutoReconnectCoroutine);
         }
-        if (m_coroutine1 != null)
+        if (m_coroutineServerLogin != null)
         {
-            StopCoroutine(m_coroutine1);
+            StopCoroutine(m_coroutineServerLogin);
         }
 
         ReConnTryCount = 0; //처음은 0
@@ -318,8 +318,8 @@ public partial class GameUI : MonoBehaviour {
             m_bAutoReconn = false;
             ReConnTryCount++;
 
-            m_coroutine1 = StartServerLogin();
-            StartCoroutine(m_coroutine1);
+            m_coroutineServerLogin = StartServerLogin();
+            StartCoroutine(m_coroutineServerLogin);
             ModalPanel.Instance().ClosePanel();
         }
     }
@@ -367,9 +367,9 @@ public partial class GameUI : MonoBehaviour {
             m_AutoReconnectCoroutine = StartAutoReconnect();
             StartCoroutine(m_AutoReconnectCoroutine);
 
-            if (m_coroutine1 != null)
+            if (m_coroutineServerLogin != null)
             {
-                StopCoroutine(m_coroutine1);
+                StopCoroutine(m_coroutineServerLogin);
             }
         }
     }
