@@ -168,7 +168,7 @@ public partial class GameUI : MonoBehaviour
 	private bool						m_bRecoveryChatPopup;
 	private bool						m_bTrainingPopupFirstOpen;
 	private bool						m_opendStartAdventure;
-	private bool						isTrue;
+	private bool						isStatusLoggingDue;
 	private int							m_nCostumeId;
 	private int							m_nCurMask;
 	private int							m_nDailyRequireQuestId;

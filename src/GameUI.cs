@@ -314,9 +314,9 @@ public partial class GameUI : MonoBehaviour
 		
 		while (true)
 		{
-			// This coroutine only raises the isTrue flag once per interval. The report itself goes
+			// This coroutine only raises the isStatusLoggingDue flag once per interval. The report itself goes
 			// out through StatusLogging wherever that flag is consumed.
-			isTrue = true;
+			isStatusLoggingDue = true;
 			yield return LogDelay;
 		}
 	}
