@@ -607,7 +607,7 @@ public partial class GameUIController {
 			if (updatedSlot.warehouseItemType == Constants.INVENTORYSLOT_ITEM_GEAR) // Gear임
 			{
 				HeroGear heroGear = (HeroGear)warehouselist.Find(a =>a.SlotItemType == Constants.INVENTORYSLOT_ITEM_GEAR &&
-					((HeroGear)a.SlotItem).AccountHeroGearId == updatedSlot.eq_accountHeroGearId.ToString()).SlotItem as HeroGear;
+					((HeroGear)a.SlotItem).AccountHeroGearId == updatedSlot.eq_accountHeroGearId.ToString()).SlotItem;
 				Config.instance.SelectedPlayCharacter.WarehouseList.Add(new InventorySlot() 
 					{ 
 						SlotNo = updatedSlot.slotNo, 
