@@ -35,7 +35,7 @@ public class LevelUpMasterEventEntryRewardReceiveHandler : PhotonOperationHandle
 		{
 			// The reply body is read from parameter key 2 as raw bytes and decoded only when the
 			// return code is 0.
-			ClientCommon.CommandBody.LevelUpMasterEventEntryRewardReceiveResponseBody levelUpMasterEventEntryRewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpMasterEventEntryRewardReceiveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpMasterEventEntryRewardReceiveResponseBody levelUpMasterEventEntryRewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpMasterEventEntryRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveLevelUpMasterEventEntryRewardReceive(levelUpMasterEventEntryRewardReceiveResponseBody);
 			return;
 		}

@@ -30,7 +30,7 @@ public class LevelUpMasterEventInfoHandler : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// The body is read from parameter key 2 only after the return code is known to be 0.
-			ClientCommon.CommandBody.LevelUpMasterEventInfoResponseBody levelUpMasterEventInfoResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpMasterEventInfoResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpMasterEventInfoResponseBody levelUpMasterEventInfoResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpMasterEventInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveLevelUpMasterEventInfo(levelUpMasterEventInfoResponseBody);
 		}
 	}

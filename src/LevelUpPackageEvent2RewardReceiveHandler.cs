@@ -33,7 +33,7 @@ public class LevelUpPackageEvent2RewardReceiveHandler : PhotonOperationHandler
 		Debug.Log("LevelUpPackageEvent2RewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.LevelUpPackageEvent2RewardReceiveResponseBody levelUpPackageEvent2RewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEvent2RewardReceiveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpPackageEvent2RewardReceiveResponseBody levelUpPackageEvent2RewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEvent2RewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveLevelUpPackageEvent2RewardReceive(levelUpPackageEvent2RewardReceiveResponseBody);
 		}
 		else

@@ -33,7 +33,7 @@ public class LevelUpPackageEvent3RewardReceiveHandler : PhotonOperationHandler
 		Debug.Log("LevelUpPackageEvent3RewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody levelUpPackageEvent3RewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody levelUpPackageEvent3RewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEvent3RewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveLevelUpPackageEvent3RewardReceive(levelUpPackageEvent3RewardReceiveResponseBody);
 		}
 		else

@@ -32,7 +32,7 @@ public class LevelUpPackageEventRewardReceiveHandler : PhotonOperationHandler
 		Debug.Log("LevelUpPackageEventRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.LevelUpPackageEventRewardReceiveResponseBody levelUpPackageEventRewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEventRewardReceiveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpPackageEventRewardReceiveResponseBody levelUpPackageEventRewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPackageEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveLevelUpPackageEventRewardReceive(levelUpPackageEventRewardReceiveResponseBody);
 		}
 		else

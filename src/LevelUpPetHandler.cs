@@ -30,7 +30,7 @@ public class LevelUpPetHandler : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// Parameter key 2 holds the raw response body.
-			ClientCommon.CommandBody.LevelUpPetResponseBody levelUpPetResponse = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPetResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LevelUpPetResponseBody levelUpPetResponse = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpPetResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseLevelUpPet(levelUpPetResponse);
 		}
 	}

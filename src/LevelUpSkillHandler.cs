@@ -29,7 +29,7 @@ public class LevelUpSkillHandler : PhotonOperationHandler
 		Debug.Log("LevelUpSkillHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is decoded before the return code is checked, so parameter key 2 is read on
 		// every reply, failures included.
-		ClientCommon.CommandBody.LevelUpSkillResponseBody levelUpSkillResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpSkillResponseBody>((byte[])response.Parameters[2]);
+		ClientCommon.CommandBody.LevelUpSkillResponseBody levelUpSkillResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpSkillResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseLevelUpSkill(levelUpSkillResponseBody);

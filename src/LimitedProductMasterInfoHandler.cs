@@ -29,7 +29,7 @@ public class LimitedProductMasterInfoHandler : PhotonOperationHandler
 		Debug.Log("LimitedProductMasterInfo::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Decoding happens before the return-code check, so parameter key 2 is read even for
 		// failed replies.
-		ClientCommon.CommandBody.LimitedProductMasterInfoResponseBody limitedProductMasterInfoResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LimitedProductMasterInfoResponseBody>((byte[])response.Parameters[2]);
+		ClientCommon.CommandBody.LimitedProductMasterInfoResponseBody limitedProductMasterInfoResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LimitedProductMasterInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseLimitedProductMasterInfo(limitedProductMasterInfoResponseBody);

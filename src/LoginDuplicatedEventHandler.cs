@@ -30,7 +30,7 @@ public class LoginDuplicatedEventHandler : PhotonEventHandler
         // The body is deserialized from parameter 1 but not used; only the notification itself
         // matters.
         SEBUserLoginDuplicatedEventBody body = Body.DeserializeRaw<SEBUserLoginDuplicatedEventBody>((byte[])eventData.
-            Parameters[(byte)1]);
+            Parameters[(byte)ParameterCode.EventBody]);
         
         _controller.EventLoginDuplicatedEvent();
 

@@ -36,7 +36,7 @@ public class LuckyBagAcquiredEventHandler : PhotonEventHandler
 	{
 		// There is no return code on an event, so the body is decoded and passed on
 		// unconditionally.
-		ClientCommon.ServerEventBody.SEBLuckyBagAcquiredEventBody luckyBagAcquiredEventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBLuckyBagAcquiredEventBody>((byte[])eventData.Parameters[1]);
+		ClientCommon.ServerEventBody.SEBLuckyBagAcquiredEventBody luckyBagAcquiredEventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBLuckyBagAcquiredEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.ReceiveLuckyBagAcquired(luckyBagAcquiredEventBody);
 	}
 }

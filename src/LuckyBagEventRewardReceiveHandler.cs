@@ -29,7 +29,7 @@ public class LuckyBagEventRewardReceiveHandler : PhotonOperationHandler
 		Debug.Log("LuckyBagEventRewardReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.LuckyBagEventRewardReceiveResponseBody luckyBagEventRewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LuckyBagEventRewardReceiveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LuckyBagEventRewardReceiveResponseBody luckyBagEventRewardReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LuckyBagEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveLuckyBagEventRewardReceive(luckyBagEventRewardReceiveResponseBody);
 		}
 		else

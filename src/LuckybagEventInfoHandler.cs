@@ -29,7 +29,7 @@ public class LuckybagEventInfoHandler : PhotonOperationHandler
 		Debug.Log("LuckybagEventInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.LuckyBagEventInfoResponseBody luckybagEventInfoResponse = Body.DeserializeRaw<ClientCommon.CommandBody.LuckyBagEventInfoResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.LuckyBagEventInfoResponseBody luckybagEventInfoResponse = Body.DeserializeRaw<ClientCommon.CommandBody.LuckyBagEventInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseLuckybagEventInfo(luckybagEventInfoResponse);
 		}
 		else

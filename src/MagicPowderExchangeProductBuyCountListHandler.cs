@@ -31,7 +31,7 @@ public class MagicPowderExchangeProductBuyCountListHandler : PhotonOperationHand
 		{
 			// Parameter key 2 is decoded only inside the success branch, so failed replies never
 			// touch it.
-			ClientCommon.CommandBody.MagicPowderExchangeProductBuyCountListResponseBody magicPowderExchangeProductBuyCountListResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MagicPowderExchangeProductBuyCountListResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MagicPowderExchangeProductBuyCountListResponseBody magicPowderExchangeProductBuyCountListResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MagicPowderExchangeProductBuyCountListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMagicPowderMagicPowderExchangeProductBuyCountList(magicPowderExchangeProductBuyCountListResponseBody);
 		}
 	}

@@ -29,7 +29,7 @@ public class MagicPowderExchangeProductBuyHandler : PhotonOperationHandler
 		Debug.Log("magicPowderExchangeProductBuy::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.MagicPowderExchangeProductBuyResponseBody magicPowderExchangeProductBuyResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MagicPowderExchangeProductBuyResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MagicPowderExchangeProductBuyResponseBody magicPowderExchangeProductBuyResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MagicPowderExchangeProductBuyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMagicPowderExchangeProductBuy(magicPowderExchangeProductBuyResponseBody, response.ReturnCode);
 		}
 		else if (response.ReturnCode == 103)

@@ -28,7 +28,7 @@ public class MailInfoHandler : PhotonOperationHandler
 		Debug.Log("MailInfoHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is decoded from parameter key 2 before the return code is checked, so failed
 		// replies are decoded too.
-		ClientCommon.CommandBody.MailInfoResponseBody mailInfoResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailInfoResponseBody>((byte[])response.Parameters[2]);
+		ClientCommon.CommandBody.MailInfoResponseBody mailInfoResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseMailInfo(mailInfoResponseBody);

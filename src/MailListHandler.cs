@@ -27,7 +27,7 @@ public class MailListHandler : PhotonOperationHandler
 	{
 		Debug.Log("MailListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// Decoding runs on every reply, so parameter key 2 is read even when the request failed.
-		ClientCommon.CommandBody.MailListResponseBody mailListResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailListResponseBody>((byte[])response.Parameters[2]);
+		ClientCommon.CommandBody.MailListResponseBody mailListResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseMailList(mailListResponseBody);

@@ -27,7 +27,7 @@ public class MailReceiveHandler : PhotonOperationHandler
 	{
 		Debug.Log("MailReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is decoded before the code check, so parameter key 2 is read on failures too.
-		ClientCommon.CommandBody.MailReceiveResponseBody mailReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailReceiveResponseBody>((byte[])response.Parameters[2]);
+		ClientCommon.CommandBody.MailReceiveResponseBody mailReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseReceiveMail(mailReceiveResponseBody);

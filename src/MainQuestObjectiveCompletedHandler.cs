@@ -37,7 +37,7 @@ public class MainQuestObjectiveCompletedHandler : PhotonEventHandler
 		Debug.Log("MainQuestObjectiveCompletedHandler::OnHandleEvent : " + eventData.Code);
 		// Event bodies are read from parameter key 1. Unlike replies, there is no return code to
 		// check first.
-		ClientCommon.ServerEventBody.SEBMainQuestObjectiveCompletedEventBody sEBMainQuestObjectiveCompletedEventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBMainQuestObjectiveCompletedEventBody>((byte[])eventData.Parameters[1]);
+		ClientCommon.ServerEventBody.SEBMainQuestObjectiveCompletedEventBody sEBMainQuestObjectiveCompletedEventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBMainQuestObjectiveCompletedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventMainQuestObjectiveCompleted(sEBMainQuestObjectiveCompletedEventBody.mainQuestId);
 	}
 }

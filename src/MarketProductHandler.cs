@@ -29,7 +29,7 @@ public class MarketProductHandler : PhotonOperationHandler
 		Debug.Log("MarketProductHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.MarketProductResponseBody marketProductResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MarketProductResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MarketProductResponseBody marketProductResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMarketProduct(marketProductResponseBody);
 		}
 	}

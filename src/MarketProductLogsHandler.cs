@@ -30,7 +30,7 @@ public class MarketProductLogsHandler : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// Parameter key 2 is decoded only inside the success branch.
-			ClientCommon.CommandBody.MarketProductLogsResponseBody marketProductLogsResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MarketProductLogsResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MarketProductLogsResponseBody marketProductLogsResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MarketProductLogsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMarketProductLogs(marketProductLogsResponseBody);
 		}
 	}

@@ -28,7 +28,7 @@ public class MarketProductsHandler : PhotonOperationHandler
 		Debug.Log("MarketProductsHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		if (response.ReturnCode == 0)
 		{
-			ClientCommon.CommandBody.MarketProductsResponseBody marketProductsResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MarketProductsResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MarketProductsResponseBody marketProductsResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MarketProductsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMarketProducts(marketProductsResponseBody);
 		}
 	}

@@ -28,7 +28,7 @@ public class MoneyBuffUseHandler : PhotonOperationHandler
 		Debug.Log("MoneyBuffUseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 		// The body is decoded before the return-code check, so parameter key 2 is read on every
 		// reply.
-		ClientCommon.CommandBody.MoneyBuffUseResponseBody moneyBuffUseResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MoneyBuffUseResponseBody>((byte[])response.Parameters[2]);
+		ClientCommon.CommandBody.MoneyBuffUseResponseBody moneyBuffUseResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MoneyBuffUseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseMoneyBuffUse(moneyBuffUseResponseBody);

@@ -30,7 +30,7 @@ public class MountAdditionalEnchantHandler : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// Parameter key 2 is decoded only when the return code is 0.
-			ClientCommon.CommandBody.MountAdditionalEnchantResponseBody mountEnchantResponse = Body.DeserializeRaw<ClientCommon.CommandBody.MountAdditionalEnchantResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MountAdditionalEnchantResponseBody mountEnchantResponse = Body.DeserializeRaw<ClientCommon.CommandBody.MountAdditionalEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMountAdditionalEnchant(mountEnchantResponse);
 		}
 	}

@@ -30,7 +30,7 @@ public class MountBreathEnchantHandler : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// The body at parameter key 2 is read only on success.
-			ClientCommon.CommandBody.MountBreathEnchantResponseBody mountBreathEnchantResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MountBreathEnchantResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MountBreathEnchantResponseBody mountBreathEnchantResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MountBreathEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMountBreathEnchant(mountBreathEnchantResponseBody);
 		}
 	}

@@ -30,7 +30,7 @@ public class MountBreathEvolveHandler : PhotonOperationHandler
 		if (response.ReturnCode == 0)
 		{
 			// The body at parameter key 2 is read only on success.
-			ClientCommon.CommandBody.MountBreathEvolveResponseBody mountBreathEvolveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MountBreathEvolveResponseBody>((byte[])response.Parameters[2]);
+			ClientCommon.CommandBody.MountBreathEvolveResponseBody mountBreathEvolveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MountBreathEvolveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseMountBreathEvolve(mountBreathEvolveResponseBody);
 		}
 	}

@@ -35,7 +35,7 @@ public class MountFPAutoRecoveryEventHandler : PhotonEventHandler
 	public override void OnHandleEvent(EventData eventData)
 	{
 		// Event bodies come from parameter key 1, unlike operation replies, which use key 2.
-		ClientCommon.ServerEventBody.SEBMountFPAutoRecoveryEventBody sEBMountFPAutoRecoveryEventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBMountFPAutoRecoveryEventBody>((byte[])eventData.Parameters[1]);
+		ClientCommon.ServerEventBody.SEBMountFPAutoRecoveryEventBody sEBMountFPAutoRecoveryEventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBMountFPAutoRecoveryEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 		_controller.EventMountFPAutoRecovery(sEBMountFPAutoRecoveryEventBody);
 	}
 }

@@ -22,7 +22,7 @@ public class NewServerEventActivateHandler : PhotonOperationHandler
 
         // The response body is read from parameter key 2 as raw bytes; a missing key throws before
         // the controller is called.
-        var respBody = Body.DeserializeRaw<NewServerEventActivateResponseBody>((byte[])response.Parameters[(byte)2]);
+        var respBody = Body.DeserializeRaw<NewServerEventActivateResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         _controller.ResponseActivateNewServerEvent(respBody);        
     }
 }

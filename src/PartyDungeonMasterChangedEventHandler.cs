@@ -16,7 +16,7 @@ public class PartyDungeonMasterChangedEventHandler : PhotonEventHandler
         PartyDungeonController controller = this.Controller as PartyDungeonController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBPartyDungeonMasterChangedEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBPartyDungeonMasterChangedEventBody>(rawBody);
             // A null body is skipped, so the controller's master id stays as it was.
             if (body != null)

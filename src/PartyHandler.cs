@@ -33,7 +33,7 @@ public class PartyMyPartyHandler : PhotonOperationHandler
         {
             // The serialized body sits under parameter key 2 in every reply here; the cast throws
             // if that key is absent or not a byte array.
-            ClientCommon.CommandBody.PartyMyPartyResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartyMyPartyResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartyMyPartyResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartyMyPartyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseMyParty(body);
         }
     }
@@ -112,7 +112,7 @@ public class PartySettingChangeHandler : PhotonOperationHandler
         }
         else
         {
-            ClientCommon.CommandBody.PartySettingsChangeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySettingsChangeResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartySettingsChangeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySettingsChangeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePartySettingsChange(body);
         }
     }
@@ -149,7 +149,7 @@ public class PartySettingsChangeEventHandler : PhotonEventHandler
     {
         UnityEngine.Debug.Log("AchieveAccomplishedEventHandler::OnHandleEvent : " + eventData.Code);
         // Events carry their body under key 1, unlike operation replies, which use key 2.
-        ClientCommon.ServerEventBody.SEBPartySettingsChangeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBPartySettingsChangeEventBody>((byte[])eventData.Parameters[1]);
+        ClientCommon.ServerEventBody.SEBPartySettingsChangeEventBody body = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBPartySettingsChangeEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         _controller.EventPartySettingsChange(body);
     }
 }
@@ -176,7 +176,7 @@ public class PartySurroundingPartyListHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PartySurroundingPartyListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PartySurroundingPartyListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySurroundingPartyListResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartySurroundingPartyListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySurroundingPartyListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePartySurroundingPartyList(body);
         }
     }
@@ -204,7 +204,7 @@ public class PartySurroundingUserListHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PartySurroundingUserListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PartySurroundingUserListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySurroundingUserListResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PartySurroundingUserListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PartySurroundingUserListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePartySurroundingUserList(body);
         }
     }

@@ -22,7 +22,7 @@ public class PetCollectionActivateHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PetCollectionActivateHandler : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PetCollectionActivateResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PetCollectionActivateResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PetCollectionActivateResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PetCollectionActivateResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePetCollectionActivate(body);
         }
     }
@@ -50,7 +50,7 @@ public class PetDetailMarketProductHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PetDetailMarketProductHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PetDetailMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PetDetailMarketProductResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PetDetailMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PetDetailMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePetDetailMarketProduct(body);
         }
     }
@@ -80,7 +80,7 @@ public class PetSlotExtendHandler : PhotonOperationHandler
         // was not granted.
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PetSlotExtendResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PetSlotExtendResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PetSlotExtendResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PetSlotExtendResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePetSlotExtend(body.dia);
         }
     }

@@ -22,7 +22,7 @@ public class PickCostumeHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PickCostumeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickCostumeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickCostumeResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickCostumeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickCostumeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickCostume(body);
         }
         else if (response.ReturnCode == 0x65)
@@ -59,7 +59,7 @@ public class PickPetHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PickPetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickPetResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPetResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickPetResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPetResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // The controller receives the return code as well, so it can tell success (0) from the
             // null-body failure calls.
             _controller.ResponsePickPet(body, response.ReturnCode);
@@ -97,7 +97,7 @@ public class PickPetWarehouseWithdrawHandler : PhotonOperationHandler
     {
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickPetWarehouseWithdrawResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPetWarehouseWithdrawResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickPetWarehouseWithdrawResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPetWarehouseWithdrawResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickPetWarehouseWithdraw(body, response.ReturnCode);
         }
         else
@@ -129,7 +129,7 @@ public class PickPointExchangeProductBuyCountListHandler : PhotonOperationHandle
         UnityEngine.Debug.Log("PickPointExchangeProductBuyCountList::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickPointExchangeProductBuyCountListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPointExchangeProductBuyCountListResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickPointExchangeProductBuyCountListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPointExchangeProductBuyCountListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickPointExchangeProductBuyCountList(body);
         }
     }
@@ -157,7 +157,7 @@ public class PickPointExchangeProductBuyHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("pickPointExchangeProductBuy::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickPointExchangeProductBuyResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPointExchangeProductBuyResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickPointExchangeProductBuyResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickPointExchangeProductBuyResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             // Success passes -1 as the code instead of 0, so the controller must treat -1 as
             // success here.
             _controller.ResponsePickPointExchangeProductBuy(body, -1);
@@ -195,7 +195,7 @@ public class PickProductHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("pickProductBuy::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickProductResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickProduct(body, response.ReturnCode);
         }
         else if (response.ReturnCode == 0x66)
@@ -232,7 +232,7 @@ public class PickTenCostumeHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PickTenCostumeHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickTenCostumeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickTenCostumeResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickTenCostumeResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickTenCostumeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickTenCostume(body);
         }
         else if (response.ReturnCode == 0x65)
@@ -269,7 +269,7 @@ public class PickTenPetHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PickTenPetHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickTenPetResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickTenPetResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickTenPetResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickTenPetResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickTenPet(body, response.ReturnCode);
         }
         else
@@ -301,7 +301,7 @@ public class PickTenProductHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("pickTenProductBuy::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickTenProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickTenProductResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickTenProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickTenProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickTenProduct(body, response.ReturnCode);
         }
         else
@@ -333,7 +333,7 @@ public class PickWarehouseWithdrawItemHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("pickWarehouseWithdrawItem::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PickWarehouseWithdrawItemResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickWarehouseWithdrawItemResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PickWarehouseWithdrawItemResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PickWarehouseWithdrawItemResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePickWarehouseWithdrawItem(body, response.ReturnCode);
         }
         else if (response.ReturnCode == 0x66)

@@ -22,7 +22,7 @@ public class PingLogAddHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PingLogAddHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // The body is decoded before the return code is checked, so a failed reply that lacks key
         // 2 throws here.
-        ClientCommon.CommandBody.PingLogAddResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PingLogAddResponseBody>((byte[])response.Parameters[2]);
+        ClientCommon.CommandBody.PingLogAddResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PingLogAddResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == 0)
         {
             _controller.UpdatePingLogAdd(body);

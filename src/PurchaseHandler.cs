@@ -23,7 +23,7 @@ public class PurchaseProductBeginHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PurchaseProductBegin::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PurchaseProductBeginResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductBeginResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PurchaseProductBeginResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductBeginResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceivePurchaseProductBegin(body);
         }
         else
@@ -56,7 +56,7 @@ public class PurchaseProductCancelHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("purchaseProductCancel::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PurchaseProductCancelResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductCancelResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PurchaseProductCancelResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductCancelResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceivePurchaseProductCancel(body);
         }
         else
@@ -88,7 +88,7 @@ public class PurchaseProductCompleteHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("purchaseProductComplete::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PurchaseProductCompleteResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductCompleteResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PurchaseProductCompleteResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductCompleteResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceivePurchaseProductComplete(body);
         }
         else
@@ -120,7 +120,7 @@ public class PurchaseProductFailHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("purchaseProductCancel::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PurchaseProductFailResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductFailResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PurchaseProductFailResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductFailResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ReceivePurchaseProductFail(body);
         }
         else
@@ -152,7 +152,7 @@ public class PurchaseProductListHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("PurchaseProductListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.PurchaseProductListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductListResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.PurchaseProductListResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.PurchaseProductListResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponsePurchaseProductList(body);
         }
     }

@@ -22,7 +22,7 @@ public class ReceiveTrainingExp2xHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("ReceiveTrainingExpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Decoding runs before the code check, so an error reply without a body throws before the
         // toast can show.
-        ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody>((byte[])response.Parameters[2]);
+        ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == 0)
         {
             _controller.ResponseReceiveTraining2x(body);
@@ -56,7 +56,7 @@ public class ReceiveTrainingExp4xHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("ReceiveTrainingExpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         // Decoding runs before the code check here too, so a failed reply missing key 2 will
         // throw.
-        ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody>((byte[])response.Parameters[2]);
+        ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == 0)
         {
             _controller.ResponseReceiveTraining4x(body);
@@ -84,7 +84,7 @@ public class ReceiveTrainingExpHandler : PhotonOperationHandler
     public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
     {
         UnityEngine.Debug.Log("ReceiveTrainingExpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        ClientCommon.CommandBody.ReceiveTrainingExpResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExpResponseBody>((byte[])response.Parameters[2]);
+        ClientCommon.CommandBody.ReceiveTrainingExpResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExpResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (response.ReturnCode == 0)
         {
             _controller.ResponseReceiveTraining(body);

@@ -22,7 +22,7 @@ public class ReceivedMarketProductHandler : PhotonOperationHandler
         UnityEngine.Debug.Log("GameUIController::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            ClientCommon.CommandBody.ReceivedMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceivedMarketProductResponseBody>((byte[])response.Parameters[2]);
+            ClientCommon.CommandBody.ReceivedMarketProductResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceivedMarketProductResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
             _controller.ResponseReceivedMarketProduct(body);
         }
     }

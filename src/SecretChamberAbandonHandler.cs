@@ -22,7 +22,7 @@ public class SecretChamberAbandonHandler : PhotonOperationHandler
         // A non-zero return code is only logged above and the controller is not called.
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberAbandonResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberAbandonResponseBody>(rawBody);
             _controller.ReceiveSecretChamberAbandonCommand(body);
         }

@@ -17,7 +17,7 @@ public class SecretChamberAllPortalExploredEventHandler : PhotonEventHandler
         SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBSecretChamberAllPortalExploredEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSecretChamberAllPortalExploredEventBody>(rawBody);
             controller.ReceiveSecretChamberAllPortalExploredEvent();
         }

@@ -22,7 +22,7 @@ public class SecretChamberClearEventHandler : PhotonEventHandler
         SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBSecretChamberClearEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSecretChamberClearEventBody>(rawBody);
 
             // A clear dated to a day other than the current server day resets all dungeon counts

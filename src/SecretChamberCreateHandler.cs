@@ -23,7 +23,7 @@ public class SecretChamberCreateHandler : PhotonOperationHandler
         Debug.Log("SecretChamberCreateHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberCreateResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberCreateResponseBody>(rawBody);
             _controller.ResponseSecretChamberCreate(body, response.ReturnCode);
         }

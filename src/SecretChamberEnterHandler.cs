@@ -23,7 +23,7 @@ public class SecretChamberEnterHandler : PhotonOperationHandler
         Debug.Log("SecretChamberEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberEnterResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberEnterResponseBody>(rawBody);
             _controller.ResponseSecretChamberEnter(body, response.ReturnCode);
         }

@@ -17,7 +17,7 @@ public class SecretChamberExitEventHandler : PhotonEventHandler
         SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBSecretChamberExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSecretChamberExitEventBody>(rawBody);
             // Continent 0 means the town; any other id gets a two-digit zero-padded suffix, so 7
             // gives "Region_07".

@@ -23,7 +23,7 @@ public class SecretChamberExitHandler : PhotonOperationHandler
         Debug.Log("SecretChamberExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberExitResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberExitResponseBody>(rawBody);
             _controller.ResponseSecretChamberExit(body, response.ReturnCode);
         }

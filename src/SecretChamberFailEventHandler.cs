@@ -16,7 +16,7 @@ public class SecretChamberFailEventHandler : PhotonEventHandler
         SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBSecretChamberFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSecretChamberFailEventBody>(rawBody);
             controller.ReceiveSecretChamberFailEvent(body);
         }

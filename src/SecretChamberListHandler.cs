@@ -23,7 +23,7 @@ public class SecretChamberListHandler : PhotonOperationHandler
         Debug.Log("SecretChamberListHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberListResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberListResponseBody>(rawBody);
             _controller.ResponseSecretChamberList(body, response.ReturnCode);
         }

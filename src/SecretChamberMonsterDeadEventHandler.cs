@@ -16,7 +16,7 @@ public class SecretChamberMonsterDeadEventHandler : PhotonEventHandler
         SecretChamberController controller = this.Controller as SecretChamberController;
         if (controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBSecretChamberMonsterDeadEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSecretChamberMonsterDeadEventBody>(rawBody);
             controller.ReceiveSecretChamberMonsterDeadEvent(body);
         }

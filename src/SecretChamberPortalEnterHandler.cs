@@ -21,7 +21,7 @@ public class SecretChamberPortalEnterHandler : PhotonOperationHandler
         Debug.Log("SecretChamberPortalEnterHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberPortalEnterResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberPortalEnterResponseBody>(rawBody);
             _controller.ReceiveSecretChamberPortalEnterCommand(body);
         }

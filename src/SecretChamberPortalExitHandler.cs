@@ -21,7 +21,7 @@ public class SecretChamberPortalExitHandler : PhotonOperationHandler
         Debug.Log("SecretChamberPortalExitHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
         if (response.ReturnCode == 0)
         {
-            byte[] rawBody = (byte[])response.Parameters[(byte)2];
+            byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.Body];
             ClientCommon.CommandBody.SecretChamberPortalExitResponseBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.CommandBody.SecretChamberPortalExitResponseBody>(rawBody);
             _controller.ReceiveSecretChamberPortalExitCommand(body);
         }

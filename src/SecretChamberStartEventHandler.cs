@@ -27,7 +27,7 @@ public class SecretChamberStartEventHandler : PhotonEventHandler
 
         if (_controller != null)
         {
-            byte[] rawBody = (byte[])eventData.Parameters[(byte)1];
+            byte[] rawBody = (byte[])eventData.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBSecretChamberStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBSecretChamberStartEventBody>(rawBody);
             if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location != PlayerLocation.SecretChamber)
             {

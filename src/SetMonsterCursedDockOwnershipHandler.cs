@@ -22,7 +22,7 @@ public class SetMonsterCursedDockOwnershipHandler : PhotonOperationHandler
 
     public override void OnHandleResponse(OperationResponse response)
     {
-        string jsonStr = Encoding.UTF8.GetString((byte[])response.Parameters[2]);
+        string jsonStr = Encoding.UTF8.GetString((byte[])response.Parameters[(byte)ParameterCode.Body]);
         if (jsonStr != null)
         {
             CursedDockController controller = this.Controller as CursedDockController;

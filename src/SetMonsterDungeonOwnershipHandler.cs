@@ -22,7 +22,7 @@ public class SetMonsterDungeonOwnershipHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
         // GetString throws on a null array, so the null check below never stops a missing body.
-        string bytes = System.Text.Encoding.UTF8.GetString((byte[])response.Parameters[2]);
+        string bytes = System.Text.Encoding.UTF8.GetString((byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body]);
 		if (bytes != null)
 		{
             DungeonController dungeonController = this.Controller as DungeonController;

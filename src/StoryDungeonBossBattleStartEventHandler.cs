@@ -34,7 +34,7 @@ public class StoryDungeonBossBattleStartEventHandler : PhotonEventHandler
 		if (dungeonController != null)
 		{
 			// The monster list comes from parameter 1 as raw bytes.
-			SEBStoryDungeonBossBattleStartEventBody body = ClientCommon.Body.DeserializeRaw<SEBStoryDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[1]);
+			SEBStoryDungeonBossBattleStartEventBody body = ClientCommon.Body.DeserializeRaw<SEBStoryDungeonBossBattleStartEventBody>((byte[])eventData.Parameters[(byte)ClientCommon.ParameterCode.EventBody]);
 			dungeonController.ReceiveMonstersAddEvent(body.monsters);
         }
 	}

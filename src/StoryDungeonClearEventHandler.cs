@@ -37,7 +37,7 @@ public class StoryDungeonClearEventHandler : PhotonEventHandler
 
 		if (dungeonController != null)
 		{
-			SEBStoryDungeonClearEventBody body = ClientCommon.Body.DeserializeRaw<SEBStoryDungeonClearEventBody>((byte[])eventData.Parameters[1]);
+			SEBStoryDungeonClearEventBody body = ClientCommon.Body.DeserializeRaw<SEBStoryDungeonClearEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			dungeonController.ReceiveClearDungeonEvent(body);
 
             // Every daily active entry of object type 4 goes up by one for each clear.

@@ -108,7 +108,7 @@ public class StoryDungeonExitEventHandler : PhotonEventHandler
         // body.
         if (dc != null) {
             // The event body sits under parameter key 1 as raw bytes.
-            ClientCommon.ServerEventBody.SEBStoryDungeonExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBStoryDungeonExitEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBStoryDungeonExitEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBStoryDungeonExitEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             dc.ReceiveExitDungeonEvent(body);
         }
 
@@ -141,7 +141,7 @@ public class StoryDungeonFailEventHandler : PhotonEventHandler
         Debug.Log("StoryDungeonFailEventHandler :: " + eventData.Code);
         DungeonController dc = this.Controller as DungeonController;
         if (dc != null) {
-            ClientCommon.ServerEventBody.SEBStoryDungeonFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBStoryDungeonFailEventBody>((byte[])eventData.Parameters[1]);
+            ClientCommon.ServerEventBody.SEBStoryDungeonFailEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBStoryDungeonFailEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
             dc.ReceiveFailDungeonEvent(body);
         }
 

@@ -31,7 +31,7 @@ public class TournamentArenaTrialAbandonHandler : PhotonOperationHandler
         {
             case 0:
                 TournamentArenaTrialAbandonResponseBody responseBody =
-                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialAbandonResponseBody>( (byte[])response.Parameters[(byte)2] );
+                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialAbandonResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
                 _controller.ReceiveTournamentArenaTrialAbandon( responseBody );
                 break;

@@ -28,7 +28,7 @@ public class TournamentArenaTrialEnterHandler : PhotonOperationHandler
         {
             case 0:             // 정상 입장
                 TournamentArenaTrialEnterResponseBody responseBody =
-                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialEnterResponseBody>( (byte[])response.Parameters[(byte)2] );
+                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialEnterResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
                 _controller.ReceiveTournamentArenaTrialEnter( responseBody );
                 break;

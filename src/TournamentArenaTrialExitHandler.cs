@@ -28,7 +28,7 @@ public class TournamentArenaTrialExitHandler : PhotonOperationHandler
         {
             case 0:
                 TournamentArenaTrialExitResponseBody responseBody =
-                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialExitResponseBody>( (byte[])response.Parameters[(byte)2] );
+                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialExitResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
                 _controller.ReceiveTournamentArenaTrialExit( responseBody );
                 break;

@@ -28,7 +28,7 @@ public class TournamentArenaTrialInfoHandler : PhotonOperationHandler
         {
             case 0:
                 TournamentArenaTrialInfoResponseBody responseBody =
-                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialInfoResponseBody>( (byte[])response.Parameters[(byte)2] );
+                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialInfoResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
                 _controller.ResponseTournamentArenaTrialInfo( responseBody );
                 break;

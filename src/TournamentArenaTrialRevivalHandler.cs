@@ -28,7 +28,7 @@ public class TournamentArenaTrialRevivalHandler : PhotonOperationHandler
         {
             case 0:
                 TournamentArenaTrialRevivalResponseBody responseBody =
-                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialRevivalResponseBody>( (byte[])response.Parameters[(byte)2] );
+                    ClientCommon.Body.DeserializeRaw<TournamentArenaTrialRevivalResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
                 _controller.ReceiveTournamentArenaTrialRevival( responseBody );
                 break;

@@ -28,7 +28,7 @@ public class TradeAcceptHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeAcceptResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeAcceptResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeAcceptResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeAccept();
         }

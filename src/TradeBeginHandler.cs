@@ -29,7 +29,7 @@ public class TradeBeginHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeBeginResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeBeginResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeBeginResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeBegin();
         }

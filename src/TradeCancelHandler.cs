@@ -28,7 +28,7 @@ public class TradeCancelHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeCancelResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeCancelResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeCancelResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeCancel( responseBody );
         }

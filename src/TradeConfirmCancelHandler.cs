@@ -28,7 +28,7 @@ public class TradeConfirmCancelHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeConfirmCancelResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeConfirmCancelResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeConfirmCancelResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeConfirmCancel();
         }

@@ -28,7 +28,7 @@ public class TradeConfirmHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeConfirmResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeConfirmResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeConfirmResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeConfirm();
         }

@@ -28,7 +28,7 @@ public class TradeDeleteInventoryHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeDeleteInventoryResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeDeleteInventoryResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeDeleteInventoryResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeDeleteInventory( responseBody );
         }

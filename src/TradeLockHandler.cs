@@ -28,7 +28,7 @@ public class TradeLockHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeLockResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeLockResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeLockResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeLock();
         }

@@ -28,7 +28,7 @@ public class TradeRegisterGoldHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeRegisterGoldResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeRegisterGoldResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeRegisterGoldResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeRegisterGold();
         }

@@ -28,7 +28,7 @@ public class TradeRegisterInventoryHandler : PhotonOperationHandler
         if ( response.ReturnCode == 0 )
         {
             TradeRegisterInventoryResponseBody responseBody =
-                ClientCommon.Body.DeserializeRaw<TradeRegisterInventoryResponseBody>( (byte[])response.Parameters[(byte)2] );
+                ClientCommon.Body.DeserializeRaw<TradeRegisterInventoryResponseBody>( (byte[])response.Parameters[(byte)ClientCommon.ParameterCode.Body] );
 
             _controller.ResponseTradeRegisterInventory( responseBody );
         }

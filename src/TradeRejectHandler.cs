@@ -27,7 +27,7 @@ public class TradeRejectHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			// The body is decoded only to match the reply format. Nothing from it is passed on.
 			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.TradeRejectResponseBody>( ResponseBodyRaw );

@@ -27,7 +27,7 @@ public class TradeShipAbandonHandler : PhotonOperationHandler
 		
 		// The body is read before the return code is checked. This lookup assumes key 2 is always
 		// present in the reply.
-		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 		
 		if( null != ResponseBodyRaw
 		&& response.ReturnCode == (int)ReturnCode.Success )

@@ -28,7 +28,7 @@ public class TradeShipEnterHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			if( null != ResponseBodyRaw )
 			{

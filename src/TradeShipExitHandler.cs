@@ -27,7 +27,7 @@ public class TradeShipExitHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			// A success reply with no body is ignored, and the player stays in place.
 			if( null != ResponseBodyRaw )

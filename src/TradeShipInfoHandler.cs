@@ -26,7 +26,7 @@ public class TradeShipInfoHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			// The body is decoded only when it is present, and a failure code is dropped without a
 			// notice.

@@ -27,7 +27,7 @@ public class TradeShipReceiveAdditionalRewardHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			// A missing body or a failure code changes nothing, and no error is shown.
 			if( null != ResponseBodyRaw )

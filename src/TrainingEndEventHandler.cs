@@ -30,7 +30,7 @@ public class TrainingEndEventHandler : PhotonEventHandler
 	{
 		Debug.Log( "TrainingEndEventHandler::OnHandleEvent : " + eventData.Code );
 		
-		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
+		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody ];
 		// The body is decoded but not used. The controller call takes no arguments.
 		var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTrainingEndEventBody>( EventBodyRaw );
 	

@@ -30,7 +30,7 @@ public class TrainingStartEventHandler : PhotonEventHandler
 	{
 		Debug.Log( "TrainingStartEventHandler::OnHandleEvent : " + eventData.Code );
 		
-		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
+		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody ];
 		// The body is decoded but not used. The controller call takes no arguments.
 		var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTrainingStartEventBody>( EventBodyRaw );
 

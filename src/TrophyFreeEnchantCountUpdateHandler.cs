@@ -36,7 +36,7 @@ public class TrophyFreeEnchantCountUpdateHandler : PhotonEventHandler
 		// The counts are updated only while a controller exists.
 		if( this._controller != null )
 		{
-			byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
+			byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody ];
 			var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBTrophyEnchantCountUpdate>( EventBodyRaw );
 
 			// Events for other heroes are ignored. Only the selected character's two trophy totals

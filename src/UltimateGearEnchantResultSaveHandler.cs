@@ -27,7 +27,7 @@ public class UltimateGearEnchantResultSaveHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			// The body is decoded without a null check, so a success reply is expected to carry a
 			// body.

@@ -27,7 +27,7 @@ public class UltimateGearNormalEnchantHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UltimateGearNormalEnchantResponseBody>( ResponseBodyRaw );
 

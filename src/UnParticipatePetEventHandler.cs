@@ -28,7 +28,7 @@ public class UnParticipatePetEventHandler : PhotonEventHandler
 	
 	public override void OnHandleEvent( ExitGames.Client.Photon.EventData eventData )
 	{
-		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)1 ];
+		byte[] EventBodyRaw = (byte[])eventData.Parameters[ (byte)ParameterCode.EventBody ];
 		// The decoded body is passed on to the controller whole.
 		var EventBody = Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBUnParticipatePetEventBody>( EventBodyRaw );
 	

@@ -27,7 +27,7 @@ public class UnParticipatePetHandler : PhotonOperationHandler
 		
 		if( response.ReturnCode == (int)ReturnCode.Success )
 		{
-			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];
+			byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];
 			
 			// The body is decoded but not passed on.
 			var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UnparticipatePetResponseBody>( ResponseBodyRaw );

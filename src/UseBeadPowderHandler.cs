@@ -25,7 +25,7 @@ public class UseBeadPowderHandler : PhotonOperationHandler
 	{
 		Debug.Log( "UseBeadPowderHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 
-		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
+		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];		
 		var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UseBeadPowderResponseBody>( ResponseBodyRaw );
 
 		if( response.ReturnCode == (int)ReturnCode.Success )

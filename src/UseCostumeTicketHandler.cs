@@ -25,7 +25,7 @@ public class UseCostumeTicketHandler : PhotonOperationHandler
 	{
 		Debug.Log( "UseCostumeTicketHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage );
 
-		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)2 ];		
+		byte[] ResponseBodyRaw = (byte[])response.Parameters[ (byte)ParameterCode.Body ];		
 		var ResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.UseCostumeTicketResponseBody>( ResponseBodyRaw );
 
 		// Only success leads to any action, and failure codes show no notice.
