@@ -790,13 +790,13 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
 
                 // Type 4 entries for this gear and its current awakening level fill the ultimate
                 // section.
-                List<UltimateAwakeLevelAttr> list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll(
+                List<UltimateAwakeLevelAttr> listAwakeLevelAttr = Config.instance.UltimateAwakeLevelAttrList.FindAll(
                                                                             level => level.GearId == heroGear.GearId &&
                                                           level.AwakeLevel == heroGear.AwakeningLevel &&
                                                           level.Type == 4);
 
                 // The section is hidden for non-ultimate gear or when no entries match.
-                if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0) {
+                if (!heroGear.Gear.IsUltimateGear || listAwakeLevelAttr == null || listAwakeLevelAttr.Count == 0) {
                     textUltimate.gameObject.SetActive(false);
                     viewportContent.Find("ImageSplit5").gameObject.SetActive(false);
                 } else {
@@ -812,7 +812,7 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
 
                     // Sorting by AttrId keeps the row order the same each time, whatever order the
                     // table lists them in.
-                    list2.Sort((a, b) => {
+                    listAwakeLevelAttr.Sort((a, b) => {
                         if (a.AttrId > b.AttrId) {
                             return 1;
                         } else if (a.AttrId < b.AttrId) {
@@ -828,16 +828,16 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
 
                     // Row j shows list entry j. It shows the current value and then the maximum
                     // for that attribute.
-                    for (int j = 0; j < list2.Count; ++j) {
+                    for (int j = 0; j < listAwakeLevelAttr.Count; ++j) {
                         Transform textOptionUltimate = textUltimate.GetChild(j);
                         if (textOptionUltimate == null) {
                             continue;
                         }
                         textOptionUltimate.gameObject.SetActive(true);
-                        textOptionUltimate.GetComponent<Text>().text = Config.instance.GetAttrName(list2[j].AttrId);
-                        textOptionUltimate.Find("Text").GetComponent<Text>().text = Config.instance.GetAttrName(list2[j].AttrId);
-                        textOptionUltimate.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[j].AttrId, heroGear.GetUltimateOption(list2[j].AttrId));
-                        textOptionUltimate.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[j].AttrId, list2[j].AttrMaxValue));
+                        textOptionUltimate.GetComponent<Text>().text = Config.instance.GetAttrName(listAwakeLevelAttr[j].AttrId);
+                        textOptionUltimate.Find("Text").GetComponent<Text>().text = Config.instance.GetAttrName(listAwakeLevelAttr[j].AttrId);
+                        textOptionUltimate.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(listAwakeLevelAttr[j].AttrId, heroGear.GetUltimateOption(listAwakeLevelAttr[j].AttrId));
+                        textOptionUltimate.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(listAwakeLevelAttr[j].AttrId, listAwakeLevelAttr[j].AttrMaxValue));
                     }
                 }
 
@@ -848,12 +848,12 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
 
                 // Type 5 entries fill the gem section and follow the same rules as the ultimate
                 // section above.
-                list2 = Config.instance.UltimateAwakeLevelAttrList.FindAll(
+                listAwakeLevelAttr = Config.instance.UltimateAwakeLevelAttrList.FindAll(
                                                                             level => level.GearId == heroGear.GearId &&
                                                           level.AwakeLevel == heroGear.AwakeningLevel &&
                                                           level.Type == 5);
 
-                if (!heroGear.Gear.IsUltimateGear || list2 == null || list2.Count == 0) {
+                if (!heroGear.Gear.IsUltimateGear || listAwakeLevelAttr == null || listAwakeLevelAttr.Count == 0) {
                     textGem.gameObject.SetActive(false);
                     viewportContent.Find("ImageSplit6").gameObject.SetActive(false);
                 } else {
@@ -866,7 +866,7 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
                         textGem.GetComponent<Text>().text = Config.instance.Dic["A03_TXT_451"];
                     }
 
-                    list2.Sort((a, b) => {
+                    listAwakeLevelAttr.Sort((a, b) => {
                         if (a.AttrId > b.AttrId) {
                             return 1;
                         } else if (a.AttrId < b.AttrId) {
@@ -876,11 +876,11 @@ public partial class PopupLuxuryShopControl : MonoBehaviour {
                     });
 
                     // Gem rows are addressed by index as TextP0, TextP1 and so on.
-                    for (int nth = 0; nth < list2.Count; ++nth) {
+                    for (int nth = 0; nth < listAwakeLevelAttr.Count; ++nth) {
                         Transform soketSlot = textGem.Find("TextP" + nth);
-                        soketSlot.GetComponent<Text>().text = Config.instance.GetAttrName(list2[nth].AttrId);
-                        soketSlot.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(list2[nth].AttrId, GetGemOption(heroGear, list2[nth].AttrId));
-                        soketSlot.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list2[nth].AttrId, list2[nth].AttrMaxValue));
+                        soketSlot.GetComponent<Text>().text = Config.instance.GetAttrName(listAwakeLevelAttr[nth].AttrId);
+                        soketSlot.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(listAwakeLevelAttr[nth].AttrId, GetGemOption(heroGear, listAwakeLevelAttr[nth].AttrId));
+                        soketSlot.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(listAwakeLevelAttr[nth].AttrId, listAwakeLevelAttr[nth].AttrMaxValue));
                     }
                 }
             }
