@@ -86,16 +86,16 @@ public partial class PopupReinforceControl : MonoBehaviour
 	private void CloseGearPopup(Transform trnf)
 	{
 		Transform transform = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionChange");
-		for (int num = 0; num < transform.childCount; num++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			UnityEngine.Object.Destroy(transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(transform.GetChild(i).gameObject);
 		}
 		transform = trnf.Find("ImageEquipmentOptions/Scroll View/Viewport/Content/TextOptionRare");
-		for (int num2 = 0; num2 < transform.childCount; num2++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			if (!(transform.GetChild(num2).name == "Button") && !(transform.GetChild(num2).name == "TextNo"))
+			if (!(transform.GetChild(i).name == "Button") && !(transform.GetChild(i).name == "TextNo"))
 			{
-				UnityEngine.Object.Destroy(transform.GetChild(num2).gameObject, 0f);
+				UnityEngine.Object.Destroy(transform.GetChild(i).gameObject, 0f);
 			}
 		}
 		// Resets the scroll to the top so the next gear opened starts at its first line.
