@@ -552,7 +552,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 	public List<GearUltimateNormalEnchantResult> SetGearVariationUltimateNormalEnchant()
 	{
 		List<GearUltimateNormalEnchantResult> list = Config.instance.GearUltimateNormalEnchantResultList.FindAll((GearUltimateNormalEnchantResult a) => a.MaterialGearId == m_gearMaterial.GearId);
-		List<GearUltimateNormalEnchantResult> list2 = new List<GearUltimateNormalEnchantResult>();
+		List<GearUltimateNormalEnchantResult> gainList = new List<GearUltimateNormalEnchantResult>();
 		Item item = Config.instance.ItemList.Find((Item id) => id.ItemId == m_nAssistantItemId);
 		if (m_nAssistantItemId != 0 && item != null)
 		{
@@ -561,24 +561,24 @@ public partial class PopupReinforceControl : MonoBehaviour
 				// The assistant item scales every gain by Value1 in ten-thousandths: Value1 15000
 				// turns a gain of 20 into 20 * 1.5 = 30. With no assistant item, or an id missing
 				// from ItemList, gains are used as listed.
-				list2.Add(new GearUltimateNormalEnchantResult(list[i].MaterialGearId, list[i].AttrId, list[i].Type, list[i].Value * ((float)item.Value1 * 0.0001f)));
+				gainList.Add(new GearUltimateNormalEnchantResult(list[i].MaterialGearId, list[i].AttrId, list[i].Type, list[i].Value * ((float)item.Value1 * 0.0001f)));
 			}
 		}
 		else
 		{
 			for (int j = 0; j < list.Count; j++)
 			{
-				list2.Add(new GearUltimateNormalEnchantResult(list[j].MaterialGearId, list[j].AttrId, list[j].Type, list[j].Value));
+				gainList.Add(new GearUltimateNormalEnchantResult(list[j].MaterialGearId, list[j].AttrId, list[j].Type, list[j].Value));
 			}
 		}
-		List<GearUltimateNormalEnchantResult> list3 = new List<GearUltimateNormalEnchantResult>();
-		foreach (GearUltimateNormalEnchantResult item2 in list2)
+		List<GearUltimateNormalEnchantResult> restoreList = new List<GearUltimateNormalEnchantResult>();
+		foreach (GearUltimateNormalEnchantResult item2 in gainList)
 		{
 			// The snapshot is taken before SetOption so it holds the value to restore, not the
 			// previewed one. If two entries share an attribute and type, the second snapshot
 			// already includes the first gain, so restoring in list order leaves the preview in
 			// place.
-			list3.Add(new GearUltimateNormalEnchantResult(item2.MaterialGearId, item2.AttrId, item2.Type, m_selectedGear.GetOption((Attribute)item2.AttrId, item2.Type)));
+			restoreList.Add(new GearUltimateNormalEnchantResult(item2.MaterialGearId, item2.AttrId, item2.Type, m_selectedGear.GetOption((Attribute)item2.AttrId, item2.Type)));
 			// Type 1 options take their cap from GearAttr by gear and type; all other types take
 			// it from GearOptionAttr by gear and grade. A missing row in either table throws here.
 			if (item2.Type == 1)
@@ -592,7 +592,7 @@ public partial class PopupReinforceControl : MonoBehaviour
 				m_selectedGear.SetOption((Attribute)item2.AttrId, item2.Type, Math.Min(m_selectedGear.GetOption((Attribute)item2.AttrId, item2.Type) + item2.Value, (float)gearOptionAttr.UltimateNormalEnchantMaxValue));
 			}
 		}
-		return list3;
+		return restoreList;
 	}
 
 	/// <summary>
