@@ -242,14 +242,14 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
 		{
 			// Direct mode scrolls the list so the gear chosen before opening is visible, then
 			// treats it as selected.
-			int num3 = 0;
+			int nHiddenCount = 0;
 			// Counts rows hidden before the selected gear, stopping at it; if its id is absent,
 			// m_nSelectedItemIndex keeps its old value.
 			for (int l = 0; l < this.m_nowGearList.Count; l++)
 			{
 				if (!rectTransform.GetChild(l).gameObject.activeSelf)
 				{
-					num3++;
+					nHiddenCount++;
 				}
 				if (this.m_nowGearList[l].AccountHeroGearId == this.m_selectedGear.AccountHeroGearId)
 				{
