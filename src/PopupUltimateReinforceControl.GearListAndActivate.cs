@@ -450,10 +450,10 @@ public partial class PopupUltimateReinforceControl : MonoBehaviour
 		Transform transform = this.m_trnfDisplay[1].Find("SlotTopCenter");
 		this.AssembleUltimateEnchantGearSlot(transform, this.m_selectedGear);
 		transform.Find("ImageArrow").gameObject.SetActive(false);
-		Transform transform2 = transform.Find("Options");
-		for (int i = 0; i < transform2.childCount; i++)
+		Transform trnfOptions = transform.Find("Options");
+		for (int i = 0; i < trnfOptions.childCount; i++)
 		{
-			Transform child = transform2.GetChild(i);
+			Transform child = trnfOptions.GetChild(i);
 			child.Find("Label").GetComponent<Text>().text = Config.instance.GetAttrName(list[i].AttrId);
 			child.Find("TextValue").GetComponent<Text>().text = this.m_selectedGear.GetUltimateOption(list[i].AttrId).ToString();
 			child.Find("TextChange").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(list[i].AttrId, list[i].AttrMaxValue));
