@@ -22,8 +22,8 @@ public partial class PopupRewardControl : MonoBehaviour
         {
             case 0:
             {
-                Transform transform2 = this.m_trnfBg.Find("Displays/Display0/ImageBottom0");
-                transform2.Find("ImageBanner/Text").GetComponent<Text>().text = Config.instance.Dic["A20_TXT_084"] + "\n" + Config.instance.Dic["A20_TXT_085"];
+                Transform trnfBottom0 = this.m_trnfBg.Find("Displays/Display0/ImageBottom0");
+                trnfBottom0.Find("ImageBanner/Text").GetComponent<Text>().text = Config.instance.Dic["A20_TXT_084"] + "\n" + Config.instance.Dic["A20_TXT_085"];
 
                 for (int i = 0; i < Config.instance.ContinuationChargeEntryList.Count; i++)
                 {
