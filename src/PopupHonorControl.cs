@@ -423,13 +423,13 @@ public class PopupHonorControl : MonoBehaviour {
         m_trnfSections[4].Find("Toggle/TrophyImg6").GetComponent<Toggle>().onValueChanged.AddListener((bool value) => { OnValueChangedTrophyToggle(m_trnfSections[4].Find("Toggle/TrophyImg6").GetComponent<Toggle>()); });
 
         int LastIndex = 0;
-        int num = 0;
+        int lastTrophyId = 0;
         if (Config.instance.SelectedPlayCharacter.ActivateFameTrophy.Count > 0) {
             LastIndex = Config.instance.SelectedPlayCharacter.ActivateFameTrophy.Count - 1;
-            num = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[LastIndex].FameTrophyId;
+            lastTrophyId = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[LastIndex].FameTrophyId;
             // Selects the newest active trophy; this fires OnValueChangedTrophyToggle and draws
             // the panel.
-            m_trnfSections[4].Find("Toggle/TrophyImg" + num).GetComponent<Toggle>().isOn = true;
+            m_trnfSections[4].Find("Toggle/TrophyImg" + lastTrophyId).GetComponent<Toggle>().isOn = true;
 
         }
         else {
@@ -824,21 +824,21 @@ public class PopupHonorControl : MonoBehaviour {
         }
         else {
             //toggle dim set
-            for (int num2 = 1; num2 <= Config.instance.SelectedPlayCharacter.ActivateFameTrophy.Count; num2++) {
-                m_trnfSections[4].Find("Toggle/TrophyImg" + num2 + "/dim").gameObject.SetActive(false);
-                m_trnfSections[4].Find("Toggle/TrophyImg" + num2).GetComponent<Toggle>().enabled = true;
+            for (int i = 1; i <= Config.instance.SelectedPlayCharacter.ActivateFameTrophy.Count; i++) {
+                m_trnfSections[4].Find("Toggle/TrophyImg" + i + "/dim").gameObject.SetActive(false);
+                m_trnfSections[4].Find("Toggle/TrophyImg" + i).GetComponent<Toggle>().enabled = true;
 
-                fameTrophyIndex = Config.instance.FameTrophyList.Find(a => a.TrophyId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophyId);
-                fameTrophySwitchIndex = fameTrophyIndex.TrophySwitchList.Find(a => a.SwitchId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophySwitchId);
+                fameTrophyIndex = Config.instance.FameTrophyList.Find(a => a.TrophyId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophyId);
+                fameTrophySwitchIndex = fameTrophyIndex.TrophySwitchList.Find(a => a.SwitchId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophySwitchId);
                 SwitchCnt = fameTrophyIndex.TrophySwitchList.Count;
                 EntryCnt = fameTrophySwitchIndex.SwitchEntryList.Count;
 
                 // On the last trophy with its last switch and entry done, nothing is left to
                 // enchant and the button is disabled.
-                if (Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophyId == Config.instance.FameTrophyList.Count) {
+                if (Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophyId == Config.instance.FameTrophyList.Count) {
                     FameTrophy fameTrophyIndex2 = Config.instance.FameTrophyList.Find(a => a.TrophyId == Config.instance.FameTrophyList.Count);
-                    int switchIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophySwitchId;
-                    int entryIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophySwitchEntryId;
+                    int switchIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophySwitchId;
+                    int entryIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophySwitchEntryId;
                     FameTrophySwitch fameTrophySwitchIndex2 = fameTrophyIndex2.TrophySwitchList.Find(a => a.SwitchId == switchIdx);
                     if(switchIdx == fameTrophyIndex2.TrophySwitchList.Count && entryIdx == fameTrophySwitchIndex2.SwitchEntryList.Count) {
                         m_trnfBg.Find("Button").GetComponent<Button>().interactable = false; 
@@ -1025,19 +1025,19 @@ public class PopupHonorControl : MonoBehaviour {
         }
         else {
             //toggle dim set
-            for (int num2 = 1; num2 <= Config.instance.SelectedPlayCharacter.ActivateFameTrophy.Count; num2++) {
-                m_trnfSections[4].Find("Toggle/TrophyImg" + num2 + "/dim").gameObject.SetActive(false);
-                m_trnfSections[4].Find("Toggle/TrophyImg" + num2).GetComponent<Toggle>().enabled = true;
+            for (int i = 1; i <= Config.instance.SelectedPlayCharacter.ActivateFameTrophy.Count; i++) {
+                m_trnfSections[4].Find("Toggle/TrophyImg" + i + "/dim").gameObject.SetActive(false);
+                m_trnfSections[4].Find("Toggle/TrophyImg" + i).GetComponent<Toggle>().enabled = true;
 
-                fameTrophyIndex = Config.instance.FameTrophyList.Find(a => a.TrophyId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophyId);
-                fameTrophySwitchIndex = fameTrophyIndex.TrophySwitchList.Find(a => a.SwitchId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophySwitchId);
+                fameTrophyIndex = Config.instance.FameTrophyList.Find(a => a.TrophyId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophyId);
+                fameTrophySwitchIndex = fameTrophyIndex.TrophySwitchList.Find(a => a.SwitchId == Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophySwitchId);
                 SwitchCnt = fameTrophyIndex.TrophySwitchList.Count;
                 EntryCnt = fameTrophySwitchIndex.SwitchEntryList.Count;
 
-                if (Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophyId == Config.instance.FameTrophyList.Count) {
+                if (Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophyId == Config.instance.FameTrophyList.Count) {
                     FameTrophy fameTrophyIndex2 = Config.instance.FameTrophyList.Find(a => a.TrophyId == Config.instance.FameTrophyList.Count);
-                    int switchIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophySwitchId;
-                    int entryIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[num2 - 1].FameTrophySwitchEntryId;
+                    int switchIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophySwitchId;
+                    int entryIdx = Config.instance.SelectedPlayCharacter.ActivateFameTrophy[i - 1].FameTrophySwitchEntryId;
                     FameTrophySwitch fameTrophySwitchIndex2 = fameTrophyIndex2.TrophySwitchList.Find(a => a.SwitchId == switchIdx);
                     if(switchIdx == fameTrophyIndex2.TrophySwitchList.Count && entryIdx == fameTrophySwitchIndex2.SwitchEntryList.Count) {
                         m_trnfBg.Find("Button").GetComponent<Button>().interactable = false; 
