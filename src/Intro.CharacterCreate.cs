@@ -541,23 +541,23 @@ public partial class Intro : View
 		// Frame effects are numbered from Character1, so child i matches class index i.
 		for (int i = 0; i < this.ui_CharacterCreate_Panel_Left.Find("Character").childCount; i++)
 		{
-			Transform transform = this.ui_CharacterCreate_Panel_Left.Find("Character/Character" + (i + 1) + "/fx_frm_ch");
-			if (transform != null)
+			Transform trnfFrameFx = this.ui_CharacterCreate_Panel_Left.Find("Character/Character" + (i + 1) + "/fx_frm_ch");
+			if (trnfFrameFx != null)
 			{
 				if (isActive)
 				{
 					if (i == num)
 					{
-						transform.gameObject.SetActive(true);
+						trnfFrameFx.gameObject.SetActive(true);
 					}
 					else
 					{
-						transform.gameObject.SetActive(false);
+						trnfFrameFx.gameObject.SetActive(false);
 					}
 				}
 				else
 				{
-					transform.gameObject.SetActive(false);
+					trnfFrameFx.gameObject.SetActive(false);
 				}
 			}
 		}
