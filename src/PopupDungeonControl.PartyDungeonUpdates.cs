@@ -71,8 +71,8 @@ public partial class PopupDungeonControl : MonoBehaviour
 					// This line shows the selected character's own name rather than a name taken
 					// from the record.
 					this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text = RTL.Convert(Config.instance.SelectedPlayCharacter.Name, RTL.NumberFormat.Arabic, false);
-					TimeSpan timeSpan2 = TimeSpan.FromSeconds((double)goldDungeonInfoResponseBody.myBestRecords[j].bestPlayTime);
-					this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A07_TXT_048"], timeSpan2.Minutes.ToString("00"), timeSpan2.Seconds.ToString("00"), timeSpan2.Milliseconds.ToString("00"));
+					TimeSpan myBestPlayTime = TimeSpan.FromSeconds((double)goldDungeonInfoResponseBody.myBestRecords[j].bestPlayTime);
+					this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text1").GetComponent<Text>().text = string.Format(Config.instance.Dic["A07_TXT_048"], myBestPlayTime.Minutes.ToString("00"), myBestPlayTime.Seconds.ToString("00"), myBestPlayTime.Milliseconds.ToString("00"));
 					break;
 				}
 				this.m_trnfPopupDaily.Find("Display1/ImageLine1/Text/Text0").GetComponent<Text>().text = null;
