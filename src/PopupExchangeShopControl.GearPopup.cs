@@ -26,7 +26,7 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 
 			// This local is never read again; the popup is looked up a second time by path when it
 			// is finally shown.
-			Transform transform = base.transform.Find("PopupInfo");
+			Transform trnfPopupInfo = base.transform.Find("PopupInfo");
 			// Content of the scrolling options panel, which holds the comparison, rare, element,
 			// rune, bless, awakening and gem blocks.
 			Transform trnfOptionsContent = base.transform.Find("PopupInfo/ImageEquipmentOptions/Scroll View/Viewport/Content");
@@ -336,20 +336,20 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				dic.Add(Attribute.DamageReduction, (float)(heroGear.TotalDamageReduction - wornHeroGear.TotalDamageReduction));
 				dic.Add(Attribute.DamageReflex, (float)(heroGear.TotalOptDamageReflex - wornHeroGear.TotalOptDamageReflex));
 				dic.Add(Attribute.AllStat, (float)(heroGear.TotalAllStat - wornHeroGear.TotalAllStat));
-				using (Dictionary<Attribute, float>.Enumerator enumerator2 = dic.GetEnumerator())
+				using (Dictionary<Attribute, float>.Enumerator enumerator = dic.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						KeyValuePair<Attribute, float> keyValuePair2 = enumerator2.Current;
-						if (keyValuePair2.Value > 0f)
+						KeyValuePair<Attribute, float> keyValuePair = enumerator.Current;
+						if (keyValuePair.Value > 0f)
 						{
 							// CreateInfoOpt adds rows under the given parent, so these blocks grow
 							// with each call. Whether old rows are cleared is left to that method.
-							CreateInfoOpt(trnfOptionsContent.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 6);
+							CreateInfoOpt(trnfOptionsContent.Find("TextOptionChange"), (int)keyValuePair.Key, keyValuePair.Value, 6);
 						}
-						else if (keyValuePair2.Value < 0f)
+						else if (keyValuePair.Value < 0f)
 						{
-							CreateInfoOpt(trnfOptionsContent.Find("TextOptionChange"), (int)keyValuePair2.Key, keyValuePair2.Value, 8);
+							CreateInfoOpt(trnfOptionsContent.Find("TextOptionChange"), (int)keyValuePair.Key, keyValuePair.Value, 8);
 						}
 					}
 				}
@@ -395,14 +395,14 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				dic.Add(Attribute.DamageReduction, (float)heroGear.OptDamageReduction);
 				dic.Add(Attribute.DamageReflex, (float)heroGear.OptDamageReflex);
 				dic.Add(Attribute.AllStat, (float)heroGear.OptAllStat);
-				using (Dictionary<Attribute, float>.Enumerator enumerator3 = dic.GetEnumerator())
+				using (Dictionary<Attribute, float>.Enumerator enumerator = dic.GetEnumerator())
 				{
-					while (enumerator3.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						KeyValuePair<Attribute, float> keyValuePair3 = enumerator3.Current;
-						if (keyValuePair3.Value > 0f)
+						KeyValuePair<Attribute, float> keyValuePair = enumerator.Current;
+						if (keyValuePair.Value > 0f)
 						{
-							CreateInfoOpt(trnfOptionsContent.Find("TextOptionRare"), (int)keyValuePair3.Key, keyValuePair3.Value);
+							CreateInfoOpt(trnfOptionsContent.Find("TextOptionRare"), (int)keyValuePair.Key, keyValuePair.Value);
 							rareOptionCount++;
 						}
 					}
@@ -552,14 +552,14 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 			dic.Add(Attribute.Critical, (float)heroGear.BlessCritical);
 			if (GetIsBlessed(heroGear))
 			{
-				using (Dictionary<Attribute, float>.Enumerator enumerator4 = dic.GetEnumerator())
+				using (Dictionary<Attribute, float>.Enumerator enumerator = dic.GetEnumerator())
 				{
-					while (enumerator4.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						KeyValuePair<Attribute, float> keyValuePair4 = enumerator4.Current;
-						if (keyValuePair4.Value > 0f)
+						KeyValuePair<Attribute, float> keyValuePair = enumerator.Current;
+						if (keyValuePair.Value > 0f)
 						{
-							AssembleInfoOpt(trnfOptionsContent.Find("TextOptionBless/TextBless"), (int)keyValuePair4.Key, keyValuePair4.Value);
+							AssembleInfoOpt(trnfOptionsContent.Find("TextOptionBless/TextBless"), (int)keyValuePair.Key, keyValuePair.Value);
 						}
 					}
 				}
@@ -666,12 +666,12 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 				});
 				// Gem rows are found by name and never deactivated here, so rows past the list
 				// keep their prefab state.
-				for (int num5 = 0; num5 < awakeLevelAttrList.Count; num5++)
+				for (int i = 0; i < awakeLevelAttrList.Count; i++)
 				{
-					Transform trnfGem = trnfOptionGem.Find("TextP" + num5);
-					trnfGem.GetComponent<Text>().text = Config.instance.GetAttrName(awakeLevelAttrList[num5].AttrId);
-					trnfGem.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(awakeLevelAttrList[num5].AttrId, heroGear.GetGemOption(awakeLevelAttrList[num5].AttrId));
-					trnfGem.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(awakeLevelAttrList[num5].AttrId, awakeLevelAttrList[num5].AttrMaxValue));
+					Transform trnfGem = trnfOptionGem.Find("TextP" + i);
+					trnfGem.GetComponent<Text>().text = Config.instance.GetAttrName(awakeLevelAttrList[i].AttrId);
+					trnfGem.Find("Text").GetComponent<Text>().text = Config.instance.FormatAttributeValue(awakeLevelAttrList[i].AttrId, heroGear.GetGemOption(awakeLevelAttrList[i].AttrId));
+					trnfGem.Find("TextMax").GetComponent<Text>().text = string.Format(Config.instance.Dic["A03_TXT_398"], Config.instance.FormatAttributeValue(awakeLevelAttrList[i].AttrId, awakeLevelAttrList[i].AttrMaxValue));
 				}
 			}
 			
