@@ -274,30 +274,30 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 	
 	public void CreateOpenCardEffect(Transform parent)
 	{
-		Transform transform = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "Gacha_EffectCardOpen")).transform;
-		transform.SetParent(parent);
-		transform.localPosition = Vector3.forward;
+		Transform trnfEffect = Instantiate(Config.instance.LoadBundleAsset<GameObject>("gui_shop", "Gacha_EffectCardOpen")).transform;
+		trnfEffect.SetParent(parent);
+		trnfEffect.localPosition = Vector3.forward;
 		// The effect prefab is scaled up 410 times to match UI units under the card.
-		transform.localScale = 410.0f * Vector3.one;
+		trnfEffect.localScale = 410.0f * Vector3.one;
 	}
 	
 	public void DisplayMenuPage(int num)
 	{
-		Transform transform = _panelBackground.Find("Toggles");
-		transform.Find("Toggle" + num).GetComponent<Toggle>().isOn = true;
+		Transform trnfToggles = _panelBackground.Find("Toggles");
+		trnfToggles.Find("Toggle" + num).GetComponent<Toggle>().isOn = true;
 	}
 	
 	public void InitGearString()
 	{
-		Transform transform = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
+		Transform trnfEquipmentOptions = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentOptions");
 		Transform transform2 = _panelEquipmentInfo.Find("EquipmentInfo/ImageEquipmentInfo");
 		Transform transform3 = _panelEquipmentInfo.Find("EquipmentInfo/ImageItemInfo");
 		Transform transform4 = _panelEquipmentInfo.Find("EquipmentInfo/ImageQuestItemInfo");
 		transform2.Find("Item/TextBattlePower").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_181"];
 		transform2.Find("TextOptionCnd").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_279"];
 		transform2.Find("TextOption").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_056"];
-		transform.Find("Scroll View/Viewport/Content/TextOptionRare/TextNo").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_178"];
-		transform.Find("Scroll View/Viewport/Content/TextOptionAttr/TextNo").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_179"];
+		trnfEquipmentOptions.Find("Scroll View/Viewport/Content/TextOptionRare/TextNo").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_178"];
+		trnfEquipmentOptions.Find("Scroll View/Viewport/Content/TextOptionAttr/TextNo").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_179"];
 		Transform transform5 = _panelEquipmentInfo.Find("EquipmentInfo/ImageUndefinedItem");
 		transform5.Find("TextDescription").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_184"];
 		transform5.Find("Item/TextBattlePower").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_181"];
@@ -553,8 +553,8 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 		int num = (Config.instance.SelectedPlayCharacter.InventorySlotCount - 1) / 20;
 		// Below the 100-slot maximum, the first locked slot shows the add button.
 		if (Config.instance.SelectedPlayCharacter.InventorySlotCount < 100) {
-			Transform transform = _panelBackground.Find("Displays/Display1/ImageRightBg/ImageInventory/List/Grid" + Config.instance.SelectedPlayCharacter.InventorySlotCount / 20);
-			Transform transform2 = transform.Find("InvenItem" + Config.instance.SelectedPlayCharacter.InventorySlotCount.ToString("000"));
+			Transform trnfGrid = _panelBackground.Find("Displays/Display1/ImageRightBg/ImageInventory/List/Grid" + Config.instance.SelectedPlayCharacter.InventorySlotCount / 20);
+			Transform transform2 = trnfGrid.Find("InvenItem" + Config.instance.SelectedPlayCharacter.InventorySlotCount.ToString("000"));
 			Image component = transform2.Find("ImageEquipment").GetComponent<Image>();
 			component.sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "btn_add");
 			component.SetNativeSize();
