@@ -224,16 +224,16 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 	/// </summary>
 	private void InitItemPopupString()
 	{
-		Transform transform = base.transform.Find("PopupInfo/ImageItemInfo");
-		Transform transform2 = transform.Find("ItemSection");
+		Transform trnfItemInfo = base.transform.Find("PopupInfo/ImageItemInfo");
+		Transform transform2 = trnfItemInfo.Find("ItemSection");
 		transform2.Find("TextJob").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_185"];
 		transform2.Find("TextJob/Text").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_213"];
 		transform2.Find("TextLvl").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_186"];
-		transform2 = transform.Find("PriceSection");
+		transform2 = trnfItemInfo.Find("PriceSection");
 		transform2.Find("TextSellPrice").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_188"];
-		transform2 = transform.Find("QuantitySection");
+		transform2 = trnfItemInfo.Find("QuantitySection");
 		transform2.Find("TextQuantity").GetComponent<Text>().text = Config.instance.Dic["A03_TXT_193"];
-		transform2 = transform.Find("ButtonSection");
+		transform2 = trnfItemInfo.Find("ButtonSection");
 		transform2.Find("ButtonPurchase/Text").GetComponent<Text>().text = Config.instance.Dic["A24_BTN_037"];
 		transform2.Find("ButtonRegister/Text").GetComponent<Text>().text = Config.instance.Dic["A24_BTN_043"];
 	}
