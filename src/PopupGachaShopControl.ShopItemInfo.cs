@@ -124,51 +124,51 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
 	private void GetPetButtonEvent()
 	{
-		Transform transform = _panelBackground.Find("Displays/Display1");
+		Transform trnfDisplay1 = _panelBackground.Find("Displays/Display1");
 		// Auto play is stopped before the draw buttons are revealed.
 		InGameController.Inst.FindPlayer().playerControl.StopAuto(false);
-		transform.Find("ButtonGetItem").gameObject.SetActive(false);
-		transform.Find("Buttons").gameObject.SetActive(true);
-		transform.Find("TextTimer").gameObject.SetActive(false);
+		trnfDisplay1.Find("ButtonGetItem").gameObject.SetActive(false);
+		trnfDisplay1.Find("Buttons").gameObject.SetActive(true);
+		trnfDisplay1.Find("TextTimer").gameObject.SetActive(false);
 		// Only the 10x price is written for pets. The 1x price text keeps whatever it already
 		// holds, which may be set by CheckPickPetFree.
-		transform.Find("Buttons/Button10/ImageDia/Text").GetComponent<Text>().text = Config.instance.GameConfig.PickPet10xUnOwnDia.ToString("#,##0");
+		trnfDisplay1.Find("Buttons/Button10/ImageDia/Text").GetComponent<Text>().text = Config.instance.GameConfig.PickPet10xUnOwnDia.ToString("#,##0");
 	}
 
 	private void GetCostumeButtonEvent()
 	{
-		Transform transform = _panelBackground.Find("Displays/Display5");
+		Transform trnfDisplay5 = _panelBackground.Find("Displays/Display5");
 		InGameController.Inst.FindPlayer().playerControl.StopAuto(false);
-		transform.Find("ButtonGetItem").gameObject.SetActive(false);
-		transform.Find("Buttons").gameObject.SetActive(true);
-		transform.Find("TextTimer").gameObject.SetActive(false);
-		transform.Find("Buttons/Button10/ImageDia/Text").GetComponent<Text>().text = Config.instance.GameConfig.PickCostume10xUnOwnDia.ToString("#,##0");
-		transform.Find("Buttons/Button1/ImageDia/Text").GetComponent<Text>().text = Config.instance.GameConfig.PickCostume1xUnOwnDia.ToString("#,##0");
+		trnfDisplay5.Find("ButtonGetItem").gameObject.SetActive(false);
+		trnfDisplay5.Find("Buttons").gameObject.SetActive(true);
+		trnfDisplay5.Find("TextTimer").gameObject.SetActive(false);
+		trnfDisplay5.Find("Buttons/Button10/ImageDia/Text").GetComponent<Text>().text = Config.instance.GameConfig.PickCostume10xUnOwnDia.ToString("#,##0");
+		trnfDisplay5.Find("Buttons/Button1/ImageDia/Text").GetComponent<Text>().text = Config.instance.GameConfig.PickCostume1xUnOwnDia.ToString("#,##0");
 	}
 
 	private void InitCostumeGacha()
 	{
-		Transform transform = _panelBackground.Find("Displays/Display5");
-		transform.Find("ButtonGetItem/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_069"];
-		transform.Find("Buttons/Button10/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_072"];
-		transform.Find("Buttons/Button1/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_071"];
+		Transform trnfDisplay5 = _panelBackground.Find("Displays/Display5");
+		trnfDisplay5.Find("ButtonGetItem/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_069"];
+		trnfDisplay5.Find("Buttons/Button10/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_072"];
+		trnfDisplay5.Find("Buttons/Button1/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_071"];
 		// Each button is cleared first so that running the init again replaces its handlers. The
 		// action is added before the click sound.
-		transform.Find("ButtonGetItem").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(GetCostumeButtonEvent);
-		transform.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay5.Find("ButtonGetItem").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay5.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(GetCostumeButtonEvent);
+		trnfDisplay5.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnPlaySound.Invoke("BTN");
 		});
-		transform.Find("Buttons/Button1").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(OnPick1xCostume);
-		transform.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay5.Find("Buttons/Button1").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay5.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(OnPick1xCostume);
+		trnfDisplay5.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnPlaySound.Invoke("BTN");
 		});
-		transform.Find("Buttons/Button10").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(OnPick10xCostume);
-		transform.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay5.Find("Buttons/Button10").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay5.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(OnPick10xCostume);
+		trnfDisplay5.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnPlaySound.Invoke("BTN");
 		});
@@ -176,25 +176,25 @@ public partial class PopupGachaShopControl : MonoBehaviour
 
 	private void InitPetGacha()
 	{
-		Transform transform = _panelBackground.Find("Displays/Display1");
-		transform.Find("ButtonGetItem/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_069"];
-		transform.Find("Buttons/Button10/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_072"];
-		transform.Find("Buttons/Button1/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_071"];
-		transform.Find("ButtonGetItem").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(GetPetButtonEvent);
-		transform.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(delegate
+		Transform trnfDisplay1 = _panelBackground.Find("Displays/Display1");
+		trnfDisplay1.Find("ButtonGetItem/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_069"];
+		trnfDisplay1.Find("Buttons/Button10/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_072"];
+		trnfDisplay1.Find("Buttons/Button1/Text").GetComponent<Text>().text = Config.instance.Dic["A21_BTN_071"];
+		trnfDisplay1.Find("ButtonGetItem").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay1.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(GetPetButtonEvent);
+		trnfDisplay1.Find("ButtonGetItem").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnPlaySound.Invoke("BTN");
 		});
-		transform.Find("Buttons/Button1").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(SendPickPet);
-		transform.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay1.Find("Buttons/Button1").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay1.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(SendPickPet);
+		trnfDisplay1.Find("Buttons/Button1").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnPlaySound.Invoke("BTN");
 		});
-		transform.Find("Buttons/Button10").GetComponent<Button>().onClick.RemoveAllListeners();
-		transform.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(SendPickTenPet);
-		transform.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(delegate
+		trnfDisplay1.Find("Buttons/Button10").GetComponent<Button>().onClick.RemoveAllListeners();
+		trnfDisplay1.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(SendPickTenPet);
+		trnfDisplay1.Find("Buttons/Button10").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			OnPlaySound.Invoke("BTN");
 		});
@@ -219,12 +219,12 @@ public partial class PopupGachaShopControl : MonoBehaviour
 		{
 			if (options[i] > 0f)
 			{
-				Transform transform = parent.Find("TextOption" + i);
+				Transform trnfOption = parent.Find("TextOption" + i);
 				string text = string.Empty;
 				// A row missing from the prefab is built from the TextOpt bundle asset and named
 				// TextOption + i, so the next call finds it by name and reuses it instead of
 				// creating another.
-				if (transform == null)
+				if (trnfOption == null)
 				{
 					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(Config.instance.LoadBundleAsset<GameObject>("gui_equipments", "TextOpt"));
 					// Index 1 is the first RectTransform below the root, since
@@ -245,7 +245,7 @@ public partial class PopupGachaShopControl : MonoBehaviour
 					rectTransform.anchoredPosition = 20f * Vector2.right;
 					rectTransform.gameObject.layer = LayerMask.NameToLayer("UI");
 					rectTransform.sizeDelta = 50f * Vector2.up + 275f * Vector2.right;
-					transform = gameObject.transform;
+					trnfOption = gameObject.transform;
 				}
 				// Amplify attributes are kept in hundredths of a percent and shown through a
 				// format string. For example, 250 is shown as 2.5.
@@ -259,11 +259,11 @@ public partial class PopupGachaShopControl : MonoBehaviour
 					// example 12345 becomes "12,345".
 					text = options[i].ToString("#,###,##0");
 				}
-				transform.GetComponent<Text>().text = Config.instance.GetAttrName(System.Convert.ToInt32(attributes[i]));
+				trnfOption.GetComponent<Text>().text = Config.instance.GetAttrName(System.Convert.ToInt32(attributes[i]));
 				// Index 1 is the value text in the child, and the root Text holds the attribute
 				// name.
-				transform.GetComponentsInChildren<Text>()[1].text = text;
-				transform.gameObject.SetActive(true);
+				trnfOption.GetComponentsInChildren<Text>()[1].text = text;
+				trnfOption.gameObject.SetActive(true);
 			}
 		}
 	}
