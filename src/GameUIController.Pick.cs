@@ -341,10 +341,10 @@ public partial class GameUIController
 					if (slot != null)
 						slot.Count = product.addedPickWarehouseSlots[i].cm_count;
 					else
-					Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = product.addedPickWarehouseSlots[i].slotNo
-																								, SlotItemType = product.addedPickWarehouseSlots[i].pickWarehouseItemType
-																								, SlotItem = new HeroItem{ ItemId = product.addedPickWarehouseSlots[i].cm_itemId, Owned = product.addedPickWarehouseSlots[i].cm_owned }
-																								, Count = product.addedPickWarehouseSlots[i].cm_count });
+						Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = product.addedPickWarehouseSlots[i].slotNo
+																									, SlotItemType = product.addedPickWarehouseSlots[i].pickWarehouseItemType
+																									, SlotItem = new HeroItem{ ItemId = product.addedPickWarehouseSlots[i].cm_itemId, Owned = product.addedPickWarehouseSlots[i].cm_owned }
+																									, Count = product.addedPickWarehouseSlots[i].cm_count });
 				}
 			}
 			// The ten-draw updates the dia and pick-point balances regardless of how it was paid
