@@ -22,7 +22,7 @@ public partial class InGameController : ViewController
     {
         CEBHeroSkillHitEventBody body = new CEBHeroSkillHitEventBody();
 
-        // First pass only counts targets, so the array on line 44 is sized exactly. Ids that are
+        // First pass only counts targets, so the array below is sized exactly. Ids that are
         // not in the managers are skipped in both passes, so the second pass never writes past the
         // array. The attacker's own id is skipped in both passes as well.
         Transform firstMonster = null;
