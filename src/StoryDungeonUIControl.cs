@@ -161,8 +161,9 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
                 Item goods = Config.instance.ItemList.Find(match => match.ItemId == body.pickEntries[i].itemId);
                 item = goods;
             }
-            if (item != null)
-                items.Add(item);
+            // An id missing from ItemList is kept as null, so items stays aligned with
+            // pickEntries, whose 1-based pick index the card reveal reads items by.
+            items.Add(item);
         }
 
         ((InGame)InGameController.Inst.ControlledView).PlayBGM("BGM_A_DungeonClear");
@@ -276,8 +277,8 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
             AddRandomNum.RemoveAt(nRandomNum);
 
             Transform trnfSlot = trnfDungeonWin.Find("Toggles/Toggle" + nRandom + "/Toggle/ImageItem");
-            // Reads items[i] only; a goods entry missing from ItemList is skipped when items is
-            // built, so the loop stops once every built item has a slot.
+            // Reads items[i], which holds null for a goods entry missing from ItemList; the loop
+            // stops once every pick entry has a slot.
             if (items[i] is HeroGear)
             {
                 HeroGear gear = (items[i] as HeroGear);
@@ -289,9 +290,12 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
             else
             {
                 Item goods = items[i] as Item;
-                trnfSlot.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + goods.ItemId);
-                trnfSlot.Find("Text").GetComponent<Text>().text = goods.Name;
-                trnfSlot.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + goods.Grade.ToString("00"));
+                trnfSlot.GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_items", "item_" + body.pickEntries[i].itemId);
+                if (goods != null)
+                {
+                    trnfSlot.Find("Text").GetComponent<Text>().text = goods.Name;
+                    trnfSlot.Find("ImageFrame").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_equipments", "grd_" + goods.Grade.ToString("00"));
+                }
                 m_dungeonUI.OffImageItemOption(trnfSlot);
                 trnfSlot.Find("TextTier").gameObject.SetActive(false);
             }
