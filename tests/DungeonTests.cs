@@ -149,7 +149,8 @@ public class DungeonTests
 			+ "\"hp\":1000,\"maxHP\":1000,\"level\":5,\"moveSpeed\":3,\"attackSpeed\":1,\"attackRange\":2,\"hitRange\":1,\"scale\":1,"
 			+ "\"nameKey\":\"DATA_MONSTER_901\",\"position\":{\"x\":3,\"y\":0,\"z\":3},\"spawnedPosition\":{\"x\":3,\"y\":0,\"z\":3}}]}");
 		Assert.True(Until(() => DungeonController.Inst.FindMonster(77) != null, 200));
-		m_town.Servers.Game.Push("StoryDungeonClear", "{\"playTime\":83,\"rewardExp\":100,\"rewardOwnGold\":50,\"clearGradeId\":1," + c_sPickEntries + "}");
+		// The first pick entry names an item this client does not know; the picked card still shows the server's pick.
+		m_town.Servers.Game.Push("StoryDungeonClear", "{\"playTime\":83,\"rewardExp\":100,\"rewardOwnGold\":50,\"clearGradeId\":1," + c_sPickEntries.Replace("{\"type\":2,\"itemId\":1},{", "{\"type\":2,\"itemId\":99999},{") + "}");
 		Transform result = RewardCards();
 		StoryDungeonDifficulty difficulty = Config.instance.ContinentList.Find(c => c.ContinentId == 2).StoryDungeonList[0].StoryDungeonDifficultyList[0];
 		Assert.Equal(1, difficulty.StoryDungeonClearGradeId);
@@ -159,6 +160,7 @@ public class DungeonTests
 		Assert.True(Until(() => Hero.Dia == 9, 100));
 		Assert.True(Until(() => result.Find("Button").GetComponent<Button>().interactable, 100));
 		Assert.Equal(18002, ((HeroItem)Hero.InventoryList.Find(s => s.SlotNo == 72).SlotItem).ItemId);
+		Assert.Equal("Agility orb", result.Find("Toggles/Toggle1/Toggle/ImageItem/Text").GetComponent<Text>().text);
 		Touch(result.Find("Button"));
 		Until(() => false, 3);
 		Touch(Find("ButtonOut"));
