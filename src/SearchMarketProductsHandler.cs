@@ -28,7 +28,7 @@ public class SearchMarketProductsHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// The payload sits under parameter key 0x02, as in the other handlers of this set.
-			SearchMarketProductsResponseBody body = Body.DeserializeRaw<SearchMarketProductsResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			SearchMarketProductsResponseBody body = Body.DeserializeRaw<SearchMarketProductsResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseSearchMarketProducts(body);
 		}
 	}

@@ -23,7 +23,7 @@ public class SellInventoryItemHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("SellInventoryItemHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// The body is decoded only on success, as a failure reply may carry no parameter 0x02.
-		SellInventoryItemResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<SellInventoryItemResponseBody>((byte[])response.Parameters[(byte)0x02]) : default(SellInventoryItemResponseBody);
+		SellInventoryItemResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<SellInventoryItemResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(SellInventoryItemResponseBody);
 		
 		if(response.ReturnCode == 0)
 		{

@@ -35,7 +35,7 @@ public class SendCheerHandler : PhotonOperationHandler
 		else if(response.ReturnCode == 0) 
 		{
 			// The body is decoded only on success, so error replies need no payload.
-			SendCheerResponseBody body = Body.DeserializeRaw<SendCheerResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			SendCheerResponseBody body = Body.DeserializeRaw<SendCheerResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseCheer(body);
 	
 		}

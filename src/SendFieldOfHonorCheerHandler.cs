@@ -27,7 +27,7 @@ public class SendFieldOfHonorCheerHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0) 
 		{
 			// Decoded only when the return code is 0; any failure is logged and ignored.
-			SendFieldOfHonorRankingCheerResponseBody body = Body.DeserializeRaw<SendFieldOfHonorRankingCheerResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			SendFieldOfHonorRankingCheerResponseBody body = Body.DeserializeRaw<SendFieldOfHonorRankingCheerResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseSendFieldOfHonorRankingCheer(body);
 	
 		}

@@ -23,7 +23,7 @@ public class SetPvpModeHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("SetPvpModeHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// The body is decoded for every reply, so even a failure must carry parameter 0x02.
-		SetPvpModeResponseBody body = Body.DeserializeRaw<SetPvpModeResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		SetPvpModeResponseBody body = Body.DeserializeRaw<SetPvpModeResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if(response.ReturnCode == 0)
 		{

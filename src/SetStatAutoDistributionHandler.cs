@@ -23,10 +23,10 @@ public class SetStatAutoDistributionHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("SetStatAutoDistributionHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// The null check lets a reply without a payload still refresh the view.
-		if(response.Parameters[(byte)0x02] != null)
+		if(response.Parameters[(byte)ParameterCode.Body] != null)
 		{
 			// The decoded body is never used; decoding only checks the payload's form.
-			SetStatAutoDistributionResponseBody body = Body.DeserializeRaw<SetStatAutoDistributionResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			SetStatAutoDistributionResponseBody body = Body.DeserializeRaw<SetStatAutoDistributionResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		}
 	
 		// Runs whatever the return code, so the view refreshes after failures as well.

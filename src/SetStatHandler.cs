@@ -22,7 +22,7 @@ public class SetStatHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("SetStatHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// Decoded before the return code check, so parameter 0x02 must be present on failures too.
-		SetStatResponseBody body = Body.DeserializeRaw<SetStatResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		SetStatResponseBody body = Body.DeserializeRaw<SetStatResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if(response.ReturnCode == 0)
 		{
 			// The four stats and the free points come from the server; the last argument is passed

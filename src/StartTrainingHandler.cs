@@ -23,7 +23,7 @@ public class StartTrainingHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("StartTrainingHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// The body is decoded but never used; decoding still needs parameter 0x02 on every reply.
-		StartTrainingResponseBody body = Body.DeserializeRaw<StartTrainingResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		StartTrainingResponseBody body = Body.DeserializeRaw<StartTrainingResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		if(response.ReturnCode == 0)
 		{
 			// Training start is confirmed with no data from the reply.

@@ -23,7 +23,7 @@ public class StoryDungeonInfoHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("StoryDungeonInfoResponseBody::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// Decoded for every return code, so a reply without parameter 0x02 fails here.
-		StoryDungeonInfoResponseBody body = Body.DeserializeRaw<StoryDungeonInfoResponseBody>((byte[])response.Parameters[(byte)0x02]);
+		StoryDungeonInfoResponseBody body = Body.DeserializeRaw<StoryDungeonInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 		
 		if(response.ReturnCode == 0)
 		{

@@ -23,7 +23,7 @@ public class StoryDungeonSweepHandler : PhotonOperationHandler
 	{
 		UnityEngine.Debug.Log("StoryDungeonSweepHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 
-		StoryDungeonSweepResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<StoryDungeonSweepResponseBody>((byte[])response.Parameters[(byte)0x02]) : default(StoryDungeonSweepResponseBody);
+		StoryDungeonSweepResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<StoryDungeonSweepResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(StoryDungeonSweepResponseBody);
 		
 		if(response.ReturnCode == 0)
 		{

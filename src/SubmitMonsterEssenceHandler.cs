@@ -23,7 +23,7 @@ public class SubmitMonsterEssenceHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("SubmitMonsterEssence::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 				
 		// Decoded only on success, as a failure reply may carry no parameter 0x02.
-		SubmitMonsterEssenceResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<SubmitMonsterEssenceResponseBody>((byte[])response.Parameters[(byte)0x02]) : default(SubmitMonsterEssenceResponseBody);
+		SubmitMonsterEssenceResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<SubmitMonsterEssenceResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(SubmitMonsterEssenceResponseBody);
 		if(response.ReturnCode == 0)
 		{
 			_controller.ResponseSubmitMonsterEssence(body);

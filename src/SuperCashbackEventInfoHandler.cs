@@ -26,7 +26,7 @@ public class SuperCashbackEventInfoHandler : PhotonOperationHandler
 		
 		if(response.ReturnCode == 0)
 		{
-			SuperCashbackEventInfoResponseBody body = Body.DeserializeRaw<SuperCashbackEventInfoResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			SuperCashbackEventInfoResponseBody body = Body.DeserializeRaw<SuperCashbackEventInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveSuperCashbackEventInfo(body);
 		}
 	}

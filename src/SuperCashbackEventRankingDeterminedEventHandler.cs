@@ -29,7 +29,7 @@ public class SuperCashbackEventRankingDeterminedEventHandler : PhotonEventHandle
 	{
 		UnityEngine.Debug.Log("SuperCashbackEventRankingDeterminedEvent::OnHandleEvent : "+eventData.Code);
 		// Event payloads sit under key 0x01, while operation replies use 0x02.
-		SEBSuperCashbackEventRankingDeterminedEventBody body = Body.DeserializeRaw<SEBSuperCashbackEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)0x01]);
+		SEBSuperCashbackEventRankingDeterminedEventBody body = Body.DeserializeRaw<SEBSuperCashbackEventRankingDeterminedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         
 		// Only the entry id, the ranking and the bonus amount reach the controller.
 		_controller.EventSuperCashbackEventRankingDetermined(

@@ -23,7 +23,7 @@ public class SuperCashbackEventRewardReceiveHandler : PhotonOperationHandler
 		
 		if(response.ReturnCode == 0)
 		{
-			SuperCashbackEventRewardReceiveResponseBody body = Body.DeserializeRaw<SuperCashbackEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			SuperCashbackEventRewardReceiveResponseBody body = Body.DeserializeRaw<SuperCashbackEventRewardReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveSuperCashbackEventRewardReceive(body);
 		}
 		else

@@ -22,7 +22,7 @@ public class SuppressionQuestRoundCompleteHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("SuppressionQuestRoundComplete::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		// Decoded before the code check, so every reply must carry parameter 0x02.
 		SuppressionQuestRoundCompleteResponseBody responseBody = 
-			Body.DeserializeRaw<SuppressionQuestRoundCompleteResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			Body.DeserializeRaw<SuppressionQuestRoundCompleteResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 
 		if(response.ReturnCode == 0) //success
 		{	

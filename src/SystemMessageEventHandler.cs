@@ -32,7 +32,7 @@ public class SystemMessageEventHandler : PhotonEventHandler
 	{
 		UnityEngine.Debug.Log("SystemMessageEventHandler::OnHandleEvent : "+eventData.Code);
 		// The event payload is read from key 0x01.
-		SEBSystemMessageEventBody body = Body.DeserializeRaw<SEBSystemMessageEventBody>((byte[])eventData.Parameters[(byte)0x01]);
+		SEBSystemMessageEventBody body = Body.DeserializeRaw<SEBSystemMessageEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
         
 		_controller.EventSystemMessage(body);
 	}

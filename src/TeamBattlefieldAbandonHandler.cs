@@ -24,7 +24,7 @@ public class TeamBattlefieldAbandonHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// Decoded only on success, so failure replies may omit the payload.
-			TeamBattlefieldAbandonResponseBody body = Body.DeserializeRaw<TeamBattlefieldAbandonResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TeamBattlefieldAbandonResponseBody body = Body.DeserializeRaw<TeamBattlefieldAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseTeamBattlefieldAbandon(body);
 		}
 		else

@@ -23,7 +23,7 @@ public class TeamBattlefieldEnterHandler : PhotonOperationHandler
 		
 		if(response.ReturnCode == 0)
 		{
-			TeamBattlefieldEnterResponseBody body = Body.DeserializeRaw<TeamBattlefieldEnterResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TeamBattlefieldEnterResponseBody body = Body.DeserializeRaw<TeamBattlefieldEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseTeamBattlefieldEnter(body);
 			// With auto battle on, the character is flagged as teleporting after entry.
 			if(Config.instance.GameConfig.AutoBattleBaseSetting)

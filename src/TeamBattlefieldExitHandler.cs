@@ -25,7 +25,7 @@ public class TeamBattlefieldExitHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// Exit data is decoded and passed on only on success.
-			TeamBattlefieldExitResponseBody body = Body.DeserializeRaw<TeamBattlefieldExitResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TeamBattlefieldExitResponseBody body = Body.DeserializeRaw<TeamBattlefieldExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseTeamBattlefieldExit(body);
 		}
 		else

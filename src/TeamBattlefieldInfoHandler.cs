@@ -25,7 +25,7 @@ public class TeamBattlefieldInfoHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// Battlefield info is decoded only for return code 0.
-			TeamBattlefieldInfoResponseBody body = Body.DeserializeRaw<TeamBattlefieldInfoResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TeamBattlefieldInfoResponseBody body = Body.DeserializeRaw<TeamBattlefieldInfoResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseTeamBattlefieldInfo(body);
 		}
 		else

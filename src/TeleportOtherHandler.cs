@@ -22,9 +22,9 @@ public class TeleportOtherHandler : PhotonOperationHandler
 		UnityEngine.Debug.Log("TeleportOtherHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
 		// The null check guards the cast and decode; a success reply without a payload is ignored.
-		if(response.ReturnCode == 0 && (byte[])response.Parameters[(byte)0x02] != null)
+		if(response.ReturnCode == 0 && (byte[])response.Parameters[(byte)ParameterCode.Body] != null)
 		{
-			TeleportOtherResponseBody body = Body.DeserializeRaw<TeleportOtherResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TeleportOtherResponseBody body = Body.DeserializeRaw<TeleportOtherResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ResponseTeleportOther(body);
 		}
 	}

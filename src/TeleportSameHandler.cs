@@ -23,7 +23,7 @@ public class TeleportSameHandler : PhotonOperationHandler
 		{
 			((InGame)_controller.ControlledView).gameUI.StartLoadingDisplay();
 			// This handler writes no log line, unlike the others.
-			TeleportSameResponseBody body = Body.DeserializeRaw<TeleportSameResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TeleportSameResponseBody body = Body.DeserializeRaw<TeleportSameResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveTeleportSame(body);
 		}
 		else

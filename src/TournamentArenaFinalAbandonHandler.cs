@@ -24,7 +24,7 @@ public class TournamentArenaFinalAbandonHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// Decoded only on success; failures are ignored silently.
-			TournamentArenaFinalAbandonResponseBody body = Body.DeserializeRaw<TournamentArenaFinalAbandonResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TournamentArenaFinalAbandonResponseBody body = Body.DeserializeRaw<TournamentArenaFinalAbandonResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveTournamentArenaFinalAbandon(body);
 		}
 		else

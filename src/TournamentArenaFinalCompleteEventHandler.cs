@@ -29,7 +29,7 @@ public class TournamentArenaFinalCompleteEventHandler : PhotonEventHandler
 		// The payload is decoded only when a final controller is present.
 		if(controller != null)
 		{
-			SEBTournamentArenaFinalCompleteEventBody body = Body.DeserializeRaw<SEBTournamentArenaFinalCompleteEventBody>((byte[])eventData.Parameters[(byte)0x01]);
+			SEBTournamentArenaFinalCompleteEventBody body = Body.DeserializeRaw<SEBTournamentArenaFinalCompleteEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveTournamentArenaFinalComplete(body);
 		}
 	}

@@ -24,7 +24,7 @@ public class TournamentArenaFinalEnterHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// Entry data goes on only for return code 0; failures are not shown.
-			TournamentArenaFinalEnterResponseBody body = Body.DeserializeRaw<TournamentArenaFinalEnterResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TournamentArenaFinalEnterResponseBody body = Body.DeserializeRaw<TournamentArenaFinalEnterResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveTournamentArenaFinalEnter(body);
 		}
 		else

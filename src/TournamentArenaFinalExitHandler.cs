@@ -24,7 +24,7 @@ public class TournamentArenaFinalExitHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// Exit data is decoded only on success.
-			TournamentArenaFinalExitResponseBody body = Body.DeserializeRaw<TournamentArenaFinalExitResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TournamentArenaFinalExitResponseBody body = Body.DeserializeRaw<TournamentArenaFinalExitResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveTournamentArenaFinalExit(body);
 		}
 		else

@@ -29,7 +29,7 @@ public class TournamentArenaFinalMemberPointChangedEventHandler : PhotonEventHan
 		if(controller != null)
 		{
 			// The event payload is read from key 0x01.
-			SEBTournamentArenaFinalMemberPointChangedEventBody body = Body.DeserializeRaw<SEBTournamentArenaFinalMemberPointChangedEventBody>((byte[])eventData.Parameters[(byte)0x01]);
+			SEBTournamentArenaFinalMemberPointChangedEventBody body = Body.DeserializeRaw<SEBTournamentArenaFinalMemberPointChangedEventBody>((byte[])eventData.Parameters[(byte)ParameterCode.EventBody]);
 			controller.ReceiveTournamentArenaFinalMemberPointChanged(body);
 		}
 	}

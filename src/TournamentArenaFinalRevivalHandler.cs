@@ -24,7 +24,7 @@ public class TournamentArenaFinalRevivalHandler : PhotonOperationHandler
 		if(response.ReturnCode == 0)
 		{
 			// The revival result is passed on only on success; failures are only logged.
-			TournamentArenaFinalRevivalResponseBody body = Body.DeserializeRaw<TournamentArenaFinalRevivalResponseBody>((byte[])response.Parameters[(byte)0x02]);
+			TournamentArenaFinalRevivalResponseBody body = Body.DeserializeRaw<TournamentArenaFinalRevivalResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
 			_controller.ReceiveTournamentArenaFinalRevival(body);
 		}
 		else
