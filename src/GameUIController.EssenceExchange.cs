@@ -485,15 +485,12 @@ public partial class GameUIController
 				// A count equal to the configured round count means every round was done, so there
 				// is no current round. Otherwise the next round is count + 1; 2 done of 5 gives
 				// round 3.
+				if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null) {
+					Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = new DailyQuest(0, false, 0, 0);
+				}
 				if (Config.instance.GameConfig.DailyQuestRoundCount == response.lastTaskEntries[i].count) {
-					if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null) {
-						Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = new DailyQuest(0, false, 0, 0);
-					}
 					Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound = null;
 				} else {
-					if (Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate == null) {
-						Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate = new DailyQuest(0, false, 0, 0);
-					}
 					Config.instance.SelectedPlayCharacter.DailyQuestOfLastDate.CurrentRound = new DailyQuestRound(response.lastTaskEntries[i].count + 1, 0, 0, 0, 0, 0, 0, false);
 				}
 				break;
@@ -504,15 +501,12 @@ public partial class GameUIController
 				Config.instance.TradeShip.PlayCountOfLastDate = response.lastTaskEntries[i].count;
 				break;
 			case (int)TaskEntryId.SuppressionQuest:
+				if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null) {
+					Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate = new SuppressionQuest(0, false);
+				}
 				if (Config.instance.GameConfig.SuppressionQuestRoundCount == response.lastTaskEntries[i].count) {
-					if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null) {
-						Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate = new SuppressionQuest(0, false);
-					}
 					Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate.CurrentRound = null;
 				} else {
-					if (Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate == null) {
-						Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate = new SuppressionQuest(0, false);
-					}
 					Config.instance.SelectedPlayCharacter.SuppressionQuestOfLastDate.CurrentRound = new SuppressionQuestRound(response.lastTaskEntries[i].count + 1, 0, 0, 0, 0);
 				}
 				break;
