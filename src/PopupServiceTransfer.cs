@@ -62,6 +62,22 @@ public class PopupServiceTransfer : MonoBehaviour
         SendServiceRelocationStartInfo();
     }
 
+    /// <summary>
+    /// A message over GameUI is a toast, and onConfirm runs at once; over Intro it is an alert, and
+    /// onConfirm runs when the alert's button is pressed.
+    /// </summary>
+    void ShowMessage(string sMessage, UnityAction onConfirm = null)
+    {
+        if (m_gameUI != null)
+        {
+            m_gameUI.DisplayToastMessage(sMessage, 0, ToastPosition.Center);
+            if (onConfirm != null)
+                onConfirm();
+        }
+        else if (intro != null)
+            intro.Alert(sMessage, Config.instance.Dic["A01_BTN_019"], onConfirm);
+    }
+
     #region Init
     void InitString()
     {
@@ -302,10 +318,7 @@ public class PopupServiceTransfer : MonoBehaviour
         // correct it.
         if(!EmailRE.IsMatch(address))
         {
-            if (m_gameUI != null)
-                m_gameUI.DisplayToastMessage(Config.instance.Dic["A02_TXT_202"], 0, ToastPosition.Center);
-            else if (intro != null)
-                intro.Alert(Config.instance.Dic["A02_TXT_202"], Config.instance.Dic["A01_BTN_019"]);
+            ShowMessage(Config.instance.Dic["A02_TXT_202"]);
 
             return;
         }
@@ -391,10 +404,7 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage(res.Trace());
                 Util.LogError(res.Trace());
             }
             return;
@@ -458,31 +468,19 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else if (res.result == 102)
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage("이미 신청된 유저", 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert("이미 신청된 유저", Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage("이미 신청된 유저");
             }
             else if (res.result == 103)
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage("서비스 이전이 이미 완료", 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert("서비스 이전이 이미 완료", Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage("서비스 이전이 이미 완료");
             }
             else if (res.result == 104)
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage("게스트 유저", 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert("게스트 유저", Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage("게스트 유저");
             }
             else
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage(res.Trace());
                 Util.LogError(res.Trace());
             }
             return;
@@ -490,17 +488,9 @@ public class PopupServiceTransfer : MonoBehaviour
 
         if (res.result == 0)
         {
-            if (intro != null)
-            {
-                // After the user acknowledges, the info request runs again so the view shows the
-                // new unverified state.
-                intro.Alert(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
-            }
-            else if (m_gameUI != null)
-            {
-                m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), 0, ToastPosition.Center);
-                SendServiceRelocationStartInfo();
-            }
+            // After the user acknowledges, the info request runs again so the view shows the
+            // new unverified state.
+            ShowMessage(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), SendServiceRelocationStartInfo);
         }
     }
 
@@ -547,10 +537,7 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage(res.Trace());
                 Util.LogError(res.Trace());
             }
             // Set again so that pressing OK once more repeats the resend and does not fall through
@@ -562,15 +549,7 @@ public class PopupServiceTransfer : MonoBehaviour
 
         if (res.result == 0)
         {
-            if (intro != null)
-            {
-                intro.Alert(string.Format(Config.instance.Dic["A02_TXT_193"], strEmailAddress), Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
-            }
-            else if (m_gameUI != null)
-            {
-                m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_193"], strEmailAddress), 0, ToastPosition.Center);
-                SendServiceRelocationStartInfo();
-            }
+            ShowMessage(string.Format(Config.instance.Dic["A02_TXT_193"], strEmailAddress), SendServiceRelocationStartInfo);
         }
     }
 
@@ -620,13 +599,7 @@ public class PopupServiceTransfer : MonoBehaviour
             {
                 // Result 102 on change refreshes from the server, which then shows its own current
                 // state.
-                if (intro != null)
-                    intro.Alert("서비스 이전이 이미 완료되었습니다.", Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
-                else if (m_gameUI != null)
-                {
-                    m_gameUI.DisplayToastMessage("서비스 이전이 이미 완료되었습니다.", 0, ToastPosition.Center);
-                    SendServiceRelocationStartInfo();
-                }
+                ShowMessage("서비스 이전이 이미 완료되었습니다.", SendServiceRelocationStartInfo);
             }
             else if (res.result == 103)
             {
@@ -637,10 +610,7 @@ public class PopupServiceTransfer : MonoBehaviour
             }
             else
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage(res.Trace());
                 Util.LogError(res.Trace());
             }
             // Set again so a retry from the input panel still sends a change and not a new
@@ -652,15 +622,7 @@ public class PopupServiceTransfer : MonoBehaviour
 
         if (res.result == 0)
         {
-            if (intro != null)
-            {
-                intro.Alert(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
-            }
-            else if (m_gameUI != null)
-            {
-                m_gameUI.DisplayToastMessage(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), 0, ToastPosition.Center);
-                SendServiceRelocationStartInfo();
-            }
+            ShowMessage(string.Format(Config.instance.Dic["A02_TXT_193"], m_InputEmailPanel.Find("Popup/InputField").GetComponent<InputField>().text), SendServiceRelocationStartInfo);
         }
     }
 
@@ -698,20 +660,11 @@ public class PopupServiceTransfer : MonoBehaviour
             // Result 101 re-queries info so the display catches up with the server.
             if (res.result == 101)
             {
-                if (intro != null)
-                    intro.Alert("서비스 이전이 이미 완료되었습니다.", Config.instance.Dic["A01_BTN_019"], SendServiceRelocationStartInfo);
-                else if (m_gameUI != null)
-                {
-                    m_gameUI.DisplayToastMessage("서비스 이전이 이미 완료되었습니다.", 0, ToastPosition.Center);
-                    SendServiceRelocationStartInfo();
-                }
+                ShowMessage("서비스 이전이 이미 완료되었습니다.", SendServiceRelocationStartInfo);
             }
             else
             {
-                if (m_gameUI != null)
-                    m_gameUI.DisplayToastMessage(res.Trace(), 0, ToastPosition.Center);
-                else if (intro != null)
-                    intro.Alert(res.Trace(), Config.instance.Dic["A01_BTN_019"]);
+                ShowMessage(res.Trace());
                 Util.LogError(res.Trace());
             }
             return;
