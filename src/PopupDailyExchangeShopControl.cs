@@ -468,6 +468,22 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
     }
 
     /// <summary>
+    /// A date in a buy response that differs from the stored exchangedTime marks a new day. The
+    /// daily exchange and the magic powder exchange share exchangedTime, so both counts are set to 0
+    /// and the daily exchange rows are redrawn.
+    /// </summary>
+    void ResetExchangedCountOnNewDay(DateTime localDataTime)
+    {
+        if (localDataTime != exchangedTime)
+        {
+            ResetDailyExchangedCount();
+            ResetMagicPowderExchangedCount();
+            exchangedTime = localDataTime;
+            OnRefreshDisplay0Items();
+        }
+    }
+
+    /// <summary>
     /// The productList argument is not read; the counts already held on the Config products are
     /// shown.
     /// </summary>
@@ -506,16 +522,8 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
         DailyExchangeProduct foundProduct = Config.instance.DailyExchangeProductList.Find((a => a.ProductId == productId));
         DateTime localDataTime = DateTime.Parse(date);
 
-        // A date in the buy response that differs from the stored exchangedTime marks a new day:
-        // every daily count is set to 0 and all rows are redrawn before the bought product's row
-        // is updated. The magic powder counts share exchangedTime, so they are set to 0 too.
-        if (localDataTime != exchangedTime)
-        {
-            ResetDailyExchangedCount();
-            ResetMagicPowderExchangedCount();
-            exchangedTime = localDataTime;
-            OnRefreshDisplay0Items();
-        }
+        // A new day is handled before the bought product's row is updated.
+        ResetExchangedCountOnNewDay(localDataTime);
 
         if (foundProduct.SourceMoneyType == 1)
         {
@@ -562,15 +570,7 @@ public class PopupDailyExchangeShopControl : MonoBehaviour
         Transform trnfParent = m_trnfBg.Find("Displays/Display1/DisplayBottom" + nBottomNum + "/Scroll View/Viewport/Content");
         DateTime localDataTime = DateTime.Parse(date);
 
-        // This shares exchangedTime with the daily exchange, so a day change seen here resets
-        // the daily exchange counts and redraws their rows as well as the magic powder counts.
-        if (localDataTime != exchangedTime)
-        {
-            ResetMagicPowderExchangedCount();
-            ResetDailyExchangedCount();
-            exchangedTime = localDataTime;
-            OnRefreshDisplay0Items();
-        }
+        ResetExchangedCountOnNewDay(localDataTime);
 
         MagicPowderExchangeProduct foundProduct = Config.instance.MagicPowderExchangeProductList.Find((a => a.ProductId == productId));
         // This must run after the reset check so that a new day shows the cleared count.
