@@ -28,7 +28,7 @@ public class GuildDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
         System.DateTime curTime = Config.instance.GameConfig.GetCurrentServerTime();
         // The target is midnight at the start of the next Monday. DayOfWeek counts Sunday as 0, so
         // Sunday adds 1 day and Monday adds 7. For example, a Wednesday (3) adds 5 days.
-        System.DateTime endTime = new System.DateTime(curTime.Year, curTime.Month, curTime.Day, 0, 0, 0).AddDays((7 - (System.Convert.ToInt32(curTime.DayOfWeek) + 6) % 7));
+        System.DateTime endTime = new System.DateTime(curTime.Year, curTime.Month, curTime.Day, 0, 0, 0).AddDays((7 - System.Convert.ToInt32(curTime.DayOfWeek)) % 7 + 1);
 
         while (true)
         {
