@@ -116,9 +116,6 @@ public partial class PopupGachaShopControl : MonoBehaviour {
 					m_textPetFreeState = itemTr.Find ("TextState").GetComponent<Text> ();
 					break;
 				}
-				// This runs after the switch, so the notice button ends up hidden for every
-				// category, whichever case activated it above.
-				itemTr.Find ("ButtonNotice").gameObject.SetActive (false);
 				itemTr.Find ("ImageTitle/Text").GetComponent<Text> ().text = storeInfo.StoreCategoryList [i].Name;
 				itemTr.Find ("TextDesc").GetComponent<Text> ().text = Config.instance.Dic[storeInfo.StoreCategoryList[i].DescriptionKey];
 				itemTr.Find ("ButtonNotice/Text").GetComponent<Text> ().text = Config.instance.Dic ["A21_BTN_102"];
