@@ -678,6 +678,14 @@ public class PopupVarietyShopControl : MonoBehaviour
             trnfItemInfo.Find("SellDiv/TextSellPrice/Text/ImageOwnGold").gameObject.SetActive(true);
             userProperty = m_character.OwnGold;
         }
+        else if (limitedProductMaster.PaymentMoneyType == 1)    // 다이아인 경우
+        {
+            userProperty = m_character.Dia;
+        }
+        else if (limitedProductMaster.PaymentMoneyType == 2)    // 귀속다이아인 경우
+        {
+            userProperty = m_character.OwnDia;
+        }
 
         trnfItemInfo.Find("SellDiv/TextSellPrice/Text").GetComponent<Text>().text = limitedProduct.Price.ToString("#,##0");
 

@@ -65,6 +65,39 @@ public class ShopTests
 		}
 	}
 
+	// The variety shop's limited tab offers a product paid with diamonds; with enough diamonds its info popup's
+	// buy button buys it, counts the sale and takes the server's diamonds.
+	[Fact]
+	public void AVarietyLimitedProductPaidWithDiamondsIsBoughtWithThem()
+	{
+		Hero.InventoryList.RemoveAll(a => a.SlotNo == 96);
+		int nDia = Hero.Dia;
+		Hero.SetDia(100);
+		Town.OpenStore(0);
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupVarietyShop") != null, 200));
+		Transform popup = GameObject.Find("PanelPopupVarietyShop").transform;
+		try
+		{
+			LimitedProduct product = Config.instance.StoreList[0].LimitedProductMasterList.Find(a => a.MasterId == 8).LimitedProductList.Find(a => a.ProductId == 80);
+			popup.Find("PopupBackground/Toggles/Toggle0").GetComponent<Toggle>().isOn = true;
+			popup.Find("PopupBackground/Displays/Display0/ImageItems/Scroll View/Viewport/Content/item80").GetComponent<Button>().onClick.Invoke();
+			popup.Find("PopupEquipmentInfo/EquipmentInfo/ImageItemInfo/Buttons/ButtonBuy").GetComponent<Button>().onClick.Invoke();
+
+			Assert.Null(GameObject.Find("PanelPopupGetWay"));
+			Assert.True(m_town.RunUntil(() => product.SellCount == 1, 200));
+			Assert.Contains("BuyLimitedProduct", m_town.Servers.Game.Received);
+			Assert.Equal(40, Hero.Dia);
+		}
+		finally
+		{
+			if (GameObject.Find("PanelPopupGetWay") != null)
+				GameObject.Find("PanelPopupGetWay").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			if (popup != null)
+				popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Hero.SetDia(nDia);
+		}
+	}
+
 	// The luxury shop builds its tabs from the luxury store (StoreList[1]); a product picked on a tab and
 	// bought with its info popup's button fills the bag.
 	[Fact]
@@ -368,6 +401,31 @@ public class ShopTests
 			UI.OnCloseGachaMarketPopup();
 			Hero.SetDia(nDia);
 			Hero.PickProductList.RemoveAll(a => a.SlotNo >= 10 && a.SlotNo <= 20);
+		}
+	}
+
+	// A gacha category with a notice page in the settings shows its notice button, which opens that page in a
+	// web view; one without keeps the button hidden.
+	[Fact]
+	public void AGachaCategoryWithANoticePageShowsItsNoticeButton()
+	{
+		string sUrl = Config.instance.SystemSettingList["homepage"] + "pick-notice";
+		Config.instance.SystemSettingList["pickItemNoticeUrl"] = sUrl;
+		OpenGacha();
+		Transform rows = GameObject.Find("PanelPopupGachaShop").transform.Find("PopupBackground/Displays/Display0/Scroll View/Viewport/Content");
+		try
+		{
+			Assert.False(rows.Find("item8/ButtonNotice").gameObject.activeSelf);
+			Assert.True(rows.Find("item1/ButtonNotice").gameObject.activeSelf);
+			rows.Find("item1/ButtonNotice").GetComponent<Button>().onClick.Invoke();
+			Assert.Contains(Object.FindObjectsOfType<UniWebView>(), w => w.url == sUrl);
+			GameObject.Find("PanelPopupWebview").transform.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupWebview") == null, 10));
+		}
+		finally
+		{
+			Config.instance.SystemSettingList["pickItemNoticeUrl"] = "";
+			UI.OnCloseGachaMarketPopup();
 		}
 	}
 
