@@ -134,8 +134,8 @@ public partial class PopupExchangeShopControl : MonoBehaviour
 		trnfTop.Find("TextDescription").GetComponent<Text>().text = Config.instance.Dic["A24_TXT_052"];
         trnfTop = trnfPopupInfo.Find("PriceSection");
         trnfTop.Find("TextSellPrice/Text").GetComponent<Text>().text = lPrice.ToString("#,###,##0");
-		// Only this path swaps the price icon. OpenItemPopup never sets it back, so an item popup
-		// opened after a gold popup keeps this sprite.
+		// Gold bundles are paid in diamonds. OpenItemPopup leaves the icon alone; its callers set it
+		// for the item's payment with SettingPriceSection right after.
 		trnfTop.Find("TextSellPrice/Text/Image").GetComponent<Image>().sprite = Config.instance.LoadBundleAsset<Sprite>("gui_exchangeshop", "ico_dia_01");
 		trnfTop = trnfPopupInfo.Find("QuantitySection");
 		trnfTop.Find("TextQuantity/Text").GetComponent<Text>().text = lUnownGold.ToString("#,###,##0");
