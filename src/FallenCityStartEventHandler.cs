@@ -31,11 +31,10 @@ public class FallenCityStartEventHandler : PhotonEventHandler
             byte[] rawBody = (byte[])response.Parameters[(byte)ParameterCode.EventBody];
             ClientCommon.ServerEventBody.SEBFallenCityStartEventBody body = ClientCommon.Body.DeserializeRaw<ClientCommon.ServerEventBody.SEBFallenCityStartEventBody>(rawBody);
 
-            // The list is cleared before the location check, so a repeated event while already
-            // inside leaves it empty.
-            Config.instance.FallenCity.MonsterList.Clear();
+            // A repeated event while already inside leaves the list as it is.
             if (Config.instance.SelectedPlayCharacter.InDungeonInfo.Location != PlayerLocation.FallenCity)
             {
+                Config.instance.FallenCity.MonsterList.Clear();
                 for (int i = 0; i < body.monsters.Length; i++)
                 {
                     Config.instance.FallenCity.MonsterList.Add(body.monsters[i]);

@@ -146,7 +146,8 @@ public class PartyDungeonTests
 	}
 
 	// The Fallen City card lists the parties; the hero's new party starts the city, whose scene sends its start
-	// and takes the monsters of the reply; at the play start they appear and the barriers drop; abandoning returns to town.
+	// and takes the monsters of the reply (a repeated start event inside keeps them); at the play start they appear
+	// and the barriers drop; abandoning returns to town.
 	[Fact]
 	public void TheFallenCityStartsWithTheRepliedMonstersAndAbandoningReturnsToTown()
 	{
@@ -161,6 +162,11 @@ public class PartyDungeonTests
 			Assert.True(m_town.RunUntil(() => FallenCityController.Inst != null && Config.instance.FallenCity.MonsterList.Count == 2, 600));
 			Assert.Equal("FallenCity", SceneManager.GetActiveScene().name);
 			Assert.True(Sent("FallenCityStart"));
+
+			// The server's start again while the hero is inside (e.g. after a reconnect) keeps the city's monsters.
+			m_town.Servers.Game.Push("FallenCityStart", "{\"monsters\":[]}");
+			m_town.RunUntil(() => false, 5);
+			Assert.Equal(2, Config.instance.FallenCity.MonsterList.Count);
 
 			m_town.Servers.Game.Push("FallenCityPlayStart");
 			Assert.True(m_town.RunUntil(() => GameObject.Find("Noway_00") == null, 100));
