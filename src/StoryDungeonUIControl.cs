@@ -302,8 +302,8 @@ public class StoryDungeonUIControl : MonoBehaviour, IDungeonUI, IDungeonStateCha
             // Copies i into a local so each lambda captures its own value rather than the shared
             // loop variable.
             int nIndex = i;
-            // Listeners are attached by the loop index i, not the shuffled slot, so toggle i opens
-            // reward i while showing the icon drawn into whichever slot nRandom picked.
+            // Toggle i flips itself; the face it reveals is the server's pick (PickedIndex), not
+            // the icon drawn into it before the shuffle.
             trnfDungeonWin.Find("Toggles/Toggle" + i + "/Toggle").GetComponent<Toggle>().onValueChanged.AddListener((value) =>
             {
                 if (value)
