@@ -544,11 +544,12 @@ public class AccountHeroInfoGSResponse : GameServerResponse
             for (int i = 0; i < mainQuestRewards.Length; i++)
             {
                 int nGearInstanceId = mainQuestRewards[i].gearInstanceId;
-                // This matches on instance id only and takes the first hit. If the id is shared
-                // across rewards, the reward may get another reward's instance. A null result is
-                // passed through as is.
+                int nRewardId = mainQuestRewards[i].rewardId;
+                // Matched on both instance id and reward id, as the attributes above are, since the
+                // same gear instance id can appear under different rewards. A null result is passed
+                // through as is.
                 GearInstance targetGearInstance = allGearInstanceList.Find(delegate (GearInstance a) {
-                    return a.GearInstanceId == nGearInstanceId;
+                    return a.GearInstanceId == nGearInstanceId && a.RewardId == nRewardId;
                 });
 
                 // This relies on the MainQuest built above. Rewards are added only to the current
