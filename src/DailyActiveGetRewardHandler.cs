@@ -28,9 +28,8 @@ public class DailyActiveGetRewardHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("heroLevelGetReward::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		// Parameter 2 is cast and deserialized before the return code is checked, so it must hold
-		// a byte array on failure too.
-		DailyActiveGetRewardResponseBody dailyActiveGetRewardResponseBody = Body.DeserializeRaw<DailyActiveGetRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+		// Parameter 2 is decoded only on success, as a failure reply may carry no body.
+		DailyActiveGetRewardResponseBody dailyActiveGetRewardResponseBody = response.ReturnCode == 0 ? Body.DeserializeRaw<DailyActiveGetRewardResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(DailyActiveGetRewardResponseBody);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseDailyActiveGetReward(dailyActiveGetRewardResponseBody, response.ReturnCode);

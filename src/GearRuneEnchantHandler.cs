@@ -26,9 +26,8 @@ public class GearRuneEnchantHandler : PhotonOperationHandler
     {
         Debug.Log("GearRuneEnchantHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
 
-        // Decoding comes before the return code check, so a failed reply also needs a Body
-        // parameter.
-        ClientCommon.CommandBody.GearRuneEnchantResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.GearRuneEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        // Decoded only on success, as a failed reply may carry no Body parameter.
+        ClientCommon.CommandBody.GearRuneEnchantResponseBody body = response.ReturnCode == (short)ReturnCode.Success ? Body.DeserializeRaw<ClientCommon.CommandBody.GearRuneEnchantResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.GearRuneEnchantResponseBody);
 
         if (response.ReturnCode == (short)ReturnCode.Success)
         {

@@ -27,9 +27,8 @@ public class LevelUpSkillHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("LevelUpSkillHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		// The body is decoded before the return code is checked, so parameter key 2 is read on
-		// every reply, failures included.
-		ClientCommon.CommandBody.LevelUpSkillResponseBody levelUpSkillResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpSkillResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+		// The body (parameter key 2) is decoded only on success, as a failure reply may carry none.
+		ClientCommon.CommandBody.LevelUpSkillResponseBody levelUpSkillResponseBody = response.ReturnCode == 0 ? Body.DeserializeRaw<ClientCommon.CommandBody.LevelUpSkillResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.LevelUpSkillResponseBody);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseLevelUpSkill(levelUpSkillResponseBody);

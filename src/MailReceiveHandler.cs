@@ -26,8 +26,8 @@ public class MailReceiveHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("MailReceiveHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		// The body is decoded before the code check, so parameter key 2 is read on failures too.
-		ClientCommon.CommandBody.MailReceiveResponseBody mailReceiveResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MailReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+		// The body (parameter key 2) is decoded only on success, as a failure reply may carry none.
+		ClientCommon.CommandBody.MailReceiveResponseBody mailReceiveResponseBody = response.ReturnCode == 0 ? Body.DeserializeRaw<ClientCommon.CommandBody.MailReceiveResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.MailReceiveResponseBody);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseReceiveMail(mailReceiveResponseBody);

@@ -26,9 +26,8 @@ public class MoneyBuffUseHandler : PhotonOperationHandler
 	public override void OnHandleResponse(OperationResponse response)
 	{
 		Debug.Log("MoneyBuffUseHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-		// The body is decoded before the return-code check, so parameter key 2 is read on every
-		// reply.
-		ClientCommon.CommandBody.MoneyBuffUseResponseBody moneyBuffUseResponseBody = Body.DeserializeRaw<ClientCommon.CommandBody.MoneyBuffUseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+		// The body (parameter key 2) is decoded only on success, as a failure reply may carry none.
+		ClientCommon.CommandBody.MoneyBuffUseResponseBody moneyBuffUseResponseBody = response.ReturnCode == 0 ? Body.DeserializeRaw<ClientCommon.CommandBody.MoneyBuffUseResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.MoneyBuffUseResponseBody);
 		if (response.ReturnCode == 0)
 		{
 			_controller.ResponseMoneyBuffUse(moneyBuffUseResponseBody);

@@ -20,9 +20,8 @@ public class ReceiveTrainingExp2xHandler : PhotonOperationHandler
     public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
     {
         UnityEngine.Debug.Log("ReceiveTrainingExpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Decoding runs before the code check, so an error reply without a body throws before the
-        // toast can show.
-        ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        // Decoded only on success, as an error reply may carry no body.
+        ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.ReceiveTrainingExp2xResponseBody);
         if (response.ReturnCode == 0)
         {
             _controller.ResponseReceiveTraining2x(body);
@@ -54,9 +53,8 @@ public class ReceiveTrainingExp4xHandler : PhotonOperationHandler
     public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
     {
         UnityEngine.Debug.Log("ReceiveTrainingExpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        // Decoding runs before the code check here too, so a failed reply missing key 2 will
-        // throw.
-        ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        // Decoded only on success here too, as a failed reply may carry no key 2.
+        ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.ReceiveTrainingExp4xResponseBody);
         if (response.ReturnCode == 0)
         {
             _controller.ResponseReceiveTraining4x(body);
@@ -65,7 +63,7 @@ public class ReceiveTrainingExp4xHandler : PhotonOperationHandler
 }
 
 /// <summary>
-/// Handles receiving normal training experience; it decodes first and acts only on success.
+/// Handles receiving normal training experience; only success is acted on.
 /// </summary>
 public class ReceiveTrainingExpHandler : PhotonOperationHandler
 {
@@ -84,7 +82,7 @@ public class ReceiveTrainingExpHandler : PhotonOperationHandler
     public override void OnHandleResponse(ExitGames.Client.Photon.OperationResponse response)
     {
         UnityEngine.Debug.Log("ReceiveTrainingExpHandler::OnHandleResponse : " + response.ReturnCode + ":" + response.DebugMessage);
-        ClientCommon.CommandBody.ReceiveTrainingExpResponseBody body = Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExpResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+        ClientCommon.CommandBody.ReceiveTrainingExpResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<ClientCommon.CommandBody.ReceiveTrainingExpResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(ClientCommon.CommandBody.ReceiveTrainingExpResponseBody);
         if (response.ReturnCode == 0)
         {
             _controller.ResponseReceiveTraining(body);

@@ -22,8 +22,9 @@ public class StartTrainingHandler : PhotonOperationHandler
 	{
 		UnityEngine.Debug.Log("StartTrainingHandler::OnHandleResponse : "+response.ReturnCode+":"+response.DebugMessage);
 		
-		// The body is decoded but never used; decoding still needs parameter 0x02 on every reply.
-		StartTrainingResponseBody body = Body.DeserializeRaw<StartTrainingResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]);
+		// The body is decoded but never used; it is decoded only on success, as a failure reply may
+		// carry no parameter 0x02.
+		StartTrainingResponseBody body = response.ReturnCode == 0 ? Body.DeserializeRaw<StartTrainingResponseBody>((byte[])response.Parameters[(byte)ParameterCode.Body]) : default(StartTrainingResponseBody);
 		if(response.ReturnCode == 0)
 		{
 			// Training start is confirmed with no data from the reply.

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using ClientCommon;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -163,5 +167,40 @@ public class TrainingTests
 			Hero.Level = nLevel;
 			Hero.InventoryList.RemoveAll(a => a.SlotNo == 84 || a.SlotNo == 85);
 		}
+	}
+
+	// A toast with the text is up.
+	static bool ToastShown(string sText)
+	{
+		return Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sText);
+	}
+
+	// The game server's failure reply to the command, with no body, reaches the town's handler as the Photon engine
+	// hands it over; the toast of that failure then shows (none if the failure is only ignored).
+	void FailWithoutBody(ClientCommandName name, short nReturnCode, string sToastKey)
+	{
+		string sToast = sToastKey == null ? null : Config.instance.Dic[sToastKey];
+		if (sToast != null)
+			Assert.True(m_town.RunUntil(() => !ToastShown(sToast), 200));
+		PhotonEngine.Instance.OnOperationResponse(new OperationResponse { OperationCode = (byte)OperationCode.GenericCommand, ReturnCode = nReturnCode,
+			Parameters = new Dictionary<byte, object> { { (byte)ParameterCode.OperationSubCode, (short)name } } });
+		if (sToast != null)
+			Assert.True(m_town.RunUntil(() => ToastShown(sToast), 100));
+	}
+
+	// Failed replies carry no body: each handler reads the return code before a body, so it shows its failure
+	// toast, or tells the controller (the daily activity reward), or ignores the failure.
+	[Fact]
+	public void FailedRepliesWithoutABodyShowTheirToastOrAreIgnored()
+	{
+		FailWithoutBody(ClientCommandName.ReceiveTrainingExp2x, 0x65, "A22_TXT_039");
+		FailWithoutBody(ClientCommandName.ReceiveTrainingExp4x, 0x65, null);
+		FailWithoutBody(ClientCommandName.ReceiveTrainingExp, 0x65, null);
+		FailWithoutBody(ClientCommandName.StartTraining, 101, null);
+		FailWithoutBody(ClientCommandName.LevelUpSkill, 101, "A22_TXT_039");
+		FailWithoutBody(ClientCommandName.MailReceive, 101, "A22_TXT_039");
+		FailWithoutBody(ClientCommandName.GearRuneEnchant, 101, "A22_TXT_039");
+		FailWithoutBody(ClientCommandName.DailyActiveGetReward, 101, "A21_TXT_031");
+		FailWithoutBody(ClientCommandName.MoneyBuffUse, 101, null);
 	}
 }
