@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -63,7 +62,7 @@ public class RankingTests
 			Assert.True(Sent("SendCheer"));
 			Assert.True(m_town.RunUntil(() => Hero.CheerAccountHeroList.Contains(9), 200));
 			string sToast = string.Format(Config.instance.Dic["A12_TXT_036"], "1");
-			Assert.True(m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sToast), 100));
+			Assert.True(m_town.RunUntil(() => Town.ToastShown(sToast), 100));
 		}
 		finally
 		{

@@ -113,7 +113,7 @@ public class SettingsTests
 
 		ways.GetChild(1).GetComponent<Button>().onClick.Invoke();
 		string sLocked = string.Format(Config.instance.Dic["A02_TXT_097"], "Menu 22");
-		Assert.True(m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sLocked), 100));
+		Assert.True(m_town.RunUntil(() => Town.ToastShown(sLocked), 100));
 		Assert.NotNull(GameObject.Find("PanelPopupGetWay"));
 
 		ways.GetChild(0).GetComponent<Button>().onClick.Invoke();

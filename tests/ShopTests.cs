@@ -21,10 +21,10 @@ public class ShopTests
 
 	static Character Hero { get { return Config.instance.SelectedPlayCharacter; } }
 
-	// The toast with the text shows (a copy of the gui_toast bundle's blank Toast prefab).
+	// The toast with the text shows within 100 frames.
 	bool ToastShown(string sText)
 	{
-		return m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sText), 100);
+		return m_town.RunUntil(() => Town.ToastShown(sText), 100);
 	}
 
 	bool Sent(string sCommand, int nFrom)

@@ -114,7 +114,7 @@ public class SocialTests
 			Assert.True(m_town.RunUntil(() => string.IsNullOrEmpty(sender.text), 100));
 			// The deleted toast, queued after the take's toasts, shows: none of them is left for the next test's toasts to wait behind.
 			string sDeleted = Config.instance.Dic["A11_TXT_013"];
-			Assert.True(m_town.RunUntil(() => Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sDeleted), 200));
+			Assert.True(m_town.RunUntil(() => Town.ToastShown(sDeleted), 200));
 		}
 		finally
 		{

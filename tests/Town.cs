@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using StandIn.Servers;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -49,6 +50,12 @@ public class Town : IDisposable
 	public static void PressHud(string sPath)
 	{
 		GameObject.Find("Canvas").transform.Find(sPath).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
+	// A toast with the text is up (a copy of the gui_toast bundle's blank Toast prefab).
+	public static bool ToastShown(string sText)
+	{
+		return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sText);
 	}
 
 	// The bottom menu's shop hub, and its store button nNpc (0 variety, 1 luxury).

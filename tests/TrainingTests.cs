@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using ClientCommon;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -169,23 +168,17 @@ public class TrainingTests
 		}
 	}
 
-	// A toast with the text is up.
-	static bool ToastShown(string sText)
-	{
-		return Object.FindObjectsOfType<Text>().Any(a => a.name.StartsWith("gui_toast:") && a.text == sText);
-	}
-
 	// The game server's failure reply to the command, with no body, reaches the town's handler as the Photon engine
 	// hands it over; the toast of that failure then shows (none if the failure is only ignored).
 	void FailWithoutBody(ClientCommandName name, short nReturnCode, string sToastKey)
 	{
 		string sToast = sToastKey == null ? null : Config.instance.Dic[sToastKey];
 		if (sToast != null)
-			Assert.True(m_town.RunUntil(() => !ToastShown(sToast), 200));
+			Assert.True(m_town.RunUntil(() => !Town.ToastShown(sToast), 200));
 		PhotonEngine.Instance.OnOperationResponse(new OperationResponse { OperationCode = (byte)OperationCode.GenericCommand, ReturnCode = nReturnCode,
 			Parameters = new Dictionary<byte, object> { { (byte)ParameterCode.OperationSubCode, (short)name } } });
 		if (sToast != null)
-			Assert.True(m_town.RunUntil(() => ToastShown(sToast), 100));
+			Assert.True(m_town.RunUntil(() => Town.ToastShown(sToast), 100));
 	}
 
 	// Failed replies carry no body: each handler reads the return code before a body, so it shows its failure
