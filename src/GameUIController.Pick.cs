@@ -203,12 +203,15 @@ public partial class GameUIController
 	{
 		Config.instance.SelectedPlayCharacter.SetDia(body.dia);
 		InventorySlot slot = Config.instance.SelectedPlayCharacter.PickProductList.Find(a => a.SlotNo == body.addedPickWarehouseSlot.slotNo);
-		// The drawn costume is added as a new entry in the draw-warehouse list, using the slot
-		// number from the reply.
-		Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = body.addedPickWarehouseSlot.slotNo
-																					, SlotItemType = body.addedPickWarehouseSlot.pickWarehouseItemType
-																					, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlot.cm_itemId, Owned = body.addedPickWarehouseSlot.cm_owned }
-																					, Count = body.addedPickWarehouseSlot.cm_count });
+		// The drawn costume stacks onto the draw-warehouse slot that the reply names, taking the
+		// reply's count, or is added as a new entry with that slot number.
+		if (slot != null)
+			slot.Count = body.addedPickWarehouseSlot.cm_count;
+		else
+			Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = body.addedPickWarehouseSlot.slotNo
+																						, SlotItemType = body.addedPickWarehouseSlot.pickWarehouseItemType
+																						, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlot.cm_itemId, Owned = body.addedPickWarehouseSlot.cm_owned }
+																						, Count = body.addedPickWarehouseSlot.cm_count });
 		_view.UpdatePickCostume(body);
 	}
 	
@@ -224,14 +227,18 @@ public partial class GameUIController
 		if (body != null)
 		{
 			Config.instance.SelectedPlayCharacter.SetDia(body.dia);
-			// Each drawn costume becomes its own warehouse entry, in reply order.
+			// Each drawn costume, in reply order, stacks onto the warehouse slot that the reply
+			// names, taking the reply's count, or becomes a new entry there.
 			for (int i = 0; i < body.addedPickWarehouseSlots.Length; ++i)
 			{
 				InventorySlot slot = Config.instance.SelectedPlayCharacter.PickProductList.Find(a => a.SlotNo == body.addedPickWarehouseSlots[i].slotNo);
-				Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = body.addedPickWarehouseSlots[i].slotNo
-																									, SlotItemType = body.addedPickWarehouseSlots[i].pickWarehouseItemType
-																									, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlots[i].cm_itemId, Owned = body.addedPickWarehouseSlots[i].cm_owned }
-																									, Count = body.addedPickWarehouseSlots[i].cm_count });
+				if (slot != null)
+					slot.Count = body.addedPickWarehouseSlots[i].cm_count;
+				else
+					Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = body.addedPickWarehouseSlots[i].slotNo
+																										, SlotItemType = body.addedPickWarehouseSlots[i].pickWarehouseItemType
+																										, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlots[i].cm_itemId, Owned = body.addedPickWarehouseSlots[i].cm_owned }
+																										, Count = body.addedPickWarehouseSlots[i].cm_count });
 			
 			}
 			_view.UpdatePickTenCostume(body);

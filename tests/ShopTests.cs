@@ -404,6 +404,36 @@ public class ShopTests
 		}
 	}
 
+	// A costume draw (the detail page's button for category 6) and the result box's ten draw that land on a
+	// warehouse slot already holding that costume stack onto it: one entry for the slot, with the reply's count.
+	[Fact]
+	public void CostumeDrawsStackOntoTheirWarehouseSlot()
+	{
+		int nDia = Hero.Dia, nReceived = m_town.Servers.Game.Received.Count;
+		Hero.SetDia(1000);
+		Hero.PickProductList.Add(new InventorySlot { SlotNo = 21, SlotItemType = 2, SlotItem = new HeroItem { ItemId = 50001 }, Count = 1 });
+		OpenGacha();
+		try
+		{
+			UI.SendPickGacha(6, 1);
+			Assert.True(Sent("PickCostume", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 800, 200));
+			Assert.Equal(2, Assert.Single(Hero.PickProductList, a => a.SlotNo == 21).Count);
+
+			GameObject.Find("Gacha_PopupItemBox").transform.Find("Buttons/Button10").GetComponent<Button>().onClick.Invoke();
+			Assert.True(Sent("PickTenCostume", nReceived));
+			Assert.True(m_town.RunUntil(() => Hero.Dia == 500, 200));
+			Assert.Equal(3, Assert.Single(Hero.PickProductList, a => a.SlotNo == 21).Count);
+			Assert.Single(Hero.PickProductList, a => a.SlotNo == 22);
+		}
+		finally
+		{
+			UI.OnCloseGachaMarketPopup();
+			Hero.SetDia(nDia);
+			Hero.PickProductList.RemoveAll(a => a.SlotNo == 21 || a.SlotNo == 22);
+		}
+	}
+
 	// A gacha category with a notice page in the settings shows its notice button, which opens that page in a
 	// web view; one without keeps the button hidden.
 	[Fact]
