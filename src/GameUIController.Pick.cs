@@ -209,9 +209,9 @@ public partial class GameUIController
 			slot.Count = body.addedPickWarehouseSlot.cm_count;
 		else
 			Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = body.addedPickWarehouseSlot.slotNo
-																						, SlotItemType = body.addedPickWarehouseSlot.pickWarehouseItemType
-																						, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlot.cm_itemId, Owned = body.addedPickWarehouseSlot.cm_owned }
-																						, Count = body.addedPickWarehouseSlot.cm_count });
+																					, SlotItemType = body.addedPickWarehouseSlot.pickWarehouseItemType
+																					, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlot.cm_itemId, Owned = body.addedPickWarehouseSlot.cm_owned }
+																					, Count = body.addedPickWarehouseSlot.cm_count });
 		_view.UpdatePickCostume(body);
 	}
 	
@@ -236,9 +236,9 @@ public partial class GameUIController
 					slot.Count = body.addedPickWarehouseSlots[i].cm_count;
 				else
 					Config.instance.SelectedPlayCharacter.PickProductList.Add(new InventorySlot{ SlotNo = body.addedPickWarehouseSlots[i].slotNo
-																										, SlotItemType = body.addedPickWarehouseSlots[i].pickWarehouseItemType
-																										, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlots[i].cm_itemId, Owned = body.addedPickWarehouseSlots[i].cm_owned }
-																										, Count = body.addedPickWarehouseSlots[i].cm_count });
+																									, SlotItemType = body.addedPickWarehouseSlots[i].pickWarehouseItemType
+																									, SlotItem = new HeroItem{ ItemId = body.addedPickWarehouseSlots[i].cm_itemId, Owned = body.addedPickWarehouseSlots[i].cm_owned }
+																									, Count = body.addedPickWarehouseSlots[i].cm_count });
 			
 			}
 			_view.UpdatePickTenCostume(body);
