@@ -353,8 +353,12 @@ public class PopupServiceTransfer : MonoBehaviour
     #region Service Logic
     void ServiceRelocationComplete()
     {
-        // Finishing the move reloads through Intro, so this path needs an Intro in the scene.
-        intro.StartLoadScene();
+        // Finishing the move reloads the client: through Intro over the intro scene, and over
+        // GameUI through its return to the login, which disconnects first.
+        if (intro != null)
+            intro.StartLoadScene();
+        else
+            m_gameUI.GotoLogin();
     }
     #endregion Service Logic
 

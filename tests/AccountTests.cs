@@ -4,8 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // From the town: select the last played hero and enter, change the server and come back, link a guest
-// account, withdraw and start again as a new guest, the relocation application, the silent re-login
-// after a lost connection and the duplicate-login kick. The account has two heroes, the second last played.
+// account, withdraw and start again as a new guest, the relocation application, the transfer finished from
+// the town, the silent re-login after a lost connection and the duplicate-login kick. The account has two
+// heroes, the second last played.
 [Collection("Town")]
 public class AccountTests
 {
@@ -77,6 +78,24 @@ public class AccountTests
 		Assert.True(m_town.RunUntil(() => m_town.Servers.Web.Received.Count(r => r.Key == "ServiceRelocationInfo") == nInfo + 2, 300));
 		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "ServiceRelocationEmailResend");
 		Press("PanelPopupServiceRelocation/PopupBackground/ButtonClose");
+	}
+
+	// The transfer popup over the town, with the address verified: finishing the transfer takes the client back
+	// to the login.
+	[Fact]
+	public void ThePlayerFinishesTheTransferInTheTownAndIsSentBackToTheLobby()
+	{
+		// The transfer popup takes the relocation popup's name: a closed one is gone first.
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupServiceRelocation") == null, 10));
+		UI.OpenServiceTransferPopup();
+		Assert.True(m_town.RunUntil(() => GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState") != null
+			&& GameObject.Find("PanelPopupServiceRelocation/PopupBackground/EmailState").GetComponent<Text>().text.StartsWith("tester@mail.test"), 300));
+		Press("PanelPopupServiceRelocation/PopupBackground/ButtonTransfer");
+		Press("PanelPopupServiceRelocation/CheckDeleteAccountPanel/Popup/ButtonOk");
+
+		Assert.True(m_town.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0, 300));
+		Assert.Contains(m_town.Servers.Web.Received, r => r.Key == "ServiceRelocationCompletion");
+		EnterTheTownFromTheLobby();
 	}
 
 	[Fact]
