@@ -1184,10 +1184,11 @@ public class PopupGuildManagementControl : MonoBehaviour
                     Config.instance.Dic["A27_BTN_040"],
                     Config.instance.Dic["A27_BTN_038"],
                     Config.instance.Dic["A27_BTN_039"],
+                    Config.instance.Dic["A27_BTN_040"],
                     Config.instance.Dic["A27_BTN_040"]
                 };
-                // Old and new grades index directly into this four-entry table, so only grades 0
-                // to 3 are valid. Entries 0 and 3 share a label.
+                // Old and new grades index directly into this table, grades 1 to 4 (the member
+                // menu's). Entries 0, 3 and 4 share a label.
                 trnfCard.Find("TextDescription1").GetComponent<Text>().text = string.Format(sDescription, sName, gradeName[guildActiveLog.MemberOldGrade], gradeName[guildActiveLog.MemberNewGrade]);
                 break;
             case 5:

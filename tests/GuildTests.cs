@@ -186,6 +186,30 @@ public class GuildTests
 		}
 	}
 
+	// The history tab asks for the guild's activity log and shows a card for each entry: a grade 4 member made grade
+	// 3 as well as the entry after it.
+	[Fact]
+	public void TheHistoryShowsAGradeChangeFromGrade4()
+	{
+		Guild guild = Hero.Guild;
+		Hero.Guild = new Guild("g11") { Name = "Knights", MasterId = 7, GuildMemberGrade = 3 };
+		Town.PressHud("PanelMenuBottom/Grid/ButtonMenuGuild/Menu");
+		try
+		{
+			PopupGuildManagementControl page = Object.FindObjectOfType<PopupGuildManagementControl>();
+			page.transform.Find("Toggles/Toggle3").GetComponent<Toggle>().isOn = true;
+			Transform cards = (Transform)typeof(PopupGuildManagementControl).GetField("m_trnfGuildHistoryContent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			Assert.True(m_town.RunUntil(() => cards.childCount == 2 && cards.GetChild(1).Find("TextDescription1").GetComponent<Text>().text == "A27_TXT_061", 200));
+			Assert.Contains("GuildActiveJournal", m_town.Servers.Game.Received);
+			Assert.Equal("A27_TXT_063", cards.GetChild(0).Find("TextDescription1").GetComponent<Text>().text);
+		}
+		finally
+		{
+			UI.OnCloseGuildPopup();
+			Hero.Guild = guild;
+		}
+	}
+
 	// The management page's shop button opens the guild shop, which asks for its products; the hero's guild takes
 	// the reply's level and funds.
 	[Fact]
