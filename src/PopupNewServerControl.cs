@@ -344,7 +344,7 @@ public class PopupNewServerControl : MonoBehaviour {
 		{
 			button.Find("Get").gameObject.SetActive(true);
 		}
-		else if(0 < currentContent.LimitCount && currentContent.RequiredHeroLevel < Config.instance.SelectedPlayCharacter.TotalLevel)
+		else if(0 < currentContent.LimitCount && currentContent.RequiredHeroLevel <= Config.instance.SelectedPlayCharacter.TotalLevel)
 		{
 			Button.ButtonClickedEvent onClick = button.Find("Agree").GetComponent<Button>().onClick;
 			button.Find("Agree").gameObject.SetActive(true);
@@ -682,8 +682,8 @@ public class PopupNewServerControl : MonoBehaviour {
 
 	/// <summary>
 	/// Builds the page circles and the event toggles. The toggle count is padded up to a whole
-	/// number of pages. For example, 7 events with 4 per page gives ceil(7/4) = 2 pages and 8
-	/// slots, the last of them an empty filler.
+	/// number of pages. For example, 5 events with 4 per page gives ceil(5/4) = 2 pages and 8
+	/// slots, the last three of them empty fillers.
 	/// </summary>
 	private void InitEvent()
 	{
@@ -772,8 +772,8 @@ public class PopupNewServerControl : MonoBehaviour {
 	}
 
     /// <summary>
-    /// SetTotalEventCount must run before the page count is derived from it. For example, 7 events
-    /// gives ceil(7 / 4.0) = 2 pages.
+    /// SetTotalEventCount must run before the page count is derived from it. For example, 5 events
+    /// gives ceil(5 / 4.0) = 2 pages.
     /// </summary>
     private void InitVariables()
     {
@@ -876,27 +876,11 @@ public class PopupNewServerControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Starts from 5 and adds one for each event currently in its window, so the result is between
-	/// 5 and 10. For example, two active events give 7.
+	/// The popup has five events, one toggle each (index 0 to 4, Banner0 to Banner4). An event outside
+	/// its window keeps its toggle, hidden by InitEvent.
 	/// </summary>
 	void SetTotalEventCount() {
 		_totalEventCount = 5;
-		// In window means StartTime is at or before the server time and RewardEndTime is at or
-		// after it.
-		if (Config.instance.LevelUpMasterEvent.StartTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) <= 0 &&
-			Config.instance.LevelUpMasterEvent.RewardEndTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) >= 0)
-			_totalEventCount++;
-		if (Config.instance.BossSlayerEvent.StartTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) <= 0 &&
-           	Config.instance.BossSlayerEvent.RewardEndTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) >= 0)
-				_totalEventCount++;
-		if (Config.instance.ChargeMasterEvent.StartTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) <= 0 &&
-           	Config.instance.ChargeMasterEvent.RewardEndTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) >= 0)
-				_totalEventCount++;
-		if (Config.instance.ConsumeMasterEvent.StartTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) <= 0 &&
-           	Config.instance.ConsumeMasterEvent.RewardEndTime.CompareTo(Config.instance.GameConfig.GetCurrentServerTime()) >= 0)
-				_totalEventCount++;
-		if (Config.instance.SuperCashbackEvent.SuperCashbackEventEntryList.Find(match => match.EventDate.Date == Config.instance.GameConfig.GetCurrentServerTime().Date) != null)
-			_totalEventCount++;
 	}
 
 	/// <summary>

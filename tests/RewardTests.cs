@@ -344,4 +344,57 @@ public class RewardTests
 			popup.Find("PopupBackground/ButtonClose").GetComponent<Button>().onClick.Invoke();
 		}
 	}
+
+	// With the four ranking events in their windows, the new-server popup lists one toggle for each of its five events
+	// (level-up, boss slayer, charge, consume, cashback), and each toggle shows its own banner.
+	[Fact]
+	public void TheNewServerPopupListsOneToggleForEachOfItsFiveEvents()
+	{
+		// A reply still on its way to a popup closed before (a claim's info request) lands before this one opens.
+		Assert.True(m_town.RunUntil(() => Object.FindObjectOfType<PopupNewServerControl>() == null, 100));
+		m_town.RunUntil(() => false, 5);
+		int nExceptions = EngineHost.Exceptions.Count;
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonNewServerEvent");
+		Transform popup = GameObject.Find("PanelPopupNewServer").transform.Find("PopupBackground");
+		try
+		{
+			Transform toggles = popup.Find("NewServer_Display/EventList/Contents");
+			Assert.Equal(new[] { "Toggle0", "Toggle1", "Toggle2", "Toggle3", "Toggle4" }, toggles.Cast<Transform>().Select(a => a.name).Where(a => a.StartsWith("Toggle")));
+			for (int i = 1; i <= 4; i++)
+			{
+				toggles.Find("Toggle" + i).GetComponent<Toggle>().isOn = true;
+				Assert.True(popup.Find("NewServer_Display/RewardList/Banners/Banner" + i).gameObject.activeSelf);
+				m_town.RunUntil(() => false, 10);
+			}
+			Assert.Equal(nExceptions, EngineHost.Exceptions.Count);
+		}
+		finally
+		{
+			popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+	}
+
+	// A level-up entry whose required level is the hero's own level is earned: its row's claim button takes it and marks
+	// the entry received.
+	[Fact]
+	public void ALevelUpEntryAtTheHerosOwnLevelIsClaimed()
+	{
+		LevelUpMasterEventEntry entry = new LevelUpMasterEventEntry(1, Config.instance.SelectedPlayCharacter.TotalLevel, 10);
+		Config.instance.LevelUpMasterEvent.LevelUpMasterEventEntryList.Add(entry);
+		Assert.True(m_town.RunUntil(() => Object.FindObjectOfType<PopupNewServerControl>() == null, 100));
+		Town.PressHud("PanelMenuRightTop/Grid/ButtonNewServerEvent");
+		Transform popup = GameObject.Find("PanelPopupNewServer").transform.Find("PopupBackground");
+		try
+		{
+			Transform button = popup.Find("NewServer_Display/RewardList/Contents/ScrollPanel/Event0/Content0/Button");
+			button.Find("Agree").GetComponent<Button>().onClick.Invoke();
+			Assert.True(m_town.RunUntil(() => entry.IsRewarded, 100));
+			Assert.Contains("LevelUpMasterEventEntryRewardReceive", m_town.Servers.Game.Received);
+		}
+		finally
+		{
+			Config.instance.LevelUpMasterEvent.LevelUpMasterEventEntryList.Remove(entry);
+			popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+		}
+	}
 }
